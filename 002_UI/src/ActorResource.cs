@@ -1,0 +1,9 @@
+/// <summary>
+/// AssetBundle holding actor models, created for ResourceLoadType.Actor.
+/// </summary>
+public class ActorResource : AssemblyResource
+{
+    public ActorResource()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+//! 副本
+public class ArenaTable : Table<ArenaData>
+{
+}

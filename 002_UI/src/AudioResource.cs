@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// AssetBundle whose main asset is read as an AudioClip.
+/// </summary>
+public class AudioResource : AssemblyResource
+{
+    public AudioResource()
+    {
+    }
+
+    public AudioClip GetClip()
+    {
+        // Gives null if the main asset is not an AudioClip or the bundle is not ready.
+        AudioClip clip = mainData as AudioClip;
+        return clip;
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace Client.Data
+{
+    /// <summary>
+    /// Implicit values: CardMainType is 0, GemMainType is 1.
+    /// </summary>
+    public enum ItemType
+    {
+        CardMainType,//卡片
+        GemMainType,//魔石
+    }
+}

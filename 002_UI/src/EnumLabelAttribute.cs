@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+public class EnumLabelAttribute : HeaderAttribute
+{
+    public EnumLabelAttribute(string header)
+        : base(header)
+    {
+
+    }
+}

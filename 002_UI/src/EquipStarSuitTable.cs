@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+//! 新装备属性套装
+public class EquipStarSuitTable : Table<EquipStarSuitData>
+{
+}

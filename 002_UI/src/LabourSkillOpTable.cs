@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+//! 工作银行技能选项
+public class LabourSkillOpTable : Table<LabourSkillOpData>
+{
+}

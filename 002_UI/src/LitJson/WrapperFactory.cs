@@ -1,0 +1,7 @@
+namespace LitJson
+{
+    /// <summary>
+    /// Takes no arguments and returns a new IJsonWrapper.
+    /// </summary>
+    public delegate IJsonWrapper WrapperFactory ();
+}

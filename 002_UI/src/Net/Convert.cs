@@ -1,0 +1,18 @@
+using Net;
+using System;
+
+namespace Net
+{
+    public class Convert
+    {
+        /// <summary>
+        /// Casts the enum to its underlying integer value, so the result follows the numbering
+        /// declared in MsgId.
+        /// </summary>
+        public static int MsgId2Int(MsgId id)
+        {
+            int nId = (int)id;
+            return nId;
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+
+namespace Net.Data
+{
+	/// <summary>
+	/// A boat buff. Equality ignores Times.
+	/// </summary>
+	public class BoatBuff : IEquatable<object>
+	{
+		public BoatBuff ()
+		{
+		}
+
+        public int Times{get;set;}
+
+        public int Type{get;set;}
+
+        public int Value{get;set;}
+
+        /// <summary>
+        /// Returns false for null or any non-BoatBuff. Two buffs that differ only in Times count as
+        /// equal.
+        /// </summary>
+        public override bool Equals (object obj)
+        {
+            var temp = obj as BoatBuff;
+
+            if (temp == null)
+            {
+                return false;
+            }
+            else
+            {
+                return Type == temp.Type && Value == temp.Value;
+            }
+        }
+
+        /// <summary>
+        /// Uses the base hash, not Type or Value.
+        /// </summary>
+        public override int GetHashCode ()
+        {
+            return base.GetHashCode ();
+        }
+    }
+}

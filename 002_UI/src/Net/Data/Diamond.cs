@@ -1,0 +1,13 @@
+using UniExtensions;
+namespace Net.Data
+{
+	/// <summary>
+	/// Adds no members; every field comes from BaseNetData.
+	/// </summary>
+	public class Diamond : BaseNetData
+	{
+		public Diamond ()
+		{
+		}
+	}
+}

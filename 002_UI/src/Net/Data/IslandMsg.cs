@@ -1,0 +1,14 @@
+namespace Net.Data
+{
+	/// <summary>
+	/// Wraps one island with its full detail.
+	/// </summary>
+	public class IslandMsg : NetMsg
+	{
+		public IslandMsg ()
+		{
+		}
+
+        public Island Island{get;set;}
+	}
+}

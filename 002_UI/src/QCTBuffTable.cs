@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+//! 古钱塔
+public class QCTBuffTable : Table<QCTBuffData>
+{
+}

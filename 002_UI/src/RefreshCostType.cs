@@ -1,0 +1,43 @@
+/// <summary>
+/// Values are explicit and gapped; members after an explicit value count up from it, so VipShop is
+/// 17 and KofShop 33.
+/// </summary>
+public enum RefreshCostType
+{
+	Practice = 2,
+	Bravetrials,
+	BuyPhysica,
+	BuyCoin,
+	EliteInstance,
+	Seaway,
+	Kof,
+	Arena,
+	ArenaCD,
+	ArenaShop,
+	FortressShop,
+	SeawayShop,
+	SeawayClifford,
+	SampleShop,
+	FateStayNightShop,
+	LabourShop,
+	VipShop,
+	WorldBossBuyNeed = 21,
+	TowerBoxNeed,
+	SeawayRobCoinIsland = 26,
+	SeawayRobDiamondIsland,
+	SeawayRobBoatIsland,
+	RobBoatCD,
+	RobIslandCD,
+	SpiritStoneShop = 32,
+	KofShop,
+	TowerShop,
+	BattleField,
+	KofRand,
+	KofChallenge,
+	BattleFieldBackLife,
+	MineExtendTime,
+	MineAtkTimes,
+	MineRobTimes,
+	StormAtkTimes,
+	StormChange,
+}

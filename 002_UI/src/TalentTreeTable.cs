@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+//! 天赋
+public class TalentTreeTable : Table<TalentTreeData>
+{
+}

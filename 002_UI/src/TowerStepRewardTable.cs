@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Typed table of TowerStepReward rows; adds nothing beyond the generic Table base.
+/// </summary>
+public class TowerStepRewardTable : Table<TowerStepReward>
+{
+    public TowerStepRewardTable()
+    {
+    }
+}

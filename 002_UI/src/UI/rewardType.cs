@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+using Newtonsoft.Json;
+
+
+namespace UI
+{
+  /// <summary>
+  /// Reward kinds with explicit values 0 to 4, so each member keeps its number even if the
+  /// declarations are reordered.
+  /// </summary>
+  public enum rewardType
+  {
+    gold = 0,
+    exp = 1,
+    diamond = 2,
+    wupin = 3,
+    tili= 4,
+  }
+
+
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+using System.Collections;
+
+public class UIAssistBubble : MonoBehaviour {
+
+    public TweenScale scaleTween;
+    public float destroyTime = 2.0f;
+    static UIAssistBubble instance = null;
+
+    public void ShowBubble(Vector3 pos)
+    {
+        NGUITools.SetActive(gameObject, true);
+        // Converts a world point seen by the main camera into the UI camera's space, with z
+        // flattened to 0 so it sits on the UI plane.
+        Vector3 screenPos = Camera.main.WorldToScreenPoint(pos);
+        Vector3 temp = UICamera.currentCamera.ScreenToWorldPoint(screenPos);
+        temp.z = 0;
+        gameObject.transform.position = temp;
+
+        scaleTween.ResetToBeginning();
+        scaleTween.PlayForward();
+        // Each call starts another hide timer; earlier timers still run and can hide a bubble
+        // shown again soon after.
+        StartCoroutine(DestroyObject());
+    }
+
+    void HideBubble()
+    {
+        NGUITools.SetActive(this.gameObject, false);
+        scaleTween.ResetToBeginning();
+    }
+
+    IEnumerator DestroyObject()
+    {
+        yield return new WaitForSeconds(destroyTime);
+        HideBubble();
+    }
+}
