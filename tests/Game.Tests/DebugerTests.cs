@@ -1,0 +1,31 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class DebugerTests
+    {
+        [Fact]
+        public void WritesNothingUntilEnableLogIsSet()
+        {
+            var old = Console.Out;
+            var sw = new StringWriter();
+            Console.SetOut(sw);
+            try
+            {
+                Debuger.EnableLog = false;
+                Debuger.Log("hidden");
+                Assert.Equal("", sw.ToString());
+                Debuger.EnableLog = true;
+                Debuger.Log("shown");
+                Assert.Contains("shown", sw.ToString());
+            }
+            finally
+            {
+                Debuger.EnableLog = false;
+                Console.SetOut(old);
+            }
+        }
+    }
+}
