@@ -1,0 +1,362 @@
+// Stand-in for the Unity engine's GameObject: a node of the scene tree holding its components.
+// A placeholder (a prefab that is not on disk) makes the children and components asked of it on demand.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        static readonly List<GameObject> s_roots = new List<GameObject>();
+        internal readonly List<Component> m_components = new List<Component>();
+        internal Transform m_transform;
+        internal bool m_activeSelf = true;
+        internal bool m_inScene;
+        internal bool m_dontDestroy;
+        internal bool m_placeholder;
+        string m_tag = "Untagged";
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, true) { }
+        public GameObject(string name, params Type[] components) : this(name, true)
+        {
+            foreach (var t in components) AddComponent(t);
+        }
+        internal GameObject(string name, bool inScene)
+        {
+            this.name = name;
+            m_inScene = inScene;
+            m_transform = new Transform();
+            m_transform.m_gameObject = this;
+            m_components.Add(m_transform);
+            if (inScene) s_roots.Add(this);
+        }
+
+        /// <summary>A blank object standing in for a prefab that is not on disk.</summary>
+        internal static GameObject Placeholder(string name)
+        {
+            var go = new GameObject(name, false);
+            go.m_placeholder = true;
+            return go;
+        }
+
+        public GameObject gameObject { get { return this; } }
+        public Transform transform { get { return m_transform; } }
+        public int layer { get; set; }
+        public bool isStatic { get; set; }
+        public string tag { get { return m_tag; } set { m_tag = value; } }
+        public bool CompareTag(string tag) { return m_tag == tag; }
+        public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
+        public bool activeSelf { get { return m_activeSelf; } }
+        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+        public bool activeInHierarchy
+        {
+            get
+            {
+                for (Transform t = m_transform; t != null; t = t.m_parent)
+                    if (!t.m_gameObject.m_activeSelf) return false;
+                return true;
+            }
+        }
+        internal bool Live { get { return m_inScene && !m_destroyed && activeInHierarchy; } }
+
+        public void SetActive(bool value)
+        {
+            if (m_activeSelf == value) return;
+            m_activeSelf = value;
+            RefreshTree();
+        }
+        public void SetActiveRecursively(bool state)
+        {
+            foreach (var go in SelfAndDescendants()) go.m_activeSelf = state;
+            RefreshTree();
+        }
+
+        // ---- scene bookkeeping
+        internal static List<GameObject> SceneRoots() { return new List<GameObject>(s_roots); }
+        internal static void RemoveRoot(GameObject go) { s_roots.Remove(go); }
+        internal static void AddRoot(GameObject go) { if (!s_roots.Contains(go)) s_roots.Add(go); }
+
+        internal IEnumerable<GameObject> SelfAndDescendants()
+        {
+            yield return this;
+            foreach (var child in m_transform.ChildrenSnapshot())
+                foreach (var go in child.m_gameObject.SelfAndDescendants()) yield return go;
+        }
+        internal List<Component> ComponentsSnapshot() { return new List<Component>(m_components); }
+
+        /// <summary>Brings the components of this tree in line with whether it is live: Awake/OnEnable or OnDisable.</summary>
+        internal void RefreshTree()
+        {
+            foreach (var go in new List<GameObject>(SelfAndDescendants()))
+            {
+                if (go.m_destroyed) continue;
+                bool live = go.Live;
+                foreach (var c in go.ComponentsSnapshot())
+                {
+                    if (!(c is MonoBehaviour mb) || c.m_destroyed) continue;
+                    if (live && go.Live) mb.Wake();
+                    else if (!live) mb.Sleep();
+                }
+            }
+        }
+
+        internal void EnterScene()
+        {
+            Transform p = m_transform.m_parent;
+            bool inScene = p == null || p.m_gameObject.m_inScene;
+            if (!inScene) return;
+            foreach (var go in SelfAndDescendants()) go.m_inScene = true;
+            if (p == null) AddRoot(this);
+            RefreshTree();
+        }
+
+        internal static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
+        {
+            var go = new GameObject(src.name, false);
+            go.m_activeSelf = src.m_activeSelf;
+            go.m_placeholder = src.m_placeholder;
+            go.m_tag = src.m_tag;
+            go.layer = src.layer;
+            go.isStatic = src.isStatic;
+            map[src] = go;
+            map[src.m_transform] = go.m_transform;
+            go.m_transform.CopyLocal(src.m_transform);
+            foreach (var c in src.m_components)
+            {
+                if (c is Transform) continue;
+                var copy = (Component)c.Clone();
+                copy.ResetForClone(go);
+                go.m_components.Add(copy);
+                map[c] = copy;
+            }
+            foreach (var child in src.m_transform.m_children)
+            {
+                var cc = CloneTree(child.m_gameObject, map);
+                cc.m_transform.m_parent = go.m_transform;
+                go.m_transform.m_children.Add(cc.m_transform);
+            }
+            return go;
+        }
+
+        internal void DestroyTree()
+        {
+            if (m_destroyed) return;
+            var all = new List<GameObject>(SelfAndDescendants());
+            foreach (var go in all)
+                foreach (var c in go.ComponentsSnapshot())
+                    if (c is MonoBehaviour mb) mb.Sleep();
+            foreach (var go in all)
+            {
+                foreach (var c in go.ComponentsSnapshot())
+                {
+                    if (c is MonoBehaviour mb) mb.Die();
+                    c.m_destroyed = true;
+                }
+                go.m_destroyed = true;
+            }
+            Transform p = m_transform.m_parent;
+            if (p != null) p.m_children.Remove(m_transform);
+            m_transform.m_parent = null;
+            RemoveRoot(this);
+        }
+
+        internal void RemoveComponent(Component c)
+        {
+            if (c is MonoBehaviour mb) { mb.Sleep(); mb.Die(); }
+            c.m_destroyed = true;
+            m_components.Remove(c);
+        }
+
+        // ---- components
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(Type componentType)
+        {
+            if (componentType == typeof(Transform)) return m_transform;
+            foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                    if (t != null && !t.IsAbstract && GetComponentNoCreate(t) == null) AddComponent(t);
+            var c = (Component)Activator.CreateInstance(componentType, true);
+            c.m_gameObject = this;
+            m_components.Add(c);
+            if (c is MonoBehaviour mb && Live) mb.Wake();
+            return c;
+        }
+
+        internal Component GetComponentNoCreate(Type type)
+        {
+            foreach (var c in m_components)
+                if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
+            return null;
+        }
+
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+        public Component GetComponent(Type type)
+        {
+            var c = GetComponentNoCreate(type);
+            if (c == null && m_placeholder && !m_destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+                c = AddComponent(type);
+            return c;
+        }
+        public Component GetComponent(string type)
+        {
+            foreach (var c in m_components)
+                if (c.GetType().Name == type) return c;
+            return null;
+        }
+        public T[] GetComponents<T>()
+        {
+            var list = new List<T>();
+            foreach (var c in m_components) if (c is T t) list.Add(t);
+            return list.ToArray();
+        }
+        public void GetComponents<T>(List<T> results)
+        {
+            results.Clear();
+            results.AddRange(GetComponents<T>());
+        }
+        public Component[] GetComponents(Type type)
+        {
+            var list = new List<Component>();
+            foreach (var c in m_components) if (type.IsInstanceOfType(c)) list.Add(c);
+            return list.ToArray();
+        }
+
+        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
+        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            foreach (var go in SelfAndDescendants())
+            {
+                if (!includeInactive && !go.activeInHierarchy && go.m_inScene) continue;
+                var c = go.GetComponentNoCreate(type);
+                if (c != null) return c;
+            }
+            return m_placeholder ? GetComponent(type) : null;
+        }
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            var list = new List<T>();
+            foreach (var go in SelfAndDescendants())
+            {
+                if (!includeInactive && !go.activeInHierarchy && go.m_inScene) continue;
+                list.AddRange(go.GetComponents<T>());
+            }
+            return list.ToArray();
+        }
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
+        {
+            result.Clear();
+            result.AddRange(GetComponentsInChildren<T>(includeInactive));
+        }
+        public void GetComponentsInChildren<T>(List<T> result) { GetComponentsInChildren(false, result); }
+        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+        {
+            var list = new List<Component>();
+            foreach (var go in SelfAndDescendants())
+            {
+                if (!includeInactive && !go.activeInHierarchy && go.m_inScene) continue;
+                list.AddRange(go.GetComponents(type));
+            }
+            return list.ToArray();
+        }
+
+        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
+        public Component GetComponentInParent(Type type)
+        {
+            for (Transform t = m_transform; t != null; t = t.m_parent)
+            {
+                var c = t.m_gameObject.GetComponentNoCreate(type);
+                if (c != null) return c;
+            }
+            return m_placeholder ? GetComponent(type) : null;
+        }
+        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
+        public T[] GetComponentsInParent<T>(bool includeInactive)
+        {
+            var list = new List<T>();
+            for (Transform t = m_transform; t != null; t = t.m_parent)
+                list.AddRange(t.m_gameObject.GetComponents<T>());
+            return list.ToArray();
+        }
+
+        // ---- messages
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool received = false;
+            foreach (var c in ComponentsSnapshot())
+                if (c is MonoBehaviour mb && !mb.m_destroyed) received |= mb.CallMessage(methodName, value);
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
+        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
+        {
+            for (Transform t = m_transform; t != null; t = t.m_parent)
+                t.m_gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
+        }
+        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
+        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            foreach (var go in new List<GameObject>(SelfAndDescendants()))
+                if (go.activeInHierarchy) go.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
+        }
+
+        // ---- finding
+        public static GameObject Find(string name)
+        {
+            if (name.Contains("/"))
+            {
+                string path = name.TrimStart('/');
+                int slash = path.IndexOf('/');
+                string first = slash < 0 ? path : path.Substring(0, slash);
+                foreach (var root in s_roots)
+                {
+                    if (root.name != first || !root.m_activeSelf) continue;
+                    if (slash < 0) return root;
+                    Transform t = root.m_transform.FindNoCreate(path.Substring(slash + 1));
+                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                }
+                if (name.StartsWith("/")) return null;
+                foreach (var root in SceneRoots())
+                    foreach (var go in root.SelfAndDescendants())
+                    {
+                        if (!go.activeInHierarchy) continue;
+                        Transform t = go.m_transform.FindNoCreate(name);
+                        if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                    }
+                return null;
+            }
+            foreach (var root in SceneRoots())
+                foreach (var go in root.SelfAndDescendants())
+                    if (go.name == name && go.activeInHierarchy) return go;
+            return null;
+        }
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            var all = FindGameObjectsWithTag(tag);
+            return all.Length > 0 ? all[0] : null;
+        }
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            var list = new List<GameObject>();
+            foreach (var root in SceneRoots())
+                foreach (var go in root.SelfAndDescendants())
+                    if (go.m_tag == tag && go.activeInHierarchy) list.Add(go);
+            return list.ToArray();
+        }
+
+        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
+    }
+}

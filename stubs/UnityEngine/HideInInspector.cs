@@ -1,0 +1,6 @@
+// Stand-in for the Unity engine's HideInInspector.
+namespace UnityEngine
+{
+    [System.AttributeUsage(System.AttributeTargets.Field)]
+    public sealed class HideInInspectorAttribute : System.Attribute { }
+}

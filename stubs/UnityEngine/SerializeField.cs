@@ -1,0 +1,6 @@
+// Stand-in for the Unity engine's SerializeField.
+namespace UnityEngine
+{
+    [System.AttributeUsage(System.AttributeTargets.Field)]
+    public sealed class SerializeFieldAttribute : System.Attribute { }
+}
