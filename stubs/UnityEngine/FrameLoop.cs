@@ -1,6 +1,8 @@
 // The frame loop of the engine stand-in (Unity's player loop): the start and the tests drive the game
 // only through Step (one frame) and Run (frames for a span of game time).
+using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -15,6 +17,23 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
 
+        static readonly List<Task> s_pending = new List<Task>();
+
+        /// <summary>A request in flight (WWW, HTTP): the next Step waits for it (up to 30 s of real time), so
+        /// game time does not run ahead of the machine's I/O.</summary>
+        public static void AddPending(Task task) { lock (s_pending) s_pending.Add(task); }
+
+        static void WaitPending()
+        {
+            Task[] tasks;
+            lock (s_pending) { s_pending.RemoveAll(t => t.IsCompleted); tasks = s_pending.ToArray(); }
+            if (tasks.Length > 0)
+            {
+                try { Task.WaitAll(tasks, TimeSpan.FromSeconds(30)); }
+                catch (AggregateException) { }
+            }
+        }
+
         internal static void Register(MonoBehaviour mb) { s_behaviours.Add(mb); }
         internal static void Unregister(MonoBehaviour mb) { s_behaviours.Remove(mb); }
         internal static void ScheduleDestroy(Object obj, float delay) { s_destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay)); }
@@ -24,6 +43,7 @@ namespace UnityEngine
         /// LateUpdate, end-of-frame coroutines, then the destroys that are due.</summary>
         public static void Step()
         {
+            WaitPending();
             Time.Advance(FrameTime);
             var all = Behaviours();
             foreach (var mb in all)

@@ -1,0 +1,7 @@
+// Stand-in for the Unity engine's Camera: a plain class that keeps what is set on it; it draws and plays nothing
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+    }
+}

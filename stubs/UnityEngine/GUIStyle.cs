@@ -1,0 +1,7 @@
+// Stand-in for the Unity engine's GUIStyle: a plain class that keeps what is set on it
+namespace UnityEngine
+{
+    public class GUIStyle
+    {
+    }
+}

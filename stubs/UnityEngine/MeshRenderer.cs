@@ -1,0 +1,7 @@
+// Stand-in for the Unity engine's MeshRenderer: a plain class that keeps what is set on it; it draws and plays nothing
+namespace UnityEngine
+{
+    public class MeshRenderer : Renderer
+    {
+    }
+}
