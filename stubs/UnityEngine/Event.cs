@@ -1,8 +1,9 @@
-// Stand-in for the Unity engine's Event: the GUI event; there is no input event in the stand-in
+// Stand-in for the Unity engine's Event: the GUI event; the stand-in has none, so Event.current is null
 namespace UnityEngine
 {
     public sealed class Event
     {
         public static Event current { get { return null; } }
+        public KeyCode keyCode { get; set; }
     }
 }

@@ -40,7 +40,7 @@ namespace UnityEngine
         internal static List<MonoBehaviour> Behaviours() { return new List<MonoBehaviour>(s_behaviours); }
 
         /// <summary>One frame: Time advances; Start (once), FixedUpdate, Update, coroutines, Invoke timers,
-        /// LateUpdate, end-of-frame coroutines, then the destroys that are due.</summary>
+        /// LateUpdate, OnGUI, end-of-frame coroutines, then the destroys that are due.</summary>
         public static void Step()
         {
             WaitPending();
@@ -57,8 +57,10 @@ namespace UnityEngine
             foreach (var mb in all) if (!mb.m_destroyed) mb.StepCoroutines(false);
             foreach (var mb in all) if (!mb.m_destroyed) mb.StepInvokes();
             Call(all, "LateUpdate");
+            Call(all, "OnGUI");
             foreach (var mb in Behaviours()) if (!mb.m_destroyed) mb.StepCoroutines(true);
             DestroyDue();
+            Input.EndFrame();
             SceneManagement.SceneManager.LoadPending();
         }
 

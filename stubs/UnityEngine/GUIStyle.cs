@@ -3,5 +3,7 @@ namespace UnityEngine
 {
     public class GUIStyle
     {
+        public int fontSize { get; set; }
+        public GUIStyleState normal { get; set; } = new GUIStyleState();
     }
 }

@@ -1,7 +1,10 @@
-// Stand-in for the Unity engine's MeshFilter: a plain class that keeps what is set on it; it draws and plays nothing
+// Stand-in for the Unity engine's MeshFilter: a plain class that keeps what is set on it
 namespace UnityEngine
 {
     public class MeshFilter : Component
     {
+        Mesh m_mesh;
+        public Mesh mesh { get { return m_mesh ?? (m_mesh = new Mesh()); } set { m_mesh = value; } }
+        public Mesh sharedMesh { get { return m_mesh; } set { m_mesh = value; } }
     }
 }

@@ -1,0 +1,7 @@
+// Stand-in for the Unity engine's ParticleSystemRenderer: a plain class that keeps what is set on it; it draws nothing
+namespace UnityEngine
+{
+    public class ParticleSystemRenderer : Renderer
+    {
+    }
+}
