@@ -479,11 +479,11 @@ namespace BattleHost{
 
 		public void ResetRound()
 		{
-			// In PVP battles roles in the ReverSeTopology station range toggle IsRoundBig each
-			// round: true on odd rounds, false on even.
-			if (this.battleType == BattleType.BattleType_PVP) {
+			// In PVE battles the monsters toggle IsRoundBig each round: true on odd rounds, false on
+			// even; PveBattleController.CheckReleaseMonsterSkill reads it.
+			if (this.battleType == BattleType.BattleType_None) {
 				bool isOdd = (round % 2) == 1;
-				for (int i = (int)Stations.ReverSeTopologyLeft1; i <= (int)Stations.ReverSeTopologyRight1; i++) {
+				for (int i = (int)Stations.MonsterIndex0; i <= (int)Stations.MonsterIndex5; i++) {
 					Role r = Battle.me.roles[i];
 					if(r != null)
 					{

@@ -123,15 +123,6 @@ namespace BattleHost{
 		}
 	}
 	
-	interface IGetRole{
-		Role GetRole();
-	}
-	interface IGetAttacker {
-		Role GetAttacker();
-	}
-	interface IGetSkill{
-		Skill GetSkill();
-	}
 	class BattleEvent_Role : BattleEvent, IGetRole{
 		public Role role;
 		

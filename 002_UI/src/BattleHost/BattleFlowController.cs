@@ -56,11 +56,11 @@ namespace BattleHost
 		public virtual void	GenerateOurCamp()
 		{
 			if (!Singleton<Battle>.me.hasOurCamp){
-				// Our side accepts keys Station0 up to but not including Station7; null role
+				// Our side accepts keys PlayerIndex0 up to but not including PlayerAnimal1; null role
 				// entries are skipped.
 				foreach(KeyValuePair<int,RoleData> pair in inputData.roles)
 				{
-					if(pair.Value != null && (int)BattleInterface.Stations.Station0<=pair.Key && pair.Key<(int)BattleInterface.Stations.Station7)
+					if(pair.Value != null && (int)BattleInterface.Stations.PlayerIndex0<=pair.Key && pair.Key<(int)BattleInterface.Stations.PlayerAnimal1)
 					{
 						Singleton<Battle>.me.AddRole((BattleInterface.Stations)pair.Key, new Role(pair.Value,(BattleInterface.Stations)pair.Key));
 					}
@@ -75,11 +75,11 @@ namespace BattleHost
 		public virtual void	GenerateAnimyCamp()
 		{
 			if (!Singleton<Battle>.me.hasAnimyCamp){
-				// Enemy keys run from Station9 up to but not including Station16, which mirrors
+				// Enemy keys run from MonsterIndex0 up to but not including MonsterAnimal1, which mirrors
 				// the range used for our side.
 				foreach(KeyValuePair<int,RoleData> pair in inputData.roles)
 				{
-					if(pair.Value != null && (int)Stations.Station9<=pair.Key && pair.Key<(int)Stations.Station16)
+					if(pair.Value != null && (int)Stations.MonsterIndex0<=pair.Key && pair.Key<(int)Stations.MonsterAnimal1)
 					{
 						Singleton<Battle>.me.AddRole((BattleInterface.Stations)pair.Key, new Role(pair.Value,(BattleInterface.Stations)pair.Key));
 					}
@@ -90,7 +90,7 @@ namespace BattleHost
 		
 		public virtual void	DestroyOurCamp()
 		{
-			for (int i = (int)BattleInterface.Stations.Station0; i < (int)BattleInterface.Stations.Station7; ++i){
+			for (int i = (int)BattleInterface.Stations.PlayerIndex0; i < (int)BattleInterface.Stations.PlayerAnimal1; ++i){
 				Singleton<Battle>.me.RemoveRole((BattleInterface.Stations)i);
 			}
 			Singleton<Battle>.me.hasOurCampReady = false;
@@ -100,7 +100,7 @@ namespace BattleHost
 		
 		public virtual void	DestroyAnimyCamp()
 		{
-			for (int i = (int)Stations.Station9; i < (int)Stations.Station16; ++i){
+			for (int i = (int)Stations.MonsterIndex0; i < (int)Stations.MonsterAnimal1; ++i){
 				Singleton<Battle>.me.RemoveRole((Stations)i);
 			}
 			Singleton<Battle>.me.hasAnimyCampReady = false;
@@ -110,9 +110,9 @@ namespace BattleHost
 		
 		public virtual void	OurCampEnterBattle()
 		{
-			// Only Station0..Station5 enter battle. Station6 is placed but stays out of battle,
+			// Only PlayerIndex0..PlayerIndex5 enter battle. PlayerAnimal0 is placed but stays out of battle,
 			// unlike the passive loops, which reach further.
-			for (int i = (int)BattleInterface.Stations.Station0; i < (int)BattleInterface.Stations.Station6; ++i){
+			for (int i = (int)BattleInterface.Stations.PlayerIndex0; i < (int)BattleInterface.Stations.PlayerAnimal0; ++i){
 				Role role = Singleton<Battle>.me.roles[i];
 				if(role != null)
 				{
@@ -125,7 +125,7 @@ namespace BattleHost
 		
 		public virtual void	AnimyCampEnterBattle()
 		{
-			for (int i = (int)Stations.Station9; i < (int)Stations.Station15; ++i){
+			for (int i = (int)Stations.MonsterIndex0; i < (int)Stations.MonsterAnimal0; ++i){
 				Role role = Singleton<Battle>.me.roles[i];
 				if(role != null)
 				{
@@ -138,7 +138,7 @@ namespace BattleHost
 		
 		public virtual void	OurCampLeaveBattle()
 		{
-			for (int i = (int)BattleInterface.Stations.Station0; i < (int)BattleInterface.Stations.Station6; ++i){
+			for (int i = (int)BattleInterface.Stations.PlayerIndex0; i < (int)BattleInterface.Stations.PlayerAnimal0; ++i){
 				Role role = Singleton<Battle>.me.roles[i];
 				if(role != null)
 				{
@@ -152,7 +152,7 @@ namespace BattleHost
 		
 		public virtual void	AnimyCampLeaveBattle()
 		{
-			for (int i = (int)Stations.Station9; i < (int)Stations.Station15; ++i){
+			for (int i = (int)Stations.MonsterIndex0; i < (int)Stations.MonsterAnimal0; ++i){
 				Role role = Singleton<Battle>.me.roles[i];
 				if (role != null)
 				{
@@ -166,9 +166,9 @@ namespace BattleHost
 		
 		public virtual void	ReleaseOurCampsPassive()
 		{
-			// This loop runs up to Station9, so every placed role on our side, Station6 included,
+			// This loop runs up to MonsterIndex0, so every placed role on our side, PlayerAnimal0 included,
 			// gets its passive buffs.
-			for (int i = (int)Stations.Station0; i < (int)Stations.Station9; ++i){
+			for (int i = (int)Stations.PlayerIndex0; i < (int)Stations.MonsterIndex0; ++i){
 				Role role = Singleton<Battle>.me.roles[i];
 				if (role != null)
 				{
@@ -180,7 +180,7 @@ namespace BattleHost
 		
 		public virtual void	ReleasAnimyCampPassive()
 		{
-			for (int i = (int)Stations.Station9; i < (int)Stations.Station16; ++i){
+			for (int i = (int)Stations.MonsterIndex0; i < (int)Stations.MonsterAnimal1; ++i){
 				Role role = Singleton<Battle>.me.roles[i];
 				if (role != null)
 				{
@@ -367,7 +367,7 @@ namespace BattleHost
 		{
 			// Enemy stations 9 through 14 inclusive are scanned. Only the first role that can use
 			// its big skill is queued in each call.
-			for (int i = (int)BattleInterface.Stations.Station9; i <= (int)BattleInterface.Stations.Station14; ++i)
+			for (int i = (int)BattleInterface.Stations.MonsterIndex0; i <= (int)BattleInterface.Stations.MonsterIndex5; ++i)
 			{
 				Role role = Singleton<Battle>.me.roles[i];
 				if (role != null && role.CanUseBigSkill())
@@ -382,7 +382,7 @@ namespace BattleHost
 		
 		public bool AutoReleaseCardSkill()
 		{
-			for (int i = (int)BattleInterface.Stations.Station0; i <= (int)BattleInterface.Stations.Station5; ++i)
+			for (int i = (int)BattleInterface.Stations.PlayerIndex0; i <= (int)BattleInterface.Stations.PlayerIndex5; ++i)
 			{
 				Role role = Singleton<Battle>.me.roles[i];
 				if (role != null && role.CanUseBigSkill())

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Test;
 using UnityEngine;
 
 namespace BattleHost

@@ -98,7 +98,7 @@ namespace BattleHost
             }
             else
             {
-                Debuger.LogError("Buff{0} 中找不到对应Buff{1}", data.Id, data.ReleaseBuffId);
+                Debuger.LogError(string.Format("Buff{0} 中找不到对应Buff{1}", data.Id, data.ReleaseBuffId));
             }
         }
         public override void onEvent(BattleEvent evt)

@@ -61,15 +61,15 @@ namespace BattleHost
                     return new Buff_BossDaHuoQiu(data, caster, casterBuff);
                 case BuffStatusType.BossGangGui:
                     return new Buff_BossGangGui(data, caster, casterBuff);
-                case BuffStatusType.BossHuoYanJuLong:
+                case BuffStatusType.BossHuoYanLong:
                     return new Buff_BossHuoYanJuLong(data, caster, casterBuff);
                 case BuffStatusType.BossJinMu:
                     return new Buff_BossJinMu(data, caster, casterBuff);
                 case BuffStatusType.BossKuLouWang:
                     return new Buff_BossKuLouWang(data, caster, casterBuff);
-                case BuffStatusType.BossMoGu:
+                case BuffStatusType.BossSiWangZhiMao:
                     return new Buff_BossMoGu(data, caster, casterBuff);
-                case BuffStatusType.BossShuangTouQuan:
+                case BuffStatusType.BossShuangTouGou:
                     return new Buff_BossShuangTouQuan(data, caster, casterBuff);
                 case BuffStatusType.BossYuanZhengLong:
                     return new Buff_BossYuanZhengLong(data, caster, casterBuff);

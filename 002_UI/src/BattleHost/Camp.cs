@@ -4,20 +4,6 @@ using BattleInterface;
 
 namespace BattleHost
 {
-    public enum Column
-    {
-        LeftColumn = 0,
-        MiddleColumn = 1,
-        RightColumn = 2,
-
-    }
-
-    public enum Row
-    {
-        FrontRow = 0,
-        BackRow = 1,
-    }
-
     /// <summary>
     /// 阵容，包含一堆英雄，根据策略模式来返回一些英雄
     /// </summary>

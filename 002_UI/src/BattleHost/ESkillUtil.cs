@@ -1,6 +1,4 @@
-using ConfigData;
 using BattleInterface;
-using ENTITIES;
 
 
 namespace BattleHost

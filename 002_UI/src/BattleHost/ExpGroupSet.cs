@@ -21,7 +21,7 @@ namespace BattleHost
             string[] splitContent = content.Split('#');
             for (int i = 1; i < splitContent.Length; i++)
             {
-                BattleInterface.SkillExpGroupUseage index =  BattleInterface.SkillExpGroupUseage.Normal;
+                BattleInterface.SkillExpGroupUseage index =  BattleInterface.SkillExpGroupUseage.attack;
                 string subString = splitContent[i];
 
                 // Pieces come from splitting on '#', so none contains '#' and this branch never

@@ -12,7 +12,7 @@ namespace BattleHost
 		//Initial Pasive Buff
 		public override void	ReleasAnimyCampPassive()
 		{
-			for (int i = (int)Stations.Station9; i < (int)Stations.Station16; ++i){
+			for (int i = (int)Stations.MonsterIndex0; i < (int)Stations.MonsterAnimal1; ++i){
 				Role role = Singleton<Battle>.me.roles[i];
 				if (role != null)
 				{
@@ -58,7 +58,7 @@ namespace BattleHost
 			if (Singleton<Battle>.me.round >= 20) {
 				// At the round limit, our surviving roles on stations 0..5 are killed, so the
 				// battle counts as lost.
-				for (int i = 0; i < (int)BattleInterface.Stations.Station6; ++i) {
+				for (int i = 0; i < (int)BattleInterface.Stations.PlayerAnimal0; ++i) {
 					Role role = Singleton<Battle>.me.roles [i];
 					if (role != null && role.isAlive) {
 						role.Death ();

@@ -34,7 +34,7 @@ namespace BattleHost
 			{
 				flowController = new ExpedBattleController();
 			}
-			else if(battleType == BattleType.BattleType_Pve || battleType == BattleType.BattleType_Jiewel_Occupy)
+			else if(battleType == BattleType.BattleType_None || battleType == BattleType.BattleType_Jiewel_Occupy)
 			{
 				flowController = new PveCheckBattleController ();
 			}

@@ -12,7 +12,7 @@ namespace BattleHost
 		//Initial Pasive Buff
 		public override void	ReleasAnimyCampPassive()
 		{
-			for (int i = (int)Stations.Station9; i < (int)Stations.Station16; ++i){
+			for (int i = (int)Stations.MonsterIndex0; i < (int)Stations.MonsterAnimal1; ++i){
 				Role role = Singleton<Battle>.me.roles[i];
 				if (role != null)
 				{

@@ -14,8 +14,8 @@ namespace BattleHost
 		public long targetMp;
 		public int KOFStep = 10;
 		public int KOFRound = 0;
-		public int targetIndex = (int)Stations.RumonsterA;
-		public int selfIndex = (int)Stations.OurA;
+		public int targetIndex = (int)Stations.MonsterIndex0;
+		public int selfIndex = (int)Stations.PlayerIndex0;
         Role selfRole;
         Role targetRole;
 
@@ -27,14 +27,14 @@ namespace BattleHost
         public override BattleResult GetBattleResult()
         {
             BattleResult result = Battle.me.GetBattleResult();
-            // Reaching round 10 on the last pairing (OurC against RumonsterC) counts as a loss
+            // Reaching round 10 on the last pairing (PlayerIndex2 against MonsterIndex2) counts as a loss
             // even when both fighters are alive.
-            if (Battle.me.round >= 10 && selfIndex == (int)Stations.OurC && targetIndex == (int)Stations.RumonsterC)
+            if (Battle.me.round >= 10 && selfIndex == (int)Stations.PlayerIndex2 && targetIndex == (int)Stations.MonsterIndex2)
             {
                 result.winlose = false;
                 
             }
-            else if (selfIndex > (int)Stations.OurC)
+            else if (selfIndex > (int)Stations.PlayerIndex2)
             {
                 result.winlose = false;
             }
@@ -105,9 +105,9 @@ namespace BattleHost
 				return true;
 			}
 
-			// targetIndex reaches RumonsterD only after RumonsterC has been replaced, which means
+			// targetIndex reaches MonsterIndex3 only after MonsterIndex2 has been replaced, which means
 			// every enemy fighter has been used.
-			if( targetIndex == (int)Stations.RumonsterD )
+			if( targetIndex == (int)Stations.MonsterIndex3 )
 			{
 				return true;
 			}
@@ -115,19 +115,19 @@ namespace BattleHost
 			{
 				return true;
 			}
-			else if(selfIndex == (int)Stations.OurC && Battle.me.roles[selfIndex].isDeath == true && targetIndex == (int)Stations.RumonsterC && Battle.me.roles[targetIndex].isDeath == true)
+			else if(selfIndex == (int)Stations.PlayerIndex2 && Battle.me.roles[selfIndex].isDeath == true && targetIndex == (int)Stations.MonsterIndex2 && Battle.me.roles[targetIndex].isDeath == true)
             {
                 return true;
 			}
-			else if (selfIndex == (int)Stations.OurC && Battle.me.roles[selfIndex].isDeath == true && Battle.me.roles[targetIndex].isDeath == false)
+			else if (selfIndex == (int)Stations.PlayerIndex2 && Battle.me.roles[selfIndex].isDeath == true && Battle.me.roles[targetIndex].isDeath == false)
 			{
 				return true;
 			}
-			else if ( targetIndex == (int)Stations.RumonsterC && Battle.me.roles[targetIndex].isDeath == true && Battle.me.roles[selfIndex].isDeath == false) 
+			else if ( targetIndex == (int)Stations.MonsterIndex2 && Battle.me.roles[targetIndex].isDeath == true && Battle.me.roles[selfIndex].isDeath == false) 
 			{
 				return true;
 			}
-			else if (Battle.me.round >= 10 && selfIndex == (int)Stations.OurC && targetIndex == (int)Stations.RumonsterC)
+			else if (Battle.me.round >= 10 && selfIndex == (int)Stations.PlayerIndex2 && targetIndex == (int)Stations.MonsterIndex2)
 			{
 				return true;
 			}

@@ -5,7 +5,7 @@ using BattleInterface;
 namespace BattleHost
 {    
 	/// <summary>
-	/// Instanced battle. A Local host replays the recorded manual inputs and summon step; a Client
+	/// Instanced battle. A Server host replays the recorded manual inputs and summon step; a Client
 	/// host records them while playing.
 	/// </summary>
 	class LabourInsBattleController : PveBattleController
@@ -21,16 +21,16 @@ namespace BattleHost
 		}
 		override public void InitBattle(InputData inputData)
 		{
-			// callAnimalStep is only taken from input on a Local host; a Client host sets it from
+			// callAnimalStep is only taken from input on a Server host; a Client host sets it from
 			// the step at which our animal actually entered.
 			callAnimalStep = 0;
 			
-			if(BattleHostImpl.me.initData.hostType == HostType.Local)
+			if(BattleHostImpl.me.initData.hostType == HostType.Server)
 			{
 				manuals = inputData.manuals;
 				callAnimalStep = inputData.callAnimalStep;
 
-				// Replay forces the animal to enter on exactly the recorded step so the Local run
+				// Replay forces the animal to enter on exactly the recorded step so the Server run
 				// matches the Client run.
 				GodAnimalController.me.delegateCanAnimal0Enter = this.CanAnimal0Enter;
 			}

@@ -289,7 +289,7 @@ namespace BattleHost
         {
             // Runs only on odd rounds, when no player role is queued to shoot and no input is
             // pending.
-            if (Battle.me.battleType == BattleType.PVE && Battle.me.round % 2 == 1)
+            if (Battle.me.battleType == BattleType.BattleType_None && Battle.me.round % 2 == 1)
             {
                 HostDebuger.Log("BattleHost: CheckReleaseMonsterSkill:Battle.me.round=" + Battle.me.round);
 
@@ -301,7 +301,7 @@ namespace BattleHost
                         HostDebuger.Log("BattleHost: CheckReleaseMonsterSkill:Battle.me.inputQueue.Count=" + Battle.me.inputQueue.Count);
                         // At most one monster gets its big skill per check: the first eligible one
                         // in station order is given 1000 Mp and loses its IsRoundBig flag.
-                        for (int index = (int)Stations.RumonsterA; index <= (int)Stations.RumonsterF; index++)
+                        for (int index = (int)Stations.MonsterIndex0; index <= (int)Stations.MonsterIndex5; index++)
                         {
                             Role monster = Battle.me.roles[index];
                             if (monster != null
@@ -324,7 +324,7 @@ namespace BattleHost
         bool IsPlayerShot()
         {
             bool b = false;
-            for (int index = (int)Stations.OurA; index <= (int)Stations.OurF; index++)
+            for (int index = (int)Stations.PlayerIndex0; index <= (int)Stations.PlayerIndex5; index++)
             {
                 if (Battle.me.shotQueue.Contains(index))
                 {

@@ -106,8 +106,8 @@ namespace BattleHost {
 
             // Copies are taken so that battle changes to data never touch the caller's object.
             // originaldata keeps the starting values.
-            this.data = (RoleData)data.DeepCopy();
-			this.originaldata = (RoleData)data.DeepCopy();
+            this.data = (RoleData)Utils.DeepCopy(data);
+			this.originaldata = (RoleData)Utils.DeepCopy(data);
             this.expGroupSet = new ExpGroupSet(this, data.SkillScript[iChangeScript]);
 			// A new role is outside the battle until EnterBattle is called, so CanAttack and
 			// CanBeTarget fail before then.
@@ -672,7 +672,7 @@ namespace BattleHost {
 
             bool currentStatus = HasBuffOfType(buff.type);
             if(buff.type != BuffStatusType.None && lastStatus != currentStatus) {
-                new BattleEvent_RoleStateChanged(this, buff.caster, currentStatus ? RoleStatusChangeType.AddStatus : RoleStatusChangeType.DelStatus, buff.type).post();
+                new BattleEvent_RoleStateChanged(this, buff.caster, currentStatus ? RoleStatusChangeType.Add : RoleStatusChangeType.Remove, buff.type).post();
             }
 
             OutBuffChanged outBuffChanged = new OutBuffChanged();
@@ -709,7 +709,7 @@ namespace BattleHost {
             this.buffs[index] = null;
             bool currentStatus = this.HasBuffOfType(buff.type);
             if (buff.type != BuffStatusType.None && lastStatus != currentStatus) {
-                new BattleEvent_RoleStateChanged(this, buff.caster, currentStatus ? RoleStatusChangeType.AddStatus : RoleStatusChangeType.DelStatus, buff.type).post();
+                new BattleEvent_RoleStateChanged(this, buff.caster, currentStatus ? RoleStatusChangeType.Add : RoleStatusChangeType.Remove, buff.type).post();
             }
 
             // Percentage changes recorded on the buff for properties 1–16 are reapplied with the
