@@ -1,6 +1,4 @@
-using Utils;
 using System.Xml.Serialization;
-using StorySystem;
 using UnityEngine;
 
 /// <summary> /// tween类型 /// </summary>
