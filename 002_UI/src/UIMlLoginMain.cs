@@ -9,7 +9,7 @@ using BattleClient;
 using Client;
 using Net.Data;
 using LitJson;
-using AppsFlyerSDK;
+using U8SDK;
 
 public class UIMlLoginMain : UI.PanelBase
 {

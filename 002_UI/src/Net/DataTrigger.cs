@@ -7,7 +7,7 @@ using UI;
 using UnityEngine;
 using U8SDK;
 using App;
-using AppsFlyerSDK;
+using U8SDK;
 using DataMgr;
 using SLG;
 

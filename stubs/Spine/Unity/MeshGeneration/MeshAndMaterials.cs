@@ -1,0 +1,8 @@
+// Stand-in for the Spine Unity runtime's MeshAndMaterials, named by the project's mesh generator interfaces; no
+// meshes are made here.
+namespace Spine.Unity.MeshGeneration
+{
+    public class MeshAndMaterials
+    {
+    }
+}
