@@ -1,0 +1,226 @@
+// Stand-in for the game server's card handlers: stars, levels, skills, steps, talents, line-ups and
+// recruiting, each applied to the card and sent back as the card.
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public static partial class Routes
+    {
+        /// <summary>The card named by the form's field, or an error reply when the player does not hold it.</summary>
+        static JObject CardOf(Ctx c, string field = "id")
+        {
+            JObject card = c.Card(c.Int(field));
+            if (card == null) c.Error(1, "no such card");
+            return card;
+        }
+
+        /// <summary>Adds n to an int field of the card and sends the card.</summary>
+        static Action<Ctx> CardStep(string field, string countField = null)
+        {
+            return c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                card[field] = (int)card[field] + (countField == null ? 1 : Math.Max(1, c.Int(countField, 1)));
+                c.CardChanged(card);
+            };
+        }
+
+        static void Inc(JToken array, int index, int n)
+        {
+            JArray a = (JArray)array;
+            while (a.Count <= index) a.Add(0);
+            a[index] = (int)a[index] + n;
+        }
+
+        static JObject ParseEmbattle(Ctx c)
+        {
+            JObject e = Seed.Embattle();
+            Fill((JArray)e["Heros"], c.Ints("heros"));
+            Fill((JArray)e["Animals"], c.Ints("animals"));
+            Fill((JArray)e["Helps"], c.Ints("helps"));
+            e["BattleAnimal"] = c.Int("ba");
+            return e;
+        }
+
+        static void Fill(JArray a, int[] v)
+        {
+            for (int i = 0; i < v.Length; i++)
+            {
+                if (i < a.Count) a[i] = v[i];
+                else a.Add(v[i]);
+            }
+        }
+
+        /// <summary>A line-up kept under owner[field] and sent back under its message id.</summary>
+        static Action<Ctx> Embattle(Func<Ctx, JToken> owner, string field, Ack id)
+        {
+            return c =>
+            {
+                JObject e = ParseEmbattle(c);
+                owner(c)[field] = e;
+                c.Send(id, new JObject { ["Embattle"] = e, ["Fp"] = 0 });
+            };
+        }
+
+        static void RegisterCards(Dictionary<string, Action<Ctx>> r)
+        {
+            r["card/upstar"] = c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                card["Star"] = (int)card["Star"] + 1;
+                card["UpStarTime"] = Ctx.Now;
+                c.Send(Ack.ACK_CARD_STAR, new JObject { ["Id"] = card["Id"], ["Value"] = card["Star"] });
+                c.CardChanged(card);
+            };
+            r["card/upanimalstar"] = r["card/upstar"];
+            r["card/uplevel"] = c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                LevelUp(c, card, 1);
+            };
+            r["card/upskill"] = c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                Inc(card[c.Int("pass") == 1 ? "PassSkills" : "Skills"], c.Int("type"), Math.Max(1, c.Int("times", 1)));
+                c.CardChanged(card);
+            };
+            r["card/onekeyupskill"] = c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                JArray skills = (JArray)card["Skills"];
+                for (int i = 0; i < skills.Count; i++)
+                    if ((int)skills[i] != 0) skills[i] = (int)skills[i] + 1;
+                c.CardChanged(card);
+            };
+            r["card/upstep"] = CardStep("Step");
+            r["card/upquality"] = c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                card["Quality"] = (int)card["Quality"] + 1;
+                c.Send(Ack.ACK_CARD_QUALITY, new JObject { ["Id"] = card["Id"], ["Value"] = card["Quality"], ["Value2"] = 0 });
+                c.CardChanged(card);
+            };
+            r["card/enhance"] = c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                Inc(card["StepEnhanceLevel"], Math.Max(0, c.Int("step") - 1), Math.Max(1, c.Int("times", 1)));
+                c.CardChanged(card);
+            };
+            r["card/enchant"] = c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                Inc(card["StepEnchantLevel"], Math.Max(0, c.Int("step") - 1), 1);
+                c.CardChanged(card);
+            };
+            r["card/talentup"] = c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                Inc(card["Talent"], c.Int("index"), 1);
+                c.Send(Ack.ACK_TALENT_UP, new JObject { ["Value"] = card["Talent"][c.Int("index")], ["Changed"] = 1 });
+                c.CardChanged(card);
+            };
+            r["card/uppeakskill"] = c =>
+            {
+                JObject levels = (JObject)c.P["Peak"]["SkillLevels"];
+                string k = c.Int("type").ToString();
+                levels[k] = (levels[k] == null ? 0 : (int)levels[k]) + 1;
+                c.Send(Ack.ACK_PEAK_SKILL_LEVEL, new JObject { ["SkillLevels"] = levels });
+            };
+            r["card/rollpursuit"] = c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                c.Send(Ack.ACK_PURSUIT_SKILLS, new JObject { ["Id"] = card["Id"], ["Values"] = card["PursuitSkills"] });
+            };
+            r["card/foster"] = c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                JArray temp = (JArray)((JArray)card["Foster"]["Value"]).DeepClone();
+                for (int i = 0; i < temp.Count; i++) temp[i] = (int)temp[i] + Math.Max(1, c.Int("times", 1));
+                card["Foster"]["TempValue"] = temp;
+                c.Send(Ack.ACK_CARD_FOSTER, new JObject { ["Id"] = card["Id"], ["Values"] = temp });
+            };
+            r["card/fosterapply"] = c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                card["Foster"]["Value"] = card["Foster"]["TempValue"].DeepClone();
+                c.CardChanged(card);
+            };
+            r["card/herobreak"] = c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                card["Foster"]["BreakStep"] = (uint)card["Foster"]["BreakStep"] + 1;
+                c.CardChanged(card);
+            };
+            r["card/break"] = c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                card["ExpStar"] = (int)card["ExpStar"] + Math.Max(1, c.Int("times", 1));
+                c.Send(Ack.ACK_CARD_ANIMALSTAR, new JObject { ["Exp"] = card["ExpStar"], ["BTime"] = Ctx.Now });
+                c.CardChanged(card);
+            };
+            r["card/training"] = c =>
+            {
+                JObject card = c.Card(c.Int("startid"));
+                if (card != null) LevelUp(c, card, 1);
+            };
+            // Recruiting: card/buy takes the card its fragments make; a roll gives the first cards of
+            // the card table the player does not hold yet (type 1 for heroes).
+            r["card/buy"] = c => c.NewCard(c.Int("id"));
+            r["card/guideroll"] = c => c.NewCard(c.Int("id"));
+            r["card/roll"] = c =>
+            {
+                int times = Math.Max(1, c.Int("times", 1));
+                foreach (Dictionary<string, string> row in c.T.Rows("Card"))
+                {
+                    if (times == 0) break;
+                    int id;
+                    if (!int.TryParse(Get(row, "Id"), out id) || Get(row, "Type") != "1" || c.Card(id) != null) continue;
+                    c.NewCard(id);
+                    times--;
+                }
+                JObject d = (JObject)c.P["DailyTimes"];
+                d["RollCard"] = (int)d["RollCard"] + 1;
+            };
+            r["card/getsoulbox"] = c => c.Send(Ack.ACK_SOULBOX, new JObject { ["SoulBox"] = new JObject() });
+            r["card/embattle"] = Embattle(c => c.P, "Embattle", Ack.ACK_EMBATTLE);
+            r["arena/embattle"] = Embattle(c => c.P["Arena"], "DefenseEmbattle", Ack.ACK_EMBATTLE);
+            r["cross/embattle"] = Embattle(c => c.P["CrossArena"], "DefenseEmbattle", Ack.ACK_CROSS_EMBATTLE);
+            r["minecave/embattle"] = Embattle(c => c.P["playMine"], "DefenseEmbattle", Ack.ACK_MINE_EMBATTLE);
+            r["expd/embattle"] = Embattle(c => c.P["Expd"], "Embattle", Ack.ACK_EXPD_EMBATTLE);
+        }
+
+        static string Get(Dictionary<string, string> row, string k)
+        {
+            string v;
+            return row.TryGetValue(k, out v) ? v : null;
+        }
+
+        /// <summary>Raises a card by levels and sends ACK_LEVEL_AND_EXP and the card.</summary>
+        public static void LevelUp(Ctx c, JObject card, int levels)
+        {
+            card["Level"] = (int)card["Level"] + levels;
+            card["Exp"] = 0;
+            c.Send(Ack.ACK_LEVEL_AND_EXP, new JObject
+            {
+                ["CardId"] = card["Id"], ["Exp"] = 0, ["AddExp"] = 0, ["Level"] = card["Level"], ["LevelChange"] = levels, ["Changed"] = 0
+            });
+            c.CardChanged(card);
+        }
+    }
+}

@@ -1,0 +1,204 @@
+// Stand-in for the game server's bag handlers: using, selling, exchanging and making items, and the
+// equipment and artifacts in the bag.
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public static partial class Routes
+    {
+        static void RegisterItems(Dictionary<string, Action<Ctx>> r)
+        {
+            // Using an item takes it from the bag; one used on a card (cardid) raises the card a level.
+            r["item/use"] = c =>
+            {
+                int count = Math.Max(1, c.Int("count", 1));
+                c.Item(c.Int("id"), -count);
+                JObject card = c.Card(c.Int("cardid"));
+                if (card != null) LevelUp(c, card, count);
+            };
+            r["item/sell"] = c =>
+            {
+                int id = c.Int("id"), count = Math.Min(Math.Max(1, c.Int("count", 1)), c.ItemCount(id));
+                c.Item(id, -count);
+                c.Coin((long)c.T.Int("Item", id, "SellCoin", 0) * count);
+            };
+            // Sells every sundry (item type 3) in the bag.
+            r["item/groceries"] = c =>
+            {
+                long coin = 0;
+                foreach (KeyValuePair<int, int> kv in Map(c.P["Bag"]["Item"]))
+                    if (c.T.Int("Item", kv.Key, "ItemType", 0) == 3)
+                    {
+                        coin += (long)c.T.Int("Item", kv.Key, "SellCoin", 0) * kv.Value;
+                        c.Item(kv.Key, -kv.Value);
+                    }
+                c.Coin(coin);
+            };
+            // Exchanges by type: 1 coin, 2 vigour, 3 skill points.
+            r["item/exchange"] = c =>
+            {
+                JObject times = (JObject)c.P["DailyTimes"];
+                switch (c.Int("type"))
+                {
+                    case 1:
+                        times["Diamond2Coin"] = (int)times["Diamond2Coin"] + 1;
+                        c.Coin(10000);
+                        c.Send(Ack.ACK_DIAMOND_COIN, new JObject { ["Id"] = times["Diamond2Coin"], ["Value"] = 0, ["Changed"] = 0 });
+                        break;
+                    case 2:
+                        JObject v = (JObject)c.P["Vigour"];
+                        v["BuyTimes"] = (int)v["BuyTimes"] + 1;
+                        AddVigour(c, (int)v["MaxValue"]);
+                        break;
+                    case 3:
+                        JObject s = (JObject)c.P["SkillPoint"];
+                        s["BuyTimes"] = (int)s["BuyTimes"] + 1;
+                        s["Value"] = (int)s["Value"] + 10;
+                        c.Send(Ack.ACK_SKILLPOINT, new JObject { ["SkillPoint"] = s });
+                        break;
+                }
+            };
+            // A gift code gives nothing: no codes are issued here.
+            r["item/cdkey"] = c => c.Error(1, "unknown code");
+            r["item/synthesis"] = c => c.Item(c.Int("id"), Math.Max(1, c.Int("count", 1)));
+            r["item/itemchoose"] = c =>
+            {
+                int count = Math.Max(1, c.Int("usecount", 1));
+                c.Item(c.Int("itemid"), -count);
+                c.Give(new Dictionary<int, int> { [c.Int("chooseid")] = count });
+            };
+
+            r["equip/sell"] = c =>
+            {
+                long[] ids = c.Longs("id");
+                long coin = 0;
+                foreach (long id in ids)
+                {
+                    JObject e = c.Equip(id);
+                    if (e != null) coin += c.T.Int("Item", (int)e["EquipId"], "SellCoin", 0);
+                }
+                c.DelEquips(ids);
+                c.Coin(coin);
+            };
+            // equip/on: equipid on card cardid at slot addr (equipid 0 takes the slot's equip off).
+            r["equip/on"] = c =>
+            {
+                JObject card = CardOf(c, "cardid");
+                if (card == null) return;
+                int addr = c.Int("addr");
+                JArray slots = (JArray)card["Equips"];
+                while (slots.Count <= addr) slots.Add(0);
+                long old = (long)slots[addr];
+                long id = c.Long("equipid");
+                JObject oldEquip = old == 0 ? null : c.Equip(old);
+                if (oldEquip != null)
+                {
+                    oldEquip["CardId"] = 0;
+                    c.Send(Ack.ACK_UNLOAD_EQUIP, new JObject { ["CardId"] = card["Id"], ["Addr"] = addr, ["EquipId"] = old });
+                }
+                JObject e = id == 0 ? null : c.Equip(id);
+                slots[addr] = e == null ? 0 : id;
+                if (e != null)
+                {
+                    e["CardId"] = card["Id"];
+                    c.Send(Ack.ACK_ON_EQUIP, new JObject { ["CardId"] = card["Id"], ["Addr"] = addr, ["EquipId"] = id });
+                }
+                c.CardChanged(card);
+            };
+            r["equip/agg"] = c => EquipStep(c, "Level", Math.Max(1, c.Int("type", 1)));
+            r["equip/refine"] = c => EquipStep(c, "RefineLevel", 1);
+            r["equip/upstar"] = c =>
+            {
+                JObject e = c.Equip(c.Long("id"));
+                if (e == null)
+                {
+                    c.Error(1, "no such equip");
+                    return;
+                }
+                e["Star"] = (int)e["Star"] + 1;
+                c.Send(Ack.ACK_EQUIP_UPSTAR, new JObject { ["Success"] = true, ["Equip"] = e });
+            };
+            // Strengthens every equip the card wears by one level.
+            r["equip/onekeyagg"] = c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                foreach (JToken slot in (JArray)card["Equips"])
+                {
+                    JObject e = (long)slot == 0 ? null : c.Equip((long)slot);
+                    if (e == null) continue;
+                    e["Level"] = (int)e["Level"] + 1;
+                    c.EquipChanged(e);
+                }
+            };
+            // Merging makes the equip (or artifact) named by id.
+            r["equip/merge"] = c => c.NewEquip(c.Int("id"));
+            r["equip/disenchant"] = c =>
+            {
+                JObject e = c.Equip(c.Long("id"));
+                if (e == null)
+                {
+                    c.Error(1, "no such equip");
+                    return;
+                }
+                c.DelEquips(new[] { c.Long("id") });
+                c.Coin(c.T.Int("Item", (int)e["EquipId"], "SellCoin", 0));
+            };
+
+            r["artifact/compose"] = c => NewArtifact(c, c.Int("id"));
+            r["artifact/exchange"] = c => NewArtifact(c, c.Int("itemIndex"));
+            r["artifact/upstar"] = c =>
+            {
+                JObject a = c.P["Bag"]["Artifact"][c.Long("artifactId").ToString()] as JObject;
+                if (a == null)
+                {
+                    c.Error(1, "no such artifact");
+                    return;
+                }
+                a["Star"] = (int)a["Star"] + 1;
+                c.Send(Ack.ACK_ARTIFACT_UPSTAR, new JObject
+                {
+                    ["ArtifactId"] = a["Id"], ["CardId"] = a["CardId"], ["UpStar"] = a["Star"], ["Skill1"] = a["Skill1"], ["Skill2"] = a["Skill2"]
+                });
+            };
+            // actionType 1 puts the artifact on the card, anything else takes it off.
+            r["artifact/fitoutin"] = c =>
+            {
+                JObject a = c.P["Bag"]["Artifact"][c.Long("artifactId").ToString()] as JObject;
+                if (a == null)
+                {
+                    c.Error(1, "no such artifact");
+                    return;
+                }
+                a["CardId"] = c.Int("actionType") == 1 ? c.Int("cardId") : 0;
+                c.Send(Ack.ACK_ARTIFACT, new JObject { ["Artifact"] = a });
+            };
+        }
+
+        static void EquipStep(Ctx c, string field, int n)
+        {
+            JObject e = c.Equip(c.Long("id"));
+            if (e == null)
+            {
+                c.Error(1, "no such equip");
+                return;
+            }
+            e[field] = (int)e[field] + n;
+            c.EquipChanged(e);
+        }
+
+        static void NewArtifact(Ctx c, int artifactId)
+        {
+            int id = c.A.NextId++;
+            JObject a = new JObject
+            {
+                ["Id"] = id, ["ArtifactId"] = artifactId, ["ArtifactType"] = 0, ["Quality"] = 1, ["Level"] = 1, ["Star"] = 0, ["CardId"] = 0,
+                ["Exp"] = 0, ["Items"] = new JObject(), ["Skills"] = new JArray(), ["Skill1"] = 0, ["Skill2"] = 0
+            };
+            c.P["Bag"]["Artifact"][id.ToString()] = a;
+            c.Send(Ack.ACK_ARTIFACT, new JObject { ["Artifact"] = a });
+        }
+    }
+}

@@ -1,0 +1,202 @@
+// Stand-in for the game server's new-player data: a player in the shape the client reads at login
+// (Net.Data.Player, every section present), and new cards built from the client's own tables.
+using System;
+using System.IO;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public static class Seed
+    {
+        static JArray Zeros(int n)
+        {
+            JArray a = new JArray();
+            for (int i = 0; i < n; i++) a.Add(0);
+            return a;
+        }
+
+        /// <summary>A bit set as the client decodes it: Int64 bit count, then the 64-bit words, base64.</summary>
+        public static string BitSet(int bits)
+        {
+            MemoryStream ms = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(ms);
+            w.Write((long)bits);
+            for (int i = 0; i < (bits + 63) / 64; i++) w.Write(0L);
+            return System.Convert.ToBase64String(ms.ToArray());
+        }
+
+        public static JObject Embattle()
+        {
+            return new JObject { ["Heros"] = Zeros(6), ["Animals"] = Zeros(5), ["BattleAnimal"] = 0, ["Helps"] = Zeros(10) };
+        }
+
+        public static JObject Shop()
+        {
+            return new JObject { ["Items"] = new JArray(), ["LastRefTime"] = Ctx.Now, ["RefNum"] = 0, ["PagerRefNum"] = 0 };
+        }
+
+        static JObject TopData(long pid, string nick)
+        {
+            return new JObject { ["Pid"] = pid, ["Nick"] = nick, ["Level"] = 1, ["Position"] = 0 };
+        }
+
+        static JObject Reward() { return new JObject { ["Count"] = 0, ["Bit"] = 0 }; }
+
+        public static JObject NewPlayer(Tables t, string uid, string nick, long pid, int sex)
+        {
+            long now = Ctx.Now;
+            int level = 1;
+            int vigour = t.Int("Level", level, "Vigour_Max", 100);
+            JObject p = new JObject
+            {
+                ["Uid"] = uid,
+                ["Sid"] = "",
+                ["Version"] = "1",
+                ["PushId"] = "",
+                ["User"] = new JObject
+                {
+                    ["Uid"] = uid, ["Pid"] = pid, ["Sex"] = sex, ["Nick"] = nick, ["HeadPort"] = 1000, ["Frame"] = 0,
+                    ["CreateTime"] = now, ["NickLastChangeTime"] = 0
+                },
+                ["Vigour"] = new JObject { ["Value"] = vigour, ["MaxValue"] = vigour, ["LastReTime"] = now, ["BuyTimes"] = 0 },
+                ["SkillPoint"] = new JObject { ["Value"] = 10, ["LastReTime"] = now, ["BuyTimes"] = 0 },
+                ["Coin"] = 0L, ["GemCoin"] = 0, ["GemToken"] = 0, ["GloryCoin"] = 0, ["Diamond"] = 0, ["SoulCoin"] = 0,
+                ["EnchantCoin"] = 0, ["HistoryFp"] = 0, ["Vip"] = 0, ["VipExp"] = 0, ["VipGMExp"] = 0,
+                ["TeamExp"] = 0, ["TeamLevel"] = level, ["TeamPreLevel"] = level,
+                ["Friends"] = new JObject(),
+                ["Instance"] = new JObject
+                {
+                    ["Instances"] = new JObject(), ["Chapter"] = new JArray(1, 0), ["HighChapter"] = new JArray(1, 0),
+                    ["DailyInstanceTimes"] = new JObject(), ["HighInstanceResetTimes"] = new JObject(), ["StarPrize"] = new JObject()
+                },
+                ["Quest"] = new JObject { ["Quests"] = new JObject(), ["DailyQuests"] = new JObject(), ["FinishedQuests"] = new JArray() },
+                ["Bag"] = new JObject { ["Item"] = new JObject(), ["Equip"] = new JObject(), ["Artifact"] = new JObject(), ["Gem"] = new JObject() },
+                ["LastLoginTime"] = now,
+                ["Cards"] = new JObject(),
+                ["DailyTimes"] = new JObject
+                {
+                    ["Diamond2Coin"] = 0, ["RollCard"] = 0, ["DiamondRollCard"] = 0, ["WorldChat"] = 0, ["EnchantRoll"] = 0,
+                    ["ArtifactRoll"] = 0, ["LabourJoinTimes"] = 0, ["LuckDraw"] = 0, ["RollPursuitSkillsTimes"] = 0, ["UpStarTime"] = 0
+                },
+                ["DailyCDS"] = new JObject { ["RollCardCD"] = 0, ["RollCardByDiamondCD"] = 0, ["WorldChatCD"] = 0, ["VIPShopTriggerCD"] = 0 },
+                ["Embattle"] = Embattle(),
+                ["Shop"] = Shop(), ["SoulShop"] = Shop(), ["VIPShop"] = Shop(),
+                ["ServerTime"] = now,
+                ["Love"] = new JObject
+                {
+                    ["Glamour"] = 0, ["Power"] = 0, ["Notes"] = new JObject(), ["LastRefTime"] = now, ["DayRefTimes"] = 0,
+                    ["CoffeeHouse"] = new JObject { ["LastSettleTime"] = 0, ["Cards"] = new JArray() },
+                    ["GoldHouse"] = new JObject { ["LastSettleTime"] = 0, ["Cards"] = new JArray() },
+                    ["GemHouse"] = new JObject { ["LastSettleTime"] = 0, ["Cards"] = new JArray() },
+                    ["RollTimes"] = 0, ["Tasks"] = new JObject()
+                },
+                ["Labour"] = new JObject
+                {
+                    ["Id"] = 0, ["Name"] = "", ["Log"] = new JArray(), ["Claim"] = "", ["Members"] = new JObject(), ["Applyers"] = new JObject(),
+                    ["Coin"] = 0, ["Exp"] = 0, ["Level"] = 0, ["Shop"] = Shop(), ["Skills"] = new JObject(), ["SkillsExp"] = new JObject(),
+                    ["Treasure"] = new JObject { ["PosX"] = 0, ["PosY"] = 0, ["Progress"] = 0, ["Quality"] = 0 },
+                    ["Instance"] = new JObject { ["DailyLootsDist"] = false, ["ChapterClear"] = new JObject(), ["BossesHp"] = new JObject() },
+                    ["InstanceData"] = new JObject
+                    {
+                        ["DailyTimes"] = new JObject(), ["LootsOrder"] = new JObject(), ["Damage"] = new JObject(),
+                        ["Reward"] = new JObject(), ["LastRefTime"] = new JObject()
+                    },
+                    ["TreasureDigLog"] = new JArray(), ["CurrentChapter"] = 0, ["MyExp"] = 0
+                },
+                ["Mail"] = new JObject { ["Mails"] = new JObject() },
+                ["Expd"] = new JObject
+                {
+                    ["Progress"] = 0, ["CardsInfo"] = new JObject(), ["EnemyCards"] = new JArray(), ["EnemyCardsInfo"] = new JArray(),
+                    ["Embattle"] = Embattle(), ["HardMode"] = false, ["Sign"] = 0, ["WinCount"] = 0
+                },
+                ["Arena"] = new JObject
+                {
+                    ["AddValue"] = 0, ["DefenseEmbattle"] = Embattle(), ["DailyTimes"] = 0, ["BuyTimes"] = 0, ["FailCD"] = 0, ["Value"] = 0,
+                    ["TopData"] = TopData(pid, nick), ["Shop"] = Shop(), ["Reward"] = new JObject { ["CoinCount"] = 0, ["DiamondCount"] = 0, ["Bit"] = 0 }
+                },
+                ["CrossArena"] = new JObject
+                {
+                    ["AddValue"] = 0, ["DefenseEmbattle"] = Embattle(), ["DailyTimes"] = 0, ["BuyTimes"] = 0, ["FailCD"] = 0, ["Value"] = 0,
+                    ["TopData"] = TopData(pid, nick), ["Shop"] = Shop(), ["Reward"] = new JObject { ["CoinCount"] = 0, ["DiamondCount"] = 0, ["Bit"] = 0 },
+                    ["RefreshTimes"] = 0, ["HistoryTop"] = 0
+                },
+                ["GloryShop"] = Shop(), ["ExpdShop"] = Shop(), ["ExpdScore"] = 0,
+                ["Privilege"] = new JObject { ["MonthCard"] = new JObject() },
+                ["Guide"] = new JObject { ["Sequeue"] = 0, ["Separate"] = 0, ["OpenFunc"] = 0, ["ClickFunc"] = 0 },
+                ["Event"] = new JObject
+                {
+                    ["EventIds"] = new JObject(), ["SevenLogin"] = 1, ["MonthCheckIn"] = 0,
+                    ["OnlineReward"] = new JObject { ["BeginTime"] = now, ["OnlineTime"] = 0, ["Step"] = 0, ["Bit"] = 0, ["Position"] = 0 },
+                    ["Roulette"] = new JObject { ["Index"] = 0 }, ["GrowthFund"] = 0, ["VipGift"] = 0, ["Carnivals"] = new JObject(),
+                    ["UseCoin"] = Reward(), ["AllCharge"] = Reward(), ["UseDiam"] = Reward(), ["DiamRoll"] = Reward(), ["CnfUseCoin"] = Reward(),
+                    ["CnfUseDiamond"] = Reward(), ["CnfRecharge"] = Reward(), ["CnfFight"] = Reward(), ["CnfFightUp"] = Reward(),
+                    ["CnfTotalLogin"] = Reward(), ["DailyLogin"] = 1, ["DailyLoginRewardBit"] = 0, ["CnfDiamondRoll"] = Reward(), ["CnfFineSister"] = 0,
+                    ["DailyReward"] = new JObject { ["Count"] = 0, ["Num"] = 0, ["Bit"] = 0, ["RetTime"] = 0 },
+                    ["CnfDailyRecharge"] = new JObject { ["Count"] = 0, ["Num"] = 0, ["Bit"] = 0, ["RetTime"] = 0 },
+                    ["LimitItemCount"] = new JObject(), ["LimitItemDay"] = 0, ["FPRewards"] = new JObject(), ["LimitItemVIPCount"] = new JObject(),
+                    ["CnfExchange"] = new JObject(), ["BestCheckIn"] = new JObject(),
+                    ["TotalCheckIn"] = new JObject { ["TotalCount"] = 0, ["DrawCount"] = 0, ["TotalId"] = 0 }, ["SingleReward"] = new JObject()
+                },
+                ["Other"] = new JObject { ["LoginDays"] = 1, ["LastLogoutTime"] = 0 },
+                ["OneTime"] = new JObject(),
+                ["Product"] = new JObject(),
+                ["Battle"] = new JObject { ["ComboLog"] = BitSet(512) },
+                ["Kof"] = new JObject { ["BuyTimes"] = 0, ["TodayTimes"] = 0, ["VipTimes"] = 0, ["Ready"] = false, ["ReadyCards"] = Zeros(3) },
+                ["Achievements"] = new JObject { ["Frames"] = new JObject(), ["UsedFrames"] = BitSet(512) },
+                ["Seaway"] = new JObject
+                {
+                    ["Coin"] = 0, ["Shop"] = Shop(), ["GuardInfo"] = new JObject { ["PID"] = pid, ["Nick"] = nick, ["TeamLevel"] = level }
+                },
+                ["playMine"] = new JObject
+                {
+                    ["Pid"] = pid, ["MineLevel"] = 1, ["MineExp"] = 0, ["AttackEmbattle"] = Embattle(), ["DefenseEmbattle"] = Embattle(),
+                    ["MineStartTime"] = DateTime.UtcNow, ["GPStartTime"] = DateTime.UtcNow, ["GPEndTime"] = DateTime.UtcNow
+                },
+                ["Ext"] = new JObject
+                {
+                    ["ExtTimes"] = new JObject(), ["LabourTreasure"] = false, ["LabourChapter"] = 0, ["WorldBossOpenTime"] = 0,
+                    ["WorldBossCloseTime"] = 0, ["SeawayArrived"] = false,
+                    ["Consts"] = new JObject { ["MaxPeakLevel"] = t.Rows("PeakLevel").Count, ["MaxTeamLevel"] = Math.Max(1, t.Rows("Level").Count) }
+                },
+                ["OpenTime"] = (int)now,
+                ["Tower"] = new JObject
+                {
+                    ["CardsInfo"] = new JObject(), ["EnemyCardsInfo"] = new JArray(), ["EnemyCards"] = new JArray(), ["Embattle"] = Embattle(),
+                    ["Buff"] = new JObject(), ["CommonProp"] = new JArray(), ["SpecifyProp"] = new JObject(), ["OnlyProf"] = new JArray(),
+                    ["CardsBuffMp"] = new JObject(), ["SweepDiamondBox"] = new JObject(), ["StepReward"] = "0"
+                },
+                ["SmeltCoin"] = 0L, ["SmeltShop"] = Shop(),
+                ["Peak"] = new JObject { ["TeamExp"] = 0, ["TeamLevel"] = 0, ["SkillLevels"] = new JObject() },
+                ["AnimalTraining"] = 0, ["VipCoin"] = 0, ["VIPMallCount"] = new JObject(), ["KofCoin"] = 0, ["TowerCoin"] = 0,
+                ["KofShop"] = Shop(), ["TowerShop"] = Shop(), ["GemShop"] = Shop()
+            };
+            return p;
+        }
+
+        /// <summary>A card as the client holds it (Net.Data.Card), its skills, star and quality from CardTableData.</summary>
+        public static JObject NewCard(Tables t, int id)
+        {
+            string table = "Card";
+            JArray talent = new JArray();
+            foreach (int v in t.Ints(table, id, "Talent")) talent.Add(v);
+            return new JObject
+            {
+                ["Id"] = id, ["Value"] = 0, ["Changed"] = 0,
+                ["Type"] = t.Int(table, id, "Type", 1),
+                ["Equips"] = Zeros(6), ["Artifacts"] = new JObject(), ["ArtifactMasters"] = new JObject(), ["EquipBind"] = Zeros(6),
+                ["Skills"] = new JArray(t.Int(table, id, "NormalSkill", 0), t.Int(table, id, "SmallSkill", 0), t.Int(table, id, "BigSkill", 0)),
+                ["PassSkills"] = new JArray(t.Int(table, id, "PassSkill1", 0), t.Int(table, id, "PassSkill2", 0)),
+                ["PursuitSkills"] = Zeros(2),
+                ["Quality"] = t.Int(table, id, "Quality", 1),
+                ["Relations"] = new JArray(),
+                ["Star"] = t.Int(table, id, "Star", 1),
+                ["Level"] = Math.Max(1, t.Int(table, id, "Level", 1)),
+                ["Talent"] = talent, ["Exp"] = 0, ["Lp"] = 0, ["LpLevel"] = 0, ["Mettle"] = 0, ["Cultivation"] = 0, ["Knowledge"] = 0, ["Fp"] = 0,
+                ["CreateTime"] = Ctx.Now, ["Step"] = 0, ["ExpStar"] = 0, ["UpStarTime"] = 0,
+                ["Foster"] = new JObject { ["BreakStep"] = 0, ["Level"] = 0, ["Value"] = Zeros(5), ["TempValue"] = Zeros(5), ["Times"] = Zeros(5) },
+                ["StepEnhanceLevel"] = Zeros(6), ["StepEnchantLevel"] = Zeros(6), ["AptitudesId"] = 0, ["AptitudesStep"] = 0,
+                ["Gem"] = Zeros(6), ["GemSuit"] = new JArray(), ["Fight"] = new JObject { ["Props"] = new JArray() }
+            };
+        }
+    }
+}

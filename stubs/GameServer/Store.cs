@@ -1,0 +1,278 @@
+// Stand-in for the game server's accounts: one player per account in memory, found by the sid that
+// login hands out; each request is answered by its route (Routes*.cs) on that player.
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public class Account
+    {
+        public string Uid;
+        public string Sid;
+        public long Pid;
+        /// <summary>The player in the client's own shape (Net.Data.Player).</summary>
+        public JObject Player;
+        /// <summary>The next id for a new equip, artifact, gem or mail.</summary>
+        public int NextId = 1;
+    }
+
+    public class Store
+    {
+        public readonly Tables Tables;
+        private readonly Dictionary<string, Account> byUid = new Dictionary<string, Account>();
+        private readonly Dictionary<string, Account> bySid = new Dictionary<string, Account>();
+        private readonly Dictionary<string, Action<Ctx>> routes = new Dictionary<string, Action<Ctx>>();
+
+        public Store(Tables tables)
+        {
+            Tables = tables;
+            Routes.Register(routes);
+        }
+
+        public Account Find(string uid)
+        {
+            Account a;
+            return byUid.TryGetValue(uid, out a) ? a : null;
+        }
+
+        public string Handle(string path, Dictionary<string, string> form)
+        {
+            Ctx c = new Ctx(this, path, form);
+            if (path == "login")
+            {
+                Login(c);
+                return c.Text();
+            }
+            Account a;
+            string sid = Form.Get(form, "sid");
+            if (sid == null || !bySid.TryGetValue(sid, out a))
+            {
+                c.Error(1, "no session");
+                return c.Text();
+            }
+            c.A = a;
+            Action<Ctx> route;
+            if (routes.TryGetValue(path, out route)) route(c);
+            else Console.Error.WriteLine("GameServer: no route for " + path);
+            return c.Text();
+        }
+
+        /// <summary>
+        /// login: the account of the uid (made from the tables on first login) gets a new sid; the reply
+        /// is the whole player, which the client reads as Net.Data.Player.
+        /// </summary>
+        void Login(Ctx c)
+        {
+            string uid = c.Str("uid");
+            if (string.IsNullOrEmpty(uid))
+            {
+                c.Error(1, "no uid");
+                return;
+            }
+            Account a = Find(uid);
+            if (a == null)
+            {
+                a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1 };
+                a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"));
+                byUid[uid] = a;
+            }
+            if (a.Sid != null) bySid.Remove(a.Sid);
+            a.Sid = Guid.NewGuid().ToString("N");
+            bySid[a.Sid] = a;
+            c.A = a;
+            JObject p = a.Player;
+            p["Sid"] = a.Sid;
+            p["ServerTime"] = Ctx.Now;
+            p["LastLoginTime"] = Ctx.Now;
+            if (c.Str("version") != null) p["Version"] = c.Str("version");
+            c.Send(Ack.ACK_LOGIN, p);
+        }
+    }
+
+    /// <summary>One request: its form, its account and the messages of its reply.</summary>
+    public class Ctx
+    {
+        public readonly Store S;
+        public readonly string Path;
+        public readonly Dictionary<string, string> Form;
+        public Account A;
+        private readonly List<string> msgs = new List<string>();
+
+        public Ctx(Store s, string path, Dictionary<string, string> form)
+        {
+            S = s;
+            Path = path;
+            Form = form;
+        }
+
+        public JObject P { get { return A.Player; } }
+        public Tables T { get { return S.Tables; } }
+        public static long Now { get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }
+
+        public string Text() { return string.Join("\r", msgs); }
+
+        /// <summary>Adds one message: Netcode (MsgId first) and then the fields of body.</summary>
+        public void Send(Ack id, JObject body)
+        {
+            JObject m = new JObject();
+            m["Netcode"] = new JObject { ["MsgId"] = (int)id, ["ReqURL"] = "/" + Path };
+            if (body != null)
+                foreach (JProperty prop in body.Properties())
+                    if (prop.Name != "Netcode") m[prop.Name] = prop.Value.DeepClone();
+            msgs.Add(m.ToString(Formatting.None));
+        }
+
+        public void Error(int id, string desc)
+        {
+            Send(Ack.ACK_ERROR, new JObject { ["Id"] = id, ["SubId"] = 0, ["Type"] = 0, ["Desc"] = desc });
+        }
+
+        // The request's form fields.
+        public string Str(string name) { return GameServer.Form.Get(Form, name); }
+        public int Int(string name, int fallback = 0)
+        {
+            int n;
+            return int.TryParse(Str(name), out n) ? n : fallback;
+        }
+        public long Long(string name, long fallback = 0)
+        {
+            long n;
+            return long.TryParse(Str(name), out n) ? n : fallback;
+        }
+        public bool Has(string name) { return Form.ContainsKey(name); }
+        /// <summary>A field holding a list such as "1,2,3", "[1,2,3]" or "1|2".</summary>
+        public long[] Longs(string name)
+        {
+            List<long> list = new List<long>();
+            string v = Str(name);
+            if (v != null)
+                foreach (string s in v.Split(new[] { ',', '|', ';', ' ', '[', ']', '_', '-' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    long n;
+                    if (long.TryParse(s, out n)) list.Add(n);
+                }
+            return list.ToArray();
+        }
+        public int[] Ints(string name)
+        {
+            long[] l = Longs(name);
+            int[] r = new int[l.Length];
+            for (int i = 0; i < l.Length; i++) r[i] = (int)l[i];
+            return r;
+        }
+
+        // Plain changes to the player, each sent back as the message the client keeps it by.
+
+        public void Coin(long delta)
+        {
+            long v = (long)P["Coin"] + delta;
+            P["Coin"] = v;
+            Send(Ack.ACK_COIN, new JObject { ["Value"] = v, ["Changed"] = delta });
+        }
+
+        public void Diamond(int delta)
+        {
+            int v = (int)P["Diamond"] + delta;
+            P["Diamond"] = v;
+            Send(Ack.ACK_DIAMOND, new JObject { ["Id"] = 0, ["Value"] = v, ["Changed"] = delta });
+        }
+
+        /// <summary>A counter of the player sent as {Value, Changed} under its own message id.</summary>
+        public void Counter(string field, Ack id, int delta)
+        {
+            int v = (int)P[field] + delta;
+            P[field] = v;
+            Send(id, new JObject { ["Value"] = v, ["Changed"] = delta });
+        }
+
+        public int ItemCount(int id)
+        {
+            JToken t = P["Bag"]["Item"][id.ToString()];
+            return t == null ? 0 : (int)t;
+        }
+
+        public void Item(int id, int delta)
+        {
+            int v = Math.Max(0, ItemCount(id) + delta);
+            JObject items = (JObject)P["Bag"]["Item"];
+            if (v == 0) items.Remove(id.ToString());
+            else items[id.ToString()] = v;
+            Send(Ack.ACK_ITEM, new JObject { ["Id"] = id, ["Value"] = v, ["Changed"] = delta });
+        }
+
+        /// <summary>Gives a reward map (item id to count); a card id that has a card row gives a card.</summary>
+        public void Give(Dictionary<int, int> items)
+        {
+            foreach (KeyValuePair<int, int> kv in items)
+            {
+                if (kv.Value == 0) continue;
+                if (T.Row("Card", kv.Key) != null && T.Row("Item", kv.Key) == null) NewCard(kv.Key);
+                else Item(kv.Key, kv.Value);
+            }
+        }
+
+        public JObject Card(int id)
+        {
+            return P["Cards"][id.ToString()] as JObject;
+        }
+
+        /// <summary>Sends the card again after a change (ACK_CARD replaces the client's copy).</summary>
+        public void CardChanged(JObject card)
+        {
+            Send(Ack.ACK_CARD, new JObject { ["Card"] = card });
+        }
+
+        /// <summary>Adds a card the player does not hold (ACK_NEW_CARD); a held card is sent as changed.</summary>
+        public JObject NewCard(int id)
+        {
+            JObject card = Card(id);
+            if (card != null)
+            {
+                CardChanged(card);
+                return card;
+            }
+            card = Seed.NewCard(T, id);
+            P["Cards"][id.ToString()] = card;
+            Send(Ack.ACK_NEW_CARD, new JObject { ["Card"] = card });
+            return card;
+        }
+
+        public JObject Equip(long id)
+        {
+            return P["Bag"]["Equip"][id.ToString()] as JObject;
+        }
+
+        public JObject NewEquip(int equipId)
+        {
+            int id = A.NextId++;
+            JObject e = new JObject
+            {
+                ["Id"] = id, ["EquipId"] = equipId, ["Level"] = 1, ["Star"] = 0, ["Coin"] = 0, ["Items"] = new JObject(),
+                ["Lucky"] = 0, ["CardId"] = 0, ["RefineLevel"] = 0
+            };
+            P["Bag"]["Equip"][id.ToString()] = e;
+            Send(Ack.ACK_NEW_EQUIP, new JObject { ["Equip"] = e });
+            return e;
+        }
+
+        public void EquipChanged(JObject e)
+        {
+            Send(Ack.ACK_NEW_EQUIP, new JObject { ["Equip"] = e });
+        }
+
+        public void DelEquips(long[] ids)
+        {
+            JObject bag = (JObject)P["Bag"]["Equip"];
+            foreach (long id in ids) bag.Remove(id.ToString());
+            Send(Ack.ACK_DEL_EQUIP, new JObject { ["Ids"] = new JArray(ids) });
+        }
+
+        /// <summary>Replaces a shop of the player and sends it under the shop's message id.</summary>
+        public void Shop(JToken owner, string field, Ack id)
+        {
+            Send(id, new JObject { ["Shop"] = owner[field] });
+        }
+    }
+}
