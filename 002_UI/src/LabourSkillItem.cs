@@ -1,6 +1,5 @@
 using UnityEngine;
 using Client.Data;
-using Game.UI;
 using Common;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Client.Data;
-using Client.Lang;
 using UnityEngine;
 using UI;
 

@@ -1,4 +1,4 @@
-using Debuger = Debugs.Debuger;
+using Debuger = global::Debuger;
 using System.Collections.Generic;
 using UnityEngine;
 using UI;

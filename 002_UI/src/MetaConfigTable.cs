@@ -1,5 +1,4 @@
 using UnityEngine;
-using UniExtensions;
 
 /// <summary>
 /// Typed table of MetaConfigTableData rows; adds nothing beyond the generic Table base.

@@ -2,7 +2,6 @@ using BattleClient;
 using Client.Data;
 using Common;
 using DataMgr;
-using ObjectPool;
 using System.Collections.Generic;
 using UI;
 using UnityEngine;

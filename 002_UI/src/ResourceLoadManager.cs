@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Engine.Utility;
 
 /// <summary>
 /// 是进行资源管理的

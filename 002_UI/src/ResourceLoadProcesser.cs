@@ -1,5 +1,4 @@
 using Client.Data;
-using Engine.Utility;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using table = Common.table;
 
 /// <summary>
 /// Tracks the hero cards being fielded and the friendship target cards they need.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utils;
 
 // 技能策划
 

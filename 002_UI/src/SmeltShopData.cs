@@ -1,4 +1,4 @@
-using Debuger = Framework.Debuger;
+using Debuger = global::Debuger;
 using System;
 //熔炼商店表
 [Serializable]

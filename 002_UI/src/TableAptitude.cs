@@ -1,4 +1,3 @@
-using UniExtensions;
 using UnityEngine;
 
 
