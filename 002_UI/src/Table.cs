@@ -171,7 +171,7 @@ public class Table<T> : Singleton<Table<T>> where T : class, new()
     public void SerializeNow(string path)
     {
         string name = path.Substring(path.IndexOf('/') + 1);
-        Table<T>.me.LoadDirectly(path);
+        Table<T>.me.LoadDirectly(path, true);
         string filename;
         if(ResourceLoadConfig.IsUseBundle())
         {
