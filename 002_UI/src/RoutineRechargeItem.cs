@@ -4,6 +4,7 @@ using DataMgr;
 using Client.Data;
 using UI;
 using Net.Data;
+using Item = Client.Data.Item;
 
 /// <summary>
 /// Recharge reward row with a progress bar, a claim button, or a go-to-VIP button.
