@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public class Behaviour : Component
     {
-        bool m_enabled = true;
+        internal bool m_enabled = true;
 
         public bool enabled
         {

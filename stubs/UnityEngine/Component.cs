@@ -14,13 +14,6 @@ namespace UnityEngine
         public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
         public bool CompareTag(string tag) { return m_gameObject.CompareTag(tag); }
 
-        internal virtual void ResetForClone(GameObject owner)
-        {
-            m_id = NextId();
-            m_destroyed = false;
-            m_gameObject = owner;
-        }
-
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
         public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }

@@ -17,6 +17,7 @@ namespace UnityEngine
         object m_wait;
         float m_until;
         int m_frame;
+        bool m_begun;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
@@ -33,8 +34,8 @@ namespace UnityEngine
             if (endOfFrame) return false;
             if (Time.frameCount <= m_frame) return false;
             if (w == null || w is WaitForFixedUpdate) return true;
-            if (w is WaitForSeconds) return Time.time >= m_until;
-            if (w is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= m_until;
+            if (w is WaitForSeconds) return Time.time + 1e-4f >= m_until;
+            if (w is WaitForSecondsRealtime) return Time.realtimeSinceStartup + 1e-4f >= m_until;
             if (w is Coroutine c) return c.done;
             if (w is CustomYieldInstruction cy) return !cy.keepWaiting;
             if (w is AsyncOperation op) return op.isDone;
@@ -43,7 +44,8 @@ namespace UnityEngine
 
         internal void Advance(bool endOfFrame)
         {
-            if (m_stack.Count > 0 && m_frame != 0 && !Ready(endOfFrame)) return;
+            if (m_begun && !Ready(endOfFrame)) return;
+            m_begun = true;
             while (!done)
             {
                 IEnumerator top = m_stack.Peek();
@@ -65,10 +67,9 @@ namespace UnityEngine
                 object cur = top.Current;
                 if (cur is IEnumerator nested && !(cur is CustomYieldInstruction)) { m_stack.Push(nested); continue; }
                 m_wait = cur;
-                m_frame = Math.Max(1, Time.frameCount);
+                m_frame = Time.frameCount;
                 if (cur is WaitForSeconds ws) m_until = Time.time + ws.m_Seconds;
                 else if (cur is WaitForSecondsRealtime wr) m_until = Time.realtimeSinceStartup + wr.waitTime;
-                if (cur is WaitForEndOfFrame && !endOfFrame) return;
                 return;
             }
         }
@@ -85,7 +86,6 @@ namespace UnityEngine
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
         public float waitTime { get; set; }
-        float m_until = -1f;
         public WaitForSecondsRealtime(float time) { waitTime = time; }
         public override bool keepWaiting { get { return false; } }
     }

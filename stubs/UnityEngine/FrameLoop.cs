@@ -44,7 +44,7 @@ namespace UnityEngine
         public static void Step()
         {
             WaitPending();
-            Time.Advance(FrameTime);
+            Time.Advance((double)1 / 30);
             var all = Behaviours();
             foreach (var mb in all)
                 if (mb.m_onEnabled && !mb.m_started && !mb.m_destroyed)

@@ -125,8 +125,8 @@ namespace UnityEngine
             foreach (var c in src.m_components)
             {
                 if (c is Transform) continue;
-                var copy = (Component)c.Clone();
-                copy.ResetForClone(go);
+                var copy = (Component)InstanceCopier.NewInstance(c.GetType());
+                copy.m_gameObject = go;
                 go.m_components.Add(copy);
                 map[c] = copy;
             }

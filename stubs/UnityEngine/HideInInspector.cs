@@ -2,5 +2,5 @@
 namespace UnityEngine
 {
     [System.AttributeUsage(System.AttributeTargets.Field)]
-    public sealed class HideInInspectorAttribute : System.Attribute { }
+    public sealed class HideInInspector : System.Attribute { }
 }

@@ -24,14 +24,6 @@ namespace UnityEngine
         public bool useGUILayout { get; set; }
         public static void print(object message) { Debug.Log(message); }
 
-        internal override void ResetForClone(GameObject owner)
-        {
-            base.ResetForClone(owner);
-            m_awoken = m_onEnabled = m_started = m_dead = false;
-            m_coroutines = new List<Coroutine>();
-            m_invokes = new List<InvokeEntry>();
-        }
-
         // ---- life cycle
         internal void Wake()
         {
@@ -190,7 +182,7 @@ namespace UnityEngine
             foreach (var e in m_invokes.ToArray())
             {
                 if (m_destroyed) return;
-                if (!m_invokes.Contains(e) || Time.time < e.next) continue;
+                if (!m_invokes.Contains(e) || Time.time + 1e-4f < e.next) continue;
                 if (e.rate > 0f) e.next += e.rate; else m_invokes.Remove(e);
                 CallMessage(e.method, null);
             }

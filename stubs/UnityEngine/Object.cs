@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -71,49 +70,16 @@ namespace UnityEngine
             GameObject clone = GameObject.CloneTree(srcGo, map);
             clone.name = srcGo.name + "(Clone)";
             foreach (var kv in map)
-                if (kv.Value is Component c && !(c is Transform)) RemapFields(c, map);
-            if (parent != null) clone.transform.SetParentInternal(parent, worldPositionStays);
+                if (kv.Key is Component c && !(c is Transform)) InstanceCopier.CopyFields(c, kv.Value, map);
+            if (parent != null) clone.transform.SetParentInternal(parent, worldPositionStays, false);
+            else if (srcGo.transform.parent != null)
+            {
+                clone.transform.localPosition = srcGo.transform.position;
+                clone.transform.localRotation = srcGo.transform.rotation;
+            }
             place?.Invoke(clone);
             clone.EnterScene();
             return original is GameObject ? clone : map[original];
-        }
-
-        static readonly Dictionary<Type, FieldInfo[]> s_fields = new Dictionary<Type, FieldInfo[]>();
-        internal static FieldInfo[] UserFields(Type t)
-        {
-            lock (s_fields)
-            {
-                if (s_fields.TryGetValue(t, out var fs)) return fs;
-                var list = new List<FieldInfo>();
-                for (Type b = t; b != null && b.Assembly != typeof(Object).Assembly; b = b.BaseType)
-                    foreach (var f in b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        list.Add(f);
-                return s_fields[t] = list.ToArray();
-            }
-        }
-
-        // Fields pointing into the copied tree point at the copies; lists and arrays are copied, not shared.
-        static void RemapFields(Component c, Dictionary<Object, Object> map)
-        {
-            foreach (var f in UserFields(c.GetType()))
-            {
-                object v = f.GetValue(c);
-                if (v == null) continue;
-                if (v is Object o) { if (map.TryGetValue(o, out var n)) f.SetValue(c, n); }
-                else if (v is Array arr && !(v is string))
-                {
-                    var copy = (Array)arr.Clone();
-                    for (int i = 0; i < copy.Length; i++)
-                        if (copy.GetValue(i) is Object e && map.TryGetValue(e, out var n)) copy.SetValue(n, i);
-                    f.SetValue(c, copy);
-                }
-                else if (v is IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
-                {
-                    var copy = (IList)Activator.CreateInstance(v.GetType());
-                    foreach (var e in list) copy.Add(e is Object eo && map.TryGetValue(eo, out var n) ? n : e);
-                    f.SetValue(c, copy);
-                }
-            }
         }
 
         // ---- Destroy: at the end of the frame (or after t seconds); DestroyImmediate at once.

@@ -2,5 +2,5 @@
 namespace UnityEngine
 {
     [System.AttributeUsage(System.AttributeTargets.Field)]
-    public sealed class SerializeFieldAttribute : System.Attribute { }
+    public sealed class SerializeField : System.Attribute { }
 }

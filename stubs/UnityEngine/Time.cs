@@ -4,9 +4,10 @@ namespace UnityEngine
     public static class Time
     {
         static float s_timeScale = 1f;
-        public static float time { get; private set; }
+        static double s_time, s_unscaledTime;
+        public static float time { get { return (float)s_time; } }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
+        public static float unscaledTime { get { return (float)s_unscaledTime; } }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeSinceLevelLoad { get { return time - s_levelLoadTime; } }
@@ -19,13 +20,13 @@ namespace UnityEngine
         public static float timeScale { get { return s_timeScale; } set { s_timeScale = value < 0f ? 0f : value; } }
         static float s_levelLoadTime;
 
-        internal static void Advance(float step)
+        internal static void Advance(double step)
         {
             frameCount++;
-            unscaledDeltaTime = step;
-            unscaledTime += step;
-            deltaTime = step * s_timeScale;
-            time += deltaTime;
+            unscaledDeltaTime = (float)step;
+            s_unscaledTime += step;
+            deltaTime = (float)step * s_timeScale;
+            s_time += (double)step * s_timeScale;
         }
         internal static void LevelLoaded() { s_levelLoadTime = time; }
     }

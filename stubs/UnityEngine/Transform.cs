@@ -117,7 +117,7 @@ namespace UnityEngine
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays) { SetParentInternal(p, worldPositionStays); }
 
-        internal void SetParentInternal(Transform p, bool worldPositionStays)
+        internal void SetParentInternal(Transform p, bool worldPositionStays, bool refresh = true)
         {
             if (p == m_parent) return;
             Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
@@ -138,7 +138,7 @@ namespace UnityEngine
                 Vector3 ps = p == null ? Vector3.one : p.lossyScale;
                 localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             }
-            go.RefreshTree();
+            if (refresh) go.RefreshTree();
         }
 
         public Transform root
