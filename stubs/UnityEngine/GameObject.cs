@@ -204,12 +204,19 @@ namespace UnityEngine
                 if (c.GetType().Name == type) return c;
             return null;
         }
-        public T[] GetComponents<T>()
+        List<T> ComponentsOf<T>()
         {
             var list = new List<T>();
             foreach (var c in m_components) if (c is T t) list.Add(t);
-            return list.ToArray();
+            return list;
         }
+        /// <summary>A placeholder answers an empty search with one blank component of its own.</summary>
+        T[] OrPlaceholder<T>(List<T> found)
+        {
+            if (found.Count == 0 && m_placeholder && GetComponent(typeof(T)) is T made) found.Add(made);
+            return found.ToArray();
+        }
+        public T[] GetComponents<T>() { return OrPlaceholder(ComponentsOf<T>()); }
         public void GetComponents<T>(List<T> results)
         {
             results.Clear();
@@ -242,9 +249,9 @@ namespace UnityEngine
             foreach (var go in SelfAndDescendants())
             {
                 if (!includeInactive && !go.activeInHierarchy && go.m_inScene) continue;
-                list.AddRange(go.GetComponents<T>());
+                list.AddRange(go.ComponentsOf<T>());
             }
-            return list.ToArray();
+            return OrPlaceholder(list);
         }
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
         {
@@ -279,8 +286,8 @@ namespace UnityEngine
         {
             var list = new List<T>();
             for (Transform t = m_transform; t != null; t = t.m_parent)
-                list.AddRange(t.m_gameObject.GetComponents<T>());
-            return list.ToArray();
+                list.AddRange(t.m_gameObject.ComponentsOf<T>());
+            return OrPlaceholder(list);
         }
 
         // ---- messages

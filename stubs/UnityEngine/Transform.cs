@@ -151,7 +151,21 @@ namespace UnityEngine
             }
         }
         public int childCount { get { return m_children.Count; } }
-        public Transform GetChild(int index) { return m_children[index]; }
+        /// <summary>The child at that index; a placeholder makes blank children up to it.</summary>
+        public Transform GetChild(int index)
+        {
+            while (index >= m_children.Count && index >= 0 && m_gameObject.m_placeholder && !m_gameObject.m_destroyed)
+                MakeChild("Child" + m_children.Count);
+            return m_children[index];
+        }
+        Transform MakeChild(string n)
+        {
+            var child = new GameObject(n, false);
+            child.m_placeholder = true;
+            child.layer = m_gameObject.layer;
+            child.m_transform.SetParentInternal(this, false);
+            return child.m_transform;
+        }
         public bool IsChildOf(Transform p)
         {
             for (Transform t = this; t != null; t = t.m_parent) if (t == p) return true;
@@ -184,11 +198,7 @@ namespace UnityEngine
                 if (next == null)
                 {
                     if (!t.m_gameObject.m_placeholder || t.m_gameObject.m_destroyed) return null;
-                    var child = new GameObject(part, false);
-                    child.m_placeholder = true;
-                    child.layer = t.m_gameObject.layer;
-                    child.m_transform.SetParentInternal(t, false);
-                    next = child.m_transform;
+                    next = t.MakeChild(part);
                 }
                 t = next;
             }
