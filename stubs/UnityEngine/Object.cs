@@ -99,7 +99,7 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             if (obj is GameObject go) go.DestroyTree();
             else if (obj is Transform tr) tr.gameObject.DestroyTree();
-            else if (obj is Component c) c.gameObject.RemoveComponent(c);
+            else if (obj is Component c && c.m_gameObject != null) c.m_gameObject.RemoveComponent(c);
             else obj.m_destroyed = true;
         }
 
