@@ -68,7 +68,7 @@ namespace UI
             }
         }
 
-        void OnOkHandle(SLG.ObserverEventArgs args)
+        void OnOkHandle(ObserverEventArgs args)
         {
             SLG.GlobalEventSet.me.removeEvent(SLG.eEventType.PormoptCloseMsg);
             // The nick is read from the label text at confirm time, so a random nick or typed text

@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace UI
+{
+    /// <summary>
+    /// One screen. PanelManage makes it through the factory PanelInit registers for its PanelID,
+    /// puts an instance of its first prefab under the UI root as Root and hands all its prefabs
+    /// to Initimp, which finds the screen's parts (and usually hides it). SetVisible shows and
+    /// hides Root and calls onShow/onHide; while it is visible PanelManage passes it update and
+    /// OnGui each frame. The close button a screen keeps in m_clostBtn calls OnCloseBtnClick.
+    /// </summary>
+    public abstract class PanelBase
+    {
+        private GameObject m_root;
+
+        /// <summary>Set once Initimp has run.</summary>
+        protected bool isInit;
+
+        /// <summary>The screen's close button; clicking it calls OnCloseBtnClick.</summary>
+        protected GameObject m_clostBtn;
+
+        public GameObject Root
+        {
+            get { return m_root; }
+        }
+
+        public abstract string GetResPath();
+
+        public abstract PanelID GetPanelID();
+
+        protected abstract void Initimp(List<GameObject> prefabs);
+
+        /// <summary>
+        /// Builds the screen on root from its prefabs (PanelManage calls it once).
+        /// </summary>
+        public void Init(GameObject root, List<GameObject> prefabs)
+        {
+            m_root = root;
+            Initimp(prefabs);
+            if (m_clostBtn != null)
+            {
+                UIEventListener listener = UIEventListener.Get(m_clostBtn);
+                // A screen that gave its close button its own handler keeps it.
+                if (listener.onClick == null)
+                {
+                    listener.onClick = OnCloseBtnClick;
+                }
+            }
+            isInit = true;
+        }
+
+        public virtual void SetVisible(bool value)
+        {
+            if (m_root == null)
+            {
+                return;
+            }
+            bool wasVisible = m_root.activeSelf;
+            m_root.SetActive(value);
+            if (value)
+            {
+                if (!wasVisible)
+                {
+                    onEnable();
+                }
+                onShow();
+            }
+            else if (wasVisible)
+            {
+                onHide();
+            }
+        }
+
+        public bool IsVisible()
+        {
+            return m_root != null && m_root.activeSelf;
+        }
+
+        public virtual void Hide()
+        {
+            SetVisible(false);
+        }
+
+        /// <summary>Called when the screen turns visible, before onShow.</summary>
+        protected virtual void onEnable()
+        {
+        }
+
+        /// <summary>Called each time the screen is shown.</summary>
+        protected virtual void onShow()
+        {
+        }
+
+        /// <summary>Called when a visible screen is hidden.</summary>
+        protected virtual void onHide()
+        {
+        }
+
+        /// <summary>Each frame while the screen is visible.</summary>
+        public virtual void update()
+        {
+        }
+
+        /// <summary>Each GUI pass while the screen is visible.</summary>
+        public virtual void OnGui()
+        {
+        }
+
+        /// <summary>
+        /// Closing the screen that was last switched to goes back to the one before it; any other
+        /// screen (a pop-up over it) is only hidden.
+        /// </summary>
+        protected virtual void OnCloseBtnClick(GameObject go)
+        {
+            PanelID id = GetPanelID();
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, id, null, GameData.m_panelId != id);
+        }
+    }
+}

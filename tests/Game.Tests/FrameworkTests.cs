@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
+using Net;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class FrameworkTests
+    {
+        [Fact]
+        public void EncryptsLongFormInKeySizedBlocks()
+        {
+            using (RSA key = RSA.Create(1024))
+            {
+                string pem = "-----BEGIN PUBLIC KEY-----\n"
+                    + Convert.ToBase64String(key.ExportSubjectPublicKeyInfo(), Base64FormattingOptions.InsertLineBreaks).Replace("\r\n", "\n")
+                    + "\n-----END PUBLIC KEY-----";
+                string type;
+                char mark;
+                RSACryptoServiceProvider rsa = UEncrypt.PemDecodePublicKey(UEncrypt.PemUnpack(pem, out type, out mark));
+                Assert.Equal("PUBLIC KEY", type);
+
+                byte[] form = Encoding.UTF8.GetBytes(new string('a', 200) + "&sid=42");
+                byte[] content = UEncrypt.Encrypt(rsa, form);
+
+                Assert.Equal(2 * 128, content.Length);
+                List<byte> plain = new List<byte>();
+                for (int i = 0; i < content.Length; i += 128)
+                {
+                    byte[] block = new byte[128];
+                    Array.Copy(content, i, block, 0, 128);
+                    plain.AddRange(key.Decrypt(block, RSAEncryptionPadding.Pkcs1));
+                }
+                Assert.Equal(form, plain.ToArray());
+            }
+        }
+    }
+}
