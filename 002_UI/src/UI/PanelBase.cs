@@ -20,6 +20,15 @@ namespace UI
         /// <summary>The screen's close button; clicking it calls OnCloseBtnClick.</summary>
         protected GameObject m_clostBtn;
 
+        /// <summary>When set, each show puts the screen above the screens shown before it.</summary>
+        protected bool m_IsCanSetDepth;
+
+        /// <summary>How often a pop-up has been raised since its depth was last reset (the screens keep it).</summary>
+        protected int mDepthCount;
+
+        /// <summary>Set by the pop-ups that open and close with an ease.</summary>
+        protected bool mIsCanEase;
+
         public GameObject Root
         {
             get { return m_root; }
@@ -63,6 +72,10 @@ namespace UI
                 if (!wasVisible)
                 {
                     onEnable();
+                }
+                if (m_IsCanSetDepth)
+                {
+                    Singleton<Common.GameUIManager>.me.SetUIPanelDepth(m_root);
                 }
                 onShow();
             }

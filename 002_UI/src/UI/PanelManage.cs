@@ -24,6 +24,7 @@ namespace UI
 
         private GameObject m_root;
         private GameObject m_tipsObj;
+        private Dictionary<string, string> m_prebTexts;
 
         /// <summary>Read by the VIP hint screen; nothing sets it.</summary>
         public bool isSaoDang;
@@ -86,6 +87,7 @@ namespace UI
                 : new GameObject(id.ToString());
             root.name = id.ToString();
             PanelTools.AddChildGameObject(getRoot(), root);
+            ChangePrebText(root);
             panel.Init(root, prefabs);
             return panel;
         }
@@ -208,6 +210,130 @@ namespace UI
                 }
             }
             m_tipsObj = tips;
+        }
+
+        #region tips and prompts
+
+        /// <summary>A short notice that fades out by itself (PromptPanel).</summary>
+        public void ShowCommonTips(string msg, ErrorID id = ErrorID.Def)
+        {
+            UiPromopt panel = GetPanel<UiPromopt>(PanelID.PromptPanel);
+            panel.SetPromopt(msg, id);
+            panel.SetVisible(true);
+            panel.SetTween();
+        }
+
+        /// <summary>A notice the player confirms (PromptPanel2); id says where confirming leads.</summary>
+        public void ShowCommonTips_2(string msg, ErrorID id = ErrorID.Def)
+        {
+            UiPrompt2 panel = GetPanel<UiPrompt2>(PanelID.PromptPanel2);
+            panel.SetPromopt2(msg, id);
+            panel.SetVisible(true);
+        }
+
+        /// <summary>
+        /// A question with confirm and cancel (PromptPanel3): back runs on confirm, cancelBack on
+        /// cancel, which closes the dialog only when isClose.
+        /// </summary>
+        public void ShowCommonTips_3(string msg, ErrorID id, Action back = null, Action cancelBack = null, bool isClose = true)
+        {
+            UiPrompt3 panel = GetPanel<UiPrompt3>(PanelID.PromptPanel3);
+            panel.SetPromopt3(msg, id, back, cancelBack, isClose);
+            panel.SetVisible(true);
+        }
+
+        /// <summary>Confirm and cancel, each with its action (PromptPanel3).</summary>
+        public void ShowCommonTipsTwoAction(string msg, ErrorID id, Action back, Action cancelBack)
+        {
+            ShowCommonTips_3(msg, id, back, cancelBack, true);
+        }
+
+        /// <summary>A notice with one confirm button whose action is back (promptPanelNew).</summary>
+        public void ShowCommonTipsNew(string msg, ErrorID id, Action back = null)
+        {
+            UiPromptnew panel = GetPanel<UiPromptnew>(PanelID.promptPanelNew);
+            panel.SetPromopt3(msg, id, back);
+            panel.SetVisible(true);
+        }
+
+        /// <summary>The online reward question, which also offers recharging (NewOnLineThiShi).</summary>
+        public void ShowCommonTips_OnlineReward(string msg, ErrorID id, Action back = null, Action cancelBack = null, bool isClose = true)
+        {
+            UiNewOnlineTiShiPanel panel = GetPanel<UiNewOnlineTiShiPanel>(PanelID.NewOnLineThiShi);
+            panel.SetPromopt3(msg, id, back, cancelBack, isClose);
+            panel.SetVisible(true);
+        }
+
+        /// <summary>
+        /// A limit the player's VIP level sets (VipTishiPanel), offering the VIP screen; saoDang
+        /// says the limit is the one on sweeping, so that the VIP screen opens on it.
+        /// </summary>
+        public void ShowCommonError(string msg, bool saoDang)
+        {
+            isSaoDang = saoDang;
+            UiVipTiShi panel = GetPanel<UiVipTiShi>(PanelID.VipTishiPanel);
+            panel.SetVipDes(msg);
+            panel.SetVisible(true);
+        }
+
+        /// <summary>
+        /// Whether taking more items would overflow the bag, in which case the player is asked
+        /// first and goOn runs when he goes on; false means the caller goes on at once. The client
+        /// holds no bag capacity (the server refuses what does not fit), so it never asks.
+        /// </summary>
+        public bool OpenBagOverflow(Action goOn)
+        {
+            return false;
+        }
+
+        /// <summary>Where to get needCount more of item itemId (GainPanel).</summary>
+        public void ShowGainPanel(int itemId, long needCount)
+        {
+            UIHeroGain panel = GetPanel<UIHeroGain>(PanelID.GainPanel);
+            panel.m_GainTypeNum = 1;
+            panel.m_GainItemId = itemId;
+            Singleton<Client.Data.UiCardData>.me.__itemId = itemId;
+            Singleton<Client.Data.UiCardData>.me.__ItemNeedCout = (int)needCount;
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.GainPanel, null, true);
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Puts the translations of the prefab text table (PrebText) on the labels of go that
+        /// show a text of the table; the Chinese releases show the prefab's own text.
+        /// </summary>
+        public void ChangePrebText(GameObject go)
+        {
+            if (go == null || Game.Ins == null
+                || Game.Ins.eReleaseVersion == EReleaseVersion.CHINA || Game.Ins.eReleaseVersion == EReleaseVersion.MALAYSIA)
+            {
+                return;
+            }
+            if (m_prebTexts == null)
+            {
+                PrebTextTableData[] datas = Singleton<Table<PrebTextTableData>>.me.datas;
+                if (datas == null)
+                {
+                    return;
+                }
+                m_prebTexts = new Dictionary<string, string>();
+                foreach (PrebTextTableData data in datas)
+                {
+                    if (data.StrValue != null && data.StrValueTranslate != null)
+                    {
+                        m_prebTexts[data.StrValue] = data.StrValueTranslate;
+                    }
+                }
+            }
+            foreach (UILabel label in go.GetComponentsInChildren<UILabel>(true))
+            {
+                string text;
+                if (label.text != null && m_prebTexts.TryGetValue(label.text, out text))
+                {
+                    label.text = text;
+                }
+            }
         }
 
         /// <summary>Each frame: the visible screens' update.</summary>
