@@ -1,4 +1,3 @@
-using UniExtensions;
 namespace Net.Data
 {
 	/// <summary>

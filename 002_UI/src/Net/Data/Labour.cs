@@ -1,4 +1,3 @@
-using UniExtensions;
 using System.Collections.Generic;
 
 namespace Net.Data
