@@ -1,5 +1,6 @@
 // Replacement for the HTTP.Request client (the UnityHTTP plug-in) that Net/HttpMgr sends through:
-// a real request over HttpClient, sent in the background; isDone turns true when the answer is in.
+// a real request over HttpClient, sent in the background (the frame loop waits for it); isDone turns
+// true when the answer is in.
 using System;
 using System.Net.Http;
 using System.Threading;
@@ -42,7 +43,7 @@ namespace HTTP
             m_done = false;
             exception = null;
             response = null;
-            Task.Run(SendAsync);
+            FrameLoop.AddPending(Task.Run(SendAsync));
         }
 
         async Task SendAsync()
