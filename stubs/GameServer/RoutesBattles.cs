@@ -1,4 +1,7 @@
-// Stand-in for the game server's battles: start and finish of each kind of fight.
+// Stand-in for the game server's battles: a fight's start hands the client the line-ups (the player's
+// cards from the card table, the monster groups of the instance table) and the seed; the client fights
+// it; the finish records the result and gives the instance's coin and exp. A fight against another
+// player is reported won by the challenger (no odds are drawn here).
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
@@ -7,8 +10,217 @@ namespace GameServer
 {
     public static partial class Routes
     {
+        static int InstanceId(Ctx c)
+        {
+            return Math.Max(1, c.Int("type", 1)) * 10000 + c.Int("cid") * 100 + c.Int("index");
+        }
+
+        static int Stat(Ctx c, int card, string column, string growth, int level)
+        {
+            double g;
+            double.TryParse(Get(c.T.Row("Card", card), growth) ?? "0", System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out g);
+            return c.T.Int("Card", card, column, 0) + (int)(g * (level - 1));
+        }
+
+        /// <summary>A card as a battle takes it (BattleClient.BattleServerCard), its stats from the card table.</summary>
+        static JObject BattleCard(Ctx c, JObject card)
+        {
+            int id = (int)card["Id"], level = (int)card["Level"];
+            int hp = Stat(c, id, "CardHp", "HealthGrowth", level);
+            return new JObject
+            {
+                ["Id"] = id, ["Type"] = card["Type"], ["Skills"] = card["Skills"], ["PassSkills"] = card["PassSkills"], ["ArtifactSkills"] = new JArray(),
+                ["PursuitSkills"] = card["PursuitSkills"], ["Quality"] = card["Quality"], ["Star"] = card["Star"], ["Level"] = level,
+                ["MaxHp"] = hp, ["Hp"] = hp, ["Lp"] = card["Lp"], ["Ap"] = Stat(c, id, "Ap", "ApGrowth", level), ["Vp"] = 0,
+                ["Dpp"] = Stat(c, id, "Dpp", "DppGrowth", level), ["Dmp"] = Stat(c, id, "Dmp", "DmpGrowth", level),
+                ["Sp"] = c.T.Int("Card", id, "Sp", 0), ["Cp"] = c.T.Int("Card", id, "Cp", 0), ["Dcp"] = c.T.Int("Card", id, "Dcp", 0),
+                ["Tp"] = Stat(c, id, "Tp", "TpGrowth", level), ["Dtp"] = Stat(c, id, "Dtp", "DtpGrowth", level), ["Op"] = 0,
+                ["Mp"] = c.T.Int("Card", id, "MP", 0), ["Talent"] = card["Talent"], ["Rhp"] = c.T.Int("Card", id, "Rhp", 0),
+                ["Rep"] = c.T.Int("Card", id, "Rep", 0), ["Break"] = false
+            };
+        }
+
+        /// <summary>The cards of a line-up: the form's heros (and the battle animal), else the player's own line-up.</summary>
+        static JArray LineUp(Ctx c, JObject player)
+        {
+            List<int> ids = new List<int>();
+            if (player == c.P && c.Has("heros")) ids.AddRange(c.Ints("heros"));
+            else foreach (JToken t in (JArray)player["Embattle"]["Heros"]) ids.Add((int)t);
+            int ba = player == c.P && c.Has("ba") ? c.Int("ba") : (int)player["Embattle"]["BattleAnimal"];
+            if (ba != 0) ids.Add(ba);
+            JArray list = new JArray();
+            foreach (int id in ids)
+            {
+                JObject card = id == 0 ? null : player["Cards"][id.ToString()] as JObject;
+                if (card != null) list.Add(BattleCard(c, card));
+            }
+            return list;
+        }
+
+        static ulong BattleSeed(Ctx c)
+        {
+            return (ulong)(Ctx.Now * 7919 + c.A.Pid);
+        }
+
+        static void PveStart(Ctx c)
+        {
+            int id = InstanceId(c);
+            JArray groups = new JArray();
+            int steps = c.T.Int("Instance", id, "StepCount", 3);
+            for (int i = 1; i <= steps; i++)
+            {
+                int g = c.T.Int("Instance", id, "Step" + i, 0);
+                if (g != 0) groups.Add(g);
+            }
+            c.Send(Ack.ACK_START_INSTANCE, new JObject
+            {
+                ["InstanceId"] = id,
+                ["PveStruct"] = new JObject
+                {
+                    ["Self"] = LineUp(c, c.P), ["MonsterGroup"] = groups, ["Monsters"] = new JArray(), ["CallAnimalStep"] = 0, ["StartGroup"] = 0,
+                    ["Seed"] = BattleSeed(c), ["BattleType"] = c.Int("battletype"), ["SelfFPBuff"] = 0, ["TargetFPBuff"] = 0, ["DefeatBuff"] = 0
+                },
+                ["DropPacks"] = new JObject { ["DropCoin"] = c.T.Int("Instance", id, "Coin", 0) }
+            });
+        }
+
+        /// <summary>A won fight (star above 0) is recorded with its best star and gives the instance's coin and exp.</summary>
+        static void PveFinish(Ctx c)
+        {
+            int id = InstanceId(c), star = c.Int("star");
+            if (star <= 0) return;
+            JObject done = (JObject)c.P["Instance"]["Instances"];
+            bool first = done[id.ToString()] == null;
+            if (first || (int)done[id.ToString()] < star) done[id.ToString()] = star;
+            if (first && c.Int("type", 1) == 1 && (int)c.P["Instance"]["Chapter"][0] * 100 + (int)c.P["Instance"]["Chapter"][1] < id % 10000)
+                c.P["Instance"]["Chapter"] = new JArray((id % 10000) / 100, id % 100);
+            c.Send(Ack.ACK_INSTANCE, new JObject { ["InstanceId"] = id, ["Star"] = star });
+            int coin = c.T.Int("Instance", id, "Coin", 0), exp = c.T.Int("Instance", id, "Exp", 0);
+            if (coin != 0) c.Coin(coin);
+            if (exp != 0) TeamExp(c, exp);
+            if (first)
+            {
+                int[] drop = Ints(Get(c.T.Row("Instance", id), "FirstDrop"));
+                Dictionary<int, int> items = new Dictionary<int, int>();
+                for (int i = 0; i + 1 < drop.Length; i += 2) items[drop[i]] = drop[i + 1];
+                c.Give(items);
+            }
+        }
+
+        /// <summary>The opponent: another account's player when pid names one, else the player's own line-up.</summary>
+        static JObject Opponent(Ctx c)
+        {
+            foreach (string f in new[] { "pid", "id" })
+            {
+                Account a = c.S.FindPid(c.Long(f));
+                if (a != null) return a.Player;
+            }
+            return c.P;
+        }
+
+        static JObject PvpBody(Ctx c)
+        {
+            JArray self = LineUp(c, c.P), target = LineUp(c, Opponent(c));
+            return new JObject
+            {
+                ["PvpStruct"] = new JObject { ["Self"] = self, ["Target"] = target, ["Seed"] = BattleSeed(c), ["BattleType"] = c.Int("battletype") },
+                ["Result"] = new JObject
+                {
+                    ["ErrorCode"] = 0, ["Self"] = Results(self), ["Target"] = new JArray(), ["WinBattle"] = true, ["TotalSteps"] = 0, ["Star"] = 3,
+                    ["TotalRounds"] = 0, ["Statistics"] = new JObject { ["StatsHpList"] = new JArray() }
+                },
+                ["HardMode"] = 0
+            };
+        }
+
+        static JArray Results(JArray cards)
+        {
+            JArray list = new JArray();
+            foreach (JObject card in cards) list.Add(new JObject { ["Id"] = card["Id"], ["Hp"] = card["Hp"], ["Mp"] = card["Mp"] });
+            return list;
+        }
+
         static void RegisterBattles(Dictionary<string, Action<Ctx>> r)
         {
+            foreach (string kind in new[] { "instance", "activity", "trial", "animal", "break" })
+            {
+                r[kind + "/start"] = PveStart;
+                r[kind + "/finish"] = PveFinish;
+            }
+            r["labour/ifight"] = PveStart;
+            r["worldboss/start"] = PveStart;
+            r["labour/ifinish"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_FINISH, new JObject { ["Value"] = c.Int("damage") });
+            r["worldboss/finish"] = c => c.Send(Ack.ACK_WORLD_BOSS_INSTANCE_FINISH, new JObject { ["Value"] = c.Int("damage") });
+            r["instance/sweep"] = c => Sweep(c, c.Int("id"), 1);
+            r["instance/sweepnth"] = c => Sweep(c, c.Int("id"), Math.Max(1, c.Int("n", 1)));
+            r["instance/reset"] = c =>
+            {
+                JObject times = (JObject)c.P["Instance"]["HighInstanceResetTimes"];
+                string k = c.Int("id").ToString();
+                times[k] = (times[k] == null ? 0 : (int)times[k]) + 1;
+                ((JObject)c.P["Instance"]["DailyInstanceTimes"]).Remove(k);
+                c.Send(Ack.ACK_HIGH_INSTANCE_RESET_TIMES, new JObject { ["RefId"] = c.Int("id"), ["Value"] = times[k] });
+            };
+            r["instance/prize"] = c =>
+            {
+                JObject prize = (JObject)c.P["Instance"]["StarPrize"];
+                string k = c.Int("cid").ToString();
+                prize[k] = (prize[k] == null ? 0 : (int)prize[k]) | (1 << (c.Int("star") & 31));
+                GiveRow(c, c.T.Row("Chapter", c.Int("cid")));
+                c.Send(Ack.ACK_STAR_PRIZE, new JObject { ["Id"] = c.Int("cid"), ["Value"] = prize[k], ["Changed"] = 0 });
+            };
+
+            r["arena/start"] = c => c.Send(Ack.ACK_ARENA_START, PvpBody(c));
+            r["cross/start"] = c => c.Send(Ack.ACK_CROSS_ARENA_START, PvpBody(c));
+            r["expd/start"] = c => c.Send(Ack.ACK_EXPD_START, PvpBody(c));
+            r["tower/startfight"] = c => c.Send(Ack.ACK_TOWER_START, PvpBody(c));
+            r["seaway/robboatstart"] = c => c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, PvpBody(c));
+            r["seaway/attackislandstart"] = c => c.Send(Ack.ACK_SEAWAY_ATTACK_ISLAND_START, PvpBody(c));
+            r["minecave/start"] = c => c.Send(Ack.ACK_ARENA_START, PvpBody(c));
+            r["arena/finish"] = c =>
+            {
+                JObject arena = (JObject)c.P["Arena"];
+                arena["DailyTimes"] = (int)arena["DailyTimes"] + 1;
+                c.Send(Ack.ACK_ARENA_FINISH, new JObject { ["BattleWin"] = true, ["SelfPos"] = arena["TopData"]["Position"], ["TargetPos"] = 0 });
+            };
+            r["cross/finish"] = c =>
+            {
+                JObject arena = (JObject)c.P["CrossArena"];
+                arena["DailyTimes"] = (int)arena["DailyTimes"] + 1;
+                c.Send(Ack.ACK_CROSS_ARENA_FINISH, new JObject { ["BattleWin"] = true, ["SelfPos"] = arena["TopData"]["Position"], ["TargetPos"] = 0 });
+            };
+            r["expd/finish"] = c =>
+            {
+                JObject expd = (JObject)c.P["Expd"];
+                expd["Progress"] = (int)expd["Progress"] + 1;
+                expd["WinCount"] = (int)expd["WinCount"] + 1;
+                c.Send(Ack.ACK_EXPD_STOP, new JObject { ["Winbattle"] = true, ["Progress"] = expd["Progress"] });
+            };
+            r["tower/finishfight"] = c =>
+            {
+                JObject tower = (JObject)c.P["Tower"];
+                tower["OneceProgress"] = (int)(tower["OneceProgress"] ?? 0) + 1;
+                tower["HistoryProgress"] = Math.Max((int)(tower["HistoryProgress"] ?? 0), (int)tower["OneceProgress"]);
+                c.Send(Ack.ACK_TOWER_INFO, new JObject { ["Tower"] = tower });
+            };
+            r["minecave/finish"] = c => c.Send(Ack.ACK_MINECAVE_INFO, new JObject { ["MineInfo"] = c.P["playMine"], ["MineCaveInfo"] = new JObject() });
+        }
+
+        /// <summary>Sweeping gives the instance's coin and exp n times and reports each run.</summary>
+        static void Sweep(Ctx c, int id, int n)
+        {
+            JObject result = new JObject();
+            for (int i = 0; i < n; i++)
+                result[i.ToString()] = new JObject
+                {
+                    ["coin"] = c.T.Int("Instance", id, "Coin", 0), ["exp"] = c.T.Int("Instance", id, "Exp", 0), ["item"] = new JObject(), ["equip"] = new JArray()
+                };
+            int coin = c.T.Int("Instance", id, "Coin", 0), exp = c.T.Int("Instance", id, "Exp", 0);
+            if (coin != 0) c.Coin((long)coin * n);
+            if (exp != 0) TeamExp(c, exp * n);
+            JObject daily = (JObject)c.P["Instance"]["DailyInstanceTimes"];
+            daily[id.ToString()] = (daily[id.ToString()] == null ? 0 : (int)daily[id.ToString()]) + n;
+            c.Send(Ack.ACK_SWEEP_RESULT, new JObject { ["Result"] = result });
         }
     }
 }

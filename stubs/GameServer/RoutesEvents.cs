@@ -1,4 +1,5 @@
-// Stand-in for the game server's events and quests: rewards taken from the tables and given plainly.
+// Stand-in for the game server's quests, sign-ins and events: rewards taken from the client's own
+// tables and given plainly, each claim recorded on the player.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
@@ -7,8 +8,244 @@ namespace GameServer
 {
     public static partial class Routes
     {
+        /// <summary>
+        /// Gives the reward a table row names: Coin, Diamond, Vigour, Exp (team), SoulCoin, ItemIdN with
+        /// ItemNumN or ItemCountN, Item[] with ItemCount[], RewardN = [id, count] or [kind, id, count].
+        /// </summary>
+        public static void GiveRow(Ctx c, Dictionary<string, string> row, int times = 1)
+        {
+            if (row == null) return;
+            int n;
+            if (int.TryParse(Get(row, "Coin"), out n) && n != 0) c.Coin((long)n * times);
+            if (int.TryParse(Get(row, "Diamond"), out n) && n != 0) c.Diamond(n * times);
+            if (int.TryParse(Get(row, "Vigour"), out n) && n != 0) AddVigour(c, n * times);
+            if (int.TryParse(Get(row, "SoulCoin"), out n) && n != 0) c.Counter("SoulCoin", Ack.ACK_SOUL_COIN, n * times);
+            if (int.TryParse(Get(row, "Exp"), out n) && n != 0) TeamExp(c, n * times);
+            Dictionary<int, int> items = new Dictionary<int, int>();
+            for (int i = 1; i <= 6; i++)
+            {
+                int id, count;
+                if (!int.TryParse(Get(row, "ItemId" + i), out id) || id == 0) continue;
+                if (!int.TryParse(Get(row, "ItemNum" + i) ?? Get(row, "ItemCount" + i), out count)) count = 1;
+                items[id] = (items.ContainsKey(id) ? items[id] : 0) + count * times;
+            }
+            int[] ids = Ints(Get(row, "Item")), counts = Ints(Get(row, "ItemCount"));
+            for (int i = 0; i < ids.Length; i++)
+                if (ids[i] != 0) items[ids[i]] = (items.ContainsKey(ids[i]) ? items[ids[i]] : 0) + (i < counts.Length ? counts[i] : 1) * times;
+            for (int i = 1; i <= 6; i++)
+            {
+                int[] reward = Ints(Get(row, "Reward" + i));
+                if (reward.Length < 2 || reward[reward.Length - 2] == 0) continue;
+                int id = reward[reward.Length - 2];
+                items[id] = (items.ContainsKey(id) ? items[id] : 0) + reward[reward.Length - 1] * times;
+            }
+            c.Give(items);
+        }
+
+        static int[] Ints(string cell)
+        {
+            List<int> list = new List<int>();
+            if (cell != null)
+                foreach (string s in cell.Split(new[] { ',', '|', ';', ' ', '[', ']' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    int v;
+                    if (int.TryParse(s, out v)) list.Add(v);
+                }
+            return list.ToArray();
+        }
+
+        /// <summary>Adds team exp, raising the team level by the Exp column of the level table.</summary>
+        public static void TeamExp(Ctx c, int n)
+        {
+            int level = (int)c.P["TeamLevel"], old = level;
+            int exp = (int)c.P["TeamExp"] + n;
+            int need;
+            while ((need = c.T.Int("Level", level, "Exp", 0)) > 0 && exp >= need && c.T.Row("Level", level + 1) != null)
+            {
+                exp -= need;
+                level++;
+            }
+            c.P["TeamExp"] = exp;
+            c.Send(Ack.ACK_TEAM_LEVEL, new JObject { ["Id"] = 0, ["Value"] = exp, ["Changed"] = n });
+            if (level == old) return;
+            c.P["TeamPreLevel"] = old;
+            c.P["TeamLevel"] = level;
+            JObject v = (JObject)c.P["Vigour"];
+            v["MaxValue"] = c.T.Int("Level", level, "Vigour_Max", (int)v["MaxValue"]);
+            c.Send(Ack.ACK_TEAM_LEVEL_UP, new JObject
+            {
+                ["OldTeamLevel"] = old, ["NewTeamLevel"] = level, ["AddVigour"] = 0, ["CurVigour"] = v["Value"]
+            });
+        }
+
+        /// <summary>The quests a new player starts with: the first quest of each chain (PreId 0).</summary>
+        public static void FirstQuests(Tables t, JObject player)
+        {
+            JObject quests = (JObject)player["Quest"]["Quests"];
+            foreach (Dictionary<string, string> row in t.Rows("Quest"))
+                if (Get(row, "PreId") == "0" && Get(row, "Id") != null) quests[Get(row, "Id")] = 0;
+        }
+
+        static void FinishQuest(Ctx c, int id)
+        {
+            JObject quests = (JObject)c.P["Quest"]["Quests"];
+            quests.Remove(id.ToString());
+            Dictionary<string, string> row = c.T.Row("Quest", id);
+            if (Get(row, "Type") == "1")
+            {
+                JArray done = (JArray)c.P["Quest"]["FinishedQuests"];
+                done.Add(id);
+            }
+            else c.P["Quest"]["DailyQuests"][id.ToString()] = 1;
+            c.Send(Ack.ACK_FINISH_QUEST, new JObject { ["Value"] = id });
+            GiveRow(c, row);
+            JArray next = new JArray();
+            foreach (Dictionary<string, string> r in c.T.Rows("Quest"))
+                if (Get(r, "PreId") == id.ToString())
+                {
+                    quests[Get(r, "Id")] = 0;
+                    next.Add(int.Parse(Get(r, "Id")));
+                }
+            if (next.Count > 0) c.Send(Ack.ACK_QUEST_NEW, new JObject { ["Value"] = next });
+        }
+
+        /// <summary>Sets bit i of a uint field and sends the field's record message.</summary>
+        static uint SetBit(JToken owner, string field, int bit)
+        {
+            uint v = (uint)owner[field] | (1u << (bit & 31));
+            owner[field] = v;
+            return v;
+        }
+
+        /// <summary>The sign-in calendar: day d gives the d-th row of the item table.</summary>
+        static int CheckinItem(Ctx c, int day)
+        {
+            List<Dictionary<string, string>> rows = c.T.Rows("Item");
+            int id;
+            return rows.Count > 0 && int.TryParse(Get(rows[Math.Abs(day) % rows.Count], "Id"), out id) ? id : 0;
+        }
+
         static void RegisterEvents(Dictionary<string, Action<Ctx>> r)
         {
+            r["quest/finish"] = c => FinishQuest(c, c.Int("id"));
+            r["quest/onekeyget"] = c =>
+            {
+                foreach (int id in c.Ints("ids")) FinishQuest(c, id);
+            };
+            r["quest/get"] = c =>
+            {
+                c.P["Quest"]["Quests"][c.Int("id").ToString()] = 0;
+                c.Send(Ack.ACK_GET_QUEST, new JObject { ["Value"] = c.Int("id") });
+            };
+
+            // No configured events run here: the event list and configuration are empty, and a claim
+            // on one of them is refused.
+            r["event/cfgeventinfo"] = c => c.Send(Ack.ACK_EVENT_CFGEVENTINFO, new JObject
+            {
+                ["CnfEvets"] = new JObject(), ["EDropRate"] = new JObject(), ["EExtDrop"] = new JObject()
+            });
+            r["event/refreshevent"] = c => c.Send(Ack.ACK_EVENT_IDS, new JObject { ["EventIds"] = c.P["Event"]["EventIds"] });
+            foreach (string path in new[]
+            {
+                "event/cfgusecoin", "event/cfgusediamond", "event/cfgrecharge", "event/cfgtotallogin", "event/cfgdiamondroll",
+                "event/cfgfinesister", "event/cfgdailyrecharge", "event/fightreward", "event/fightupreward", "event/exchange",
+                "event/limititem", "event/limititemvip", "event/usecoin", "event/charge", "event/diamondroll", "event/gainfp",
+                "event/openCnfSingleReCharge", "event/roulette"
+            })
+                r[path] = c => c.Error(1, "no such event");
+
+            // Seven-day, monthly and running sign-ins: the day is recorded and the row's reward given.
+            r["event/seven"] = c =>
+            {
+                c.P["Event"]["SevenLogin"] = (int)c.P["Event"]["SevenLogin"] | (1 << (c.Int("day") & 31));
+                c.Send(Ack.ACK_EVENT_SEVEN, new JObject { ["SevenLogin"] = c.P["Event"]["SevenLogin"] });
+            };
+            r["event/opencheckin"] = c =>
+            {
+                JArray days = new JArray();
+                for (int d = 1; d <= DateTime.DaysInMonth(DateTime.UtcNow.Year, DateTime.UtcNow.Month); d++)
+                    days.Add(new JObject
+                    {
+                        ["Mon"] = DateTime.UtcNow.Month, ["Day"] = d, ["Type"] = 1, ["ItemId"] = CheckinItem(c, d), ["Count"] = 1, ["DoubleLevel"] = 0
+                    });
+                c.Send(Ack.ACK_EVENT_CHECKIN_INFO, new JObject { ["CheckInfo"] = days });
+            };
+            r["event/checkin"] = c =>
+            {
+                uint v = SetBit(c.P["Event"], "MonthCheckIn", c.Int("day"));
+                c.Give(new Dictionary<int, int> { [CheckinItem(c, c.Int("day"))] = 1 });
+                c.Send(Ack.ACK_EVENT_CHECKIN, new JObject { ["MonthCheckIn"] = v });
+                JObject total = (JObject)c.P["Event"]["TotalCheckIn"];
+                total["TotalCount"] = (int)total["TotalCount"] + 1;
+                c.Send(Ack.ACK_EVENT_TOTAL_CHECKIN, new JObject { ["TotalCheckIn"] = total });
+            };
+            r["event/getTotalCheckin"] = c =>
+            {
+                JObject total = (JObject)c.P["Event"]["TotalCheckIn"];
+                total["DrawCount"] = (int)total["DrawCount"] + 1;
+                total["TotalId"] = (int)total["TotalId"] + 1;
+                GiveRow(c, c.T.Row("CheckinAdd", (int)total["TotalId"]));
+                c.Send(Ack.ACK_EVENT_TOTAL_CHECKIN, new JObject { ["TotalCheckIn"] = total });
+            };
+            r["event/getBestCheckinInfo"] = c => c.Send(Ack.ACK_EVENT_BEST_CHECKIN, new JObject { ["BestCheckIn"] = c.P["Event"]["BestCheckIn"] });
+            r["event/openBestCheckin"] = c =>
+            {
+                JObject best = (JObject)c.P["Event"]["BestCheckIn"];
+                best[c.Int("rewardGroup").ToString()] = 1;
+                c.Send(Ack.ACK_EVENT_BEST_CHECKIN, new JObject { ["BestCheckIn"] = best });
+            };
+            r["event/dailylogin"] = c =>
+            {
+                uint v = SetBit(c.P["Event"], "DailyLoginRewardBit", c.Int("dayid"));
+                c.Send(Ack.ACK_EVENT_DAILY_LOGIN_BIT, new JObject { ["Value"] = v });
+            };
+
+            // Online reward: the next step of the OnlineReward table.
+            r["event/onlinerewardItem"] = c => c.Send(Ack.ACK_ONLINE_REWARD, new JObject { ["OnlineReward"] = c.P["Event"]["OnlineReward"] });
+            r["event/onlinereward"] = c =>
+            {
+                JObject o = (JObject)c.P["Event"]["OnlineReward"];
+                int step = (int)o["Step"] + 1;
+                foreach (Dictionary<string, string> row in c.T.Rows("OnlineReward"))
+                    if (Get(row, "GiftSeq") == step.ToString()) GiveRow(c, row);
+                o["Step"] = step;
+                o["BeginTime"] = Ctx.Now;
+                c.Send(Ack.ACK_ONLINE_REWARD, new JObject { ["OnlineReward"] = o });
+            };
+            r["event/carnival"] = c =>
+            {
+                JObject carnivals = (JObject)c.P["Event"]["Carnivals"];
+                carnivals[c.Int("id").ToString()] = 1;
+                GiveRow(c, c.T.Row("CarnivalReward", c.Int("id")));
+                c.Send(Ack.ACK_CARNIVAL, new JObject { ["Carnivals"] = carnivals });
+            };
+            // Growth fund: bit 0 is the purchase (made with diamonds in the game), bit level the claims.
+            r["event/buyfund"] = c =>
+            {
+                uint v = SetBit(c.P["Event"], "GrowthFund", 0);
+                c.Send(Ack.ACK_EVENT_GROWTHFUND, new JObject { ["Value"] = v });
+            };
+            r["event/fund"] = c =>
+            {
+                uint v = SetBit(c.P["Event"], "GrowthFund", c.Int("level"));
+                foreach (Dictionary<string, string> row in c.T.Rows("GrowthFund"))
+                    if (Get(row, "NeedLevel") == c.Int("level").ToString()) GiveRow(c, row);
+                c.Send(Ack.ACK_EVENT_GROWTHFUND, new JObject { ["Value"] = v });
+            };
+            r["event/vippackage"] = c =>
+            {
+                uint v = SetBit(c.P["Event"], "VipGift", c.Int("vippkgid"));
+                c.Send(Ack.ACK_EVENT_VIPPKG, new JObject { ["Value"] = v });
+            };
+            // Month cards, first-charge gifts and daily charge rewards follow a payment, which is never
+            // made here: their state stays unbought and a claim is refused.
+            r["event/monthcard"] = c => c.Error(1, "not bought");
+            r["event/getfcgifts"] = c => c.Error(1, "not charged");
+            r["event/claimfcreward"] = c => c.Error(1, "not charged");
+            r["event/fcgiftsinfo"] = c => c.Send(Ack.ACK_EVENT_FIRSTCHARGES_GIFTS, new JObject { ["Gifts"] = new JObject() });
+            r["event/fcrewardsinfo"] = c => c.Send(Ack.ACK_EVENT_FIRSTCHARGE_GIFTS, new JObject { ["Rewards"] = new JObject() });
+            r["event/dailychargeupdate"] = c => c.Send(Ack.ACK_DAILYCHARGE, new JObject { ["DailyReward"] = c.P["Event"]["DailyReward"] });
+            r["event/cfgdailyrechargerefresh"] = c => c.Send(Ack.ACK_EVENT_CFGDAILYRECHARGE, new JObject { ["CnfDailyRecharge"] = c.P["Event"]["CnfDailyRecharge"] });
         }
     }
 }

@@ -170,6 +170,7 @@ namespace GameServer
                 ["AnimalTraining"] = 0, ["VipCoin"] = 0, ["VIPMallCount"] = new JObject(), ["KofCoin"] = 0, ["TowerCoin"] = 0,
                 ["KofShop"] = Shop(), ["TowerShop"] = Shop(), ["GemShop"] = Shop()
             };
+            Routes.FirstQuests(t, p);
             return p;
         }
 

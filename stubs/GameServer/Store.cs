@@ -37,6 +37,15 @@ namespace GameServer
             return byUid.TryGetValue(uid, out a) ? a : null;
         }
 
+        public Account FindPid(long pid)
+        {
+            foreach (Account a in byUid.Values)
+                if (a.Pid == pid) return a;
+            return null;
+        }
+
+        public IEnumerable<Account> Accounts { get { return byUid.Values; } }
+
         public string Handle(string path, Dictionary<string, string> form)
         {
             Ctx c = new Ctx(this, path, form);
@@ -207,7 +216,7 @@ namespace GameServer
         {
             foreach (KeyValuePair<int, int> kv in items)
             {
-                if (kv.Value == 0) continue;
+                if (kv.Value == 0 || kv.Key == 0) continue;
                 if (T.Row("Card", kv.Key) != null && T.Row("Item", kv.Key) == null) NewCard(kv.Key);
                 else Item(kv.Key, kv.Value);
             }
