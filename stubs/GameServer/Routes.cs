@@ -50,7 +50,6 @@ namespace GameServer
                 g["ClickFunc"] = c.Long("clickfunc");
                 c.Send(Ack.ACK_GUIDE, new JObject { ["Guide"] = g });
             };
-            r["randnick"] = c => c.Send(Ack.ACK_RAND_NICK, new JObject { ["Nick"] = c.A.Uid + c.A.Pid });
             r["changenick"] = c =>
             {
                 c.P["User"]["Nick"] = c.Str("nick");
@@ -67,9 +66,6 @@ namespace GameServer
                 c.P["User"]["Frame"] = c.Int("id");
                 c.Send(Ack.ACK_CHANGE_FRAME, new JObject { ["Id"] = c.Int("id"), ["Value"] = c.Int("id"), ["Changed"] = 0 });
             };
-            // Payment is never granted: an order is answered as failed.
-            r["order/request"] = c => c.Error(1, "payment not available");
-            r["vip/update"] = c => c.Send(Ack.ACK_VIP, new JObject { ["Id"] = c.P["Vip"], ["Value"] = c.P["VipExp"], ["Value2"] = c.P["VipGMExp"] });
             r["minecave/info"] = c => c.Send(Ack.ACK_MINECAVE_INFO, new JObject { ["MineInfo"] = c.P["playMine"], ["MineCaveInfo"] = new JObject() });
 
             // Mail: the box, reading one (marked read, its attachments given), reading all, deleting the read ones.

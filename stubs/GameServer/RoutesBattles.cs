@@ -151,7 +151,6 @@ namespace GameServer
             r["worldboss/start"] = PveStart;
             r["labour/ifinish"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_FINISH, new JObject { ["Value"] = c.Int("damage") });
             r["worldboss/finish"] = c => c.Send(Ack.ACK_WORLD_BOSS_INSTANCE_FINISH, new JObject { ["Value"] = c.Int("damage") });
-            r["instance/sweep"] = c => Sweep(c, c.Int("id"), 1);
             r["instance/sweepnth"] = c => Sweep(c, c.Int("id"), Math.Max(1, c.Int("n", 1)));
             r["instance/reset"] = c =>
             {

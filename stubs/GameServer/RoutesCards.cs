@@ -159,13 +159,6 @@ namespace GameServer
                 card["Foster"]["Value"] = card["Foster"]["TempValue"].DeepClone();
                 c.CardChanged(card);
             };
-            r["card/herobreak"] = c =>
-            {
-                JObject card = CardOf(c);
-                if (card == null) return;
-                card["Foster"]["BreakStep"] = (uint)card["Foster"]["BreakStep"] + 1;
-                c.CardChanged(card);
-            };
             r["card/break"] = c =>
             {
                 JObject card = CardOf(c);
@@ -198,11 +191,9 @@ namespace GameServer
                 d["RollCard"] = (int)d["RollCard"] + 1;
             };
             r["card/getsoulbox"] = c => c.Send(Ack.ACK_SOULBOX, new JObject { ["SoulBox"] = new JObject() });
-            r["card/embattle"] = Embattle(c => c.P, "Embattle", Ack.ACK_EMBATTLE);
             r["arena/embattle"] = Embattle(c => c.P["Arena"], "DefenseEmbattle", Ack.ACK_EMBATTLE);
             r["cross/embattle"] = Embattle(c => c.P["CrossArena"], "DefenseEmbattle", Ack.ACK_CROSS_EMBATTLE);
             r["minecave/embattle"] = Embattle(c => c.P["playMine"], "DefenseEmbattle", Ack.ACK_MINE_EMBATTLE);
-            r["expd/embattle"] = Embattle(c => c.P["Expd"], "Embattle", Ack.ACK_EXPD_EMBATTLE);
         }
 
         static string Get(Dictionary<string, string> row, string k)

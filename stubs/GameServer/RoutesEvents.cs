@@ -132,11 +132,6 @@ namespace GameServer
             {
                 foreach (int id in c.Ints("ids")) FinishQuest(c, id);
             };
-            r["quest/get"] = c =>
-            {
-                c.P["Quest"]["Quests"][c.Int("id").ToString()] = 0;
-                c.Send(Ack.ACK_GET_QUEST, new JObject { ["Value"] = c.Int("id") });
-            };
 
             // No configured events run here: the event list and configuration are empty, and a claim
             // on one of them is refused.

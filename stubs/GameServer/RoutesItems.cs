@@ -70,18 +70,6 @@ namespace GameServer
                 c.Give(new Dictionary<int, int> { [c.Int("chooseid")] = count });
             };
 
-            r["equip/sell"] = c =>
-            {
-                long[] ids = c.Longs("id");
-                long coin = 0;
-                foreach (long id in ids)
-                {
-                    JObject e = c.Equip(id);
-                    if (e != null) coin += c.T.Int("Item", (int)e["EquipId"], "SellCoin", 0);
-                }
-                c.DelEquips(ids);
-                c.Coin(coin);
-            };
             // equip/on: equipid on card cardid at slot addr (equipid 0 takes the slot's equip off).
             r["equip/on"] = c =>
             {

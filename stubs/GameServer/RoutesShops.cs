@@ -23,14 +23,14 @@ namespace GameServer
             new ShopDef { Open = "shop/open", Ref = "shop/ref", Buy = "shop/buy", Owner = p => p, Field = "Shop", Id = Ack.ACK_SHOP_STATE },
             new ShopDef { Open = "soulshop/open", Ref = "soulshop/ref", Buy = "soulshop/buy", Owner = p => p, Field = "SoulShop", Id = Ack.ACK_SHOP_SOUL },
             new ShopDef { Open = "vshop/open", Ref = "vshop/ref", Buy = "vshop/buy", Owner = p => p, Field = "VIPShop", Id = Ack.ACK_VIP_SHOP },
-            new ShopDef { Open = "smeltshop/open", Ref = "smeltshop/ref", Buy = "smeltshop/buy", Owner = p => p, Field = "SmeltShop", Id = Ack.ACK_SMELT_SHOP },
+            new ShopDef { Ref = "smeltshop/ref", Buy = "smeltshop/buy", Owner = p => p, Field = "SmeltShop", Id = Ack.ACK_SMELT_SHOP },
             new ShopDef { Open = "expd/openshop", Ref = "expd/refshop", Buy = "expd/buyitem", Owner = p => p, Field = "ExpdShop", Id = Ack.ACK_EXPD_SHOP },
             new ShopDef { Open = "arena/openshop", Ref = "arena/refshop", Buy = "arena/buyitem", Owner = p => p["Arena"], Field = "Shop", Id = Ack.ACK_ARENA_SHOP },
             new ShopDef { Open = "labour/openshop", Ref = "labour/refshop", Buy = "labour/buyitem", Owner = p => p["Labour"], Field = "Shop", Id = Ack.ACK_LABOUR_SHOP },
             new ShopDef { Open = "seaway/openshop", Ref = "seaway/refshop", Buy = "seaway/buyitem", Owner = p => p["Seaway"], Field = "Shop", Id = Ack.ACK_SEAWAY_SHOP },
             new ShopDef { Open = "kof/shopopen", Ref = "kof/shoprefresh", Buy = "kof/shopbuy", Owner = p => p, Field = "KofShop", Id = Ack.ACK_KOF_SHOP },
             new ShopDef { Open = "tower/shopopen", Ref = "tower/shoprefresh", Buy = "tower/shopbuy", Owner = p => p, Field = "TowerShop", Id = Ack.ACK_TOWER_SHOP },
-            new ShopDef { Open = "gem/shopopen", Ref = "gem/shoprefresh", Buy = "gem/shopbuy", Owner = p => p, Field = "GemShop", Id = Ack.ACK_GEM_SHOE },
+            new ShopDef { Open = "gem/shopopen", Buy = "gem/shopbuy", Owner = p => p, Field = "GemShop", Id = Ack.ACK_GEM_SHOE },
             new ShopDef { Open = "glory/open", Ref = "glory/refresh", Buy = "glory/buy", Owner = p => p, Field = "GloryShop", Id = Ack.ACK_CROSS_GLORYSHOP },
         };
 
@@ -61,8 +61,8 @@ namespace GameServer
                     if (((JArray)shop["Items"]).Count == 0) Stock(c, shop);
                     return shop;
                 };
-                r[s.Open] = c => c.Send(s.Id, new JObject { ["Shop"] = shopOf(c) });
-                r[s.Ref] = c =>
+                if (s.Open != null) r[s.Open] = c => c.Send(s.Id, new JObject { ["Shop"] = shopOf(c) });
+                if (s.Ref != null) r[s.Ref] = c =>
                 {
                     JObject shop = shopOf(c);
                     shop["RefNum"] = (int)shop["RefNum"] + 1;

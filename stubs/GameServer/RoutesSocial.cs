@@ -1,4 +1,5 @@
-// Stand-in for the game server's chat, friends, legion, arena lists and the other shared parts.
+// Stand-in for the game server's shared parts: chat, the arena and cross-server arena ranks (the
+// accounts of this server), the three-round arena, rankings and legions, kept across the accounts.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
@@ -7,8 +8,266 @@ namespace GameServer
 {
     public static partial class Routes
     {
+        static JObject TopOf(Account a)
+        {
+            JObject p = a.Player;
+            return new JObject
+            {
+                ["Pid"] = a.Pid, ["Nick"] = p["User"]["Nick"], ["Level"] = p["TeamLevel"], ["Head"] = p["User"]["HeadPort"], ["Frame"] = p["User"]["Frame"],
+                ["Sex"] = p["User"]["Sex"], ["WinTimes"] = 0, ["HistoryTop"] = Rank(a), ["LastTop"] = Rank(a), ["Position"] = Rank(a), ["Fp"] = 0,
+                ["ServerId"] = 1, ["Vip"] = p["Vip"]
+            };
+        }
+
+        /// <summary>The arena rank: accounts in the order they were made.</summary>
+        static int Rank(Account a)
+        {
+            return (int)(a.Pid - 10000);
+        }
+
+        static JObject PvpOf(Ctx c, Account a)
+        {
+            JObject p = a.Player;
+            JArray cards = new JArray();
+            foreach (JToken id in (JArray)p["Embattle"]["Heros"])
+                if (p["Cards"][id.ToString()] != null) cards.Add(p["Cards"][id.ToString()]);
+            return new JObject
+            {
+                ["Pid"] = a.Pid, ["Head"] = p["User"]["HeadPort"], ["Frame"] = p["User"]["Frame"], ["Sex"] = p["User"]["Sex"], ["Nick"] = p["User"]["Nick"],
+                ["TeamLevel"] = p["TeamLevel"], ["Labour"] = p["Labour"]["Name"], ["Cards"] = cards, ["Animals"] = new JArray(), ["Helpers"] = new JArray(),
+                ["FP"] = 0, ["TotalFP"] = 0, ["VipLevel"] = p["Vip"]
+            };
+        }
+
+        static JArray Others(Ctx c, Func<Account, JToken> f)
+        {
+            JArray list = new JArray();
+            foreach (Account a in c.S.Accounts)
+                if (a != c.A) list.Add(f(a));
+            return list;
+        }
+
+        static JArray All(Ctx c, Func<Account, JToken> f)
+        {
+            JArray list = new JArray();
+            foreach (Account a in c.S.Accounts) list.Add(f(a));
+            return list;
+        }
+
+        static Account Target(Ctx c)
+        {
+            return c.S.FindPid(c.Long("pid")) ?? c.A;
+        }
+
+        static JObject ChatOf(Ctx c, string text)
+        {
+            JObject p = c.P;
+            return new JObject
+            {
+                ["ID"] = c.S.Chat.Count + 1, ["PID"] = c.A.Pid, ["Sex"] = p["User"]["Sex"], ["Nick"] = p["User"]["Nick"], ["HeadPort"] = p["User"]["HeadPort"],
+                ["TeamLevel"] = p["TeamLevel"], ["Vip"] = p["Vip"], ["Professtion"] = 0, ["Timestamp"] = Ctx.Now, ["Content"] = text,
+                ["Frame"] = p["User"]["Frame"], ["type"] = 0
+            };
+        }
+
+        static JArray ChatList(List<JObject> list)
+        {
+            JArray a = new JArray();
+            foreach (JObject m in list) a.Add(m);
+            return a;
+        }
+
+        static List<JObject> LabourChat(Ctx c)
+        {
+            int id = (int)c.P["Labour"]["Id"];
+            List<JObject> list;
+            if (!c.S.LabourChat.TryGetValue(id, out list)) c.S.LabourChat[id] = list = new List<JObject>();
+            return list;
+        }
+
         static void RegisterSocial(Dictionary<string, Action<Ctx>> r)
         {
+            // Chat: one world channel and one per legion; a message is kept and the channel sent back.
+            Action<Ctx> world = c => c.Send(Ack.ACK_WORLD_CHAT_LIST, new JObject { ["ChatList"] = ChatList(c.S.Chat) });
+            Action<Ctx> labour = c => c.Send(Ack.ACK_LABOUR_CHAT_LIST, new JObject { ["ChatList"] = ChatList(LabourChat(c)) });
+            r["chat/worldopen"] = world;
+            r["chat/worldref"] = world;
+            r["chat/world"] = c =>
+            {
+                c.S.Chat.Add(ChatOf(c, c.Str("text")));
+                world(c);
+            };
+            r["chat/labouropen"] = labour;
+            r["chat/labourref"] = labour;
+            r["chat/labour"] = c =>
+            {
+                LabourChat(c).Add(ChatOf(c, c.Str("text")));
+                labour(c);
+            };
+
+            // Arena: the other accounts are the rivals, ranked by when they were made.
+            r["arena/rand"] = c => c.Send(Ack.ACK_ARENA_RAND, new JObject
+            {
+                ["HasNewLog"] = false, ["Players"] = Others(c, TopOf), ["PvpData"] = Others(c, a => PvpOf(c, a))
+            });
+            r["arena/top"] = c => c.Send(Ack.ACK_ARENA_TOP50, new JObject { ["Top"] = All(c, TopOf), ["FPs"] = All(c, a => 0) });
+            r["arena/info"] = c =>
+            {
+                Account a = Target(c);
+                c.Send(Ack.ACK_ARENA_PVP, new JObject { ["Pvp"] = PvpOf(c, a), ["Position"] = Rank(a), ["WinTimes"] = 0, ["Fb"] = 0 });
+            };
+            r["arena/log"] = c => c.Send(Ack.ACK_ARENA_LOG, new JObject { ["Logs"] = new JArray() });
+            r["arena/readlog"] = c => c.Send(Ack.ACK_ARENA_LOG_STATE, new JObject { ["Value"] = 0 });
+            r["arena/buytimes"] = c =>
+            {
+                JObject arena = (JObject)c.P["Arena"];
+                arena["BuyTimes"] = (int)arena["BuyTimes"] + 1;
+                arena["DailyTimes"] = 0;
+                c.Send(Ack.ACK_ARENA_BUYTIME, new JObject { ["DailyTimes"] = 0, ["BuyTimes"] = arena["BuyTimes"] });
+            };
+            r["arena/resetcd"] = c =>
+            {
+                JObject arena = (JObject)c.P["Arena"];
+                arena["FailCD"] = 0;
+                c.Send(Ack.ACK_ARENA_BUYTIME, new JObject { ["DailyTimes"] = arena["DailyTimes"], ["BuyTimes"] = arena["BuyTimes"] });
+            };
+            r["arena/arenaposreward"] = c =>
+            {
+                JObject reward = (JObject)c.P["Arena"]["Reward"];
+                reward["Bit"] = (uint)reward["Bit"] | (1u << (c.Int("seqid") & 31));
+                GiveRow(c, c.T.Row("ArenaReward", c.Int("seqid")));
+                c.Send(Ack.ACK_ARENA_POS, reward);
+            };
+
+            r["cross/rand"] = c => c.Send(Ack.ACK_CROSS_ARENA_RAND, new JObject
+            {
+                ["HasNewLog"] = false, ["Players"] = Others(c, TopOf), ["PvpData"] = Others(c, a => PvpOf(c, a))
+            });
+            r["cross/rank"] = c => c.Send(Ack.ACK_CROSS_ARENA_RANK, new JObject { ["Players"] = All(c, TopOf), ["MyRank"] = Rank(c.A) });
+            r["cross/info"] = c =>
+            {
+                Account a = Target(c);
+                c.Send(Ack.ACK_CROSS_ARENA_PVP, new JObject { ["Pvp"] = PvpOf(c, a), ["Position"] = Rank(a), ["WinTimes"] = 0, ["Fb"] = 0 });
+            };
+            r["cross/logs"] = c => c.Send(Ack.ACK_CROSS_ARENA_LOGS, new JObject { ["Logs"] = new JArray() });
+            r["cross/buytimes"] = c =>
+            {
+                JObject arena = (JObject)c.P["CrossArena"];
+                arena["BuyTimes"] = (int)arena["BuyTimes"] + 1;
+                arena["DailyTimes"] = 0;
+                c.Send(Ack.ACK_CROSS_BATTLETIMES, new JObject { ["DailyTimes"] = 0, ["BuyTimes"] = arena["BuyTimes"] });
+            };
+            r["cross/sweep"] = c =>
+            {
+                JObject arena = (JObject)c.P["CrossArena"];
+                arena["DailyTimes"] = (int)arena["DailyTimes"] + 1;
+                c.Send(Ack.ACK_CROSS_ARENA_VALUE, new JObject
+                {
+                    ["DailyTimes"] = arena["DailyTimes"], ["Value"] = arena["Value"], ["Glory"] = c.P["GloryCoin"], ["AddType"] = 0
+                });
+            };
+            Action<Ctx, int> crossReward = (c, id) =>
+            {
+                c.Send(Ack.ACK_CROSS_BITSETUPDATE, new JObject { ["Id"] = id, ["Value"] = 1, ["Changed"] = 0 });
+                GiveRow(c, c.T.Row("GloryReward", id));
+            };
+            r["cross/reward"] = c => crossReward(c, c.Int("id"));
+            r["cross/rewardall"] = c =>
+            {
+                foreach (Dictionary<string, string> row in c.T.Rows("GloryReward"))
+                {
+                    int id;
+                    if (int.TryParse(Get(row, "Id"), out id)) crossReward(c, id);
+                }
+            };
+
+            // Three-round arena: ranks of the accounts, a rival drawn from them, a fight reported won.
+            Func<Account, JObject> kofTop = a => new JObject
+            {
+                ["Pid"] = a.Pid, ["Uid"] = a.Uid, ["Nick"] = a.Player["User"]["Nick"], ["Level"] = a.Player["TeamLevel"], ["Head"] = a.Player["User"]["HeadPort"],
+                ["Frame"] = a.Player["User"]["Frame"], ["Score"] = 0, ["CurScore"] = 0, ["DPos"] = Rank(a), ["HistoryTopDPos"] = Rank(a), ["Pos"] = Rank(a),
+                ["WinTimes"] = 0, ["PlayTimes"] = 0, ["LabourId"] = a.Player["Labour"]["Id"], ["Labour"] = a.Player["Labour"]["Name"], ["IsFirstIn"] = false
+            };
+            r["kof/self"] = c =>
+            {
+                c.P["Kof"]["Top"] = kofTop(c.A);
+                c.Send(Ack.ACK_KOF_SELF_TOP, new JObject { ["Top"] = c.P["Kof"]["Top"], ["RewardCardId"] = 0 });
+            };
+            r["kof/top"] = c => c.Send(Ack.ACK_KOF_TOP, new JObject { ["Top"] = All(c, kofTop) });
+            r["kof/rand"] = c =>
+            {
+                Account a = c.A;
+                foreach (Account o in c.S.Accounts)
+                    if (o != c.A) a = o;
+                c.A.KofRival = a;
+                c.Send(Ack.ACK_KOF_RAND, new JObject
+                {
+                    ["Level"] = a.Player["TeamLevel"], ["Nick"] = a.Player["User"]["Nick"], ["Head"] = a.Player["User"]["HeadPort"], ["Frame"] = a.Player["User"]["Frame"]
+                });
+            };
+            r["kof/ready"] = c =>
+            {
+                Account a = c.A.KofRival ?? c.A;
+                JObject kof = (JObject)c.P["Kof"];
+                kof["Ready"] = true;
+                kof["TodayTimes"] = (int)kof["TodayTimes"] + 1;
+                c.Send(Ack.ACK_KOF_READY, new JObject
+                {
+                    ["PvpCache"] = new JObject { ["Self"] = LineUp(c, c.P), ["Target"] = LineUp(c, a.Player), ["Seed"] = BattleSeed(c), ["BattleType"] = 0 },
+                    ["Target"] = new JObject
+                    {
+                        ["Pid"] = a.Pid, ["Uid"] = a.Uid, ["Nick"] = a.Player["User"]["Nick"], ["Level"] = a.Player["TeamLevel"],
+                        ["Head"] = a.Player["User"]["HeadPort"], ["Frame"] = a.Player["User"]["Frame"]
+                    },
+                    ["TodayTimes"] = kof["TodayTimes"]
+                });
+            };
+            r["kof/fight"] = c =>
+            {
+                JObject body = PvpBody(c);
+                c.Send(Ack.ACK_KOF_FIGHT, new JObject { ["PvpStruct"] = body["PvpStruct"], ["Result"] = body["Result"] });
+                c.Send(Ack.ACK_KOF_RESULT, new JObject
+                {
+                    ["Changed"] = 0, ["Score"] = 0, ["DPos"] = Rank(c.A), ["Pos"] = Rank(c.A), ["WinTimes"] = 1, ["PlayTimes"] = 1, ["ComboWinTimes"] = 1, ["ComboLoseTimes"] = 0
+                });
+            };
+            r["kof/buy"] = c =>
+            {
+                JObject kof = (JObject)c.P["Kof"];
+                kof["BuyTimes"] = (int)kof["BuyTimes"] + 1;
+                kof["TodayTimes"] = 0;
+                c.Send(Ack.ACK_KOF_BUY_TIMES, new JObject { ["BuyTimes"] = kof["BuyTimes"], ["TodayTimes"] = 0 });
+            };
+
+            // Rankings: the accounts by team level; a line-up by its player.
+            // type 1 team level, 2 heroes, 3 arena, 4 best card, 5 mine, each under its own message.
+            r["rank/data"] = c =>
+            {
+                int type = c.Int("type", 1);
+                if (type == 3)
+                {
+                    c.Send(Ack.ACK_RANK_AREAN, new JObject { ["Top"] = All(c, TopOf), ["FPs"] = All(c, a => 0) });
+                    return;
+                }
+                Ack id = type == 2 ? Ack.ACK_RANK_CARDGRID : type == 4 ? Ack.ACK_RANK_BESTCARD : type == 5 ? Ack.ACK_RANK_MINE : Ack.ACK_RANK_LEVEL;
+                c.Send(id, new JObject
+                {
+                    ["RankData"] = All(c, a => new JObject
+                    {
+                        ["Pid"] = a.Pid, ["Level"] = a.Player["TeamLevel"], ["Nick"] = a.Player["User"]["Nick"], ["Head"] = a.Player["User"]["HeadPort"],
+                        ["Frame"] = a.Player["User"]["Frame"], ["Fp"] = 0
+                    })
+                });
+            };
+            r["rank/embattle"] = c =>
+            {
+                Account a = Target(c);
+                JArray cards = new JArray();
+                foreach (JProperty card in ((JObject)a.Player["Cards"]).Properties()) cards.Add(card.Value);
+                c.Send(Ack.ACK_RANK_EMBATTLE, new JObject { ["Fp"] = 0, ["PvpData"] = PvpOf(c, a), ["EmBattle"] = a.Player["Embattle"], ["Cards"] = cards });
+            };
+
+            RegisterLabour(r);
         }
     }
 }

@@ -16,6 +16,8 @@ namespace GameServer
         public JObject Player;
         /// <summary>The next id for a new equip, artifact, gem or mail.</summary>
         public int NextId = 1;
+        /// <summary>The rival drawn for the three-round arena.</summary>
+        public Account KofRival;
     }
 
     public class Store
@@ -24,6 +26,10 @@ namespace GameServer
         private readonly Dictionary<string, Account> byUid = new Dictionary<string, Account>();
         private readonly Dictionary<string, Account> bySid = new Dictionary<string, Account>();
         private readonly Dictionary<string, Action<Ctx>> routes = new Dictionary<string, Action<Ctx>>();
+        /// <summary>The world chat, the legion chats and the legions, shared by the accounts.</summary>
+        public readonly List<JObject> Chat = new List<JObject>();
+        public readonly Dictionary<int, List<JObject>> LabourChat = new Dictionary<int, List<JObject>>();
+        public readonly Dictionary<int, JObject> Labours = new Dictionary<int, JObject>();
 
         public Store(Tables tables)
         {

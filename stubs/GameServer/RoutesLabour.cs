@@ -1,0 +1,303 @@
+// Stand-in for the game server's legions: legions shared by the accounts (members, applicants, notice,
+// skills), and each member's own part (worship, digging, the legion instance) kept on its player.
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public static partial class Routes
+    {
+        /// <summary>The fields a legion shares; the rest of Net.Data.Labour is the member's own.</summary>
+        static readonly string[] Shared = { "Id", "Name", "Icon", "Claim", "Log", "Members", "Applyers", "CreateDate", "LvlLimit", "Require", "Exp", "Level", "MaxLimit", "Skills", "SkillsExp" };
+
+        static JObject LegionOf(Ctx c)
+        {
+            JObject l;
+            return c.S.Labours.TryGetValue((int)c.P["Labour"]["Id"], out l) ? l : null;
+        }
+
+        /// <summary>Copies the legion's shared fields onto a member's Labour and sends it (ACK_LABOUR).</summary>
+        static void SendLegion(Ctx c, JObject legion)
+        {
+            JObject mine = (JObject)c.P["Labour"];
+            foreach (string f in Shared) mine[f] = legion[f].DeepClone();
+            c.Send(Ack.ACK_LABOUR, new JObject { ["Labour"] = mine });
+        }
+
+        static JObject MemberOf(Account a, byte profession)
+        {
+            JObject p = a.Player;
+            return new JObject
+            {
+                ["Pid"] = a.Pid, ["Nick"] = p["User"]["Nick"], ["Profession"] = profession, ["OnlineState"] = 1, ["JoinTime"] = Ctx.Now,
+                ["HeadPort"] = p["User"]["HeadPort"], ["Frame"] = p["User"]["Frame"], ["Sex"] = p["User"]["Sex"], ["TeamLevel"] = p["TeamLevel"],
+                ["LastOnlineTime"] = Ctx.Now, ["DailyExp"] = 0
+            };
+        }
+
+        static void Join(Account a, JObject legion, byte profession)
+        {
+            legion["Members"][a.Pid.ToString()] = MemberOf(a, profession);
+            ((JObject)legion["Applyers"]).Remove(a.Pid.ToString());
+            a.Player["Labour"]["Id"] = legion["Id"];
+            a.Player["Labour"]["Name"] = legion["Name"];
+        }
+
+        static void Leave(Account a, JObject legion)
+        {
+            ((JObject)legion["Members"]).Remove(a.Pid.ToString());
+            JObject mine = (JObject)a.Player["Labour"];
+            mine["Id"] = 0;
+            mine["Name"] = "";
+            mine["LabourSkill"] = 0;
+            mine["Skills"] = new JObject();
+        }
+
+        static void SendList(Ctx c, IEnumerable<JObject> legions, int page)
+        {
+            JArray list = new JArray();
+            foreach (JObject l in legions)
+                list.Add(new JObject
+                {
+                    ["ID"] = l["Id"], ["Members"] = ((JObject)l["Members"]).Count, ["MaxLimit"] = l["MaxLimit"], ["Name"] = l["Name"], ["Icon"] = l["Icon"],
+                    ["Sign"] = l["Applyers"][c.A.Pid.ToString()] != null ? 1 : 0, ["Require"] = l["Require"], ["Lvllimit"] = l["LvlLimit"], ["Level"] = l["Level"]
+                });
+            c.Send(Ack.ACK_LABOUR_LIST, new JObject { ["PageCount"] = 1, ["CurPage"] = page, ["Labours"] = list });
+        }
+
+        static Action<Ctx> InLegion(Action<Ctx, JObject> f)
+        {
+            return c =>
+            {
+                JObject legion = LegionOf(c);
+                if (legion == null) c.Error(1, "not in a legion");
+                else f(c, legion);
+            };
+        }
+
+        static void RegisterLabour(Dictionary<string, Action<Ctx>> r)
+        {
+            r["labour/open"] = c =>
+            {
+                JObject legion = LegionOf(c);
+                if (legion != null) SendLegion(c, legion);
+                else SendList(c, c.S.Labours.Values, c.Int("page"));
+            };
+            r["labour/search"] = c =>
+            {
+                List<JObject> found = new List<JObject>();
+                JObject l;
+                if (c.S.Labours.TryGetValue(c.Int("id"), out l)) found.Add(l);
+                SendList(c, found, 0);
+            };
+            r["labour/create"] = c =>
+            {
+                int id = c.S.Labours.Count + 1;
+                JObject legion = new JObject
+                {
+                    ["Id"] = id, ["Name"] = c.Str("name"), ["Icon"] = c.Int("icon"), ["Claim"] = "", ["Log"] = new JArray(), ["Members"] = new JObject(),
+                    ["Applyers"] = new JObject(), ["CreateDate"] = Ctx.Now, ["LvlLimit"] = 0, ["Require"] = 0, ["Exp"] = 0, ["Level"] = 1,
+                    ["MaxLimit"] = 30, ["Skills"] = new JObject(), ["SkillsExp"] = new JObject()
+                };
+                c.S.Labours[id] = legion;
+                Join(c.A, legion, 1);
+                SendLegion(c, legion);
+            };
+            // Applying to a legion that asks nothing (Require 0) joins it; otherwise the player waits
+            // among its applicants.
+            r["labour/apply"] = c =>
+            {
+                JObject legion;
+                if (!c.S.Labours.TryGetValue(c.Int("id"), out legion))
+                {
+                    c.Error(1, "no such legion");
+                    return;
+                }
+                if ((int)legion["Require"] == 0)
+                {
+                    Join(c.A, legion, 3);
+                    SendLegion(c, legion);
+                    return;
+                }
+                JObject p = c.P;
+                legion["Applyers"][c.A.Pid.ToString()] = new JObject
+                {
+                    ["Nick"] = p["User"]["Nick"], ["TeamLevel"] = p["TeamLevel"], ["HeadPort"] = p["User"]["HeadPort"], ["Sex"] = p["User"]["Sex"],
+                    ["Vip"] = p["Vip"], ["Pid"] = c.A.Pid
+                };
+                c.Send(Ack.ACK_LABOUR_APPLY, new JObject { ["Mem"] = MemberOf(c.A, 0) });
+            };
+            r["labour/applylist"] = InLegion((c, legion) =>
+            {
+                JArray list = new JArray();
+                foreach (JProperty a in ((JObject)legion["Applyers"]).Properties()) list.Add(a.Value);
+                c.Send(Ack.ACK_LABOUR_APPLY_LIST, new JObject { ["PageCount"] = 1, ["CurPage"] = c.Int("page"), ["Applyers"] = list });
+            });
+            r["labour/add"] = InLegion((c, legion) =>
+            {
+                Account a = c.S.FindPid(c.Long("pid"));
+                if (a == null || legion["Applyers"][a.Pid.ToString()] == null)
+                {
+                    c.Error(1, "no such applicant");
+                    return;
+                }
+                Join(a, legion, 3);
+                c.Send(Ack.ACK_LABOUR_ADDMEM, new JObject { ["Mem"] = legion["Members"][a.Pid.ToString()] });
+            });
+            r["labour/refuse"] = InLegion((c, legion) =>
+            {
+                ((JObject)legion["Applyers"]).Remove(c.Long("pid").ToString());
+                c.Send(Ack.ACK_LABOUR_REFUSE, new JObject { ["Id"] = c.Long("pid") });
+            });
+            // action 2 puts the member out; any other action becomes the member's rank.
+            r["labour/changemem"] = InLegion((c, legion) =>
+            {
+                Account a = c.S.FindPid(c.Long("pid"));
+                JObject m = a == null ? null : legion["Members"][a.Pid.ToString()] as JObject;
+                if (m == null)
+                {
+                    c.Error(1, "no such member");
+                    return;
+                }
+                int action = c.Int("action");
+                if (action == 2) Leave(a, legion);
+                else m["Profession"] = action;
+                c.Send(Ack.ACK_LABOUR_MANAGE, new JObject { ["State"] = action });
+            });
+            r["labour/baseset"] = InLegion((c, legion) =>
+            {
+                legion["Icon"] = c.Int("icon");
+                legion["Require"] = c.Int("require");
+                legion["LvlLimit"] = c.Int("lvllimit");
+                c.Send(Ack.ACK_LABOUR_SET, new JObject { ["Id"] = legion["Icon"], ["Value"] = legion["Require"], ["Changed"] = legion["LvlLimit"] });
+            });
+            r["labour/changeclaim"] = InLegion((c, legion) =>
+            {
+                legion["Claim"] = c.Str("claim") ?? "";
+                c.Send(Ack.ACK_LABOUR_CLAIM, new JObject { ["Claim"] = legion["Claim"] });
+            });
+            r["labour/quit"] = InLegion((c, legion) =>
+            {
+                Leave(c.A, legion);
+                c.Send(Ack.ACK_LABOUR_QUIT, new JObject { ["State"] = 0 });
+            });
+            r["labour/del"] = InLegion((c, legion) =>
+            {
+                foreach (JProperty m in new List<JProperty>(((JObject)legion["Members"]).Properties()))
+                {
+                    Account a = c.S.FindPid(long.Parse(m.Name));
+                    if (a != null) Leave(a, legion);
+                }
+                c.S.Labours.Remove((int)legion["Id"]);
+                c.Send(Ack.ACK_LABOUR_DEL, new JObject { ["State"] = 0 });
+            });
+
+            // Worship: each worship of a member raises the day's count; the income is taken as coin.
+            r["labour/openworship"] = c => c.Send(Ack.ACK_LABOUR_WORSHIP, new JObject
+            {
+                ["DailyWorship"] = c.P["Labour"]["DailyWorship"], ["WorshipIncome"] = c.P["Labour"]["WorshipIncome"]
+            });
+            r["labour/worship"] = c =>
+            {
+                JObject mine = (JObject)c.P["Labour"];
+                mine["DailyWorship"] = (int)mine["DailyWorship"] + 1;
+                Account a = c.S.FindPid(c.Long("pid"));
+                if (a != null) a.Player["Labour"]["WorshipIncome"] = (int)a.Player["Labour"]["WorshipIncome"] + 1;
+                c.Send(Ack.ACK_LABOUR_WORSHIP_TIMES, new JObject { ["Value"] = mine["DailyWorship"] });
+            };
+            r["labour/takeworship"] = c =>
+            {
+                JObject mine = (JObject)c.P["Labour"];
+                int income = (int)mine["WorshipIncome"];
+                mine["WorshipIncome"] = 0;
+                if (income != 0) c.Coin(income);
+                c.Send(Ack.ACK_LABOUR_WORSHIP, new JObject { ["DailyWorship"] = mine["DailyWorship"], ["WorshipIncome"] = 0 });
+            };
+
+            // Skills: the legion's skill levels and the member's chosen skill.
+            r["labour/upskill"] = c =>
+            {
+                JObject skills = (JObject)c.P["Labour"]["Skills"];
+                string k = c.Int("skill").ToString();
+                skills[k] = (skills[k] == null ? 0 : (int)skills[k]) + 1;
+                c.Send(Ack.ACK_LABOUR_SKILL_UP, new JObject { ["Value"] = skills[k] });
+            };
+            r["labour/getskills"] = c => c.Send(Ack.ACK_LABOUR_SKILLS, new JObject { ["Skills"] = c.P["Labour"]["Skills"] });
+            r["labour/changeskill"] = c =>
+            {
+                c.P["Labour"]["LabourSkill"] = c.Int("id");
+                c.Send(Ack.ACK_LABOUR_SKILL, new JObject { ["Id"] = c.Int("id") });
+            };
+
+            // Treasure digging.
+            r["labour/treasuredig"] = c =>
+            {
+                JObject mine = (JObject)c.P["Labour"];
+                mine["DailyDigTimes"] = (int)mine["DailyDigTimes"] + 1;
+                ((JArray)mine["TreasureDigLog"]).Add(c.Int("x") * 100 + c.Int("y"));
+                c.Send(Ack.ACK_LABOUR_DIG_TIMES, new JObject { ["Value"] = mine["DailyDigTimes"], ["Changed"] = 1 });
+            };
+            r["labour/treasurebuy"] = c =>
+            {
+                JObject mine = (JObject)c.P["Labour"];
+                mine["DailyDigBuyTimes"] = (int)mine["DailyDigBuyTimes"] + 1;
+                c.Send(Ack.ACK_LABOUR_BUY_DIG_TIMES, new JObject { ["Value"] = mine["DailyDigBuyTimes"], ["Changed"] = 1 });
+            };
+            r["labour/treasureget"] = c =>
+            {
+                c.P["Labour"]["IsGetTreasure"] = true;
+                c.Send(Ack.ACK_LABOUR_GET_TREASURE, new JObject { ["State"] = true });
+            };
+
+            // The legion instance: its state, a chapter, the loot orders and the member's damage.
+            Action<Ctx> instance = c => c.Send(Ack.ACK_LABOUR_INSTANCE, new JObject { ["LabourInstance"] = c.P["Labour"]["Instance"] });
+            Func<Ctx, JObject> chapter = c => new JObject
+            {
+                ["LastResetTime"] = Ctx.Now, ["IsPass"] = c.P["Labour"]["Instance"]["ChapterClear"][c.Int("cid").ToString()] != null,
+                ["LootsTable"] = new JObject(), ["LootsOrderList"] = new JObject(),
+                ["InstanceData"] = new JObject
+                {
+                    ["Assist"] = 0, ["AssistList"] = new JObject(), ["DamageTopData"] = new JObject(), ["OnceDamageTopData"] = new JObject(), ["Bosses"] = new JObject()
+                }
+            };
+            Action<Ctx> lite = c => c.Send(Ack.ACK_LABOUR_LITE_INSTANCE, new JObject { ["InstanceData"] = c.P["Labour"]["InstanceData"] });
+            r["labour/iopen"] = c =>
+            {
+                instance(c);
+                lite(c);
+            };
+            r["labour/ichapteropen"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_CHAPTER, new JObject { ["ChapterInfo"] = chapter(c) });
+            r["labour/ireset"] = c =>
+            {
+                ((JObject)c.P["Labour"]["Instance"]["BossesHp"]).Remove(c.Int("cid").ToString());
+                c.Send(Ack.ACK_LABOUR_INSTANCE_CHAPTER, new JObject { ["ChapterInfo"] = chapter(c) });
+            };
+            r["labour/iassist"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_CHAPTER, new JObject { ["ChapterInfo"] = chapter(c) });
+            r["labour/idamagereset"] = c =>
+            {
+                ((JObject)c.P["Labour"]["InstanceData"]["Damage"]).Remove(c.Int("cid").ToString());
+                lite(c);
+            };
+            r["labour/ilootsorder"] = c =>
+            {
+                JObject order = new JObject
+                {
+                    ["PID"] = c.A.Pid, ["Chapter"] = c.Int("cid"), ["Item"] = 0, ["Index"] = c.Int("index"), ["PresidentOrder"] = false,
+                    ["OrderTime"] = Ctx.Now, ["ReceiveTime"] = 0
+                };
+                c.P["Labour"]["InstanceData"]["LootsOrder"] = order;
+                c.Send(Ack.ACK_LABOUR_INSTANCE_LOOTS_ORDER, new JObject { ["LootsOrder"] = order });
+            };
+            r["labour/ilootsdist"] = c =>
+            {
+                Account a = c.S.FindPid(c.Long("pid"));
+                if (a != null) a.Player["Labour"]["InstanceData"]["LootsOrder"]["ReceiveTime"] = Ctx.Now;
+                c.Send(Ack.ACK_LABOUR_INSTANCE_LOOTS_LOG, new JObject { ["LootsLog"] = new JArray() });
+            };
+            r["labour/ilootslog"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_LOOTS_LOG, new JObject { ["LootsLog"] = new JArray() });
+            r["labour/iembattle"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_EMBATTLE, new JObject { ["Embattle"] = c.P["Embattle"], ["Fp"] = 0 });
+            r["labour/iabort"] = instance;
+        }
+    }
+}
