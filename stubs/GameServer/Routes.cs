@@ -17,6 +17,8 @@ namespace GameServer
             RegisterEvents(r);
             RegisterBattles(r);
             RegisterSocial(r);
+            RegisterWorld(r);
+            RegisterRest(r);
         }
 
         static void RegisterPlayer(Dictionary<string, Action<Ctx>> r)

@@ -174,7 +174,6 @@ namespace GameServer
             r["expd/start"] = c => c.Send(Ack.ACK_EXPD_START, PvpBody(c));
             r["tower/startfight"] = c => c.Send(Ack.ACK_TOWER_START, PvpBody(c));
             r["seaway/robboatstart"] = c => c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, PvpBody(c));
-            r["seaway/attackislandstart"] = c => c.Send(Ack.ACK_SEAWAY_ATTACK_ISLAND_START, PvpBody(c));
             r["minecave/start"] = c => c.Send(Ack.ACK_ARENA_START, PvpBody(c));
             r["arena/finish"] = c =>
             {

@@ -163,7 +163,7 @@ namespace GameServer
                 {
                     ["CardsInfo"] = new JObject(), ["EnemyCardsInfo"] = new JArray(), ["EnemyCards"] = new JArray(), ["Embattle"] = Embattle(),
                     ["Buff"] = new JObject(), ["CommonProp"] = new JArray(), ["SpecifyProp"] = new JObject(), ["OnlyProf"] = new JArray(),
-                    ["CardsBuffMp"] = new JObject(), ["SweepDiamondBox"] = new JObject(), ["StepReward"] = "0"
+                    ["CardsBuffMp"] = new JObject(), ["SweepDiamondBox"] = new JObject(), ["StepReward"] = BitSet(512)
                 },
                 ["SmeltCoin"] = 0L, ["SmeltShop"] = Shop(),
                 ["Peak"] = new JObject { ["TeamExp"] = 0, ["TeamLevel"] = 0, ["SkillLevels"] = new JObject() },

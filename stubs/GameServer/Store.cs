@@ -18,6 +18,11 @@ namespace GameServer
         public int NextId = 1;
         /// <summary>The rival drawn for the three-round arena.</summary>
         public Account KofRival;
+        /// <summary>The account's boat on the sea routes (Net.Data.Boat), made on first use.</summary>
+        public JObject Boat;
+        /// <summary>Ads watched (WatchVideoTime by ad id), and the summon's cast items and plays.</summary>
+        public JObject Videos = new JObject();
+        public int CastItems, CastPlays;
     }
 
     public class Store
@@ -30,6 +35,7 @@ namespace GameServer
         public readonly List<JObject> Chat = new List<JObject>();
         public readonly Dictionary<int, List<JObject>> LabourChat = new Dictionary<int, List<JObject>>();
         public readonly Dictionary<int, JObject> Labours = new Dictionary<int, JObject>();
+        public readonly Dictionary<int, JObject> Islands = new Dictionary<int, JObject>();
 
         public Store(Tables tables)
         {

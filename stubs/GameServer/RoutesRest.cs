@@ -1,0 +1,206 @@
+// Stand-in for the game server's remaining paths: the expedition, the tower's boxes and buffs, the
+// mines, battle combos, video rewards, the summon and the small event screens.
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public static partial class Routes
+    {
+        const int ExpdStages = 10;
+
+        /// <summary>An expedition's ten rivals: the other accounts in turn, the player itself when alone.</summary>
+        static void NewExpedition(Ctx c, bool hard)
+        {
+            List<Account> rivals = new List<Account>();
+            foreach (Account a in c.S.Accounts)
+                if (a != c.A) rivals.Add(a);
+            if (rivals.Count == 0) rivals.Add(c.A);
+            JArray enemies = new JArray(), infos = new JArray();
+            for (int i = 0; i < ExpdStages; i++)
+            {
+                enemies.Add(PvpOf(c, rivals[i % rivals.Count]));
+                infos.Add(new JObject());
+            }
+            JObject expd = (JObject)c.P["Expd"];
+            expd["Progress"] = 0;
+            expd["HardMode"] = hard;
+            expd["CardsInfo"] = new JObject();
+            expd["EnemyCards"] = enemies;
+            expd["EnemyCardsInfo"] = infos;
+            expd["WinCount"] = 0;
+        }
+
+        static void SendExpedition(Ctx c)
+        {
+            c.Send(Ack.ACK_EXPD_INFO, new JObject { ["Expd"] = c.P["Expd"] });
+        }
+
+        static JObject Tower(Ctx c) { return (JObject)c.P["Tower"]; }
+
+        static void RegisterRest(Dictionary<string, Action<Ctx>> r)
+        {
+            r["expd/open"] = c =>
+            {
+                if (((JArray)c.P["Expd"]["EnemyCards"]).Count == 0) NewExpedition(c, false);
+                SendExpedition(c);
+            };
+            r["expd/reset"] = c =>
+            {
+                NewExpedition(c, c.Int("hard") == 1);
+                SendExpedition(c);
+            };
+
+            // Tower: boxes and sweeps give the TowerReward row of the floor reached; buffs are kept by id.
+            Action<Ctx, int> towerReward = (c, times) => GiveRow(c, c.T.Row("TowerReward", Math.Max(1, (int)(Tower(c)["HistoryProgress"] ?? 0))), Math.Max(1, times));
+            r["tower/box"] = c =>
+            {
+                towerReward(c, c.Int("times", 1));
+                Tower(c)["FreeBox"] = false;
+                c.Send(Ack.ACK_TOWER_BOX, new JObject { ["DiamondBox"] = 0, ["FreeBox"] = false });
+            };
+            r["tower/sweep"] = c =>
+            {
+                JObject t = Tower(c);
+                t["OneceProgress"] = t["HistoryProgress"] ?? 0;
+                t["SweepDone"] = true;
+                towerReward(c, 1);
+                c.Send(Ack.ACK_TOWER_SWEEPDONE, new JObject { ["Status"] = true, ["MaxBox"] = t["SweepBoxMax"] ?? 0, ["MaxBuff"] = t["SweepBuffMax"] ?? 0 });
+            };
+            r["tower/sweepbox"] = c =>
+            {
+                JObject t = Tower(c);
+                t["SweepBoxDone"] = true;
+                towerReward(c, c.Int("num", 1));
+                c.Send(Ack.ACK_TOWER_SWEEPBOXDONE, new JObject { ["Status"] = true, ["Num"] = t["SweepDiamondBox"] });
+            };
+            r["tower/sweepbuff"] = c =>
+            {
+                Tower(c)["SweepBuffDone"] = true;
+                c.Send(Ack.ACK_TOWER_SWEEPBUFFDONE, new JObject { ["Status"] = true });
+            };
+            r["tower/bugbuff"] = c =>
+            {
+                JObject t = Tower(c);
+                t["Buff"][c.Int("id").ToString()] = true;
+                c.Send(Ack.ACK_TOWER_BUFF, new JObject { ["CommonProp"] = t["CommonProp"], ["IdStatus"] = t["Buff"], ["Consume"] = t["ConsumStar"] ?? 0 });
+            };
+            r["tower/buffcancel"] = c =>
+            {
+                Tower(c)["BuffCancel"] = true;
+                c.Send(Ack.ACK_TOWER_BUFFCANCEL, new JObject { ["Status"] = true });
+            };
+            r["tower/topdata"] = c => c.Send(Ack.ACK_TOWER_TOPDATA, new JObject { ["Data"] = new JArray() });
+            r["tower/selfrank"] = c => c.Send(Ack.ACK_TOWER_RANKREWARD, new JObject { ["Rank"] = Rank(c.A) });
+            // Jumping skips to the best floor reached.
+            r["tower/jump"] = c =>
+            {
+                JObject t = Tower(c);
+                t["OneceProgress"] = t["HistoryProgress"] ?? 0;
+                c.Send(Ack.ACK_TOWER_INFO, new JObject { ["Tower"] = t });
+            };
+            r["tower/stepreward"] = c =>
+            {
+                GiveRow(c, c.T.Row("TowerStepReward", c.Int("id")));
+                c.Send(Ack.ACK_TOWER_STEPREWARD, new JObject { ["Bit"] = c.Int("id") });
+            };
+
+            // Mines.
+            Action<Ctx> mineInfo = c => c.Send(Ack.ACK_MINECAVE_INFO, new JObject { ["MineInfo"] = c.P["playMine"], ["MineCaveInfo"] = new JObject() });
+            r["minecave/owner"] = c =>
+            {
+                Account a = Target(c);
+                c.Send(Ack.ACK_MINECAVE_OWNER, new JObject { ["Pvp"] = PvpOf(c, a), ["Fp"] = 0 });
+            };
+            r["minecave/log"] = c => c.Send(Ack.ACK_BATTLE_LOGS, new JObject { ["Logs"] = new JArray() });
+            r["minecave/arealog"] = c => c.Send(Ack.ACK_BATTLE_LOGS, new JObject { ["Logs"] = new JArray() });
+            r["minecave/buytimes"] = c =>
+            {
+                JObject m = (JObject)c.P["playMine"];
+                Bump(m, "AtkBuyTimes");
+                m["AtkTimes"] = 0;
+                c.Send(Ack.ACK_MINECAVE_BUYTIMES, new JObject { ["BuyTimes"] = m["AtkBuyTimes"], ["CurTimes"] = 0 });
+            };
+            r["minecave/addtime"] = c =>
+            {
+                Bump(c.P["playMine"], "MineDuraTime", 3600);
+                mineInfo(c);
+            };
+            r["minecave/settle"] = c =>
+            {
+                c.P["playMine"]["MineId"] = 0;
+                mineInfo(c);
+            };
+            r["minecave/reward"] = c => c.Send(Ack.ACK_MINECAVE_READ_REWARD, new JObject { ["ReadList"] = new JArray(c.Int("id")) });
+            r["minecave/event"] = c => c.Send(Ack.ACK_MINECAVE_EVENTS, new JObject { ["MineEvent"] = new JObject() });
+            r["mine/info"] = c => c.Send(Ack.ACK_CROSS_MINE_INFO, new JObject());
+            r["mine/search"] = c => c.Send(Ack.ACK_MINE_SEARCH, new JObject());
+
+            // Battle combos: the combo's bit is set in the player's combo log.
+            r["battle/combo"] = c =>
+            {
+                c.P["Battle"]["ComboLog"] = SetBitSet((string)c.P["Battle"]["ComboLog"], c.Int("id"));
+                c.Send(Ack.ACK_COMBO, new JObject { ["Id"] = c.Int("id") });
+            };
+            // The client's own cheat report needs no answer.
+            r["battle/cheat"] = c => { };
+            r["animal/buytimes"] = c =>
+            {
+                JObject daily = (JObject)c.P["Instance"]["DailyInstanceTimes"];
+                daily.Remove(c.Int("id").ToString());
+                c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = c.Int("id"), ["Value"] = 0 });
+            };
+
+            // Video rewards: each ad watched counts one.
+            r["watchvideo/info"] = c => c.Send(Ack.ACK_WATCH_VIDEO_INFO, new JObject
+            {
+                ["IsOpen"] = true, ["WatchTimes"] = c.A.Videos, ["Reward"] = new JObject(), ["CD"] = 0
+            });
+            r["watchvideo/finish"] = c =>
+            {
+                string id = c.Int("id").ToString();
+                JObject t = c.A.Videos[id] as JObject;
+                if (t == null) c.A.Videos[id] = t = new JObject { ["AdId"] = c.Int("id"), ["Times"] = 0, ["LastTime"] = 0 };
+                t["Times"] = (int)t["Times"] + 1;
+                t["LastTime"] = Ctx.Now;
+                c.Send(Ack.ACK_WATCH_VIDEO_END, new JObject { ["IsOpen"] = true, ["WatchTimes"] = c.A.Videos });
+            };
+
+            // The summon: plays counted, cast items added.
+            Action<Ctx> cast = c => c.Send(Ack.ACK_SUPERCAST_ITEMCOUNT, new JObject { ["Count"] = c.A.CastItems, ["Luck"] = 0, ["PlayTimes"] = c.A.CastPlays });
+            r["actv/supercast/castitem"] = cast;
+            r["actv/supercast/castitem/add"] = c =>
+            {
+                c.A.CastItems += Math.Max(1, c.Int("count", 1));
+                cast(c);
+            };
+            r["actv/supercast"] = c =>
+            {
+                c.A.CastPlays += Math.Max(1, c.Int("count", 1));
+                cast(c);
+            };
+            // A cash product is bought with money, which is never taken here: none remains to buy.
+            r["cashproduct/remain"] = c => c.Send(Ack.ACK_CASHPRODUCT_GETREMAIN, new JObject { ["Remain"] = "0", ["Limit"] = "0" });
+
+            // The event screens of configured events: no event is configured, so their lists are empty.
+            r["event/cfgfinesisterinfo"] = c => c.Send(Ack.ACK_EVENT_FINESISTERINFO, new JObject { ["Info"] = new JArray(), ["First"] = 0 });
+            r["event/rouletteinfo"] = c => c.Send(Ack.ACK_EVENT_LUCKDRAWINFO, new JObject { ["Info"] = new JArray(), ["First"] = 0 });
+            r["event/rouletteitem"] = c => c.Send(Ack.ACK_EVENT_LUCKDRAWITEM, new JObject { ["Info"] = new JArray() });
+            r["event/fptop"] = c => c.Send(Ack.ACK_FP_EVENT_TOP_LIST, new JObject { ["Data"] = new JArray() });
+            r["event/limititemvipcounts"] = c => c.Send(Ack.ACK_EVENT_LIMITVIPCOUNTS, new JObject { ["LimitItemVIPCount"] = c.P["Event"]["LimitItemVIPCount"] });
+        }
+
+        /// <summary>Sets bit n in a bit set encoded as the client reads it (Int64 count, 64-bit words, base64).</summary>
+        static string SetBitSet(string encoded, int n)
+        {
+            byte[] data = System.Convert.FromBase64String(encoded);
+            long bits = BitConverter.ToInt64(data, 0);
+            if (n < 0 || n >= bits) return encoded;
+            int word = 8 + (n / 64) * 8;
+            long w = BitConverter.ToInt64(data, word) | (1L << (n % 64));
+            Array.Copy(BitConverter.GetBytes(w), 0, data, word, 8);
+            return System.Convert.ToBase64String(data);
+        }
+    }
+}

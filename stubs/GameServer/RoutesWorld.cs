@@ -1,0 +1,212 @@
+// Stand-in for the game server's sea routes (one boat per account, islands shared by the accounts),
+// the tower, the mines and the remaining small paths.
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public static partial class Routes
+    {
+        const int IslandCount = 12;
+
+        static JObject BoatOf(Ctx c, Account a)
+        {
+            if (a.Boat != null) return a.Boat;
+            JObject p = a.Player;
+            a.Boat = new JObject
+            {
+                ["PID"] = a.Pid, ["Nick"] = p["User"]["Nick"], ["HeadPort"] = p["User"]["HeadPort"], ["Frame"] = p["User"]["Frame"],
+                ["TeamLevel"] = p["TeamLevel"], ["LabourID"] = p["Labour"]["Id"], ["Labour"] = p["Labour"]["Name"], ["RollTimes"] = 0, ["SailTime"] = 0,
+                ["Quality"] = 1, ["Buff"] = new JObject(), ["Seaway"] = 0, ["GuardPID"] = 0, ["State"] = 0, ["Content"] = new JArray(), ["Left"] = new JArray(),
+                ["Position"] = 0, ["Log"] = new JArray(), ["RobTimes"] = 0, ["PVP"] = PvpOf(c, a), ["FP"] = 0, ["RobbedBy"] = new JArray(), ["IsAppointment"] = false
+            };
+            return a.Boat;
+        }
+
+        static void SendBoat(Ctx c, Account a)
+        {
+            c.Send(Ack.ACK_SEAWAY_BOAT, new JObject { ["Boat"] = BoatOf(c, a) });
+        }
+
+        static JArray Boats(Ctx c, Func<Account, bool> which)
+        {
+            JArray list = new JArray();
+            foreach (Account a in c.S.Accounts)
+                if (which(a)) list.Add(BoatOf(c, a));
+            return list;
+        }
+
+        /// <summary>The islands of the sea, made on first use; an island is held by the account that took it.</summary>
+        static JObject Island(Ctx c, int id)
+        {
+            JObject island;
+            if (!c.S.Islands.TryGetValue(id, out island))
+                c.S.Islands[id] = island = new JObject
+                {
+                    ["ID"] = id, ["Type"] = 1 + (id - 1) % 3, ["PID"] = 0, ["HeadPort"] = 0, ["Frame"] = 0, ["TeamLevel"] = 0, ["Nick"] = "", ["Labour"] = "",
+                    ["RobReward"] = new JArray(), ["LabourID"] = 0, ["Filter"] = 0, ["TakeTime"] = 0, ["LeaveTime"] = 0, ["RobBoatTimes"] = 0,
+                    ["TimePassed"] = 0, ["RobLog"] = new JArray(), ["DefendLog"] = new JArray(), ["RobContent"] = new JArray(), ["ProduceCoin"] = 0,
+                    ["ProduceDiamond"] = 0, ["FP"] = 0, ["NextBoatID"] = 0, ["GuardCoin"] = 0, ["GuardDiamond"] = 0, ["Embattle"] = Seed.Embattle()
+                };
+            return island;
+        }
+
+        static JObject MyIsland(Ctx c)
+        {
+            for (int i = 1; i <= IslandCount; i++)
+                if ((long)Island(c, i)["PID"] == c.A.Pid) return Island(c, i);
+            return null;
+        }
+
+        static void SendCdTimes(Ctx c)
+        {
+            JObject s = (JObject)c.P["Seaway"];
+            c.Send(Ack.ACK_SEAWAY_CD_TIMES, new JObject
+            {
+                ["CaptureIslandTime"] = s["CaptureIslandTime"] ?? 0, ["SailTimes"] = s["SailTimes"] ?? 0, ["RollBoatTimes"] = s["RollBoatTimes"] ?? 0,
+                ["ResetRobCDTimes"] = s["ResetRobCDTimes"] ?? 0, ["ResetAttackIslandCDTimes"] = s["ResetAttackIslandCDTimes"] ?? 0,
+                ["RobIslandCD"] = s["RobIslandCD"] ?? 0, ["RobBoatCD"] = s["RobBoatCD"] ?? 0, ["RobBoatTimes"] = s["RobBoatTimes"] ?? 0,
+                ["RobBoatBuyTimes"] = s["RobBoatBuyTimes"] ?? 0, ["RobIslandTimes"] = s["RobIslandTimes"] ?? 0
+            });
+        }
+
+        static void Bump(JToken owner, string field, int n = 1)
+        {
+            owner[field] = (owner[field] == null ? 0 : (int)owner[field]) + n;
+        }
+
+        static void RegisterWorld(Dictionary<string, Action<Ctx>> r)
+        {
+            r["seaway/openboat"] = c => SendBoat(c, c.S.FindPid(c.Long("pid")) ?? c.A);
+            r["seaway/boatpray"] = c =>
+            {
+                Bump(BoatOf(c, c.A), "RollTimes");
+                SendBoat(c, c.A);
+            };
+            r["seaway/rollquality"] = c =>
+            {
+                JObject boat = BoatOf(c, c.A);
+                boat["Quality"] = Math.Min(5, (int)boat["Quality"] + 1);
+                Bump(boat, "RollTimes");
+                Bump(c.P["Seaway"], "RollBoatTimes");
+                SendBoat(c, c.A);
+            };
+            r["seaway/selectseaway"] = c =>
+            {
+                JObject boat = BoatOf(c, c.A);
+                boat["Seaway"] = c.Int("id");
+                boat["State"] = 1;
+                boat["SailTime"] = Ctx.Now;
+                Bump(c.P["Seaway"], "SailTimes");
+                SendBoat(c, c.A);
+                SendCdTimes(c);
+            };
+            r["seaway/getboatreward"] = c =>
+            {
+                JObject boat = BoatOf(c, c.A);
+                boat["State"] = 0;
+                long coin = 1000L * (int)boat["Quality"];
+                JObject s = (JObject)c.P["Seaway"];
+                s["Coin"] = (long)s["Coin"] + coin;
+                c.Send(Ack.ACK_SEAWAY_COIN, new JObject { ["Value"] = s["Coin"], ["Changed"] = coin });
+                SendBoat(c, c.A);
+            };
+            r["seaway/updateboats"] = c =>
+            {
+                HashSet<long> pids = new HashSet<long>(c.Longs("pids"));
+                c.Send(Ack.ACK_SEAWAY_BOATS, new JObject { ["Boats"] = Boats(c, a => pids.Contains(a.Pid)) });
+            };
+            r["seaway/rollboats"] = c => c.Send(Ack.ACK_SEAWAY_BOATS, new JObject { ["Boats"] = Boats(c, a => a != c.A && a.Boat != null && (int)a.Boat["State"] == 1) });
+            r["seaway/getboatpvp"] = c =>
+            {
+                Account a = c.S.FindPid(c.Long("pid")) ?? c.A;
+                c.Send(Ack.ACK_SEAWAY_BOAT_PVP, new JObject { ["Boat"] = BoatOf(c, a), ["PVP"] = PvpOf(c, a) });
+            };
+            r["seaway/getboatembattle"] = c => c.Send(Ack.ACK_EMBATTLE, new JObject { ["Embattle"] = c.P["Embattle"], ["Fp"] = 0 });
+            r["seaway/selfguard"] = c =>
+            {
+                JObject boat = BoatOf(c, c.A);
+                boat["GuardPID"] = c.A.Pid;
+                c.P["Seaway"]["GuardInfo"]["Target"] = c.Str("heros") ?? "";
+                SendBoat(c, c.A);
+            };
+            r["seaway/inviteguard"] = c =>
+            {
+                BoatOf(c, c.A)["GuardPID"] = c.Long("pid");
+                SendBoat(c, c.A);
+            };
+            r["seaway/labourguards"] = c =>
+            {
+                JArray guards = new JArray();
+                foreach (Account a in c.S.Accounts)
+                    if (a != c.A && (int)a.Player["Labour"]["Id"] != 0 && (int)a.Player["Labour"]["Id"] == (int)c.P["Labour"]["Id"])
+                        guards.Add(a.Player["Seaway"]["GuardInfo"]);
+                c.Send(Ack.ACK_SEAWAY_LABOUR_GUARDS, new JObject { ["Guards"] = guards });
+            };
+            r["seaway/openislandmap"] = c =>
+            {
+                JObject map = new JObject();
+                for (int i = 1; i <= IslandCount; i++) map[i.ToString()] = Island(c, i);
+                c.Send(Ack.ACK_SEAWAY_ISLANDMAP, new JObject { ["Island"] = map });
+            };
+            r["seaway/getislandinfo"] = c => c.Send(Ack.ACK_SEAWAY_ISLAND, new JObject { ["Island"] = Island(c, c.Int("id")) });
+            r["seaway/myisland"] = c => c.Send(Ack.ACK_SEAWAY_ISLAND, new JObject { ["Island"] = MyIsland(c) });
+            r["seaway/setislandfilter"] = c =>
+            {
+                JObject island = MyIsland(c);
+                if (island != null) island["Filter"] = c.Int("quality");
+                c.Send(Ack.ACK_SEAWAY_ISLAND, new JObject { ["Island"] = island });
+            };
+            r["seaway/setislandembattle"] = c =>
+            {
+                JObject island = MyIsland(c);
+                JObject e = ParseEmbattle(c);
+                if (island != null) island["Embattle"] = e;
+                c.Send(Ack.ACK_EMBATTLE, new JObject { ["Embattle"] = e, ["Fp"] = 0 });
+            };
+            // Taking an island: a won attack makes the attacker its holder.
+            r["seaway/attackislandstart"] = c =>
+            {
+                c.Send(Ack.ACK_SEAWAY_ATTACK_ISLAND_START, PvpBody(c));
+                JObject island = Island(c, c.Int("id"));
+                JObject p = c.P;
+                island["PID"] = c.A.Pid;
+                island["Nick"] = p["User"]["Nick"];
+                island["HeadPort"] = p["User"]["HeadPort"];
+                island["TeamLevel"] = p["TeamLevel"];
+                island["Labour"] = p["Labour"]["Name"];
+                island["LabourID"] = p["Labour"]["Id"];
+                island["TakeTime"] = Ctx.Now;
+                Bump(p["Seaway"], "RobIslandTimes");
+                c.Send(Ack.ACK_SEAWAY_CAPTURE_ISLAND, new JObject { ["Content"] = new JArray(), ["Island"] = island });
+            };
+            r["seaway/getislandreward"] = c =>
+            {
+                JObject island = MyIsland(c);
+                long coin = island == null ? 0 : (long)island["ProduceCoin"];
+                if (island != null) island["ProduceCoin"] = 0;
+                c.Send(Ack.ACK_SEAWAY_ISLAND_CHANGE, new JObject { ["Value"] = coin });
+            };
+            foreach (string path in new[] { "seaway/islandroblog", "seaway/islanddefendlog", "seaway/battlelog" })
+                r[path] = c => c.Send(Ack.ACK_SEAWAY_LOG, new JObject { ["Log"] = new JArray() });
+            r["seaway/resetrobcd"] = c =>
+            {
+                c.P["Seaway"]["RobBoatCD"] = 0;
+                Bump(c.P["Seaway"], "ResetRobCDTimes");
+                SendCdTimes(c);
+            };
+            r["seaway/resetattackislandcd"] = c =>
+            {
+                c.P["Seaway"]["RobIslandCD"] = 0;
+                Bump(c.P["Seaway"], "ResetAttackIslandCDTimes");
+                SendCdTimes(c);
+            };
+            r["seaway/buyrobboattimes"] = c =>
+            {
+                Bump(c.P["Seaway"], "RobBoatBuyTimes");
+                SendCdTimes(c);
+            };
+        }
+    }
+}
