@@ -77,7 +77,7 @@ namespace GameServer
                 JObject m = c.P["Mail"]["Mails"][c.Int("id").ToString()] as JObject;
                 if (m == null)
                 {
-                    c.Error(1, "no such mail");
+                    c.Error("no such mail");
                     return;
                 }
                 ReadMail(c, m);

@@ -12,7 +12,7 @@ namespace GameServer
         static JObject CardOf(Ctx c, string field = "id")
         {
             JObject card = c.Card(c.Int(field));
-            if (card == null) c.Error(1, "no such card");
+            if (card == null) c.Error("no such card");
             return card;
         }
 
@@ -199,7 +199,7 @@ namespace GameServer
         static string Get(Dictionary<string, string> row, string k)
         {
             string v;
-            return row.TryGetValue(k, out v) ? v : null;
+            return row != null && row.TryGetValue(k, out v) ? v : null;
         }
 
         /// <summary>Raises a card by levels and sends ACK_LEVEL_AND_EXP and the card.</summary>

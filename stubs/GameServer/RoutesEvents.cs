@@ -147,7 +147,7 @@ namespace GameServer
                 "event/limititem", "event/limititemvip", "event/usecoin", "event/charge", "event/diamondroll", "event/gainfp",
                 "event/openCnfSingleReCharge", "event/roulette"
             })
-                r[path] = c => c.Error(1, "no such event");
+                r[path] = c => c.Error("no such event");
 
             // Seven-day, monthly and running sign-ins: the day is recorded and the row's reward given.
             r["event/seven"] = c =>
@@ -234,9 +234,9 @@ namespace GameServer
             };
             // Month cards, first-charge gifts and daily charge rewards follow a payment, which is never
             // made here: their state stays unbought and a claim is refused.
-            r["event/monthcard"] = c => c.Error(1, "not bought");
-            r["event/getfcgifts"] = c => c.Error(1, "not charged");
-            r["event/claimfcreward"] = c => c.Error(1, "not charged");
+            r["event/monthcard"] = c => c.Error("not bought");
+            r["event/getfcgifts"] = c => c.Error("not charged");
+            r["event/claimfcreward"] = c => c.Error("not charged");
             r["event/fcgiftsinfo"] = c => c.Send(Ack.ACK_EVENT_FIRSTCHARGES_GIFTS, new JObject { ["Gifts"] = new JObject() });
             r["event/fcrewardsinfo"] = c => c.Send(Ack.ACK_EVENT_FIRSTCHARGE_GIFTS, new JObject { ["Rewards"] = new JObject() });
             r["event/dailychargeupdate"] = c => c.Send(Ack.ACK_DAILYCHARGE, new JObject { ["DailyReward"] = c.P["Event"]["DailyReward"] });

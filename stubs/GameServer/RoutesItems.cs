@@ -61,7 +61,7 @@ namespace GameServer
                 }
             };
             // A gift code gives nothing: no codes are issued here.
-            r["item/cdkey"] = c => c.Error(1, "unknown code");
+            r["item/cdkey"] = c => c.Error("unknown code");
             r["item/synthesis"] = c => c.Item(c.Int("id"), Math.Max(1, c.Int("count", 1)));
             r["item/itemchoose"] = c =>
             {
@@ -102,7 +102,7 @@ namespace GameServer
                 JObject e = c.Equip(c.Long("id"));
                 if (e == null)
                 {
-                    c.Error(1, "no such equip");
+                    c.Error("no such equip");
                     return;
                 }
                 e["Star"] = (int)e["Star"] + 1;
@@ -128,7 +128,7 @@ namespace GameServer
                 JObject e = c.Equip(c.Long("id"));
                 if (e == null)
                 {
-                    c.Error(1, "no such equip");
+                    c.Error("no such equip");
                     return;
                 }
                 c.DelEquips(new[] { c.Long("id") });
@@ -142,7 +142,7 @@ namespace GameServer
                 JObject a = c.P["Bag"]["Artifact"][c.Long("artifactId").ToString()] as JObject;
                 if (a == null)
                 {
-                    c.Error(1, "no such artifact");
+                    c.Error("no such artifact");
                     return;
                 }
                 a["Star"] = (int)a["Star"] + 1;
@@ -157,7 +157,7 @@ namespace GameServer
                 JObject a = c.P["Bag"]["Artifact"][c.Long("artifactId").ToString()] as JObject;
                 if (a == null)
                 {
-                    c.Error(1, "no such artifact");
+                    c.Error("no such artifact");
                     return;
                 }
                 a["CardId"] = c.Int("actionType") == 1 ? c.Int("cardId") : 0;
@@ -170,7 +170,7 @@ namespace GameServer
             JObject e = c.Equip(c.Long("id"));
             if (e == null)
             {
-                c.Error(1, "no such equip");
+                c.Error("no such equip");
                 return;
             }
             e[field] = (int)e[field] + n;

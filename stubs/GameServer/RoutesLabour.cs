@@ -71,7 +71,7 @@ namespace GameServer
             return c =>
             {
                 JObject legion = LegionOf(c);
-                if (legion == null) c.Error(1, "not in a legion");
+                if (legion == null) c.Error("not in a legion");
                 else f(c, legion);
             };
         }
@@ -111,7 +111,7 @@ namespace GameServer
                 JObject legion;
                 if (!c.S.Labours.TryGetValue(c.Int("id"), out legion))
                 {
-                    c.Error(1, "no such legion");
+                    c.Error("no such legion");
                     return;
                 }
                 if ((int)legion["Require"] == 0)
@@ -139,7 +139,7 @@ namespace GameServer
                 Account a = c.S.FindPid(c.Long("pid"));
                 if (a == null || legion["Applyers"][a.Pid.ToString()] == null)
                 {
-                    c.Error(1, "no such applicant");
+                    c.Error("no such applicant");
                     return;
                 }
                 Join(a, legion, 3);
@@ -157,7 +157,7 @@ namespace GameServer
                 JObject m = a == null ? null : legion["Members"][a.Pid.ToString()] as JObject;
                 if (m == null)
                 {
-                    c.Error(1, "no such member");
+                    c.Error("no such member");
                     return;
                 }
                 int action = c.Int("action");

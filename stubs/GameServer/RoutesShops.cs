@@ -77,7 +77,7 @@ namespace GameServer
                     int addr = c.Int("addr");
                     if (addr < 0 || addr >= items.Count)
                     {
-                        c.Error(1, "no such slot");
+                        c.Error("no such slot");
                         return;
                     }
                     JObject slot = (JObject)items[addr];
@@ -99,7 +99,7 @@ namespace GameServer
             int item;
             if (row == null || !int.TryParse(Get(row, "ItemId"), out item))
             {
-                c.Error(1, "no such goods");
+                c.Error("no such goods");
                 return;
             }
             c.Give(new Dictionary<int, int> { [item] = count });

@@ -92,7 +92,9 @@ namespace GameServer
                 },
                 ["Labour"] = new JObject
                 {
-                    ["Id"] = 0, ["Name"] = "", ["Log"] = new JArray(), ["Claim"] = "", ["Members"] = new JObject(), ["Applyers"] = new JObject(),
+                    ["Id"] = 0, ["Name"] = "", ["DailyWorship"] = 0, ["WorshipIncome"] = 0, ["MaxLimit"] = 0, ["Log"] = new JArray(), ["Claim"] = "",
+                    ["Members"] = new JObject(), ["Applyers"] = new JObject(), ["CreateDate"] = 0, ["Icon"] = 0, ["LvlLimit"] = 0, ["Require"] = 0,
+                    ["LabourSkill"] = 0, ["DailySkillDevTimes"] = 0, ["DailyDigTimes"] = 0, ["DailyDigBuyTimes"] = 0, ["IsGetTreasure"] = false,
                     ["Coin"] = 0, ["Exp"] = 0, ["Level"] = 0, ["Shop"] = Shop(), ["Skills"] = new JObject(), ["SkillsExp"] = new JObject(),
                     ["Treasure"] = new JObject { ["PosX"] = 0, ["PosY"] = 0, ["Progress"] = 0, ["Quality"] = 0 },
                     ["Instance"] = new JObject { ["DailyLootsDist"] = false, ["ChapterClear"] = new JObject(), ["BossesHp"] = new JObject() },

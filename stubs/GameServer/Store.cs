@@ -70,7 +70,7 @@ namespace GameServer
             string sid = Form.Get(form, "sid");
             if (sid == null || !bySid.TryGetValue(sid, out a))
             {
-                c.Error(1, "no session");
+                c.Error("no session");
                 return c.Text();
             }
             c.A = a;
@@ -89,7 +89,7 @@ namespace GameServer
             string uid = c.Str("uid");
             if (string.IsNullOrEmpty(uid))
             {
-                c.Error(1, "no uid");
+                c.Error("no uid");
                 return;
             }
             Account a = Find(uid);
@@ -145,9 +145,10 @@ namespace GameServer
             msgs.Add(m.ToString(Formatting.None));
         }
 
-        public void Error(int id, string desc)
+        /// <summary>A refusal (ACK_ERROR); its Id -1 is no listed error code, so the client shows Desc as a tip.</summary>
+        public void Error(string desc)
         {
-            Send(Ack.ACK_ERROR, new JObject { ["Id"] = id, ["SubId"] = 0, ["Type"] = 0, ["Desc"] = desc });
+            Send(Ack.ACK_ERROR, new JObject { ["Id"] = -1, ["SubId"] = 0, ["Type"] = 0, ["Desc"] = desc });
         }
 
         // The request's form fields.
