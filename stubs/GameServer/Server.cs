@@ -16,7 +16,6 @@ namespace GameServer
     {
         private readonly HttpListener listener = new HttpListener();
         private readonly RSA rsa = RSA.Create(1024);
-        private readonly object gate = new object();
         private Thread thread;
 
         public int Port { get; private set; }
@@ -88,8 +87,7 @@ namespace GameServer
                 foreach (KeyValuePair<string, string> kv in Form.Parse(plain, null)) form[kv.Key] = kv.Value;
             }
 
-            string text;
-            lock (gate) text = Store.Handle(path, form);
+            string text = Store.Handle(path, form);
             byte[] bytes = Encoding.UTF8.GetBytes(text);
             ctx.Response.StatusCode = 200;
             ctx.Response.ContentType = "text/plain; charset=utf-8";

@@ -32,6 +32,7 @@ namespace GameServer
         private readonly Dictionary<string, Account> bySid = new Dictionary<string, Account>();
         private readonly Dictionary<string, Action<Ctx>> routes = new Dictionary<string, Action<Ctx>>();
         /// <summary>The world chat, the legion chats and the legions, shared by the accounts.</summary>
+        private readonly object gate = new object();
         public readonly List<JObject> Chat = new List<JObject>();
         public readonly Dictionary<int, List<JObject>> LabourChat = new Dictionary<int, List<JObject>>();
         public readonly Dictionary<int, JObject> Labours = new Dictionary<int, JObject>();
@@ -58,7 +59,38 @@ namespace GameServer
 
         public IEnumerable<Account> Accounts { get { return byUid.Values; } }
 
+        /// <summary>
+        /// Puts a mail in the box of the account of uid (as the game's staff would), items by item id;
+        /// the client sees it at its next mail/get. False when the account has not logged in yet.
+        /// </summary>
+        public bool SendMail(string uid, string title, string content, Dictionary<int, int> items)
+        {
+            lock (gate) return Mail(uid, title, content, items);
+        }
+
+        bool Mail(string uid, string title, string content, Dictionary<int, int> items)
+        {
+            Account a = Find(uid);
+            if (a == null) return false;
+            int id = a.NextId++;
+            JObject attached = new JObject();
+            if (items != null)
+                foreach (KeyValuePair<int, int> kv in items) attached[kv.Key.ToString()] = kv.Value;
+            a.Player["Mail"]["Mails"][id.ToString()] = new JObject
+            {
+                ["Id"] = id, ["Title"] = title, ["Content"] = content, ["IsRead"] = 0, ["FromPid"] = 0, ["FromName"] = "",
+                ["SendTime"] = Ctx.Now, ["IsHaveAdd"] = attached.Count > 0, ["Items"] = attached, ["Values"] = new JObject()
+            };
+            return true;
+        }
+
+        /// <summary>Answers one request; requests (and SendMail) take their turn one at a time.</summary>
         public string Handle(string path, Dictionary<string, string> form)
+        {
+            lock (gate) return Answer(path, form);
+        }
+
+        string Answer(string path, Dictionary<string, string> form)
         {
             Ctx c = new Ctx(this, path, form);
             if (path == "login")
