@@ -155,6 +155,9 @@ namespace GameServer
         ACK_RANK_AREAN = 280,
         ACK_RANK_BESTCARD = 281,
         ACK_RANK_EMBATTLE = 282,
+        ACK_REWARD_SEAWAY = 283,
+        ACK_REWARD_EXPD = 284,
+        ACK_REWARD_LABOUR = 285,
         ACK_EVENT_TOTAL_CHECKIN = 289,
         ACK_EVENT_BEST_CHECKIN = 291,
         ACK_ARTIFACT = 293,
@@ -183,8 +186,10 @@ namespace GameServer
         ACK_CROSS_BATTLETIMES = 512,
         ACK_CROSS_GLORYSHOP = 513,
         ACK_CROSS_ARENA_VALUE = 514,
+        ACK_CROSS_SHOP_REWARD = 515,
         ACK_CROSS_MINE_INFO = 517,
         ACK_MINE_SEARCH = 518,
         ACK_GEM_SHOE = 523,
+        ACK_GEMREWARD = 525,
     }
 }

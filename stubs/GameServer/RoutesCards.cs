@@ -135,7 +135,7 @@ namespace GameServer
                 JObject levels = (JObject)c.P["Peak"]["SkillLevels"];
                 string k = c.Int("type").ToString();
                 levels[k] = (levels[k] == null ? 0 : (int)levels[k]) + 1;
-                c.Send(Ack.ACK_PEAK_SKILL_LEVEL, new JObject { ["SkillLevels"] = levels });
+                c.Send(Ack.ACK_PEAK_SKILL_LEVEL, new JObject { ["Id"] = c.Int("type"), ["Value"] = levels[k], ["Changed"] = 1 });
             };
             r["card/rollpursuit"] = c =>
             {

@@ -239,8 +239,8 @@ namespace GameServer
             r["event/claimfcreward"] = c => c.Error("not charged");
             r["event/fcgiftsinfo"] = c => c.Send(Ack.ACK_EVENT_FIRSTCHARGES_GIFTS, new JObject { ["Gifts"] = new JObject() });
             r["event/fcrewardsinfo"] = c => c.Send(Ack.ACK_EVENT_FIRSTCHARGE_GIFTS, new JObject { ["Rewards"] = new JObject() });
-            r["event/dailychargeupdate"] = c => c.Send(Ack.ACK_DAILYCHARGE, new JObject { ["DailyReward"] = c.P["Event"]["DailyReward"] });
-            r["event/cfgdailyrechargerefresh"] = c => c.Send(Ack.ACK_EVENT_CFGDAILYRECHARGE, new JObject { ["CnfDailyRecharge"] = c.P["Event"]["CnfDailyRecharge"] });
+            r["event/dailychargeupdate"] = c => c.Send(Ack.ACK_DAILYCHARGE, (JObject)c.P["Event"]["DailyReward"]);
+            r["event/cfgdailyrechargerefresh"] = c => c.Send(Ack.ACK_EVENT_CFGDAILYRECHARGE, (JObject)c.P["Event"]["CnfDailyRecharge"]);
         }
     }
 }

@@ -92,7 +92,7 @@ namespace GameServer
                 c.Send(Ack.ACK_TOWER_BUFFCANCEL, new JObject { ["Status"] = true });
             };
             r["tower/topdata"] = c => c.Send(Ack.ACK_TOWER_TOPDATA, new JObject { ["Data"] = new JArray() });
-            r["tower/selfrank"] = c => c.Send(Ack.ACK_TOWER_RANKREWARD, new JObject { ["Rank"] = Rank(c.A) });
+            r["tower/selfrank"] = c => c.Send(Ack.ACK_TOWER_RANKREWARD, new JObject { ["Index"] = Rank(c.A) });
             // Jumping skips to the best floor reached.
             r["tower/jump"] = c =>
             {
@@ -187,8 +187,8 @@ namespace GameServer
             r["event/cfgfinesisterinfo"] = c => c.Send(Ack.ACK_EVENT_FINESISTERINFO, new JObject { ["Info"] = new JArray(), ["First"] = 0 });
             r["event/rouletteinfo"] = c => c.Send(Ack.ACK_EVENT_LUCKDRAWINFO, new JObject { ["Info"] = new JArray(), ["First"] = 0 });
             r["event/rouletteitem"] = c => c.Send(Ack.ACK_EVENT_LUCKDRAWITEM, new JObject { ["Info"] = new JArray() });
-            r["event/fptop"] = c => c.Send(Ack.ACK_FP_EVENT_TOP_LIST, new JObject { ["Data"] = new JArray() });
-            r["event/limititemvipcounts"] = c => c.Send(Ack.ACK_EVENT_LIMITVIPCOUNTS, new JObject { ["LimitItemVIPCount"] = c.P["Event"]["LimitItemVIPCount"] });
+            r["event/fptop"] = c => c.Send(Ack.ACK_FP_EVENT_TOP_LIST, new JObject { ["FPPos"] = 0, ["FPList"] = new JArray() });
+            r["event/limititemvipcounts"] = c => c.Send(Ack.ACK_EVENT_LIMITVIPCOUNTS, new JObject { ["FPs"] = c.P["Event"]["LimitItemVIPCount"] });
         }
 
         /// <summary>Sets bit n in a bit set encoded as the client reads it (Int64 count, 64-bit words, base64).</summary>

@@ -88,9 +88,23 @@ namespace GameServer
             // Shops kept in a table of their own: the row names the item.
             r["enchantshop/buy"] = c => BuyRow(c, "ShopEnchant", c.Int("addr"), Math.Max(1, c.Int("count", 1)));
             r["vmall/buy"] = c => BuyRow(c, "ShopPoint", c.Int("id"), Math.Max(1, c.Int("count", 1)));
-            // Reward counters of the currency shops: the item named by its id.
-            foreach (string path in new[] { "expd/expdreward", "glory/reward", "labour/labreward", "seaway/seareward", "gem/gemreward" })
-                r[path] = c => c.Give(new Dictionary<int, int> { [c.Has("itemid") ? c.Int("itemid") : c.Int("itemId")] = 1 });
+            // Reward counters beside the currency shops: the reward row (its table) is given and its bit
+            // sent under the counter's message.
+            foreach (var d in new[]
+            {
+                Tuple.Create("expd/expdreward", "ExpdReward", Ack.ACK_REWARD_EXPD), Tuple.Create("glory/reward", "GloryReward", Ack.ACK_CROSS_SHOP_REWARD),
+                Tuple.Create("labour/labreward", "LabourReward", Ack.ACK_REWARD_LABOUR), Tuple.Create("seaway/seareward", "SeaReward", Ack.ACK_REWARD_SEAWAY),
+                Tuple.Create("gem/gemreward", "GemStepReward", Ack.ACK_GEMREWARD)
+            })
+            {
+                var def = d;
+                r[def.Item1] = c =>
+                {
+                    int id = c.Has("itemid") ? c.Int("itemid") : c.Int("itemId");
+                    GiveRow(c, c.T.Row(def.Item2, id));
+                    c.Send(def.Item3, new JObject { ["Bit"] = id });
+                };
+            }
         }
 
         static void BuyRow(Ctx c, string table, int id, int count)

@@ -155,7 +155,7 @@ namespace GameServer
                 JObject arena = (JObject)c.P["CrossArena"];
                 arena["BuyTimes"] = (int)arena["BuyTimes"] + 1;
                 arena["DailyTimes"] = 0;
-                c.Send(Ack.ACK_CROSS_BATTLETIMES, new JObject { ["DailyTimes"] = 0, ["BuyTimes"] = arena["BuyTimes"] });
+                c.Send(Ack.ACK_CROSS_BATTLETIMES, new JObject { ["Value"] = 0, ["Changed"] = 0 });
             };
             r["cross/sweep"] = c =>
             {
@@ -168,7 +168,7 @@ namespace GameServer
             };
             Action<Ctx, int> crossReward = (c, id) =>
             {
-                c.Send(Ack.ACK_CROSS_BITSETUPDATE, new JObject { ["Id"] = id, ["Value"] = 1, ["Changed"] = 0 });
+                c.Send(Ack.ACK_CROSS_BITSETUPDATE, new JObject { ["Bit"] = id });
                 GiveRow(c, c.T.Row("GloryReward", id));
             };
             r["cross/reward"] = c => crossReward(c, c.Int("id"));
