@@ -95,6 +95,9 @@ namespace GameServer
             if (first && c.Int("type", 1) == 1 && (int)c.P["Instance"]["Chapter"][0] * 100 + (int)c.P["Instance"]["Chapter"][1] < id % 10000)
                 c.P["Instance"]["Chapter"] = new JArray((id % 10000) / 100, id % 100);
             c.Send(Ack.ACK_INSTANCE, new JObject { ["InstanceId"] = id, ["Star"] = star });
+            JObject daily = (JObject)c.P["Instance"]["DailyInstanceTimes"];
+            daily[id.ToString()] = (daily[id.ToString()] == null ? 0 : (int)daily[id.ToString()]) + 1;
+            c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = id, ["Value"] = daily[id.ToString()] });
             int coin = c.T.Int("Instance", id, "Coin", 0), exp = c.T.Int("Instance", id, "Exp", 0);
             if (coin != 0) c.Coin(coin);
             if (exp != 0) TeamExp(c, exp);
@@ -157,8 +160,9 @@ namespace GameServer
                 JObject times = (JObject)c.P["Instance"]["HighInstanceResetTimes"];
                 string k = c.Int("id").ToString();
                 times[k] = (times[k] == null ? 0 : (int)times[k]) + 1;
-                ((JObject)c.P["Instance"]["DailyInstanceTimes"]).Remove(k);
-                c.Send(Ack.ACK_HIGH_INSTANCE_RESET_TIMES, new JObject { ["RefId"] = c.Int("id"), ["Value"] = times[k] });
+                c.P["Instance"]["DailyInstanceTimes"][k] = 0;
+                c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = c.Int("id"), ["Value"] = 0 });
+                c.Send(Ack.ACK_HIGH_INSTANCE_RESET_TIMES, new JObject { ["Value"] = times[k] });
             };
             r["instance/prize"] = c =>
             {
@@ -218,6 +222,7 @@ namespace GameServer
             if (exp != 0) TeamExp(c, exp * n);
             JObject daily = (JObject)c.P["Instance"]["DailyInstanceTimes"];
             daily[id.ToString()] = (daily[id.ToString()] == null ? 0 : (int)daily[id.ToString()]) + n;
+            c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = id, ["Value"] = daily[id.ToString()] });
             c.Send(Ack.ACK_SWEEP_RESULT, new JObject { ["Result"] = result });
         }
     }

@@ -199,11 +199,21 @@ namespace GameServer
             r["event/onlinerewardItem"] = c => c.Send(Ack.ACK_ONLINE_REWARD, new JObject { ["OnlineReward"] = c.P["Event"]["OnlineReward"] });
             r["event/onlinereward"] = c =>
             {
+                // Step is the GiftSeq of the reward to take next; -1 once the last is taken.
                 JObject o = (JObject)c.P["Event"]["OnlineReward"];
-                int step = (int)o["Step"] + 1;
+                int step = (int)o["Step"];
+                if (step == -1)
+                {
+                    c.Error("no reward left");
+                    return;
+                }
+                Dictionary<string, string> next = null;
                 foreach (Dictionary<string, string> row in c.T.Rows("OnlineReward"))
+                {
                     if (Get(row, "GiftSeq") == step.ToString()) GiveRow(c, row);
-                o["Step"] = step;
+                    if (Get(row, "GiftSeq") == (step + 1).ToString()) next = row;
+                }
+                o["Step"] = next == null ? -1 : step + 1;
                 o["BeginTime"] = Ctx.Now;
                 c.Send(Ack.ACK_ONLINE_REWARD, new JObject { ["OnlineReward"] = o });
             };

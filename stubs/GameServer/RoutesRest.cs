@@ -147,8 +147,7 @@ namespace GameServer
             r["battle/cheat"] = c => { };
             r["animal/buytimes"] = c =>
             {
-                JObject daily = (JObject)c.P["Instance"]["DailyInstanceTimes"];
-                daily.Remove(c.Int("id").ToString());
+                c.P["Instance"]["DailyInstanceTimes"][c.Int("id").ToString()] = 0;
                 c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = c.Int("id"), ["Value"] = 0 });
             };
 
