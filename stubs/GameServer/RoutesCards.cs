@@ -12,7 +12,7 @@ namespace GameServer
         static JObject CardOf(Ctx c, string field = "id")
         {
             JObject card = c.Card(c.Int(field));
-            if (card == null) c.Error(1, "no such card");
+            if (card == null) c.Error("no such card");
             return card;
         }
 
@@ -135,7 +135,7 @@ namespace GameServer
                 JObject levels = (JObject)c.P["Peak"]["SkillLevels"];
                 string k = c.Int("type").ToString();
                 levels[k] = (levels[k] == null ? 0 : (int)levels[k]) + 1;
-                c.Send(Ack.ACK_PEAK_SKILL_LEVEL, new JObject { ["SkillLevels"] = levels });
+                c.Send(Ack.ACK_PEAK_SKILL_LEVEL, new JObject { ["Id"] = c.Int("type"), ["Value"] = levels[k], ["Changed"] = 1 });
             };
             r["card/rollpursuit"] = c =>
             {
@@ -157,13 +157,6 @@ namespace GameServer
                 JObject card = CardOf(c);
                 if (card == null) return;
                 card["Foster"]["Value"] = card["Foster"]["TempValue"].DeepClone();
-                c.CardChanged(card);
-            };
-            r["card/herobreak"] = c =>
-            {
-                JObject card = CardOf(c);
-                if (card == null) return;
-                card["Foster"]["BreakStep"] = (uint)card["Foster"]["BreakStep"] + 1;
                 c.CardChanged(card);
             };
             r["card/break"] = c =>
@@ -198,17 +191,15 @@ namespace GameServer
                 d["RollCard"] = (int)d["RollCard"] + 1;
             };
             r["card/getsoulbox"] = c => c.Send(Ack.ACK_SOULBOX, new JObject { ["SoulBox"] = new JObject() });
-            r["card/embattle"] = Embattle(c => c.P, "Embattle", Ack.ACK_EMBATTLE);
             r["arena/embattle"] = Embattle(c => c.P["Arena"], "DefenseEmbattle", Ack.ACK_EMBATTLE);
             r["cross/embattle"] = Embattle(c => c.P["CrossArena"], "DefenseEmbattle", Ack.ACK_CROSS_EMBATTLE);
             r["minecave/embattle"] = Embattle(c => c.P["playMine"], "DefenseEmbattle", Ack.ACK_MINE_EMBATTLE);
-            r["expd/embattle"] = Embattle(c => c.P["Expd"], "Embattle", Ack.ACK_EXPD_EMBATTLE);
         }
 
         static string Get(Dictionary<string, string> row, string k)
         {
             string v;
-            return row.TryGetValue(k, out v) ? v : null;
+            return row != null && row.TryGetValue(k, out v) ? v : null;
         }
 
         /// <summary>Raises a card by levels and sends ACK_LEVEL_AND_EXP and the card.</summary>

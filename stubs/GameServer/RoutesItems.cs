@@ -61,7 +61,7 @@ namespace GameServer
                 }
             };
             // A gift code gives nothing: no codes are issued here.
-            r["item/cdkey"] = c => c.Error(1, "unknown code");
+            r["item/cdkey"] = c => c.Error("unknown code");
             r["item/synthesis"] = c => c.Item(c.Int("id"), Math.Max(1, c.Int("count", 1)));
             r["item/itemchoose"] = c =>
             {
@@ -70,18 +70,6 @@ namespace GameServer
                 c.Give(new Dictionary<int, int> { [c.Int("chooseid")] = count });
             };
 
-            r["equip/sell"] = c =>
-            {
-                long[] ids = c.Longs("id");
-                long coin = 0;
-                foreach (long id in ids)
-                {
-                    JObject e = c.Equip(id);
-                    if (e != null) coin += c.T.Int("Item", (int)e["EquipId"], "SellCoin", 0);
-                }
-                c.DelEquips(ids);
-                c.Coin(coin);
-            };
             // equip/on: equipid on card cardid at slot addr (equipid 0 takes the slot's equip off).
             r["equip/on"] = c =>
             {
@@ -114,7 +102,7 @@ namespace GameServer
                 JObject e = c.Equip(c.Long("id"));
                 if (e == null)
                 {
-                    c.Error(1, "no such equip");
+                    c.Error("no such equip");
                     return;
                 }
                 e["Star"] = (int)e["Star"] + 1;
@@ -140,7 +128,7 @@ namespace GameServer
                 JObject e = c.Equip(c.Long("id"));
                 if (e == null)
                 {
-                    c.Error(1, "no such equip");
+                    c.Error("no such equip");
                     return;
                 }
                 c.DelEquips(new[] { c.Long("id") });
@@ -154,7 +142,7 @@ namespace GameServer
                 JObject a = c.P["Bag"]["Artifact"][c.Long("artifactId").ToString()] as JObject;
                 if (a == null)
                 {
-                    c.Error(1, "no such artifact");
+                    c.Error("no such artifact");
                     return;
                 }
                 a["Star"] = (int)a["Star"] + 1;
@@ -169,7 +157,7 @@ namespace GameServer
                 JObject a = c.P["Bag"]["Artifact"][c.Long("artifactId").ToString()] as JObject;
                 if (a == null)
                 {
-                    c.Error(1, "no such artifact");
+                    c.Error("no such artifact");
                     return;
                 }
                 a["CardId"] = c.Int("actionType") == 1 ? c.Int("cardId") : 0;
@@ -182,7 +170,7 @@ namespace GameServer
             JObject e = c.Equip(c.Long("id"));
             if (e == null)
             {
-                c.Error(1, "no such equip");
+                c.Error("no such equip");
                 return;
             }
             e[field] = (int)e[field] + n;

@@ -16,6 +16,13 @@ namespace GameServer
         public JObject Player;
         /// <summary>The next id for a new equip, artifact, gem or mail.</summary>
         public int NextId = 1;
+        /// <summary>The rival drawn for the three-round arena.</summary>
+        public Account KofRival;
+        /// <summary>The account's boat on the sea routes (Net.Data.Boat), made on first use.</summary>
+        public JObject Boat;
+        /// <summary>Ads watched (WatchVideoTime by ad id), and the summon's cast items and plays.</summary>
+        public JObject Videos = new JObject();
+        public int CastItems, CastPlays;
     }
 
     public class Store
@@ -24,6 +31,12 @@ namespace GameServer
         private readonly Dictionary<string, Account> byUid = new Dictionary<string, Account>();
         private readonly Dictionary<string, Account> bySid = new Dictionary<string, Account>();
         private readonly Dictionary<string, Action<Ctx>> routes = new Dictionary<string, Action<Ctx>>();
+        /// <summary>The world chat, the legion chats and the legions, shared by the accounts.</summary>
+        private readonly object gate = new object();
+        public readonly List<JObject> Chat = new List<JObject>();
+        public readonly Dictionary<int, List<JObject>> LabourChat = new Dictionary<int, List<JObject>>();
+        public readonly Dictionary<int, JObject> Labours = new Dictionary<int, JObject>();
+        public readonly Dictionary<int, JObject> Islands = new Dictionary<int, JObject>();
 
         public Store(Tables tables)
         {
@@ -37,7 +50,47 @@ namespace GameServer
             return byUid.TryGetValue(uid, out a) ? a : null;
         }
 
+        public Account FindPid(long pid)
+        {
+            foreach (Account a in byUid.Values)
+                if (a.Pid == pid) return a;
+            return null;
+        }
+
+        public IEnumerable<Account> Accounts { get { return byUid.Values; } }
+
+        /// <summary>
+        /// Puts a mail in the box of the account of uid (as the game's staff would), items by item id;
+        /// the client sees it at its next mail/get. False when the account has not logged in yet.
+        /// </summary>
+        public bool SendMail(string uid, string title, string content, Dictionary<int, int> items)
+        {
+            lock (gate) return Mail(uid, title, content, items);
+        }
+
+        bool Mail(string uid, string title, string content, Dictionary<int, int> items)
+        {
+            Account a = Find(uid);
+            if (a == null) return false;
+            int id = a.NextId++;
+            JObject attached = new JObject();
+            if (items != null)
+                foreach (KeyValuePair<int, int> kv in items) attached[kv.Key.ToString()] = kv.Value;
+            a.Player["Mail"]["Mails"][id.ToString()] = new JObject
+            {
+                ["Id"] = id, ["Title"] = title, ["Content"] = content, ["IsRead"] = 0, ["FromPid"] = 0, ["FromName"] = "",
+                ["SendTime"] = Ctx.Now, ["IsHaveAdd"] = attached.Count > 0, ["Items"] = attached, ["Values"] = new JObject()
+            };
+            return true;
+        }
+
+        /// <summary>Answers one request; requests (and SendMail) take their turn one at a time.</summary>
         public string Handle(string path, Dictionary<string, string> form)
+        {
+            lock (gate) return Answer(path, form);
+        }
+
+        string Answer(string path, Dictionary<string, string> form)
         {
             Ctx c = new Ctx(this, path, form);
             if (path == "login")
@@ -49,7 +102,7 @@ namespace GameServer
             string sid = Form.Get(form, "sid");
             if (sid == null || !bySid.TryGetValue(sid, out a))
             {
-                c.Error(1, "no session");
+                c.Error("no session");
                 return c.Text();
             }
             c.A = a;
@@ -68,7 +121,7 @@ namespace GameServer
             string uid = c.Str("uid");
             if (string.IsNullOrEmpty(uid))
             {
-                c.Error(1, "no uid");
+                c.Error("no uid");
                 return;
             }
             Account a = Find(uid);
@@ -124,9 +177,10 @@ namespace GameServer
             msgs.Add(m.ToString(Formatting.None));
         }
 
-        public void Error(int id, string desc)
+        /// <summary>A refusal (ACK_ERROR); its Id -1 is no listed error code, so the client shows Desc as a tip.</summary>
+        public void Error(string desc)
         {
-            Send(Ack.ACK_ERROR, new JObject { ["Id"] = id, ["SubId"] = 0, ["Type"] = 0, ["Desc"] = desc });
+            Send(Ack.ACK_ERROR, new JObject { ["Id"] = -1, ["SubId"] = 0, ["Type"] = 0, ["Desc"] = desc });
         }
 
         // The request's form fields.
@@ -207,7 +261,7 @@ namespace GameServer
         {
             foreach (KeyValuePair<int, int> kv in items)
             {
-                if (kv.Value == 0) continue;
+                if (kv.Value == 0 || kv.Key == 0) continue;
                 if (T.Row("Card", kv.Key) != null && T.Row("Item", kv.Key) == null) NewCard(kv.Key);
                 else Item(kv.Key, kv.Value);
             }
