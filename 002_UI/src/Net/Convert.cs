@@ -1,3 +1,6 @@
+// Files that import both System and Net call System.Convert as plain `Convert`; this alias settles
+// the clash in System's favour (inside namespace Net, `Convert` still means Net.Convert).
+global using Convert = System.Convert;
 using Net;
 using System;
 

@@ -365,10 +365,11 @@ namespace Net
 
         private void DealAck(Request request, MsgCallBackHandler handler, MsgCallBackHandlerStr handlerStr)
         {
-            // A null handler selects the plain-string path. Clicks are re-enabled before either
-            // parser runs.
+            // A string handler (SendMsgStr) selects the plain-string path; every other reply goes
+            // through DataTriggerMgr, also when its request has no handler. Clicks are re-enabled
+            // before either parser runs.
             GameData.Ins.IsCanClick = true;
-            if (handler == null)
+            if (handlerStr != null)
             {
                 string result = parseAckDataStr(request);
                 if (result != null)
