@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Client.Formula;
 namespace Common
 {
 	/// <summary>

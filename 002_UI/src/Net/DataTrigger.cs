@@ -6,7 +6,6 @@ using Client;
 using UI;
 using UnityEngine;
 using U8SDK;
-using App;
 using U8SDK;
 using DataMgr;
 using SLG;
@@ -73,7 +72,7 @@ namespace Net
 
         private static MsgDataTrigger _ackItem = (json) =>
         {
-            Item item = MsgJson.JsonDeserializeObject<Item>(json);
+            Net.Data.Item item = MsgJson.JsonDeserializeObject<Net.Data.Item>(json);
 
             // The absolute count is written first, and a count of 0 then removes the entry, so the
             // bag never keeps an item at zero. The bag list gets the same Value, 0 included.
@@ -87,7 +86,7 @@ namespace Net
 
         private static MsgDataTrigger _ackOtehrItem = (json) =>
         {
-            Item item = MsgJson.JsonDeserializeObject<Item>(json);
+            Net.Data.Item item = MsgJson.JsonDeserializeObject<Net.Data.Item>(json);
 
             // The bag entry moves by the delta in Changed, starting from Changed when the item is
             // new. Removal and the list update go by the absolute Value instead.
@@ -1010,7 +1009,7 @@ namespace Net
 
         private static MsgDataTrigger _ackEventSeven = (json) =>
         {
-            Event ev = MsgJson.JsonDeserializeObject<Event>(json);
+            Net.Data.Event ev = MsgJson.JsonDeserializeObject<Net.Data.Event>(json);
             Singleton<UserData>.me.player.Event.SevenLogin = ev.SevenLogin;
             PanelManage.me.GetPanel<UiMain>(PanelID.MainPanel).Update7DayIcon();
         };
@@ -1155,7 +1154,7 @@ namespace Net
 
         private static MsgDataTrigger _ackEventCheckIn = (json) =>
         {
-            Event ev = MsgJson.JsonDeserializeObject<Event>(json);
+            Net.Data.Event ev = MsgJson.JsonDeserializeObject<Net.Data.Event>(json);
             Singleton<UserData>.me.player.Event.MonthCheckIn = ev.MonthCheckIn;
         };
 
@@ -1364,7 +1363,7 @@ namespace Net
             // Redrawn only while visible.
             if (ui.IsVisible() == true)
             {
-                ui.UpdateShow();
+                ui.UpdateShow(null);
             }
         };
 

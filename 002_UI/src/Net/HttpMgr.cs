@@ -1,7 +1,6 @@
 using System.Collections;
 using Client;
 using Client.Data;
-using JSONClass;
 using UnityEngine;
 using System;
 using UI;
@@ -93,7 +92,7 @@ namespace Net
 
                     // The team level-up message is held back and dispatched after every other
                     // message in the same reply.
-                    if (msgId == Convert.ToInt32(MsgId.ACK_TEAM_LEVEL_UP))
+                    if (msgId == System.Convert.ToInt32(MsgId.ACK_TEAM_LEVEL_UP))
                     {
                         extraData = new MsgData(msgId, jsons[i]);
                         continue;
@@ -238,7 +237,7 @@ namespace Net
         void UEncryptForm(ref WWWForm form)
         {
             byte[] content = UEncrypt.Encrypt(rsa, form.data);
-            string msg = Convert.ToBase64String(content);
+            string msg = System.Convert.ToBase64String(content);
             form = new WWWForm();
             form.AddField("content", msg);
             form.AddField("en", 1);

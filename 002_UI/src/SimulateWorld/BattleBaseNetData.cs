@@ -1,5 +1,4 @@
 using AnimationOrTween;
-using BattleCenter;
 using System.Collections.Generic;
 using UnityEngine;
 using System;

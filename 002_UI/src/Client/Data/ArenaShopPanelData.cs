@@ -1,7 +1,6 @@
 using Client;
 using DataMgr;
 using Net;
-using Utils;
 
 namespace Client.Data
 {

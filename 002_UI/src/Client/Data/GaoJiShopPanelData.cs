@@ -3,7 +3,6 @@ using System;
 using Client;
 using DataMgr;
 using Net;
-using Utils;
 
 
 namespace Client.Data

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using Client;
 using DataMgr;
-using Game;
 using Net;
 using Net.Data;
 using UI;
 using UnityEngine;
-using Utils;
 
 namespace Client.Data
 {

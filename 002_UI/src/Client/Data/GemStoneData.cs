@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Net;
-using Utils = ClientUtils.Utils;
-using SystemUnlock = Client.UI.SystemUnlockType;
+using SystemUnlock = UI.SystemUnlockType;
 using Net.Data;
-using Client.UI;
 using UnityEngine;
 
 namespace Client.Data

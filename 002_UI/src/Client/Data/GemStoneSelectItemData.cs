@@ -1,6 +1,5 @@
 using UnityEngine;
 using Client;
-using Client.UI;
 using Net;
 namespace Client.Data
 {

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Client.UI;
-using Client.DataMgr;
+using DataMgr;
 using Net;
 using Net.Data;
-using UI.CreateRole;
-using UI.CommonPanel;
 using UI;
 
 namespace Client.Data

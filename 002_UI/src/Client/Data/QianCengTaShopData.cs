@@ -1,10 +1,8 @@
 using Net;
 using Net.Data;
 using UnityEngine;
-using table = Common.table;
 using Common;
 using UI;
-using Client.Redress;
 
 namespace Client.Data
 {

@@ -1,11 +1,9 @@
 using System;
 using UI;
-using table = Common.table;
 using UnityEngine;
 using Net;
 using Net.Data;
 using Common;
-using Client.Redress;
 
 namespace Client.Data
 {

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DataMgr;
-using Client.CharacterData;
-using Game;
 using Net;
 using Net.Data;
 using UI;
-using Utils;
 
 namespace Client.Data
 {

@@ -1,10 +1,8 @@
 using System;
 using Client;
 using DataMgr;
-using Game;
 using Net;
 using UI;
-using Utils;
 
 
 namespace Client.Data

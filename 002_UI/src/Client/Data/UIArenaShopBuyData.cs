@@ -2,7 +2,6 @@ using UnityEngine;
 using Common;
 using Client.Data;
 using UI;
-using Client.Table;
 
 namespace Client.Data
 {

@@ -4,7 +4,6 @@ using Client.Data;
 using UnityEngine;
 using UI;
 using Net;
-using DataTable;
 namespace Client.Data
 {
     /// <summary>

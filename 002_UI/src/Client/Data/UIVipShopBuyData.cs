@@ -1,4 +1,3 @@
-using Games.GlobeDefine;
 using Net.Data;
 using UI;
 namespace Client.Data

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UI;
-using Game = UI.Game;
 using User = Client.Data.UserData;
 using Net;
 using Net.Data;

@@ -1,5 +1,4 @@
 using BattleClient;
-using Client.Utility;
 using DataMgr;
 using Net;
 using Net.Data;

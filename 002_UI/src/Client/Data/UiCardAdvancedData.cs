@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Client.Data;
-using Client.Utils;
 using Client;
-using Data.Player;
 
 namespace Client.Data
 {

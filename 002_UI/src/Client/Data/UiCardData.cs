@@ -2,6 +2,7 @@ namespace Client.Data
 {
     using DataMgr;
     using Net;
+    using Convert = System.Convert;
     using Net.Data;
     using System;
     using System.Collections.Generic;

@@ -2,6 +2,7 @@ namespace Client.Data
 {
     using Client;
     using Net;
+    using Convert = System.Convert;
     using Net.Data;
     using System;
     using System.Collections.Generic;
@@ -9,7 +10,7 @@ namespace Client.Data
     public class UiCrusadeData
     {
         public int ShopRefJiFen;
-        public List<Client.Item> mItemList;
+        public List<Client.Data.Item> mItemList;
         public const int SYSTEM_REF_ID = 0x10;
         public int mFlag;
         private int m_boxRewardId;
@@ -23,7 +24,7 @@ namespace Client.Data
 
         public void Init()
         {
-            this.mItemList = new List<Client.Item>();
+            this.mItemList = new List<Client.Data.Item>();
         }
 
         /// <summary>
@@ -47,7 +48,7 @@ namespace Client.Data
                 else if (msgId == Convert.ToInt32(MsgId.ACK_ITEM))
                 {
                     Net.Data.Item item = MsgJson.JsonDeserializeObject<Net.Data.Item>(listData[i].Data);
-                    Client.Item clientItem = new Client.Item();
+                    Client.Data.Item clientItem = new Client.Data.Item();
                     clientItem.count = item.Changed;
                     clientItem.ShowName = true;
                     clientItem.item = Singleton<Table<ItemData>>.me.GetById(item.Id);
@@ -58,7 +59,7 @@ namespace Client.Data
                     // Coins and score have no table row, so a display-only ItemData is built whose
                     // Name holds the changed amount as text and whose count stays 0.
                     BaseNetData coinData = MsgJson.JsonDeserializeObject<BaseNetData>(listData[i].Data);
-                    Client.Item coinItem = new Client.Item();
+                    Client.Data.Item coinItem = new Client.Data.Item();
                     coinItem.ShowName = true;
                     coinItem.count = 0;
                     ItemData coinItemData = new ItemData();
@@ -72,7 +73,7 @@ namespace Client.Data
                 else if (msgId == Convert.ToInt32(MsgId.ACK_NEW_EQUIP))
                 {
                     NewEquip newEquip = MsgJson.JsonDeserializeObject<NewEquip>(listData[i].Data);
-                    Client.Equip equipItem = new Client.Equip();
+                    Client.Data.Equip equipItem = new Client.Data.Equip();
                     equipItem.equip = newEquip.Equip;
                     equipItem.item = Singleton<Table<ItemData>>.me.GetById(newEquip.Equip.EquipId);
                     equipItem.count = 1;
@@ -88,7 +89,7 @@ namespace Client.Data
                 else if (msgId == Convert.ToInt32(MsgId.ACK_EXPD_SCORE))
                 {
                     BaseNetData scoreData = MsgJson.JsonDeserializeObject<BaseNetData>(listData[i].Data);
-                    Client.Item scoreItem = new Client.Item();
+                    Client.Data.Item scoreItem = new Client.Data.Item();
                     scoreItem.count = 0;
                     scoreItem.item = new ItemData();
                     scoreItem.item.Id = 0x186a3;
@@ -130,7 +131,7 @@ namespace Client.Data
         /// </summary>
         public void AddCarditem(NewCard newCard, bool b = false)
         {
-            Client.Item item = new Client.Item();
+            Client.Data.Item item = new Client.Data.Item();
             if (newCard.Card.Id > 0x2710)
             {
                 item.item = new ItemData();

@@ -1,6 +1,7 @@
 namespace Client.Data
 {
     using Net;
+    using Convert = System.Convert;
     using Net.Data;
     using System;
     using System.Collections.Generic;
@@ -109,7 +110,7 @@ namespace Client.Data
                 else if (msgId == Convert.ToInt32(MsgId.ACK_ITEM))
                 {
                     Net.Data.Item item = MsgJson.JsonDeserializeObject<Net.Data.Item>(listData[i].Data);
-                    Client.Item rewardItem = new Client.Item();
+                    Client.Data.Item rewardItem = new Client.Data.Item();
                     rewardItem.ShowName = true;
                     rewardItem.count = item.Changed;
                     rewardItem.item = Singleton<Table<ItemData>>.me.GetById(item.Id);
@@ -118,7 +119,7 @@ namespace Client.Data
                 else if (msgId == Convert.ToInt32(MsgId.ACK_NEW_EQUIP))
                 {
                     NewEquip newEquip = MsgJson.JsonDeserializeObject<NewEquip>(listData[i].Data);
-                    Client.Equip equipItem = new Client.Equip();
+                    Client.Data.Equip equipItem = new Client.Data.Equip();
                     equipItem.equip = newEquip.Equip;
                     equipItem.item = Singleton<Table<ItemData>>.me.GetById(newEquip.Equip.EquipId);
                     equipItem.count = 1;
@@ -135,14 +136,14 @@ namespace Client.Data
                     // zero.
                     if (diamondData.Changed > 0)
                     {
-                        Client.Item diamondItem = Utils.CreateClientItem(diamondData.Changed, 100001, Singleton<StringManager>.me.GetById(StringIndex.Name578), "ZuanShi01", 10001, true, 1);
+                        Client.Data.Item diamondItem = Utils.CreateClientItem(diamondData.Changed, 100001, Singleton<StringManager>.me.GetById(StringIndex.Name578), "ZuanShi01", 10001, true, 1);
                         Utils.AddToArrayList(diamondItem, DataMgr.DataManager.getRewardBaseData().mItemList, true);
                     }
                 }
                 else if (msgId == Convert.ToInt32(MsgId.ACK_COIN))
                 {
                     BaseNetData coinData = MsgJson.JsonDeserializeObject<BaseNetData>(listData[i].Data);
-                    Client.Item coinItem = Utils.CreateClientItem(coinData.Changed, 100002, Singleton<StringManager>.me.GetById(StringIndex.Name577), "JinBi01", 10000, true, 1);
+                    Client.Data.Item coinItem = Utils.CreateClientItem(coinData.Changed, 100002, Singleton<StringManager>.me.GetById(StringIndex.Name577), "JinBi01", 10000, true, 1);
                     Utils.AddToArrayList(coinItem, DataMgr.DataManager.getRewardBaseData().mItemList, true);
                 }
                 else if (msgId == Convert.ToInt32(MsgId.ACK_NEW_CARD))
@@ -152,7 +153,7 @@ namespace Client.Data
                     // well as to the wheel reward list.
                     DataMgr.DataManager.getCrusadeData().AddCarditem(newCard, true);
                     DataMgr.DataManager.getCallRewardData().mCardList.Add(newCard);
-                    Client.Item cardItem = new Client.Item();
+                    Client.Data.Item cardItem = new Client.Data.Item();
                     cardItem.ShowName = true;
                     cardItem.count = 1;
                     cardItem.item = Singleton<Table<ItemData>>.me.GetById(newCard.Card.Id);
@@ -162,7 +163,7 @@ namespace Client.Data
                 else if (msgId == Convert.ToInt32(MsgId.ACK_CARD_TRANSFORM))
                 {
                     BaseNetData transformData = MsgJson.JsonDeserializeObject<BaseNetData>(listData[i].Data);
-                    List<Client.Item> rewardList = DataMgr.DataManager.getRewardBaseData().mItemList;
+                    List<Client.Data.Item> rewardList = DataMgr.DataManager.getRewardBaseData().mItemList;
                     // Searches from the end so the most recently added matching reward is marked
                     // as the card.
                     for (int j = rewardList.Count - 1; j >= 0; j--)

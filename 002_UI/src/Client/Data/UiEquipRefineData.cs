@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Utility;
 using DataMgr;
 using Client.Data;
 using UnityEngine;

@@ -2,14 +2,11 @@ using System;
 using System.Collections.Generic;
 using Client.Data;
 using Common;
-using Common.Event;
 using UnityEngine;
-using GameCmd;
 using Client;
 using Net.Data;
 using Net;
-using Client.Event;
-using Client.DataMgr;
+using DataMgr;
 
 namespace Client.Data
 {

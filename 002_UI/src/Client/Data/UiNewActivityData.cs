@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Client.DataMgr;
+using DataMgr;
 using Net.Data;
 using Net;
 using UI;

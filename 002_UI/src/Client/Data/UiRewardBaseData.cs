@@ -6,7 +6,6 @@ using Random = UnityEngine.Random;
 using UI;
 using Net.Data;
 using Net;
-using Skills;
 
 namespace Client.Data
 {

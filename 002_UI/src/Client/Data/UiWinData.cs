@@ -5,7 +5,6 @@ using UI;
 using UnityEngine;
 using Net;
 using Net.Data;
-using InstanceInfo = Net.Data.InstanceInfo;
 using System.Collections;
 using BattleClient;
 using EnumType;
