@@ -243,7 +243,7 @@ namespace Net
             form.AddField("en", 1);
         }
         //专门为Sid数据使用
-        public void SendMsg(string url, MsgCallBackHandler handler, bool isRepeatSend, params UrlParam[] args)
+        public void SendMsg(string url, MsgCallBackHandler handler, bool isRepeatSend = false, params UrlParam[] args)
         {
             // Clicks stay blocked until DealAck runs. Unless isRepeatSend is set, a url still
             // waiting or in flight is dropped. The url is also the request id.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Net;
 using SystemUnlock = UI.SystemUnlockType;
 using Net.Data;
+using UI;
 using UnityEngine;
 
 namespace Client.Data

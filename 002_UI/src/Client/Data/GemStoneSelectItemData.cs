@@ -1,5 +1,6 @@
 using UnityEngine;
 using Client;
+using UI;
 using Net;
 namespace Client.Data
 {

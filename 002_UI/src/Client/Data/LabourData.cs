@@ -805,6 +805,14 @@ namespace Client.Data
             HttpMgr.me.SendMsg("labour/iopen", OnlabourInaOpenHandle);
         }
 
+        /// <summary>
+        /// The instance data of the reply is stored by its triggers; the instance screen opens on it.
+        /// </summary>
+        void OnlabourInaOpenHandle(List<MsgData> listData)
+        {
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.LabourInsMainPanel, null);
+        }
+
 
         /// <summary>
         /// 获取自己信息
