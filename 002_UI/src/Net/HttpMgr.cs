@@ -1,7 +1,6 @@
 using System.Collections;
 using Client;
 using Client.Data;
-using JSONClass;
 using UnityEngine;
 using System;
 using UI;
@@ -93,7 +92,7 @@ namespace Net
 
                     // The team level-up message is held back and dispatched after every other
                     // message in the same reply.
-                    if (msgId == Convert.ToInt32(MsgId.ACK_TEAM_LEVEL_UP))
+                    if (msgId == System.Convert.ToInt32(MsgId.ACK_TEAM_LEVEL_UP))
                     {
                         extraData = new MsgData(msgId, jsons[i]);
                         continue;
@@ -238,13 +237,13 @@ namespace Net
         void UEncryptForm(ref WWWForm form)
         {
             byte[] content = UEncrypt.Encrypt(rsa, form.data);
-            string msg = Convert.ToBase64String(content);
+            string msg = System.Convert.ToBase64String(content);
             form = new WWWForm();
             form.AddField("content", msg);
             form.AddField("en", 1);
         }
         //专门为Sid数据使用
-        public void SendMsg(string url, MsgCallBackHandler handler, bool isRepeatSend, params UrlParam[] args)
+        public void SendMsg(string url, MsgCallBackHandler handler, bool isRepeatSend = false, params UrlParam[] args)
         {
             // Clicks stay blocked until DealAck runs. Unless isRepeatSend is set, a url still
             // waiting or in flight is dropped. The url is also the request id.
@@ -365,10 +364,11 @@ namespace Net
 
         private void DealAck(Request request, MsgCallBackHandler handler, MsgCallBackHandlerStr handlerStr)
         {
-            // A null handler selects the plain-string path. Clicks are re-enabled before either
-            // parser runs.
+            // A string handler (SendMsgStr) selects the plain-string path; every other reply goes
+            // through DataTriggerMgr, also when its request has no handler. Clicks are re-enabled
+            // before either parser runs.
             GameData.Ins.IsCanClick = true;
-            if (handler == null)
+            if (handlerStr != null)
             {
                 string result = parseAckDataStr(request);
                 if (result != null)

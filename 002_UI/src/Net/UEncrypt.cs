@@ -6,35 +6,24 @@ using System.Text;
 namespace Net
 {
     /// <summary>
-    /// RSA encryption of the request forms: the server's public key is read from its PEM text, and
-    /// a form is encrypted with it in blocks (PKCS#1 v1.5) as long as the key allows.
+    /// The RSA side of HttpMgr: reads the PEM public key it holds and encrypts each request form
+    /// with it (PKCS#1 v1.5, block by block, the blocks joined).
     /// </summary>
     public static class UEncrypt
     {
-        private const string BEGIN = "-----BEGIN ";
-        private const string END = "-----END ";
-        private const string DASHES = "-----";
-
         /// <summary>
-        /// The DER bytes inside a PEM text; type is its label ("PUBLIC KEY"), mark the character
-        /// that ends its lines.
+        /// The base64 body of a PEM text; type gets the label of its BEGIN line ("PUBLIC KEY"),
+        /// mark the line break it uses.
         /// </summary>
         public static byte[] PemUnpack(string pem, out string type, out char mark)
         {
-            int begin = pem.IndexOf(BEGIN, StringComparison.Ordinal);
-            if (begin < 0)
-            {
-                throw new FormatException("No PEM header.");
-            }
-            int labelStart = begin + BEGIN.Length;
-            int labelEnd = pem.IndexOf(DASHES, labelStart, StringComparison.Ordinal);
-            type = pem.Substring(labelStart, labelEnd - labelStart);
-            int bodyStart = labelEnd + DASHES.Length;
-            int bodyEnd = pem.IndexOf(END + type, bodyStart, StringComparison.Ordinal);
-            if (bodyEnd < 0)
-            {
-                throw new FormatException("No PEM footer for " + type + ".");
-            }
+            const string begin = "-----BEGIN ";
+            const string dashes = "-----";
+            int start = pem.IndexOf(begin, StringComparison.Ordinal) + begin.Length;
+            int labelEnd = pem.IndexOf(dashes, start, StringComparison.Ordinal);
+            type = pem.Substring(start, labelEnd - start);
+            int bodyStart = labelEnd + dashes.Length;
+            int bodyEnd = pem.IndexOf("-----END ", bodyStart, StringComparison.Ordinal);
             string body = pem.Substring(bodyStart, bodyEnd - bodyStart);
             mark = body.IndexOf('\r') >= 0 ? '\r' : '\n';
             StringBuilder base64 = new StringBuilder();
@@ -45,10 +34,12 @@ namespace Net
                     base64.Append(c);
                 }
             }
-            return Convert.FromBase64String(base64.ToString());
+            return System.Convert.FromBase64String(base64.ToString());
         }
 
-        /// <summary>An RSA provider holding the public key of a DER SubjectPublicKeyInfo.</summary>
+        /// <summary>
+        /// An RSA provider holding the public key of a DER SubjectPublicKeyInfo.
+        /// </summary>
         public static RSACryptoServiceProvider PemDecodePublicKey(byte[] der)
         {
             RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
@@ -57,24 +48,19 @@ namespace Net
             return rsa;
         }
 
-        /// <summary>
-        /// data encrypted with the key, block after block: each block of up to (key bytes - 11)
-        /// bytes gives one key-sized block of the result.
-        /// </summary>
         public static byte[] Encrypt(RSACryptoServiceProvider rsa, byte[] data)
         {
-            int blockSize = rsa.KeySize / 8 - 11;
-            using (MemoryStream ms = new MemoryStream())
+            int block = rsa.KeySize / 8 - 11;
+            using (MemoryStream output = new MemoryStream())
             {
-                for (int offset = 0; offset < data.Length; offset += blockSize)
+                for (int offset = 0; offset < data.Length; offset += block)
                 {
-                    int count = Math.Min(blockSize, data.Length - offset);
-                    byte[] block = new byte[count];
-                    Buffer.BlockCopy(data, offset, block, 0, count);
-                    byte[] encrypted = rsa.Encrypt(block, false);
-                    ms.Write(encrypted, 0, encrypted.Length);
+                    byte[] chunk = new byte[Math.Min(block, data.Length - offset)];
+                    Array.Copy(data, offset, chunk, 0, chunk.Length);
+                    byte[] encrypted = rsa.Encrypt(chunk, false);
+                    output.Write(encrypted, 0, encrypted.Length);
                 }
-                return ms.ToArray();
+                return output.ToArray();
             }
         }
     }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Client;
-using Client.UI;
+using UI;
 using Net;
 namespace Client.Data
 {
