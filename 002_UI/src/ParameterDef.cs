@@ -315,9 +315,16 @@ public class ParameterDef
 
     #endregion
 
-    /// <summary>Reports an error found by the client, with its stack (may be empty).</summary>
+    /// <summary>
+    /// Reports an error found by the client, with its stack (may be empty): to the log, and to
+    /// the game's ExceptionReportCtrl, which uploads it.
+    /// </summary>
     public static void ReportError(string message, string stackTrace)
     {
         Debug.LogError(message + (string.IsNullOrEmpty(stackTrace) ? string.Empty : "\n" + stackTrace));
+        if (Game.Ins != null && Game.Ins.exceptionReport != null)
+        {
+            Game.Ins.exceptionReport.Report(message, stackTrace);
+        }
     }
 }
