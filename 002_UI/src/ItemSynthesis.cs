@@ -1,4 +1,4 @@
-using Debuger = Framework.Debuger;
+using Debuger = global::Debuger;
 using System;
 /// <summary>
 /// 物品合成，需要几个这个，消耗是多少，得到的一个new物品是多久
