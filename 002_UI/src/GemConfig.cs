@@ -1,13 +1,15 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A key/value config text (Resources/Csv/...): one "key,value" (or tab-separated) pair a line.
-/// A key the text lacks, or a missing text, gives the caller's default.
+/// A key/value config read from a text asset under Resources (Csv/StartupConfig, Csv/StoryRole): one
+/// "key = value" a line; blank lines and lines starting with '#' or "//" are skipped. A missing asset
+/// or key gives the default the caller passes.
 /// </summary>
 public class GemConfig
 {
-    private readonly Dictionary<string, string> mValues = new Dictionary<string, string>();
+    private Dictionary<string, string> m_values = new Dictionary<string, string>();
 
     public GemConfig(TextAsset asset)
     {
@@ -15,21 +17,26 @@ public class GemConfig
         {
             return;
         }
-        string[] lines = asset.text.Split('\n');
-        for (int i = 0; i < lines.Length; i++)
+        foreach (string raw in asset.text.Split('\n'))
         {
-            string[] pair = lines[i].Trim().Split(new char[] { ',', '\t' }, 2);
-            if (pair.Length == 2 && pair[0].Trim().Length > 0)
+            string line = raw.Trim();
+            if (line.Length == 0 || line.StartsWith("#") || line.StartsWith("//"))
             {
-                mValues[pair[0].Trim()] = pair[1].Trim();
+                continue;
             }
+            int index = line.IndexOf('=');
+            if (index <= 0)
+            {
+                continue;
+            }
+            m_values[line.Substring(0, index).Trim()] = line.Substring(index + 1).Trim();
         }
     }
 
     public string GetString(string key, string defaultValue)
     {
         string value;
-        return mValues.TryGetValue(key, out value) ? value : defaultValue;
+        return m_values.TryGetValue(key, out value) ? value : defaultValue;
     }
 
     public int GetInt(string key, int defaultValue)
@@ -38,9 +45,6 @@ public class GemConfig
         return int.TryParse(GetString(key, null), out value) ? value : defaultValue;
     }
 
-    /// <summary>
-    /// "true" or "1" (any case) is true, "false" or "0" false.
-    /// </summary>
     public bool GetBool(string key, bool defaultValue)
     {
         string value = GetString(key, null);
@@ -48,15 +52,6 @@ public class GemConfig
         {
             return defaultValue;
         }
-        value = value.ToLowerInvariant();
-        if (value == "true" || value == "1")
-        {
-            return true;
-        }
-        if (value == "false" || value == "0")
-        {
-            return false;
-        }
-        return defaultValue;
+        return value == "1" || string.Equals(value, "true", StringComparison.OrdinalIgnoreCase);
     }
 }
