@@ -103,9 +103,9 @@ namespace GameServer
             if (exp != 0) TeamExp(c, exp);
             if (first)
             {
-                int[] drop = Ints(Get(c.T.Row("Instance", id), "FirstDrop"));
+                int[] drop = Ints(Get(c.T.Row("Instance", id), "FirstDrop")), counts = Ints(Get(c.T.Row("Instance", id), "FirstDropCount"));
                 Dictionary<int, int> items = new Dictionary<int, int>();
-                for (int i = 0; i + 1 < drop.Length; i += 2) items[drop[i]] = drop[i + 1];
+                for (int i = 0; i < drop.Length; i++) items[drop[i]] = i < counts.Length ? counts[i] : 1;
                 c.Give(items);
             }
         }

@@ -202,6 +202,25 @@ namespace GameServer
             return row != null && row.TryGetValue(k, out v) ? v : null;
         }
 
+        /// <summary>Adds exp to a card, raising its level by the Exp column of the CardLevel table.</summary>
+        public static void CardExp(Ctx c, JObject card, int exp)
+        {
+            int level = (int)card["Level"], old = level;
+            int total = (int)card["Exp"] + exp, need;
+            while ((need = c.T.Int("CardLevel", level, "Exp", 0)) > 0 && total >= need && c.T.Row("CardLevel", level + 1) != null)
+            {
+                total -= need;
+                level++;
+            }
+            card["Level"] = level;
+            card["Exp"] = total;
+            c.Send(Ack.ACK_LEVEL_AND_EXP, new JObject
+            {
+                ["CardId"] = card["Id"], ["Exp"] = total, ["AddExp"] = exp, ["Level"] = level, ["LevelChange"] = level - old, ["Changed"] = exp
+            });
+            c.CardChanged(card);
+        }
+
         /// <summary>Raises a card by levels and sends ACK_LEVEL_AND_EXP and the card.</summary>
         public static void LevelUp(Ctx c, JObject card, int levels)
         {

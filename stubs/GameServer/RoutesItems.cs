@@ -10,13 +10,16 @@ namespace GameServer
     {
         static void RegisterItems(Dictionary<string, Action<Ctx>> r)
         {
-            // Using an item takes it from the bag; one used on a card (cardid) raises the card a level.
+            // Using an item takes it from the bag and gives its Value: as exp to the card named by cardid,
+            // else as vigour (item type 7).
             r["item/use"] = c =>
             {
-                int count = Math.Max(1, c.Int("count", 1));
-                c.Item(c.Int("id"), -count);
+                int id = c.Int("id"), count = Math.Max(1, c.Int("count", 1));
+                int value = c.T.Int("Item", id, "Value", 0) * count;
+                c.Item(id, -count);
                 JObject card = c.Card(c.Int("cardid"));
-                if (card != null) LevelUp(c, card, count);
+                if (card != null) CardExp(c, card, value);
+                else if (c.T.Int("Item", id, "ItemType", 0) == 7) AddVigour(c, value);
             };
             r["item/sell"] = c =>
             {

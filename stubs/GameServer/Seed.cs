@@ -173,6 +173,15 @@ namespace GameServer
                 ["KofShop"] = Shop(), ["TowerShop"] = Shop(), ["GemShop"] = Shop()
             };
             Routes.FirstQuests(t, p);
+            // The first hero of the card table (type 1), the card the guide first shows, in the line-up.
+            foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("Card"))
+            {
+                int id;
+                if (!row.ContainsKey("Type") || row["Type"] != "1" || !int.TryParse(row["Id"], out id)) continue;
+                p["Cards"][id.ToString()] = NewCard(t, id);
+                p["Embattle"]["Heros"][0] = id;
+                break;
+            }
             return p;
         }
 
