@@ -89,6 +89,7 @@ namespace GameServer
         static void FinishQuest(Ctx c, int id)
         {
             JObject quests = (JObject)c.P["Quest"]["Quests"];
+            if (quests[id.ToString()] == null) return;
             quests.Remove(id.ToString());
             Dictionary<string, string> row = c.T.Row("Quest", id);
             if (Get(row, "Type") == "1")
@@ -127,7 +128,11 @@ namespace GameServer
 
         static void RegisterEvents(Dictionary<string, Action<Ctx>> r)
         {
-            r["quest/finish"] = c => FinishQuest(c, c.Int("id"));
+            r["quest/finish"] = c =>
+            {
+                if (c.P["Quest"]["Quests"][c.Int("id").ToString()] == null) c.Error("no such quest");
+                else FinishQuest(c, c.Int("id"));
+            };
             r["quest/onekeyget"] = c =>
             {
                 foreach (int id in c.Ints("ids")) FinishQuest(c, id);
