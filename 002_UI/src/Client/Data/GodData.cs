@@ -330,7 +330,7 @@ namespace Client.Data
             {
                 switch (allData[i].MsgId)
                 {
-                    case (int)MsgId.ACK_CARD_TALENT_UP:
+                    case (int)MsgId.ACK_TALENT_UP:
                         {
                             BaseNetData2 netData = MsgJson.JsonDeserializeObject<BaseNetData2>(allData[i].Data);
                             // The talent reply's value is passed to the item that made the

@@ -250,7 +250,7 @@ namespace Client.Data
                     }
                 }
 
-                    if ((int)MsgId.ACK_COIN_PT == id)
+                    if ((int)MsgId.ACK_SEAWAY_COIN == id)
                     {
                         var coinPt = MsgJson.JsonDeserializeObject<Coin>(listData[i].Data);
                         var data = Utils.CreateClientItem(coinPt.Changed, 100007, Singleton<StringManager>.me.GetById(StringIndex.Name583),
@@ -509,7 +509,7 @@ namespace Client.Data
                     }
                 }
 
-                if ((int) MsgId.ACK_COIN_PT == id)
+                if ((int) MsgId.ACK_SEAWAY_COIN == id)
                 {
                     var coinPt = MsgJson.JsonDeserializeObject<Coin>(listData[i].Data);
                     var data = Utils.CreateClientItem(coinPt.Changed, 100007, Singleton<StringManager>.me.GetById(StringIndex.Name583), "HangHaiBi01", 10000);
