@@ -92,7 +92,9 @@ namespace GameServer
                 },
                 ["Labour"] = new JObject
                 {
-                    ["Id"] = 0, ["Name"] = "", ["Log"] = new JArray(), ["Claim"] = "", ["Members"] = new JObject(), ["Applyers"] = new JObject(),
+                    ["Id"] = 0, ["Name"] = "", ["DailyWorship"] = 0, ["WorshipIncome"] = 0, ["MaxLimit"] = 0, ["Log"] = new JArray(), ["Claim"] = "",
+                    ["Members"] = new JObject(), ["Applyers"] = new JObject(), ["CreateDate"] = 0, ["Icon"] = 0, ["LvlLimit"] = 0, ["Require"] = 0,
+                    ["LabourSkill"] = 0, ["DailySkillDevTimes"] = 0, ["DailyDigTimes"] = 0, ["DailyDigBuyTimes"] = 0, ["IsGetTreasure"] = false,
                     ["Coin"] = 0, ["Exp"] = 0, ["Level"] = 0, ["Shop"] = Shop(), ["Skills"] = new JObject(), ["SkillsExp"] = new JObject(),
                     ["Treasure"] = new JObject { ["PosX"] = 0, ["PosY"] = 0, ["Progress"] = 0, ["Quality"] = 0 },
                     ["Instance"] = new JObject { ["DailyLootsDist"] = false, ["ChapterClear"] = new JObject(), ["BossesHp"] = new JObject() },
@@ -125,8 +127,8 @@ namespace GameServer
                 ["Guide"] = new JObject { ["Sequeue"] = 0, ["Separate"] = 0, ["OpenFunc"] = 0, ["ClickFunc"] = 0 },
                 ["Event"] = new JObject
                 {
-                    ["EventIds"] = new JObject(), ["SevenLogin"] = 1, ["MonthCheckIn"] = 0,
-                    ["OnlineReward"] = new JObject { ["BeginTime"] = now, ["OnlineTime"] = 0, ["Step"] = 0, ["Bit"] = 0, ["Position"] = 0 },
+                    ["EventIds"] = new JObject(), ["SevenLogin"] = 0, ["MonthCheckIn"] = 0,
+                    ["OnlineReward"] = new JObject { ["BeginTime"] = now, ["OnlineTime"] = 0, ["Step"] = 1, ["Bit"] = 0, ["Position"] = 0 },
                     ["Roulette"] = new JObject { ["Index"] = 0 }, ["GrowthFund"] = 0, ["VipGift"] = 0, ["Carnivals"] = new JObject(),
                     ["UseCoin"] = Reward(), ["AllCharge"] = Reward(), ["UseDiam"] = Reward(), ["DiamRoll"] = Reward(), ["CnfUseCoin"] = Reward(),
                     ["CnfUseDiamond"] = Reward(), ["CnfRecharge"] = Reward(), ["CnfFight"] = Reward(), ["CnfFightUp"] = Reward(),
@@ -163,13 +165,14 @@ namespace GameServer
                 {
                     ["CardsInfo"] = new JObject(), ["EnemyCardsInfo"] = new JArray(), ["EnemyCards"] = new JArray(), ["Embattle"] = Embattle(),
                     ["Buff"] = new JObject(), ["CommonProp"] = new JArray(), ["SpecifyProp"] = new JObject(), ["OnlyProf"] = new JArray(),
-                    ["CardsBuffMp"] = new JObject(), ["SweepDiamondBox"] = new JObject(), ["StepReward"] = "0"
+                    ["CardsBuffMp"] = new JObject(), ["SweepDiamondBox"] = new JObject(), ["StepReward"] = BitSet(512)
                 },
                 ["SmeltCoin"] = 0L, ["SmeltShop"] = Shop(),
                 ["Peak"] = new JObject { ["TeamExp"] = 0, ["TeamLevel"] = 0, ["SkillLevels"] = new JObject() },
                 ["AnimalTraining"] = 0, ["VipCoin"] = 0, ["VIPMallCount"] = new JObject(), ["KofCoin"] = 0, ["TowerCoin"] = 0,
                 ["KofShop"] = Shop(), ["TowerShop"] = Shop(), ["GemShop"] = Shop()
             };
+            Routes.FirstQuests(t, p);
             return p;
         }
 
