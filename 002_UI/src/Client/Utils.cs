@@ -246,7 +246,7 @@ namespace Client
         #region objects
 
         /// <summary>The component T of go, added when go has none.</summary>
-        public static T getComponentSingleton<T>(this GameObject go) where T : Component
+        public static T getComponentSingleton<T>(GameObject go) where T : Component
         {
             T component = go.GetComponent<T>();
             if (component == null)
@@ -326,7 +326,7 @@ namespace Client
         /// </summary>
         public static void PlayEffect(UILabel label, long oldValue, long newValue, bool isShort = false)
         {
-            NumberRolling rolling = label.gameObject.getComponentSingleton<NumberRolling>();
+            NumberRolling rolling = getComponentSingleton<NumberRolling>(label.gameObject);
             if (isShort || oldValue == newValue)
             {
                 rolling.Reset();
@@ -481,7 +481,7 @@ namespace Client
         #region sprite names
 
         /// <summary>The head sprite of a card (its 2D figure, as the channel shows it).</summary>
-        public static string GetCard2DFigurelName(this int cardId, CardFoster foster = null, bool isBig = false)
+        public static string GetCard2DFigurelName(int cardId, CardFoster foster = null, bool isBig = false)
         {
             CardTableData data = Singleton<Table<CardTableData>>.me.GetById(cardId);
             return Singleton<UiCardData>.me.GetCardIconName(cardId, data != null ? data.Card2DFigure : cardId.ToString());
@@ -825,7 +825,7 @@ namespace Client
         {
             if (a.IsRead != b.IsRead)
             {
-                return a.IsRead ? 1 : -1;
+                return a.IsRead.CompareTo(b.IsRead);
             }
             return b.SendTime.CompareTo(a.SendTime);
         }
@@ -836,7 +836,7 @@ namespace Client
         }
 
         /// <summary>Newest first.</summary>
-        public static int CompareByRecorddata(ArenaLogItem a, ArenaLogItem b)
+        public static int CompareByRecorddata(Net.Data.ArenaLogItem a, Net.Data.ArenaLogItem b)
         {
             return b.Time.CompareTo(a.Time);
         }
@@ -918,5 +918,22 @@ namespace Client
         }
 
         #endregion
+    }
+}
+
+/// <summary>
+/// Client.Utils helpers that callers in every namespace also call on the object itself
+/// (go.getComponentSingleton&lt;T&gt;(), cardId.GetCard2DFigurelName(foster)).
+/// </summary>
+public static class UtilsExtensions
+{
+    public static T getComponentSingleton<T>(this GameObject go) where T : Component
+    {
+        return Client.Utils.getComponentSingleton<T>(go);
+    }
+
+    public static string GetCard2DFigurelName(this int cardId, CardFoster foster = null, bool isBig = false)
+    {
+        return Client.Utils.GetCard2DFigurelName(cardId, foster, isBig);
     }
 }

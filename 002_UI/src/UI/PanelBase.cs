@@ -57,6 +57,7 @@ namespace UI
                 }
             }
             isInit = true;
+            onInitView();
         }
 
         public virtual void SetVisible(bool value)
@@ -93,6 +94,11 @@ namespace UI
         public virtual void Hide()
         {
             SetVisible(false);
+        }
+
+        /// <summary>Called once the screen has been built (after Initimp).</summary>
+        protected virtual void onInitView()
+        {
         }
 
         /// <summary>Called when the screen turns visible, before onShow.</summary>
