@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using UI;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Screens switched through Game.SwitchPanel the way the game does it, on PanelManage and
+    /// PanelBase.
+    /// </summary>
+    public class FrameworkPanelTests
+    {
+        /// <summary>A screen with a close button, as the screens of UI/ are built.</summary>
+        public abstract class TestPanel : PanelBase
+        {
+            public int shown;
+
+            protected override void Initimp(List<GameObject> prefabs)
+            {
+                m_clostBtn = PanelTools.FindChild(Root, "ButtonClose");
+                SetVisible(false);
+            }
+
+            protected override void onShow()
+            {
+                shown++;
+            }
+
+            public void ClickClose()
+            {
+                UIEventListener.Get(m_clostBtn).onClick(m_clostBtn);
+            }
+        }
+
+        public class TaskScreen : TestPanel
+        {
+            public override string GetResPath() { return "UiTask.prefab"; }
+            public override PanelID GetPanelID() { return PanelID.TaskPanel; }
+        }
+
+        public class BagScreen : TestPanel
+        {
+            public override string GetResPath() { return "UIBag.prefab"; }
+            public override PanelID GetPanelID() { return PanelID.BagPanel; }
+        }
+
+        [Fact]
+        public void SwitchingOpensTheScreenAndClosingGoesBackToTheOneBefore()
+        {
+            new GameObject("UI Root");
+            global::Game game = new GameObject("Game").AddComponent<global::Game>();
+            GameData.m_panelId = PanelID.Null;
+            PanelManage.me.AddPanelFactory(PanelID.TaskPanel, new PanelFactory<TaskScreen>());
+            PanelManage.me.AddPanelFactory(PanelID.BagPanel, new PanelFactory<BagScreen>());
+            PanelManage.me.addResource(PanelID.TaskPanel, "UiTask");
+            PanelManage.me.addResource(PanelID.BagPanel, "UIBag");
+            try
+            {
+                game.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.TaskPanel);
+                TaskScreen task = PanelManage.me.GetPanel<TaskScreen>(PanelID.TaskPanel);
+                Assert.True(task.IsVisible());
+                Assert.Same(PanelManage.me.getRoot().transform, task.Root.transform.parent);
+
+                game.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.BagPanel);
+                BagScreen bag = PanelManage.me.GetPanel<BagScreen>(PanelID.BagPanel);
+                Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.BagPanel));
+
+                bag.ClickClose();
+
+                Assert.False(bag.IsVisible());
+                Assert.True(task.IsVisible());
+                Assert.Equal(2, task.shown);
+                Assert.Equal(PanelID.TaskPanel, GameData.m_panelId);
+            }
+            finally
+            {
+                PanelManage.Release();
+                GameData.m_panelId = PanelID.Null;
+            }
+        }
+    }
+}
