@@ -52,10 +52,10 @@ public class iTween : MonoBehaviour
         }
     }
 
-    /// <summary>Moves current towards target by speed times the frame's share of the gap.</summary>
+    /// <summary>Moves current towards target by speed times the frame's time of the gap (at most all of it).</summary>
     public static float FloatUpdate(float currentValue, float targetValue, float speed)
     {
-        return currentValue + (targetValue - currentValue) * speed * Time.deltaTime;
+        return currentValue + (targetValue - currentValue) * Mathf.Clamp01(speed * Time.deltaTime);
     }
 
     static void Launch(GameObject target, Hashtable args, Kind kind)
