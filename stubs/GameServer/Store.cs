@@ -31,8 +31,8 @@ namespace GameServer
         private readonly Dictionary<string, Account> byUid = new Dictionary<string, Account>();
         private readonly Dictionary<string, Account> bySid = new Dictionary<string, Account>();
         private readonly Dictionary<string, Action<Ctx>> routes = new Dictionary<string, Action<Ctx>>();
-        /// <summary>The world chat, the legion chats and the legions, shared by the accounts.</summary>
         private readonly object gate = new object();
+        /// <summary>The world chat, the legion chats, the legions and the sea's islands, shared by the accounts.</summary>
         public readonly List<JObject> Chat = new List<JObject>();
         public readonly Dictionary<int, List<JObject>> LabourChat = new Dictionary<int, List<JObject>>();
         public readonly Dictionary<int, JObject> Labours = new Dictionary<int, JObject>();
@@ -321,12 +321,6 @@ namespace GameServer
             JObject bag = (JObject)P["Bag"]["Equip"];
             foreach (long id in ids) bag.Remove(id.ToString());
             Send(Ack.ACK_DEL_EQUIP, new JObject { ["Ids"] = new JArray(ids) });
-        }
-
-        /// <summary>Replaces a shop of the player and sends it under the shop's message id.</summary>
-        public void Shop(JToken owner, string field, Ack id)
-        {
-            Send(id, new JObject { ["Shop"] = owner[field] });
         }
     }
 }
