@@ -139,7 +139,17 @@ namespace GameServer
             };
 
             r["artifact/compose"] = c => NewArtifact(c, c.Int("id"));
-            r["artifact/exchange"] = c => NewArtifact(c, c.Int("itemIndex"));
+            // The artifact shop: the row of ShopArtifact names the artifact, count of them.
+            r["artifact/exchange"] = c =>
+            {
+                int artifact = c.T.Int("ShopArtifact", c.Int("itemIndex"), "ItemId", 0);
+                if (artifact == 0)
+                {
+                    c.Error("no such goods");
+                    return;
+                }
+                for (int i = Math.Max(1, c.Int("count", 1)); i > 0; i--) NewArtifact(c, artifact);
+            };
             r["artifact/upstar"] = c =>
             {
                 JObject a = c.P["Bag"]["Artifact"][c.Long("artifactId").ToString()] as JObject;
