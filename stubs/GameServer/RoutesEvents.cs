@@ -235,12 +235,17 @@ namespace GameServer
                 uint v = SetBit(c.P["Event"], "GrowthFund", 0);
                 c.Send(Ack.ACK_EVENT_GROWTHFUND, new JObject { ["Value"] = v });
             };
+            // A claim names its row by NeedLevel; the row's ID is its bit.
             r["event/fund"] = c =>
             {
-                uint v = SetBit(c.P["Event"], "GrowthFund", c.Int("level"));
                 foreach (Dictionary<string, string> row in c.T.Rows("GrowthFund"))
-                    if (Get(row, "NeedLevel") == c.Int("level").ToString()) GiveRow(c, row);
-                c.Send(Ack.ACK_EVENT_GROWTHFUND, new JObject { ["Value"] = v });
+                {
+                    int id;
+                    if (Get(row, "NeedLevel") != c.Int("level").ToString() || !int.TryParse(Get(row, "ID"), out id)) continue;
+                    SetBit(c.P["Event"], "GrowthFund", id);
+                    GiveRow(c, row);
+                }
+                c.Send(Ack.ACK_EVENT_GROWTHFUND, new JObject { ["Value"] = c.P["Event"]["GrowthFund"] });
             };
             r["event/vippackage"] = c =>
             {
