@@ -172,6 +172,8 @@ namespace GameServer
             };
             r["event/checkin"] = c =>
             {
+                // Bit 0 marks today signed, bit day the day of the month's calendar.
+                SetBit(c.P["Event"], "MonthCheckIn", 0);
                 uint v = SetBit(c.P["Event"], "MonthCheckIn", c.Int("day"));
                 c.Give(new Dictionary<int, int> { [CheckinItem(c, c.Int("day"))] = 1 });
                 c.Send(Ack.ACK_EVENT_CHECKIN, new JObject { ["MonthCheckIn"] = v });
