@@ -65,6 +65,11 @@ namespace GameServer
         static void PveStart(Ctx c)
         {
             int id = InstanceId(c);
+            if (c.T.Row("Instance", id) == null)
+            {
+                c.Error("no such instance");
+                return;
+            }
             JArray groups = new JArray();
             int steps = c.T.Int("Instance", id, "StepCount", 3);
             for (int i = 1; i <= steps; i++)
@@ -88,7 +93,7 @@ namespace GameServer
         static void PveFinish(Ctx c)
         {
             int id = InstanceId(c), star = c.Int("star");
-            if (star <= 0) return;
+            if (star <= 0 || c.T.Row("Instance", id) == null) return;
             JObject done = (JObject)c.P["Instance"]["Instances"];
             bool first = done[id.ToString()] == null;
             if (first || (int)done[id.ToString()] < star) done[id.ToString()] = star;
