@@ -64,8 +64,14 @@ namespace GameServer
 
         static void PveStart(Ctx c)
         {
+            PveStart(c, true);
+        }
+
+        /// <summary>A fight's start; one of an instance needs its row, the legion's and the world boss's fight their own monsters.</summary>
+        static void PveStart(Ctx c, bool instance)
+        {
             int id = InstanceId(c);
-            if (c.T.Row("Instance", id) == null)
+            if (instance && c.T.Row("Instance", id) == null)
             {
                 c.Error("no such instance");
                 return;
@@ -155,8 +161,8 @@ namespace GameServer
                 r[kind + "/start"] = PveStart;
                 r[kind + "/finish"] = PveFinish;
             }
-            r["labour/ifight"] = PveStart;
-            r["worldboss/start"] = PveStart;
+            r["labour/ifight"] = c => PveStart(c, false);
+            r["worldboss/start"] = c => PveStart(c, false);
             r["labour/ifinish"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_FINISH, new JObject { ["Value"] = c.Int("damage") });
             r["worldboss/finish"] = c => c.Send(Ack.ACK_WORLD_BOSS_INSTANCE_FINISH, new JObject { ["Value"] = c.Int("damage") });
             r["instance/sweepnth"] = c => Sweep(c, c.Int("id"), Math.Max(1, c.Int("n", 1)));
