@@ -72,6 +72,7 @@ namespace GameServer
             c.P["TeamLevel"] = level;
             JObject v = (JObject)c.P["Vigour"];
             v["MaxValue"] = c.T.Int("Level", level, "Vigour_Max", (int)v["MaxValue"]);
+            AddVigour(c, 0);
             c.Send(Ack.ACK_TEAM_LEVEL_UP, new JObject
             {
                 ["OldTeamLevel"] = old, ["NewTeamLevel"] = level, ["AddVigour"] = 0, ["CurVigour"] = v["Value"]

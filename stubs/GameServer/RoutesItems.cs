@@ -124,8 +124,21 @@ namespace GameServer
                     c.EquipChanged(e);
                 }
             };
-            // Merging makes the equip (or artifact) named by id.
-            r["equip/merge"] = c => c.NewEquip(c.Int("id"));
+            // Merging takes the pieces (the piece item's Value of them) and makes the equipment whose
+            // BaseItem is the piece.
+            r["equip/merge"] = c =>
+            {
+                int piece = c.Int("id"), made = 0;
+                foreach (Dictionary<string, string> row in c.T.Rows("Equipment"))
+                    if (Get(row, "BaseItem") == piece.ToString() && int.TryParse(Get(row, "Id"), out made)) break;
+                if (made == 0)
+                {
+                    c.Error("nothing to make");
+                    return;
+                }
+                c.Item(piece, -Math.Max(1, c.T.Int("Item", piece, "Value", 1)));
+                c.NewEquip(made);
+            };
             r["equip/disenchant"] = c =>
             {
                 JObject e = c.Equip(c.Long("id"));
@@ -138,7 +151,18 @@ namespace GameServer
                 c.Coin(c.T.Int("Item", (int)e["EquipId"], "SellCoin", 0));
             };
 
-            r["artifact/compose"] = c => NewArtifact(c, c.Int("id"));
+            // Composing takes the pieces and makes the artifact of the same id in the artifact table.
+            r["artifact/compose"] = c =>
+            {
+                int piece = c.Int("id");
+                if (c.T.Row("Artifact", piece) == null)
+                {
+                    c.Error("nothing to make");
+                    return;
+                }
+                c.Item(piece, -Math.Max(1, c.T.Int("Item", piece, "Value", 1)));
+                NewArtifact(c, piece);
+            };
             // The artifact shop: the row of ShopArtifact names the artifact, count of them.
             r["artifact/exchange"] = c =>
             {
