@@ -39,7 +39,8 @@ namespace GameServer
                     }
                 c.Coin(coin);
             };
-            // Exchanges by type: 1 coin, 2 vigour, 3 skill points.
+            // Exchanges by type: 1 coin (the Diamond2Coin row of the day's count), 2 vigour (a full
+            // bar), 3 skill points (a full ten).
             r["item/exchange"] = c =>
             {
                 JObject times = (JObject)c.P["DailyTimes"];
@@ -47,7 +48,7 @@ namespace GameServer
                 {
                     case 1:
                         times["Diamond2Coin"] = (int)times["Diamond2Coin"] + 1;
-                        c.Coin(10000);
+                        c.Coin(c.T.Int("Diamond2Coin", (int)times["Diamond2Coin"], "Coin", 0));
                         c.Send(Ack.ACK_DIAMOND_COIN, new JObject { ["Id"] = times["Diamond2Coin"], ["Value"] = 0, ["Changed"] = 0 });
                         break;
                     case 2:
