@@ -133,7 +133,7 @@ namespace GameServer
                 mineInfo(c);
             };
             r["minecave/reward"] = c => c.Send(Ack.ACK_MINECAVE_READ_REWARD, new JObject { ["ReadList"] = new JArray(c.Int("id")) });
-            r["minecave/event"] = c => c.Send(Ack.ACK_MINECAVE_EVENTS, new JObject { ["MineEvent"] = new JObject() });
+            r["minecave/event"] = c => c.Send(Ack.ACK_MINECAVE_EVENTS, new JObject { ["MineEvent"] = new JArray() });
             r["mine/info"] = c => c.Send(Ack.ACK_CROSS_MINE_INFO, new JObject());
             r["mine/search"] = c => c.Send(Ack.ACK_MINE_SEARCH, new JObject());
 
