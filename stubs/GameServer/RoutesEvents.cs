@@ -200,7 +200,7 @@ namespace GameServer
             r["event/dailylogin"] = c =>
             {
                 uint v = SetBit(c.P["Event"], "DailyLoginRewardBit", c.Int("dayid"));
-                c.Send(Ack.ACK_EVENT_DAILY_LOGIN_BIT, new JObject { ["Value"] = v });
+                c.Send(Ack.ACK_EVENT_DAILY_LOGIN_BIT, new JObject { ["Id"] = v });
             };
 
             // Online reward: the next step of the OnlineReward table.
