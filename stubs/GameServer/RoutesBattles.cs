@@ -190,18 +190,8 @@ namespace GameServer
             r["tower/startfight"] = c => c.Send(Ack.ACK_TOWER_START, PvpBody(c));
             r["seaway/robboatstart"] = c => c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, PvpBody(c));
             r["minecave/start"] = c => c.Send(Ack.ACK_ARENA_START, PvpBody(c));
-            r["arena/finish"] = c =>
-            {
-                JObject arena = (JObject)c.P["Arena"];
-                arena["DailyTimes"] = (int)arena["DailyTimes"] + 1;
-                c.Send(Ack.ACK_ARENA_FINISH, new JObject { ["BattleWin"] = true, ["SelfPos"] = arena["TopData"]["Position"], ["TargetPos"] = 0 });
-            };
-            r["cross/finish"] = c =>
-            {
-                JObject arena = (JObject)c.P["CrossArena"];
-                arena["DailyTimes"] = (int)arena["DailyTimes"] + 1;
-                c.Send(Ack.ACK_CROSS_ARENA_FINISH, new JObject { ["BattleWin"] = true, ["SelfPos"] = arena["TopData"]["Position"], ["TargetPos"] = 0 });
-            };
+            r["arena/finish"] = c => Challenge(c, "Arena", Ack.ACK_ARENA_FINISH);
+            r["cross/finish"] = c => Challenge(c, "CrossArena", Ack.ACK_CROSS_ARENA_FINISH);
             r["expd/finish"] = c =>
             {
                 JObject expd = (JObject)c.P["Expd"];

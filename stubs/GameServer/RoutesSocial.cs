@@ -19,10 +19,26 @@ namespace GameServer
             };
         }
 
-        /// <summary>The arena rank: accounts in the order they were made.</summary>
         static int Rank(Account a)
         {
-            return (int)(a.Pid - 10000);
+            return a.ArenaPos;
+        }
+
+        /// <summary>A won challenge of a higher-ranked rival (pid) swaps the two ranks.</summary>
+        static void Challenge(Ctx c, string arena, Ack id)
+        {
+            Account target = c.S.FindPid(c.Long("pid"));
+            if (target != null && target.ArenaPos < c.A.ArenaPos)
+            {
+                int pos = target.ArenaPos;
+                target.ArenaPos = c.A.ArenaPos;
+                c.A.ArenaPos = pos;
+                target.Player[arena]["TopData"]["Position"] = target.ArenaPos;
+            }
+            JObject a = (JObject)c.P[arena];
+            a["TopData"]["Position"] = c.A.ArenaPos;
+            a["DailyTimes"] = (int)a["DailyTimes"] + 1;
+            c.Send(id, new JObject { ["BattleWin"] = true, ["SelfPos"] = c.A.ArenaPos, ["TargetPos"] = target == null ? 0 : target.ArenaPos });
         }
 
         static JObject PvpOf(Ctx c, Account a)

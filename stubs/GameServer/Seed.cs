@@ -35,14 +35,14 @@ namespace GameServer
             return new JObject { ["Items"] = new JArray(), ["LastRefTime"] = Ctx.Now, ["RefNum"] = 0, ["PagerRefNum"] = 0 };
         }
 
-        static JObject TopData(long pid, string nick)
+        static JObject TopData(long pid, string nick, int pos)
         {
-            return new JObject { ["Pid"] = pid, ["Nick"] = nick, ["Level"] = 1, ["Position"] = 0 };
+            return new JObject { ["Pid"] = pid, ["Nick"] = nick, ["Level"] = 1, ["Position"] = pos };
         }
 
         static JObject Reward() { return new JObject { ["Count"] = 0, ["Bit"] = 0 }; }
 
-        public static JObject NewPlayer(Tables t, string uid, string nick, long pid, int sex)
+        public static JObject NewPlayer(Tables t, string uid, string nick, long pid, int sex, int arenaPos)
         {
             long now = Ctx.Now;
             int level = 1;
@@ -114,12 +114,12 @@ namespace GameServer
                 ["Arena"] = new JObject
                 {
                     ["AddValue"] = 0, ["DefenseEmbattle"] = Embattle(), ["DailyTimes"] = 0, ["BuyTimes"] = 0, ["FailCD"] = 0, ["Value"] = 0,
-                    ["TopData"] = TopData(pid, nick), ["Shop"] = Shop(), ["Reward"] = new JObject { ["CoinCount"] = 0, ["DiamondCount"] = 0, ["Bit"] = 0 }
+                    ["TopData"] = TopData(pid, nick, arenaPos), ["Shop"] = Shop(), ["Reward"] = new JObject { ["CoinCount"] = 0, ["DiamondCount"] = 0, ["Bit"] = 0 }
                 },
                 ["CrossArena"] = new JObject
                 {
                     ["AddValue"] = 0, ["DefenseEmbattle"] = Embattle(), ["DailyTimes"] = 0, ["BuyTimes"] = 0, ["FailCD"] = 0, ["Value"] = 0,
-                    ["TopData"] = TopData(pid, nick), ["Shop"] = Shop(), ["Reward"] = new JObject { ["CoinCount"] = 0, ["DiamondCount"] = 0, ["Bit"] = 0 },
+                    ["TopData"] = TopData(pid, nick, arenaPos), ["Shop"] = Shop(), ["Reward"] = new JObject { ["CoinCount"] = 0, ["DiamondCount"] = 0, ["Bit"] = 0 },
                     ["RefreshTimes"] = 0, ["HistoryTop"] = 0
                 },
                 ["GloryShop"] = Shop(), ["ExpdShop"] = Shop(), ["ExpdScore"] = 0,

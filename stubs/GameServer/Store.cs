@@ -23,6 +23,8 @@ namespace GameServer
         /// <summary>Ads watched (WatchVideoTime by ad id), and the summon's cast items and plays.</summary>
         public JObject Videos = new JObject();
         public int CastItems, CastPlays;
+        /// <summary>The arena rank, 1 the top: accounts join at the bottom, a won challenge swaps upward.</summary>
+        public int ArenaPos;
     }
 
     public class Store
@@ -127,8 +129,8 @@ namespace GameServer
             Account a = Find(uid);
             if (a == null)
             {
-                a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1 };
-                a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"));
+                a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1, ArenaPos = byUid.Count + 1 };
+                a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos);
                 byUid[uid] = a;
             }
             if (a.Sid != null) bySid.Remove(a.Sid);
