@@ -16,17 +16,6 @@ namespace GameServer
             return card;
         }
 
-        /// <summary>Adds n to an int field of the card and sends the card.</summary>
-        static Action<Ctx> CardStep(string field, string countField = null)
-        {
-            return c =>
-            {
-                JObject card = CardOf(c);
-                if (card == null) return;
-                card[field] = (int)card[field] + (countField == null ? 1 : Math.Max(1, c.Int(countField, 1)));
-                c.CardChanged(card);
-            };
-        }
 
         static void Inc(JToken array, int index, int n)
         {
@@ -99,7 +88,13 @@ namespace GameServer
                     if ((int)skills[i] != 0) skills[i] = (int)skills[i] + 1;
                 c.CardChanged(card);
             };
-            r["card/upstep"] = CardStep("Step");
+            r["card/upstep"] = c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                card["Step"] = (int)card["Step"] + 1;
+                c.CardChanged(card);
+            };
             r["card/upquality"] = c =>
             {
                 JObject card = CardOf(c);
