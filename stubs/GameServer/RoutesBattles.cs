@@ -64,7 +64,18 @@ namespace GameServer
 
         static void PveStart(Ctx c)
         {
+            PveStart(c, true);
+        }
+
+        /// <summary>A fight's start; one of an instance needs its row, the legion's and the world boss's fight their own monsters.</summary>
+        static void PveStart(Ctx c, bool instance)
+        {
             int id = InstanceId(c);
+            if (instance && c.T.Row("Instance", id) == null)
+            {
+                c.Error("no such instance");
+                return;
+            }
             JArray groups = new JArray();
             int steps = c.T.Int("Instance", id, "StepCount", 3);
             for (int i = 1; i <= steps; i++)
@@ -88,7 +99,7 @@ namespace GameServer
         static void PveFinish(Ctx c)
         {
             int id = InstanceId(c), star = c.Int("star");
-            if (star <= 0) return;
+            if (star <= 0 || c.T.Row("Instance", id) == null) return;
             JObject done = (JObject)c.P["Instance"]["Instances"];
             bool first = done[id.ToString()] == null;
             if (first || (int)done[id.ToString()] < star) done[id.ToString()] = star;
@@ -150,8 +161,8 @@ namespace GameServer
                 r[kind + "/start"] = PveStart;
                 r[kind + "/finish"] = PveFinish;
             }
-            r["labour/ifight"] = PveStart;
-            r["worldboss/start"] = PveStart;
+            r["labour/ifight"] = c => PveStart(c, false);
+            r["worldboss/start"] = c => PveStart(c, false);
             r["labour/ifinish"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_FINISH, new JObject { ["Value"] = c.Int("damage") });
             r["worldboss/finish"] = c => c.Send(Ack.ACK_WORLD_BOSS_INSTANCE_FINISH, new JObject { ["Value"] = c.Int("damage") });
             r["instance/sweepnth"] = c => Sweep(c, c.Int("id"), Math.Max(1, c.Int("n", 1)));
@@ -179,18 +190,8 @@ namespace GameServer
             r["tower/startfight"] = c => c.Send(Ack.ACK_TOWER_START, PvpBody(c));
             r["seaway/robboatstart"] = c => c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, PvpBody(c));
             r["minecave/start"] = c => c.Send(Ack.ACK_ARENA_START, PvpBody(c));
-            r["arena/finish"] = c =>
-            {
-                JObject arena = (JObject)c.P["Arena"];
-                arena["DailyTimes"] = (int)arena["DailyTimes"] + 1;
-                c.Send(Ack.ACK_ARENA_FINISH, new JObject { ["BattleWin"] = true, ["SelfPos"] = arena["TopData"]["Position"], ["TargetPos"] = 0 });
-            };
-            r["cross/finish"] = c =>
-            {
-                JObject arena = (JObject)c.P["CrossArena"];
-                arena["DailyTimes"] = (int)arena["DailyTimes"] + 1;
-                c.Send(Ack.ACK_CROSS_ARENA_FINISH, new JObject { ["BattleWin"] = true, ["SelfPos"] = arena["TopData"]["Position"], ["TargetPos"] = 0 });
-            };
+            r["arena/finish"] = c => Challenge(c, "Arena", Ack.ACK_ARENA_FINISH);
+            r["cross/finish"] = c => Challenge(c, "CrossArena", Ack.ACK_CROSS_ARENA_FINISH);
             r["expd/finish"] = c =>
             {
                 JObject expd = (JObject)c.P["Expd"];
