@@ -40,7 +40,7 @@ namespace Client.Data
         /// 获取商店数据
         /// </summary>
         /// <returns></returns>
-        public override Shop getShopData()
+        public override Net.Data.Shop getShopData()
         {
             return Singleton<UserData>.me.player.GemShop;
         }

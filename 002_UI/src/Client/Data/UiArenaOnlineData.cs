@@ -11,7 +11,6 @@ using Net.Data;
 using System.Linq;
 using Common;
 using EnumType;
-using UniExtensions;
 
 namespace Client.Data
 {
