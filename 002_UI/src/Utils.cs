@@ -401,9 +401,9 @@ public static class Utils
     /// <summary>
     /// Equipment pieces by id.
     /// </summary>
-    public static int EquipPicec(Net.Data.Item a, Net.Data.Item b)
+    public static int EquipPicec(Item a, Item b)
     {
-        return a.Id.CompareTo(b.Id);
+        return a.item.Id.CompareTo(b.item.Id);
     }
 
     /// <summary>

@@ -866,7 +866,7 @@ namespace Net
         /// </summary>
         private static MsgDataTrigger _ackCrossRewardIndex = (json) =>
         {
-            TowerStepReward data = MsgJson.JsonDeserializeObject<TowerStepReward>(json);
+            Net.Data.TowerStepReward data = MsgJson.JsonDeserializeObject<Net.Data.TowerStepReward>(json);
             // Sets the reward bit numbered by data.Bit. CrossArena must already exist.
             Singleton<UserData>.me.player.CrossArena.GloaryRewardBit.Set(data.Bit);
         };

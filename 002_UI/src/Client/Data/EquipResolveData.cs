@@ -92,10 +92,10 @@ namespace Client.Data
 			// The item and split tables are keyed by equipment Id times ten, e.g. Id 123 looks up
 			// 1230.
 			int itemId = equip.EquipDatas.Id * 10;
-			ItemData item = Table.Table<ItemData>.me.GetById (itemId);
+			ItemData item = Table<ItemData>.me.GetById (itemId);
 			if (!equipmentSplit.ContainsKey (itemId)) 
 			{
-				data = Table.Table<EquipmentSplitData>.me.GetById (itemId);
+				data = Table<EquipmentSplitData>.me.GetById (itemId);
 				equipmentSplit.Add(itemId,data);
 				
 			}
@@ -199,7 +199,7 @@ namespace Client.Data
 			}
 			EquipmentSplitData data = new EquipmentSplitData ();
 			int itemId = equip.EquipDatas.Id * 10;
-			ItemData item = Table.Table<ItemData>.me.GetById (itemId);
+			ItemData item = Table<ItemData>.me.GetById (itemId);
 			// Only split rows already cached by AddItem are subtracted.
 			if (equipmentSplit.ContainsKey (itemId)) {
 				data = equipmentSplit [itemId];

@@ -213,7 +213,7 @@ namespace Client.Data
             var shop = Singleton<UserData>.me.player.GemShop;
             if (shop != null)
             {
-                ShopItem[] items = shop.Items;
+                Net.Data.ShopItem[] items = shop.Items;
                 if (items != null)
                 {
                     for (int i = 0; i < items.Length; i++)

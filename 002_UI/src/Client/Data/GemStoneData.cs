@@ -383,7 +383,7 @@ namespace Client.Data
 
 		private void GemMergeHandle (List<MsgData> jsonList)
 		{
-			Client.UI.UtilsRewards.ReceiveRewardsCallBack (jsonList, true , null, UI.UtilsRewardType.Normal);
+			UI.UtilsRewards.ReceiveRewardsCallBack (jsonList, true , null, UI.UtilsRewardType.Normal);
 			UIBag bag = PanelManage.me.GetPanel<UIBag> (UI.PanelID.BagPanel);
 			// Merging can start from the bag or from the gem select panel, and only the visible
 			// one is refreshed.
@@ -440,7 +440,7 @@ namespace Client.Data
 
 			//刷新卡牌界面==
 			if (uiCard.IsVisible()) {
-				uiCard.uiCardMain.UpdateWearEffect (_detailData.gemStone.Prop, _detailData.gemStone.PersentProp);
+				uiCard.uiCardMain.UpdateWearEffect (_detailData.gemStone.Prop, _detailData.gemStone.PersentProp, true);
 			}
 			uiCard.uiCardProfile.UpdateFpText ();
 			//card 的宝石属性
@@ -454,7 +454,7 @@ namespace Client.Data
 		{
 			MasterGrowthData growData = DataMgr.DataManager.getMasterGrowthData ();
 
-			int level = growData.getMasterGrowthLevel (Singleton<UiCardData>.me.card.card, growType); 
+			int level = growData.getMasterGrowthLevel (Singleton<UiCardData>.me.card, growType); 
 			// isWearMaster is set only for GemBreak with a level above 0, and this method never
 			// clears it.
 			if (level > 0 && growType == MasterGrowthType.GemBreak)

@@ -289,7 +289,7 @@ namespace Client.Data
                     }
                     else
                     {
-                        mArenaLog.Logs = new List<ArenaLogItem>();
+                        mArenaLog.Logs = new List<Net.Data.ArenaLogItem>();
                     }
 
                     Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ArenaRecordPanel);

@@ -278,7 +278,7 @@ namespace Client.Data
                 }
                 else if (msgId == Convert.ToInt32(MsgId.ACK_CROSS_BITSETUPDATE))
                 {
-                    var eventData = MsgJson.JsonDeserializeObject<TowerStepReward>(allData[i].Data);
+                    var eventData = MsgJson.JsonDeserializeObject<Net.Data.TowerStepReward>(allData[i].Data);
                     // Marks the claimed reward bit locally so the points-reward list can be
                     // redrawn without another request.
                     Singleton<UserData>.me.player.CrossArena.DailyRewardBitSet.Set(eventData.Bit);

@@ -101,7 +101,7 @@ namespace Client.Data
                             mDropItem[q].IsCard = isShiKongShiLian ? false : true;
                             mDropItem[q].item.Name = Singleton<Table<ItemData>>.me.GetById(jData.Id).Name;
                             var nc = new NewCard();
-                            nc.Card = new Card();
+                            nc.Card = new Net.Data.Card();
                             nc.Card.Id = jData.Id;
                             // The card count carries the stack size of the item it replaces.
                             nc.Card.Changed = mDropItem[q].count;

@@ -42,7 +42,7 @@ namespace Client.Data
         public List<Card> m_FixCardList = new List<Card>();
         public int m_extraVal;
         public int m_extraKey;
-        public List<Net.Data.Item> m_items;
+        public List<Client.Data.Item> m_items;
         public int[] SkillMaxLevel = new int[] { 80, 80, 60, 40 };
         public int[] mSkillQualityArray = new int[] { 2, 0, 4, 7 };
         public int m_curQualityStep;
@@ -59,12 +59,12 @@ namespace Client.Data
         public bool isCanClick = true;
         private Color[] ColorLevels = new Color[] { new Color(0.101960786f, 0.8784314f, 0.1254902f, 1f), new Color(0.3372549f, 0.7372549f, 1f, 1f), new Color(0.96862745f, 0.4117647f, 0.9098039f, 1f), new Color(1f, 0.89411765f, 0.011764706f, 1f), new Color(1f, 0f, 0f, 1f) };
         public List<Equip> pChangeEquips = new List<Equip>();
-        public List<Net.Data.Item> equipPicecs = new List<Net.Data.Item>();
-        private List<Net.Data.Item> _AllEquips;
+        public List<Client.Data.Item> equipPicecs = new List<Client.Data.Item>();
+        private List<Client.Data.Item> _AllEquips;
         private Equip mequip;
         private EquipmentData equipType;
         public List<Equip> _posEquipList = new List<Equip>();
-        public List<Net.Data.Item> _AllArtifacts;
+        public List<Client.Data.Item> _AllArtifacts;
         private Artifact mArtifact;
         private ArtifactTableData artifactData;
         public List<Artifact> _popArtifactList = new List<Artifact>();
@@ -252,7 +252,7 @@ namespace Client.Data
             // stay valid and are emptied.
             if (this.m_items == null)
             {
-                this.m_items = new List<Net.Data.Item>();
+                this.m_items = new List<Client.Data.Item>();
             }
             else
             {
@@ -568,7 +568,7 @@ namespace Client.Data
             this.equipPicecs.Clear();
             for (int num = 0; num < Singleton<BagList>.me.mBags.Count; num++)
             {
-                Net.Data.Item item = Singleton<BagList>.me.mBags[num];
+                Client.Data.Item item = Singleton<BagList>.me.mBags[num];
                 // Item type 9 is treated as an equipment piece. A red point shows once the piece
                 // count reaches the item's Value.
                 if (item.item.ItemType == 9)
@@ -576,14 +576,14 @@ namespace Client.Data
                     this.equipPicecs.Add(item);
                 }
             }
-            this.equipPicecs.Sort(new Comparison<Net.Data.Item>(Utils.EquipPicec));
+            this.equipPicecs.Sort(new Comparison<Client.Data.Item>(Utils.EquipPicec));
         }
 
         public bool RedPointEquipPiece()
         {
             for (int num = 0; num < Singleton<BagList>.me.mBags.Count; num++)
             {
-                Net.Data.Item item = Singleton<BagList>.me.mBags[num];
+                Client.Data.Item item = Singleton<BagList>.me.mBags[num];
                 if (item.item.ItemType == 9 && item.count >= item.item.Value)
                 {
                     return true;
@@ -822,7 +822,7 @@ namespace Client.Data
             {
                 return false;
             }
-            List<Net.Data.Item> list = Singleton<UiBagData>.me.GetAllExpDataFromBag();
+            List<Client.Data.Item> list = Singleton<UiBagData>.me.GetAllExpDataFromBag();
             int num = pCheckCard.card.Exp;
             // Adds each exp item's Value once, ignoring stack counts. This returns true once the
             // total is strictly greater than the exp needed for the current level.
@@ -1127,7 +1127,7 @@ namespace Client.Data
             {
                 public int count;
                 public int needCount;
-                public Net.Data.Item item = new Net.Data.Item();
+                public Client.Data.Item item = new Client.Data.Item();
             }
         }
 

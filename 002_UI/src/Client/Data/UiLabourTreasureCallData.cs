@@ -70,7 +70,7 @@ namespace Client.Data
                             mDropItem[j].IsCard = true;
                             mDropItem[j].item.Name = Singleton<Table<ItemData>>.me.GetById(m.Id).Name;
                             NewCard t = new NewCard();
-                            t.Card = new Card();
+                            t.Card = new Net.Data.Card();
                             t.Card.Id = m.Id;
                             // The card's Changed takes the item count, keeping the stack size as
                             // shown.

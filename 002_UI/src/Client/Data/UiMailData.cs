@@ -142,7 +142,7 @@ namespace Client.Data
                     var item = MsgJson.JsonDeserializeObject<Net.Data.Item>(listData[i].Data);
                     // The same Item instance goes into both lists, so later changes to IsCard or
                     // Name show up in both.
-                    var a = new global::Item {ShowName = true, count = item.Changed, item = Singleton<Table<ItemData>>.me.GetById(item.Id)};
+                    var a = new Client.Data.Item {ShowName = true, count = item.Changed, item = Singleton<Table<ItemData>>.me.GetById(item.Id)};
                     Utils.AddToArrayList(a, mItemList);
                     // Unlike the call just above, this one passes true, the flag also used for
                     // equipment.

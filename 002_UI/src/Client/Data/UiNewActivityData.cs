@@ -1041,7 +1041,7 @@ namespace Client.Data
                         {
                             DataManager.getMailData().mItemList[i].IsCard = true;
                             Net.Data.NewCard newcard = new Net.Data.NewCard();
-                            newcard.Card = new Card();
+                            newcard.Card = new Net.Data.Card();
                             newcard.Card.Id = card.Id;
                             newcard.Card.Changed = DataManager.getMailData().mItemList[i].count;
                             DataManager.getCallRewardData().mCardList.Add(newcard);  
@@ -1252,7 +1252,7 @@ namespace Client.Data
         /// <returns></returns>
         public bool CheckRedPointForDial()
         {
-            if (Client.DataMgr.DataManager.getDialData().GetDailyTime() > 0)
+            if (DataMgr.DataManager.getDialData().GetDailyTime() > 0)
             {
                 return true;
             }

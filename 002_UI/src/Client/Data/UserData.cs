@@ -612,7 +612,7 @@ namespace Client.Data
                 power = power + mCards[i].card.Fp;
             }
 
-            if (Singleton<Client.UI.SystemUnlockShowData>.me.CanOpen(Client.UI.SystemUnlockType.GodSystemOpen, false))           
+            if (Singleton<UI.SystemUnlockShowData>.me.CanOpen(UI.SystemUnlockType.GodSystemOpen, false))           
             {
                 // Beast power is counted only once the beast system is open, and only up to the
                 // number of unlocked beast grids.
