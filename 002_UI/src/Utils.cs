@@ -296,6 +296,267 @@ public static class Utils
     }
     #endregion
 
+    #region texts, icons and objects
+    /// <summary>
+    /// A count-down of an activity: "H:mm:ss", with the days in front when there are any
+    /// (e.g. 90061 gives "1天1:01:01").
+    /// </summary>
+    public static string GetTimeActivity(long seconds)
+    {
+        if (seconds < 0)
+        {
+            seconds = 0;
+        }
+        long days = seconds / 86400;
+        string rest = GetTimeDiffFormatString(seconds % 86400);
+        return days > 0 ? days + "天" + rest : rest;
+    }
+
+    /// <summary>
+    /// A sailing time: as an activity count-down.
+    /// </summary>
+    public static string GetTimeSeawayTime(long seconds)
+    {
+        return GetTimeActivity(seconds);
+    }
+
+    /// <summary>
+    /// "01" to "99" in Chinese numerals, e.g. "01" gives "一", "10" "十", "23" "二十三".
+    /// </summary>
+    public static string ConvertToChinese(string number)
+    {
+        const string digits = "零一二三四五六七八九";
+        int n = int.Parse(number);
+        int tens = n / 10;
+        int ones = n % 10;
+        string text = tens == 0 ? string.Empty : (tens == 1 ? string.Empty : digits[tens].ToString()) + "十";
+        if (ones != 0 || n == 0)
+        {
+            text += digits[ones];
+        }
+        return text;
+    }
+
+    /// <summary>
+    /// A guide the player went through (a bit of Guide.Separate).
+    /// </summary>
+    public static bool getGuideValue(int guide)
+    {
+        return getGuideCommonValue(guide, Singleton<UserData>.me.player.Guide.Separate);
+    }
+
+    /// <summary>
+    /// Marks a guide as gone through; the caller saves it with GuideManager.SendToSeverSave.
+    /// </summary>
+    public static void setGuideValue(int guide)
+    {
+        Net.Data.GuideData data = Singleton<UserData>.me.player.Guide;
+        data.Separate = setGuideCommonValue(guide, data.Separate);
+    }
+
+    /// <summary>
+    /// The red of texts whose condition is not met.
+    /// </summary>
+    public static Color getRedColor()
+    {
+        return Color.red;
+    }
+
+    /// <summary>
+    /// The first object named name anywhere below parent (depth first), or null.
+    /// </summary>
+    public static GameObject FindGameObjectInChildren(string name, Transform parent)
+    {
+        for (int i = 0; i < parent.childCount; i++)
+        {
+            Transform child = parent.GetChild(i);
+            if (child.name == name)
+            {
+                return child.gameObject;
+            }
+            GameObject found = FindGameObjectInChildren(name, child);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// The object's component of type T, added when it has none.
+    /// </summary>
+    public static T getComponentSingleton<T>(GameObject go) where T : Component
+    {
+        T component = go.GetComponent<T>();
+        return component != null ? component : go.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// Puts an object at its parent's origin, unrotated, at scale 1.
+    /// </summary>
+    public static void ResetTransform(GameObject go)
+    {
+        go.transform.localPosition = Vector3.zero;
+        go.transform.localRotation = Quaternion.identity;
+        go.transform.localScale = Vector3.one;
+    }
+
+    /// <summary>
+    /// The sprite of a currency (CurrencyType); empty for one without its own sprite.
+    /// </summary>
+    public static string getCurrencyIconName(int currency)
+    {
+        switch ((CurrencyType)currency)
+        {
+            case CurrencyType.Coin:
+                return "JinBi01";
+            case CurrencyType.Diamond:
+                return "ZuanShi01";
+            case CurrencyType.ArenaCoin:
+                return "JingJiChangJiFen01";
+            case CurrencyType.LabourCoin:
+                return "GongHuiBi01";
+            case CurrencyType.SeawayCoin:
+                return "HangHaiBi01";
+            case CurrencyType.RongLianCoin:
+                return "RongLianBi01";
+            case CurrencyType.SoulCoin:
+                return "LingHunShi01";
+            case CurrencyType.GloryCoin:
+                return "RongYaoBi01";
+            case CurrencyType.GemCoin:
+                return "ZhanBu20";
+            default:
+                return string.Empty;
+        }
+    }
+
+    public static string GetProTypeDesc(ENUM_EQUIPATT property)
+    {
+        return Singleton<UserData>.me.GetpropertyById((int)property);
+    }
+
+    /// <summary>
+    /// A card's picture: its fostered one once fostering has begun. isTableCard marks a card
+    /// known only from the table; it has no foster.
+    /// </summary>
+    public static string GetCard2DFigurelName(int cardId, Net.Data.CardFoster foster = null, bool isTableCard = false)
+    {
+        CardTableData data = Singleton<Table<CardTableData>>.me.GetById(cardId);
+        if (data == null)
+        {
+            return string.Empty;
+        }
+        string figure = data.Card2DFigure;
+        if (!isTableCard && foster != null && foster.Level > 0 && !string.IsNullOrEmpty(data.Foster2DFigure) && data.Foster2DFigure != "0")
+        {
+            figure = data.Foster2DFigure;
+        }
+        return Singleton<UiCardData>.me.GetCardIconName(cardId, figure);
+    }
+
+    public static string GetFrameName(int frameId)
+    {
+        return Singleton<UserData>.me.GetFrameHead(frameId);
+    }
+
+    /// <summary>
+    /// Aptitude sprites: an artifact's, a gem's (by quality) and a card's (its first talent).
+    /// </summary>
+    public static string ArtifactTalent(int quality)
+    {
+        return CardUtils.getTalentIconName(quality);
+    }
+
+    public static string GemStoneTalent(int quality)
+    {
+        return CardUtils.getTalentIconName(quality);
+    }
+
+    public static string GetTalentIconByCardId(int cardId)
+    {
+        return CardUtils.getTalentIconName(Singleton<Table<CardTableData>>.me.GetById(cardId).Talent[0]);
+    }
+
+    public static string GetgodTalentIcon(int cardId)
+    {
+        return GetTalentIconByCardId(cardId);
+    }
+
+    /// <summary>
+    /// A gem item's aptitude level: its quality.
+    /// </summary>
+    public static int GetGemTalent(ItemData item)
+    {
+        return item.Quality;
+    }
+
+    /// <summary>
+    /// The callbacks of a tween run: the given ones, the rest of the count empty.
+    /// </summary>
+    public static Action[] GetActionArray(int count, Action[] actions)
+    {
+        Action[] result = new Action[count];
+        for (int i = 0; i < count && i < actions.Length; i++)
+        {
+            result[i] = actions[i];
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// Shows a changed power: the plain number, or its short form (see UserData.getPowerStr)
+    /// unless asked for the number.
+    /// </summary>
+    public static void PlayEffect(UILabel label, long oldValue, long newValue, bool isNumber = false)
+    {
+        label.text = isNumber ? newValue.ToString() : UserData.getPowerStr(newValue);
+    }
+
+    public static string GetNick(string nick)
+    {
+        return nick ?? string.Empty;
+    }
+
+    public static bool isInterger(string text)
+    {
+        return text.Length > 0 && System.Text.RegularExpressions.Regex.IsMatch(text, "^[0-9]+$");
+    }
+
+    public static bool isIntergerOrLetter(string text)
+    {
+        return text.Length > 0 && System.Text.RegularExpressions.Regex.IsMatch(text, "^[0-9A-Za-z]+$");
+    }
+
+    public static bool HasChinese(string text)
+    {
+        return System.Text.RegularExpressions.Regex.IsMatch(text, "[\u4e00-\u9fa5]");
+    }
+
+    public static string ToBase64(string text)
+    {
+        return System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text));
+    }
+
+    /// <summary>
+    /// The SHA-1 of the text's UTF-8 bytes, as lower-case hex.
+    /// </summary>
+    public static string SHA1HashStringForUTF8String(string text)
+    {
+        using (System.Security.Cryptography.SHA1 sha = System.Security.Cryptography.SHA1.Create())
+        {
+            byte[] hash = sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(text));
+            System.Text.StringBuilder hex = new System.Text.StringBuilder(hash.Length * 2);
+            foreach (byte b in hash)
+            {
+                hex.Append(b.ToString("x2"));
+            }
+            return hex.ToString();
+        }
+    }
+    #endregion
+
     #region sort orders
     /// <summary>
     /// Heroes: higher quality, then star, then level, then power first.
