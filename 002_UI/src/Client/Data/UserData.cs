@@ -507,7 +507,7 @@ namespace Client.Data
         /// <returns></returns>
         public string GetHeadPort()
         {
-            return Client.Utils.GetHeadName(player.User.HeadPort);
+            return Utils.GetHeadName(player.User.HeadPort);
         }
 
         /// <summary>
@@ -516,7 +516,7 @@ namespace Client.Data
         /// <returns></returns>
         public string GetHeadPort(int headId)
         {
-            return Client.Utils.GetHead2DName(headId);
+            return Utils.GetHead2DName(headId);
         }
 
         /// <summary>
@@ -612,7 +612,7 @@ namespace Client.Data
                 power = power + mCards[i].card.Fp;
             }
 
-            if (Singleton<Client.UI.SystemUnlockShowData>.me.CanOpen(Client.UI.SystemUnlockType.GodSystemOpen, false))           
+            if (Singleton<UI.SystemUnlockShowData>.me.CanOpen(UI.SystemUnlockType.GodSystemOpen, false))           
             {
                 // Beast power is counted only once the beast system is open, and only up to the
                 // number of unlocked beast grids.
