@@ -9,12 +9,21 @@ public class UIButton : UIButtonColor
     string mNormalSprite;
     bool mIsEnabled = true;
 
-    /// <summary>Whether the button takes clicks; a disabled one shows its disabled state.</summary>
+    /// <summary>
+    /// Whether the button takes clicks (it and its collider are enabled); a disabled one switches its
+    /// collider off and shows its disabled state.
+    /// </summary>
     public bool isEnabled
     {
-        get { return enabled && mIsEnabled; }
+        get
+        {
+            Collider col = GetComponent<Collider>();
+            return enabled && mIsEnabled && (col == null || col.enabled);
+        }
         set
         {
+            Collider col = GetComponent<Collider>();
+            if (col != null) col.enabled = value;
             if (mIsEnabled == value) return;
             mIsEnabled = value;
             SetState(value ? State.Normal : State.Disabled, false);
