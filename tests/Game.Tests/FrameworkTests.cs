@@ -3,12 +3,26 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
 using Net;
+using SLG;
 using Xunit;
 
 namespace Game.Tests
 {
     public class FrameworkTests
     {
+        [Fact]
+        public void ObserverListenersShareGlobalEventSetTable()
+        {
+            // UIExpedMain listens through ObserverEvent and drops the listener through
+            // GlobalEventSet by number (39 = PormoptCloseMsg).
+            List<int> got = new List<int>();
+            ObserverEvent.AddEventListener(eEventType.PormoptCloseMsg, args => got.Add(args == null ? 0 : args.ActId));
+            ObserverEvent.SendEvent(eEventType.PormoptCloseMsg, new ObserverEventArgs(7));
+            GlobalEventSet.me.removeEvent(39);
+            ObserverEvent.SendEvent(eEventType.PormoptCloseMsg, new ObserverEventArgs(8));
+            Assert.Equal(new[] { 7 }, got);
+        }
+
         [Fact]
         public void EncryptsLongFormInKeySizedBlocks()
         {
