@@ -82,10 +82,10 @@ namespace UI
                     prefabs.Add(Resources.Load<GameObject>(PREFAB_PATH + path));
                 }
             }
+            // The instance keeps its clone name ("UiMain2(Clone)"): screens find each other by it.
             GameObject root = prefabs.Count > 0 && prefabs[0] != null
                 ? UnityEngine.Object.Instantiate(prefabs[0]) as GameObject
                 : new GameObject(id.ToString());
-            root.name = id.ToString();
             PanelTools.AddChildGameObject(getRoot(), root);
             ChangePrebText(root);
             panel.Init(root, prefabs);
