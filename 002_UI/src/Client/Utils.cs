@@ -440,7 +440,13 @@ namespace Client
             return Color.red;
         }
 
-        /// <summary>The servers a list shows: those the list really holds.</summary>
+        /// <summary>This client's version (the login screens compare a server's MinAPKVer with 1 too).</summary>
+        private const int APK_VERSION = 1;
+
+        /// <summary>
+        /// The servers this client can play on: those that ask for no newer client (MinAPKVer). When
+        /// none is left, the screens ask the player to update.
+        /// </summary>
         public static Dictionary<string, ChannelInfo> FilterServerList(Dictionary<string, ChannelInfo> list)
         {
             Dictionary<string, ChannelInfo> result = new Dictionary<string, ChannelInfo>();
@@ -450,7 +456,7 @@ namespace Client
             }
             foreach (KeyValuePair<string, ChannelInfo> pair in list)
             {
-                if (pair.Value != null)
+                if (pair.Value != null && pair.Value.MinAPKVer <= APK_VERSION)
                 {
                     result[pair.Key] = pair.Value;
                 }
@@ -503,15 +509,15 @@ namespace Client
             return Singleton<Table<CardTableData>>.me.GetById(cardId);
         }
 
-        /// <summary>The frame sprite of a player's head frame.</summary>
+        /// <summary>The sprite of a head frame (UserData.GetFrameHead's).</summary>
         public static string GetFrameName(int frame)
         {
-            return "Frame/" + frame;
+            return Singleton<UserData>.me.GetFrameHead(frame);
         }
 
         public static string GetMineSprite(int mineQuality)
         {
-            return "Mine" + mineQuality;
+            return "ResourcesMine" + mineQuality;
         }
 
         /// <summary>The talent mark of a quality (the card talent icons).</summary>
