@@ -8,7 +8,6 @@ using System;
 [Serializable]
 public class Singleton<T> where T : class, new()
 {
-    [NonSerialized]
     private static T s_me;
 
     private static readonly object s_lock = new object();
