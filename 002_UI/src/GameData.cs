@@ -8,7 +8,7 @@ using DataMgr;
 using BattleClient;
 using EnumType;
 using LitJson;
-using Utils;
+using Client;
 
 /// <summary>
 /// Process-wide store of session, battle and UI state, plus small lookup helpers for descriptions,

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UI;
 using DataMgr;
 using Client.Data;
 using Net.Data;

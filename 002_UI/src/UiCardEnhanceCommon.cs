@@ -2,7 +2,7 @@ using UnityEngine;
 using Client.Data;
 using Client;
 using Logic;
-using Client.Utils;
+using Client;
 using Common;
 using UI;
 using DataMgr;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Client.Utils;
+using Client;
 using Client.Data;
 using Common;
 using Logic;

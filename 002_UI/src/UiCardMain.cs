@@ -1,5 +1,5 @@
 using Client.Data;
-using Game.Utils;
+using Client;
 using Net;
 using UnityEngine;
 using Net.Data;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UI;
 using System.Collections;
 using Client.Data;
 

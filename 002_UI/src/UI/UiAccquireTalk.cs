@@ -147,7 +147,7 @@ namespace UI
             for (int i = 0; i < 2; i++)
             {
                 GameObject skillItem = PanelTools.Find(Root, string.Format("SKillDes/SkillItem/TweenObj/UiCardSkillItem{0}", i));
-                UIAcquireSkillDesItem skillItemInfo = UI.Utils.getComponentSingleton<UIAcquireSkillDesItem>(skillItem);
+                UIAcquireSkillDesItem skillItemInfo = Utils.getComponentSingleton<UIAcquireSkillDesItem>(skillItem);
                 skillItemInfo.InitInfo(skillItem, mSkillArray[i]);
             }
         }
