@@ -50,7 +50,6 @@ namespace UI
         private List<Vector3> posList;
         private int MaxLabourLevel = 10;
         public UiLabourSkill()
-            :base(UIType.HaloLayout2,LevelType.ALL)
         { }
 
         public override string GetResPath()
