@@ -13,7 +13,7 @@ using GemStone = Client.Data.GemStone;
 /// The game's shared helpers: server time, bit flags, reward items, time texts, message id
 /// reading and the sort orders of its lists.
 /// </summary>
-public static class Utils
+public static partial class Utils
 {
     #region time
     private static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
@@ -165,7 +165,7 @@ public static class Utils
     /// An item for something that has no item row (coins, diamonds, points): its id, name, icon
     /// and type, with the quality given or else the one of the currency.
     /// </summary>
-    public static Item CreateClientItem(int count, int id, string name, string icon, int itemType, bool showName = true, int quality = 0)
+    public static Item CreateClientItem(int count, int id, string name, string icon, int itemType = 0, bool showName = true, int quality = 0)
     {
         ItemData data = new ItemData();
         data.Id = id;

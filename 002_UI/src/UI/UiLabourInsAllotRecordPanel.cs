@@ -11,7 +11,6 @@ using StringIndex = Client.StringIndex;
 using StringManager = Client.StringManager;
 using Table = Data.Table;
 using UnityEngine;
-using Utils = Client.Utils;
 /// <summary>
 /// 分配记录
 /// </summary>
