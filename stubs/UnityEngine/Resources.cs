@@ -14,14 +14,29 @@ namespace UnityEngine
 
         internal static string Root { get { return Path.Combine(Application.dataPath, "Resources"); } }
 
+        /// <summary>The file for a Resources path; like Unity, the path's case does not matter.</summary>
         static string FindFile(string path)
         {
-            string full = Path.Combine(Root, path);
-            string dir = Path.GetDirectoryName(full), stem = Path.GetFileName(full);
-            if (!Directory.Exists(dir)) return null;
-            foreach (var f in Directory.GetFiles(dir, stem + ".*"))
-                if (Path.GetFileNameWithoutExtension(f) == stem && !f.EndsWith(".meta")) return f;
-            return null;
+            string dir = Root;
+            string[] parts = path.Replace('\\', '/').Split('/');
+            for (int i = 0; i < parts.Length; i++)
+            {
+                if (!Directory.Exists(dir)) return null;
+                bool last = i == parts.Length - 1;
+                string found = null;
+                foreach (var entry in last ? Directory.GetFiles(dir) : Directory.GetDirectories(dir))
+                {
+                    string n = last ? Path.GetFileNameWithoutExtension(entry) : Path.GetFileName(entry);
+                    if (string.Equals(n, parts[i], StringComparison.OrdinalIgnoreCase) && !entry.EndsWith(".meta"))
+                    {
+                        found = entry;
+                        if (n == parts[i]) break;
+                    }
+                }
+                if (found == null) return null;
+                dir = found;
+            }
+            return dir;
         }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
