@@ -1,6 +1,6 @@
 // Stand-in for CameraPath's CameraPathBezierAnimator (moves a target along a bezier path): it keeps what
-// is set and moves nothing, but runs the path's time once played and raises AnimationStarted,
-// AnimationStopped and AnimationFinished when the path would start, stop and end.
+// is set and moves nothing, but runs the path's time once played and raises AnimationFinished when the
+// path would end (the callers go on from there).
 using UnityEngine;
 
 public class CameraPathBezierAnimator : MonoBehaviour
@@ -33,8 +33,6 @@ public class CameraPathBezierAnimator : MonoBehaviour
     public void Play()
     {
         m_playing = true;
-        if (AnimationStarted != null)
-            AnimationStarted();
     }
 
     /// <summary>Stops and goes back to the path's start.</summary>
@@ -42,8 +40,6 @@ public class CameraPathBezierAnimator : MonoBehaviour
     {
         m_playing = false;
         m_percent = 0;
-        if (AnimationStopped != null)
-            AnimationStopped();
     }
 
     public void SetPercent(float percent)
