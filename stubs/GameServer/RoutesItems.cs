@@ -99,7 +99,23 @@ namespace GameServer
                 }
                 c.CardChanged(card);
             };
-            r["equip/agg"] = c => EquipStep(c, "Level", Math.Max(1, c.Int("type", 1)));
+            // Strengthening: type 1 one level, type 2 level by level up to the team level; each step's
+            // gain (1, no critical) is listed in ACK_EQUIP_AGG_LEVELS.
+            r["equip/agg"] = c =>
+            {
+                JObject e = c.Equip(c.Long("id"));
+                if (e == null)
+                {
+                    c.Error("no such equip");
+                    return;
+                }
+                int steps = c.Int("type") == 2 ? Math.Max(1, (int)c.P["TeamLevel"] - (int)e["Level"]) : 1;
+                JArray gains = new JArray();
+                for (int i = 0; i < steps; i++) gains.Add(1);
+                e["Level"] = (int)e["Level"] + steps;
+                c.EquipChanged(e);
+                c.Send(Ack.ACK_EQUIP_AGG_LEVELS, new JObject { ["Value"] = gains });
+            };
             r["equip/refine"] = c => EquipStep(c, "RefineLevel", 1);
             r["equip/upstar"] = c =>
             {
