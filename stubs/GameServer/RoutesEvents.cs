@@ -190,7 +190,11 @@ namespace GameServer
                 GiveRow(c, c.T.Row("CheckinAdd", (int)total["TotalId"]));
                 c.Send(Ack.ACK_EVENT_TOTAL_CHECKIN, new JObject { ["TotalCheckIn"] = total });
             };
-            r["event/getBestCheckinInfo"] = c => c.Send(Ack.ACK_EVENT_BEST_CHECKIN, new JObject { ["BestCheckIn"] = c.P["Event"]["BestCheckIn"] });
+            r["event/getBestCheckinInfo"] = c =>
+            {
+                c.Send(Ack.ACK_EVENT_BEST_CHECKIN_INFO, new JObject { ["CheckInfo"] = new JArray() });
+                c.Send(Ack.ACK_EVENT_BEST_CHECKIN, new JObject { ["BestCheckIn"] = c.P["Event"]["BestCheckIn"] });
+            };
             r["event/openBestCheckin"] = c =>
             {
                 JObject best = (JObject)c.P["Event"]["BestCheckIn"];
@@ -260,8 +264,8 @@ namespace GameServer
             r["event/monthcard"] = c => c.Error("not bought");
             r["event/getfcgifts"] = c => c.Error("not charged");
             r["event/claimfcreward"] = c => c.Error("not charged");
-            r["event/fcgiftsinfo"] = c => c.Send(Ack.ACK_EVENT_FIRSTCHARGES_GIFTS, new JObject { ["Gifts"] = new JObject() });
-            r["event/fcrewardsinfo"] = c => c.Send(Ack.ACK_EVENT_FIRSTCHARGE_GIFTS, new JObject { ["Rewards"] = new JObject() });
+            r["event/fcgiftsinfo"] = c => c.Send(Ack.ACK_EVENT_FIRSTCHARGE_GIFTS, new JObject { ["Gifts"] = new JArray() });
+            r["event/fcrewardsinfo"] = c => c.Send(Ack.ACK_EVENT_FIRSTCHARGES_GIFTS, new JObject { ["List"] = new JArray() });
             r["event/dailychargeupdate"] = c => c.Send(Ack.ACK_DAILYCHARGE, (JObject)c.P["Event"]["DailyReward"]);
             r["event/cfgdailyrechargerefresh"] = c => c.Send(Ack.ACK_EVENT_CFGDAILYRECHARGE, (JObject)c.P["Event"]["CnfDailyRecharge"]);
         }
