@@ -30,10 +30,11 @@ namespace GameServer
             Account target = c.S.FindPid(c.Long("pid"));
             if (target != null && target.ArenaPos < c.A.ArenaPos)
             {
-                int pos = target.ArenaPos;
+                int pos = target.ArenaPos, diff = c.A.ArenaPos - pos;
                 target.ArenaPos = c.A.ArenaPos;
                 c.A.ArenaPos = pos;
                 target.Player[arena]["TopData"]["Position"] = target.ArenaPos;
+                c.Send(arena == "Arena" ? Ack.ACK_ARENA_HISTORY_TOP : Ack.ACK_CROSS_ARENA_HISTORY_TOP, new JObject { ["CurPos"] = pos, ["Diff"] = diff, ["Diamond"] = 0 });
             }
             JObject a = (JObject)c.P[arena];
             a["TopData"]["Position"] = c.A.ArenaPos;
