@@ -2,6 +2,7 @@
 // accounts of this server), the three-round arena, rankings and legions, kept across the accounts.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -36,6 +37,14 @@ namespace GameServer
                 target.Player[arena]["TopData"]["Position"] = target.ArenaPos;
                 c.Send(arena == "Arena" ? Ack.ACK_ARENA_HISTORY_TOP : Ack.ACK_CROSS_ARENA_HISTORY_TOP, new JObject { ["CurPos"] = pos, ["Diff"] = diff, ["Diamond"] = 0 });
             }
+            JObject self = c.P["User"] as JObject, other = (target ?? c.A).Player["User"] as JObject;
+            Func<JObject, JObject, bool, JObject> log = (me, them, attacker) => new JObject
+            {
+                ["Time"] = Ctx.Now, ["IsWin"] = attacker, ["SelfNick"] = me["Nick"], ["SelfHead"] = me["HeadPort"], ["SelfSex"] = me["Sex"],
+                ["TargetNick"] = them["Nick"], ["TargetHead"] = them["HeadPort"], ["TargetSex"] = them["Sex"], ["DiffPos"] = 0, ["IsAttacker"] = attacker, ["IsRead"] = false
+            };
+            (arena == "Arena" ? c.A.ArenaLogs : c.A.CrossLogs).Add(log(self, other, true));
+            if (target != null && target != c.A) (arena == "Arena" ? target.ArenaLogs : target.CrossLogs).Add(log(other, self, false));
             JObject a = (JObject)c.P[arena];
             a["TopData"]["Position"] = c.A.ArenaPos;
             a["DailyTimes"] = (int)a["DailyTimes"] + 1;
@@ -125,7 +134,7 @@ namespace GameServer
             // Arena: the other accounts are the rivals, ranked by when they were made.
             r["arena/rand"] = c => c.Send(Ack.ACK_ARENA_RAND, new JObject
             {
-                ["HasNewLog"] = false, ["Players"] = Others(c, TopOf), ["PvpData"] = Others(c, a => PvpOf(c, a))
+                ["HasNewLog"] = c.A.ArenaLogs.Any(l => !(bool)l["IsRead"]), ["Players"] = Others(c, TopOf), ["PvpData"] = Others(c, a => PvpOf(c, a))
             });
             r["arena/top"] = c => c.Send(Ack.ACK_ARENA_TOP50, new JObject { ["Top"] = All(c, TopOf), ["FPs"] = All(c, a => 0) });
             r["arena/info"] = c =>
@@ -133,8 +142,12 @@ namespace GameServer
                 Account a = Target(c);
                 c.Send(Ack.ACK_ARENA_PVP, new JObject { ["Pvp"] = PvpOf(c, a), ["Position"] = Rank(a), ["WinTimes"] = 0, ["Fb"] = 0 });
             };
-            r["arena/log"] = c => c.Send(Ack.ACK_ARENA_LOG, new JObject { ["Logs"] = new JArray() });
-            r["arena/readlog"] = c => c.Send(Ack.ACK_ARENA_LOG_STATE, new JObject { ["Value"] = 0 });
+            r["arena/log"] = c => c.Send(Ack.ACK_ARENA_LOG, new JObject { ["Logs"] = c.A.ArenaLogs });
+            r["arena/readlog"] = c =>
+            {
+                foreach (JObject l in c.A.ArenaLogs) l["IsRead"] = true;
+                c.Send(Ack.ACK_ARENA_LOG_STATE, new JObject { ["Value"] = 0 });
+            };
             r["arena/buytimes"] = c =>
             {
                 JObject arena = (JObject)c.P["Arena"];
@@ -166,7 +179,7 @@ namespace GameServer
                 Account a = Target(c);
                 c.Send(Ack.ACK_CROSS_ARENA_PVP, new JObject { ["Pvp"] = PvpOf(c, a), ["Position"] = Rank(a), ["WinTimes"] = 0, ["Fb"] = 0 });
             };
-            r["cross/logs"] = c => c.Send(Ack.ACK_CROSS_ARENA_LOGS, new JObject { ["Logs"] = new JArray() });
+            r["cross/logs"] = c => c.Send(Ack.ACK_CROSS_ARENA_LOGS, new JObject { ["Logs"] = c.A.CrossLogs });
             r["cross/buytimes"] = c =>
             {
                 JObject arena = (JObject)c.P["CrossArena"];

@@ -25,6 +25,8 @@ namespace GameServer
         public int CastItems, CastPlays;
         /// <summary>The arena rank, 1 the top: accounts join at the bottom, a won challenge swaps upward.</summary>
         public int ArenaPos;
+        /// <summary>The account's fights in the arena and in the cross-server arena (Net.Data.ArenaLogItem).</summary>
+        public JArray ArenaLogs = new JArray(), CrossLogs = new JArray();
     }
 
     public class Store
