@@ -165,7 +165,7 @@ public static class Utils
     /// An item for something that has no item row (coins, diamonds, points): its id, name, icon
     /// and type, with the quality given or else the one of the currency.
     /// </summary>
-    public static Item CreateClientItem(int count, int id, string name, string icon, int itemType, bool showName = true, int quality = 0)
+    public static Item CreateClientItem(int count, int id, string name, string icon, int itemType = 10000, bool showName = true, int quality = 0)
     {
         ItemData data = new ItemData();
         data.Id = id;
@@ -555,6 +555,23 @@ public static class Utils
             return hex.ToString();
         }
     }
+    public static CardTableData GetCardTable(int cardId)
+    {
+        return Singleton<Table<CardTableData>>.me.GetById(cardId);
+    }
+
+    public static string GetTimeSeawayTime1(long seconds)
+    {
+        return GetTimeSeawayTime(seconds);
+    }
+
+    /// <summary>
+    /// Colours a name by its quality, as equipment names are.
+    /// </summary>
+    public static void SetItemNameColor(UILabel label, int quality)
+    {
+        label.color = DataMgr.DataManager.getEquipStrengthData().NameColor(quality);
+    }
     #endregion
 
     #region sort orders
@@ -750,6 +767,197 @@ public static class Utils
     public static int CompareBy(NewOnlineData.ArrayInt a, NewOnlineData.ArrayInt b)
     {
         return a.rangeInt.CompareTo(b.rangeInt);
+    }
+    /// <summary>
+    /// Bag lists: higher quality first, then by id.
+    /// </summary>
+    public static int BagSort(Item a, Item b)
+    {
+        return CompareByGemPiece(a, b);
+    }
+
+    /// <summary>
+    /// Reward item ids: higher quality first, then by id.
+    /// </summary>
+    public static int CompareMineRewardItem(int a, int b)
+    {
+        ItemData da = Singleton<Table<ItemData>>.me.GetById(a);
+        ItemData db = Singleton<Table<ItemData>>.me.GetById(b);
+        int c = (db != null ? db.Quality : 0).CompareTo(da != null ? da.Quality : 0);
+        return c != 0 ? c : a.CompareTo(b);
+    }
+
+    /// <summary>
+    /// Heroes, strongest first.
+    /// </summary>
+    public static int CompareByHeroCardsFp(Card a, Card b)
+    {
+        return ComparaByFpsSort(a, b);
+    }
+
+    /// <summary>
+    /// Spirits (table rows): higher quality first, then by id.
+    /// </summary>
+    public static int CompareGod(CardTableData a, CardTableData b)
+    {
+        int c = b.Quality.CompareTo(a.Quality);
+        return c != 0 ? c : a.Id.CompareTo(b.Id);
+    }
+
+    /// <summary>
+    /// Equipment rows: higher quality first, then by id.
+    /// </summary>
+    public static int EquipChaXun(EquipmentData a, EquipmentData b)
+    {
+        int c = b.Quality.CompareTo(a.Quality);
+        return c != 0 ? c : a.Id.CompareTo(b.Id);
+    }
+
+    /// <summary>
+    /// Equipment to break down: the weakest first.
+    /// </summary>
+    public static int CompareByResolveEquip(Equip a, Equip b)
+    {
+        return CompareTheEquipChange(b, a);
+    }
+
+    /// <summary>
+    /// Guild instance damage, highest first.
+    /// </summary>
+    public static int CompareByLabourInsDamage(UI.DamageData a, UI.DamageData b)
+    {
+        return b.damage.CompareTo(a.damage);
+    }
+
+    /// <summary>
+    /// Sailing logs, newest first.
+    /// </summary>
+    public static int SeawayLog(Net.Data.SeawayLog a, Net.Data.SeawayLog b)
+    {
+        return b.Time.CompareTo(a.Time);
+    }
+
+    /// <summary>
+    /// Guild escorts, strongest first.
+    /// </summary>
+    public static int SeawayLabour(Net.Data.SeawayGuard a, Net.Data.SeawayGuard b)
+    {
+        return b.FP.CompareTo(a.FP);
+    }
+
+    /// <summary>
+    /// Tower ranking: furthest first, then most stars, then who got there first.
+    /// </summary>
+    public static int CompareByTowerTopData(Net.Data.TowerTopData a, Net.Data.TowerTopData b)
+    {
+        int c = b.Progress.CompareTo(a.Progress);
+        if (c == 0) c = b.Star.CompareTo(a.Star);
+        return c != 0 ? c : a.LastPosTime.CompareTo(b.LastPosTime);
+    }
+
+    /// <summary>
+    /// Server roles, the last played first.
+    /// </summary>
+    public static int CompareByTimeStamp(StateInfo a, StateInfo b)
+    {
+        return b.LastLoginTime.CompareTo(a.LastLoginTime);
+    }
+
+    /// <summary>
+    /// Features to come, the nearest (lowest level) first.
+    /// </summary>
+    public static int CompareBySystemUnlock(SystemUnlockData a, SystemUnlockData b)
+    {
+        int c = a.NeedLevel.CompareTo(b.NeedLevel);
+        return c != 0 ? c : a.Id.CompareTo(b.Id);
+    }
+
+    /// <summary>
+    /// Power reward steps from the highest power down.
+    /// </summary>
+    public static int CompareByZhanLi1(EventFpData a, EventFpData b)
+    {
+        return b.StartPoint.CompareTo(a.StartPoint);
+    }
+
+    // Reward steps, the smallest requirement first.
+    public static int CompareByRecReward(RecommendRewardData a, RecommendRewardData b)
+    {
+        int c = a.Diamond.CompareTo(b.Diamond);
+        return c != 0 ? c : a.Id.CompareTo(b.Id);
+    }
+
+    public static int CompareByUseDiam(UseDiamondRewardData a, UseDiamondRewardData b)
+    {
+        int c = a.NeedDiamond.CompareTo(b.NeedDiamond);
+        return c != 0 ? c : a.Id.CompareTo(b.Id);
+    }
+
+    public static int CompareByUseCoin(UseCoinRewardData a, UseCoinRewardData b)
+    {
+        int c = a.NeedCoin.CompareTo(b.NeedCoin);
+        return c != 0 ? c : a.Id.CompareTo(b.Id);
+    }
+
+    public static int CompareByRechargeDiam(RechargeRewardData a, RechargeRewardData b)
+    {
+        int c = a.NeedDiamond.CompareTo(b.NeedDiamond);
+        return c != 0 ? c : a.Id.CompareTo(b.Id);
+    }
+
+    public static int CompareByDiamRoll(DiamondRollRewardData a, DiamondRollRewardData b)
+    {
+        int c = a.Count.CompareTo(b.Count);
+        return c != 0 ? c : a.Id.CompareTo(b.Id);
+    }
+
+    public static int CompareByLogin7Data(Login7DayData a, Login7DayData b)
+    {
+        return a.Days.CompareTo(b.Days);
+    }
+
+    /// <summary>
+    /// The reward steps of configured events (ConsumGift): the smallest requirement (Count) first.
+    /// </summary>
+    public static int CompareByCFUseDiam(ConsumGift a, ConsumGift b)
+    {
+        int c = a.Count.CompareTo(b.Count);
+        return c != 0 ? c : a.Id.CompareTo(b.Id);
+    }
+
+    public static int CompareByCFUseCoin(ConsumGift a, ConsumGift b)
+    {
+        return CompareByCFUseDiam(a, b);
+    }
+
+    public static int CompareByCFSinglePay(ConsumGift a, ConsumGift b)
+    {
+        return CompareByCFUseDiam(a, b);
+    }
+
+    public static int CompareByCFRechargeDia(ConsumGift a, ConsumGift b)
+    {
+        return CompareByCFUseDiam(a, b);
+    }
+
+    public static int CompareByCFLoginTitalData(ConsumGift a, ConsumGift b)
+    {
+        return CompareByCFUseDiam(a, b);
+    }
+
+    public static int CompareByCFForcesUp(ConsumGift a, ConsumGift b)
+    {
+        return CompareByCFUseDiam(a, b);
+    }
+
+    public static int CompareByCFForcesTo(ConsumGift a, ConsumGift b)
+    {
+        return CompareByCFUseDiam(a, b);
+    }
+
+    public static int CompareByCFDiamond(ConsumGift a, ConsumGift b)
+    {
+        return CompareByCFUseDiam(a, b);
     }
     #endregion
 }
