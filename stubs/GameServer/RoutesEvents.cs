@@ -72,6 +72,7 @@ namespace GameServer
             c.P["TeamLevel"] = level;
             JObject v = (JObject)c.P["Vigour"];
             v["MaxValue"] = c.T.Int("Level", level, "Vigour_Max", (int)v["MaxValue"]);
+            AddVigour(c, 0);
             c.Send(Ack.ACK_TEAM_LEVEL_UP, new JObject
             {
                 ["OldTeamLevel"] = old, ["NewTeamLevel"] = level, ["AddVigour"] = 0, ["CurVigour"] = v["Value"]
@@ -172,6 +173,8 @@ namespace GameServer
             };
             r["event/checkin"] = c =>
             {
+                // Bit 0 marks today signed, bit day the day of the month's calendar.
+                SetBit(c.P["Event"], "MonthCheckIn", 0);
                 uint v = SetBit(c.P["Event"], "MonthCheckIn", c.Int("day"));
                 c.Give(new Dictionary<int, int> { [CheckinItem(c, c.Int("day"))] = 1 });
                 c.Send(Ack.ACK_EVENT_CHECKIN, new JObject { ["MonthCheckIn"] = v });
@@ -197,7 +200,7 @@ namespace GameServer
             r["event/dailylogin"] = c =>
             {
                 uint v = SetBit(c.P["Event"], "DailyLoginRewardBit", c.Int("dayid"));
-                c.Send(Ack.ACK_EVENT_DAILY_LOGIN_BIT, new JObject { ["Value"] = v });
+                c.Send(Ack.ACK_EVENT_DAILY_LOGIN_BIT, new JObject { ["Id"] = v });
             };
 
             // Online reward: the next step of the OnlineReward table.
@@ -235,12 +238,17 @@ namespace GameServer
                 uint v = SetBit(c.P["Event"], "GrowthFund", 0);
                 c.Send(Ack.ACK_EVENT_GROWTHFUND, new JObject { ["Value"] = v });
             };
+            // A claim names its row by NeedLevel; the row's ID is its bit.
             r["event/fund"] = c =>
             {
-                uint v = SetBit(c.P["Event"], "GrowthFund", c.Int("level"));
                 foreach (Dictionary<string, string> row in c.T.Rows("GrowthFund"))
-                    if (Get(row, "NeedLevel") == c.Int("level").ToString()) GiveRow(c, row);
-                c.Send(Ack.ACK_EVENT_GROWTHFUND, new JObject { ["Value"] = v });
+                {
+                    int id;
+                    if (Get(row, "NeedLevel") != c.Int("level").ToString() || !int.TryParse(Get(row, "ID"), out id)) continue;
+                    SetBit(c.P["Event"], "GrowthFund", id);
+                    GiveRow(c, row);
+                }
+                c.Send(Ack.ACK_EVENT_GROWTHFUND, new JObject { ["Value"] = c.P["Event"]["GrowthFund"] });
             };
             r["event/vippackage"] = c =>
             {

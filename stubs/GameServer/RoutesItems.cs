@@ -39,7 +39,8 @@ namespace GameServer
                     }
                 c.Coin(coin);
             };
-            // Exchanges by type: 1 coin, 2 vigour, 3 skill points.
+            // Exchanges by type: 1 coin (the Diamond2Coin row of the day's count), 2 vigour (a full
+            // bar), 3 skill points (a full ten).
             r["item/exchange"] = c =>
             {
                 JObject times = (JObject)c.P["DailyTimes"];
@@ -47,7 +48,7 @@ namespace GameServer
                 {
                     case 1:
                         times["Diamond2Coin"] = (int)times["Diamond2Coin"] + 1;
-                        c.Coin(10000);
+                        c.Coin(c.T.Int("Diamond2Coin", (int)times["Diamond2Coin"], "Coin", 0));
                         c.Send(Ack.ACK_DIAMOND_COIN, new JObject { ["Id"] = times["Diamond2Coin"], ["Value"] = 0, ["Changed"] = 0 });
                         break;
                     case 2:
@@ -124,8 +125,21 @@ namespace GameServer
                     c.EquipChanged(e);
                 }
             };
-            // Merging makes the equip (or artifact) named by id.
-            r["equip/merge"] = c => c.NewEquip(c.Int("id"));
+            // Merging takes the pieces (the piece item's Value of them) and makes the equipment whose
+            // BaseItem is the piece.
+            r["equip/merge"] = c =>
+            {
+                int piece = c.Int("id"), made = 0;
+                foreach (Dictionary<string, string> row in c.T.Rows("Equipment"))
+                    if (Get(row, "BaseItem") == piece.ToString() && int.TryParse(Get(row, "Id"), out made)) break;
+                if (made == 0)
+                {
+                    c.Error("nothing to make");
+                    return;
+                }
+                c.Item(piece, -Math.Max(1, c.T.Int("Item", piece, "Value", 1)));
+                c.NewEquip(made);
+            };
             r["equip/disenchant"] = c =>
             {
                 JObject e = c.Equip(c.Long("id"));
@@ -138,8 +152,29 @@ namespace GameServer
                 c.Coin(c.T.Int("Item", (int)e["EquipId"], "SellCoin", 0));
             };
 
-            r["artifact/compose"] = c => NewArtifact(c, c.Int("id"));
-            r["artifact/exchange"] = c => NewArtifact(c, c.Int("itemIndex"));
+            // Composing takes the pieces and makes the artifact of the same id in the artifact table.
+            r["artifact/compose"] = c =>
+            {
+                int piece = c.Int("id");
+                if (c.T.Row("Artifact", piece) == null)
+                {
+                    c.Error("nothing to make");
+                    return;
+                }
+                c.Item(piece, -Math.Max(1, c.T.Int("Item", piece, "Value", 1)));
+                NewArtifact(c, piece);
+            };
+            // The artifact shop: the row of ShopArtifact names the artifact, count of them.
+            r["artifact/exchange"] = c =>
+            {
+                int artifact = c.T.Int("ShopArtifact", c.Int("itemIndex"), "ItemId", 0);
+                if (artifact == 0)
+                {
+                    c.Error("no such goods");
+                    return;
+                }
+                for (int i = Math.Max(1, c.Int("count", 1)); i > 0; i--) NewArtifact(c, artifact);
+            };
             r["artifact/upstar"] = c =>
             {
                 JObject a = c.P["Bag"]["Artifact"][c.Long("artifactId").ToString()] as JObject;

@@ -23,6 +23,8 @@ namespace GameServer
         /// <summary>Ads watched (WatchVideoTime by ad id), and the summon's cast items and plays.</summary>
         public JObject Videos = new JObject();
         public int CastItems, CastPlays;
+        /// <summary>The arena rank, 1 the top: accounts join at the bottom, a won challenge swaps upward.</summary>
+        public int ArenaPos;
     }
 
     public class Store
@@ -31,8 +33,8 @@ namespace GameServer
         private readonly Dictionary<string, Account> byUid = new Dictionary<string, Account>();
         private readonly Dictionary<string, Account> bySid = new Dictionary<string, Account>();
         private readonly Dictionary<string, Action<Ctx>> routes = new Dictionary<string, Action<Ctx>>();
-        /// <summary>The world chat, the legion chats and the legions, shared by the accounts.</summary>
         private readonly object gate = new object();
+        /// <summary>The world chat, the legion chats, the legions and the sea's islands, shared by the accounts.</summary>
         public readonly List<JObject> Chat = new List<JObject>();
         public readonly Dictionary<int, List<JObject>> LabourChat = new Dictionary<int, List<JObject>>();
         public readonly Dictionary<int, JObject> Labours = new Dictionary<int, JObject>();
@@ -127,8 +129,8 @@ namespace GameServer
             Account a = Find(uid);
             if (a == null)
             {
-                a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1 };
-                a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"));
+                a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1, ArenaPos = byUid.Count + 1 };
+                a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos);
                 byUid[uid] = a;
             }
             if (a.Sid != null) bySid.Remove(a.Sid);
@@ -321,12 +323,6 @@ namespace GameServer
             JObject bag = (JObject)P["Bag"]["Equip"];
             foreach (long id in ids) bag.Remove(id.ToString());
             Send(Ack.ACK_DEL_EQUIP, new JObject { ["Ids"] = new JArray(ids) });
-        }
-
-        /// <summary>Replaces a shop of the player and sends it under the shop's message id.</summary>
-        public void Shop(JToken owner, string field, Ack id)
-        {
-            Send(id, new JObject { ["Shop"] = owner[field] });
         }
     }
 }
