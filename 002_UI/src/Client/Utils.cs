@@ -809,9 +809,9 @@ namespace Client
             return a.Quality != b.Quality ? b.Quality.CompareTo(a.Quality) : a.Id.CompareTo(b.Id);
         }
 
-        public static int EquipPicec(Net.Data.Item a, Net.Data.Item b)
+        public static int EquipPicec(Item a, Item b)
         {
-            return a.Id.CompareTo(b.Id);
+            return a.item.Id.CompareTo(b.item.Id);
         }
 
         /// <summary>The servers last played on first.</summary>

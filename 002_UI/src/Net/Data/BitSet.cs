@@ -37,5 +37,16 @@ namespace Bit
             }
             bits[word] |= 1L << (index & 0x3f);
         }
+
+        /// <summary>How many flags are set.</summary>
+        public int Cardinality()
+        {
+            int count = 0;
+            foreach (long word in bits)
+            {
+                count += System.Numerics.BitOperations.PopCount((ulong)word);
+            }
+            return count;
+        }
     }
 }
