@@ -1,0 +1,99 @@
+// These tests go through HttpMgr, DataTrigger and UserData, which join the build only when the
+// whole data-net part (and the UI, battle-client and root files it calls) compiles; until then
+// they stay out of the test build: define DATA_NET_BUILT (or drop this #if) when it does.
+#if DATA_NET_BUILT
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text;
+using Client.Data;
+using Net;
+using UI;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// A server reply goes the way the game takes it: HttpMgr splits the body at '\r', hands each
+    /// message to DataTriggerMgr (whose handlers DataTrigger.Load registered) and only then to the
+    /// request's own handler.
+    /// </summary>
+    public class DataNetTests
+    {
+        const int CardId = 10001;
+        const int ItemId = 303;
+        const int OtherItemId = 304;
+
+        static HttpMgr Setup()
+        {
+            Singleton<Table<ItemData>>.me.datas = new[]
+            {
+                new ItemData { Id = ItemId, Name = "item" },
+                new ItemData { Id = OtherItemId, Name = "other" },
+            };
+            Singleton<Table<ItemData>>.me.InitIndex();
+            Singleton<Table<CardTableData>>.me.datas = new[] { new CardTableData { Id = CardId, Type = 1, CardName = "hero", Talent = new int[2] } };
+            Singleton<Table<CardTableData>>.me.InitIndex();
+
+            Net.Data.Player player = new Net.Data.Player();
+            player.Cards = new Dictionary<int, Net.Data.Card>();
+            player.Bag = new Net.Data.Bag { Item = new Dictionary<int, int>() };
+            typeof(UserData).GetProperty("player").SetValue(Singleton<UserData>.me, player);
+            Singleton<BagList>.me.mBags.Clear();
+
+            PanelManage.me.AddPanelFactory(PanelID.LoadingHttp, new PanelFactory<UIHttpLoading>());
+            DataTrigger.Load();
+            return new GameObject("HttpMgr").AddComponent<HttpMgr>();
+        }
+
+        /// <summary>
+        /// Feeds a 200 reply with this body to HttpMgr as a finished request; gives what the
+        /// request's handler got (null when it was not called).
+        /// </summary>
+        static List<MsgData> Reply(HttpMgr http, string body)
+        {
+            HTTP.Request request = new HTTP.Request("POST", "http://127.0.0.1/test");
+            request.response = new HTTP.Response { status = 200, bytes = Encoding.UTF8.GetBytes(body) };
+            List<MsgData> got = null;
+            MsgCallBackHandler handler = list => got = list;
+            typeof(HttpMgr).GetMethod("DealAck", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(http, new object[] { request, handler, null });
+            return got;
+        }
+
+        static string Item(int id, int value)
+        {
+            return "{\"Netcode\":{\"MsgId\":18,\"ReqURL\":\"/test\"},\"Id\":" + id + ",\"Value\":" + value + ",\"Changed\":" + value + "}";
+        }
+
+        [Fact]
+        public void ACardAndAnItemInOneReplyReachUserDataBeforeTheHandler()
+        {
+            HttpMgr http = Setup();
+            string card = "{\"Netcode\":{\"MsgId\":20,\"ReqURL\":\"/test\"},\"Card\":{\"Id\":" + CardId
+                + ",\"Level\":7,\"Star\":2,\"Quality\":1,\"Skills\":[0,0,0],\"PassSkills\":[0,0]}}";
+
+            List<MsgData> got = Reply(http, card + "\r" + Item(ItemId, 3) + "\n");
+
+            Assert.Equal(7, Singleton<UserData>.me.player.Cards[CardId].Level);
+            Assert.Contains(Singleton<CardList>.me.cards, c => c.card.Id == CardId);
+            Assert.Equal(3, Singleton<UserData>.me.player.Bag.Item[ItemId]);
+            Assert.Equal(3, Singleton<BagList>.me.mBags.Find(i => i.item.Id == ItemId).count);
+            Assert.Equal(new[] { 20, 18 }, got.ConvertAll(m => m.MsgId));
+        }
+
+        [Fact]
+        public void AnErrorMessageStopsTheDispatchAndTheHandler()
+        {
+            HttpMgr http = Setup();
+            string error = "{\"Netcode\":{\"MsgId\":1,\"ReqURL\":\"/test\"},\"Code\":1}";
+
+            List<MsgData> got = Reply(http, Item(ItemId, 3) + "\r" + error + "\r" + Item(OtherItemId, 5));
+
+            Assert.Null(got);
+            Assert.Equal(3, Singleton<UserData>.me.player.Bag.Item[ItemId]);
+            Assert.False(Singleton<UserData>.me.player.Bag.Item.ContainsKey(OtherItemId));
+        }
+    }
+}
+#endif
