@@ -34,6 +34,9 @@ namespace Game.Tests
             Singleton<Table<ItemData>>.me.InitIndex();
             Singleton<Table<CardTableData>>.me.datas = new[] { new CardTableData { Id = CardId, Type = 1, CardName = "hero", Talent = new int[2] } };
             Singleton<Table<CardTableData>>.me.InitIndex();
+            Empty<CardStarData>();
+            Empty<SkillTableData>();
+            Empty<PassiveSkillTableData>();
 
             Net.Data.Player player = new Net.Data.Player();
             player.Cards = new Dictionary<int, Net.Data.Card>();
@@ -44,6 +47,12 @@ namespace Game.Tests
             PanelManage.me.AddPanelFactory(PanelID.LoadingHttp, new PanelFactory<UIHttpLoading>());
             DataTrigger.Load();
             return new GameObject("HttpMgr").AddComponent<HttpMgr>();
+        }
+
+        static void Empty<T>() where T : class, new()
+        {
+            Singleton<Table<T>>.me.datas = new T[0];
+            Singleton<Table<T>>.me.InitIndex();
         }
 
         /// <summary>
