@@ -1,9 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps a model's Animation looping one state: whenever nothing plays, m_state is played again.
-/// SetAnimNow switches the state and plays it at once. Disabling the component stops the loop
-/// (QianCengTaScene does so before an enemy's death animation).
+/// Keeps a model's legacy Animation in its standing clip m_state: whenever no clip plays (a
+/// clicked clip has ended, or a clip that does not loop by itself), m_state plays again.
 /// </summary>
 public class LoopAnimation : MonoBehaviour
 {
@@ -11,29 +10,32 @@ public class LoopAnimation : MonoBehaviour
 
     private Animation m_anim;
 
-    void Start()
+    /// <summary>Makes state the standing clip and plays it at once.</summary>
+    public void SetAnimNow(string state)
     {
-        m_anim = GetComponent<Animation>();
+        m_state = state;
+        Animation anim = GetAnim();
+        if (anim != null)
+        {
+            anim.Play(m_state);
+        }
     }
 
     void Update()
     {
-        if (m_anim != null && !m_anim.isPlaying && m_anim[m_state] != null)
+        Animation anim = GetAnim();
+        if (anim != null && !anim.isPlaying && !string.IsNullOrEmpty(m_state))
         {
-            m_anim.Play(m_state);
+            anim.Play(m_state);
         }
     }
 
-    public void SetAnimNow(string state)
+    private Animation GetAnim()
     {
-        m_state = state;
         if (m_anim == null)
         {
             m_anim = GetComponent<Animation>();
         }
-        if (m_anim != null && m_anim[m_state] != null)
-        {
-            m_anim.Play(m_state);
-        }
+        return m_anim;
     }
 }
