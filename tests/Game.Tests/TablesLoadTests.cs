@@ -1,0 +1,80 @@
+using System.Threading;
+using BattleClient;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The tables as the start loads them: TableManager.Init reads every CsvDataBytes/NAME.bytes that the
+    /// TableBytes build step made from Assets/Resources/Table/NAME.txt.
+    /// </summary>
+    public class TablesLoadTests
+    {
+        static readonly object s_lock = new object();
+        static bool s_loaded;
+        static bool s_completeSent;
+        static int s_progressEvents;
+
+        /// <summary>Runs TableManager.Init once, on the Game object, through the frame loop.</summary>
+        static void LoadTables()
+        {
+            lock (s_lock)
+            {
+                if (s_loaded) return;
+                s_loaded = true;
+                if (global::Game.Ins == null)
+                {
+                    new GameObject("Game").AddComponent<global::Game>();
+                }
+                ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvComplete, args => s_completeSent = true);
+                ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvProgress, args => s_progressEvents++);
+                global::Game.Ins.starupStartCoroutine(TableManager.me.Init());
+                for (int frame = 0; frame < 3000 && !s_completeSent; frame++)
+                {
+                    FrameLoop.Step();
+                    // The rows are read on the thread pool; a little real time lets them finish before
+                    // Init checks for the last one, as the frames of a device would.
+                    Thread.Sleep(2);
+                }
+            }
+        }
+
+        [Fact]
+        public void InitLoadsEveryTableAndSendsLoadCsvComplete()
+        {
+            LoadTables();
+
+            Assert.True(s_completeSent);
+            Assert.Equal(130, s_progressEvents);
+            Assert.True(GameData.Ins.mIsCsvLoadingComplete);
+            Assert.Equal(0, GameData.Ins.numThreads);
+            Assert.Equal(0, TableManager.me.GetLoadTablesCount());
+        }
+
+        [Fact]
+        public void ReadsACardItsSkillAndTheFirstInstanceById()
+        {
+            LoadTables();
+
+            CardTableData card = Table<CardTableData>.me.GetById(10001);
+            Assert.Equal("Swordsman", card.CardName);
+            SkillTableData skill = Table<SkillTableData>.me.GetById(card.NormalSkill);
+            Assert.Equal("Slash", skill.SkillName);
+            Assert.Equal(1, skill.Level);
+            InstanceData instance = Table<InstanceData>.me.GetById(10101);
+            Assert.Equal(2, instance.StepCount);
+            Assert.Equal(new[] { 10001, 10002 }, instance.BestHeros);
+            Assert.NotNull(Table<MonsterGroupData>.me.GetById(instance.Step1));
+            Assert.Null(Table<CardTableData>.me.GetById(99999));
+        }
+
+        [Fact]
+        public void StringManagerGivesTheLoginPromptFromTheStringTable()
+        {
+            LoadTables();
+
+            Assert.Equal("Please enter an account name.", StringManager.me.GetById(StringIndex.Name611));
+        }
+    }
+}
