@@ -1,6 +1,5 @@
 using UnityEngine;
 using Client;
-using Model.Component;
 
 
 public class AnimaItem : MonoBehaviour {

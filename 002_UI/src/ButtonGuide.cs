@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UniExtensions;
 
 /// <summary>
 /// Static settings for the login, payment and server-list code, grouped by region prefix (CN, ML,

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TableTool;
 using DataMgr;
 using UI;
 

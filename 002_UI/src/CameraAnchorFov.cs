@@ -1,5 +1,4 @@
 using UnityEngine;
-using UniExtensions;
 /// <summary>
 /// Holds only a field-of-view value, set in the Inspector. It has no behaviour of its own.
 /// </summary>

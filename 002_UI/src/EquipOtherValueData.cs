@@ -1,4 +1,4 @@
-using Debuger = Framework.Debuger;
+using Debuger = global::Debuger;
 using System;
 
 /// <summary>

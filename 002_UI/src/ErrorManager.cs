@@ -4,7 +4,6 @@ using LitJson;
 using UI;
 using DataMgr;
 using Client.Data;
-using Proto;
 
 /// <summary>
 /// 错误带处理

@@ -1,6 +1,5 @@
 using Client;
 using DataMgr;
-using Illusion_UI;
 using Net;
 using System.Collections.Generic;
 using System.Text;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using UI;
-using AssemblyCSharp;
 
 public class Game : MonoBehaviour
 {

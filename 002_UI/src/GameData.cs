@@ -9,6 +9,7 @@ using BattleClient;
 using EnumType;
 using LitJson;
 using Client;
+using Item = Client.Data.Item;
 
 /// <summary>
 /// Process-wide store of session, battle and UI state, plus small lookup helpers for descriptions,

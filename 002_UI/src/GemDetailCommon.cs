@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Client.Data;
-using Scut;
 using UI;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using Client.Data;
-using Scut;
 using UI;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using UniExtensions;
 
 /// <summary>
 /// Typed table of GemEnhanceCostData rows; adds nothing beyond the generic Table base.

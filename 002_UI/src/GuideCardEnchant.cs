@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Client.Data;
-using EquipDef;
 using UI;
 
 /// <summary>

@@ -7,8 +7,6 @@ using Net;
 using Client.Data;
 using BattleClient;
 using BattleInterface;
-using myUIEffect;
-using NewFashion;
 
 /// <summary>
 /// Steps recorded by DataeyeStep for analytics. The numeric values are what get stored, so changing

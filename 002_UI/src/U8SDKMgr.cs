@@ -4,7 +4,6 @@ using UnityEngine;
 using Client;
 using Net.Data;
 using UI;
-using Resource;
 using Client.Data;
 using Common;
 using DataMgr;

@@ -6,6 +6,7 @@ using Net;
 using Net.Data;
 using UnityEngine;
 using Client;
+using Equip = Client.Data.Equip;
 
 using Object = UnityEngine.Object;
 using R = Client.Data.UiBagData.DetailArea;

@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using Net;
 using Client.Data;
-using Logic;
 using Net.Data;
 using Newtonsoft.Json;
 using UI;
+using Card = Client.Data.Card;
 
 
 /// <summary>

@@ -1,12 +1,12 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Logic;
 using System;
 using Client.Data;
 using Net.Data;
 using Net;
 using Newtonsoft.Json;
-using Client.Data.Play;
+using Equip = Client.Data.Equip;
+using Card = Client.Data.Card;
 
 /// <summary>
 /// Stats page for one card: final attributes, description with its feature line, and the list of

@@ -4,7 +4,6 @@ using Client.Data;
 using Common;
 using DataMgr;
 using SLG;
-using Cfg.ExpertData;
 
 public class UIGridSelectGod : MonoBehaviour {
 

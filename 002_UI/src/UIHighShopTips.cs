@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UI;
 using Client;
-using Common.Notification;
 using Client.Data;
 using DataMgr;
-using Common.IPlatform;
 using Common;
 
 

@@ -4,7 +4,6 @@ using Common;
 using UnityEngine;
 using Client.Data;
 using Net;
-using Protocol.Client;
 using BattleClient;
 using Client;
 using Net.Data;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Common;
-using GameCmd;
 
 public class UITwForgetPwd : UI.PanelBase
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Common;
 using UnityEngine;
 using Net;
-using GameCmd;
 
 /// <summary>
 /// 遊戲規則

@@ -1,6 +1,5 @@
 using Client.Data;
 using Common;
-using GameCmd;
 using LitJson;
 using Net;
 using Net.Data;

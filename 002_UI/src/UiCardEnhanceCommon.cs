@@ -1,7 +1,6 @@
 using UnityEngine;
 using Client.Data;
 using Client;
-using Logic;
 using Client;
 using Common;
 using UI;

@@ -3,7 +3,6 @@ using UnityEngine;
 using Client;
 using Client.Data;
 using Common;
-using Logic;
 using UI;
 /// <summary>
 /// 卡牌附模公共类

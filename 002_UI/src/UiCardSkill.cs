@@ -1,9 +1,6 @@
 using UnityEngine;
 using Client.Data;
 using System.Collections.Generic;
-using Logic;
-using Logic.DataStruct;
-using Logic.Utils;
 using UI;
 using Net;
 using Net.Data;

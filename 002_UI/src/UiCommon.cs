@@ -2,8 +2,6 @@ using UnityEngine;
 using Client;
 using Client.Data;
 using DataMgr;
-using Data;
-using Client.Module;
 
 public class UiCommon : MonoBehaviour
 {

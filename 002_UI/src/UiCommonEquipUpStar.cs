@@ -2,13 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Client.Data;
-using Client.Proto;
 using DataMgr;
 using Net;
 using Net.Data;
-using Table;
 using UI;
 using UnityEngine;
+using Equip = Client.Data.Equip;
 
 public class UiCommonEquipUpStar : UiCommon
 {

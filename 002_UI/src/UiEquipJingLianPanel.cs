@@ -6,7 +6,6 @@ using Net.Data;
 using DataMgr;
 using Common;
 using UI;
-using Utility;
 using Newtonsoft.Json.Linq;
 /// <summary>
 /// Refining panel for the current equipment: four material slots whose rates add up to the shown

@@ -5,10 +5,9 @@ using Net;
 using Net.Data;
 using UnityEngine;
 using DataMgr;
-using Debuger;
 using System.Collections;
-using MOBA.CharacterEntity;
 using UI;
+using Equip = Client.Data.Equip;
 
 /// <summary>
 /// One row of the auto-select list: the gear and whether it is marked.

@@ -6,9 +6,7 @@ using System.Collections.Generic;
 using Net;
 using Net.Data;
 using Newtonsoft.Json;
-using Common.Events;
 using DataMgr;
-using PlayerGuide;
 using UI;
 
 /// <summary>

@@ -3,7 +3,6 @@ using DataMgr;
 using System;
 using System.Collections.Generic;
 using UI;
-using UniExtensions;
 using UnityEngine;
 /// <summary>
 /// Panel for raising the shown creature's level or star rank; which mode is drawn depends on the

@@ -3,9 +3,8 @@ using Client.Data;
 using Common;
 using DataMgr;
 using UI;
-using StringIndex = Client.StringIndex;
-using StringManager = Client.StringManager;
-using Table = Data.Table;
+using StringIndex = global::StringIndex;
+using StringManager = global::StringManager;
 using UnityEngine;
 
 public class UiLabourInsBootyItem : MonoBehaviour

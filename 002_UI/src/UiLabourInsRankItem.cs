@@ -1,14 +1,10 @@
 using UnityEngine;
 using Client.Data;
-using ClientServerCommon;
 using Net.Data;
 using Net;
 using BattleClient;
-using BattleClient.EnumTypes;
 using DataMgr;
-using Table;
 using Client;
-using EventLib;
 using UI;
 
 public class UiLabourInsRankItem : MonoBehaviour

@@ -5,6 +5,7 @@ using DataMgr;
 using UI;
 using Net.Data;
 using Net;
+using Card = Client.Data.Card;
 
 /// <summary>
 /// 排行榜列表

@@ -1,9 +1,7 @@
 using UnityEngine;
-using Net.Event;
 using Net.Data;
 using Client.Data;
 using Client;
-using Common.Res;
 using UI;
 using DataMgr;
 

@@ -2,6 +2,7 @@ using Client.Data;
 using Net.Data;
 using UI;
 using UnityEngine;
+using Card = Client.Data.Card;
 
 /// <summary>
 /// Introduction of the featured hero, which is the card given as reward 1 of EventFpData row 1.

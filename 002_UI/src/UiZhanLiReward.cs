@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UI;
-using Data;
 using Client;
 using Client.Data;
 using Common;
-using Ui;
 using DataMgr;
-using Net.Event;
 
 /// <summary>
 /// Milestone reward list for the combat-power contest; items are built once by CreatList and

@@ -4,7 +4,6 @@ using BattleInterface;
 using DataMgr;
 using UnityEngine;
 using UI;
-using GameEnum;
 using Client;
 using Client.Data;
 

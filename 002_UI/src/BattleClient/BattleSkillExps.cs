@@ -1,5 +1,5 @@
 using System;
-using Debuger = Base.Debuger;
+using Debuger = global::Debuger;
 
 namespace BattleClient
 {

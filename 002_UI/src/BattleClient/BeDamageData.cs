@@ -1,4 +1,3 @@
-using Battle;
 using BattleInterface;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Battle;
 
 namespace BattleClient
 {

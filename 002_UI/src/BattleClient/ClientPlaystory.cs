@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UI;
 using Client.Data;
-using Asset;
 using UnityEngine;
 
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using BattleInterface;
 using System;
-using Battle;
 using System.IO;
 using Net;
 using Client;

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
-using DataCenter;
-using RPGSkillSystem;
-using BattleConfig;
 
 
-using Debuger = Tools.Debuger;
+using Debuger = global::Debuger;
 namespace BattleClient
 {
     /// <summary>

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using Debuger = Tools.Debuger;
-using DataCenter;
-using RPGSkillSystem;
+using Debuger = global::Debuger;
 namespace BattleClient
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using Client;
-using Events;
 using System.Collections.Generic;
 using UI;
 using UnityEngine;

@@ -3,9 +3,7 @@ using Client.Data;
 using UnityEngine;
 using Common;
 using Net.Data;
-using UI.UModle;
 using DataMgr;
-using Client.Table;
 
 namespace UI
 {

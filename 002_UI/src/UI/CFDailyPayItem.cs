@@ -1,6 +1,5 @@
 using Client;
 using Client.Data;
-using CustomLib;
 using DataMgr;
 using Net;
 using Net.Data;

@@ -7,6 +7,7 @@ namespace UI
     using Net.Data;
     using System;
     using UnityEngine;
+    using Item = Client.Data.Item;
 
     /// <summary>
     /// One combat-power reward row with up to five reward icons, a progress label and slider, and a

@@ -3,6 +3,7 @@ using Client.Data;
 using DataMgr;
 using Net;
 using Net.Data;
+using Item = Client.Data.Item;
 
 
 namespace UI {

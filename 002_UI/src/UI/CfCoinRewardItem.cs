@@ -7,6 +7,7 @@ namespace UI
     using Net.Data;
     using System;
     using UnityEngine;
+    using Item = Client.Data.Item;
 
     /// <summary>
     /// One spending reward row. The state field means 1 claimable, 2 claimed, 3 not yet reached.

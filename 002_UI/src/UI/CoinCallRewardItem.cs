@@ -7,6 +7,7 @@ namespace UI
     using Net.Data;
     using System;
     using UnityEngine;
+    using Item = Client.Data.Item;
 
     /// <summary>
     /// Currency-spending reward row fed by UseCoinRewardData, which has five fixed reward fields

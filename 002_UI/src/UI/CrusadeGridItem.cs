@@ -3,6 +3,7 @@ using Client.Data;
 using Net.Data;
 using UI;
 using System.Collections.Generic;
+using Card = Client.Data.Card;
 
 namespace UI
 {

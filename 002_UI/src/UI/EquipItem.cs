@@ -1,7 +1,6 @@
 using Net;
 using Net.Data;
 using UnityEngine;
-using Debuger;
 using DataMgr;
 using Client.Data;
 namespace UI

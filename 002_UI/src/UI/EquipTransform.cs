@@ -1,12 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Client.Data;
-using Client.DBSystem;
 using Common;
 using DataMgr;
-using Log;
-using ObjectPool;
-using Tables;
 
 namespace UI
 {

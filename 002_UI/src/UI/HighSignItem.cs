@@ -1,5 +1,4 @@
 using System;
-using Table;
 using Net;
 using Net.Data;
 using DataMgr;

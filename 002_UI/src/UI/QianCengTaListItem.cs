@@ -1,7 +1,6 @@
 using UnityEngine;
 using Client.Data;
 using DataMgr;
-using Client.Model;
 using Client;
 using UI;
 

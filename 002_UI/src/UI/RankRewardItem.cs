@@ -1,11 +1,6 @@
 using Client.Data;
 using DataMgr;
-using Net.SocketClient;
 using UnityEngine;
-using UI.Tools;
-using UI.Data;
-using Net.UI.Data;
-using CSProtocol;
 
 namespace UI
 {

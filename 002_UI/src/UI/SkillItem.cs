@@ -1,6 +1,5 @@
 using Client;
 using Client.Data;
-using Events;
 using UnityEngine;
 namespace UI
 {

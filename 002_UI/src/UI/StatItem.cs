@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using BattleClient;
-using ClientServerCommon;
 
 namespace UI
 {

@@ -1,4 +1,3 @@
-using Table;
 
 namespace UI
 {

@@ -1,16 +1,9 @@
 using Client.Data;
-using Com.Game.Data;
 using Common;
 using DataMgr;
-using Game;
 using Net.Data;
-using Net.SocketClient;
-using Net.UI.Data;
-using Protocol;
 using System.Collections.Generic;
 using UI;
-using UI.Data;
-using UI.Tools;
 using UnityEngine;
 
 namespace UI

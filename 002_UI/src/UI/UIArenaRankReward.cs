@@ -1,13 +1,7 @@
 using Client.Data;
-using Com.Game.Utils;
 using Common;
-using CSProtocol;
 using DataMgr;
-using Net.SocketClient;
-using Net.UI.Data;
 using System.Collections.Generic;
-using UI.Data;
-using UI.Tools;
 using UnityEngine;
 
 

@@ -3,9 +3,6 @@ using BattleClient;
 using Client.Data;
 using Common;
 using DataMgr;
-using Game;
-using UI.Data;
-using UI.Tools;
 using UnityEngine;
 using UI;
 

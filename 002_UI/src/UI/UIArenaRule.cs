@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Common;
-using Game;
-using UI.Tools;
 using UnityEngine;
 using Client.Data;
 using DataMgr;

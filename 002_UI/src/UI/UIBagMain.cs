@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Army.Data;
 using Client.Data;
 using Common;
 using DataMgr;

@@ -4,7 +4,6 @@ namespace UI
     using BattleClient;
     using Client.Data;
     using DataMgr;
-    using Game;
     using Net;
     using Net.Data;
     using System.Collections.Generic;

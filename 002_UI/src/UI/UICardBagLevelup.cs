@@ -5,6 +5,7 @@ using Common;
 using Net;
 using Net.Data;
 using UnityEngine;
+using Card = Client.Data.Card;
 
 namespace UI
 {

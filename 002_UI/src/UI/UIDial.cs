@@ -4,11 +4,8 @@ using Client.Data;
 using Client;
 using Newtonsoft.Json;
 using Net.Data;
-using Server;
 using Net;
 using DataMgr;
-using GameEventCallBack;
-using UpdateLogic;
 
 
 

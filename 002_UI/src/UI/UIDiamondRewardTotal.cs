@@ -7,8 +7,7 @@ using Common;
 using System;
 using LitJson;
 using Net;
-using Debuger=Common.Debuger;
-using UnityTool;
+using Debuger=global::Debuger;
 using DataMgr;
 using SLG;
 

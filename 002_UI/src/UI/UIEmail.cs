@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Net;
 using DataMgr;
-using GameEventCallBack;
 using Net.Data;
 using Client.Data;
 

@@ -4,7 +4,6 @@ using System;
 using Net.Data;
 using Client.Data;
 using DataMgr;
-using Net.Event;
 namespace UI
 {
     /// <summary>

@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Net.Data;
 using DataMgr;
-using Res;
 using Common;
 using Client.Data;
-using Net.Event;
-using Table;
 
 namespace UI
 {

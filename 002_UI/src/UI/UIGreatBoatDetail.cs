@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using BattleClient;
-using Table;
 using Client;
 using Client.Data;
 using System.Collections;

@@ -1,7 +1,6 @@
 using Client.Data;
 using System.Collections;
 using System.Collections.Generic;
-using Table;
 using UnityEngine;
 
 namespace UI

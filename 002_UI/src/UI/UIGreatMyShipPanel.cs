@@ -7,8 +7,6 @@ using Net.Data;
 using Client.Data;
 using Client;
 using System;
-using Net.LongConnection;
-using Net.LongConnection.MessageStruct;
 
 namespace UI
 {

@@ -4,9 +4,7 @@ using System.Text;
 using UnityEngine;
 using Client.Data;
 using SLG;
-using llbattle_server_message;
 using DataMgr;
-using CoClass.Logo;
 
 namespace UI
 {

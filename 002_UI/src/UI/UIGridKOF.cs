@@ -5,7 +5,6 @@ using Common;
 using DataMgr;
 using SLG;
 using UnityEngine;
-using Cfg.ExpertData;
 
 namespace UI
 {

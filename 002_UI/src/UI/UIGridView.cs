@@ -2,8 +2,6 @@ using Client.Data;
 using DataMgr;
 using UnityEngine;
 using System.Linq;
-using Logic;
-using UI.Grid;
 
 namespace UI
 {

@@ -7,7 +7,6 @@ using DataMgr;
 using SLG;
 using UnityEngine;
 using UI;
-using Cfg.ExpertData;
 
 namespace UI
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Client;
-using Client.GameLogic;
 using Common;
 using DataMgr;
 using UnityEngine;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Client.Data;
-using Debuger = Debugs.Debuger;
+using Debuger = global::Debuger;
 
 namespace UI
 {

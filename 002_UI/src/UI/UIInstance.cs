@@ -8,10 +8,8 @@ using System.Text.RegularExpressions;
 using BattleClient;
 using Client.Data;
 using Common;
-using Common.Data;
 using DataMgr;
 using EnumType;
-using Game.Data;
 using Net.Data;
 using UnityEngine;
 	public class UIInstance : PanelBase

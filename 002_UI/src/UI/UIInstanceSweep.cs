@@ -9,7 +9,6 @@ using Net;
 using Net.Data;
 using DataMgr;
 using Common;
-using Game.Data;
 using Item = Client.Data.Item;
 
 

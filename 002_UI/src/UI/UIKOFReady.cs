@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Net.Data;
-using Level;
 using BattleClient;
 using SLG;
 using Client.Data;

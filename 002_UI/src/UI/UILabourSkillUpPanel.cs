@@ -6,7 +6,6 @@ using DataMgr;
 using System.Collections;
 using System;
 using UI;
-using Game.UI;
 using Net;
 using Net.Data;
 

@@ -2,11 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using U8SDK;
-using MelroTroUtil.Log;
 using Common;
 using Net;
 using Net.Data;
-using Protocol;
 
 namespace UI
 {

@@ -6,7 +6,6 @@ using Common;
 using System;
 using LitJson;
 using Net;
-using UnityTool;
 
 
 namespace UI

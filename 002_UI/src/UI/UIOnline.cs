@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Core;
 using UnityEngine;
-using UniExtensions;
 
 namespace UI {
     /// <summary>

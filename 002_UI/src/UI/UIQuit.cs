@@ -1,6 +1,4 @@
-using Core;
 using UnityEngine;
-using UniExtensions;
 
 namespace UI {
     /// <summary>

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Games.GlobeDefine;
 using UnityEngine;
-using Games.LogicObj;
-using Common.ExtendComponent;
 using Client.Data;
 
 namespace UI

@@ -4,8 +4,6 @@ using BattleClient;
 using Client.Data;
 using UnityEngine;
 using Client;
-using AI;
-using AI.EventArgs;
 
 namespace UI
 {

@@ -5,6 +5,7 @@ using Client.Data;
 using DataMgr;
 using Net;
 using Net.Data;
+using Card = Client.Data.Card;
 
 namespace UI
 {

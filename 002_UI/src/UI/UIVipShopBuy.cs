@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using Common.ExtendComponent;
-using Games.GlobeDefine;
 using Client.Data;
 using Net.Data;
 using Net;

@@ -4,6 +4,7 @@ using Common;
 using DataMgr;
 using Net.Data;
 using Client.Data;
+using Item = Client.Data.Item;
 
 namespace UI
 {

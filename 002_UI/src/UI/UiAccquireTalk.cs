@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Client.Data;
-using Config;
-using Config.Table;
 using DataMgr;
-using alsaTra.TextureAnimationCtrl;
 using Net;
-using Pt;
 using UnityEngine;
-using Util;
 
 namespace UI
 {

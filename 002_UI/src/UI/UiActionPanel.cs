@@ -2,7 +2,6 @@ using Client;
 using System.Collections.Generic;
 using UnityEngine;
 using Client.Data;
-using Client.System;
 using System;
 using Common;
 using DataMgr;

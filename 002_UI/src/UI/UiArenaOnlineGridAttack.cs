@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Client.Data;
-using Debuger;
 using System.Linq;
 
 namespace UI

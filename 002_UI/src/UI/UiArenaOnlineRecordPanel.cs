@@ -7,7 +7,6 @@ using BattleInterface;
 using BattleClient;
 using EnumType;
 using BattleServerCard = BattleClient.BattleServerCard;
-using IBattleCard = BattleInterface.IBattleCard;
 
 namespace UI
 {

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Network;
 using DataMgr;
-using Data;
-using Logic;
 using Client;
 using Client.Data;
 using Common;

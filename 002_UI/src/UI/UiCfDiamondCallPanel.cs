@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Client;
 using Client.Data;
 using Common;
-using CustomLib;
 using DataMgr;
 using Net;
 using Net.Data;

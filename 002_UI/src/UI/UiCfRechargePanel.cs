@@ -5,6 +5,7 @@ using Client.Data;
 using DataMgr;
 using Net;
 using Net.Data;
+using Item = Client.Data.Item;
 
 namespace UI {
     /// <summary>

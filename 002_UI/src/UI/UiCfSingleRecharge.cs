@@ -6,6 +6,7 @@ using Debuger = Debuger;
 using Net.Data;
 using UI;
 using UnityEngine;
+using Item = Client.Data.Item;
 
 namespace UI{
 	/// <summary>

@@ -5,7 +5,6 @@ using Client;
 using System.Collections.Generic;
 using Net;
 using DataMgr;
-using Data;
 using Common; 
 
 namespace UI

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Client;
-using Data;
 using UnityEngine;
 using Common;
 

@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using System.Reflection;
 using System.Resources;
 using BattleClient;
-using Common.ResCfg;
 using BattleInterface;
 using Client.Data;
 

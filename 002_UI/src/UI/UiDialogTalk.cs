@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.ClientConfig;
 using UI;
 
 namespace UI

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Client.Data;
 using DataMgr;
 using Client;
-using Table;
 
 
 namespace UI

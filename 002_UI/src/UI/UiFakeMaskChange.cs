@@ -1,5 +1,4 @@
 using Client;
-using Client.GameLogic;
 using UnityEngine;
 using System.Collections.Generic;
 using Net;

@@ -1,9 +1,7 @@
 using UnityEngine;
 using Client.Data;
 using System.Collections.Generic;
-using Blade;
 using DataMgr;
-using EquipDef;
 
 namespace UI
 {

@@ -2,8 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using Client.Data;
-using Net.System;
-using UniExtensions;
+using System;
 
 namespace UI
 {

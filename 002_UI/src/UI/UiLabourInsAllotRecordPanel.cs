@@ -7,9 +7,8 @@ namespace UI
 using System.Collections.Generic;
 using Net;
 using Net.Data;
-using StringIndex = Client.StringIndex;
-using StringManager = Client.StringManager;
-using Table = Data.Table;
+using StringIndex = global::StringIndex;
+using StringManager = global::StringManager;
 using UnityEngine;
 using Utils = Client.Utils;
 /// <summary>

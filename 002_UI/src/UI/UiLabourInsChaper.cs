@@ -6,9 +6,8 @@ namespace UI
 {
     using System.Collections.Generic;
     using Net;
-    using StringIndex = Client.StringIndex;
-    using StringManager = Client.StringManager;
-    using Table = Data.Table;
+    using StringIndex = global::StringIndex;
+    using StringManager = global::StringManager;
     using UnityEngine;
 
     /// <summary>

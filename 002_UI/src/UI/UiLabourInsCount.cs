@@ -4,9 +4,8 @@ using DataMgr;
 namespace UI
 {
     using Net;
-    using StringIndex = Client.StringIndex;
-    using StringManager = Client.StringManager;
-    using Table = Data.Table;
+    using StringIndex = global::StringIndex;
+    using StringManager = global::StringManager;
     using UnityEngine;
 
     /// <summary>

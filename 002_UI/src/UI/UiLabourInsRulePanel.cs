@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ClientServerCommon;
 using Client.Data;
 using Client;
 using Net.Data;
 using Net;
 using BattleClient;
-using BattleClient.EnumTypes;
 
 namespace UI
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ClientServerCommon;
 using Client.Data;
 using Client;
 using DataMgr;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Table;
 using Client.Data;
 using Net;
 using Net.Data;

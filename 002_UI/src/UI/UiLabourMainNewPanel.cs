@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Table;
 using Client.Data;
 using Common;
 using Net;

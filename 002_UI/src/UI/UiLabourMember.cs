@@ -4,7 +4,6 @@ using Common;
 using DataMgr;
 using Client.Data;
 using Net.Data;
-using Net.Msg;
 using Net;
 namespace UI
 {

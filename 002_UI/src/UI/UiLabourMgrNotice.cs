@@ -1,4 +1,4 @@
-using UI.DataMgr;
+using DataMgr;
 using Common;
 using UnityEngine;
 using System.Collections.Generic;

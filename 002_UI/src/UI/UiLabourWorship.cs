@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using Client.Data;
 using DataMgr;
 using UnityEngine;
-using ConfigData;
-using StringIndex = UI.StringManager.StringIndex;
+using StringIndex = global::StringIndex;
 
 namespace UI
 {

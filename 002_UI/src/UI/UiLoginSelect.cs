@@ -6,9 +6,6 @@ using Net;
 using Client.Data;
 using Client;
 using Net.Data;
-using Task;
-using Common.Event;
-using GameCmd;
 
 
 namespace UI

@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using Client.Data;
 using Common;
-using Data;
 using DataMgr;
-using Model.Guides;
 using Net;
 using Net.Data;
 using UnityEngine;
-using UniExtensions;
 using Object = UnityEngine.Object;
 using String = System.String;
 

@@ -3,7 +3,6 @@ using UnityEngine;
 using Net.Data;
 using Client.Data;
 using DataMgr;
-using Account;
 using UI;
 namespace UI
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Table;
 using Net.Data;
 using Common;
 using Client;

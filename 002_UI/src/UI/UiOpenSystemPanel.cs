@@ -1,7 +1,5 @@
 using UnityEngine;
-using Debuger;
 using System.Collections.Generic;
-using LT.Tutorial;
 namespace UI
 {
     /// <summary>

@@ -1,9 +1,7 @@
 using UnityEngine;
-using Debuger;
 using System.Collections.Generic;
 using DataMgr;
 using Client.Data;
-using LT.Tutorial;
 using Common;
  
 namespace UI

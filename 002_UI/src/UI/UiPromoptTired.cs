@@ -1,11 +1,9 @@
 using UnityEngine;
 using System;
-using Debuger;
 using System.Collections.Generic;
 using DataMgr;
 using Client.Data;
 using Common;
-using LT.Tutorial;
  
 namespace UI
 {

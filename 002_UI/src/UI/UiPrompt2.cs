@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Client.Data;
 using Net;
-using DataStruct;
 using Common;
  
 namespace UI

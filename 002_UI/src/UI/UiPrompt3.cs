@@ -3,9 +3,7 @@ using System;
 using System.Collections.Generic;
 using Client.Data;
 using Net;
-using DataStruct;
 using Common;
-using LT.Tutorial;
 
 namespace UI
 {

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Client.Data;
 using Net;
-using DataStruct;
 using Common;
  
 namespace UI

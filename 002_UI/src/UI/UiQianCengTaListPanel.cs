@@ -3,7 +3,6 @@ using UI;
 using Client.Data;
 using DataMgr;
 using Client;
-using Client.Model;
 
 namespace UI
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UI;
 using Client.Data;
-using Client.Model;
 using Net.Data;
 using DataMgr;
 using Net;

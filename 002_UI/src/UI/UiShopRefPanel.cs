@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Net.Event;
 using Net.Data;
 using DataMgr;
 using Client.Data;

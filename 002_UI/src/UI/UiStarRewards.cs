@@ -6,8 +6,6 @@ using System.Linq;
 using Client.Data;
 using Net;
 using Net.Data;
-using Guide;
-using Battle;
 using Client;
 
 namespace UI

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using DataMgr;
 using Client;
 using Client.Data;
-using MarchingBytes;
-using UI.MainInterface;
 
 namespace UI
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using UI;
 using Client.Data;
-using UiTools;
 
 namespace UI
 {

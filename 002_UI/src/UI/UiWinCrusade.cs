@@ -1,9 +1,7 @@
 using EnumType;
 using Common;
-using StaticData;
 using Client.Data;
 using Client;
-using Tables;
 using UnityEngine;
 
 namespace UI

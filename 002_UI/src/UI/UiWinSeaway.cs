@@ -1,10 +1,7 @@
 using Common;
 using Client.Data;
-using StaticData;
 using EnumType;
-using Tables;
 using Client;
-using Client.AttributeType;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,13 +1,9 @@
 using Client.Data;
 using BattleClient;
-using StaticData;
 using Common;
 using Client;
 using EnumType;
-using EvtArgs;
-using Client.AttributeType;
 using System.Collections;
-using Tables;
 using UnityEngine;
 
 namespace UI

@@ -1,14 +1,11 @@
 using Client;
 using Client.Data;
-using Client.GameLogic;
 using UnityEngine;
 using System.Collections.Generic;
 using Common;
 using DataMgr;
-using GameSocket;
 using Net;
 using Net.Data;
-using Net.SendOrUpdate;
 
 namespace UI
 {

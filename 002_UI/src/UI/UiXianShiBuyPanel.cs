@@ -5,6 +5,7 @@ using DataMgr;
 using Client.Data;
 using Net;
 using Net.Data;
+using Item = Client.Data.Item;
 
 namespace UI
 {

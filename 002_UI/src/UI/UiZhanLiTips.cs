@@ -4,10 +4,10 @@ using UI;
 using Client;
 using Client.Data;
 using Common;
-using Ui;
 using DataMgr;
 using Net.Data;
 using Net;
+using Card = Client.Data.Card;
 
 namespace UI
 {

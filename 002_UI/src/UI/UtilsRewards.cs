@@ -1,12 +1,10 @@
 using Client.Data;
-using UniExtensions;
 using Net;
 using Net.Data;
 using System;
 using System.Collections.Generic;
 using BelvaVex;
 
-using UI.Data;
 using DataMgr;
 
 namespace UI
