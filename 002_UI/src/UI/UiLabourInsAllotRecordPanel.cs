@@ -10,7 +10,6 @@ using Net.Data;
 using StringIndex = global::StringIndex;
 using StringManager = global::StringManager;
 using UnityEngine;
-using Utils = Client.Utils;
 /// <summary>
 /// 分配记录
 /// </summary>
