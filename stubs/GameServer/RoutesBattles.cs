@@ -175,12 +175,24 @@ namespace GameServer
                 c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = c.Int("id"), ["Value"] = 0 });
                 c.Send(Ack.ACK_HIGH_INSTANCE_RESET_TIMES, new JObject { ["Value"] = times[k] });
             };
+            // A chapter's star chest: star is the chest's threshold in the StarPrize row (StarCount); the
+            // chest's place (1 to 3) is its bit, and its coin, diamonds and item are given.
             r["instance/prize"] = c =>
             {
+                Dictionary<string, string> row = c.T.Row("StarPrize", c.Int("cid"));
+                int tier = Array.IndexOf(Ints(Get(row, "StarCount")), c.Int("star")) + 1;
+                if (tier == 0)
+                {
+                    c.Error("no such chest");
+                    return;
+                }
                 JObject prize = (JObject)c.P["Instance"]["StarPrize"];
                 string k = c.Int("cid").ToString();
-                prize[k] = (prize[k] == null ? 0 : (int)prize[k]) | (1 << (c.Int("star") & 31));
-                GiveRow(c, c.T.Row("Chapter", c.Int("cid")));
+                prize[k] = (prize[k] == null ? 0 : (int)prize[k]) | (1 << tier);
+                Func<string, int> at = col => { int[] v = Ints(Get(row, col)); return tier <= v.Length ? v[tier - 1] : 0; };
+                if (at("Coin") != 0) c.Coin(at("Coin"));
+                if (at("Diamond") != 0) c.Diamond(at("Diamond"));
+                c.Give(new Dictionary<int, int> { [at("ItemId")] = at("ItemCount") });
                 c.Send(Ack.ACK_STAR_PRIZE, new JObject { ["Id"] = c.Int("cid"), ["Value"] = prize[k], ["Changed"] = 0 });
             };
 

@@ -9,8 +9,9 @@ namespace GameServer
     public static partial class Routes
     {
         /// <summary>
-        /// Gives the reward a table row names: Coin, Diamond, Vigour, Exp (team), SoulCoin, ItemIdN with
-        /// ItemNumN or ItemCountN, Item[] with ItemCount[], RewardN = [id, count] or [kind, id, count].
+        /// Gives the reward a table row names: Coin, Diamond, Vigour, Exp (team), SoulCoin, Card, ItemId with
+        /// Count or ItemCount, ItemIdN with ItemNumN or ItemCountN, Item[] with ItemCount[], RewardN =
+        /// [id, count] or [kind, id, count].
         /// </summary>
         public static void GiveRow(Ctx c, Dictionary<string, string> row, int times = 1)
         {
@@ -29,6 +30,14 @@ namespace GameServer
                 if (!int.TryParse(Get(row, "ItemNum" + i) ?? Get(row, "ItemCount" + i), out count)) count = 1;
                 items[id] = (items.ContainsKey(id) ? items[id] : 0) + count * times;
             }
+            int one;
+            if (int.TryParse(Get(row, "ItemId"), out one) && one != 0)
+            {
+                int count;
+                if (!int.TryParse(Get(row, "Count") ?? Get(row, "ItemCount"), out count)) count = 1;
+                items[one] = (items.ContainsKey(one) ? items[one] : 0) + count * times;
+            }
+            if (int.TryParse(Get(row, "Card"), out one) && one != 0) c.NewCard(one);
             int[] ids = Ints(Get(row, "Item")), counts = Ints(Get(row, "ItemCount"));
             for (int i = 0; i < ids.Length; i++)
                 if (ids[i] != 0) items[ids[i]] = (items.ContainsKey(ids[i]) ? items[ids[i]] : 0) + (i < counts.Length ? counts[i] : 1) * times;
@@ -158,6 +167,8 @@ namespace GameServer
             // Seven-day, monthly and running sign-ins: the day is recorded and the row's reward given.
             r["event/seven"] = c =>
             {
+                foreach (Dictionary<string, string> row in c.T.Rows("EventSevenSign"))
+                    if (Get(row, "Days") == c.Int("day").ToString()) GiveRow(c, row);
                 c.P["Event"]["SevenLogin"] = (int)c.P["Event"]["SevenLogin"] | (1 << (c.Int("day") & 31));
                 c.Send(Ack.ACK_EVENT_SEVEN, new JObject { ["SevenLogin"] = c.P["Event"]["SevenLogin"] });
             };

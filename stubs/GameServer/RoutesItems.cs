@@ -66,12 +66,33 @@ namespace GameServer
             };
             // A gift code gives nothing: no codes are issued here.
             r["item/cdkey"] = c => c.Error("unknown code");
-            r["item/synthesis"] = c => c.Item(c.Int("id"), Math.Max(1, c.Int("count", 1)));
+            // Making by the ItemSynthesis row of the source item: Count of it make one ResultItemId.
+            r["item/synthesis"] = c =>
+            {
+                int id = c.Int("id"), n = Math.Max(1, c.Int("count", 1));
+                int result = c.T.Int("ItemSynthesis", id, "ResultItemId", 0);
+                if (result == 0)
+                {
+                    c.Error("nothing to make");
+                    return;
+                }
+                c.Item(id, -c.T.Int("ItemSynthesis", id, "Count", 1) * n);
+                c.Give(new Dictionary<int, int> { [result] = n });
+            };
+            // A gift to choose from: the ItemChoose row of the gift lists the choices (ItemGroup) and
+            // their counts (NumGroup).
             r["item/itemchoose"] = c =>
             {
-                int count = Math.Max(1, c.Int("usecount", 1));
-                c.Item(c.Int("itemid"), -count);
-                c.Give(new Dictionary<int, int> { [c.Int("chooseid")] = count });
+                int gift = c.Int("itemid"), choice = c.Int("chooseid"), count = Math.Max(1, c.Int("usecount", 1));
+                int[] ids = c.T.Ints("ItemChoose", gift, "ItemGroup"), nums = c.T.Ints("ItemChoose", gift, "NumGroup");
+                int at = Array.IndexOf(ids, choice);
+                if (at < 0)
+                {
+                    c.Error("no such choice");
+                    return;
+                }
+                c.Item(gift, -count);
+                c.Give(new Dictionary<int, int> { [choice] = (at < nums.Length ? nums[at] : 1) * count });
             };
 
             // equip/on: equipid on card cardid at slot addr (equipid 0 takes the slot's equip off).
