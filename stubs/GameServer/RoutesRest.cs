@@ -52,8 +52,15 @@ namespace GameServer
                 SendExpedition(c);
             };
 
-            // Tower: boxes and sweeps give the TowerReward row of the floor reached; buffs are kept by id.
-            Action<Ctx, int> towerReward = (c, times) => GiveRow(c, c.T.Row("TowerReward", Math.Max(1, (int)(Tower(c)["HistoryProgress"] ?? 0))), Math.Max(1, times));
+            // Tower: boxes and sweeps give the TowerReward row whose floors (LevelBottom to LevelTop) hold
+            // the best floor reached; buffs are kept by id.
+            Action<Ctx, int> towerReward = (c, times) =>
+            {
+                int floor = Math.Max(1, (int)(Tower(c)["HistoryProgress"] ?? 0)), bottom, top;
+                foreach (Dictionary<string, string> row in c.T.Rows("TowerReward"))
+                    if (int.TryParse(Get(row, "LevelBottom"), out bottom) && int.TryParse(Get(row, "LevelTop"), out top) && bottom <= floor && floor <= top)
+                        GiveRow(c, row, Math.Max(1, times));
+            };
             r["tower/box"] = c =>
             {
                 towerReward(c, c.Int("times", 1));
