@@ -35,7 +35,7 @@ namespace Game.Tests
                     FrameLoop.Step();
                     // The rows are read on the thread pool; a little real time lets them finish before
                     // Init checks for the last one, as the frames of a device would.
-                    Thread.Sleep(2);
+                    Thread.Sleep(5);
                 }
             }
         }
