@@ -8,7 +8,8 @@ using DataMgr;
 using BattleClient;
 using EnumType;
 using LitJson;
-using Utils;
+using Client;
+using Item = Client.Data.Item;
 
 /// <summary>
 /// Process-wide store of session, battle and UI state, plus small lookup helpers for descriptions,

@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Client.Utils;
+using Client;
 using Client.Data;
 using Common;
-using Logic;
 using UI;
 /// <summary>
 /// 卡牌附模公共类

@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Client.Data;
-using Config;
-using Config.Table;
 using DataMgr;
-using alsaTra.TextureAnimationCtrl;
 using Net;
-using Pt;
 using UnityEngine;
-using Util;
 
 namespace UI
 {
@@ -147,7 +142,7 @@ namespace UI
             for (int i = 0; i < 2; i++)
             {
                 GameObject skillItem = PanelTools.Find(Root, string.Format("SKillDes/SkillItem/TweenObj/UiCardSkillItem{0}", i));
-                UIAcquireSkillDesItem skillItemInfo = UI.Utils.getComponentSingleton<UIAcquireSkillDesItem>(skillItem);
+                UIAcquireSkillDesItem skillItemInfo = Utils.getComponentSingleton<UIAcquireSkillDesItem>(skillItem);
                 skillItemInfo.InitInfo(skillItem, mSkillArray[i]);
             }
         }
