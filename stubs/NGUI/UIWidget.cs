@@ -19,8 +19,8 @@ public class UIWidget : UIRect
         set { mColor.a = value; }
     }
 
-    public virtual int width { get { return mWidth; } set { mWidth = Mathf.Max(value, 2); } }
-    public virtual int height { get { return mHeight; } set { mHeight = Mathf.Max(value, 2); } }
+    public int width { get { return mWidth; } set { mWidth = Mathf.Max(value, 2); } }
+    public int height { get { return mHeight; } set { mHeight = Mathf.Max(value, 2); } }
     public int depth { get { return mDepth; } set { mDepth = value; } }
     public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
     public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
