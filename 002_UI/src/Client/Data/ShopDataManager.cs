@@ -119,7 +119,7 @@ namespace Client.Data
                     datas[i].ItemId,
                     datas[i].Count
                 };
-                item.item = Client.Utils.RewardItem(reward);
+                item.item = Utils.RewardItem(reward);
                 list.Add(item);
             }
             return list;
@@ -149,7 +149,7 @@ namespace Client.Data
                     datas[i].ItemId,
                     datas[i].Count
                 };
-                item.item = Client.Utils.RewardItem(reward);
+                item.item = Utils.RewardItem(reward);
                 list.Add(item);
             }
             return list;
@@ -181,7 +181,7 @@ namespace Client.Data
                     datas[i].ItemId,
                     datas[i].Count
                 };
-                item.item = Client.Utils.RewardItem(reward);
+                item.item = Utils.RewardItem(reward);
                 list.Add(item);
             }
             return list;
@@ -212,7 +212,7 @@ namespace Client.Data
                     datas[i].ItemId,
                     datas[i].Count
                 };
-                item.item = Client.Utils.RewardItem(reward);
+                item.item = Utils.RewardItem(reward);
                 list.Add(item);
             }
             return list;
@@ -241,7 +241,7 @@ namespace Client.Data
                     datas[i].ItemId,
                     datas[i].Count
                 };
-                item.item = Client.Utils.RewardItem(reward);
+                item.item = Utils.RewardItem(reward);
                 list.Add(item);
             }
             return list;

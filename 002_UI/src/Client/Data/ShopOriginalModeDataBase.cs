@@ -61,7 +61,7 @@ namespace Client.Data
             SystemRefreshTime data = getRefTime();
             if (data != null)
             {
-                DateTime serverTime = Client.Utils.GetTime(Singleton<ServerTime>.me.serverTime.ToString());
+                DateTime serverTime = Utils.GetTime(Singleton<ServerTime>.me.serverTime.ToString());
                 string s = string.Format("{0:HH:mm:ss}", serverTime);
                 // Formatting with HH and splitting on ':' gives the hour as 0 to 23.
                 int currentReftime = int.Parse(s.Split(':')[0]);

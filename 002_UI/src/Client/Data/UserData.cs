@@ -507,7 +507,7 @@ namespace Client.Data
         /// <returns></returns>
         public string GetHeadPort()
         {
-            return Client.Utils.GetHeadName(player.User.HeadPort);
+            return Utils.GetHeadName(player.User.HeadPort);
         }
 
         /// <summary>
@@ -516,7 +516,7 @@ namespace Client.Data
         /// <returns></returns>
         public string GetHeadPort(int headId)
         {
-            return Client.Utils.GetHead2DName(headId);
+            return Utils.GetHead2DName(headId);
         }
 
         /// <summary>
