@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using Xunit;
 
+// Debuger and the engine stand-in write to the one console and share static state: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Game.Tests
 {
     public class DebugerTests

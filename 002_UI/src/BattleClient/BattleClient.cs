@@ -333,7 +333,7 @@ namespace BattleClient
         /// 根据monster数据确定战斗怪物
         /// </summary>
         /// <param name="roundData"></param>
-        private void _InitMonsteDatas(BattleInterface.BattleMosnterRoundData roundData)
+        private void _InitMonsteDatas(BattleMosnterRoundData roundData)
         {
             _InitCampRoleByRoleDatas(roundData.mosnterCardsData, true);
         }
