@@ -9,7 +9,8 @@ namespace Game.Tests
     {
         // One plain physical attack on a single foe: EffectValue -10000 is 1x Ap as damage.
         const int AttackId = 1;
-        const string Script = "#attack//\nReleaseSkill,0,0\n";
+        const int BigId = 2;
+        const string Script = "#attack//\nReleaseSkill,0,0\n#spell02//\nReleaseSkill,0,0\n";
 
         static SkillData Attack()
         {
@@ -23,6 +24,16 @@ namespace Game.Tests
                 EffectProperty = RoleProperty.Hp,
                 EffectValue = -10000,
             };
+        }
+
+        // A big skill that needs the full 1000 Mp.
+        static SkillData Big()
+        {
+            SkillData big = Attack();
+            big.Id = BigId;
+            big.Type = SkillType.Big;
+            big.DeitaMp = -1000;
+            return big;
         }
 
         static RoleData Fighter(int id, long ap, long hp, long sp, long cp = 0)
@@ -53,7 +64,7 @@ namespace Game.Tests
             var init = new InitData
             {
                 hostType = HostType.Client,
-                GetSkillData = id => id == AttackId ? Attack() : null,
+                GetSkillData = id => id == AttackId ? Attack() : id == BigId ? Big() : null,
                 GetPassiveSkillData = id => null,
                 GetGodPassiveSkillData = id => null,
                 GetPursuitSkillData = id => null,
@@ -65,10 +76,10 @@ namespace Game.Tests
             return host;
         }
 
-        static List<OutBase> Run(Dictionary<int, RoleData> roles, ulong seed, out BattleResult result)
+        static List<OutBase> Run(Dictionary<int, RoleData> roles, ulong seed, out BattleResult result, BattleType type = BattleType.BattleType_Arena, List<int> rounds = null)
         {
             IBattleHost host = NewHost();
-            var input = new InputData { battleType = BattleType.BattleType_Arena, isAutoBattle = true, roles = roles, seed = seed };
+            var input = new InputData { battleType = type, isAutoBattle = true, roles = roles, seed = seed };
             Assert.True(host.StartBattle(input).canStart);
             var outs = new List<OutBase>();
             result = null;
@@ -78,6 +89,7 @@ namespace Game.Tests
                 if (step == null)
                     break;
                 outs.AddRange(step.outqueue);
+                rounds?.AddRange(step.outqueue.Select(o => step.round));
                 var end = step.outqueue.OfType<OutBattleResult>().FirstOrDefault();
                 if (end != null)
                     result = end.result;
@@ -136,6 +148,21 @@ namespace Game.Tests
             Assert.Equal(0, result.roles[9].Hp);
             Assert.DoesNotContain(outs.Skip(death), o => o is OutFireSkill && o.roleIndex == 9);
             Assert.Contains(outs.Skip(death), o => o is OutFireSkill && o.roleIndex == 10);
+        }
+
+        [Fact]
+        public void InstanceMonsterGetsItsBigSkillOnTheFirstRound()
+        {
+            // In an instance battle (BattleType_None) a monster is handed the Mp for its big skill
+            // on odd rounds once the players have shot; it could not gather 1000 Mp otherwise.
+            RoleData monster = Fighter(2001, 100, 50000, 100);
+            monster.Skill2 = BigId;
+            var roles = new Dictionary<int, RoleData> { { 0, Fighter(1001, 1, 50000, 200) }, { 9, monster } };
+            var rounds = new List<int>();
+            var outs = Run(roles, 7, out BattleResult result, BattleType.BattleType_None, rounds);
+            int big = outs.FindIndex(o => o is OutFireSkill f && f.roleIndex == 9 && f.skillIndex == 2);
+            Assert.True(big >= 0);
+            Assert.Equal(1, rounds[big]);
         }
 
         static List<long> Damages(ulong seed)
