@@ -30,7 +30,7 @@ namespace BattleHost
             return Singleton<BattleHostImpl>.me.initData.GetGodPassiveSkillData(skillid);
         }
 
-        public static PursuitSkillData GetPursuitSkillData(int skillid)
+        public static BattleInterface.PursuitSkillData GetPursuitSkillData(int skillid)
         {
             return Singleton<BattleHostImpl>.me.initData.GetPursuitSkillData(skillid);
         }

@@ -11,7 +11,7 @@ namespace BattleHost {
         public List<Buff> buffs;
         public List<RoleModifier> modifiers;
         public ExpGroupSet expGroupSet;
-        public PursuitSkillData pusuit1, pusuit2;
+        public BattleInterface.PursuitSkillData pusuit1, pusuit2;
         public Stations statioin;
         public int mask;
         bool _isInBattle = true;
@@ -312,7 +312,7 @@ namespace BattleHost {
             {
                 return;
             }
-            PursuitSkillData PursuitData = Table.GetPursuitSkillData(skillid);
+            BattleInterface.PursuitSkillData PursuitData = Table.GetPursuitSkillData(skillid);
             if (PursuitData == null) {
                 return;
             }
