@@ -830,7 +830,7 @@ public class U8SDKMgr : Singleton<U8SDKMgr>
 		UiMouthCardPanel uiMouthCard = PanelManage.me.GetPanel<UiMouthCardPanel>(PanelID.MonthCardPanel);
 		if (uiMouthCard.IsVisible())
 		{
-			uiMouthCard.UpdateShow();
+			uiMouthCard.UpdateShow(null);
 		}
 
 		//传奇召唤界面

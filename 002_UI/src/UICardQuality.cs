@@ -54,9 +54,9 @@ public class UiCardQuality : UiCommon
     {
         foreach (var msg in allData)
         {
-            // Only ACK_UPSTEP messages change the bag: each sets the new count of the item it
+            // Only ACK_ITEM messages change the bag: each sets the new count of the item it
             // names.
-            if (msg.MsgId == (int)MsgId.ACK_UPSTEP)            //成功响应
+            if (msg.MsgId == (int)MsgId.ACK_ITEM)            //成功响应
             {
                 var data = MsgJson.JsonDeserializeObject<Net.Data.Item>(msg.Data);
                 Singleton<UserData>.me.player.Bag.Item[data.Id] = data.Value;

@@ -7,6 +7,7 @@ using DataMgr;
 using System;
 using System.Collections.Generic;
 using UI;
+using GemStone = Client.Data.GemStone;
 
 /// <summary>
 /// Card detail panel: level, star and quality upgrades, and the equipment and gem tabs with their

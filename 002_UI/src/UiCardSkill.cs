@@ -5,6 +5,7 @@ using UI;
 using Net;
 using Net.Data;
 using System;
+using Card = Client.Data.Card;
 
 /// <summary>
 /// Skills page: four upgradable skills, two talent skills, skill-point regeneration, tooltips and
@@ -34,12 +35,12 @@ public class UiCardSkill : UiCommon
 
     private GameObject m_gTalentRefreshBtn;             //天赋技能刷新按钮
 
-    private List<SkillItem> skillItems;
+    private List<UI.SkillItem> skillItems;
     private UILabel mSkillPoint;
     private GameObject SkillPointButton;
     private GameObject SkillRedPoint;
     private UiSkillTips tips;
-    private SkillItem m_curSkillGo;
+    private UI.SkillItem m_curSkillGo;
     public GameObject m_effectGo;
     private List<GameObject> m_effects;
     private Queue<GameObject> m_qEffects;
@@ -180,13 +181,13 @@ public class UiCardSkill : UiCommon
     public override void Init()
     {
         base.Init();
-        skillItems = new List<SkillItem>();
+        skillItems = new List<UI.SkillItem>();
         m_effects = new List<GameObject>();
         m_qEffects = new Queue<GameObject>();
         // Four skill items are built from children named UiCardSkillItem0 to UiCardSkillItem3.
         for (int i = 0; i < 4; i++)
         {
-            SkillItem item = new SkillItem(PanelTools.Find(gameObject, "UiCardSkillItem" + i), mSkillQualityArray[i], mSkillArray[i], OnSelectClick, i, OnPressTips);
+            UI.SkillItem item = new UI.SkillItem(PanelTools.Find(gameObject, "UiCardSkillItem" + i), mSkillQualityArray[i], mSkillArray[i], OnSelectClick, i, OnPressTips);
             skillItems.Add(item);
         }
         mSkillPoint = PanelTools.Find<UILabel>(gameObject, "SkillPoint/CiShu");
@@ -239,7 +240,7 @@ public class UiCardSkill : UiCommon
     /// <summary>
     /// 技能长按界面
     /// </summary>
-    private void OnPressTips(bool b, SkillItem self, int skillId, int index)
+    private void OnPressTips(bool b, UI.SkillItem self, int skillId, int index)
     {
         tips = PanelManage.me.GetPanel<UiSkillTips>(PanelID.SkillTips);
        
@@ -301,7 +302,7 @@ public class UiCardSkill : UiCommon
     }
 
     //技能升级 
-    private void OnSelectClick(SkillItem self, int skillId, int mNeedCoin, int SkillType, int IsPassiveSkill, int index)
+    private void OnSelectClick(UI.SkillItem self, int skillId, int mNeedCoin, int SkillType, int IsPassiveSkill, int index)
     {
         // Ignores taps while an upgrade request is locked.
         if (isSendMsg) return;
@@ -335,7 +336,7 @@ public class UiCardSkill : UiCommon
         {
             for (int i = 0; i < skillItems.Count; i++)
             {
-                SkillItem item = skillItems[i];
+                UI.SkillItem item = skillItems[i];
               
                 item.UpdateUi();
             }

@@ -136,7 +136,7 @@ public class UiCommonEquipUpStar : UiCommon
             return;
         ResetEffects();
         // The first request sends buy=0, so the server rejects the upgrade when stars are short
-        // and replies with EquipUpStarStarNotEnoughRsp instead of spending currency.
+        // and replies with ACK_EQUIP_UPSTAR_NEED_DIAMOND instead of spending currency.
         HttpMgr.me.SendMsg("equip/upstar", msgBackDo, false, UrlParam.GenParams("id", DataManager.getEquipStrengthData().EquipId)
             , UrlParam.GenParams("buy", 0));
         // Clicks are blocked until Update has counted one second, so a second request cannot be
@@ -165,7 +165,7 @@ public class UiCommonEquipUpStar : UiCommon
         bool tmp = false;
         for (int i = 0; i < allData.Count; i++)
         {
-            if (allData[i].MsgId == (int)MsgID.EquipUpStarRsp)
+            if (allData[i].MsgId == (int)MsgId.ACK_EQUIP_UPSTAR)
             {
                 item =
                     MsgJson.JsonDeserializeObject<Net.Data.UpStarEquip>(allData[i].Data);
@@ -179,7 +179,7 @@ public class UiCommonEquipUpStar : UiCommon
                 DataManager.getEquipStrengthData().InitData(item.Equip.Id);
                 fIndex = 0;
             }
-            else if (allData[i].MsgId == (int)MsgID.EquipUpStarStarNotEnoughRsp)
+            else if (allData[i].MsgId == (int)MsgId.ACK_EQUIP_UPSTAR_NEED_DIAMOND)
             {
                 tmp = true;
                 var notEnoug =
@@ -780,14 +780,14 @@ internal class CaiLiaoItem
             itemId = equipdata.BaseItem;
             isHave = Singleton<UserData>.me.player.Bag.Item.ContainsKey(equipdata.BaseItem);
             count = temp.BaseItemCount;
-            m_Item.item = Singleton<Table<Table.ItemData>>.me.GetById(equipdata.BaseItem);
+            m_Item.item = Singleton<Table<ItemData>>.me.GetById(equipdata.BaseItem);
         }
         else
         {
             itemId = equipdata.SpecialItem;
 	        isHave = Singleton<UserData>.me.player.Bag.Item.ContainsKey(equipdata.SpecialItem);
             count = temp.SpecialItemCount;
-            m_Item.item = Singleton<Table<Table.ItemData>>.me.GetById(equipdata.SpecialItem);
+            m_Item.item = Singleton<Table<ItemData>>.me.GetById(equipdata.SpecialItem);
         }
         if (isHave)
         {

@@ -67,7 +67,7 @@ public class UiEquipItem : MonoBehaviour {
             if (!Singleton<UI.SystemUnlockShowData>.me.CanOpen(Client.Data.UiCardData.me.getUnlockId(index)))
             {
                 lblUnlockLv.gameObject.SetActive(true);
-                lblUnlockLv.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name455), Singleton<Table<SystemUnlockData>>.me.GetById(Client.Data.UiCardData.me.getUnlockId(index)).NeedLevel);
+                lblUnlockLv.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name455), Singleton<Table<SystemUnlockData>>.me.GetById((int)Client.Data.UiCardData.me.getUnlockId(index)).NeedLevel);
                 suo.SetActive(true);
                 label.SetActive(false);
             }

@@ -8,6 +8,7 @@ using DataMgr;
 using System.Collections;
 using UI;
 using Equip = Client.Data.Equip;
+using Card = Client.Data.Card;
 
 /// <summary>
 /// One row of the auto-select list: the gear and whether it is marked.

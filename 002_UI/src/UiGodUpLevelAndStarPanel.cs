@@ -377,7 +377,7 @@ public class UiGodUpLevelAndStarPanel : UiCommon
     public void UpdateBtnState()
     {
         unlockTip.text = string.Empty;
-        if (DataManager.getGodData().showTag == DataMgr.God.GodShowTag.GodUp)
+        if (DataManager.getGodData().showTag == GodTag.UpLevel)
         {//升级
             mGodSlider.gameObject.SetActive(true);
             obj.SetActive(false);

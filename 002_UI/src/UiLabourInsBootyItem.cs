@@ -3,8 +3,6 @@ using Client.Data;
 using Common;
 using DataMgr;
 using UI;
-using StringIndex = global::StringIndex;
-using StringManager = global::StringManager;
 using UnityEngine;
 
 public class UiLabourInsBootyItem : MonoBehaviour

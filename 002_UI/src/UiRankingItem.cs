@@ -5,7 +5,7 @@ using DataMgr;
 using UI;
 using Net.Data;
 using Net;
-using Card = Client.Data.Card;
+using Card = Net.Data.Card;
 
 /// <summary>
 /// 排行榜列表

@@ -4,6 +4,7 @@ using Client.Data;
 using Client;
 using UI;
 using DataMgr;
+using Card = Client.Data.Card;
 public class UiShopItem3 : MonoBehaviour
 {
     public UISprite sprCureencyType;
@@ -31,7 +32,7 @@ public class UiShopItem3 : MonoBehaviour
     public int currncy;
     private int count;
     public ItemData _itemData;
-    public ShopItem shopItem;
+    public Net.Data.ShopItem shopItem;
     /// <summary>
     /// Reads the shop entry at this cell's index from the shop currently shown, so Init must have
     /// set the index and the list must hold that many items.

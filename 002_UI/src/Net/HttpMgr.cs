@@ -290,7 +290,7 @@ namespace Net
         }
 
         //专门为第三方使用
-        public void SendMsgStr(string url, MsgCallBackHandlerStr handler, bool isRepeatSend, string method, params UrlParam[] args)
+        public void SendMsgStr(string url, MsgCallBackHandlerStr handler, bool isRepeatSend = false, string method = "get", params UrlParam[] args)
         {
             // Never adds to ReqIds, so the duplicate check only matches urls sent through SendMsg.
             // The url is used without hostURL.

@@ -9,5 +9,6 @@ namespace Client.Data
     {
         CardMainType,//卡片
         GemMainType,//魔石
+        Card = 6,//奖励的类型码：卡牌 (Utils.RewardItem case 6)
     }
 }
