@@ -95,5 +95,15 @@ namespace BattleClient
             }
             return hp;
         }
+
+        /// <summary>
+        /// A card's stat at a star for the star-up preview: the star's base value grown over the
+        /// levels with the battle host's growth rule (level is zero-based, so level 0 shows the base;
+        /// quality adds nothing here).
+        /// </summary>
+        public static int StarUpValue(int level, int star, float growth, int starValue)
+        {
+            return (int)Singleton<BattleHost.BattleHostHelperImpl>.me.PropertyFormula(BattleInterface.RoleProperty.Ap, growth, starValue, level + 1, star, 1);
+        }
     }
 }
