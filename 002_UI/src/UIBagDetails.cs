@@ -10,6 +10,8 @@ using Equip = Client.Data.Equip;
 
 using Object = UnityEngine.Object;
 using R = Client.Data.UiBagData.DetailArea;
+using Card = Client.Data.Card;
+using GemStone = Client.Data.GemStone;
 
 /// <summary>
 /// Detail panel of the bag screen. It fills the labels from UiBagData.detailArea and routes the two
@@ -292,7 +294,7 @@ public class UIBagDetails : UiCommon
             }
             else if (type == (int)ENUM_ITEMTYPE.EnergyItem)
             {
-                Game.Ins.SwitchPanel(UI.SwitchPanelType.SwitchOnlyPanel, PanelID.VigourGoodsUsePanel);
+                Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.VigourGoodsUsePanel);
                 PanelManage.me.GetPanel<UiVigourGoodsUsePanel>(PanelID.VigourGoodsUsePanel).
                        UpdateUI(Singleton<UiBagData>.me.detailArea.item, false);
             }
@@ -316,7 +318,7 @@ public class UIBagDetails : UiCommon
             }
             else if (type == (int)ENUM_ITEMTYPE.Ticket)
             {
-                Game.Ins.SwitchPanel(UI.SwitchPanelType.SwitchOnlyPanel, PanelID.VigourGoodsUsePanel);
+                Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.VigourGoodsUsePanel);
                 PanelManage.me.GetPanel<UiVigourGoodsUsePanel>(PanelID.VigourGoodsUsePanel).
                        UpdateUI(Singleton<UiBagData>.me.detailArea.item, false);
             }
@@ -428,7 +430,7 @@ public class UIBagDetails : UiCommon
         DataManager.getCallRewardData().mCardList.Clear();
         for(int i = 0 ; i < data.Count ; i++)
         {
-            if((MSG) data[i].MsgId == MSG.EQUIP_MERGE)  //装备石合并
+            if((MsgId) data[i].MsgId == MsgId.ACK_NEW_EQUIP)  //装备石合并
             {
                 var id = MsgJson.JsonDeserializeObject<NewEquip>(data[i].Data);
                 Utils.AddToArrayList(new Equip()
@@ -439,7 +441,7 @@ public class UIBagDetails : UiCommon
                     ShowName = true
                 }, DataManager.getMailData().mItemList);
             }
-            else if((MSG) data[i].MsgId == MSG.ARTIFACT_COMPOSE)
+            else if((MsgId) data[i].MsgId == MsgId.ACK_ARTIFACT)
             {
                 var id = MsgJson.JsonDeserializeObject<NewAritifact>(data[i].Data);
                 Utils.AddToArrayList(new Artifact()

@@ -303,5 +303,35 @@ namespace Client.Data
         ArtifactExp = 26,
         [Description("宝石碎片")]
         GemPiece = 27,
+        /// <summary>
+        /// The names the bag's detail panel (UIBagDetails) routes by. Where a name's screen shows
+        /// it is a type above it points there (a choice gift opens GiftChoose, a random one
+        /// GiftRandom, a hero fragment the hero's gain panel); the gem types carry their codes in
+        /// ItemTypeEnum. The others' codes stand in no file: they take the next free numbers,
+        /// which the item table's ItemType must use.
+        /// </summary>
+        GiftBag = SelectGift,
+        GiftBagRecycle = RandomGift,
+        PassROLE = ItemFrag,
+        GemStone = ItemTypeEnum.ITEM_TYPE_GEM,
+        GemEnhance = ItemTypeEnum.ITEM_TYPE_GemEnhance,
+        ShipPiece = 28,
+        Stone,
+        GemBreak,
+        EnergyItem,
+        ToyItem,
+        ToyStone,
+        Ticket,
+        GemUpitem,
+        EquipStone,
+        ChestCard,
+        MatchWinNumItem,
+        MatchShopItem,
+        VIPScoreItem,
+        VIPLevelItem,
+        ShipJob,
+        DetailItem,
+        EnergyItem2,
+        FBStone,
     }
 }
