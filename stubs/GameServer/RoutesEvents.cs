@@ -120,7 +120,7 @@ namespace GameServer
             if (next.Count > 0) c.Send(Ack.ACK_QUEST_NEW, new JObject { ["Value"] = next });
         }
 
-        /// <summary>Sets bit i of a uint field and sends the field's record message.</summary>
+        /// <summary>Sets bit of a uint field of owner and returns the field.</summary>
         static uint SetBit(JToken owner, string field, int bit)
         {
             uint v = (uint)owner[field] | (1u << (bit & 31));
