@@ -182,8 +182,6 @@ namespace GameServer
                     c.NewCard(id);
                     times--;
                 }
-                JObject d = (JObject)c.P["DailyTimes"];
-                d["RollCard"] = (int)d["RollCard"] + 1;
             };
             r["card/getsoulbox"] = c => c.Send(Ack.ACK_SOULBOX, new JObject { ["SoulBox"] = new JObject() });
             r["arena/embattle"] = Embattle(c => c.P["Arena"], "DefenseEmbattle", Ack.ACK_EMBATTLE);
