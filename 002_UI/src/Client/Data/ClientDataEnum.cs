@@ -303,5 +303,12 @@ namespace Client.Data
         ArtifactExp = 26,
         [Description("宝石碎片")]
         GemPiece = 27,
+        /// <summary>
+        /// The gem item types, as ItemTypeEnum numbers them (ITEM_TYPE_GEM, ITEM_TYPE_GemEnhance).
+        /// </summary>
+        [Description("宝石")]
+        GemStone = 301,
+        [Description("强化石")]
+        GemEnhance = 304,
     }
 }
