@@ -4,6 +4,7 @@ using DataMgr;
 using Client.Data;
 using Net.Data;
 using System.Collections.Generic;
+using Item = Client.Data.Item;
 
 
 /// <summary>

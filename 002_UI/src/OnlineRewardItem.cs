@@ -4,6 +4,7 @@ using DataMgr;
 using Client.Data;
 using Net.Data;
 using System.Collections.Generic;
+using Item = Client.Data.Item;
 
 /// <summary>
 /// Online-time reward row with three states: claimable (button), claimed (badge) or still counting

@@ -100,7 +100,7 @@ public class PaiMingItem : MonoBehaviour
         for (int i = 0; i < jsonList.Count; i++)
         {
             // Only RankEmbattle messages in the response open the tips panel.
-            if (jsonList[i].MsgId == (int)(MsgId.RankEmbattle))
+            if (jsonList[i].MsgId == (int)(MsgId.ACK_RANK_EMBATTLE))
             {
                 RankEmbattle rankEbattleData = MsgJson.JsonDeserializeObject<RankEmbattle>(jsonList[i].Data);
                 Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ZhanLiBiPinTips,null,true);

@@ -4,6 +4,7 @@ using UI;
 using Client.Data;
 using Net.Data;
 using System.Collections.Generic;
+using Item = Client.Data.Item;
 
 /// <summary>
 /// Daily sign-in cell. When claimed, both recieve and recieved stay active to make the lit overlay.

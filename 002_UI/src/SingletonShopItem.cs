@@ -54,7 +54,7 @@ public class SingletonShopItem : Singleton<SingletonShopItem>
             {
                 // Assumes a friendship row exists for every such card Id; a missing row would
                 // throw.
-                BattleClient.FriendshipData friend = Singleton<Common.Table<BattleClient.FriendshipData>>.me.GetById(collectCard[i].card.Id);
+                BattleClient.FriendshipData friend = Singleton<Table<BattleClient.FriendshipData>>.me.GetById(collectCard[i].card.Id);
                 // Contains checks keep the list free of duplicates.
                 if (!friendNeedCard.Contains(friend.Target1_1Id))
                 {

@@ -4,6 +4,7 @@ using DataMgr;
 using Client.Data;
 using Net.Data;
 using System.Collections.Generic;
+using Item = Client.Data.Item;
 
 /// <summary>
 /// Timed-login reward row. The title is a sprite name and the time text comes from CondValue1.
