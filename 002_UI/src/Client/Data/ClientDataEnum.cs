@@ -304,17 +304,21 @@ namespace Client.Data
         [Description("宝石碎片")]
         GemPiece = 27,
         /// <summary>
+        /// The gem item types, as ItemTypeEnum numbers them (ITEM_TYPE_GEM, ITEM_TYPE_GemEnhance).
+        /// </summary>
+        [Description("宝石")]
+        GemStone = 301,
+        [Description("强化石")]
+        GemEnhance = 304,
+        /// <summary>
         /// The names the bag's detail panel (UIBagDetails) routes by. Where a name's screen shows
         /// it is a type above it points there (a choice gift opens GiftChoose, a random one
-        /// GiftRandom, a hero fragment the hero's gain panel); the gem types carry their codes in
-        /// ItemTypeEnum. The others' codes stand in no file: they take the next free numbers,
-        /// which the item table's ItemType must use.
+        /// GiftRandom, a hero fragment the hero's gain panel). The others' codes stand in no file:
+        /// they take the next free numbers, which the item table's ItemType must use.
         /// </summary>
         GiftBag = SelectGift,
         GiftBagRecycle = RandomGift,
         PassROLE = ItemFrag,
-        GemStone = ItemTypeEnum.ITEM_TYPE_GEM,
-        GemEnhance = ItemTypeEnum.ITEM_TYPE_GemEnhance,
         ShipPiece = 28,
         Stone,
         GemBreak,
