@@ -358,15 +358,3 @@ public class ResourceLoadConfig
 		return bIsFit;
 	}
 }
-
-public enum ResourceLoadType
-{
-	Text = 0,
-	Table,
-	Audio,
-	Actor,
-	Level,
-	Images,
-	Simple,
-	Effects,
-}
