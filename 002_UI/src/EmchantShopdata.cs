@@ -1,4 +1,3 @@
-using Debuger = global::Debuger;
 using System;
 //附魔商店表
 [Serializable]

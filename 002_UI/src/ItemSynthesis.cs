@@ -1,4 +1,3 @@
-using Debuger = global::Debuger;
 using System;
 /// <summary>
 /// 物品合成，需要几个这个，消耗是多少，得到的一个new物品是多久

@@ -1,4 +1,3 @@
-using Debuger = global::Debuger;
 using System;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Debuger = global::Debuger;
 using System;
 //熔炼商店表
 [Serializable]

@@ -1,5 +1,4 @@
 using System;
-using Debuger = global::Debuger;
 
 namespace BattleClient
 {

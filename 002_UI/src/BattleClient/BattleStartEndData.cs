@@ -10,6 +10,7 @@ using UI;
 using System.Text;
 using DataMgr;
 using System;
+using EnumType;
 using BattleType = BattleInterface.BattleType;
 
 namespace BattleClient

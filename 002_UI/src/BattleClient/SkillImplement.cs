@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 
-using Debuger = global::Debuger;
 namespace BattleClient
 {
     /// <summary>

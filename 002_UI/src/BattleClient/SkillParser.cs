@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Debuger = global::Debuger;
 namespace BattleClient
 {
     /// <summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using BattleInterface;
 namespace BattleHost{
+    using RoleProperty = BattleInterface.RoleProperty;
 	/// <summary>
 	/// Holds the state of the one running battle: an 18-slot role table indexed by station, two
 	/// camps sharing that table, the attack order and the attached controllers.

@@ -1,5 +1,6 @@
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
 
     /// <summary>
     /// Has no BattleSkip member. See the client BattleResultType.

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using BattleInterface;
 
 namespace BattleHost{
+    using RoleProperty = BattleInterface.RoleProperty;
 	///事件的描述信息
 	class BattleEvent {
 		BattleEventType type;

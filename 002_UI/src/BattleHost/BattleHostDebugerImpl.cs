@@ -1,6 +1,7 @@
 using BattleInterface;
 
 namespace BattleHost{
+    using RoleProperty = BattleInterface.RoleProperty;
 	internal class BattleHostDebugerImpl : Singleton<BattleHostDebugerImpl>, BattleInterface.BattleHostDebuger{
 		public void ChangePropertity(int roleIndex, BattleInterface.RoleProperty roleProperty, long deita) {
 			var role  = Battle.me.roles[roleIndex];

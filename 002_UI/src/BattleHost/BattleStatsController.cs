@@ -4,6 +4,7 @@ using UnityEngine;
 
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
 	/// <summary>
 	/// Adds up the HP damage dealt by each fighter, keyed by its station index.
 	/// </summary>

@@ -3,6 +3,7 @@ using UnityEngine;
 
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
 	/// <summary>
 	/// Ordered queue of pending ultimate (skill index 2) casts, at most one per role.
 	/// </summary>

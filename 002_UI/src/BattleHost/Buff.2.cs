@@ -3,6 +3,7 @@ using BattleInterface;
 
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
     /// <summary>
     /// 激发的基类
     /// </summary>

@@ -1,5 +1,6 @@
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
     using BattleInterface;
     /// <summary>
     /// Instant kill for ordinary enemies; base.OnAttached is not called, so this buff's own stat

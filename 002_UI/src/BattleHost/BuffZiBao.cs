@@ -1,5 +1,6 @@
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
     using BattleInterface;
     /// <summary>
     /// After the sufferer fires skill index 1 while still holding a ZiBao buff, it drains its Hp,

@@ -1,5 +1,6 @@
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
     using BattleInterface;
     using System.Collections.Generic;
     /// <summary>

@@ -2,6 +2,7 @@ using BattleInterface;
 
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
 	internal class Buff_BossHuoYanJuLong : Buff
 	{
 		private Buff buffKuangBao;

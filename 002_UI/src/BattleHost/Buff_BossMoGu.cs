@@ -2,6 +2,7 @@ using BattleInterface;
 
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
 	//每回合mp消耗1000点
 	internal class Buff_BossMoGu : Buff
 	{

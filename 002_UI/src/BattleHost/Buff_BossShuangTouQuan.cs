@@ -2,6 +2,7 @@ using BattleInterface;
 
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
 	//从第6回合开始，ap提升15%
 	internal class Buff_BossShuangTouQuan : Buff
 	{

@@ -2,6 +2,7 @@ using BattleInterface;
 
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
 	//从第5个回合开始，用2绝技进入第三阶段，AP提升15%，
 	//免控
 	//从20回合开始，BUFF都被清除，并且直接使用2绝技

@@ -2,6 +2,7 @@ using BattleInterface;
 
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
     /// <summary>
     /// 武将改变属制执行类
     /// </summary>

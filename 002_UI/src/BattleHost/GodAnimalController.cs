@@ -3,6 +3,7 @@ using BattleInterface;
 
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
 	/// <summary>
 	/// Brings each camp's guardian beast in and out. Only one beast is in battle at a time, and
 	/// each camp's beast enters at most once per battle.

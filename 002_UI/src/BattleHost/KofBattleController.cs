@@ -4,6 +4,7 @@ using BattleInterface;
 
 namespace BattleHost
 {    
+    using RoleProperty = BattleInterface.RoleProperty;
 	/// <summary>
 	/// One-on-one successive duels: one fighter per side is on the field, and when one falls the
 	/// next index on that side steps in with the carried-over Mp.

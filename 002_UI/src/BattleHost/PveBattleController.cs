@@ -5,6 +5,7 @@ using BattleInterface;
 
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
     class PveBattleController : BattleFlowController
     {
 		public bool canBanchStart = false; 

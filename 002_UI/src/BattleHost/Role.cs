@@ -1,4 +1,5 @@
 namespace BattleHost {
+    using RoleProperty = BattleInterface.RoleProperty;
 
     using BattleInterface;
     using System.Collections.Generic;

@@ -2,6 +2,7 @@ using BattleInterface;
 
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
     /// <summary>
     /// Base for per-role reactions. Both hooks do nothing here, so a subclass only overrides the
     /// one it needs.

@@ -2,6 +2,7 @@ using BattleInterface;
 
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
 	class RoleModifier_GodGainEfb:RoleModifier
 	{
 		public RoleModifier_GodGainEfb(Role role):base(role)

@@ -5,6 +5,7 @@ using BattleInterface;
 
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
     /// <summary>
     /// Mutable key/value holder, used for the (ability type, value) lists of class abilities.
     /// </summary>

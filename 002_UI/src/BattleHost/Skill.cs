@@ -4,6 +4,7 @@ using System;
 
 namespace BattleHost
 {
+    using RoleProperty = BattleInterface.RoleProperty;
     /// <summary>
     /// A skill owned by one role; index selects its script group in the role's expGroupSet and also
     /// picks special cases (death skill, fixed mana cost, aid redirection).

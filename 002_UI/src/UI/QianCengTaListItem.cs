@@ -3,6 +3,7 @@ using Client.Data;
 using DataMgr;
 using Client;
 using UI;
+using EnumType;
 
 namespace UI
 {

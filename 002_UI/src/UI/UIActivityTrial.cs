@@ -4,6 +4,7 @@ using Client;
 using System;
 using Client.Data;
 using BattleClient;
+using EnumType;
 
 namespace UI
 {

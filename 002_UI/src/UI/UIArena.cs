@@ -4,6 +4,7 @@ using Client.Data;
 using Net.Data;
 using DataMgr;
 using SLG;
+using EnumType;
 using Card = Client.Data.Card;
 
 namespace UI {

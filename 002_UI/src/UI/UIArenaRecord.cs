@@ -5,6 +5,7 @@ using Common;
 using DataMgr;
 using UnityEngine;
 using UI;
+using EnumType;
 
 namespace UI
 {

@@ -1,3 +1,4 @@
+using EnumType;
 namespace UI
 {
     using System;

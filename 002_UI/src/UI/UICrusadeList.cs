@@ -4,6 +4,7 @@ using System;
 using SLG;
 using Net;
 using Common;
+using EnumType;
 
 
 namespace UI

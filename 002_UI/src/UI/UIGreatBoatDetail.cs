@@ -4,6 +4,7 @@ using BattleClient;
 using Client;
 using Client.Data;
 using System.Collections;
+using EnumType;
 
 namespace UI
 {

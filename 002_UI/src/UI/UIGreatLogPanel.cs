@@ -2,6 +2,7 @@ using BattleClient;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using EnumType;
 
 namespace UI
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Client.Data;
-using Debuger = global::Debuger;
 
 namespace UI
 {

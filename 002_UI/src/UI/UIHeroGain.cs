@@ -8,6 +8,7 @@ using Common;
 using Net;
 using DataMgr;
 using System.Linq;
+using EnumType;
 
 namespace UI
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Client.Data;
+using EnumType;
 
 namespace UI
 {

@@ -10,6 +10,7 @@ using Net;
 using System.Collections.Generic;
 using LitJson;
 using DataMgr;
+using EnumType;
 
 namespace UI
 {

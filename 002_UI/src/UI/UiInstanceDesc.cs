@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using Client.Data;
 using System;
+using EnumType;
 
 namespace UI
 {

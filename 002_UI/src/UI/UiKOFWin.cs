@@ -1,6 +1,7 @@
 using Net.Data;
 using UnityEngine;
 using DataMgr;
+using EnumType;
 
 
 namespace UI

@@ -7,8 +7,6 @@ namespace UI
 using System.Collections.Generic;
 using Net;
 using Net.Data;
-using StringIndex = global::StringIndex;
-using StringManager = global::StringManager;
 using UnityEngine;
 /// <summary>
 /// 分配记录

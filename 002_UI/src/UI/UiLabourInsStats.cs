@@ -5,6 +5,7 @@ using Client.Data;
 using Client;
 using BattleClient;
 using DataMgr;
+using EnumType;
 
 namespace UI
 {

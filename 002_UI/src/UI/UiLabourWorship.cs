@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Client.Data;
 using DataMgr;
 using UnityEngine;
-using StringIndex = global::StringIndex;
 
 namespace UI
 {

@@ -5,6 +5,7 @@ using Client;
 using Client.Data;
 using DataMgr;
 using UnityEngine;
+using EnumType;
 
 namespace UI
 {

@@ -6,6 +6,7 @@ using Common;
 using DataMgr;
 using Net;
 using Net.Data;
+using EnumType;
 
 namespace UI
 {

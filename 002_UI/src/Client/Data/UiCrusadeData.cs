@@ -1,3 +1,4 @@
+using EnumType;
 namespace Client.Data
 {
     using Client;

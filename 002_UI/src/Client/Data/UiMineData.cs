@@ -7,6 +7,7 @@ using DataMgr;
 using SLG;
 using UI;
 using BattleClient;
+using EnumType;
 
 namespace Client.Data
 {
