@@ -37,5 +37,30 @@ namespace Game.Tests
             Assert.Equal(Vector3.zero, go.transform.localPosition);
             Object.DestroyImmediate(go);
         }
+        /// <summary>
+        /// The battle's beast-energy bar: set to 1500 of 3000 it fills to half, then shows the
+        /// count and hands it to the caller.
+        /// </summary>
+        [Fact]
+        public void EnergyBarFillsToItsShareThenShowsTheCount()
+        {
+            var go = new GameObject("BattleHelper");
+            go.SetActive(false);
+            var helper = go.AddComponent<UIBattleHelper>();
+            helper.slider = new GameObject("Slider").AddComponent<UISlider>();
+            helper.lbEnergy = new GameObject("Energy").AddComponent<UILabel>();
+            helper.textureAnimal = new GameObject("Animal").AddComponent<UITexture>();
+            go.SetActive(true);
+            Assert.Equal("0/3000", helper.lbEnergy.text);
+
+            int reached = -1;
+            helper.SetTargetSliderValue(1500, 3000, 0f, v => reached = v);
+            FrameLoop.Step();
+            FrameLoop.Step();
+            Assert.Equal(0.5f, helper.textureAnimal.fillAmount, 3);
+            Assert.Equal("1500/3000", helper.lbEnergy.text);
+            Assert.Equal(1500, reached);
+            Object.DestroyImmediate(go);
+        }
     }
 }
