@@ -37,6 +37,7 @@ namespace Game.Tests
             Assert.Equal(Vector3.zero, go.transform.localPosition);
             Object.DestroyImmediate(go);
         }
+
         /// <summary>
         /// The battle's beast-energy bar: set to 1500 of 3000 it fills to half, then shows the
         /// count and hands it to the caller.
