@@ -176,7 +176,7 @@ namespace UI
             PanelManage.me.AddPanelFactory(PanelID.TeamNameHeadPanel, new PanelFactory<UiModifyIcon>());
             PanelManage.me.AddPanelFactory(PanelID.TeamUpdatePanel, new PanelFactory<UiTeamUpdate>());
             PanelManage.me.AddPanelFactory(PanelID.TeamExchangePanel, new PanelFactory<UiTeamExchange>());
-            PanelManage.me.AddPanelFactory(PanelID.ActivityPanel, new PanelFactory<UiActivityMain>());
+            PanelManage.me.AddPanelFactory(PanelID.ActivityPanel, new PanelFactory<UIActivity>());
             PanelManage.me.AddPanelFactory(PanelID.ActivityDescPanel, new PanelFactory<UiActivityDesc>());
             PanelManage.me.AddPanelFactory(PanelID.ActivityTipsPanel, new PanelFactory<UiActivityTips>());
             PanelManage.me.AddPanelFactory(PanelID.ActivityMainScenePanel, new PanelFactory<UiActivityMainScene>());

@@ -11,7 +11,7 @@ namespace UI
     /// </summary>
     public class UIActivity : PanelBase
     {
-        const PanelID id = PanelID.BagPanel;
+        const PanelID id = PanelID.ActivityPanel;
 
        
         public override string GetResPath()
@@ -20,8 +20,7 @@ namespace UI
         }
         public override PanelID GetPanelID()
         {
-            // Reports the BagPanel id, so the panel manager looks it up under that id.
-            return PanelID.BagPanel;
+            return PanelID.ActivityPanel;
         }
         protected override void Initimp(List<GameObject> prefabs)
         {

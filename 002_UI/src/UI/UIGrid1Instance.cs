@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using Client.Data;
+using UnityEngine;
+
+namespace UI
+{
+    /// <summary>
+    /// The line-up of a stage of the adventure (GridType.InstanceGrid): the stage's recommended
+    /// cards are marked, the last line-up is restored, and the tutorial steps of the first
+    /// stages point at its tabs, cards and battle button.
+    /// </summary>
+    public class UIGrid1Instance : UIGridBase
+    {
+        const PanelID id = PanelID.GridInstancePanel;
+
+        /// <summary>The spirit tab (the guide opens it).</summary>
+        public GameObject m_godTab;
+
+        /// <summary>The button that goes on to the battle (the guide points at it).</summary>
+        public GameObject m_close_Btn;
+
+        public override string GetResPath()
+        {
+            return "UIGrid.prefab";
+        }
+
+        public override PanelID GetPanelID()
+        {
+            return id;
+        }
+
+        protected override void Initimp(List<GameObject> prefabs)
+        {
+            base.Initimp(prefabs);
+            m_godTab = mBtnList[1].gameObject;
+            m_close_Btn = m_BtnNext;
+        }
+
+        protected override void initCardList()
+        {
+            isShowTuiJian = true;
+            GameData.Ins.SetGridTuiJian(DataMgr.DataManager.getInstaceDescData().curretInstanceId);
+            pListAllGodCards = new List<Card>(Singleton<CardList>.me.mGodCards.ToArray());
+            pListAllCards = new List<Card>(Singleton<CardList>.me.cards.ToArray());
+            pListAllCards.Sort(Utils.CompareByHeroCards);
+            GameData.Ins.m_gridTempArr = Singleton<PlayerPrefabManager>.me.GetFromLocalIntArray(PlayerPreName.GridInstancePutongLast, 21);
+            GameData.Ins.mCurrentGridSelectGodId = Singleton<PlayerPrefabManager>.me.GetFromLocalInt(PlayerPreName.GridInstancePutongLast1, 0);
+        }
+
+        protected override void onShow()
+        {
+            base.onShow();
+            updateGuide();
+        }
+
+        /// <summary>The card cell of the list that holds cardId (the guide points at it).</summary>
+        public GameObject GetGuideItem(int cardId)
+        {
+            return getCreateObj(cardId);
+        }
+
+        /// <summary>The guide's click on a card of the list: it goes into the line-up and the guide goes on.</summary>
+        public void GuideClickGridCard(GameObject go)
+        {
+            go.GetComponent<UIGrid1Item>().OnClickCard(go);
+            updateGuide();
+        }
+
+        /// <summary>Starts the tutorial step of this screen that is due, if one is.</summary>
+        public void updateGuide()
+        {
+            GuideManager guide = Singleton<GuideManager>.me;
+            if (guide.StartGuide(GuideType.GridSelectCard) || guide.StartGuide(GuideType.GridSelectCard2) || guide.StartGuide(GuideType.GridStartBattle)
+                || guide.StartGuide(GuideType.GridCloseInstance) || guide.StartGuide(GuideType.GridCloseInstance6) || guide.StartGuide(GuideType.GridCloseInstance9)
+                || guide.StartGuide(GuideType.GridCloseInstance10) || guide.StartGuide(GuideType.GridCloseInstance11) || guide.StartGuide(GuideType.GridStartBattle10Grid1)
+                || guide.StartGuide(GuideType.GridStartBattle10v2) || guide.StartGuide(GuideType.GridEndBattle10))
+            {
+            }
+        }
+    }
+}
