@@ -310,5 +310,32 @@ namespace Client.Data
         GemStone = 301,
         [Description("强化石")]
         GemEnhance = 304,
+        /// <summary>
+        /// The names the bag's detail panel (UIBagDetails) routes by. Where a name's screen shows
+        /// it is a type above it points there (a choice gift opens GiftChoose, a random one
+        /// GiftRandom, a hero fragment the hero's gain panel). The others' codes stand in no file:
+        /// they take the next free numbers, which the item table's ItemType must use.
+        /// </summary>
+        GiftBag = SelectGift,
+        GiftBagRecycle = RandomGift,
+        PassROLE = ItemFrag,
+        ShipPiece = 28,
+        Stone,
+        GemBreak,
+        EnergyItem,
+        ToyItem,
+        ToyStone,
+        Ticket,
+        GemUpitem,
+        EquipStone,
+        ChestCard,
+        MatchWinNumItem,
+        MatchShopItem,
+        VIPScoreItem,
+        VIPLevelItem,
+        ShipJob,
+        DetailItem,
+        EnergyItem2,
+        FBStone,
     }
 }
