@@ -70,10 +70,7 @@ namespace UI
         public void updateGuide()
         {
             GuideManager guide = Singleton<GuideManager>.me;
-            if (guide.StartGuide(GuideType.GridSelectCard) || guide.StartGuide(GuideType.GridSelectCard2) || guide.StartGuide(GuideType.GridStartBattle)
-                || guide.StartGuide(GuideType.GridCloseInstance) || guide.StartGuide(GuideType.GridCloseInstance6) || guide.StartGuide(GuideType.GridCloseInstance9)
-                || guide.StartGuide(GuideType.GridCloseInstance10) || guide.StartGuide(GuideType.GridCloseInstance11) || guide.StartGuide(GuideType.GridStartBattle10Grid1)
-                || guide.StartGuide(GuideType.GridStartBattle10v2) || guide.StartGuide(GuideType.GridEndBattle10))
+            if (guide.StartGuide(GuideType.GridSelectCard2) || guide.StartGuide(GuideType.GridStartBattle))
             {
             }
         }

@@ -8,9 +8,11 @@ namespace UI
 {
     /// <summary>
     /// The rebirth and smelting screen (prefab UiEquip2/UIReLifeMaster with bag items and hero
-    /// cards): hero fragments picked to smelt, a hero picked from the hero list to be reborn,
-    /// and a gem to break down (UIResolveGemCommon). Gold fragments and rebirths are confirmed
-    /// in the rebirth tip, which calls SendMSG / HeroSendMsg back.
+    /// cards). Its tabs: hero fragments, equipment and artifacts to smelt (picked in the smelting
+    /// picker, which lists the goods of the open tab), a hero to be reborn (picked from the hero
+    /// list), and a gem to break down (UIResolveGemCommon). Gold fragments and rebirths are
+    /// confirmed in the rebirth tip, which calls SendMSG / HeroSendMsg back. The bag opens it on
+    /// the gem, equipment or artifact tab.
     /// </summary>
     public class UIReLifeMaster : PanelBase
     {
@@ -21,8 +23,8 @@ namespace UI
 
         private GameObject m_bagItemPrefab;
         private GameObject m_heroPrefab;
-        private GameObject m_suiPian;
-        private GameObject m_suiPianGrid;
+        private GameObject m_rongLian;
+        private GameObject m_pickedGrid;
         private GameObject m_hero;
         private GameObject m_heroSlot;
         private GameObject m_heroGrid;
@@ -49,9 +51,10 @@ namespace UI
             m_bagItemPrefab = prefabs[1];
             m_heroPrefab = prefabs[2];
             m_clostBtn = PanelTools.Find(Root, "AnchorTopLeft/Button_Back");
-            m_suiPian = PanelTools.FindChild(Root, "SuiPian");
-            m_suiPianGrid = PanelTools.Find(m_suiPian, "ScrollView/Grid");
-            UIEventListener.Get(PanelTools.FindChild(m_suiPian, "ButtonRelife")).onClick = OnSmeltClick;
+            m_rongLian = PanelTools.FindChild(Root, "RongLian");
+            m_pickedGrid = PanelTools.Find(m_rongLian, "ScrollView/Grid");
+            UIEventListener.Get(PanelTools.FindChild(m_rongLian, "ButtonSelect")).onClick = OnSelectClick;
+            UIEventListener.Get(PanelTools.FindChild(m_rongLian, "ButtonRelife")).onClick = OnSmeltClick;
             m_hero = PanelTools.FindChild(Root, "HeroRelife");
             m_heroSlot = PanelTools.FindChild(m_hero, "HeroSlot");
             heroRoot = PanelTools.FindChild(m_hero, "HeroList");
@@ -61,6 +64,8 @@ namespace UI
             m_gemCommon = gem.GetComponent<UIResolveGemCommon>() ?? gem.AddComponent<UIResolveGemCommon>();
             m_gemCommon.Initimp(m_bagItemPrefab);
             UIEventListener.Get(PanelTools.Find(Root, "Tab/SuiPian")).onClick = delegate (GameObject go) { ShowTab(TapType.suiPian); };
+            UIEventListener.Get(PanelTools.Find(Root, "Tab/Equip")).onClick = delegate (GameObject go) { ShowTab(TapType.equip); };
+            UIEventListener.Get(PanelTools.Find(Root, "Tab/Artifact")).onClick = delegate (GameObject go) { ShowTab(TapType.artifact); };
             UIEventListener.Get(PanelTools.Find(Root, "Tab/HeroRelife")).onClick = delegate (GameObject go) { ShowTab(TapType.heroRelife); };
             UIEventListener.Get(PanelTools.Find(Root, "Tab/GemResolve")).onClick = delegate (GameObject go) { ShowTab(TapType.GemResolve); };
             SetVisible(false);
@@ -72,10 +77,38 @@ namespace UI
             ShowTab(Data._tapType);
         }
 
+        /// <summary>The bag's gem: it becomes the gem to break down.</summary>
+        public void GemResolveHandle()
+        {
+            GemStone gem = Singleton<UiBagData>.me.detailArea.item as GemStone;
+            if (gem != null)
+            {
+                Data.gemStoneData = gem;
+            }
+            ShowTab(TapType.GemResolve);
+        }
+
+        /// <summary>Opened from the bag's equipment: the equipment smelting tab.</summary>
+        public void SetRongLianHandel()
+        {
+            ShowTab(TapType.equip);
+        }
+
+        /// <summary>Opened from the bag's artifact: the artifact smelting tab.</summary>
+        public void SetArtifactTapHandle()
+        {
+            ShowTab(TapType.artifact);
+        }
+
         private void ShowTab(TapType type)
         {
+            if (type != Data._tapType)
+            {
+                Data._itemList.Clear();
+            }
             Data._tapType = type;
-            m_suiPian.SetActive(type == TapType.suiPian);
+            bool rongLian = type == TapType.suiPian || type == TapType.equip || type == TapType.artifact;
+            m_rongLian.SetActive(rongLian);
             m_hero.SetActive(type == TapType.heroRelife);
             m_gemCommon.gameObject.SetActive(type == TapType.GemResolve);
             if (type == TapType.heroRelife)
@@ -92,27 +125,23 @@ namespace UI
             }
         }
 
-        /// <summary>Shows the fragments, the picked ones marked.</summary>
+        /// <summary>Shows the goods picked to smelt.</summary>
         public void Reset()
         {
             PanelTools.DestroyGameObject(m_items);
             m_items.Clear();
-            List<Item> souls = Singleton<UiBagData>.me.GetAllItemsByItemType((int)ItemTypeEnum.ITEM_TYPE_HEROSOUL);
-            for (int i = 0; i < souls.Count; i++)
+            for (int i = 0; i < Data._itemList.Count; i++)
             {
-                Item soul = souls[i];
-                GameObject go = PanelTools.AddChild(m_suiPianGrid, m_bagItemPrefab);
-                go.GetComponent<BagItem>().InitShow(soul, false);
-                GameObject mark = PanelTools.FindChild(go, "XuanZhong");
-                mark.SetActive(Data._itemList.Exists(p => p.item.Id == soul.item.Id));
-                UIEventListener.Get(go).onClick = delegate (GameObject b)
-                {
-                    Data.UpdateSingleItem(soul, false);
-                    mark.SetActive(!mark.activeSelf);
-                };
+                GameObject go = PanelTools.AddChild(m_pickedGrid, m_bagItemPrefab);
+                go.GetComponent<BagItem>().InitShow(Data._itemList[i], false);
                 m_items.Add(go);
             }
-            m_suiPianGrid.GetComponent<UIGrid>().Reposition();
+            m_pickedGrid.GetComponent<UIGrid>().Reposition();
+        }
+
+        private void OnSelectClick(GameObject go)
+        {
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.EquipRongLianSelect, null, true);
         }
 
         /// <summary>
@@ -146,19 +175,22 @@ namespace UI
             m_heroGrid.GetComponent<UIGrid>().Reposition();
         }
 
-        /// <summary>Gold fragments among the picked ones are confirmed first.</summary>
+        /// <summary>Gold hero fragments among the picked ones are confirmed first.</summary>
         private void OnSmeltClick(GameObject go)
         {
             if (Data._itemList.Count == 0)
             {
                 return;
             }
-            Data.Get5FPCard();
-            if (Data._itemList.Exists(p => Data._fp5.Contains(p.item.Id)))
+            if (Data._tapType == TapType.suiPian)
             {
-                Data._sType = SusType.suipianA;
-                Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.UIRelifeTip, null, true);
-                return;
+                Data.Get5FPCard();
+                if (Data._itemList.Exists(p => Data._fp5.Contains(p.item.Id)))
+                {
+                    Data._sType = SusType.suipianA;
+                    Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.UIRelifeTip, null, true);
+                    return;
+                }
             }
             SendMSG();
         }
@@ -173,17 +205,33 @@ namespace UI
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.UIRelifeTip, null, true);
         }
 
-        /// <summary>Smelts the picked items ("id-id", "count-count").</summary>
+        /// <summary>
+        /// Smelts the picked goods of the open tab: fragments as item ids with their counts,
+        /// equipment and artifacts by their own ids ("id-id").
+        /// </summary>
         public void SendMSG()
         {
             List<string> ids = new List<string>();
             List<string> counts = new List<string>();
             for (int i = 0; i < Data._itemList.Count; i++)
             {
-                ids.Add(Data._itemList[i].item.Id.ToString());
-                counts.Add(Data._itemList[i].count.ToString());
+                Item item = Data._itemList[i];
+                if (item is Equip)
+                {
+                    ids.Add(((Equip)item).equip.Id.ToString());
+                }
+                else if (item is Artifact)
+                {
+                    ids.Add(((Artifact)item).artifect.Id.ToString());
+                }
+                else
+                {
+                    ids.Add(item.item.Id.ToString());
+                }
+                counts.Add(item.count.ToString());
             }
-            SingletonMonoBehaviourNoCreate<HttpMgr>.me.SendMsg(ReqURL.RESOVE_PUB, delegate (List<MsgData> listData)
+            string url = Data._tapType == TapType.equip ? ReqURL.EQUIP_SMELT : Data._tapType == TapType.artifact ? ReqURL.ARTIGFACT_SMELT : ReqURL.RESOVE_PUB;
+            SingletonMonoBehaviourNoCreate<HttpMgr>.me.SendMsg(url, delegate (List<MsgData> listData)
             {
                 UtilsRewards.ReceiveRewardsCallBack(listData);
                 Data._itemList.Clear();

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Client.Data;
 using DataMgr;
+using Net.Data;
 using UnityEngine;
 
 namespace UI

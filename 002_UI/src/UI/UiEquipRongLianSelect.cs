@@ -8,7 +8,8 @@ namespace UI
     /// <summary>
     /// The picker of the smelting screens (prefab UiEquip2/UiEquipSelect with its rows): the bag
     /// goods of the open tab (equipment, artifacts, hero fragments), one UiEquipRongLianSelectItem
-    /// each; a row's choose button picks it and closes the picker.
+    /// each; a row's choose button picks it and closes the picker, and the smelting screen
+    /// shows the picked goods.
     /// </summary>
     public class UiEquipRongLianSelect : PanelBase
     {
@@ -71,6 +72,10 @@ namespace UI
             if (PanelManage.me.IsVisiblePanelById(PanelID.EquipRongLian))
             {
                 PanelManage.me.GetPanel<UiEquipRongLianPanel>(PanelID.EquipRongLian).UpdatePicked();
+            }
+            if (PanelManage.me.IsVisiblePanelById(PanelID.UIRelifeMaster))
+            {
+                PanelManage.me.GetPanel<UIReLifeMaster>(PanelID.UIRelifeMaster).Reset();
             }
         }
     }
