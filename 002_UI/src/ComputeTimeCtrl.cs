@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 public class ComputeTimeCtrl : Singleton<ComputeTimeCtrl> {
     Stopwatch m_StopWatch;

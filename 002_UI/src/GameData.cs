@@ -228,7 +228,7 @@ public class GameData
         }
         var insds = Singleton<UserData>.me.player.Instance.Instances;
         int nextInsId = DataManager.getInstaceDescData().GetNextInsId(currentInsanceId);
-        if (Singleton<BattleClient.BattleClient>.me.battleType == BattleType.Normal &&
+        if (Singleton<BattleClient.BattleClient>.me.battleType == BattleInterface.BattleType.BattleType_None &&
             insds.ContainsKey(currentInsanceId))
         {
             // Only fires when the next instance is not yet in the player's record, or when the

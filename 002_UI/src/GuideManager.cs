@@ -429,16 +429,16 @@ public class GuideManager : Singleton<GuideManager> {
         guidePanel.HideJianTou();
 
         switch (stepCount - 1) {
-            case (int)GuideType.CallBackHandler:
+            case (int)GuideType.ShowCard:
                 SingletonMonoBehaviour<Story1>.me.BeginDialog(OnStory0Finish);
                 break;
-            case (int)GuideType.CallReward:
+            case (int)GuideType.MainCallCard:
                 guidePanel.SetVisible(true);
                 GotoMainCallBtn(Singleton<StringManager>.me.GetById(StringIndex.Name621));
 
                 SingletonMonoBehaviour<AudioManager>.me.StopChannel(AudioManager.ChannelName.Sound);
                 break;
-            case (int)GuideType.CallHeroBeginClose:
+            case (int)GuideType.CallCardCoin:
                 guidePanel.SetVisible(true);
                 UiCallHero _call2 = PanelManage.me.GetPanel<UiCallHero>(PanelID.CallHeroPanel);
                 _call2.HideTiShiLabel(false);
@@ -452,7 +452,7 @@ public class GuideManager : Singleton<GuideManager> {
                     }, Singleton<StringManager>.me.GetById(StringIndex.Name372));
 
                 break;
-            case (int)GuideType.GodAnimalVisitCall:
+            case (int)GuideType.CallCardDiamond:
                 guidePanel.SetVisible(true);
 
                 UiCallHero _callDiamond = PanelManage.me.GetPanel<UiCallHero>(PanelID.CallHeroPanel);
@@ -465,20 +465,20 @@ public class GuideManager : Singleton<GuideManager> {
                         Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V12);
                     }, Singleton<StringManager>.me.GetById(StringIndex.Name373));
                 break;
-            case (int)GuideType.RpgPrePare:
+            case (int)GuideType.MainInstance:
                 guidePanel.SetVisible(true);
                 GotoMainInstanceBtn(Singleton<StringManager>.me.GetById(StringIndex.Name374));
                 break;
-            case (int)GuideType.InstanceDesc:
+            case (int)GuideType.InstanceIntoPass:
                 guidePanel.SetVisible(true);
                 GoToInstancePassItem(string.Empty);
                 guidePanel.HideEffect();
                 break;
-            case (int)GuideType.BattleInstance7:
+            case (int)GuideType.InstanceDesc:
                 guidePanel.SetVisible(true);
                 GoToInstanceDescStartBtn();
                 break;
-            case (int)GuideType.GridSelectCard:
+            case (int)GuideType.GridSelectCard1:
                 guidePanel.SetVisible(true);
 
                 int iCardID = 1031;
@@ -508,12 +508,12 @@ public class GuideManager : Singleton<GuideManager> {
                 GoToGrid1InstanceCloseBtn();
                 break;
 
-            case (int)GuideType.GridEnemyCheck:
+            case (int)GuideType.GridRealStartBattle:
                 guidePanel.SetVisible(true);
                 GoToCheckTeamBattleBtn();
                 break;
 
-            case (int)GuideType.GridBattleResult:
+            case (int)GuideType.WinBack:
                 Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V20);
                 guidePanel.SetVisible(true);
                 GoToWinNextBtn();
@@ -521,23 +521,23 @@ public class GuideManager : Singleton<GuideManager> {
                 SendToSeverSave();
                 break;
 
-            case (int)GuideType.GridEndClose:
+            case (int)GuideType.InstanceBack1:
                 Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V22);
                 guidePanel.SetVisible(true);
 
                 GoToInstancePassItem(string.Empty);
                 break;
-            case (int)GuideType.BattleInstance8:
+            case (int)GuideType.InstanceDesc2:
                 Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V23);
                 guidePanel.SetVisible(true);
                 GoToInstanceDescStartBtn();
                 break;
-            case (int)GuideType.GridCloseInstance:
+            case (int)GuideType.GridStartBattle2:
                 Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V24);
                 guidePanel.SetVisible(true);
                 GoToGrid1InstanceCloseBtn();
                 break;
-            case (int)GuideType.GridStartBattle2:
+            case (int)GuideType.GridGuide2:
                 // A step before the win needs this instance to be the current one and not yet in
                 // the player's Instances. The win step further down needs it to be present. That
                 // split is what tells the steps before and after the battle apart in the same
@@ -558,7 +558,7 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.GridStartBattle2Prepare:
+            case (int)GuideType.GridGuide21_25:
                 if (!Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId2)
                     && GameData.Ins.currentInsanceId == instanceId2) {
                     guidePanel.SetVisible(true);
@@ -570,7 +570,7 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.GridStartBattle2BuZhenPoint:
+            case (int)GuideType.GridGuide21_26:
                 if (!Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId2)
                     && GameData.Ins.currentInsanceId == instanceId2) {
                     guidePanel.SetVisible(true);
@@ -582,7 +582,7 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.GridStartBattle2BuZhenMove:
+            case (int)GuideType.GridGuide21_30:
                 if (!Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId2)
                     && GameData.Ins.currentInsanceId == instanceId2) {
                     guidePanel.SetVisible(true);
@@ -601,7 +601,7 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.GridStartBattle2BuZhenTap:
+            case (int)GuideType.GridGuide5:
                 if (!Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId2)
                     && GameData.Ins.currentInsanceId == instanceId2) {
                     guidePanel.SetVisible(true);
@@ -613,7 +613,7 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.GridStartBattle2BuZhenGo:
+            case (int)GuideType.GridGuide6:
                 if (!Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId2)
                     && GameData.Ins.currentInsanceId == instanceId2) {
                     Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V26);
@@ -625,7 +625,7 @@ public class GuideManager : Singleton<GuideManager> {
                 }
                 break;
 
-            case (int)GuideType.GridStartBattle2Win:
+            case (int)GuideType.WinBack1:
                 if (Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId2)
                     && GameData.Ins.currentInsanceId == instanceId2) {
                     Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V27);
@@ -639,53 +639,53 @@ public class GuideManager : Singleton<GuideManager> {
                 }
                 break;
 
-            case (int)GuideType.GridStartBattle2OpenCard:
+            case (int)GuideType.GuideStep34:
                 guidePanel.SetVisible(true);
                 GoToQuickCardBtn(1001, Singleton<StringManager>.me.GetById(StringIndex.Name1300));
                 SendToSeverSave();
                 break;
 
-            case (int)GuideType.GridStartBattle2ClickCardBarTha:
+            case (int)GuideType.GuideStep35:
                 guidePanel.SetVisible(true);
                 GoToListheroAppointHero(1001);
                 SendToSeverSave();
                 break;
 
-            case (int)GuideType.GridStartBattle2OpenCardAdvence:
+            case (int)GuideType.GuideStep36:
                 guidePanel.SetVisible(true);
                 GoToCardAdvancePanel(0, Singleton<StringManager>.me.GetById(StringIndex.Name1301));
                 SendToSeverSave();
                 break;
 
-            case (int)GuideType.GridStartBattle2OpenCardAdvenceFirstClick:
+            case (int)GuideType.GuideStep37:
                 guidePanel.SetVisible(true);
                 ClickTuPoBtnClick();
                 break;
 
-            case (int)GuideType.GridStartBattle2OpenCardAdvenceClose:
+            case (int)GuideType.GuideStep38:
                 guidePanel.SetVisible(true);
                 FromCardAdcancePanelBacktoInstance(2);
                 SendToSeverSave();
                 break;
 
-            case (int)GuideType.BattleInstance9:
+            case (int)GuideType.GuideStep39:
                 Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V29);
                 guidePanel.SetVisible(true);
                 GoToInstancePassItem(Singleton<StringManager>.me.GetById(StringIndex.Name371));
                 SendToSeverSave();
                 break;
 
-            case (int)GuideType.BattleInstance9Next:
+            case (int)GuideType.InstanceDesc3:
                 Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V30);
                 guidePanel.SetVisible(true);
                 GoToInstanceDescStartBtn();
                 break;
-            case (int)GuideType.GridCloseInstance9:
+            case (int)GuideType.GridStartBattle3:
                 Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V31);
                 guidePanel.SetVisible(true);
                 GoToGrid1InstanceCloseBtn();
                 break;
-            case (int)GuideType.GridStartBattle3:
+            case (int)GuideType.GridRealStartBattle3:
                 if (!Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId3)
                     && GameData.Ins.currentInsanceId == instanceId3) {
                     Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V32);
@@ -696,7 +696,7 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.GridStartBattle3Win:
+            case (int)GuideType.WinBack2:
                 if (Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId3)
                     && GameData.Ins.currentInsanceId == instanceId3) {
                     Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V33);
@@ -711,13 +711,13 @@ public class GuideManager : Singleton<GuideManager> {
                 }
                 break;
 
-            case (int)GuideType.GridStartBattle3OpenCard:
+            case (int)GuideType.InstanceBack2:
                 guidePanel.SetVisible(true);
                 GoToQuickCardBtn(1001, Singleton<StringManager>.me.GetById(StringIndex.Name1302));
                 SendToSeverSave();
                 break;
 
-            case (int)GuideType.GridStartBattle3ClickCardBarTha:
+            case (int)GuideType.HeroList1:
                 Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V36);
                 guidePanel.SetVisible(true);
 
@@ -725,7 +725,7 @@ public class GuideManager : Singleton<GuideManager> {
                 break;
 
             /* 添加判断条件 当前要突破的特征是否已满  */
-            case (int)GuideType.More:
+            case (int)GuideType.GuideStep46:
                 guidePanel.SetVisible(true);
                 if (!TupoData.isCanTuPo(UiCardData.me.card)) {
                     int advancedIndex = UiCardData.me.getGuideAdvancedIndex();
@@ -749,24 +749,24 @@ public class GuideManager : Singleton<GuideManager> {
                 }
                 break;
 
-            case (int)GuideType.OpenCardAdvence1FirstClick:
-            case (int)GuideType.OpenCardAdvence3FirstClick:
-            case (int)GuideType.OpenCardAdvence5FirstClick:
+            case (int)GuideType.GuideStep47:
+            case (int)GuideType.GuideStep48:
+            case (int)GuideType.GuideStep49:
                 guidePanel.SetVisible(true);
                 ClickTuPoBtnClick();
                 break;
 
-            case (int)GuideType.OpenCardAdvence2:
+            case (int)GuideType.GuideStep50:
                 guidePanel.SetVisible(true);
                 ClickTianFuItem(2);
                 break;
 
-            case (int)GuideType.OpenCardAdvence4:
+            case (int)GuideType.GuideStep51:
                 guidePanel.SetVisible(true);
                 ClickTianFuItem(3);
                 break;
             
-            case (int)GuideType.ExtractCardAdvance:
+            case (int)GuideType.GuideStep52:
                 guidePanel.SetVisible(true);
                 if (PanelManage.me.IsVisiblePanelById(PanelID.CardPanel)) {
                     UiCardTuPoTiShiPanel adcancePanel = PanelManage.me.GetPanel<UiCardTuPoTiShiPanel>(PanelID.UiCardAdvanceTiShiPanel);
@@ -785,14 +785,14 @@ public class GuideManager : Singleton<GuideManager> {
                 }
                 break;
                 
-            case (int)GuideType.OpenCardAdvenceClose:
+            case (int)GuideType.GuideStep53:
                 guidePanel.SetVisible(true);
                 FromCardAdcancePanelBacktoInstance(0);
                 SendToSeverSave();
                 guidePanel.IsSendSave = true;
                 break;
 
-            case (int)GuideType.OpenCardAdvenceBackClose:
+            case (int)GuideType.GuideStep57:
                 guidePanel.SetVisible(true);
 
                 GoToUiCardBackBtn(string.Empty, 1);
@@ -800,27 +800,27 @@ public class GuideManager : Singleton<GuideManager> {
                 guidePanel.IsSendSave = true;
                 break;
 
-            case (int)GuideType.GridEndClose4:
+            case (int)GuideType.GuideStepInstance4:
                 guidePanel.SetVisible(true);
                 GoToInstancePassItem(null);
                 guidePanel.IsSendSave = true;
                 break;
 
-            case (int)GuideType.BattleInstance10:
+            case (int)GuideType.GuideStepInstance4Desc:
                 guidePanel.SetVisible(true);
                 GoToInstanceDescStartBtn();
                 guidePanel.IsSendSave = true;
                 break;
-            case (int)GuideType.GridCloseInstance10:
+            case (int)GuideType.GridStartBattle4Next:
                 guidePanel.SetVisible(true);
                 GoToGrid1InstanceCloseBtn();
                 guidePanel.IsSendSave = true;
                 break;
-            case (int)GuideType.GridStartBattle5:
+            case (int)GuideType.GridStartBattle4Star:
                 guidePanel.SetVisible(true);
                 GoToCheckTeamBattleBtn();
                 break;
-            case (int)GuideType.BattleInstanceNext10:
+            case (int)GuideType.InstanceBack4:
                 if (Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId4)
                     && GameData.Ins.currentInsanceId == instanceId4) {
                     guidePanel.SetVisible(true);
@@ -832,13 +832,13 @@ public class GuideManager : Singleton<GuideManager> {
                 }
                 break;
 
-            case (int)GuideType.OpenCard10:
+            case (int)GuideType.QuickMenuHeroList3:
                 guidePanel.SetVisible(true);
                 GoToListheroAppointHero(1010);
                 Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V48);
                 break;
 
-            case (int)GuideType.OpenCard10Train:
+            case (int)GuideType.HeroLevel2:
                 guidePanel.SetVisible(true);
                 Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V49);
 
@@ -851,28 +851,28 @@ public class GuideManager : Singleton<GuideManager> {
                     }, string.Empty);
                 guidePanel.IsSendSave = true;
                 break;
-            case (int)GuideType.OpenCard10BackClose:
+            case (int)GuideType.CardQualityupBackListHero:
                 guidePanel.SetVisible(true);
                 GoToUiCardBackBtn(string.Empty, 0);
                 Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V50);
                 break;
 
-            case (int)GuideType.OpenCard10BackClose2:
+            case (int)GuideType.CardQualityupBackInstance:
                 guidePanel.SetVisible(true);
                 GoToListheroCloseBtn();
                 break;
 
-            case (int)GuideType.GridEndClose5:
+            case (int)GuideType.GridGuide64:
                 guidePanel.SetVisible(true);
                 GoToInstancePassItem(string.Empty);
                 break;
 
-            case (int)GuideType.BattleInstance11Desc:
+            case (int)GuideType.InstanceDesc4:
                 guidePanel.SetVisible(true);
                 GoToInstanceDescStartBtn();
                 break;
 
-            case (int)GuideType.BattleInstance11:
+            case (int)GuideType.GridSelectCard3:
                 Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V52);
                 if (!Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId5)
                     && GameData.Ins.currentInsanceId == instanceId5) {
@@ -888,13 +888,13 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.GridCloseInstance11:
+            case (int)GuideType.GridStartBattle5:
                 Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V53);
                 guidePanel.SetVisible(true);
 
                 GoToGrid1InstanceCloseBtn();
                 break;
-            case (int)GuideType.GridStartBattle5v2:
+            case (int)GuideType.GridRealStartBattle5:
                 Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V54);
                 if (!Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId5)
                     && GameData.Ins.currentInsanceId == instanceId5) {
@@ -906,7 +906,7 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.GridEndBattle11:
+            case (int)GuideType.Instance5Back:
                 if (Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId5)
                     && GameData.Ins.currentInsanceId == instanceId5) {
                     guidePanel.SetVisible(true);
@@ -918,39 +918,39 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.GridEndClose19:
+            case (int)GuideType.GuideStep81:
                 guidePanel.SetVisible(true);
                 GoToInstancePassItem(string.Empty);
                 SendToSeverSave();
                 break;
-            case (int)GuideType.OpenCardAdvence6:
+            case (int)GuideType.GuideStep82:
                 guidePanel.SetVisible(true);
                 GoToQuickCardBtn(1010, Singleton<StringManager>.me.GetById(StringIndex.Name1303));
                 break;
 
-            case (int)GuideType.OpenCardAdvence7:
+            case (int)GuideType.GuideStep83:
                 guidePanel.SetVisible(true);
                 GoToListheroAppointHero(1010);
                 break;
 
-            case (int)GuideType.OpenCardAdvence8:
+            case (int)GuideType.GuideStep84:
                 guidePanel.SetVisible(true);
                 GoToCardAdvancePanel(0, null);
                 PanelManage.me.GetPanel<UiCard>(PanelID.CardPanel).m_cardQualityPanel.HideRedPoint();
                 break;
-            case (int)GuideType.OpenCardAdvence9:
+            case (int)GuideType.GuideStep85:
                 guidePanel.SetVisible(true);
                 ClickTianFuStrengthTag();
                 PanelManage.me.GetPanel<UiCardAdvancedPanel>(PanelID.UICardAdvancedPanel).HideRedPoint();
                 break;
 
-            case (int)GuideType.OpenCardAdvence10:
+            case (int)GuideType.GuideStep86:
                 guidePanel.SetVisible(true);
                 ClickTianFuStrength();
                 PanelManage.me.GetPanel<UiCardAdvancedPanel>(PanelID.UICardAdvancedPanel).HideRedPoint();
                 break;
 
-            case (int)GuideType.OpenCardAdvenceClose126:
+            case (int)GuideType.Instance6_74:
                 guidePanel.SetVisible(true);
                 FromCardAdcancePanelBacktoInstance(2);
                 PanelManage.me.GetPanel<UiCardAdvancedPanel>(PanelID.UICardAdvancedPanel).HideRedPoint();
@@ -958,7 +958,7 @@ public class GuideManager : Singleton<GuideManager> {
                 guidePanel.IsSendSave = true;
                 break;
 
-            case (int)GuideType.GridStartBattle6:
+            case (int)GuideType.Instance6_75:
                 if (!Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId6)
                     && GameData.Ins.currentInsanceId == instanceId6) {
                     guidePanel.SetVisible(true);
@@ -968,7 +968,7 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.GridCloseInstance6:
+            case (int)GuideType.Instance6_76:
                 if (!Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId6)
                     && GameData.Ins.currentInsanceId == instanceId6) {
                     guidePanel.SetVisible(true);
@@ -978,7 +978,7 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.GridStartBattle6v2:
+            case (int)GuideType.Instance6_76_77:
                 if (!Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId6) 
                     && GameData.Ins.currentInsanceId == instanceId6) {
                     guidePanel.SetVisible(true);
@@ -997,7 +997,7 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.GridEndBattle6:
+            case (int)GuideType.Instance6_76_78:
                 if (!Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId6)
                     && GameData.Ins.currentInsanceId == instanceId6) {
                     guidePanel.SetVisible(true);
@@ -1007,7 +1007,7 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.GridEndBattle6v2:
+            case (int)GuideType.WinBack16:
                 if (Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId6) && GameData.Ins.currentInsanceId == instanceId6) {
                     guidePanel.SetVisible(true);
                     GoToWinNextBtn();
@@ -1018,7 +1018,7 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.GridStartBattle8:
+            case (int)GuideType.InstanceBack5:
                 if (Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId8) && GameData.Ins.currentInsanceId == instanceId8) {
                     int icardId = 1001;
                     //用于确定guideNumber=70
@@ -1037,12 +1037,12 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.GridStartBattle8v1:
+            case (int)GuideType.QuickMenuHeroList4:
                 Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V80);
                 guidePanel.SetVisible(true);
                 GoToListheroAppointHero(1001);
                 break;
-            case (int)GuideType.GridStartBattle8v2:
+            case (int)GuideType.Talk3:
                 //确认第一条值为1，id固定为1001
                 Client.Data.Card c = CardList.me.GetSingleCard(1001);
 
@@ -1061,18 +1061,18 @@ public class GuideManager : Singleton<GuideManager> {
                     SendToSeverSave();
                 }
                 break;
-            case (int)GuideType.StartBattle38:
+            case (int)GuideType.GuideStep104:
                 guidePanel.SetVisible(true);
                 ClickCardUpStar();
                 break;
-            case (int)GuideType.MsgStartBattle39:
+            case (int)GuideType.Talk4:
                 guidePanel.SetVisible(true);
                 guidePanel.updatePosAlphaGuid(Vector3.zero, null, backFunHide, false, false, Singleton<StringManager>.me.GetById(StringIndex.Name894));
                 guidePanel.HideEffect();
                 guidePanel.IsSendSave = true;
                 SendToSeverSave();
                 break;
-            case (int)GuideType.GridStartBattle10:
+            case (int)GuideType.InstanceBack6:
                 if (Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId2_10)) {
                     guidePanel.SetVisible(true);
                     guidePanel.updatePosAlphaGuid(Vector3.zero, null, backFunHide, false, false, Singleton<StringManager>.me.GetById(StringIndex.Name640));
@@ -1081,7 +1081,7 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.GridStartBattle10Grid1:
+            case (int)GuideType.GridInstanceSelectGodTab:
                 // Stores the current grid layout locally before the player switches tabs.
                 PlayerPrefabManager.me.SetToLocalIntArray(PlayerPreName.GridInstancePutongLast, GameData.Ins.m_gridTempArr);
 
@@ -1093,7 +1093,7 @@ public class GuideManager : Singleton<GuideManager> {
                 },
                 Singleton<StringManager>.me.GetById(StringIndex.Name642));
                 break;
-            case (int)GuideType.GridStartBattle10v2:
+            case (int)GuideType.GridInstanceSelectGod:
                 guidePanel.SetVisible(true);
                 UIGrid1Instance _gridBattle = PanelManage.me.GetPanel<UIGrid1Instance>(PanelID.GridInstancePanel);
                 GameObject btn = _gridBattle.getCreateObj(100001);
@@ -1104,7 +1104,7 @@ public class GuideManager : Singleton<GuideManager> {
                     Singleton<GuideManager>.me.StartGuide(GuideType.GridInstanceBattleStart);
                 }, string.Empty);
                 break;
-            case (int)GuideType.GridEndBattle10:
+            case (int)GuideType.GridInstanceBattleStart:
                 guidePanel.SetVisible(true);
                 _gridBattle = PanelManage.me.GetPanel<UIGrid1Instance>(PanelID.GridInstancePanel);
                 guidePanel.updatePosAlpha(uiPositionTranslate(_gridBattle.m_close_Btn), _gridBattle.m_close_Btn, delegate () {
@@ -1113,7 +1113,7 @@ public class GuideManager : Singleton<GuideManager> {
                 }, string.Empty);
                 guidePanel.AdjsutTipsAndRolePosition(new Vector2(0, 35), false);
                 break;
-            case (int)GuideType.GridStartBattle10v3:
+            case (int)GuideType.InstanceElite:
                 if (Singleton<UserData>.me.player.Instance.Instances.ContainsKey(instanceId3_10) && GameData.Ins.currentInsanceId == instanceId3_10) {
                     guidePanel.SetVisible(true);
                     UIInstance _instance6 = PanelManage.me.GetPanel<UIInstance>(PanelID.InstancePanel);
@@ -1126,7 +1126,7 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.StartBattle10v4:
+            case (int)GuideType.WinBackThird:
                 SendToSeverSave();
                 break;
         }
@@ -2211,7 +2211,7 @@ public class GuideManager : Singleton<GuideManager> {
             }, strContent);
     }
 
-    public void GoToCardAdvancePanel(int index, string text) {
+    public void GoToCardAdvancePanel(int index, string text = null) {
         UI.UiCard _cardQuality = PanelManage.me.GetPanel<UI.UiCard>(PanelID.CardPanel);
         guidePanel.updatePosAlpha(uiPositionTranslate(_cardQuality.m_cardQualityPanel.getGuideObjPos(index)),
             _cardQuality.m_cardQualityPanel.getGuideObjPos(index), 
