@@ -4,6 +4,7 @@ public enum ItemTypeEnum
     /// These ids are explicit and sparse, and must match item table types.
     /// </summary>
     ITEM_TYPE_HEROSOUL = 1,//卡魂
+    ITEM_TYPE_CARD = ITEM_TYPE_HEROSOUL,
     ITEM_TYPE_CHOOSEGIFT = 21,//选择礼包
     ITEM_ARTIFACT_PIECE = 25,//神器碎片
     ITEM_TYPE_GEM=301,         //元灵属性石

@@ -11,6 +11,10 @@ public class StringManager : Singleton<StringManager> {
         return datas[(int)index];
     }
 
+    public string GetById(int index) {
+        return GetById((StringIndex)index);
+    }
+
     public void Init() {
         StringTableData[] tableDatas = Table<StringTableData>.me.datas;
 

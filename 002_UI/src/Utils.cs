@@ -165,7 +165,7 @@ public static partial class Utils
     /// An item for something that has no item row (coins, diamonds, points): its id, name, icon
     /// and type, with the quality given or else the one of the currency.
     /// </summary>
-    public static Item CreateClientItem(int count, int id, string name, string icon, int itemType = 0, bool showName = true, int quality = 0)
+    public static Item CreateClientItem(this int count, int id, string name, string icon, int itemType = 0, bool showName = true, int quality = 0)
     {
         ItemData data = new ItemData();
         data.Id = id;

@@ -7,6 +7,7 @@ using Net;
 using Net.Data;
 using Common;
 using Client.Data;
+using Item = Client.Data.Item;
 
 namespace UI
 {

@@ -115,7 +115,7 @@ namespace UI
                 // that was just gained. A star upgrade shifts this up by one, and an advancement
                 // shows the real count.
                 int starLev = effect == null ? card.card.Star - 1 : card.card.Star;
-                if (PanelManage.me.GetPanel<UIUpSuccessPanel>(PanelID.UIUpSuccess)._uType == UpType.star)
+                if (PanelManage.me.GetPanel<UIUpSuccessPanel>(PanelID.UIUpSuccess)._uType == UpType.UpStar)
                 {
                     starLev = effect == null ? (card.card.Star) : (card.card.Star+1);
                 }

@@ -85,7 +85,7 @@ namespace UI
                     if (DataManager.getLabourData().bossToalHp.ContainsKey(data.Start + i))
                     {
                         // Stages missing from the health table add nothing to the total.
-                        topHp += DataManager.getLabourData().bossToalHp[data.Start + i];
+                        topHp += (long)DataManager.getLabourData().bossToalHp[data.Start + i];
                     }
                 }
             }
@@ -129,7 +129,7 @@ namespace UI
                     {
                         if (DataManager.getLabourData().bossToalHp.ContainsKey(data.Start + i))
                         {
-                            curHp += DataManager.getLabourData().bossToalHp[data.Start + i];
+                            curHp += (long)DataManager.getLabourData().bossToalHp[data.Start + i];
                         }
 
                     }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UI;
 using Client.Data;
+using DataMgr;
 namespace UI
 {
     /// <summary>

@@ -495,6 +495,29 @@ namespace UI
   }
 
   /// <summary>
+  /// Depth offsets for GameUIManager.SetTopPanelDepth: a panel at Default, its scroll view Ptk above it.
+  /// </summary>
+  public static class TopPanelType
+  {
+    public const int Default = 0;
+    public const int Ptk = 2;
+  }
+
+  /// <summary>
+  /// Kinds of tip passed as GameData.ShowTips' second argument, the seconds before another tip may
+  /// show; both keep its default.
+  /// </summary>
+  public static class TipsLevel
+  {
+    public const int TipsLevel_WARN = 2;
+  }
+
+  public static class TipsType
+  {
+    public const int BottomTips = 2;
+  }
+
+  /// <summary>
   /// Listener panel loaded end.
   /// </summary>
   public delegate void PanelInitEnd(PanelBase panel, object user_data);

@@ -3,6 +3,7 @@ using UI;
 using Client.Data;
 using Net.Data;
 using Net;
+using DataMgr;
 
 namespace UI
 {

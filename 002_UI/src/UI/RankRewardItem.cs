@@ -47,14 +47,14 @@ namespace UI
             labelTitle.text = _data.NeedLevel.ToString();
             if (_data.Diamond != 0)
             {
-                Client.Data.Item clientItem = Utils.CreateClientItem(_data.Diamond, 100001, Game.StringManager.me.GetById(StringIndex.Name578), "ZuanShi01", 10001);
+                Client.Data.Item clientItem = Utils.CreateClientItem(_data.Diamond, 100001, StringManager.me.GetById(StringIndex.Name578), "ZuanShi01", 10001);
                 clientItem.ShowName = false;
                 bagitems[index].InitShow(clientItem);
                 index++;
             }
             if (_data.Coin != 0)
             {
-                Client.Data.Item clientItem = Utils.CreateClientItem(_data.Coin, 100002, Game.StringManager.me.GetById(StringIndex.Name577), "JinBi01", 10000);
+                Client.Data.Item clientItem = Utils.CreateClientItem(_data.Coin, 100002, StringManager.me.GetById(StringIndex.Name577), "JinBi01", 10000);
                 clientItem.ShowName = false;
                 bagitems[index].InitShow(clientItem);
                 index++;

@@ -12,7 +12,7 @@ namespace UI
 
 		public void ShowSystemOpen()
 		{
-			SystemUnlockData[] arr = Singleton<Table.Table<SystemUnlockData>>.me.datas;
+			SystemUnlockData[] arr = Singleton<Table<SystemUnlockData>>.me.datas;
 			for(int i = 0; i < arr.Length; i++)
 			{
 				if(arr[i] != null)
@@ -56,7 +56,7 @@ namespace UI
 		{
 			bool isCanOpen = false;
 			UnlockType type = UnlockType.None;
-			SystemUnlockData tableData = Singleton<Table.Table<SystemUnlockData>>.me.GetById((int)systemUnlockType);
+			SystemUnlockData tableData = Singleton<Table<SystemUnlockData>>.me.GetById((int)systemUnlockType);
 			// Level 0 with a pass id means only the instance is checked; pass id 0 means only the
 			// level is checked.
 			if (tableData.NeedLevel == 0 && tableData.NeedPassId != 0)

@@ -6,6 +6,7 @@ using Common;
 using DataMgr;
 using Net.Data;
 using UnityEngine;
+using Item = Client.Data.Item;
 
 namespace UI
 {

@@ -100,7 +100,7 @@ namespace  UI
             GemData.SetDetaiData(Singleton<UiCardData>.me.mainPanel.gems[index]);
             
             PanelManage.me.GetPanel<GemstoneShowPanel>(PanelID.GemStoneShow).SetVisible(false);
-            if(_itemType==ItemType.GemStoneMainType)
+            if(_itemType==ItemType.GemMainType)
                 Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.GemMain, null);
             else
                 PanelManage.me.GetPanel<GemstoneMain>(PanelID.GemMain).UpdateCommon();

@@ -17,7 +17,7 @@ namespace UI
         /// Static so it survives the panel closing; the shop shown on the next onShow is chosen
         /// from it, and UIVipShop.onShow sets it to GaoJi.
         /// </summary>
-        public static ShopType mType = ShopType.TongYong;
+        public static ShopType mType = ShopType.PuTong;
 
         /// <summary>
         /// Order must match the ShopType enum values and tabBtnName, because both the tab index and

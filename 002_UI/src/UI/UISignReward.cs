@@ -45,7 +45,7 @@ namespace UI
 			// Quality falls back to 1 when the reward id is not in the item table, so the sprite
 			// index below stays at 0.
 			int qulaity = 1;
-			ItemData itemData = Singleton<Table.Table<ItemData>>.me.GetById(DataMgr.DataManager.getMainActivityData().id);
+			ItemData itemData = Singleton<Table<ItemData>>.me.GetById(DataMgr.DataManager.getMainActivityData().id);
 			if(itemData != null)
 			{
 				qulaity = itemData.Quality;

@@ -113,7 +113,7 @@ namespace UI
                 {
                     _callReward.m_BiaoTiObj.SetActive(false);
                     DataManager.getCallRewardData().mSelectId = 4;
-                    DataManager.getCallRewardData().mButtonName = Singleton<Client.Data.StringManager>.me.GetById(StringIndex.Name285);
+                    DataManager.getCallRewardData().mButtonName = Singleton<StringManager>.me.GetById(StringIndex.Name285);
                     _callReward.m_ShikongTimesXIanshi.text = string.Empty;
                     DataManager.getCallRewardData().mShowCoin = " " + 3600;
                     DataManager.getCallRewardData().callType = false;
@@ -138,7 +138,7 @@ namespace UI
                 {
                     _callReward.m_BiaoTiObj.SetActive(false);
                     DataManager.getCallRewardData().mSelectId = 4;
-                    DataManager.getCallRewardData().mButtonName = Singleton<Client.Data.StringManager>.me.GetById(StringIndex.Name285);
+                    DataManager.getCallRewardData().mButtonName = Singleton<StringManager>.me.GetById(StringIndex.Name285);
                     _callReward.m_BiaoTIObj2.SetActive(true);
                     _callReward.m_ShikongTimesXIanshi.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name965), 1);
                     // This value is overwritten with 3600 at the end of the branch, so the
@@ -200,7 +200,7 @@ namespace UI
             if (UserData.me.player.Diamond >= DataManager.getCallRewardData().m_souBoxData.NeedDiamond || mRollDiamondCD <= 0)
             {
                 DataManager.getCallRewardData().mSelectId = 4;
-                DataManager.getCallRewardData().mButtonName = Singleton<Client.Data.StringManager>.me.GetById(StringIndex.Name283);
+                DataManager.getCallRewardData().mButtonName = Singleton<StringManager>.me.GetById(StringIndex.Name283);
                 DataManager.getCallRewardData().mShowCoin = " " + DataManager.getCallRewardData().m_souBoxData.NeedDiamond;
                 DataManager.getCallRewardData().callType = false;
                 ProcessSendMsg(2, 6);

@@ -82,7 +82,7 @@ namespace UI
         /// </summary>
         public void SetDes(int vipLevel)
         {
-            VipData data = DataManager.getVipData();
+            Client.Data.UiVipData data = DataManager.getVipData();
             des = data.GetByLevel(vipLevel).Desc;
             title = StringManager.me.GetById(StringIndex.Name941) + vipLevel;
             this.vipLevel = vipLevel;
@@ -104,7 +104,7 @@ namespace UI
         {
             if (vipLevel < 15)
             {
-                VipData data = DataManager.getVipData();
+                Client.Data.UiVipData data = DataManager.getVipData();
                 des = data.GetByLevel(vipLevel + 1).Desc;
 
                 var vipDt = Singleton<Table<VipLevelData>>.me.GetById(vipLevel + 1);

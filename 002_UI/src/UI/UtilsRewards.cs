@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using BelvaVex;
 
 using DataMgr;
+using Card = Net.Data.Card;
 
 namespace UI
 {

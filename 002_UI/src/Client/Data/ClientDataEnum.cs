@@ -48,6 +48,13 @@ namespace Client.Data
         LifeTimeCard = 120,
         CFLoginTotal = 6005,
         CFSingleb = 6008,
+        /// <summary>
+        /// The kinds the new-activity tips (UINewActivityTips) test for: a festival opens the
+        /// carnival screen (OpenDressCarnival); zero-recharge stands in no file and takes the next
+        /// free number, which the activity's Type must use.
+        /// </summary>
+        TYPE_Festival = OpenDressCarnival,
+        TYPE_ZeroRecharge = 121,
     }
 
     /// <summary>
