@@ -353,7 +353,7 @@ namespace Client.Data
             {
                 Item item = Singleton<BagList>.me.mBags[i];
                 if (item.item == null) continue;
-                if ((ItemTypeEnum)item.item.ItemType == ItemTypeEnum.ITEM_TYPE_CONSUMABLE_GIFTPACK || (ItemTypeEnum)item.item.ItemType == ItemTypeEnum.ITEM_TYPE_GIFTPACK_INDEX)
+                if ((ItemTypeEnum)item.item.ItemType == ItemTypeEnum.ITEM_TYPE_CONSUMABLE_GIFTPACK || (ItemTypeEnum)item.item.ItemType == ItemTypeEnum.ITEM_TYPE_CHOOSEGIFT)
                 {
                     redPoint = true;
                     break;
@@ -550,7 +550,7 @@ namespace Client.Data
                 for (int i = 0; i < Singleton<BagList>.me.mBags.Count; i++)
                 {
                     Item item = Singleton<BagList>.me.mBags[i];
-                    if (item.item != null && item.item.ItemType == (int)ItemTypeEnum.ITEM_TYPE_ARTIFACT_CHIP)//神器碎片
+                    if (item.item != null && item.item.ItemType == (int)ItemTypeEnum.ITEM_ARTIFACT_PIECE)//神器碎片
                     {
                         listArea.items.Add(item.Clone());
                     }
@@ -675,7 +675,7 @@ namespace Client.Data
                 if (item.item != null && item.item.ItemType != (int)ItemTypeEnum.ITEM_TYPE_ARTIFACT_QUALITYSTONE
                     && item.item.ItemType != (int)ItemTypeEnum.ITEM_TYPE_QUALITYSTONE
                     && item.item.ItemType != (int)ItemTypeEnum.ITEM_TYPE_CHIP
-                    && item.item.ItemType != (int)ItemTypeEnum.ITEM_TYPE_ARTIFACT_CHIP
+                    && item.item.ItemType != (int)ItemTypeEnum.ITEM_ARTIFACT_PIECE
                     && item.item.ItemType != (int)ItemTypeEnum.ITEM_TYPE_GEMDEBRIS
                     )
                 {
@@ -800,7 +800,7 @@ namespace Client.Data
                 {
                     if (item.item.ItemType == (int)ItemTypeEnum.ITEM_TYPE_GIFTPACK ||
                         (ItemTypeEnum)item.item.ItemType == ItemTypeEnum.ITEM_TYPE_CONSUMABLE_GIFTPACK 
-                        || (ItemTypeEnum)item.item.ItemType == ItemTypeEnum.ITEM_TYPE_GIFTPACK_INDEX)
+                        || (ItemTypeEnum)item.item.ItemType == ItemTypeEnum.ITEM_TYPE_CHOOSEGIFT)
                     {
                         return true;
                     }
