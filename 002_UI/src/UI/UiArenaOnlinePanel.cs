@@ -134,7 +134,8 @@ namespace UI
             CrossArena arena = Singleton<UserData>.me.player.CrossArena;
             if (arena.DailyTimes >= Data.maxAttackTimes)
             {
-                PanelManage.me.ShowCommonTips(Singleton<StringManager>.me.GetById(StringIndex.Name80), ErrorID.Def);
+                // No attempt left: the prompt offers to buy one.
+                PanelManage.me.ShowCommonTips_3(Singleton<StringManager>.me.GetById(StringIndex.Name80), ErrorID.Def, Data.SendBuyTiems);
                 return;
             }
             Data.mId = player.Pid;
