@@ -1,6 +1,7 @@
 using UnityEngine;
 using DataMgr;
 using UI;
+using Client.Data;
 
 /// <summary>
 /// Runs the summon sequence: reveal effect, hero model load at 2.6 s, and the follow-up panel at 6

@@ -710,7 +710,7 @@ public class Game : MonoBehaviour
         Uiloading uiLoading = PanelManage.me.GetPanel<UI.Uiloading> (PanelID.LoadingPanel);
 
         if (showLoading) {
-            uiLoading.Show ();
+            uiLoading.SetVisible (true);
         }
         yield return new WaitForSeconds (1f);
         while (!Singleton<SceneResPreLoad>.me.IsEnd()) {

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using Client.Data;
+using DataMgr;
 using UI;
 
 /// <summary>

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UI;
+using Client.Data;
 
 /// <summary>
 /// Optional guide leading the player from the main screen or hero list to the card panel's
