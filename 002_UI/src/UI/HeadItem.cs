@@ -10,6 +10,12 @@ namespace UI
     class HeadItem
     {
         /// <summary>
+        /// A tag that only shows the stars, and a protype (not read by the constructor).
+        /// </summary>
+        public const int SMALL = 0;
+        public const int PANELTYPE3 = 3;
+
+        /// <summary>
         /// 职业 
         /// </summary>
         private UISprite _pro;

@@ -175,6 +175,11 @@ namespace UI
             return tex2d;
         }
 
+        public void Show()
+        {
+            SetVisible(true);
+        }
+
         public void ShowLoading(float fProgress)
         {
             m_sliderLoading.value = fProgress;

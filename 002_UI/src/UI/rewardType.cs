@@ -17,6 +17,15 @@ namespace UI
     diamond = 2,
     wupin = 3,
     tili= 4,
+    /// <summary>
+    /// The names UiRewardReceive shows its icons by: Gold and Exp are gold and exp, the others take
+    /// the next numbers.
+    /// </summary>
+    Gold = gold,
+    Exp = exp,
+    zhongyuan = 5,
+    Hecheng = 6,
+    Zhaomu = 7,
   }
 
 
