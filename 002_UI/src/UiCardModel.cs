@@ -74,7 +74,7 @@ public class UiCardModel : UiCommon
 
         if (DataManager.getRelifiData().isFromRelife)
         {
-            PanelManage.me.GetPanel<UIReLifeMaster>(PanelID.UIRelifeMaster).ChaK();
+            PanelManage.me.GetPanel<UIReLifeMaster>(PanelID.UIRelifeMaster).ChaK(false, null);
             DataManager.getRelifiData()._tempCard = null;
             DataManager.getRelifiData().isFromRelife = false;
             return;
