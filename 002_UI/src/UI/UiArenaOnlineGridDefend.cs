@@ -26,8 +26,10 @@ namespace UI
             pListAllGodCards = new List<Card>(Singleton<CardList>.me.mGodCards.ToArray());
             pListAllCards = new List<Card>(Singleton<CardList>.me.cards.ToArray());
             pListAllCards.Sort(Utils.CompareByHeroCards);
-            GameData.Ins.m_gridTempArr = UtilsGrid.GetBattleGrids(Singleton<UserData>.me.player.CrossArena.DefenseEmbattle);
-            GameData.Ins.mCurrentGridSelectGodId = Singleton<UserData>.me.player.CrossArena.DefenseEmbattle.BattleAnimal;
+            Net.Data.CrossArena arena = Singleton<UserData>.me.player.CrossArena;
+            Net.Data.EmbattleBase defend = arena == null ? null : arena.DefenseEmbattle;
+            GameData.Ins.m_gridTempArr = UtilsGrid.GetBattleGrids(defend);
+            GameData.Ins.mCurrentGridSelectGodId = defend == null ? 0 : defend.BattleAnimal;
         }
     }
 }

@@ -26,8 +26,9 @@ namespace UI
             pListAllGodCards = new List<Card>(Singleton<CardList>.me.mGodCards.ToArray());
             pListAllCards = new List<Card>(Singleton<CardList>.me.cards.ToArray());
             pListAllCards.Sort(Utils.CompareByHeroCards);
-            GameData.Ins.m_gridTempArr = UtilsGrid.GetBattleGrids(DataMgr.DataManager.getMineData().GetDefendGrid());
-            GameData.Ins.mCurrentGridSelectGodId = DataMgr.DataManager.getMineData().GetDefendGrid().BattleAnimal;
+            Net.Data.EmbattleBase defend = DataMgr.DataManager.getMineData().GetDefendGrid();
+            GameData.Ins.m_gridTempArr = UtilsGrid.GetBattleGrids(defend);
+            GameData.Ins.mCurrentGridSelectGodId = defend == null ? 0 : defend.BattleAnimal;
         }
     }
 }
