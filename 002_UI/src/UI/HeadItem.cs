@@ -10,6 +10,12 @@ namespace UI
     class HeadItem
     {
         /// <summary>
+        /// A tag that only shows the stars, and a protype (not read by the constructor).
+        /// </summary>
+        public const int SMALL = 0;
+        public const int PANELTYPE3 = 3;
+
+        /// <summary>
         /// 职业 
         /// </summary>
         private UISprite _pro;
@@ -115,7 +121,7 @@ namespace UI
                 // that was just gained. A star upgrade shifts this up by one, and an advancement
                 // shows the real count.
                 int starLev = effect == null ? card.card.Star - 1 : card.card.Star;
-                if (PanelManage.me.GetPanel<UIUpSuccessPanel>(PanelID.UIUpSuccess)._uType == UpType.star)
+                if (PanelManage.me.GetPanel<UIUpSuccessPanel>(PanelID.UIUpSuccess)._uType == UpType.UpStar)
                 {
                     starLev = effect == null ? (card.card.Star) : (card.card.Star+1);
                 }
