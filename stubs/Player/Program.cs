@@ -1,0 +1,180 @@
+// The start: a stand-in for the Unity player and the game's first scene, not part of the game. It makes the
+// scene objects that the game's code finds by name ("Game" with the Game, HttpMgr, DataManager components and
+// its "MessageTransponder" child; "UI Root" with its camera), sets their inspector values (the server address
+// and its public key, from the command line or the server stand-in it starts on 127.0.0.1), runs the engine
+// stand-in's frame loop, and reads typed commands: show, click PATH, type PATH TEXT, wait SECONDS, quit.
+using System;
+using System.Collections.Concurrent;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+namespace Player
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string url = null, key = null;
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                if (args[i] == "--server") url = args[i + 1];
+                else if (args[i] == "--public-key") key = System.IO.File.ReadAllText(args[i + 1]);
+            }
+            GameServer.Server server = null;
+            if (url == null)
+            {
+                server = new GameServer.Server();
+                server.Start();
+                url = server.Url;
+                key = server.PublicKeyPem;
+            }
+            Console.WriteLine("server: " + url);
+            Boot(url, key);
+
+            var lines = new BlockingCollection<string>();
+            var reader = new Thread(() =>
+            {
+                string line;
+                while ((line = Console.ReadLine()) != null) lines.Add(line);
+                lines.CompleteAdding();
+            }) { IsBackground = true };
+            reader.Start();
+
+            while (!FrameLoop.QuitRequested)
+            {
+                string line;
+                if (lines.TryTake(out line, 33))
+                {
+                    if (!Run(line.Trim())) break;
+                }
+                else if (lines.IsCompleted) break;
+                FrameLoop.Step();
+            }
+            FrameLoop.Quit();
+            if (server != null) server.Stop();
+            return 0;
+        }
+
+        /// <summary>The first scene: what the game finds by name, with the inspector values it reads.</summary>
+        public static Game Boot(string url, string publicKey)
+        {
+            GameObject camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+
+            GameObject uiRoot = new GameObject("UI Root");
+            uiRoot.AddComponent<UIRoot>();
+            GameObject uiCamera = new GameObject("Camera");
+            uiCamera.transform.parent = uiRoot.transform;
+            uiCamera.AddComponent<Camera>();
+            uiCamera.AddComponent<UICamera>();
+
+            GameObject go = new GameObject("Game");
+            go.SetActive(false);
+            Game game = go.AddComponent<Game>();
+            game.useOutNetUrl = false;
+            game.localUrlpath = url;
+            game.isSkipGuid = true;
+            game.mUIRoot = uiRoot.GetComponent<UIRoot>();
+            Net.HttpMgr http = go.AddComponent<Net.HttpMgr>();
+            if (publicKey != null)
+            {
+                typeof(Net.HttpMgr).GetField("publickey", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(http, publicKey);
+            }
+            go.AddComponent<DataMgr.DataManager>();
+            GameObject transponder = new GameObject("MessageTransponder");
+            transponder.transform.parent = go.transform;
+            transponder.AddComponent<MessageTransponder>();
+            go.SetActive(true);
+            return game;
+        }
+
+        /// <summary>One typed command; false to stop.</summary>
+        public static bool Run(string line)
+        {
+            if (line.Length == 0) return true;
+            string[] parts = line.Split(new[] { ' ' }, 3);
+            switch (parts[0])
+            {
+                case "quit":
+                    return false;
+                case "show":
+                    Console.Write(Show());
+                    return true;
+                case "wait":
+                    FrameLoop.Run(parts.Length > 1 ? float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) : 1f);
+                    return true;
+                case "click":
+                case "type":
+                    GameObject target = parts.Length > 1 ? Find(parts[1]) : null;
+                    if (target == null)
+                    {
+                        Console.WriteLine("no active object " + (parts.Length > 1 ? parts[1] : ""));
+                        return true;
+                    }
+                    if (parts[0] == "click") Click(target);
+                    else Type(target, parts.Length > 2 ? parts[2] : "");
+                    FrameLoop.Step();
+                    return true;
+                default:
+                    Console.WriteLine("commands: show | click PATH | type PATH TEXT | wait SECONDS | quit");
+                    return true;
+            }
+        }
+
+        /// <summary>An active object by its path under the UI root (or from a scene root).</summary>
+        public static GameObject Find(string path)
+        {
+            GameObject root = GameObject.Find("UI Root");
+            Transform t = root != null ? root.transform.Find(path) : null;
+            GameObject go = t != null ? t.gameObject : GameObject.Find(path);
+            return go != null && go.activeInHierarchy ? go : null;
+        }
+
+        /// <summary>A click as NGUI's camera sends it: OnClick to the object, unless its collider is off.</summary>
+        public static void Click(GameObject go)
+        {
+            Collider collider = (Collider)go.GetComponentNoCreate(typeof(Collider));
+            if (collider != null && !collider.enabled) return;
+            UICamera.hoveredObject = go;
+            go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+            go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        }
+
+        public static void Type(GameObject go, string text)
+        {
+            UIInput input = go.GetComponent<UIInput>();
+            input.value = "";
+            input.Insert(text);
+        }
+
+        /// <summary>The active screens under the UI root as a tree, with label texts, sprite names and input values.</summary>
+        public static string Show()
+        {
+            StringBuilder sb = new StringBuilder();
+            GameObject root = GameObject.Find("UI Root");
+            if (root != null)
+            {
+                foreach (Transform child in root.transform) Show(child, "", sb);
+            }
+            return sb.ToString();
+        }
+
+        static void Show(Transform t, string indent, StringBuilder sb)
+        {
+            if (!t.gameObject.activeSelf) return;
+            sb.Append(indent).Append(t.name);
+            UIInput input = (UIInput)t.gameObject.GetComponentNoCreate(typeof(UIInput));
+            UILabel label = (UILabel)t.gameObject.GetComponentNoCreate(typeof(UILabel));
+            UISprite sprite = (UISprite)t.gameObject.GetComponentNoCreate(typeof(UISprite));
+            if (input != null) sb.Append(" [input: \"").Append(input.value).Append("\"]");
+            else if (label != null && !string.IsNullOrEmpty(label.text)) sb.Append(" [label: \"").Append(label.text).Append("\"]");
+            if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" [sprite: ").Append(sprite.spriteName).Append("]");
+            sb.AppendLine();
+            foreach (Transform child in t) Show(child, indent + "  ", sb);
+        }
+    }
+}
