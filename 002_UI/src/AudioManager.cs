@@ -310,7 +310,7 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
         return false;
     }
 
-    public AudioClip GetClip(string strName, bool bIsDownLoad)
+    public AudioClip GetClip(string strName, bool bIsDownLoad = false)
     {
         AudioClip clipAudio = null;
         if (!string.IsNullOrEmpty(strName))

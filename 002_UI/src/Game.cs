@@ -371,6 +371,15 @@ public class Game : MonoBehaviour
 
     public event VoidDelegate loadSceneOver;
 
+    /// <summary>
+    /// A switch that names no screen: SwitchHidePanel this way goes back to the previous screen,
+    /// as the callers that spell it out pass (PanelID.Null, null, false).
+    /// </summary>
+    public void SwitchPanel (SwitchPanelType switchPanel)
+    {
+        SwitchPanel (switchPanel, PanelID.Null, null, false);
+    }
+
     public void SwitchPanel (SwitchPanelType switchPanel, UI.PanelID panelId, string sceneName = null, bool onlyHide = true)
     {
         GameData.m_curPanelId = panelId;
