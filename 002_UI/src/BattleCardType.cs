@@ -5,4 +5,5 @@
 public enum BattleCardType
 {
     BattleCardType_Role = 1,
+    BattleCardType_Monster = 3,   // the monster type the host checks (BattleHostHelperImpl, Role)
 }

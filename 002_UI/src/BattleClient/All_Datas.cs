@@ -3,6 +3,7 @@ using BattleInterface;
 
 namespace BattleClient
 {
+    using RoleProperty = BattleInterface.RoleProperty;
 
     /// <summary>
     /// Turns battle events into floating numbers over characters; events other than HP changes and

@@ -101,7 +101,7 @@ namespace BattleClient
             // links the new role to its camps.
             roles[(int)station] = role;
             role.LoadModel();
-            for (int i = 0; i < 2 * (int)PlayLimit.MAX_PLAYER_BATTLE; i++)
+            for (int i = 0; i < 2 * (int)Stations.MonsterIndex0; i++)
             {
                 ClientRole tempRole = roles[i];
                 if (tempRole == null) continue;
@@ -133,7 +133,7 @@ namespace BattleClient
             }
 
             // Camp links are re-run after a removal, using the same 0-8 / 9-17 split as AddRole.
-            for (int i = 0; i < 2 * (int)PlayLimit.MAX_PLAYER_BATTLE; i++)
+            for (int i = 0; i < 2 * (int)Stations.MonsterIndex0; i++)
             {
                 ClientRole tempRole = roles[i];
                 if (tempRole == null) continue;
@@ -297,9 +297,9 @@ namespace BattleClient
      
         public void InitBattleRoles(BattleData battleData)
         {
-            roles = new ClientRole[2 * (int)PlayLimit.MAX_PLAYER_BATTLE];
+            roles = new ClientRole[2 * (int)Stations.MonsterIndex0];
             _InitCardRoles(battleData.roles);
-            if (battleData.battleType == BattleInterface.BattleType.BattleType_Normal ||
+            if (battleData.battleType == BattleInterface.BattleType.BattleType_None ||
                 battleData.battleType == BattleInterface.BattleType.BattleType_Trial ||
                 battleData.battleType == BattleInterface.BattleType.BattleType_Trian ||
                 battleData.battleType == BattleInterface.BattleType.BattleType_GodAnimal ||
@@ -370,7 +370,7 @@ namespace BattleClient
                 else
                 {
                     // Enemy slots start at MAX_PLAYER_BATTLE.
-                    roleIndex = (int)PlayLimit.MAX_PLAYER_BATTLE + i;
+                    roleIndex = (int)Stations.MonsterIndex0 + i;
                     roleType = RoleType.Monster;
                     if (i >= 6)
                     {
@@ -422,7 +422,7 @@ namespace BattleClient
         public bool HasBossInBattle()
         {
             bool isBoss = false;
-            for (int i = (int)StationsIndex2.Monster0; i <= (int)StationsIndex2.Monster5; i++)
+            for (int i = (int)Stations.MonsterIndex0; i <= (int)Stations.MonsterIndex5; i++)
             {
                 if (roles[i] != null && roles[i].data.IsBoss)
                 {
@@ -445,7 +445,7 @@ namespace BattleClient
             camps = new ClientCamp[2];
             camps[0] = new ClientCamp(roles, 0);
             camps[1] = new ClientCamp(roles, 1);
-            for (int i = 0; i < 2 * (int)PlayLimit.MAX_PLAYER_BATTLE; i++)
+            for (int i = 0; i < 2 * (int)Stations.MonsterIndex0; i++)
             {
                 ClientRole tempRole = roles[i];
                 if (tempRole == null) continue;
@@ -461,7 +461,7 @@ namespace BattleClient
         /// </summary>
         public void InitRoleModels()
         {
-            for (int i = 0; i < 2 * (int)PlayLimit.MAX_PLAYER_BATTLE; i++)
+            for (int i = 0; i < 2 * (int)Stations.MonsterIndex0; i++)
             {
                 ClientRole clientRole = roles[i];
                 if (clientRole == null) continue;
@@ -526,7 +526,7 @@ namespace BattleClient
                 Debuger.Log("IninPreLoadSounds:sound(" + listSounds.Count + ")");
                 for (int i = 0; i < listSounds.Count; ++i)
                 {
-                    SingletonMonoBehaviour<AudioManager>.me.GetClip(listSounds[i]);
+                    SingletonMonoBehaviour<AudioManager>.me.GetClip(listSounds[i], false);
                 }
             }
         }
@@ -598,7 +598,7 @@ namespace BattleClient
         {
             for (int i = 0; i < 7; i++)
             {
-                int roleIndex = (int)PlayLimit.MAX_PLAYER_BATTLE + i;
+                int roleIndex = (int)Stations.MonsterIndex0 + i;
                 ClientRole role = roles[roleIndex];
                 if (role != null)
                 {
@@ -632,7 +632,7 @@ namespace BattleClient
             // The idle clip is scaled by idle rate / global rate so that idle looks nearly
             // constant. At level 0, 1.2 / 1.5 = 0.8, and 0.8 × timeScale 1.5 = 1.2x real speed.
             BattleEvent_RoleAnimationSpeed speed = new BattleEvent_RoleAnimationSpeed("idle", RoleIdleaccelerateArray[(int)currentAccelerate]/ accelerateArray[(int)currentAccelerate]);
-            for (int i = 0; i < 2 * (int)PlayLimit.MAX_PLAYER_BATTLE; i++)
+            for (int i = 0; i < 2 * (int)Stations.MonsterIndex0; i++)
             {
                 ClientRole role = roles[i];
                 if (role != null)
@@ -866,7 +866,7 @@ namespace BattleClient
                 return;
             if (battleType == BattleType.BattleType_Trian)
             {
-                for (int i = (int)StationsIndex2.Monster0; i <= (int)StationsIndex2.Monster5; i++)
+                for (int i = (int)Stations.MonsterIndex0; i <= (int)Stations.MonsterIndex5; i++)
                 {
                     if (roles[i] != null)
                     {
@@ -883,7 +883,7 @@ namespace BattleClient
             else
             {
                 List<ClientRole> rs = new List<ClientRole>();
-                for (int i = (int)StationsIndex2.Monster0; i <= (int)StationsIndex2.Monster5; i++)
+                for (int i = (int)Stations.MonsterIndex0; i <= (int)Stations.MonsterIndex5; i++)
                 {
                     if (roles[i] != null)
                     {
@@ -1168,7 +1168,7 @@ namespace BattleClient
                         {
                             // Indices below MAX_PLAYER_BATTLE are the left (own) side. Those at or
                             // above it are the right side.
-                            if (dataOut.roleIndex < (int)PlayLimit.MAX_PLAYER_BATTLE)
+                            if (dataOut.roleIndex < (int)Stations.MonsterIndex0)
                             {
                                 bIsEnterLeftRole = true;
                             }
@@ -1179,7 +1179,7 @@ namespace BattleClient
                         }
                         else if (dataOut.outType == BattleInterface.OutType.OutRoleLeaveBattle)//离场
                         {
-                            if (dataOut.roleIndex < (int)PlayLimit.MAX_PLAYER_BATTLE)
+                            if (dataOut.roleIndex < (int)Stations.MonsterIndex0)
                             {
                                 bIsLeaveLeftRole = true;
                             }
@@ -1281,7 +1281,7 @@ namespace BattleClient
                 {
                     // Without an animal, entries are split by matchingTime. Entries with any other
                     // matchingTime value are dropped.
-                    if (dataOut.matchingTime == BattleInterface.MatchingTime.StepStart)
+                    if (dataOut.matchingTime == BattleInterface.MatchingTime.OutTime)
                     {
                         m_listOutDatas.Add(dataOut);
                     }
@@ -1443,11 +1443,11 @@ namespace BattleClient
                         string strTexTired = string.Empty;
                         if (battleType == BattleType.BattleType_KOF)
                         {
-                            strTexTired = Utils.GetBattleTiredStringForKof(outBattleTired.tiredlevel);
+                            strTexTired = Utils.GetBattleTiredStringForKof((int)outBattleTired.tiredlevel);
                         }
                         else
                         {
-                            strTexTired = Utils.GetBattleTiredString(outBattleTired.tiredlevel);
+                            strTexTired = Utils.GetBattleTiredString((int)outBattleTired.tiredlevel);
                         }
                         SingletonMonoBehaviour<AudioManager>.me.Play("Audios/ui/U_0003", AudioManager.ChannelName.TiShi, false, false);
                         UI.UiPromoptTired uiTired = UI.PanelManage.me.GetPanel<UI.UiPromoptTired>(UI.PanelID.PromptPanelTired);
@@ -1531,7 +1531,7 @@ namespace BattleClient
                     SingletonMonoBehaviour<NewBattleDebug>.me.BattleOverBack(m_curDataInput.manuals, m_curDataInput.callAnimalStep);
                 }
             }
-            else if(battleType == BattleType.BattleType_Normal ||
+            else if(battleType == BattleType.BattleType_None ||
                     battleType == BattleType.BattleType_Trian ||
                     battleType == BattleType.BattleType_Trial ||
                     battleType == BattleType.BattleType_GodAnimal ||
@@ -1550,8 +1550,8 @@ namespace BattleClient
             if (BattleClientDebug.isEditor() == false)
             {
                 // The end-of-battle request is sent only when the result carries
-                // ErrorCode_Success, and never in editor debug mode.
-                if (m_BattleResult.errorCode == BattleResult.ErrorCode.ErrorCode_Success)
+                // ErrorCode.Succeed, and never in editor debug mode.
+                if (m_BattleResult.errorCode == BattleInterface.ErrorCode.Succeed)
                 {
                     Singleton<BattleStartEndData>.me.OnBattleOverRequest(m_BattleResult.winlose, battleType); //注意 这玩意只能在服务器正确的情况下才能调用
                 }
@@ -1764,7 +1764,7 @@ namespace BattleClient
             for (int i = 0; i < m_listReserveOutDatas.Count; i++)
             {
                 BattleInterface.OutBase dataOut = m_listReserveOutDatas[i];
-                if (dataOut.matchingTime == BattleInterface.MatchingTime.StepStart)
+                if (dataOut.matchingTime == BattleInterface.MatchingTime.OutTime)
                 {
                     m_listOutDatas.Add(dataOut);
                 }
@@ -1880,7 +1880,7 @@ namespace BattleClient
             dataInput.battleType = currentBattleData.battleType;
             dataInput.roles.Clear();
             HostInitCampRoleByRoleDatas(currentBattleData.roles, false, ref dataInput.roles);
-            if (battleData.battleType == BattleInterface.BattleType.BattleType_Normal ||
+            if (battleData.battleType == BattleInterface.BattleType.BattleType_None ||
                 battleData.battleType == BattleInterface.BattleType.BattleType_Trial ||
                 battleData.battleType == BattleInterface.BattleType.BattleType_Trian ||
                 battleData.battleType == BattleInterface.BattleType.BattleType_GodAnimal ||
@@ -1917,7 +1917,7 @@ namespace BattleClient
             {
                 foreach (var item in dataInput.roles)
                 {
-                    if (item.Value != null && item.Key >= (int)StationsIndex2.Monster0)
+                    if (item.Value != null && item.Key >= (int)Stations.MonsterIndex0)
                     {
                         item.Value.MaxHp = item.Value.Hp = 1;
                         item.Value.Dtp = item.Value.Dpp = item.Value.Dmp = item.Value.Dcp = 0;
@@ -1996,7 +1996,7 @@ namespace BattleClient
                         }
                         // A fake battle has no live host state, so its own-side enter/leave
                         // entries are applied right away.
-                        if(IsFakeBattle() && dataOutBase.roleIndex < (int)PlayLimit.MAX_PLAYER_BATTLE)
+                        if(IsFakeBattle() && dataOutBase.roleIndex < (int)Stations.MonsterIndex0)
                         {
                             ProcessOutBaseData(dataOutBase);   
                         }
@@ -2059,7 +2059,7 @@ namespace BattleClient
                 }
                 else
                 {
-                    roleIndex = (int)PlayLimit.MAX_PLAYER_BATTLE + i + iBanchOffect;
+                    roleIndex = (int)Stations.MonsterIndex0 + i + iBanchOffect;
                 }
                 // Missing or null entries are skipped, so the input holds only occupied slots.
                 if (i < roleDatas.Length)
@@ -2098,8 +2098,8 @@ namespace BattleClient
                 card.Mp = (System.Int32)roleData.Mp;
                 card.Id = roleData.Id;
                 Stations station = (Stations)item.Key;
-                // Stations from Card0 to CardAnimal go to Self, and all others go to Target.
-                if (station >= Stations.Card0 && station <= Stations.CardAnimal)
+                // Stations from PlayerIndex0 to PlayerReserve (the player side) go to Self, and all others go to Target.
+                if (station >= Stations.PlayerIndex0 && station <= Stations.PlayerReserve)
                 {
                     resultData.Self.Add(card);
                 }
@@ -2146,7 +2146,7 @@ namespace BattleClient
                     card.Hp = (System.Int32)role.data.Hp;
                     card.Mp = (System.Int32)role.data.Mp;
                     card.Id = role.data.Id;
-                    if (role.statioin >= Stations.Card0 && role.statioin <= Stations.CardAnimal)
+                    if (role.statioin >= Stations.PlayerIndex0 && role.statioin <= Stations.PlayerReserve)
                     {
                         resultData.Self.Add(card);
                     }
@@ -2198,7 +2198,7 @@ namespace BattleClient
             if (inputBattleType == BattleInterface.BattleType.BattleType_Trial ||
                 inputBattleType == BattleInterface.BattleType.BattleType_Trian||
                 inputBattleType == BattleInterface.BattleType.BattleType_GodAnimal ||
-                inputBattleType == BattleInterface.BattleType.BattleType_Normal ||
+                inputBattleType == BattleInterface.BattleType.BattleType_None ||
                 inputBattleType == BattleInterface.BattleType.BattleType_LabourIns||
                 inputBattleType == BattleInterface.BattleType.BattleType_HeroTrain||
                 inputBattleType == BattleInterface.BattleType.BattleType_WorldBoss)
@@ -2475,7 +2475,7 @@ namespace BattleClient
         
         public void ResetRolePos()
         {
-            for (int i = 0; i < 2 * (int)PlayLimit.MAX_PLAYER_BATTLE; i++)
+            for (int i = 0; i < 2 * (int)Stations.MonsterIndex0; i++)
             {
                 ClientRole role = roles[i];
                 if (role != null && role.isAlive && role.isInBattle)

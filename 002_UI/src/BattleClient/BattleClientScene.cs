@@ -190,7 +190,7 @@ namespace BattleClient
 			}
 			// The Effects root is created if the scene lacks one. It is reset to the origin either
 			// way.
-			Utils.ResetTransform(sceneEffects.transform);
+			Utils.ResetTransform(sceneEffects);
 
             GameObject lightObj1 = GameObject.Find("Light1");
             if (lightObj1 != null)
@@ -363,7 +363,7 @@ namespace BattleClient
 		}
 		public void HideAnimal0()
 		{
-			ClientRole animal0 = BattleClient.me.roles[(int)BattleInterface.Stations.PlayerIndex6];
+			ClientRole animal0 = BattleClient.me.roles[(int)BattleInterface.Stations.PlayerAnimal0];
 			if (animal0 != null && animal0.realmodel != null)
 				animal0.realmodel.SetActive(false);
 		}
@@ -574,7 +574,7 @@ namespace BattleClient
             {
                 return station;
             }
-            if (index >= (int)BattleInterface.Stations.PlayerIndex3 && index < (int)BattleInterface.Stations.PlayerIndex6)
+            if (index >= (int)BattleInterface.Stations.PlayerIndex3 && index < (int)BattleInterface.Stations.PlayerAnimal0)
             {
                 return (BattleInterface.Stations)(index - 3);
             }
@@ -582,7 +582,7 @@ namespace BattleClient
             {
                 return station;
             }
-            if (index >= (int)BattleInterface.Stations.MonsterIndex3 && index < (int)BattleInterface.Stations.MonsterIndex6)
+            if (index >= (int)BattleInterface.Stations.MonsterIndex3 && index < (int)BattleInterface.Stations.MonsterAnimal0)
             {
                 return (BattleInterface.Stations)(index - 3);
             }
@@ -615,7 +615,7 @@ namespace BattleClient
             // Stations 6 to 8 of either side fall back to the front-row centre (index 1). So does
             // any station outside the listed ranges.
             BattleInterface.Stations center = BattleInterface.Stations.PlayerIndex1;
-            if (station >= BattleInterface.Stations.PlayerIndex0 && station <= BattleInterface.Stations.PlayerIndex8)
+            if (station >= BattleInterface.Stations.PlayerIndex0 && station <= BattleInterface.Stations.PlayerReserve)
             {
                 if (station >= BattleInterface.Stations.PlayerIndex0 && station <= BattleInterface.Stations.PlayerIndex2)
                 {
@@ -625,7 +625,7 @@ namespace BattleClient
                 {
                     center = BattleInterface.Stations.PlayerIndex4;
                 }
-                else if (station >= BattleInterface.Stations.PlayerIndex6 && station <= BattleInterface.Stations.PlayerIndex8)
+                else if (station >= BattleInterface.Stations.PlayerAnimal0 && station <= BattleInterface.Stations.PlayerReserve)
                 {
                     center = BattleInterface.Stations.PlayerIndex1;
                 }
@@ -638,7 +638,7 @@ namespace BattleClient
             {
                 center = BattleInterface.Stations.MonsterIndex4;
             }
-            else if (station >= BattleInterface.Stations.MonsterIndex6 && station <= BattleInterface.Stations.MonsterIndex8)
+            else if (station >= BattleInterface.Stations.MonsterAnimal0 && station <= BattleInterface.Stations.MonsterReserve)
             {
                 center = BattleInterface.Stations.MonsterIndex1;
             }

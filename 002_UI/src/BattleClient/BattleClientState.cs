@@ -232,8 +232,8 @@ namespace BattleClient
 		void ChangeBattleModeType()
 		{
 			// Normal mode is restored only when neither camp still has a beast in battle.
-			bool blueHasAnimal = Singleton<BattleClient>.me.camps[(int)Camp.Blue].HasAnimalInBattle();
-			bool redHasAnimal = Singleton<BattleClient>.me.camps[(int)Camp.Red].HasAnimalInBattle();
+			bool blueHasAnimal = Singleton<BattleClient>.me.camps[0].HasAnimalInBattle();
+			bool redHasAnimal = Singleton<BattleClient>.me.camps[1].HasAnimalInBattle();
 			if (!blueHasAnimal && !redHasAnimal)
 			{
 				Singleton<BattleClient>.me.battleModeType = BattleModeType.NormalBattle;
@@ -745,8 +745,8 @@ namespace BattleClient
 		void MoveRole()
 		{
 			Debuger.Log("MoveRole:_" + Time.time);
-			ClientRole[] bRoles = Singleton<BattleClient>.me.camps[(int)Camp.Blue].InBattle();
-			ClientRole[] rRoles = Singleton<BattleClient>.me.camps[(int)Camp.Red].InBattle();
+			ClientRole[] bRoles = Singleton<BattleClient>.me.camps[0].InBattle();
+			ClientRole[] rRoles = Singleton<BattleClient>.me.camps[1].InBattle();
 
 			for (int i = 0; i < bRoles.Length; i++)
 			{
@@ -786,9 +786,9 @@ namespace BattleClient
 
 		void OnStoryOver(ActionObject actObj)
 		{
-			// If playback is paused on NextStep, it is set back to Play so the win sequence runs
+			// If playback is paused, it is set back to Play so the win sequence runs
 			// through on its own.
-			if (Singleton<BattleClient>.me.playpause == BattlePlayPause.NextStep)
+			if (Singleton<BattleClient>.me.playpause == BattlePlayPause.Pause)
 			{
 				Singleton<BattleClient>.me.SetPlayPause(BattlePlayPause.Play);
 			}

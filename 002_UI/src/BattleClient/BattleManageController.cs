@@ -116,7 +116,7 @@ namespace BattleClient
                         }
                         break;
                     }
-                case BattleResultType.BattleWin:
+                case BattleResultType.BattleSucceed:
                 case BattleResultType.BattleFailed:
                     {
 
@@ -339,7 +339,7 @@ namespace BattleClient
             {
                 InsteadMonstersData(ref monsterRoleData, serverData.pveData.Monsters);
             }
-            else if (currentBattleData.battleType == BattleType.BattleType_Heavenly)
+            else if (currentBattleData.battleType == BattleType.BattleType_ThousandLayersTower)
             {
                 InsteadMonstersDtpData(ref monsterRoleData, serverData.instanceId);
             }
@@ -362,7 +362,7 @@ namespace BattleClient
             Singleton<SceneResPreLoad>.me.StartUp(currentBattleData);//预加载 战斗场景里的模型、战斗数据中的动作技能(传入数据后返回battleSkillsConfig存储)，buff数值,BattleManageController的战斗数据eff
             Game.Ins.LoadSceneByName(currentBattleData.monsterDatas[0].sceneName, true);
         }
-        private void InsteadMonstersData(ref Dictionary<int, RoleData> monsterRoledatas, List<CardResultData> monsters)
+        private void InsteadMonstersData(ref Dictionary<int, RoleData> monsterRoledatas, List<BattleInterface.CardResultData> monsters)
         {
             foreach (var monster in monsterRoledatas)
             {

@@ -336,14 +336,14 @@ namespace BattleClient
             {
                 // Monsters lose the mana bar in normal battles or without skill energy; nothing
                 // here turns it back on.
-                if (role.type == RoleType.Monster && (!role.IsExistSkillExp() || BattleClient.me.battleType == BattleType.Normal) )
+                if (role.type == RoleType.Monster && (!role.IsExistSkillExp() || BattleClient.me.battleType == BattleInterface.BattleType.BattleType_None) )
                 {
                     sliderMP.gameObject.SetActive(false);
                 }
             }
 
-            // Placed above the model's "w_top" child each frame; God roles are not placed here.
-            if (role.type != RoleType.God )
+            // Placed above the model's "w_top" child each frame; the player's animal is not placed here.
+            if (role.type != RoleType.CardAnimal )
             {
                 if (role.model != null)
                 {

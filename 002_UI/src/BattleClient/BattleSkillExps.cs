@@ -385,13 +385,13 @@ namespace BattleClient
 		}
 
 		/// <summary>
-		/// In ComputerBattle, CardAnimal roles keep their current visibility.
+		/// In GodAnimalBattle, CardAnimal roles keep their current visibility.
 		/// </summary>
 		private void ChangeRolesVisible(System.Collections.Generic.List<ClientRole> roles, bool showhide)
 		{
 			foreach (var item in roles)
 			{
-				if (BattleClient.me.battleModeType == BattleModeType.ComputerBattle)
+				if (BattleClient.me.battleModeType == BattleModeType.GodAnimalBattle)
 				{
 					if (item.type != RoleType.CardAnimal)
 					{

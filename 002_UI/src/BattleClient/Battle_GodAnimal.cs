@@ -62,7 +62,7 @@ namespace BattleClient
             SkillProcessData processData = new SkillProcessData();
             processData.attacker = animalRole;
             // Get is not null-checked here, unlike in GetAnimalToBattleDurationTime.
-            animalRole.expGroupSet.Get(SkillTimes.StartBattle).Do(processData);
+            animalRole.expGroupSet.Get((int)BattleInterface.SkillExpGroupUseage.chuchang).Do(processData);
 
             ChangeVisiblesToAnimal();
         }
@@ -72,14 +72,14 @@ namespace BattleClient
         }
 
         /// <summary>
-        /// A 1 second base plus the length of the StartBattle skill group. For example, a 2.5 s
+        /// A 1 second base plus the length of the chuchang (entrance) skill group. For example, a 2.5 s
         /// group gives 3.5 s.
         /// </summary>
         public float GetAnimalToBattleDurationTime(ClientRole targetAnimal)
         {
             float animalTransTime = 1f;
 
-            SkillExpParserGroup callSkillGroup = targetAnimal.expGroupSet.Get(SkillTimes.StartBattle);
+            SkillExpParserGroup callSkillGroup = targetAnimal.expGroupSet.Get((int)BattleInterface.SkillExpGroupUseage.chuchang);
             if (callSkillGroup != null)
             {
                 animalTransTime += callSkillGroup.GetTotalDuation();

@@ -67,7 +67,7 @@ namespace BattleClient
         /// </summary>
         Vector3 GetTargetPosition()
         {
-            if (data.bulletType == BulletType.LineTarget)
+            if (data.bulletType == BulletType.Bullet)
             {
                 Transform anchor = GetAnchor(target.model.transform, data.targetAnchor);
                 return anchor.position;
@@ -112,7 +112,7 @@ namespace BattleClient
                 // effect from its beginning.
                 model.SetActive(false);
                 model.SetActive(true);
-                if (data.trackType == BulletTrackType.Line)
+                if (data.trackType == BulletTrackType.BulletLine)
                 {
                     mTweenPosition.TweenPosition(model, data.Duation, anchor.position, targetPos, 0, mTweenPosition.TweenType.FromPosToPos, mTweenPosition.CoordinateType.Global, true, 0);
                 }
@@ -135,7 +135,7 @@ namespace BattleClient
         /// </summary>
         public void Explosion()
         {
-            if (data.bulletType == BulletType.LineTarget)
+            if (data.bulletType == BulletType.Bullet)
             {
                 ExplosionTarget(target);
             }

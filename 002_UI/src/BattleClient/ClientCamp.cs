@@ -43,7 +43,7 @@ namespace BattleClient
         public ClientRole GetBoss()
         {
             // The left side never has a boss, so it is not scanned.
-            if (this.campIndex == (int)BattleInterface.BattleCamp.BattleCamp_Left) { return null; }
+            if (this.campIndex == 0) { return null; }
             // Same as campIndex * 9; for side 1 this starts at slot 9.
             int start = this.campIndex * 18 / 2;
             for (int i = 0; i < 9; i++)
@@ -180,7 +180,7 @@ namespace BattleClient
             {
                 // Besides flagged special bosses, the boss of stage instance 10110 counts as
                 // special when banch is 2.
-                if (list[i].isSpecialBoss || (Singleton<BattleClient>.me.battleType == BattleInterface.BattleType.BattleType_Instance
+                if (list[i].isSpecialBoss || (Singleton<BattleClient>.me.battleType == BattleInterface.BattleType.BattleType_None
                     && DataMgr.DataManager.getInstaceDescData().curretInstanceId == 10110 && Singleton<BattleClient>.me.banch == 2 && list[i].data.IsBoss))
                 {
                     return list[i];

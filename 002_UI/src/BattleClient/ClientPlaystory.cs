@@ -19,8 +19,8 @@ namespace BattleClient
         /// </summary>
         public static bool PlayInstanceStroy(int idx, Action<ActionObject> action)
 		{
-            if (FightContext.BattleClientDebug.GetInstance() != null) return false;
-            if (Singleton<BattleClient>.me.battleType != BattleInterface.BattleType.BattleType_Instance) return false;
+            if (BattleClientDebug.GetInstance() != null) return false;
+            if (Singleton<BattleClient>.me.battleType != BattleInterface.BattleType.BattleType_None) return false;
             // Stages the player already has a record for play no dialogue.
             if (Singleton<UserData>.me.player.Instance.Instances.ContainsKey(GameData.Ins.currentInsanceId)) { return false; }
 
@@ -51,7 +51,7 @@ namespace BattleClient
         {
             // In debug battles the story is skipped and the callback runs at once; a null callback
             // here falls through to the normal checks.
-            if (FightContext.BattleClientDebug.GetInstance() != null && cb != null)
+            if (BattleClientDebug.GetInstance() != null && cb != null)
             {
                 cb();
                 return;

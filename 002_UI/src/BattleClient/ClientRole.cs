@@ -6,6 +6,7 @@ using UnityEngine;
 
 namespace BattleClient
 {
+    using RoleProperty = BattleInterface.RoleProperty;
     public class ClientRole
     {
         public RoleData originaldata;
@@ -466,7 +467,7 @@ namespace BattleClient
         }
         public bool CanAnimalUseSmallSkill()
         {
-            Skill skill = this.GetSkillFromIndex((int)SkillType.LittleSkill);
+            Skill skill = this.GetSkillFromIndex((int)SkillType.Small);
             if (skill == null)
             {
                 return false;
@@ -512,7 +513,7 @@ namespace BattleClient
         }
         public bool CanUseSmallSkill()
         {
-            Skill skill = this.GetSkillFromIndex((int)SkillType.LittleSkill);
+            Skill skill = this.GetSkillFromIndex((int)SkillType.Small);
             if (skill == null)
             {
                 return false;
@@ -539,7 +540,7 @@ namespace BattleClient
         }
         public bool CanUseBigSkill()
         {
-            Skill skill = this.GetSkillFromIndex((int)SkillType.BigSkill);
+            Skill skill = this.GetSkillFromIndex((int)SkillType.Big);
             if (skill == null)
             {
                 return false;
@@ -587,7 +588,7 @@ namespace BattleClient
             // or the last of their kind.
             if (buff.type != BuffStatusType.None && hasBuffType != isHaveBuffBytType)
             {
-                var buffStateEvt = new BattleEvent_RoleStateChanged(this, buff.caster, isHaveBuffBytType ? RoleStatusChangeType.Added : RoleStatusChangeType.Removed, buff.type);
+                var buffStateEvt = new BattleEvent_RoleStateChanged(this, buff.caster, isHaveBuffBytType ? RoleStatusChangeType.Add : RoleStatusChangeType.Remove, buff.type);
                 this.updateRoleShader.onEvent(buffStateEvt);
             }
 
@@ -635,7 +636,7 @@ namespace BattleClient
             bool hasBuffType = this.HasBuffOfType(buff.type);
             if (buff.type != BuffStatusType.None && hadBuffType != hasBuffType)
             {
-                var buffStateEvt = new BattleEvent_RoleStateChanged(this, buff.caster, hasBuffType ? RoleStatusChangeType.Added : RoleStatusChangeType.Removed, buff.type);
+                var buffStateEvt = new BattleEvent_RoleStateChanged(this, buff.caster, hasBuffType ? RoleStatusChangeType.Add : RoleStatusChangeType.Remove, buff.type);
                 this.updateRoleShader.onEvent(buffStateEvt);
             }
 
@@ -720,7 +721,7 @@ namespace BattleClient
             // A fly status plays the matching fly or knock-down skill on this role instead of the
             // normal hit animation. The colour, battle and drop handlers still get the damage
             // event.
-            if (beDamageData.flyStatus != FlyStatus.None)
+            if (beDamageData.flyStatus != FlyStatus.Normal)
             {
                 SkillType skillType = SkillType.FlyStart;
                 if (beDamageData.flyStatus == FlyStatus.RepeatFly)
@@ -965,8 +966,8 @@ namespace BattleClient
             {
                 this.expGroupSet = new ExpGroupSet(this, strScriptName);
                 Skill skillNormal = this.GetSkillFromIndex(0);
-                Skill skillSmall = this.GetSkillFromIndex((int)SkillType.LittleSkill);
-                Skill skillBig = this.GetSkillFromIndex((int)SkillType.BigSkill);
+                Skill skillSmall = this.GetSkillFromIndex((int)SkillType.Small);
+                Skill skillBig = this.GetSkillFromIndex((int)SkillType.Big);
                 if (skillNormal != null)
                 {
                     skillNormal.SwitchSillScript(strScriptName);
@@ -1157,9 +1158,7 @@ namespace BattleClient
             switch (dataOutPropertityChanged.roleProperty)
             {
                 case RoleProperty.Hp:
-                    // The role stores the absolute value sent, not the delta. Most properties are
-                    // truncated to long and Dcp and Dtp to float, while Efb is stored without a
-                    // cast.
+                    // The role stores the absolute value sent, not the delta.
                     this.data.Hp = (long)dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.Mp:
@@ -1187,13 +1186,13 @@ namespace BattleClient
                     this.data.Cp = (long)dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.Dcp:
-                    this.data.Dcp = (float)dataOutPropertityChanged.current;
+                    this.data.Dcp = (long)dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.Tp:
                     this.data.Tp = (long)dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.Dtp:
-                    this.data.Dtp = (float)dataOutPropertityChanged.current;
+                    this.data.Dtp = (long)dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.Efb:
                     this.data.Efb = dataOutPropertityChanged.current;
@@ -1326,7 +1325,7 @@ namespace BattleClient
             // These bits are set directly, so no mask-changed event is sent. SetEnable above has
             // already sent RoleEnable to the visibility and state handlers.
             this.mask |= (int)RoleMask.ModelVisible;
-            this.mask |= (int)RoleMask.ShowHpBar;
+            this.mask |= (int)RoleMask.ShowBuffEffect;
             if (Singleton<BattleClient>.me.battleType == BattleType.BattleType_KOF)
             {
                 // The spawn effect plays only after the first step, so roles present at the start

@@ -42,7 +42,7 @@ namespace BattleClient
             // fallback.
             SkillProcessData processData = skillProcessData == null ? role.skillProcessData : skillProcessData;
 
-            if (bulletType == BulletType.Single)
+            if (bulletType == BulletType.Bullet)
             {
                 // duation is passed on as the flight time. Other BulletType values fire nothing.
                 SkillProcess.ReleaseBullets(processData, model, duation, anchorA, anchorB, trackType);

@@ -78,7 +78,7 @@ namespace BattleClient
         //创建线条
         private void CreateLine()
         {                       
-            if (m_eLineType == LinkType.OneLine || m_eLineType == LinkType.ReverseRayLine)
+            if (m_eLineType == LinkType.RayLine || m_eLineType == LinkType.ReverseRayLine)
             { //一对一
                 for (int i = 0; i < m_aTargetRoles.Length; i++)
                 {
@@ -117,7 +117,7 @@ namespace BattleClient
                 bReverseRayline = true;
             }           
 
-            if (m_eLineType == LinkType.OneLine)
+            if (m_eLineType == LinkType.RayLine)
             {   //一对一
                 int index = 0;
                 // Bones are looked up every frame so the lines follow moving models.
@@ -187,7 +187,7 @@ namespace BattleClient
         //销毁相关
         private void ProcessEnd()
         {
-            if (m_eLineType == LinkType.OneLine || m_eLineType == LinkType.ReverseRayLine)
+            if (m_eLineType == LinkType.RayLine || m_eLineType == LinkType.ReverseRayLine)
             {
                 foreach (KeyValuePair<GameObject, LineRenderer> pair in m_mapLineRenders)
                 {

@@ -127,9 +127,9 @@ namespace BattleClient
             {
                 // In a fake battle, monster entries are recast as player type. This changes the
                 // shared RoleData object, so inputData.roles sees the same change.
-                if (battleclientdata.battleType == BattleInterface.BattleType.BattleType_FakeBattle && entry.Value.Type == (int)RoleType.RoleType_Monster)
+                if (battleclientdata.battleType == BattleInterface.BattleType.BattleType_FakeBattle && entry.Value.Type == (int)BattleCardType.BattleCardType_Monster)
                 {
-                    entry.Value.Type = (int)RoleType.RoleType_Playr;
+                    entry.Value.Type = (int)BattleCardType.BattleCardType_Role;
                 }
                 // Keys 0-8 are the player side. Keys from 9 up to (banchs + 1) * 9 - 1 are the
                 // enemy waves, nine slots per wave. Keys beyond the configured wave count are

@@ -66,7 +66,7 @@ namespace BattleClient
             {
                 return;
             }
-            if (placement == EffectPlacementType.AnchorFollow)
+            if (placement == EffectPlacementType.Anchor)
             {
                 Transform anchor_transform = GetAnchor(this.transform, anchor);
                 if (anchor_transform == null)

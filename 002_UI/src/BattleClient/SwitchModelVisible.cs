@@ -17,7 +17,7 @@ namespace BattleClient
         public bool showhide;
         public bool force;
 
-        public static SwitchModelVisible Begin(ClientRole role, float delay, float duation, bool showhide, bool force)
+        public static SwitchModelVisible Begin(ClientRole role, float delay, float duation, bool showhide, bool force = false)
         {
             SwitchModelVisible visible = role.model.AddComponent<SwitchModelVisible>();
             visible.delay = delay;

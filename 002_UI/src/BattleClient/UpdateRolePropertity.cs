@@ -22,27 +22,25 @@ namespace BattleClient
 			switch(rolePropertity)
 			{
 				case BattleInterface.RoleProperty.Ap:
-					UiFloatEffect.Begin(m_curRole, promopt?FloatEffectType.APUp:FloatEffectType.APDown);
+					UiFloatEffect.Begin(m_curRole, promopt?FloatEffectType.ApPromopt:FloatEffectType.ApReduce);
 					break;
 				case BattleInterface.RoleProperty.Dpp:
-					// For these defence-style properties a gain picks the "udown" notice and a
-					// loss the "uup" notice, the reverse of Ap, Cp and Tp.
-					UiFloatEffect.Begin(m_curRole, promopt?FloatEffectType.DPPudown:FloatEffectType.DPPuup);
+					UiFloatEffect.Begin(m_curRole, promopt?FloatEffectType.DppPromopt:FloatEffectType.DppReduce);
 					break;
 				case BattleInterface.RoleProperty.Dmp:
-					UiFloatEffect.Begin(m_curRole, promopt?FloatEffectType.DMPudown:FloatEffectType.DMPuup);
+					UiFloatEffect.Begin(m_curRole, promopt?FloatEffectType.DmpPromopt:FloatEffectType.DmpReduce);
 					break;
 				case BattleInterface.RoleProperty.Cp:
-					UiFloatEffect.Begin(m_curRole, promopt?FloatEffectType.CPup:FloatEffectType.CPdown);
+					UiFloatEffect.Begin(m_curRole, promopt?FloatEffectType.CpPropmopt:FloatEffectType.CpReduce);
 					break;
 				case BattleInterface.RoleProperty.Dcp:
-					UiFloatEffect.Begin(m_curRole, promopt?FloatEffectType.DCPudown:FloatEffectType.DCPuup);
+					UiFloatEffect.Begin(m_curRole, promopt?FloatEffectType.DcpPromopt:FloatEffectType.DcpReduce);
 					break;
 				case BattleInterface.RoleProperty.Tp:
-					UiFloatEffect.Begin(m_curRole, promopt?FloatEffectType.TPup:FloatEffectType.TPdown);
+					UiFloatEffect.Begin(m_curRole, promopt?FloatEffectType.TpPromopt:FloatEffectType.TpReduce);
 					break;
 				case BattleInterface.RoleProperty.Dtp:
-					UiFloatEffect.Begin(m_curRole, promopt?FloatEffectType.DTPudown:FloatEffectType.DTPuup);
+					UiFloatEffect.Begin(m_curRole, promopt?FloatEffectType.DtpPromopt:FloatEffectType.DtpReduce);
 					break;
 				case BattleInterface.RoleProperty.Mp:
 					// Mp shows a notice only when it drops.

@@ -5,6 +5,7 @@ using BattleInterface;
 
 namespace BattleClient
 {
+    using RoleProperty = BattleInterface.RoleProperty;
     /// <summary>
     /// Drives the buff-related visuals of one role: buff particles on every model, floating energy
     /// numbers, and the queued special-move marker.
@@ -97,7 +98,7 @@ namespace BattleClient
                     // grows the stack.
                     if (value)
                     {
-                        Transform effect1 = Singleton<ObjectsPoolMgr>.me.CreateEffectObject("Effects/s_buff/", strEffectName).transform;
+                        Transform effect1 = Singleton<ObjectsPoolMgr>.me.CreateEffectObject("Effects/s_buff/", strEffectName, true).transform;
                         effect1.parent = this.go.transform.parent;
                         effect1.localPosition = this.go.transform.localPosition + Vector3.back * 0.2f;
                         effect1.localRotation = this.go.transform.localRotation;
@@ -267,7 +268,7 @@ namespace BattleClient
                     // DestroyByTimeCtrl after one second.
                     Transform anchor = GetAnchor(m_models[i],strBuffConfigs[index+1]);
 
-                    GameObject effect1 = Singleton<ObjectsPoolMgr>.me.CreateEffectObject("Effects/s_buff/", strBuffConfigs[index]);
+                    GameObject effect1 = Singleton<ObjectsPoolMgr>.me.CreateEffectObject("Effects/s_buff/", strBuffConfigs[index], true);
                     effect1.transform.position = anchor.position;
                     effect1.transform.rotation = anchor.rotation;
                     effect1.transform.parent = anchor;
@@ -299,7 +300,7 @@ namespace BattleClient
                     // of spawning another.
                     if (!effectDic.ContainsKey(path))
                     {
-                        GameObject effect=Singleton<ObjectsPoolMgr>.me.CreateEffectObject("Effects/s_buff/", strEffectName);
+                        GameObject effect=Singleton<ObjectsPoolMgr>.me.CreateEffectObject("Effects/s_buff/", strEffectName, true);
 						if (effect != null) {
 							BuffEffectItem item = new BuffEffectItem ();
 							item.path = path;
@@ -452,7 +453,7 @@ namespace BattleClient
             {
                 if (goBigSkillInqueEffect == null)
                 {
-                    goBigSkillInqueEffect = Singleton<ObjectsPoolMgr>.me.CreateEffectObject("UIPrefab/Effect/UI_Effect/", "DaZhao_DengDai_New");
+                    goBigSkillInqueEffect = Singleton<ObjectsPoolMgr>.me.CreateEffectObject("UIPrefab/Effect/UI_Effect/", "DaZhao_DengDai_New", true);
                     goBigSkillInqueEffect.SetActive(false);
                 }
 
