@@ -69,7 +69,7 @@ public class GuideManager : Singleton<GuideManager> {
     }
 
     //战斗教学
-    public bool StartBattleGuide(GuideType2 type, GameObject go, Action cb = null, string[] tips = null) {
+    public bool StartBattleGuide(GuideType2 type, GameObject go, Action cb = null, params string[] tips) {
         Debuger.LogWarning("StartBattleGuide:type(" + type + ")");
 
         mTips = tips;

@@ -272,7 +272,7 @@ public class ObjectsPoolMgr : Singleton<ObjectsPoolMgr>  {
 	 * @parm bNeedPool 创建的Effect对象是否放入保存池中
 	 * @return 返回一个Effect对象，对象为空时创建Effect对象失败
 	 */
-    public GameObject CreateEffectObject(string strPath, string strName, bool bNeedPool)
+    public GameObject CreateEffectObject(string strPath, string strName, bool bNeedPool = true)
     {
         if(string.IsNullOrEmpty(strName))
         {

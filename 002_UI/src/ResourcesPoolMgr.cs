@@ -84,7 +84,7 @@ public class ResourcesPoolMgr : Singleton<ResourcesPoolMgr>  {
 	 * @parm bNeedPool 创建的对象是否放入保存池中
 	 * @return 返回一个对象，对象为空时创建对象失败
 	 */
-    public GameObject InstantiateObjectFromPathName(string strPath, string strName, bool bNeedPool)
+    public GameObject InstantiateObjectFromPathName(string strPath, string strName, bool bNeedPool = false)
     {
         if (string.IsNullOrEmpty(strName))
         {

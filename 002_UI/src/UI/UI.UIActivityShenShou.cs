@@ -6,6 +6,8 @@ namespace UI {
     using EnumType;
     using Net;
     using Net.Data;
+    using Item = Client.Data.Item;
+    using Convert = System.Convert;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Converters;
     using SLG;
@@ -255,7 +257,7 @@ namespace UI {
         protected override void OnCloseBtnClick(GameObject go)
         {
             base.OnCloseBtnClick(go);
-            if ((DataMgr.DataManager.getGainData().m_panelType != PropDefine.eNotifyGetType.Null) && (GameData.m_curPanelId == DataMgr.DataManager.getGainData().m_panelId))
+            if ((DataMgr.DataManager.getGainData().m_panelType != PanelFromType.Null) && (GameData.m_curPanelId == DataMgr.DataManager.getGainData().m_panelId))
             {
                 Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.GainPanel, GameData.MainSceneName, true);
             }

@@ -31,11 +31,11 @@ namespace UI
         public void UpdateHeroShow()
         {
             int cardid = DataMgr.DataManager.getBattleHeroShowData().getShowCardid();
-            Table.CardTableData _cd = Table.Singleton<Table.Table<Table.CardTableData>>.me.GetById(cardid);
+            CardTableData _cd = Singleton<Table<CardTableData>>.me.GetById(cardid);
             // Position 2 is the big skill; any other position uses the small skill.
             int skillid = pos == 2 ? _cd.BigSkill : _cd.SmallSkill;
             spIcon.atlas = Game.Ins.m_atlasALlPrefab.atlasSkill;
-            Table.SkillTableData _skillData = Table.Singleton<Table.Table<Table.SkillTableData>>.me.GetById(skillid);
+            SkillTableData _skillData = Singleton<Table<SkillTableData>>.me.GetById(skillid);
             if (_skillData != null)
             {
                 ParameterDef.SetSkillAtlasAndIcon(spIcon, _skillData.Icon);
@@ -66,9 +66,9 @@ namespace UI
             // and Skills must have an entry at pos.
             int skillid = DataMgr.DataManager.getCallRewardData().mCardList[0].Card.Skills[pos];
             spIcon.atlas = Game.Ins.m_atlasALlPrefab.atlasSkill;
-            Table.SkillTableData _skillData = Table.Singleton<Table.Table<Table.SkillTableData>>.me.GetById(skillid);
+            SkillTableData _skillData = Singleton<Table<SkillTableData>>.me.GetById(skillid);
             int cardId = DataMgr.DataManager.getCallRewardData().mCardList[0].Card.Id;
-            Table.CardTableData _cardData = Table.Singleton<Table.Table<Table.CardTableData>>.me.GetById(cardId);
+            CardTableData _cardData = Singleton<Table<CardTableData>>.me.GetById(cardId);
 
             if (_skillData != null)
             {

@@ -231,11 +231,11 @@ namespace UI {
         protected override void OnCloseBtnClick(GameObject go)
         {
             base.OnCloseBtnClick(go);
-            EnumType.PanelType panelType = DataManager.getGainData().m_panelType;
-            int panelId = DataManager.getGainData().m_panelId;
+            PanelFromType panelType = DataManager.getGainData().m_panelType;
+            PanelID panelId = DataManager.getGainData().m_panelId;
             // When the arena was opened from the gain panel and is still the current panel,
             // closing returns to that panel in the main scene.
-            if (panelType != EnumType.PanelType.Default && GameData.m_curPanelId == panelId) {
+            if (panelType != PanelFromType.Null && GameData.m_curPanelId == panelId) {
                 Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.GainPanel, GameData.MainSceneName, true);
             }
         }

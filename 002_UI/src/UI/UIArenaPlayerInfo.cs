@@ -211,7 +211,7 @@ namespace UI
             mPlayerWinTimes.text = DataManager.getArenaData().mArenaTipsData.WinTimes.ToString();
             mPlayerTotalTimes.text = UserData.getPowerStr(DataManager.getArenaData().mArenaTipsData.Fb);
             // An empty guild name shows the Name93 text instead.
-            mPlayerLabour.text = DataManager.getArenaData().mArenaTipsData.Pvp.Labour == string.Empty ? Game.StringManager.me.GetById(StringIndex.Name93) : DataManager.getArenaData().mArenaTipsData.Pvp.Labour;
+            mPlayerLabour.text = DataManager.getArenaData().mArenaTipsData.Pvp.Labour == string.Empty ? StringManager.me.GetById(StringIndex.Name93) : DataManager.getArenaData().mArenaTipsData.Pvp.Labour;
             int m_curlogin_headId = DataManager.getArenaData().mArenaTipsData.Pvp.Head;
             // Head id 1000 with Sex 0 uses the fixed female sprite; every other head goes through
             // the head atlas lookup.
@@ -300,7 +300,7 @@ namespace UI
                     {
                         starList.Add(PanelTools.Find(obj, "Stars/StarClone" + i));
                     }
-                    Client.Data.CardUtils.CardStarView(starList, cardServerData.Star, PanelTools.Find(obj, "Stars"), new Vector3(0, -25, 0), 1);
+                    CardUtils.CardStarView(starList, cardServerData.Star, PanelTools.Find(obj, "Stars"), new Vector3(0, -25, 0), 1);
                 }
             }
             // When opened with isFromJewHoe set, rank and win count are hidden.

@@ -95,7 +95,7 @@ namespace UI
             mCoinLbl.text = "x" + DataManager.getArenaData().GetPointReward().DailyCoin;
             // Position is zero-based, so 1 is added before it goes between the Name87 and Name88
             // texts.
-            mRankRewardDesc.text = Game.StringManager.me.GetById(StringIndex.Name87) + (UserData.me.player.Arena.TopData.Position + 1) + Game.StringManager.me.GetById(StringIndex.Name88);
+            mRankRewardDesc.text = StringManager.me.GetById(StringIndex.Name87) + (UserData.me.player.Arena.TopData.Position + 1) + StringManager.me.GetById(StringIndex.Name88);
 
             // Each character of the one-based best rank becomes one sprite "num/num_" + digit,
             // e.g. 125 gives num_1, num_2, num_5.

@@ -93,7 +93,7 @@ namespace UI
 			ShuanxinLabel.text = Singleton<StringManager>.me.GetById(StringIndex.Name41);
 			
 			//商店
-            ShopItem[] shopItem = Singleton<UserData>.me.player.Arena.Shop.Items;
+            Net.Data.ShopItem[] shopItem = Singleton<UserData>.me.player.Arena.Shop.Items;
 			// Slot index i sets the tile's grid position and is later sent as the purchase
 			// address.
 			int len = shopItem.Length;

@@ -16,6 +16,14 @@ namespace UI
     }
     public class UIBag : PanelBase
     {
+        /// <summary>
+        /// Tab indices InitClick takes: Bag is the first tab, the whole bag (Filter.All).
+        /// </summary>
+        public static class ButtonType
+        {
+            public const int Bag = 0;
+        }
+
         List<BagTab> bagTabList = new List<BagTab>();
 
         public delegate void ShowPanelEvent(string ItemName, string ItemSale, string ItemOwnNum,Item dicData);
@@ -268,7 +276,7 @@ namespace UI
         /// resetSelectIndex or a used item whose count dropped to zero clears the selection and
         /// rebuilds the whole list; otherwise only the selected row, or row 0, is redrawn in place.
         /// </summary>
-        public void UpdateUi(bool resetSelectIndex, int useItemId)
+        public void UpdateUi(bool resetSelectIndex = false, int useItemId = 0)
         {
             string tips = string.Empty;
             bool needCallback = false;
@@ -296,7 +304,7 @@ namespace UI
             {
                 UiBagData.me.listArea.items.Sort(Utils.BagSort);
             }
-            if (UiBagData.me.listArea.filter == UiBagData.ListArea.Filter.Equipment)
+            if (UiBagData.me.listArea.filter == UiBagData.ListArea.Filter.Equip)
             {
                 tips = Singleton<StringManager>.me.GetById(StringIndex.Name921);
                 m_lEquipLimit.gameObject.SetActive(true);

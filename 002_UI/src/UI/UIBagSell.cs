@@ -7,6 +7,7 @@ using DataMgr;
 
 namespace UI
 {
+    using Convert = Net.Convert;
     /// <summary>
     /// Panel that sells a bag item, or breaks it down when its item type is 9, in a quantity picked
     /// between 1 and the owned count, showing the running total price.

@@ -7,6 +7,7 @@ namespace UI
     using DataMgr;
     using Net;
     using Net.Data;
+    using Convert = System.Convert;
     using System.Collections.Generic;
     using UnityEngine;
 

@@ -9,6 +9,7 @@ using DataMgr;
 
 namespace UI
 {
+    using RoleProperty = BattleInterface.RoleProperty;
 public class UIBelvaVexClient : PanelBase
 {
     public override string GetResPath()
@@ -521,7 +522,7 @@ public class UIBelvaVexClient : PanelBase
 
             if (e.property == RoleProperty.Hp)
             {
-                if (e.role.isSpecialBoss || (!IsBattleDebugMode() && Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleType_NormalInstance
+                if (e.role.isSpecialBoss || (!IsBattleDebugMode() && Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleType_None
                  && DataManager.getInstaceDescData().curretInstanceId == 10110 && Singleton<BattleClient.BattleClient>.me.banch == 2 && e.role.data.IsBoss==true ))
                 {
                     // Role ids 39801..39806 and 39901..39906 get the bar with the 10% floor. All
@@ -807,7 +808,7 @@ public class UIBelvaVexClient : PanelBase
 
     void ChangeLabelAccelerate()
     {
-        if (currentAccelerate == BattleAccelerate.BattleAccelerate_No)
+        if (currentAccelerate == BattleAccelerate.BattleAccelerate_Normal)
         {
             spriteAccelerate3.gameObject.SetActive(false);
             spriteAccelerate1.gameObject.SetActive(true);

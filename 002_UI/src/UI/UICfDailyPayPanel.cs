@@ -5,6 +5,7 @@ namespace UI
     using DataMgr;
     using Net;
     using Net.Data;
+    using Item = Client.Data.Item;
     using System;
     using System.Collections.Generic;
     using UnityEngine;
@@ -163,7 +164,7 @@ namespace UI
             else
             {
                 long t = DataMgr.DataManager.getNewActivityData().GetActiviyEndTime(ActivityType.CfDailyPay) - Singleton<Client.Data.ServerTime>.me.serverTime;
-                Debuger.Log(Singleton<UserData>.me.player.Event.CnfDailyRecharge.RetTime, new object[0]);
+                Debuger.Log(Singleton<UserData>.me.player.Event.CnfDailyRecharge.RetTime);
                 if (t > 0L)
                 {
                     if (!this.daoJiShi.gameObject.activeSelf)

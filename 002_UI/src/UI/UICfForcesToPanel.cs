@@ -5,6 +5,7 @@ namespace UI
     using DataMgr;
     using Net;
     using Net.Data;
+    using Item = Client.Data.Item;
     using System;
     using System.Collections.Generic;
     using UnityEngine;
@@ -46,7 +47,7 @@ namespace UI
             PanelTools.Find<UILabel>(this.Root, "MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[6003].mData.Desc;
             this.cdTime = PanelTools.Find<UILabel>(this.Root, "Time");
             this.m_clostBtn = PanelTools.Find(this.Root, "CloseButton");
-            Debuger.Log(prefabs.Count + "~~~~" + prefabs[0], new object[0]);
+            Debuger.Log(prefabs.Count + "~~~~" + prefabs[0]);
             // The row template is taken from the second loaded prefab, so the panel needs at least
             // two prefabs.
             this.rewardItem = prefabs[1];

@@ -6,6 +6,7 @@ using Newtonsoft.Json;
 using Net.Data;
 using Net;
 using DataMgr;
+using Item = Client.Data.Item;
 
 
 

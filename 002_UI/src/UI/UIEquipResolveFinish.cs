@@ -75,7 +75,7 @@ namespace UI
 				Client.Data.Item cItem = new Client.Data.Item();
 				cItem.ShowName = true;
 				cItem.count = items[i].Changed;
-				cItem.item = Table.Table<ItemData>.me.GetById(items[i].Id);
+				cItem.item = Table<ItemData>.me.GetById(items[i].Id);
 				goItem.GetComponent<BagItem>().InitShow(cItem, true, BagItem.BagItemPanelType.Default);
 
 				if(items.Count <= 3)
@@ -109,7 +109,7 @@ namespace UI
 				GameObject goItem = PanelTools.AddChild(mGrid.gameObject, item);
 				Client.Data.Item cItem = new Client.Data.Item();
 				cItem.ShowName = true;
-				cItem.item = Table.Table<ItemData>.me.GetById(_item.EquipId);
+				cItem.item = Table<ItemData>.me.GetById(_item.EquipId);
 				goItem.GetComponent<BagItem>().InitShow(cItem, true, BagItem.BagItemPanelType.Default);
 			
 						PanelTools.Find<BoxCollider>(this.Root, "Bg/Bg1").enabled = false;

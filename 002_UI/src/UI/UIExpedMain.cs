@@ -59,7 +59,7 @@ namespace UI
             Singleton<ExpedBeforeBattle>.me.SetSceneCameraShow(true);
             UpdateUI();
 
-            SLG.GuideManager.me.ActivityTextTips();
+            GuideManager.me.ActivityTextTips();
         }
 
         protected override void OnCloseBtnClick(GameObject go)

@@ -130,7 +130,7 @@ namespace UI
 				Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.GreatLog);
 
 			}
-			else if (battleResult.battleResultType == BattleResultType.BattleWin)
+			else if (battleResult.battleResultType == BattleResultType.BattleSucceed)
 			{
 				Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.GreatBattleWin);
 			}

@@ -7,6 +7,7 @@ using Net.Data;
 using Client.Data;
 using Client;
 using System;
+using Item = Client.Data.Item;
 
 namespace UI
 {

@@ -3,6 +3,7 @@ namespace UI
     using Client;
     using Client.Data;
     using Net;
+    using Convert = System.Convert;
     using System;
     using System.Collections.Generic;
     using UnityEngine;

@@ -686,7 +686,7 @@ using UnityEngine;
 			                item.UpdateStar(0);
 			                this.addAnimalTips(i);
 			                item.SetLock(false);
-							item.SetDialogShow(Singleton<Table<BattleClient.InstanceData>>.me.GetById(mInstanceId[i]).Greet);
+							item.SetDialogShow(Singleton<Table<InstanceData>>.me.GetById(mInstanceId[i]).Greet);
 							m_passItem = gobj;
 			            }
 			            else
@@ -717,7 +717,7 @@ using UnityEngine;
 			                item.UpdateStar(0);
 			                this.addAnimalTips(i);
 			                item.SetLock(false);
-							item.SetDialogShow(Singleton<Table<BattleClient.InstanceData>>.me.GetById(mInstanceId[i]).Greet);
+							item.SetDialogShow(Singleton<Table<InstanceData>>.me.GetById(mInstanceId[i]).Greet);
 			            }
 			        }
 				}
@@ -732,7 +732,7 @@ using UnityEngine;
 			base.OnCloseBtnClick(go);
 			
 			// 如果为宝石获取渠道传来，返回时回到宝石获取渠道
-			if (DataManager.getGainData().m_panelType != EnumType.GainPanelType.NoPanel && GameData.m_curPanelId == DataManager.getGainData().m_panelId)
+			if (DataManager.getGainData().m_panelType != PanelFromType.Null && GameData.m_curPanelId == DataManager.getGainData().m_panelId)
 			{
 				Debuger.LogWarning("打开获取路径界面");
 				Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel ,PanelID.GainPanel, GameData.MainSceneName, true);

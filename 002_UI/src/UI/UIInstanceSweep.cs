@@ -10,6 +10,7 @@ using Net.Data;
 using DataMgr;
 using Common;
 using Item = Client.Data.Item;
+using Equip = Client.Data.Equip;
 
 
 namespace UI
