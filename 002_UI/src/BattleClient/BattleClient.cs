@@ -101,7 +101,7 @@ namespace BattleClient
             // links the new role to its camps.
             roles[(int)station] = role;
             role.LoadModel();
-            for (int i = 0; i < 2 * (int)Stations.MonsterIndex0; i++)
+            for (int i = 0; i < (int)Stations.RoleCount; i++)
             {
                 ClientRole tempRole = roles[i];
                 if (tempRole == null) continue;
@@ -133,7 +133,7 @@ namespace BattleClient
             }
 
             // Camp links are re-run after a removal, using the same 0-8 / 9-17 split as AddRole.
-            for (int i = 0; i < 2 * (int)Stations.MonsterIndex0; i++)
+            for (int i = 0; i < (int)Stations.RoleCount; i++)
             {
                 ClientRole tempRole = roles[i];
                 if (tempRole == null) continue;
@@ -297,7 +297,7 @@ namespace BattleClient
      
         public void InitBattleRoles(BattleData battleData)
         {
-            roles = new ClientRole[2 * (int)Stations.MonsterIndex0];
+            roles = new ClientRole[(int)Stations.RoleCount];
             _InitCardRoles(battleData.roles);
             if (battleData.battleType == BattleInterface.BattleType.BattleType_None ||
                 battleData.battleType == BattleInterface.BattleType.BattleType_Trial ||
@@ -445,7 +445,7 @@ namespace BattleClient
             camps = new ClientCamp[2];
             camps[0] = new ClientCamp(roles, 0);
             camps[1] = new ClientCamp(roles, 1);
-            for (int i = 0; i < 2 * (int)Stations.MonsterIndex0; i++)
+            for (int i = 0; i < (int)Stations.RoleCount; i++)
             {
                 ClientRole tempRole = roles[i];
                 if (tempRole == null) continue;
@@ -461,7 +461,7 @@ namespace BattleClient
         /// </summary>
         public void InitRoleModels()
         {
-            for (int i = 0; i < 2 * (int)Stations.MonsterIndex0; i++)
+            for (int i = 0; i < (int)Stations.RoleCount; i++)
             {
                 ClientRole clientRole = roles[i];
                 if (clientRole == null) continue;
@@ -632,7 +632,7 @@ namespace BattleClient
             // The idle clip is scaled by idle rate / global rate so that idle looks nearly
             // constant. At level 0, 1.2 / 1.5 = 0.8, and 0.8 × timeScale 1.5 = 1.2x real speed.
             BattleEvent_RoleAnimationSpeed speed = new BattleEvent_RoleAnimationSpeed("idle", RoleIdleaccelerateArray[(int)currentAccelerate]/ accelerateArray[(int)currentAccelerate]);
-            for (int i = 0; i < 2 * (int)Stations.MonsterIndex0; i++)
+            for (int i = 0; i < (int)Stations.RoleCount; i++)
             {
                 ClientRole role = roles[i];
                 if (role != null)
@@ -2475,7 +2475,7 @@ namespace BattleClient
         
         public void ResetRolePos()
         {
-            for (int i = 0; i < 2 * (int)Stations.MonsterIndex0; i++)
+            for (int i = 0; i < (int)Stations.RoleCount; i++)
             {
                 ClientRole role = roles[i];
                 if (role != null && role.isAlive && role.isInBattle)
