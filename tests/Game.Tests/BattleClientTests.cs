@@ -43,10 +43,24 @@ namespace Game.Tests
         [Fact]
         public void AnArenaBattleEndsWithTheResultTheHostComputed()
         {
-            new GameObject("Main Camera").AddComponent<Camera>();
+            // The first scene, as the start (stubs/Player) makes it.
+            GameObject camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
             GameObject uiRoot = new GameObject("UI Root");
             uiRoot.AddComponent<UIRoot>();
-            new GameObject("Game").AddComponent<global::Game>().mUIRoot = uiRoot.GetComponent<UIRoot>();
+            GameObject uiCamera = new GameObject("Camera");
+            uiCamera.transform.parent = uiRoot.transform;
+            uiCamera.AddComponent<Camera>();
+            uiCamera.AddComponent<UICamera>();
+            GameObject go = new GameObject("Game");
+            go.SetActive(false);
+            global::Game game = go.AddComponent<global::Game>();
+            game.isSkipGuid = true;
+            game.mUIRoot = uiRoot.GetComponent<UIRoot>();
+            go.AddComponent<DataMgr.DataManager>();
+            go.SetActive(true);
+            FrameLoop.Step();
             Singleton<Table<CardTableData>>.me.LoadDirectly("Table/Card", true);
             Singleton<Table<SkillTableData>>.me.LoadDirectly("Table/Skill", true);
             Singleton<ExpGroupSetMgr>.me.m_mapSkillTextGroupContents["skill_10001"] =
