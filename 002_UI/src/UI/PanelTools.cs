@@ -123,6 +123,22 @@ namespace UI
             }
         }
 
+        /// <summary>Destroys each object held in the dictionary (UIGridBase's items by id).</summary>
+        public static void DestroyGameObject(Dictionary<int, GameObject> items)
+        {
+            if (items == null)
+            {
+                return;
+            }
+            foreach (GameObject go in items.Values)
+            {
+                if (go != null)
+                {
+                    Object.Destroy(go);
+                }
+            }
+        }
+
         /// <summary>Destroys go itself.</summary>
         public static void DestroyGameObjectItem(GameObject go)
         {

@@ -7,7 +7,6 @@ using Common;
 using System;
 using LitJson;
 using Net;
-using Debuger=global::Debuger;
 using DataMgr;
 using SLG;
 

@@ -3,6 +3,7 @@ using UnityEngine;
 using Net;
 using UI;
 using DataMgr;
+using Client.Data;
 using Common;
 
 namespace UI

@@ -210,7 +210,7 @@ namespace UI
                         obj.FindChild<UISprite>("WeiZhi").spriteName = CardInfo.Type == 1 ? "ZhenRongWeiZhi/ZhuLi" : "ZhenRongWeiZhi/ShenShou";
                     }
                     obj.FindChild<UISprite>("Kuang").spriteName = CardUtils.getQualityBoxName(Quality);//品质（金.tf之类）
-                    obj.FindChild<UISprite>("TouXiang").SetHeadAtlasAndIcon(Utils.GetCard2DFigurelName(CardInfo.Id, CardInfo.Foster));
+                    ParameterDef.SetHeadAtlasAndIcon(obj.FindChild<UISprite>("TouXiang"), Utils.GetCard2DFigurelName(CardInfo.Id, CardInfo.Foster));
                     UISprite transform = obj.Find<UISprite>("ZiZhi/Num0");
                     if (CardInfo.Type == 2)
                     {
@@ -298,12 +298,12 @@ namespace UI
                 if (DataManager.getSeawayData().IslandCoinOrDio(islandid))
                 {
                     sprDiamond.spriteName = "common20";
-                    SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)EnumType.GoldCost_Type.Island_Dio);
+                    SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.SeawayRobDiamondIsland);
                     lblNeed.text = data.NeedMoney[Singleton<UserData>.me.player.Seaway.RobIslandTimes].ToString();
                 }
                 else
                 {
-                    SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)EnumType.GoldCost_Type.ISLAND_COIN);
+                    SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.SeawayRobCoinIsland);
                     sprDiamond.spriteName = "common22";
                     lblNeed.text = data.NeedMoney[Singleton<UserData>.me.player.Seaway.RobIslandTimes].ToString();
                 }

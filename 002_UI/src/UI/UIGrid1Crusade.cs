@@ -197,7 +197,7 @@ namespace UI
                 {
                     // Only the hero tab counts as itself; any other tab is treated as the beast
                     // tab.
-                    int tPanelIndex1 = m_currentTabType == (int)Tabtype.HeroCard ? (int)Tabtype.HeroCard : (int)Tabtype.godAnimal;
+                    int tPanelIndex1 = m_currentTabType == (int)Tabtype.hero ? (int)Tabtype.hero : (int)Tabtype.godAnimal;
                     if (msg.m_type != tPanelIndex1)
                         updateBtnState(msg.m_type - 1);
                     else

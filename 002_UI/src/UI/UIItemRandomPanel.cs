@@ -374,7 +374,7 @@ public class UIItemRandomPanel : PanelBase
 
         // When the bag is the source, it is refreshed here and then refreshed again
         // unconditionally below, so it is updated whatever the source.
-        if (DataMgr.DataManager.getEquipResolveData()._from == EquipUiFromType.ResolveFromBag)
+        if (DataMgr.DataManager.getEquipResolveData()._from == Client.Data.ResolveFrom.bag)
         {
             UIBag bagPanel = PanelManage.me.GetPanel<UIBag>(PanelID.BagPanel);
             bagPanel.updateItem(true);

@@ -123,7 +123,7 @@ namespace UI
             m_lpos.text = 
                 "【" + Table<KofRewardData>
                 .me.GetById(DataMgr.DataManager.
-                getKofData().GetKofData.Top.DPos).Name
+                getKofData().GetKofData.Top.DPos).GradeName
                  + "】";
 
 
