@@ -395,7 +395,7 @@ public static partial class Utils
     /// <summary>
     /// Puts an object at its parent's origin, unrotated, at scale 1.
     /// </summary>
-    public static void ResetTransform(GameObject go)
+    public static void ResetTransform(this GameObject go)
     {
         go.transform.localPosition = Vector3.zero;
         go.transform.localRotation = Quaternion.identity;

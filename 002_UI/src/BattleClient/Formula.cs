@@ -105,5 +105,13 @@ namespace BattleClient
         {
             return (int)Singleton<BattleHost.BattleHostHelperImpl>.me.PropertyFormula(BattleInterface.RoleProperty.Ap, growth, starValue, level + 1, star, 1);
         }
+
+        /// <summary>
+        /// The coin one diamond exchange gives: the Diamond2Coin row's coin, as the server grants it.
+        /// </summary>
+        public static int GetDiamondToCoin(int coin)
+        {
+            return coin;
+        }
     }
 }

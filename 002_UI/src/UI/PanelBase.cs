@@ -38,6 +38,12 @@ namespace UI
 
         public abstract PanelID GetPanelID();
 
+        /// <summary>Destroys an object of the screen (the screens call it as a MonoBehaviour would).</summary>
+        protected static void Destroy(Object obj)
+        {
+            Object.Destroy(obj);
+        }
+
         protected abstract void Initimp(List<GameObject> prefabs);
 
         /// <summary>

@@ -111,7 +111,7 @@ namespace UI
             {
                 // Only the skill panel's animation is created with false; all three redraw the
                 // capacity graph through UpdateCapacityGraphics.
-                anima[i].Init(i == 0 ? false : true,UpdateCapacityGraphics);
+                anima[i].Init(i == 0 ? false : true,UpdateCapacityGraphics, null);
             }
 
             Tealpha = PanelTools.FindChild<TweenAlpha>(Root, "Texture");
@@ -160,9 +160,9 @@ namespace UI
 			{
 				m_isShowDialog = false;
 				IsShow(false);
-                m_TransformTips.text = Singleton<StringManager>.me.GetById(Config.StringIndex.Name275) + "[99ff00]" +
+                m_TransformTips.text = Singleton<StringManager>.me.GetById(StringIndex.Name275) + "[99ff00]" +
                     DataMgr.DataManager.getCallRewardData().mCardList[0].Card.Changed + "[-]" +
-                    Singleton<StringManager>.me.GetById(Config.StringIndex.Name276);
+                    Singleton<StringManager>.me.GetById(StringIndex.Name276);
 				
 			}
 			else
@@ -182,7 +182,7 @@ namespace UI
 			// Hero 1010 triggers a guide tracking step.
 			if (card.data.Id == 1010)
 			{
-				Singleton<GuideManager>.me.DataeyeStep(Config.GuideTypeData.V45);
+				Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V45);
 			}
 			Debuger.Log("当前英雄的ID为：" + card.card.Id);
             mCardHeadTex.mainTexture = Singleton<ResourceManager>.me.Load<Texture2D>("Cards/" + Singleton<Client.Data.UiCardData>.me.GetCardIconName(mCardData.Id, mCardData.Card2DFigure));

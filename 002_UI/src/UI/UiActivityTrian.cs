@@ -116,7 +116,7 @@ namespace UI
         {
             base.OnCloseBtnClick(go);
             //  当前关闭的panel 和 获得界面id一样时 才能回来
-            if (DataManager.getGainData().m_panelType != UiBaseType.UiNull && GameData.m_curPanelId == DataManager.getGainData().m_panelId)
+            if (DataManager.getGainData().m_panelType != PanelFromType.Null && GameData.m_curPanelId == DataManager.getGainData().m_panelId)
             {
                 Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.GainPanel, GameData.MainSceneName);
             }

@@ -49,9 +49,9 @@ namespace UI
 		{
 			
 			//活动名字
-			PanelTools.Find<UILabel>(Root,"Bg /Label").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ACTIVITY.CoinCall].mData.Name;
+			PanelTools.Find<UILabel>(Root,"Bg /Label").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CoinRewards].mData.Name;
 			//活动描述
-			PanelTools.Find<UILabel>(Root,"MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ACTIVITY.CoinCall].mData.Desc;					
+			PanelTools.Find<UILabel>(Root,"MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CoinRewards].mData.Desc;					
 			cdTime = PanelTools.Find<UILabel>(Root,"Time");
 			m_clostBtn = PanelTools.Find(Root,"CloseButton");			
 
@@ -72,7 +72,7 @@ namespace UI
 			base.onShow();
 			// If the player has no coin event, TryGetValue leaves eventId at 0 and the lookup
 			// below runs with that id.
-			Singleton<UserData>.me.player.Event.EventIds.TryGetValue((int)ACTIVITY.CoinCall,out eventId);			
+			Singleton<UserData>.me.player.Event.EventIds.TryGetValue((int)ActivityType.CoinRewards,out eventId);			
 			EventData data =	Singleton<Table<EventData>>.me.GetById(eventId);
 			rewardLunCount = data.RewardParam;
 			// The rows must exist before UpdateList, which indexes itemList by the same positions
@@ -88,7 +88,7 @@ namespace UI
 		}
 		private void UpdateActivityTime() {
 			//活动结束时间
-			long endTime = DataMgr.DataManager.getNewActivityData().activityIds[(int)ACTIVITY.CoinCall].mData.EndTime[0]*3600 + Singleton<UserData>.me.player.OpenTime - Singleton<ServerTime>.me.serverTime ;	
+			long endTime = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CoinRewards].mData.EndTime[0]*3600 + Singleton<UserData>.me.player.OpenTime - Singleton<ServerTime>.me.serverTime ;	
 			if(endTime > 0)			
 				cdTime.text = Utils.GetTimeActivity(endTime);			
 			else {

@@ -114,7 +114,7 @@ namespace UI
             Di.spriteName = UiCrusadeShopBuyData.me.Di;
 
             // The fragment marker is shown only for SUIPIAN items.
-            suiPian.SetActive(UiCrusadeShopBuyData.me.m_itemData.ItemType == (int)BagType.SUIPIAN ? true : false);
+            suiPian.SetActive(UiCrusadeShopBuyData.me.m_itemData.ItemType == (int)ItemTypeEnum.ITEM_TYPE_CHIP ? true : false);
 
             // The count badge appears only for bundles, e.g. nums 5 shows "5" and nums 1 hides it.
             if (UiCrusadeShopBuyData.me.nums > 1)
@@ -128,7 +128,7 @@ namespace UI
             }
             // Equipment shows its base attribute, a blank gap, then its two added attributes,
             // which are passed a value of 0.
-            if (UiCrusadeShopBuyData.me.m_itemData.ItemType == (int)BagType.EQUIPMENT)
+            if (UiCrusadeShopBuyData.me.m_itemData.ItemType == (int)ItemType.EQUIP)
             {
                 equipDis.SetActive(true);
                 equipPos.gameObject.SetActive(false);

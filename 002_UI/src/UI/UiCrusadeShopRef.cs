@@ -61,7 +61,7 @@ namespace UI
         /// </summary>
         public void UpdateUi()
         {
-            SystemRefreshCostData strData = Table<SystemRefreshCostData>.me.GetById((int)RefreshType.Expedition);
+            SystemRefreshCostData strData = Table<SystemRefreshCostData>.me.GetById((int)RefreshCostType.FateStayNightShop);
             diamondIcon.spriteName = GameData.Ins.SetHuoBiIcon(strData);
             int count = UserData.me.player.ExpdShop.RefNum;
             countLabel.text = count.ToString();

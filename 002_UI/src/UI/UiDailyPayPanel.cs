@@ -47,9 +47,9 @@ namespace UI
 		protected override void Initimp( List < GameObject > prefabs )
 		{			
 			//活动描述
-			PanelTools.Find<UILabel>(Root,"MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ACTIVITY.DailyPay].mData.Desc;
+			PanelTools.Find<UILabel>(Root,"MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.DailyPay].mData.Desc;
 			//活动名字
-			PanelTools.Find<UILabel>(Root,"Bg /Label").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ACTIVITY.DailyPay].mData.Name;
+			PanelTools.Find<UILabel>(Root,"Bg /Label").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.DailyPay].mData.Name;
 			m_clostBtn = PanelTools.Find(Root,"CloseButton");	
 			
 			cdTime = PanelTools.Find<UILabel>(Root,"Time");
@@ -67,7 +67,7 @@ namespace UI
 		{
 			base.onShow();
 			
-			Singleton<UserData>.me.player.Event.EventIds.TryGetValue((int)ACTIVITY.DailyPay,out eventId);			
+			Singleton<UserData>.me.player.Event.EventIds.TryGetValue((int)ActivityType.DailyPay,out eventId);			
 			EventData data =	Singleton<Table<EventData>>.me.GetById(eventId);
 			rewardLunCount = data.RewardParam;
 			
@@ -103,7 +103,7 @@ namespace UI
 		}
 		private void UpdateActivityTime() {
 			//活动结束时间
-			long endTime = DataMgr.DataManager.getNewActivityData().activityIds[(int)ACTIVITY.DailyPay].mData.EndTime[0]*3600 + Singleton<UserData>.me.player.OpenTime - Singleton<ServerTime>.me.serverTime ;	
+			long endTime = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.DailyPay].mData.EndTime[0]*3600 + Singleton<UserData>.me.player.OpenTime - Singleton<ServerTime>.me.serverTime ;	
 			if(endTime > 0 )			
 				cdTime.text = Utils.GetTimeActivity(endTime);			
 			else {
@@ -116,7 +116,7 @@ namespace UI
 				// Until today's goal is met there is no next cycle to count down to.
 				daoJiShi.text=string.Empty;				
 			}else{
-				long timeCha = (DataMgr.DataManager.getNewActivityData().activityIds[(int)ACTIVITY.DailyPay].mData.EndTime[0])*3600 +Singleton<UserData>.me.player.OpenTime - Singleton<ServerTime>.me.serverTime;//相差的时间
+				long timeCha = (DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.DailyPay].mData.EndTime[0])*3600 +Singleton<UserData>.me.player.OpenTime - Singleton<ServerTime>.me.serverTime;//相差的时间
 				Debuger.Log(Singleton<UserData>.me.player.Event.DailyReward.RetTime);
 				// Reduces the time left in the event to the part of the current day. For example
 				// 90000 seconds left gives 90000 % 86400 = 3600 seconds.

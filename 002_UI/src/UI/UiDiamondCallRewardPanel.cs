@@ -43,9 +43,9 @@ namespace UI
 		{
 			
 			//活动名字
-			PanelTools.Find<UILabel>(Root,"Bg /Label").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ACTIVITY.DiamondCall].mData.Name;
+			PanelTools.Find<UILabel>(Root,"Bg /Label").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.DiamondRewards].mData.Name;
 			//活动描述
-			PanelTools.Find<UILabel>(Root,"MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ACTIVITY.DiamondCall].mData.Desc;					
+			PanelTools.Find<UILabel>(Root,"MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.DiamondRewards].mData.Desc;					
 			cdTime = PanelTools.Find<UILabel>(Root,"Time");
 			
 			m_clostBtn = PanelTools.Find(Root,"CloseButton");			
@@ -70,7 +70,7 @@ namespace UI
 		{
 			base.onShow();		
 			// If no diamond event is recorded, eventId stays 0.
-			Singleton<UserData>.me.player.Event.EventIds.TryGetValue((int)ACTIVITY.DiamondCall,out eventId);
+			Singleton<UserData>.me.player.Event.EventIds.TryGetValue((int)ActivityType.DiamondRewards,out eventId);
 			
 			EventData data =	Singleton<Table<EventData>>.me.GetById(eventId);
 			rewardLunCount = data.RewardParam;
@@ -85,7 +85,7 @@ namespace UI
 		
 		private void UpdateActivityTime() {
 			//活动结束时间
-			long endTime = DataMgr.DataManager.getNewActivityData().activityIds[(int)ACTIVITY.DiamondCall].mData.EndTime[0]*3600 + Singleton<UserData>.me.player.OpenTime - Singleton<ServerTime>.me.serverTime ;	
+			long endTime = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.DiamondRewards].mData.EndTime[0]*3600 + Singleton<UserData>.me.player.OpenTime - Singleton<ServerTime>.me.serverTime ;	
 			if(endTime > 0)			
 				cdTime.text = Utils.GetTimeActivity(endTime);			
 			else {

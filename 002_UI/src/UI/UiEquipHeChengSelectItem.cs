@@ -151,7 +151,7 @@ namespace UI
         private void OnGetClick(GameObject go)
         {
             UIHeroGain mUIHeroGain = PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel);
-            mUIHeroGain.m_GainTypeNum = (int)GainItemType.BreakThrough;
+            mUIHeroGain.m_GainTypeNum = (int)Item_Gain_Type.Item;
             mUIHeroGain.m_GainItemId = mData.Id;
             // The gain panel is told where to return, the card screen's equipment change area.
             DataManager.getGainData().SetType(PanelFromType.Card, UiCardData.Tab.EquipChangeArea, PanelID.EquipUpStar);

@@ -98,7 +98,7 @@ namespace UI
         public void UpdataUI()
         {
             EquipmentData _equipData = mEquip.EquipDatas;
-            ItemData _itemData = Table.Singleton<Table<ItemData>>.me.GetById(mEquip.item.Id);
+            ItemData _itemData = Singleton<Table<ItemData>>.me.GetById(mEquip.item.Id);
             ParameterDef.SetItemAtlasAndIcon(EquipIcon, _itemData.Icon, false); //设置装备的icon
             EquipKuang.spriteName = CardUtils.getQualityBoxName(_equipData.Quality); //设置装备图标的框
             EquipName.text = _equipData.Name;

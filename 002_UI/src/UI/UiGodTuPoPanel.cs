@@ -96,7 +96,7 @@ namespace UI
 
         void CheckGuide()
         {
-            PlayerGuide.GuideBase guide = Singleton<PlayerGuide.GuideManager>.me.GetGuideNotForced(GuideNotForced.GodUpStar);
+            GuideBase guide = Singleton<GuideManager>.me.GetGuideNotForced(GuideNotForced.GodUpStar);
             if (guide.IsFitCondition())
             {
                 guide.ProcessGuide();

@@ -364,7 +364,7 @@ namespace UI
             // not allowed.
             DataMgr.DataManager.getInstaceDescData().isCanSweep = false;
 
-            if (DataMgr.DataManager.getGainData().m_panelType != GainPanelType.None && UI.GameData.m_curPanelId == DataMgr.DataManager.getGainData().m_panelId)
+            if (DataMgr.DataManager.getGainData().m_panelType != PanelFromType.Null && UI.GameData.m_curPanelId == DataMgr.DataManager.getGainData().m_panelId)
             {
                 Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.GainPanel, GameData.MainSceneName);
             }

@@ -6,6 +6,7 @@ namespace UI
 {
     using System.Collections.Generic;
     using Net;
+    using LabourMember = Net.Data.LabourMember;
     using StringIndex = global::StringIndex;
     using StringManager = global::StringManager;
     using UnityEngine;
@@ -72,11 +73,10 @@ namespace UI
         protected override void OnCloseBtnClick(GameObject go)
         {
             base.OnCloseBtnClick(go);
-            // Switches to GainPanel in the main scene only when the gain data records this panel
-            // with a switch type other than SwitchOnlyPanel.
-            if (DataManager.getGainData().m_panelType != UI.SwitchPanelType.SwitchOnlyPanel && GameData.m_curPanelId == DataManager.getGainData().m_panelId)
+            // Switches to GainPanel in the main scene only when this panel was opened from it.
+            if (DataManager.getGainData().m_panelType != PanelFromType.Null && GameData.m_curPanelId == DataManager.getGainData().m_panelId)
             {
-                Game.Ins.SwitchPanel(UI.SwitchPanelType.SwitchSceneAndPanel, PanelID.GainPanel, GameData.MainSceneName);
+                Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.GainPanel, GameData.MainSceneName);
             }
         }
         public void UpdateUI(List<MsgData> msgdata)

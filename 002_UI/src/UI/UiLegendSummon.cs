@@ -8,6 +8,7 @@ using Client.Data;
 using DataMgr;
 using Newtonsoft.Json;
 using Client;
+using Card = Net.Data.Card;
 
 namespace UI
 {

@@ -5,6 +5,7 @@ using Client.Data;
 using Common;
 using DataMgr;
 using Net.Data;
+using Item = Client.Data.Item;
 
 namespace UI
 {

@@ -52,7 +52,7 @@ namespace UI
         /// </summary>
         private GameObject mNoDataShow;
 
-        protected BattleInterface.BattleType battleType = BattleInterface.BattleType.BattleType_Invalid;
+        protected BattleInterface.BattleType battleType = BattleInterface.BattleType.BattleType_None;
 
         //data
         protected List<PublicLogItem> dataList;
@@ -151,7 +151,7 @@ namespace UI
     public class PublicRecordItem
     {
         public System.Action onShareClick;
-        private BattleInterface.BattleType battleType = BattleInterface.BattleType.BattleType_Invalid;
+        private BattleInterface.BattleType battleType = BattleInterface.BattleType.BattleType_None;
         public UISprite sprHead;
         public UISprite sprFrame;
 

@@ -167,7 +167,7 @@ namespace UI
                 if (msgId == Convert.ToInt32(Net.MsgId.ACK_CARNIVAL))
                 {
                     CarnivalMsg carnival = Net.MsgJson.JsonDeserializeObject<CarnivalMsg>(allData[i].Data);
-                    Client.Data.Player player = Singleton<Client.Data.UserData>.me.player;
+                    Net.Data.Player player = Singleton<Client.Data.UserData>.me.player;
                     player.Event.Carnivals = carnival.Carnivals;
                     continue;
                 }

@@ -132,7 +132,7 @@ namespace UI
 							{
 								Client.Data.Item item2 = new Client.Data.Item();
 								item2.count = 0;
-								item2.item = Singleton<Table.Table<ItemData>>.me.GetById(item.Id);
+								item2.item = Singleton<Table<ItemData>>.me.GetById(item.Id);
 								// Unlike the other types, this does not replace the row sprite's
 								// atlas.
 								go.GetComponent<UiTaskRewarditem>().UpdateUi(item2,item.Changed, false);
@@ -147,7 +147,7 @@ namespace UI
 									item2.count = 0;
 									item2.IsCard = true;
 									item2.item = new ItemData();
-									CardTableData cardData = Singleton<Table.Table<CardTableData>>.me.GetById(card.Card.Id);
+									CardTableData cardData = Singleton<Table<CardTableData>>.me.GetById(card.Card.Id);
 
 
 									item2.item.Icon = Utils.GetCard2DFigurelName(card.Card.Id,card.Card.Foster,false);
@@ -176,7 +176,7 @@ namespace UI
 											Client.Data.Item item2 = new Client.Data.Item();
 
 											item2.count = 0;
-											item2.item = Singleton<Table.Table<ItemData>>.me.GetById(equip.Equip.EquipId);
+											item2.item = Singleton<Table<ItemData>>.me.GetById(equip.Equip.EquipId);
 											go.GetComponent<UiTaskRewarditem>().UpdateUi(item2,1, false);
 										}
 									}

@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Common;
 using UnityEngine.UI;
 using Net;
 using Net.Data;
 using Client.Data;
 using DataMgr;
+using Item = Client.Data.Item;
 
 namespace UI
 {
@@ -126,7 +128,7 @@ namespace UI
             for (int i = 0; i < ListData.Count; i++)
             {
                 int msgId = ListData[i].MsgId;
-                if (msgId == (int)MsgId.ACK_CASHPRODUCT_REMAIN)
+                if (msgId == (int)MsgId.ACK_CASHPRODUCT_GETREMAIN)
                 {
                     CashProductRemainData res = MsgJson.JsonDeserializeObject<CashProductRemainData>(ListData[i].Data);
                     // Remain arrives as a string and is shown as-is; int.Parse throws if it is not

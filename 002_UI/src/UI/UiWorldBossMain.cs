@@ -227,9 +227,8 @@ namespace UI
         protected override void OnCloseBtnClick(GameObject go)
         {
             base.OnCloseBtnClick(go);
-            // The gain panel is restored only when this panel was the one opened from it and the
-            // gain panel is not in top-to-root mode.
-            if (DataManager.getGainData().m_panelType != GainPanelType.TopToRoot
+            // The gain panel is restored only when this panel was the one opened from it.
+            if (DataManager.getGainData().m_panelType != PanelFromType.Null
     && GameData.m_curPanelId == DataManager.getGainData().m_panelId)
             {
                 Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.GainPanel

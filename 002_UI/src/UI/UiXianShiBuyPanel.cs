@@ -172,7 +172,7 @@ namespace UI
         {
             // The request carries the event id, the day, the item and the reward round; the reply
             // goes to the activity data's MsgBack, not to this panel.
-            HttpMgr.me.SendMsg("event/limititem", DataManager.getNewActivityData().MsgBack, false, UrlParam.GenParams("eventid", (int)EventLimitItem.EVENT_ITEM_XIANSHI), UrlParam.GenParams("dayid", DataManager.getNewActivityData().xianShiDay), UrlParam.GenParams("itemid", DataManager.getNewActivityData().buyData.item.item.Id), UrlParam.GenParams("rewardParam", DataManager.getNewActivityData().rewardLunCount));
+            HttpMgr.me.SendMsg("event/limititem", DataManager.getNewActivityData().MsgBack, false, UrlParam.GenParams("eventid", (int)ActivityType.DiscountGift), UrlParam.GenParams("dayid", DataManager.getNewActivityData().xianShiDay), UrlParam.GenParams("itemid", DataManager.getNewActivityData().buyData.item.item.Id), UrlParam.GenParams("rewardParam", DataManager.getNewActivityData().rewardLunCount));
             // The panel closes and the sound plays as soon as the request is sent, without waiting
             // for the reply.
             OnClose(null);

@@ -7,7 +7,7 @@ using Common;
 using DataMgr;
 using Net.Data;
 using Net;
-using Card = Client.Data.Card;
+using Card = Net.Data.Card;
 
 namespace UI
 {

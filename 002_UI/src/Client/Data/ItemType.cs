@@ -10,5 +10,6 @@ namespace Client.Data
         CardMainType,//卡片
         GemMainType,//魔石
         Card = 6,//奖励的类型码：卡牌 (Utils.RewardItem case 6)
+        EQUIP = 101,//装备 (the shop screens take ItemType 101 as equipment)
     }
 }
