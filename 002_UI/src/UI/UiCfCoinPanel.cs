@@ -5,6 +5,7 @@ namespace UI
     using DataMgr;
     using Net;
     using Net.Data;
+    using Item = Client.Data.Item;
     using System;
     using System.Collections.Generic;
     using UnityEngine;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Client.Data;
 using Common;
 using DataMgr;
-using Debuger = Debuger;
 using Net.Data;
 using UI;
 using UnityEngine;

@@ -66,7 +66,7 @@ namespace UI
 			ClearItems();
 			JifenIcon.spriteName = "common16";
 			ShuanxinLabel.text = DataMgr.DataManager.getRongLianShopData().RefreshTime;
-			ShopItem[] data		=	UserData.me.player.SmeltShop.Items;
+			Net.Data.ShopItem[] data		=	UserData.me.player.SmeltShop.Items;
 			for(int i =0;i<data.Length;i++)
 			{
 				int _Id	=data[i].Id;

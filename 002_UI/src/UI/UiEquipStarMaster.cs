@@ -4,6 +4,7 @@ using Client.Data;
 using Client;
 using Net;
 using Net.Data;
+using Equip = Client.Data.Equip;
 using Common;
 
 namespace UI

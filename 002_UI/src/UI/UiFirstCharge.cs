@@ -3,6 +3,7 @@ using UnityEngine;
 using DataMgr;
 using Client.Data;
 using Net.Data;
+using Item = Client.Data.Item;
 
 
 namespace UI

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Client.Data;
 using System;
 using EnumType;
+using Object = UnityEngine.Object;
 
 namespace UI
 {
@@ -250,7 +251,7 @@ namespace UI
             }
             else if (ts.Root.activeSelf)
             {
-                ts.OnSweepInstanceHandle(UI.GameData.xiuxingBtnGo);
+                ts.OnSweepInstanceHandle(GameData.xiuxingBtnGo);
                 
                 return;
             }
@@ -364,7 +365,7 @@ namespace UI
             // not allowed.
             DataMgr.DataManager.getInstaceDescData().isCanSweep = false;
 
-            if (DataMgr.DataManager.getGainData().m_panelType != PanelFromType.Null && UI.GameData.m_curPanelId == DataMgr.DataManager.getGainData().m_panelId)
+            if (DataMgr.DataManager.getGainData().m_panelType != PanelFromType.Null && GameData.m_curPanelId == DataMgr.DataManager.getGainData().m_panelId)
             {
                 Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.GainPanel, GameData.MainSceneName);
             }

@@ -1,0 +1,6 @@
+/// <summary>
+/// An item's quality read as its colour.
+/// </summary>
+public enum ItemColor
+{
+}
