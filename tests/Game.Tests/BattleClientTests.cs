@@ -5,7 +5,7 @@ using UI;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests
+namespace Tests
 {
     /// <summary>
     /// A battle started through BattleClient's own entry (BattleManageController.StartBattle), with the

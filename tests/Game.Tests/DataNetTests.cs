@@ -11,7 +11,7 @@ using UI;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests
+namespace Tests
 {
     /// <summary>
     /// A server reply goes the way the game takes it: HttpMgr splits the body at '\r', hands each

@@ -5,7 +5,7 @@ using Xunit;
 // Debuger and the engine stand-in write to the one console and share static state: tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace Game.Tests
+namespace Tests
 {
     public class DebugerTests
     {

@@ -3,7 +3,7 @@ using UI;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests
+namespace Tests
 {
     /// <summary>
     /// Screens switched through Game.SwitchPanel the way the game does it, on PanelManage and

@@ -6,7 +6,7 @@ using Net;
 using SLG;
 using Xunit;
 
-namespace Game.Tests
+namespace Tests
 {
     public class FrameworkTests
     {
@@ -29,7 +29,7 @@ namespace Game.Tests
             using (RSA key = RSA.Create(1024))
             {
                 string pem = "-----BEGIN PUBLIC KEY-----\n"
-                    + Convert.ToBase64String(key.ExportSubjectPublicKeyInfo(), Base64FormattingOptions.InsertLineBreaks).Replace("\r\n", "\n")
+                    + System.Convert.ToBase64String(key.ExportSubjectPublicKeyInfo(), Base64FormattingOptions.InsertLineBreaks).Replace("\r\n", "\n")
                     + "\n-----END PUBLIC KEY-----";
                 string type;
                 char mark;

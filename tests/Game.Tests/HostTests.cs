@@ -3,8 +3,10 @@ using System.Linq;
 using BattleInterface;
 using Xunit;
 
-namespace Game.Tests
+namespace Tests
 {
+    using RoleProperty = BattleInterface.RoleProperty;
+
     public class HostTests
     {
         // One plain physical attack on a single foe: EffectValue -10000 is 1x Ap as damage.

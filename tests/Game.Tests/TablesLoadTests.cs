@@ -3,7 +3,7 @@ using BattleClient;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests
+namespace Tests
 {
     /// <summary>
     /// The tables as the start loads them: TableManager.Init reads every CsvDataBytes/NAME.bytes that the

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests
+namespace Tests
 {
     public class TablesTests
     {
