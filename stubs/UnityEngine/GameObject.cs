@@ -179,9 +179,41 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(componentType, true);
             c.m_gameObject = this;
             m_components.Add(c);
+            if (m_placeholder && c is MonoBehaviour && s_filling < 3) FillInspectorFields(c);
             if (c is MonoBehaviour mb && Live) mb.Wake();
             return c;
         }
+
+        static int s_filling;
+        /// <summary>The size of an array the inspector would have set and the code leaves empty.</summary>
+        const int BlankArrayLength = 8;
+        /// <summary>A script on a placeholder gets what its prefab would have wired in the inspector: each empty
+        /// public or [SerializeField] GameObject/Component field (and empty slot of such an array; an array not made
+        /// gets BlankArrayLength slots) a blank child named after the field.</summary>
+        void FillInspectorFields(Component c)
+        {
+            s_filling++;
+            try
+            {
+                for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                    foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                    {
+                        if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+                        Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                        if (e != typeof(GameObject) && !(typeof(Component).IsAssignableFrom(e) && !e.IsAbstract)) continue;
+                        if (f.FieldType.IsArray)
+                        {
+                            var arr = (Array)f.GetValue(c);
+                            if (arr == null) f.SetValue(c, arr = Array.CreateInstance(e, BlankArrayLength));
+                            for (int i = 0; i < arr.Length; i++)
+                                if (arr.GetValue(i) == null) arr.SetValue(Blank(m_transform.MakeChild(f.Name + i).gameObject, e), i);
+                        }
+                        else if (f.GetValue(c) == null) f.SetValue(c, Blank(m_transform.MakeChild(f.Name).gameObject, e));
+                    }
+            }
+            finally { s_filling--; }
+        }
+        static object Blank(GameObject go, Type type) { return type == typeof(GameObject) ? (object)go : go.GetComponent(type); }
 
         internal Component GetComponentNoCreate(Type type)
         {

@@ -158,7 +158,7 @@ namespace UnityEngine
                 MakeChild("Child" + m_children.Count);
             return m_children[index];
         }
-        Transform MakeChild(string n)
+        internal Transform MakeChild(string n)
         {
             var child = new GameObject(n, false);
             child.m_placeholder = true;
