@@ -95,7 +95,7 @@ namespace Player
         public static bool Run(string line)
         {
             if (line.Length == 0) return true;
-            string[] parts = line.Split(new[] { ' ' }, 3);
+            string[] parts = line.Split(new[] { ' ' }, 2);
             switch (parts[0])
             {
                 case "quit":
@@ -104,18 +104,31 @@ namespace Player
                     Console.Write(Show());
                     return true;
                 case "wait":
-                    FrameLoop.Run(parts.Length > 1 ? float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) : 1f);
+                    // at the pace of the clock, so the game's own loading threads keep up with its frames
+                    float seconds = parts.Length > 1 ? float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) : 1f;
+                    for (float t = 0; t < seconds && !FrameLoop.QuitRequested; t += FrameLoop.FrameTime)
+                    {
+                        FrameLoop.Step();
+                        Thread.Sleep((int)(FrameLoop.FrameTime * 1000));
+                    }
                     return true;
                 case "click":
                 case "type":
-                    GameObject target = parts.Length > 1 ? Find(parts[1]) : null;
+                    // a path may hold spaces ("Login Input"): the longest start of the rest that names an object
+                    string rest = parts.Length > 1 ? parts[1] : "", text = "";
+                    GameObject target = Find(rest);
+                    for (int i = rest.LastIndexOf(' '); target == null && parts[0] == "type" && i > 0; i = rest.LastIndexOf(' ', i - 1))
+                    {
+                        target = Find(rest.Substring(0, i));
+                        if (target != null) text = rest.Substring(i + 1);
+                    }
                     if (target == null)
                     {
-                        Console.WriteLine("no active object " + (parts.Length > 1 ? parts[1] : ""));
+                        Console.WriteLine("no active object " + rest);
                         return true;
                     }
                     if (parts[0] == "click") Click(target);
-                    else Type(target, parts.Length > 2 ? parts[2] : "");
+                    else Type(target, text);
                     FrameLoop.Step();
                     return true;
                 default:
