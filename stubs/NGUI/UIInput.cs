@@ -27,11 +27,12 @@ public class UIInput : MonoBehaviour
         set
         {
             if (value == null) value = "";
-            if (value == mValue) return;
+            bool changed = value != mValue;
             mValue = value;
+            // the label shows what was typed even when the value stays (a label set by code in between)
             if (label == null) label = GetComponentInChildren<UILabel>();
             if (label != null) label.text = value;
-            Run(onChange);
+            if (changed) Run(onChange);
         }
     }
 

@@ -137,11 +137,11 @@ namespace Player
             }
         }
 
-        /// <summary>An active object by its path under the UI root (or from a scene root).</summary>
+        /// <summary>An active object by its path under the UI root (or from a scene root); none is made on a placeholder.</summary>
         public static GameObject Find(string path)
         {
             GameObject root = GameObject.Find("UI Root");
-            Transform t = root != null ? root.transform.Find(path) : null;
+            Transform t = root != null ? root.transform.FindNoCreate(path) : null;
             GameObject go = t != null ? t.gameObject : GameObject.Find(path);
             return go != null && go.activeInHierarchy ? go : null;
         }
