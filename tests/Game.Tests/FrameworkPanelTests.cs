@@ -48,6 +48,7 @@ namespace Tests
         [Fact]
         public void SwitchingOpensTheScreenAndClosingGoesBackToTheOneBefore()
         {
+            PanelManage.Release();   // the screens a scene of an earlier test made
             new GameObject("UI Root");
             global::Game game = new GameObject("Game").AddComponent<global::Game>();
             GameData.m_panelId = PanelID.Null;

@@ -1,87 +1,89 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
-using UI;
-using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
-using Xunit.Sdk;
 
 namespace Tests
 {
     /// <summary>
-    /// The start as a user meets it: Player.Program.Boot with the server stand-in on loopback, the game's own way
-    /// from Game.Awake through the loading screen to the login screen, and from there to the main screen.
-    /// One scene for the class (the engine has one); the login screen's test runs before the one that leaves it.
+    /// The start as a user meets it: the Player (Program.Main, which boots the scene with Program.Boot) talking to
+    /// a server stand-in on loopback, driven by its typed commands, the game's own way from Game.Awake through the
+    /// loading screen to the login screen and on to the main screen. The Player runs as its own process: the
+    /// engine has one scene per process, and the other tests make theirs in this one.
     /// </summary>
-    [TestCaseOrderer("Tests.StartTests+ByName", "Game.Tests")]
-    public class StartTests
+    public class StartTests : IDisposable
     {
-        static GameServer.Server server;
+        readonly GameServer.Server server = new GameServer.Server();
+        readonly Process player;
+        readonly StringBuilder output = new StringBuilder();
+        readonly string keyFile = Path.GetTempFileName();
 
-        static void BootOnce()
+        public StartTests()
         {
-            if (server != null) return;
-            server = new GameServer.Server();
             server.Start();
-            Player.Program.Boot(server.Url, server.PublicKeyPem);
+            File.WriteAllText(keyFile, server.PublicKeyPem);
+            var info = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+            foreach (string a in new[] { typeof(Player.Program).Assembly.Location, "--server", server.Url, "--public-key", keyFile })
+                info.ArgumentList.Add(a);
+            player = Process.Start(info);
+            player.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+            player.BeginOutputReadLine();
         }
 
-        /// <summary>Frames at the clock's pace (the tables load on the game's own threads) until the condition holds.</summary>
-        static bool Until(Func<bool> done, float seconds = 30)
+        public void Dispose()
         {
-            for (float t = 0; t < seconds; t += FrameLoop.FrameTime)
+            player.StandardInput.WriteLine("quit");
+            if (!player.WaitForExit(10000)) player.Kill();
+            server.Stop();
+            File.Delete(keyFile);
+        }
+
+        /// <summary>Types the commands, then `show` until the screens match (or a minute has passed).</summary>
+        Match ShowUntil(string pattern, params string[] commands)
+        {
+            foreach (string c in commands) player.StandardInput.WriteLine(c);
+            for (int i = 0; i < 120; i++)
             {
-                if (done()) return true;
-                FrameLoop.Step();
-                Thread.Sleep(5);
+                lock (output) output.Clear();
+                player.StandardInput.WriteLine("show");
+                Thread.Sleep(500);
+                Match m;
+                lock (output) m = Regex.Match(output.ToString(), pattern);
+                if (m.Success) return m;
             }
-            return done();
-        }
-
-        static string Label(string path)
-        {
-            return Player.Program.Find(path).GetComponent<UILabel>().text;
+            return Match.Empty;
         }
 
         [Fact]
-        public void A_AnEmptyAccountNameShowsTheGamesTip()
+        public void AnEmptyAccountNameShowsTheGamesTip()
         {
-            BootOnce();
-            Assert.True(Until(() => Player.Program.Find("UILogin(Clone)/loginBtn") != null));
+            Assert.True(ShowUntil(@"UILogin\(Clone\)\s+loginBtn").Success);
 
-            Player.Program.Run("type UILogin(Clone)/Login Input");
-            Player.Program.Run("click UILogin(Clone)/loginBtn");
+            Match tip = ShowUntil(@"TipsLabel \[label: ""(.*)""\]", "type Login Input", "click loginBtn");
 
-            Assert.Contains("[label: \"" + Singleton<StringManager>.me.GetById(StringIndex.Name611) + "\"]", Player.Program.Show());
-            Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.MainPanel));
+            Assert.Equal("Please enter an account name.", tip.Groups[1].Value);   // StringTable 611
+            Assert.DoesNotContain("UiMain2(Clone)", output.ToString());
         }
 
         [Fact]
-        public void B_ALoginReachesTheMainScreenWithTheServersPlayer()
+        public void ALoginReachesTheMainScreenWithTheServersPlayer()
         {
-            BootOnce();
-            Assert.True(Until(() => Player.Program.Find("UILogin(Clone)/loginBtn") != null));
+            Assert.True(ShowUntil(@"UILogin\(Clone\)\s+loginBtn").Success);
 
-            Player.Program.Run("type UILogin(Clone)/Login Input captain");
-            Player.Program.Run("click UILogin(Clone)/loginBtn");
-            Assert.True(Until(() => PanelManage.me.IsVisiblePanelById(PanelID.MainPanel)));
+            Match main = ShowUntil(@"UiMain2\(Clone\)[\s\S]*TouXiang\s+Label \[label: ""(.*)""\]\s+Label \[label: ""(.*)""\]"
+                + @"[\s\S]*CoinSprite\s+BgSprite\s+Label \[label: ""(.*)""\][\s\S]*DiamoadSprite\s+BgSprite\s+Label \[label: ""(.*)""\]",
+                "type Login Input captain", "click loginBtn");
 
+            Assert.True(main.Success);
             Newtonsoft.Json.Linq.JObject player = server.Store.Find("captain").Player;
-            Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.LoginPanel));
-            Assert.Equal("captain", Label("UiMain2(Clone)/AnchorTopLeft/HeadCover/Label"));
-            Assert.Equal((string)player["TeamLevel"], Label("UiMain2(Clone)/AnchorTopLeft/HeadCover/TouXiang/Label"));
-            Assert.Equal((string)player["Coin"], Label("UiMain2(Clone)/AnchorTop/TopArea/CoinSprite/BgSprite/Label"));
-            Assert.Equal((string)player["Diamond"], Label("UiMain2(Clone)/AnchorTop/TopArea/DiamoadSprite/BgSprite/Label"));
-        }
-
-        public class ByName : ITestCaseOrderer
-        {
-            public IEnumerable<T> OrderTestCases<T>(IEnumerable<T> testCases) where T : ITestCase
-            {
-                return testCases.OrderBy(t => t.TestMethod.Method.Name, StringComparer.Ordinal);
-            }
+            Assert.DoesNotContain("UILogin(Clone)", output.ToString());
+            Assert.Equal((string)player["TeamLevel"], main.Groups[1].Value);
+            Assert.Equal("captain", main.Groups[2].Value);
+            Assert.Equal((string)player["Coin"], main.Groups[3].Value);
+            Assert.Equal((string)player["Diamond"], main.Groups[4].Value);
         }
     }
 }
