@@ -44,7 +44,14 @@ namespace Game.Tests
             typeof(UserData).GetProperty("player").SetValue(Singleton<UserData>.me, player);
             Singleton<BagList>.me.mBags.Clear();
 
-            PanelManage.me.AddPanelFactory(PanelID.LoadingHttp, new PanelFactory<UIHttpLoading>());
+            if (SingletonMonoBehaviourNoCreate<DataMgr.DataManager>.me == null)
+            {
+                new GameObject("DataManager").AddComponent<DataMgr.DataManager>();
+            }
+            // The screens a reply may open (loading, prompts) registered as the game registers them.
+            PanelInit panelInit = new GameObject("PanelInit").AddComponent<PanelInit>();
+            typeof(PanelInit).GetMethod("InitFactory", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panelInit, null);
+            typeof(PanelInit).GetMethod("InitResource", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panelInit, null);
             DataTrigger.Load();
             return new GameObject("HttpMgr").AddComponent<HttpMgr>();
         }
@@ -95,7 +102,7 @@ namespace Game.Tests
         public void AnErrorMessageStopsTheDispatchAndTheHandler()
         {
             HttpMgr http = Setup();
-            string error = "{\"Netcode\":{\"MsgId\":1,\"ReqURL\":\"/test\"},\"Code\":1}";
+            string error = "{\"Netcode\":{\"MsgId\":1,\"ReqURL\":\"/test\"},\"Id\":1,\"Desc\":\"error\"}";
 
             List<MsgData> got = Reply(http, Item(ItemId, 3) + "\r" + error + "\r" + Item(OtherItemId, 5));
 
