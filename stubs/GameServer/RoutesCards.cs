@@ -92,7 +92,7 @@ namespace GameServer
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
-                card["Step"] = (int)card["Step"] + 1;
+                card["Step"] = (int)card["Step"] | (1 << c.Int("step"));
                 c.CardChanged(card);
             };
             r["card/upquality"] = c =>
