@@ -40,6 +40,14 @@ namespace Game.Tests
             };
         }
 
+        /// <summary>The main screen the battle hides when it starts; the real one needs a signed-in player.</summary>
+        public class MainScreen : PanelBase
+        {
+            public override string GetResPath() { return "UiMain2.prefab"; }
+            public override PanelID GetPanelID() { return PanelID.MainPanel; }
+            protected override void Initimp(List<GameObject> prefabs) { }
+        }
+
         [Fact]
         public void AnArenaBattleEndsWithTheResultTheHostComputed()
         {
@@ -55,14 +63,24 @@ namespace Game.Tests
             uiCamera.AddComponent<UICamera>();
             GameObject go = new GameObject("Game");
             go.SetActive(false);
-            global::Game game = go.AddComponent<global::Game>();
-            game.isSkipGuid = true;
-            game.mUIRoot = uiRoot.GetComponent<UIRoot>();
+            // The test namespace Game hides the Game class from this file, so it is named by reflection.
+            System.Type gameType = typeof(GameData).Assembly.GetType("Game");
+            Component game = go.AddComponent(gameType);
+            gameType.GetField("isSkipGuid").SetValue(game, true);
+            gameType.GetField("mUIRoot").SetValue(game, uiRoot.GetComponent<UIRoot>());
             go.AddComponent<DataMgr.DataManager>();
             go.SetActive(true);
             FrameLoop.Step();
+            FrameLoop.Step();
+            PanelManage.me.AddPanelFactory(PanelID.MainPanel, new PanelFactory<MainScreen>());
+            // The tables the battle reads, from their rows under Assets/Resources/Table.
             Singleton<Table<CardTableData>>.me.LoadDirectly("Table/Card", true);
             Singleton<Table<SkillTableData>>.me.LoadDirectly("Table/Skill", true);
+            Singleton<Table<PassiveSkillTableData>>.me.LoadDirectly("Table/PassiveSkill", true);
+            Singleton<Table<ArtifactSkillTableData>>.me.LoadDirectly("Table/ArtifactSkill", true);
+            Singleton<Table<PursuitSkillData>>.me.LoadDirectly("Table/PursuitSkill", true);
+            Singleton<Table<BuffTableData>>.me.LoadDirectly("Table/Buff", true);
+            Singleton<Table<InstanceData>>.me.LoadDirectly("Table/Instance", true);
             Singleton<ExpGroupSetMgr>.me.m_mapSkillTextGroupContents["skill_10001"] =
                 new Dictionary<SkillExpGroupUseage, string> { { SkillExpGroupUseage.attack, Attack } };
 
