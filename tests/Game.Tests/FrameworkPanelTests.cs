@@ -48,9 +48,11 @@ namespace Tests
         [Fact]
         public void SwitchingOpensTheScreenAndClosingGoesBackToTheOneBefore()
         {
-            new GameObject("UI Root");
+            GameObject uiRoot = new GameObject("UI Root");
             global::Game game = new GameObject("Game").AddComponent<global::Game>();
             GameData.m_panelId = PanelID.Null;
+            // Screens that an earlier start (PanelInit, the loading screen) made go first.
+            PanelManage.Release();
             PanelManage.me.AddPanelFactory(PanelID.TaskPanel, new PanelFactory<TaskScreen>());
             PanelManage.me.AddPanelFactory(PanelID.BagPanel, new PanelFactory<BagScreen>());
             PanelManage.me.addResource(PanelID.TaskPanel, "UiTask");
@@ -77,6 +79,9 @@ namespace Tests
             {
                 PanelManage.Release();
                 GameData.m_panelId = PanelID.Null;
+                // Gone before a later test's frames would start this Game (the start runs once).
+                Object.DestroyImmediate(game.gameObject);
+                Object.DestroyImmediate(uiRoot);
             }
         }
     }

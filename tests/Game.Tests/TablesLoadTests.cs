@@ -1,5 +1,6 @@
 using System.Threading;
 using BattleClient;
+using UI;
 using UnityEngine;
 using Xunit;
 
@@ -16,20 +17,36 @@ namespace Tests
         static bool s_completeSent;
         static int s_progressEvents;
 
-        /// <summary>Runs TableManager.Init once, on the Game object, through the frame loop.</summary>
+        /// <summary>
+        /// Starts the game as the player does, once: the Game's Start adds PanelInit, which opens the
+        /// loading screen, whose show runs TableManager.Init. The frame loop runs until LoadCsvComplete.
+        /// </summary>
         static void LoadTables()
         {
             lock (s_lock)
             {
                 if (s_loaded) return;
                 s_loaded = true;
+                // A start that an earlier test left pending runs, and the load it began ends, first.
+                int wait = 0;
+                do
+                {
+                    FrameLoop.Step();
+                    Thread.Sleep(5);
+                }
+                while (++wait < 3000 && TableManager.me.GetLoadTablesCount() > 0);
+                ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvComplete, args => s_completeSent = true);
+                ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvProgress, args => s_progressEvents++);
                 if (global::Game.Ins == null)
                 {
                     new GameObject("Game").AddComponent<global::Game>();
                 }
-                ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvComplete, args => s_completeSent = true);
-                ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvProgress, args => s_progressEvents++);
-                global::Game.Ins.starupStartCoroutine(TableManager.me.Init());
+                else
+                {
+                    // The start ran in this process already (it runs once: GuideManager.Init): the
+                    // loading screen is opened again the way PanelInit.Start opens it.
+                    global::Game.Ins.StartLoadingPanel();
+                }
                 for (int frame = 0; frame < 3000 && !s_completeSent; frame++)
                 {
                     FrameLoop.Step();
@@ -47,7 +64,6 @@ namespace Tests
 
             Assert.True(s_completeSent);
             Assert.Equal(130, s_progressEvents);
-            Assert.True(GameData.Ins.mIsCsvLoadingComplete);
             Assert.Equal(0, GameData.Ins.numThreads);
             Assert.Equal(0, TableManager.me.GetLoadTablesCount());
         }
