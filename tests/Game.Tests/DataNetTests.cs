@@ -1,7 +1,3 @@
-// These tests go through HttpMgr, DataTrigger and UserData, which join the build only when the
-// whole data-net part (and the UI, battle-client and root files it calls) compiles; until then
-// they stay out of the test build: define DATA_NET_BUILT (or drop this #if) when it does.
-#if DATA_NET_BUILT
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
@@ -18,11 +14,25 @@ namespace Tests
     /// message to DataTriggerMgr (whose handlers DataTrigger.Load registered) and only then to the
     /// request's own handler.
     /// </summary>
-    public class DataNetTests
+    public class DataNetTests : System.IDisposable
     {
         const int CardId = 10001;
         const int ItemId = 303;
         const int OtherItemId = 304;
+
+        // The tables and player these tests replace, put back afterwards for the other tests.
+        readonly ItemData[] items = Singleton<Table<ItemData>>.me.datas;
+        readonly CardTableData[] cards = Singleton<Table<CardTableData>>.me.datas;
+        readonly Net.Data.Player oldPlayer = Singleton<UserData>.me.player;
+
+        public void Dispose()
+        {
+            Singleton<Table<ItemData>>.me.datas = items;
+            Singleton<Table<CardTableData>>.me.datas = cards;
+            if (items != null) Singleton<Table<ItemData>>.me.InitIndex();
+            if (cards != null) Singleton<Table<CardTableData>>.me.InitIndex();
+            typeof(UserData).GetProperty("player").SetValue(Singleton<UserData>.me, oldPlayer);
+        }
 
         static HttpMgr Setup()
         {
@@ -112,4 +122,3 @@ namespace Tests
         }
     }
 }
-#endif
