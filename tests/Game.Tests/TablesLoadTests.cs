@@ -1,6 +1,6 @@
+using System.Runtime.CompilerServices;
 using System.Threading;
 using BattleClient;
-using UI;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +18,16 @@ namespace Tests
         static int s_progressEvents;
 
         /// <summary>
+        /// Listens from the start of the test process, ahead of the loading screen's own listeners.
+        /// </summary>
+        [ModuleInitializer]
+        internal static void ListenFromTheStart()
+        {
+            ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvComplete, args => s_completeSent = true);
+            ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvProgress, args => s_progressEvents++);
+        }
+
+        /// <summary>
         /// Starts the game as the player does, once: the Game's Start adds PanelInit, which opens the
         /// loading screen, whose show runs TableManager.Init. The frame loop runs until LoadCsvComplete.
         /// </summary>
@@ -27,25 +37,24 @@ namespace Tests
             {
                 if (s_loaded) return;
                 s_loaded = true;
-                // A start that an earlier test left pending runs, and the load it began ends, first.
-                int wait = 0;
-                do
-                {
-                    FrameLoop.Step();
-                    Thread.Sleep(5);
-                }
-                while (++wait < 3000 && TableManager.me.GetLoadTablesCount() > 0);
-                ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvComplete, args => s_completeSent = true);
-                ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvProgress, args => s_progressEvents++);
                 if (global::Game.Ins == null)
                 {
                     new GameObject("Game").AddComponent<global::Game>();
                 }
                 else
                 {
-                    // The start ran in this process already (it runs once: GuideManager.Init): the
-                    // loading screen is opened again the way PanelInit.Start opens it.
-                    global::Game.Ins.StartLoadingPanel();
+                    // An earlier test made the Game, and the start runs once in a process (GuideManager.Init):
+                    // the load it began ends, then the tables load again as the loading screen loads them.
+                    int wait = 0;
+                    do
+                    {
+                        FrameLoop.Step();
+                        Thread.Sleep(5);
+                    }
+                    while (++wait < 3000 && TableManager.me.GetLoadTablesCount() > 0);
+                    s_completeSent = false;
+                    s_progressEvents = 0;
+                    global::Game.Ins.starupStartCoroutine(TableManager.me.Init());
                 }
                 for (int frame = 0; frame < 3000 && !s_completeSent; frame++)
                 {
