@@ -50,7 +50,7 @@ namespace UI
         }
         public override PanelID GetPanelID()
         {
-            return PanelID.ArenaRewardPanel;
+            return PanelID.ArenaRankRewardPanel;
         }
         protected override void Initimp(List<UnityEngine.GameObject> prefabs)
         {

@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UI;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The screens of UI/ made the way the game makes them, and the rules the screens and the
+    /// classes beside them reckon on the client.
+    /// </summary>
+    public class ScreensTests
+    {
+        private static void Call(object target, string method)
+        {
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
+        }
+
+        /// <summary>The scene's Game and DataManager, and the tables TableManager.Init loads at the start.</summary>
+        private static void Start()
+        {
+            if (global::Game.Ins == null)
+            {
+                new GameObject("Game").AddComponent<global::Game>();
+            }
+            if (SingletonMonoBehaviourNoCreate<DataMgr.DataManager>.me == null)
+            {
+                new GameObject("DataManager").AddComponent<DataMgr.DataManager>();
+            }
+            if (!GameData.Ins.mIsCsvLoadingComplete)
+            {
+                global::Game.Ins.starupStartCoroutine(TableManager.me.Init());
+                for (int frame = 0; frame < 3000 && !GameData.Ins.mIsCsvLoadingComplete; frame++)
+                {
+                    FrameLoop.Step();
+                    System.Threading.Thread.Sleep(5);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Each screen PanelInit registers is made by its factory through PanelManage.getPanelById and
+        /// is the screen of its id: its close button hides the screen by the id GetPanelID gives.
+        /// </summary>
+        [Fact]
+        public void EveryRegisteredScreenIsMadeByItsFactoryUnderItsOwnId()
+        {
+            Start();
+            new GameObject("UI Root");
+            PanelInit init = new GameObject("PanelInit").AddComponent<PanelInit>();
+            Call(init, "InitFactory");
+            Call(init, "InitResource");
+            var factories = (Dictionary<PanelID, PanelFactoryBase>)typeof(PanelManage)
+                .GetField("m_factorys", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PanelManage.me);
+            var made = (Dictionary<PanelID, PanelBase>)typeof(PanelManage)
+                .GetField("m_panels", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PanelManage.me);
+            List<string> wrong = new List<string>();
+            try
+            {
+                foreach (PanelID id in new List<PanelID>(factories.Keys))
+                {
+                    try
+                    {
+                        PanelManage.me.getPanelById(id);
+                    }
+                    catch (Exception)
+                    {
+                        // Some screens need string rows or the login's data that the test's tables lack;
+                        // the screen is made before its Initimp runs.
+                    }
+                    // A screen whose constructor needs a missing string row is asked without running it.
+                    PanelBase panel;
+                    if (!made.TryGetValue(id, out panel))
+                    {
+                        panel = (PanelBase)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(
+                            factories[id].GetType().GetGenericArguments()[0]);
+                    }
+                    // The Thai login copy answers with the Taiwan one's id; it has no close button to go wrong.
+                    if (panel.GetPanelID() != id && id != PanelID.ThaiLoginSelectPanel)
+                    {
+                        wrong.Add(id + " -> " + panel.GetType().Name + " " + panel.GetPanelID());
+                    }
+                }
+                Assert.True(factories.Count > 100);
+                Assert.Empty(wrong);
+            }
+            finally
+            {
+                PanelManage.Release();
+            }
+        }
+    }
+}
