@@ -91,5 +91,36 @@ namespace Tests
                 PanelManage.Release();
             }
         }
+
+        /// <summary>The logged-in player, as UserData.initialize keeps it from the login reply.</summary>
+        private static Net.Data.Player Login(int teamLevel)
+        {
+            Net.Data.Player player = new Net.Data.Player { TeamLevel = teamLevel };
+            typeof(Client.Data.UserData).GetProperty("player").SetValue(Singleton<Client.Data.UserData>.me, player);
+            return player;
+        }
+
+        /// <summary>Part 13: the loading screen's tips are the rows whose level range holds the team level.</summary>
+        [Fact]
+        public void LoadingScreenTipsAreTheRowsOfTheTeamLevel()
+        {
+            Start();
+            new GameObject("UI Root");
+            PanelManage.me.AddPanelFactory(PanelID.LoadingPanel, new PanelFactory<Uiloading>());
+            try
+            {
+                Uiloading loading = PanelManage.me.GetPanel<Uiloading>(PanelID.LoadingPanel);
+                Login(99);
+                Assert.Equal(Table<UiLoadingTipsData>.me.datas.Length, loading.GetStringList().Count);
+                Login(100);
+                Assert.Empty(loading.GetStringList());
+                loading.ShowLoading(0.456f);
+                Assert.Equal("46%", PanelTools.Find<UILabel>(loading.Root, "Loading/ShuZi").text);
+            }
+            finally
+            {
+                PanelManage.Release();
+            }
+        }
     }
 }
