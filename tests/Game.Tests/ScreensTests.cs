@@ -122,5 +122,28 @@ namespace Tests
                 PanelManage.Release();
             }
         }
+
+        /// <summary>Part 9: a card's stars show within their five-star tier, in the tier's sprite, centred.</summary>
+        [Fact]
+        public void CardStarViewShowsTheStarsOfTheTier()
+        {
+            GameObject row = new GameObject("Stars");
+            List<GameObject> stars = new List<GameObject>();
+            for (int i = 0; i < 5; i++)
+            {
+                GameObject star = new GameObject("StarClone" + (i + 1));
+                star.AddComponent<UISprite>();
+                star.transform.parent = row.transform;
+                stars.Add(star);
+            }
+
+            CardUtils.CardStarView(stars, 7, row, new Vector3(100, 5, 0));
+
+            Assert.Equal(2, stars.FindAll(s => s.transform.localScale == Vector3.one).Count);
+            Assert.Equal(Vector3.zero, stars[2].transform.localScale);
+            Assert.Equal("FuBen/Yue01", stars[1].GetComponent<UISprite>().spriteName);
+            Assert.Equal(new Vector3(20, 0, 0), stars[1].transform.localPosition);
+            Assert.Equal(new Vector3(90, 5, 0), row.transform.localPosition);
+        }
     }
 }
