@@ -44,14 +44,20 @@ namespace Tests
         /// Each screen PanelInit registers is made by its factory through PanelManage.getPanelById and
         /// is the screen of its id: its close button hides the screen by the id GetPanelID gives.
         /// </summary>
-        [Fact]
-        public void EveryRegisteredScreenIsMadeByItsFactoryUnderItsOwnId()
+        /// <summary>The UI root and the screens PanelInit registers when the game starts.</summary>
+        private static void Screens()
         {
             Start();
             new GameObject("UI Root");
             PanelInit init = new GameObject("PanelInit").AddComponent<PanelInit>();
             Call(init, "InitFactory");
             Call(init, "InitResource");
+        }
+
+        [Fact]
+        public void EveryRegisteredScreenIsMadeByItsFactoryUnderItsOwnId()
+        {
+            Screens();
             var factories = (Dictionary<PanelID, PanelFactoryBase>)typeof(PanelManage)
                 .GetField("m_factorys", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PanelManage.me);
             var made = (Dictionary<PanelID, PanelBase>)typeof(PanelManage)
@@ -104,9 +110,7 @@ namespace Tests
         [Fact]
         public void LoadingScreenTipsAreTheRowsOfTheTeamLevel()
         {
-            Start();
-            new GameObject("UI Root");
-            PanelManage.me.AddPanelFactory(PanelID.LoadingPanel, new PanelFactory<Uiloading>());
+            Screens();
             try
             {
                 Uiloading loading = PanelManage.me.GetPanel<Uiloading>(PanelID.LoadingPanel);
@@ -144,6 +148,34 @@ namespace Tests
             Assert.Equal("FuBen/Yue01", stars[1].GetComponent<UISprite>().spriteName);
             Assert.Equal(new Vector3(20, 0, 0), stars[1].transform.localPosition);
             Assert.Equal(new Vector3(90, 5, 0), row.transform.localPosition);
+        }
+
+        /// <summary>
+        /// Part 15: the victory screen's exp bar fills once for each level gained, shows the new
+        /// level, and ends at the new level's share of exp.
+        /// </summary>
+        [Fact]
+        public void WinScreenExpBarFillsThroughEachLevelGained()
+        {
+            Screens();
+            try
+            {
+                UiWin win = PanelManage.me.GetPanel<UiWin>(PanelID.BattleWinPanel);
+                typeof(UiWin).GetField("curlevel", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(win, 5);
+                Login(7);
+                // The screen is shown when the battle's results arrive; its tweens run only while it is.
+                win.Root.SetActive(true);
+
+                win.SetExpSlider(0.25f, 0.5f);
+                FrameLoop.Run(10);
+
+                Assert.Equal(0.25f, PanelTools.Find<UISlider>(win.Root, "Atrribute/Lv/Uirange").value, 3);
+                Assert.Equal(" 7", PanelTools.Find<UILabel>(win.Root, "Atrribute/Lv/Label").text);
+            }
+            finally
+            {
+                PanelManage.Release();
+            }
         }
     }
 }
