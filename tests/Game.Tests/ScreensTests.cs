@@ -99,9 +99,10 @@ namespace Tests
         }
 
         /// <summary>The logged-in player, as UserData.initialize keeps it from the login reply.</summary>
-        private static Net.Data.Player Login(int teamLevel)
+        private static Net.Data.Player Login(int teamLevel, string json = "{}")
         {
-            Net.Data.Player player = new Net.Data.Player { TeamLevel = teamLevel };
+            Net.Data.Player player = Net.MsgJson.JsonDeserializeObject<Net.Data.Player>(json);
+            player.TeamLevel = teamLevel;
             typeof(Client.Data.UserData).GetProperty("player").SetValue(Singleton<Client.Data.UserData>.me, player);
             return player;
         }
@@ -176,6 +177,28 @@ namespace Tests
             {
                 PanelManage.Release();
             }
+        }
+
+        /// <summary>
+        /// Part 12: the arena's rank rewards list the claimable ones first (best rank reached, not
+        /// yet claimed), then those not reached, then the claimed; the higher id first within each.
+        /// </summary>
+        [Fact]
+        public void ArenaRankRewardsListTheClaimableFirst()
+        {
+            Start();
+            Login(10, "{\"Arena\":{\"TopData\":{\"HistoryTop\":50},\"Reward\":{\"Bit\":8}}}");
+            List<RankRewardItem> items = new List<RankRewardItem>();
+            foreach (int[] row in new[] { new[] { 1, 10 }, new[] { 2, 100 }, new[] { 3, 200 }, new[] { 4, 300 } })
+            {
+                RankRewardItem item = new GameObject("ArenaRewardTaskItem").AddComponent<RankRewardItem>();
+                item._data = new ArenaPosRewardData { Id = row[0], NeedLevel = row[1] };
+                items.Add(item);
+            }
+
+            items.Sort(UIArenaRankReward.CompareForRankReward);
+
+            Assert.Equal(new[] { 4, 2, 1, 3 }, items.ConvertAll(item => item._data.Id));
         }
     }
 }
