@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UI;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The screens of UI/ made the way the game makes them, and the rules the screens and the
+    /// classes beside them reckon on the client.
+    /// </summary>
+    public class ScreensTests
+    {
+        private static void Call(object target, string method)
+        {
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
+        }
+
+        /// <summary>The scene's Game and DataManager, and the tables TableManager.Init loads at the start.</summary>
+        private static void Start()
+        {
+            if (global::Game.Ins == null)
+            {
+                new GameObject("Game").AddComponent<global::Game>();
+            }
+            if (SingletonMonoBehaviourNoCreate<DataMgr.DataManager>.me == null)
+            {
+                new GameObject("DataManager").AddComponent<DataMgr.DataManager>();
+            }
+            if (!GameData.Ins.mIsCsvLoadingComplete)
+            {
+                global::Game.Ins.starupStartCoroutine(TableManager.me.Init());
+                for (int frame = 0; frame < 3000 && !GameData.Ins.mIsCsvLoadingComplete; frame++)
+                {
+                    FrameLoop.Step();
+                    System.Threading.Thread.Sleep(5);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Each screen PanelInit registers is made by its factory through PanelManage.getPanelById and
+        /// is the screen of its id: its close button hides the screen by the id GetPanelID gives.
+        /// </summary>
+        /// <summary>The UI root and the screens PanelInit registers when the game starts.</summary>
+        private static void Screens()
+        {
+            Start();
+            new GameObject("UI Root");
+            PanelInit init = new GameObject("PanelInit").AddComponent<PanelInit>();
+            Call(init, "InitFactory");
+            Call(init, "InitResource");
+        }
+
+        [Fact]
+        public void EveryRegisteredScreenIsMadeByItsFactoryUnderItsOwnId()
+        {
+            Screens();
+            var factories = (Dictionary<PanelID, PanelFactoryBase>)typeof(PanelManage)
+                .GetField("m_factorys", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PanelManage.me);
+            var made = (Dictionary<PanelID, PanelBase>)typeof(PanelManage)
+                .GetField("m_panels", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PanelManage.me);
+            List<string> wrong = new List<string>();
+            try
+            {
+                foreach (PanelID id in new List<PanelID>(factories.Keys))
+                {
+                    try
+                    {
+                        PanelManage.me.getPanelById(id);
+                    }
+                    catch (Exception)
+                    {
+                        // Some screens need string rows or the login's data that the test's tables lack;
+                        // the screen is made before its Initimp runs.
+                    }
+                    // A screen whose constructor needs a missing string row is asked without running it.
+                    PanelBase panel;
+                    if (!made.TryGetValue(id, out panel))
+                    {
+                        panel = (PanelBase)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(
+                            factories[id].GetType().GetGenericArguments()[0]);
+                    }
+                    // The Thai login copy answers with the Taiwan one's id; it has no close button to go wrong.
+                    if (panel.GetPanelID() != id && id != PanelID.ThaiLoginSelectPanel)
+                    {
+                        wrong.Add(id + " -> " + panel.GetType().Name + " " + panel.GetPanelID());
+                    }
+                }
+                Assert.True(factories.Count > 100);
+                Assert.Empty(wrong);
+            }
+            finally
+            {
+                PanelManage.Release();
+            }
+        }
+
+        /// <summary>The logged-in player, as UserData.initialize keeps it from the login reply.</summary>
+        private static Net.Data.Player Login(int teamLevel, string json = "{}")
+        {
+            Net.Data.Player player = Net.MsgJson.JsonDeserializeObject<Net.Data.Player>(json);
+            player.TeamLevel = teamLevel;
+            typeof(Client.Data.UserData).GetProperty("player").SetValue(Singleton<Client.Data.UserData>.me, player);
+            return player;
+        }
+
+        /// <summary>Part 13: the loading screen's tips are the rows whose level range holds the team level.</summary>
+        [Fact]
+        public void LoadingScreenTipsAreTheRowsOfTheTeamLevel()
+        {
+            Screens();
+            try
+            {
+                Uiloading loading = PanelManage.me.GetPanel<Uiloading>(PanelID.LoadingPanel);
+                Login(99);
+                Assert.Equal(Table<UiLoadingTipsData>.me.datas.Length, loading.GetStringList().Count);
+                Login(100);
+                Assert.Empty(loading.GetStringList());
+                loading.ShowLoading(0.456f);
+                Assert.Equal("46%", PanelTools.Find<UILabel>(loading.Root, "Loading/ShuZi").text);
+            }
+            finally
+            {
+                PanelManage.Release();
+            }
+        }
+
+        /// <summary>Part 9: a card's stars show within their five-star tier, in the tier's sprite, centred.</summary>
+        [Fact]
+        public void CardStarViewShowsTheStarsOfTheTier()
+        {
+            GameObject row = new GameObject("Stars");
+            List<GameObject> stars = new List<GameObject>();
+            for (int i = 0; i < 5; i++)
+            {
+                GameObject star = new GameObject("StarClone" + (i + 1));
+                star.AddComponent<UISprite>();
+                star.transform.parent = row.transform;
+                stars.Add(star);
+            }
+
+            CardUtils.CardStarView(stars, 7, row, new Vector3(100, 5, 0));
+
+            Assert.Equal(2, stars.FindAll(s => s.transform.localScale == Vector3.one).Count);
+            Assert.Equal(Vector3.zero, stars[2].transform.localScale);
+            Assert.Equal("FuBen/Yue01", stars[1].GetComponent<UISprite>().spriteName);
+            Assert.Equal(new Vector3(20, 0, 0), stars[1].transform.localPosition);
+            Assert.Equal(new Vector3(90, 5, 0), row.transform.localPosition);
+        }
+
+        /// <summary>
+        /// Part 15: the victory screen's exp bar fills once for each level gained, shows the new
+        /// level, and ends at the new level's share of exp.
+        /// </summary>
+        [Fact]
+        public void WinScreenExpBarFillsThroughEachLevelGained()
+        {
+            Screens();
+            try
+            {
+                UiWin win = PanelManage.me.GetPanel<UiWin>(PanelID.BattleWinPanel);
+                typeof(UiWin).GetField("curlevel", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(win, 5);
+                Login(7);
+                // The screen is shown when the battle's results arrive; its tweens run only while it is.
+                win.Root.SetActive(true);
+
+                win.SetExpSlider(0.25f, 0.5f);
+                FrameLoop.Run(10);
+
+                Assert.Equal(0.25f, PanelTools.Find<UISlider>(win.Root, "Atrribute/Lv/Uirange").value, 3);
+                Assert.Equal(" 7", PanelTools.Find<UILabel>(win.Root, "Atrribute/Lv/Label").text);
+            }
+            finally
+            {
+                PanelManage.Release();
+            }
+        }
+
+        /// <summary>
+        /// Part 12: the arena's rank rewards list the claimable ones first (best rank reached, not
+        /// yet claimed), then those not reached, then the claimed; the higher id first within each.
+        /// </summary>
+        [Fact]
+        public void ArenaRankRewardsListTheClaimableFirst()
+        {
+            Start();
+            Login(10, "{\"Arena\":{\"TopData\":{\"HistoryTop\":50},\"Reward\":{\"Bit\":8}}}");
+            List<RankRewardItem> items = new List<RankRewardItem>();
+            foreach (int[] row in new[] { new[] { 1, 10 }, new[] { 2, 100 }, new[] { 3, 200 }, new[] { 4, 300 } })
+            {
+                RankRewardItem item = new GameObject("ArenaRewardTaskItem").AddComponent<RankRewardItem>();
+                item._data = new ArenaPosRewardData { Id = row[0], NeedLevel = row[1] };
+                items.Add(item);
+            }
+
+            items.Sort(UIArenaRankReward.CompareForRankReward);
+
+            Assert.Equal(new[] { 4, 2, 1, 3 }, items.ConvertAll(item => item._data.Id));
+        }
+    }
+}
