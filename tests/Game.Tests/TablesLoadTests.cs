@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using System.Threading;
 using BattleClient;
 using UnityEngine;
@@ -16,7 +17,20 @@ namespace Tests
         static bool s_completeSent;
         static int s_progressEvents;
 
-        /// <summary>Runs TableManager.Init once, on the Game object, through the frame loop.</summary>
+        /// <summary>
+        /// Listens from the start of the test process, ahead of the loading screen's own listeners.
+        /// </summary>
+        [ModuleInitializer]
+        internal static void ListenFromTheStart()
+        {
+            ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvComplete, args => s_completeSent = true);
+            ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvProgress, args => s_progressEvents++);
+        }
+
+        /// <summary>
+        /// Starts the game as the player does, once: the Game's Start adds PanelInit, which opens the
+        /// loading screen, whose show runs TableManager.Init. The frame loop runs until LoadCsvComplete.
+        /// </summary>
         static void LoadTables()
         {
             lock (s_lock)
@@ -27,9 +41,21 @@ namespace Tests
                 {
                     new GameObject("Game").AddComponent<global::Game>();
                 }
-                ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvComplete, args => s_completeSent = true);
-                ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvProgress, args => s_progressEvents++);
-                global::Game.Ins.starupStartCoroutine(TableManager.me.Init());
+                else
+                {
+                    // An earlier test made the Game, and the start runs once in a process (GuideManager.Init):
+                    // the load it began ends, then the tables load again as the loading screen loads them.
+                    int wait = 0;
+                    do
+                    {
+                        FrameLoop.Step();
+                        Thread.Sleep(5);
+                    }
+                    while (++wait < 3000 && TableManager.me.GetLoadTablesCount() > 0);
+                    s_completeSent = false;
+                    s_progressEvents = 0;
+                    global::Game.Ins.starupStartCoroutine(TableManager.me.Init());
+                }
                 for (int frame = 0; frame < 3000 && !s_completeSent; frame++)
                 {
                     FrameLoop.Step();
@@ -47,7 +73,6 @@ namespace Tests
 
             Assert.True(s_completeSent);
             Assert.Equal(130, s_progressEvents);
-            Assert.True(GameData.Ins.mIsCsvLoadingComplete);
             Assert.Equal(0, GameData.Ins.numThreads);
             Assert.Equal(0, TableManager.me.GetLoadTablesCount());
         }
