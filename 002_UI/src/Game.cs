@@ -616,7 +616,7 @@ public class Game : MonoBehaviour
         
         Singleton<ResourceDownManager>.me.Init ();
 
-        m_atlasALlPrefab = Resources.Load ("AtlasAll") as AtlasAllPrefab;
+        m_atlasALlPrefab = Resources.Load<AtlasAllPrefab> ("AtlasAll");
 
         mBagItemPrefab = Resources.Load ("UIPrefab/UiBagItem") as GameObject;
         mRewardItemPrefab = Resources.Load ("UIPrefab/UITaskFinishRwardItem") as GameObject;
