@@ -66,6 +66,7 @@ namespace Player
 
             GameObject uiRoot = new GameObject("UI Root");
             uiRoot.AddComponent<UIRoot>();
+            uiRoot.AddComponent<UIUtility>().rootPanel = uiRoot;
             GameObject uiCamera = new GameObject("Camera");
             uiCamera.transform.parent = uiRoot.transform;
             uiCamera.AddComponent<Camera>();

@@ -1,8 +1,11 @@
 using System.Collections.Generic;
+using System.Threading;
 using BattleClient;
 using BattleInterface;
+using Client.Data;
 using UI;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Tests
@@ -48,6 +51,20 @@ namespace Tests
             protected override void Initimp(List<GameObject> prefabs) { }
         }
 
+        /// <summary>What the battle scene holds that the client finds by name: its camera and the stations.</summary>
+        static void BattleScene(Scene scene, LoadSceneMode mode)
+        {
+            GameObject camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            new GameObject("CameraAnchor1");
+            GameObject stations = new GameObject("BattleInformations");
+            foreach (string name in new[] { "BeginPos", "EndPos", "MonsterPos", "RolePos" })
+            {
+                new GameObject(name).transform.parent = stations.transform;
+            }
+        }
+
         [Fact]
         public void AnArenaBattleEndsWithTheResultTheHostComputed()
         {
@@ -57,30 +74,26 @@ namespace Tests
             camera.AddComponent<Camera>();
             GameObject uiRoot = new GameObject("UI Root");
             uiRoot.AddComponent<UIRoot>();
+            uiRoot.AddComponent<UIUtility>().rootPanel = uiRoot;
             GameObject uiCamera = new GameObject("Camera");
             uiCamera.transform.parent = uiRoot.transform;
             uiCamera.AddComponent<Camera>();
             uiCamera.AddComponent<UICamera>();
             GameObject go = new GameObject("Game");
             go.SetActive(false);
-            // The test namespace Game hides the Game class from this file, so it is named by reflection.
-            System.Type gameType = typeof(GameData).Assembly.GetType("Game");
-            Component game = go.AddComponent(gameType);
-            gameType.GetField("isSkipGuid").SetValue(game, true);
-            gameType.GetField("mUIRoot").SetValue(game, uiRoot.GetComponent<UIRoot>());
+            Game game = go.AddComponent<Game>();
+            game.isSkipGuid = true;
+            game.mUIRoot = uiRoot.GetComponent<UIRoot>();
             go.AddComponent<DataMgr.DataManager>();
             go.SetActive(true);
-            FrameLoop.Step();
-            FrameLoop.Step();
+            // Its start shows the loading screen, which loads the tables (TableManager.Init) on worker
+            // threads; the frames run until they are in (or an earlier start in this process put them in).
+            for (int frame = 0; frame < 3000 && (Table<CardTableData>.me.datas == null || TableManager.me.GetLoadTablesCount() > 0 || GameData.Ins.numThreads > 0); frame++)
+            {
+                FrameLoop.Step();
+                Thread.Sleep(5);
+            }
             PanelManage.me.AddPanelFactory(PanelID.MainPanel, new PanelFactory<MainScreen>());
-            // The tables the battle reads, from their rows under Assets/Resources/Table.
-            Singleton<Table<CardTableData>>.me.LoadDirectly("Table/Card", true);
-            Singleton<Table<SkillTableData>>.me.LoadDirectly("Table/Skill", true);
-            Singleton<Table<PassiveSkillTableData>>.me.LoadDirectly("Table/PassiveSkill", true);
-            Singleton<Table<ArtifactSkillTableData>>.me.LoadDirectly("Table/ArtifactSkill", true);
-            Singleton<Table<PursuitSkillData>>.me.LoadDirectly("Table/PursuitSkill", true);
-            Singleton<Table<BuffTableData>>.me.LoadDirectly("Table/Buff", true);
-            Singleton<Table<InstanceData>>.me.LoadDirectly("Table/Instance", true);
             Singleton<ExpGroupSetMgr>.me.m_mapSkillTextGroupContents["skill_10001"] =
                 new Dictionary<SkillExpGroupUseage, string> { { SkillExpGroupUseage.attack, Attack } };
 
@@ -95,12 +108,23 @@ namespace Tests
                     Target = new List<BattleServerCard> { Card(300, 3000, 100) },
                 },
             };
+            // A signed-in player (the battle keeps its speed setting per account).
+            typeof(UserData).GetProperty("player").SetValue(Singleton<UserData>.me, new Net.Data.Player { User = new Net.Data.User(), Instance = new Net.Data.Instance { Instances = new Dictionary<int, int>() } });
+            // The stations of the formation prefabs (art that is not shipped: blank placeholders that make a
+            // child when it is asked for by name).
+            for (int i = 0; i < 6; i++)
+            {
+                ((GameObject)Resources.Load("BattleSystem/RolePosDefine")).transform.Find("PlayerIndex" + i);
+                ((GameObject)Resources.Load("BattleSystem/MosterPosDefine")).transform.Find("MonsterIndex" + i);
+            }
             BattleResultData ended = null;
+            SceneManager.sceneLoaded += BattleScene;
             BattleManageController.Instance.StartBattle(start, result => ended = result);
             for (int frame = 0; frame < 30 * 600 && ended == null; frame++)
             {
                 FrameLoop.Step();
             }
+            SceneManager.sceneLoaded -= BattleScene;
 
             Assert.NotNull(ended);
             BattleResult host = Singleton<BattleClient.BattleClient>.me.GetHostBattleResult();
