@@ -40,10 +40,6 @@ namespace Tests
             }
         }
 
-        /// <summary>
-        /// Each screen PanelInit registers is made by its factory through PanelManage.getPanelById and
-        /// is the screen of its id: its close button hides the screen by the id GetPanelID gives.
-        /// </summary>
         /// <summary>The UI root and the screens PanelInit registers when the game starts.</summary>
         private static void Screens()
         {
@@ -54,6 +50,10 @@ namespace Tests
             Call(init, "InitResource");
         }
 
+        /// <summary>
+        /// Each screen PanelInit registers is made by its factory through PanelManage.getPanelById and
+        /// is the screen of its id: its close button hides the screen by the id GetPanelID gives.
+        /// </summary>
         [Fact]
         public void EveryRegisteredScreenIsMadeByItsFactoryUnderItsOwnId()
         {
@@ -63,6 +63,7 @@ namespace Tests
             var made = (Dictionary<PanelID, PanelBase>)typeof(PanelManage)
                 .GetField("m_panels", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PanelManage.me);
             List<string> wrong = new List<string>();
+            int opened = 0;
             try
             {
                 foreach (PanelID id in new List<PanelID>(factories.Keys))
@@ -70,6 +71,7 @@ namespace Tests
                     try
                     {
                         PanelManage.me.getPanelById(id);
+                        opened++;
                     }
                     catch (Exception)
                     {
@@ -89,7 +91,10 @@ namespace Tests
                         wrong.Add(id + " -> " + panel.GetType().Name + " " + panel.GetPanelID());
                     }
                 }
-                Assert.True(factories.Count > 100);
+                // 57 of the 370 screens still need string rows or login data that the shipped tables
+                // lack; every other one opens.
+                Assert.Equal(370, factories.Count);
+                Assert.True(opened >= 313, opened + " screens opened");
                 Assert.Empty(wrong);
             }
             finally
