@@ -9,7 +9,7 @@ namespace UnityEngine
         public Material sharedMaterial { get { return m_materials.Length > 0 ? m_materials[0] : null; } set { m_materials = new[] { value }; } }
         public Material material
         {
-            get { if (m_materials.Length == 0 || m_materials[0] == null) m_materials = new[] { new Material((Shader)null) }; return m_materials[0]; }
+            get { if (m_materials.Length == 0 || m_materials[0] == null) m_materials = new[] { new Material(Shader.Find("Standard")) }; return m_materials[0]; }
             set { m_materials = new[] { value }; }
         }
         public Material[] materials { get { return m_materials; } set { m_materials = value ?? new Material[0]; } }

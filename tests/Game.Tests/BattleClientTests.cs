@@ -68,24 +68,15 @@ namespace Tests
         [Fact]
         public void AnArenaBattleEndsWithTheResultTheHostComputed()
         {
-            // The first scene, as the start (stubs/Player) makes it.
-            GameObject camera = new GameObject("Main Camera");
-            camera.tag = "MainCamera";
-            camera.AddComponent<Camera>();
-            GameObject uiRoot = new GameObject("UI Root");
-            uiRoot.AddComponent<UIRoot>();
-            uiRoot.AddComponent<UIUtility>().rootPanel = uiRoot;
-            GameObject uiCamera = new GameObject("Camera");
-            uiCamera.transform.parent = uiRoot.transform;
-            uiCamera.AddComponent<Camera>();
-            uiCamera.AddComponent<UICamera>();
-            GameObject go = new GameObject("Game");
-            go.SetActive(false);
-            Game game = go.AddComponent<Game>();
-            game.isSkipGuid = true;
-            game.mUIRoot = uiRoot.GetComponent<UIRoot>();
-            go.AddComponent<DataMgr.DataManager>();
-            go.SetActive(true);
+            // The first scene, as the start makes it, with the server stand-in on loopback (unless an earlier
+            // test started the game with its server: it starts once in a process).
+            GameServer.Server server = null;
+            if (Net.HttpMgr.me == null)
+            {
+                server = new GameServer.Server();
+                server.Start();
+                Player.Program.Boot(server.Url, server.PublicKeyPem);
+            }
             // Its start shows the loading screen, which loads the tables (TableManager.Init) on worker
             // threads; the frames run until they are in (or an earlier start in this process put them in).
             for (int frame = 0; frame < 3000 && (Table<CardTableData>.me.datas == null || TableManager.me.GetLoadTablesCount() > 0 || GameData.Ins.numThreads > 0); frame++)
@@ -125,6 +116,7 @@ namespace Tests
                 FrameLoop.Step();
             }
             SceneManager.sceneLoaded -= BattleScene;
+            if (server != null) server.Stop();
 
             Assert.NotNull(ended);
             BattleResult host = Singleton<BattleClient.BattleClient>.me.GetHostBattleResult();
