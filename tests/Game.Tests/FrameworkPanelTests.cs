@@ -50,9 +50,11 @@ namespace Tests
         {
             GameObject uiRoot = new GameObject("UI Root");
             global::Game game = new GameObject("Game").AddComponent<global::Game>();
+            // The screens of a start that an earlier test ran in this process are set aside and come back after.
+            PanelManage started = PanelManage.me;
+            PanelID startedPanelId = GameData.m_panelId;
+            PanelManage.me = null;
             GameData.m_panelId = PanelID.Null;
-            // Screens that an earlier start (PanelInit, the loading screen) made go first.
-            PanelManage.Release();
             PanelManage.me.AddPanelFactory(PanelID.TaskPanel, new PanelFactory<TaskScreen>());
             PanelManage.me.AddPanelFactory(PanelID.BagPanel, new PanelFactory<BagScreen>());
             PanelManage.me.addResource(PanelID.TaskPanel, "UiTask");
@@ -78,7 +80,8 @@ namespace Tests
             finally
             {
                 PanelManage.Release();
-                GameData.m_panelId = PanelID.Null;
+                PanelManage.me = started;
+                GameData.m_panelId = startedPanelId;
                 // Gone before a later test's frames would start this Game (the start runs once).
                 Object.DestroyImmediate(game.gameObject);
                 Object.DestroyImmediate(uiRoot);
