@@ -18,11 +18,16 @@ namespace Tests
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
         }
 
-        /// <summary>The scene's Game and DataManager, and the tables TableManager.Init loads at the start.</summary>
+        /// <summary>The scene's Game and DataManager, and the tables the game's start loads (TableManager.Init,
+        /// from the loading screen that PanelInit opens).</summary>
         private static void Start()
         {
             if (global::Game.Ins == null)
             {
+                if (GameObject.Find("UI Root") == null)
+                {
+                    new GameObject("UI Root");
+                }
                 new GameObject("Game").AddComponent<global::Game>();
             }
             if (SingletonMonoBehaviourNoCreate<DataMgr.DataManager>.me == null)
@@ -31,7 +36,6 @@ namespace Tests
             }
             if (!GameData.Ins.mIsCsvLoadingComplete)
             {
-                global::Game.Ins.starupStartCoroutine(TableManager.me.Init());
                 for (int frame = 0; frame < 3000 && !GameData.Ins.mIsCsvLoadingComplete; frame++)
                 {
                     FrameLoop.Step();
@@ -44,7 +48,6 @@ namespace Tests
         private static void Screens()
         {
             Start();
-            new GameObject("UI Root");
             PanelInit init = new GameObject("PanelInit").AddComponent<PanelInit>();
             Call(init, "InitFactory");
             Call(init, "InitResource");
