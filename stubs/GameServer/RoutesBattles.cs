@@ -164,7 +164,20 @@ namespace GameServer
             r["labour/ifight"] = c => PveStart(c, false);
             r["worldboss/start"] = c => PveStart(c, false);
             r["labour/ifinish"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_FINISH, new JObject { ["Value"] = c.Int("damage") });
-            r["worldboss/finish"] = c => c.Send(Ack.ACK_WORLD_BOSS_INSTANCE_FINISH, new JObject { ["Value"] = c.Int("damage") });
+            // The boss fight's result carries the damage the client reports (as the first role's), and the
+            // player's place among the boss's fighters (the only one here).
+            r["worldboss/finish"] = c =>
+            {
+                JObject hp = new JObject { ["RoleIndex"] = 0, ["RoleId"] = 0, ["DamageHp"] = c.Long("damage") };
+                c.Send(Ack.ACK_WORLD_BOSS_INSTANCE_FINISH, new JObject
+                {
+                    ["InstanceId"] = 0, ["Result"] = new JObject { ["Statistics"] = new JObject { ["StatsHpList"] = new JArray(hp) }, ["Winlose"] = true }
+                });
+                c.Send(Ack.ACK_WORLD_BOSS_RANK_CHANGE, new JObject
+                {
+                    ["Self"] = new JObject { ["Rank"] = 1, ["Head"] = c.P["User"]["HeadPort"], ["Nick"] = c.P["User"]["Nick"] }
+                });
+            };
             r["instance/sweepnth"] = c => Sweep(c, c.Int("id"), Math.Max(1, c.Int("n", 1)));
             r["instance/reset"] = c =>
             {

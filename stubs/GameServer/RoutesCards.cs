@@ -167,10 +167,10 @@ namespace GameServer
                 JObject card = c.Card(c.Int("startid"));
                 if (card != null) LevelUp(c, card, 1);
             };
-            // Recruiting: card/buy takes the card its fragments make; a roll gives the first cards of
-            // the card table the player does not hold yet (type 1 for heroes).
+            // Recruiting: card/buy takes the card its fragments make; a roll (the guide's too, whose id
+            // names its roll, not a card) gives the first cards of the card table the player does not
+            // hold yet (type 1 for heroes).
             r["card/buy"] = c => c.NewCard(c.Int("id"));
-            r["card/guideroll"] = c => c.NewCard(c.Int("id"));
             r["card/roll"] = c =>
             {
                 int times = Math.Max(1, c.Int("times", 1));
@@ -183,6 +183,7 @@ namespace GameServer
                     times--;
                 }
             };
+            r["card/guideroll"] = r["card/roll"];
             r["card/getsoulbox"] = c => c.Send(Ack.ACK_SOULBOX, new JObject { ["SoulBox"] = new JObject() });
             r["arena/embattle"] = Embattle(c => c.P["Arena"], "DefenseEmbattle", Ack.ACK_EMBATTLE);
             r["cross/embattle"] = Embattle(c => c.P["CrossArena"], "DefenseEmbattle", Ack.ACK_CROSS_EMBATTLE);

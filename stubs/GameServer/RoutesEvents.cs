@@ -195,10 +195,11 @@ namespace GameServer
             };
             r["event/getTotalCheckin"] = c =>
             {
+                // The reward of the current row is given; the next row (when the table has one) becomes current.
                 JObject total = (JObject)c.P["Event"]["TotalCheckIn"];
                 total["DrawCount"] = (int)total["DrawCount"] + 1;
-                total["TotalId"] = (int)total["TotalId"] + 1;
                 GiveRow(c, c.T.Row("CheckinAdd", (int)total["TotalId"]));
+                if (c.T.Row("CheckinAdd", (int)total["TotalId"] + 1) != null) total["TotalId"] = (int)total["TotalId"] + 1;
                 c.Send(Ack.ACK_EVENT_TOTAL_CHECKIN, new JObject { ["TotalCheckIn"] = total });
             };
             r["event/getBestCheckinInfo"] = c =>

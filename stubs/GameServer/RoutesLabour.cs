@@ -223,11 +223,11 @@ namespace GameServer
                 skills[k] = (skills[k] == null ? 0 : (int)skills[k]) + 1;
                 c.Send(Ack.ACK_LABOUR_SKILL_UP, new JObject { ["Value"] = skills[k] });
             };
-            r["labour/getskills"] = c => c.Send(Ack.ACK_LABOUR_SKILLS, new JObject { ["Skills"] = c.P["Labour"]["Skills"] });
+            r["labour/getskills"] = c => c.Send(Ack.ACK_LABOUR_SKILLS, new JObject { ["IDs"] = c.P["Labour"]["Skills"], ["Exps"] = c.P["Labour"]["SkillsExp"] });
             r["labour/changeskill"] = c =>
             {
-                c.P["Labour"]["LabourSkill"] = c.Int("id");
-                c.Send(Ack.ACK_LABOUR_SKILL, new JObject { ["Id"] = c.Int("id") });
+                c.P["Labour"]["LabourSkill"] = c.Int("skill");
+                c.Send(Ack.ACK_LABOUR_SKILL, new JObject { ["Id"] = c.Int("skill") });
             };
 
             // Treasure digging.

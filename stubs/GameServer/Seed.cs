@@ -136,8 +136,8 @@ namespace GameServer
                     ["DailyReward"] = new JObject { ["Count"] = 0, ["Num"] = 0, ["Bit"] = 0, ["RetTime"] = 0 },
                     ["CnfDailyRecharge"] = new JObject { ["Count"] = 0, ["Num"] = 0, ["Bit"] = 0, ["RetTime"] = 0 },
                     ["LimitItemCount"] = new JObject(), ["LimitItemDay"] = 0, ["FPRewards"] = new JObject(), ["LimitItemVIPCount"] = new JObject(),
-                    ["CnfExchange"] = new JObject(), ["BestCheckIn"] = new JObject(),
-                    ["TotalCheckIn"] = new JObject { ["TotalCount"] = 0, ["DrawCount"] = 0, ["TotalId"] = 0 }, ["SingleReward"] = new JObject()
+                    ["CnfExchange"] = new JObject(), ["BestCheckIn"] = new JObject { ["1"] = 0, ["2"] = 0, ["3"] = 0 },
+                    ["TotalCheckIn"] = new JObject { ["TotalCount"] = 0, ["DrawCount"] = 0, ["TotalId"] = 1 }, ["SingleReward"] = new JObject()
                 },
                 ["Other"] = new JObject { ["LoginDays"] = 1, ["LastLogoutTime"] = 0 },
                 ["OneTime"] = new JObject(),
