@@ -29,7 +29,7 @@ namespace GameServer
             int hp = Stat(c, id, "CardHp", "HealthGrowth", level);
             return new JObject
             {
-                ["Id"] = id, ["Type"] = card["Type"], ["Skills"] = card["Skills"], ["PassSkills"] = card["PassSkills"], ["ArtifactSkills"] = new JArray(),
+                ["Id"] = id, ["Type"] = card["Type"], ["Skills"] = card["Skills"], ["PassSkills"] = card["PassSkills"], ["ArtifactSkills"] = new JArray(0, 0),
                 ["PursuitSkills"] = card["PursuitSkills"], ["Quality"] = card["Quality"], ["Star"] = card["Star"], ["Level"] = level,
                 ["MaxHp"] = hp, ["Hp"] = hp, ["Lp"] = card["Lp"], ["Ap"] = Stat(c, id, "Ap", "ApGrowth", level), ["Vp"] = 0,
                 ["Dpp"] = Stat(c, id, "Dpp", "DppGrowth", level), ["Dmp"] = Stat(c, id, "Dmp", "DmpGrowth", level),

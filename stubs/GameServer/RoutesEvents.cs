@@ -148,11 +148,19 @@ namespace GameServer
                 foreach (int id in c.Ints("ids")) FinishQuest(c, id);
             };
 
-            // No configured events run here: the event list and configuration are empty, and a claim
-            // on one of them is refused.
+            // No configured events run here: the configuration holds only the fight-power event (10),
+            // which the client's event screen looks up by id, already ended; a claim on any event is refused.
             r["event/cfgeventinfo"] = c => c.Send(Ack.ACK_EVENT_CFGEVENTINFO, new JObject
             {
-                ["CnfEvets"] = new JObject(), ["EDropRate"] = new JObject(), ["EExtDrop"] = new JObject()
+                ["CnfEvets"] = new JObject
+                {
+                    ["10"] = new JObject
+                    {
+                        ["Id"] = 10, ["StartTime"] = 0, ["EndTime"] = 0, ["Reward"] = new JObject(), ["Reward2"] = new JObject(), ["Desc"] = "",
+                        ["CardId"] = 0, ["NeedDiamond"] = 0, ["Exchange"] = new JObject()
+                    }
+                },
+                ["EDropRate"] = new JObject(), ["EExtDrop"] = new JObject()
             });
             r["event/refreshevent"] = c => c.Send(Ack.ACK_EVENT_IDS, new JObject { ["EventIds"] = c.P["Event"]["EventIds"] });
             foreach (string path in new[]
