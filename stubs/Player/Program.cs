@@ -71,6 +71,9 @@ namespace Player
             uiCamera.transform.parent = uiRoot.transform;
             uiCamera.AddComponent<Camera>();
             uiCamera.AddComponent<UICamera>();
+            GameObject screenBottomBg = new GameObject("ScreenBottomBg");
+            screenBottomBg.transform.parent = uiRoot.transform;
+            screenBottomBg.SetActive(false);
 
             GameObject go = new GameObject("Game");
             go.SetActive(false);
@@ -79,6 +82,7 @@ namespace Player
             game.localUrlpath = url;
             game.isSkipGuid = true;
             game.mUIRoot = uiRoot.GetComponent<UIRoot>();
+            game.ScreenBottomBg = screenBottomBg;
             Net.HttpMgr http = go.AddComponent<Net.HttpMgr>();
             if (publicKey != null)
             {
@@ -89,7 +93,22 @@ namespace Player
             transponder.transform.parent = go.transform;
             transponder.AddComponent<MessageTransponder>();
             go.SetActive(true);
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += MainScene;
             return game;
+        }
+
+        /// <summary>What the main scene (GameData.MainSceneName) holds that the game finds by name: the holders
+        /// of the team's models (roleGroup) and its camera.</summary>
+        static void MainScene(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
+        {
+            if (scene.name != GameData.MainSceneName) return;
+            GameObject roleGroup = new GameObject("roleGroup");
+            for (int i = 0; i < 6; i++) new GameObject("role" + i).transform.parent = roleGroup.transform;
+            roleGroup.AddComponent<MainRoleScene>();
+            GameObject camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            camera.transform.parent = new GameObject("CameraAnchor").transform;
         }
 
         /// <summary>One typed command; false to stop.</summary>

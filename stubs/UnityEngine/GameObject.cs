@@ -200,7 +200,7 @@ namespace UnityEngine
                     {
                         if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
                         Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                        if (e != typeof(GameObject) && !(typeof(Component).IsAssignableFrom(e) && !e.IsAbstract)) continue;
+                        if (e != typeof(GameObject) && !typeof(Component).IsAssignableFrom(e)) continue;
                         if (f.FieldType.IsArray)
                         {
                             var arr = (Array)f.GetValue(c);
@@ -226,9 +226,32 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             var c = GetComponentNoCreate(type);
-            if (c == null && m_placeholder && !m_destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
-                c = AddComponent(type);
+            if (c == null && m_placeholder && !m_destroyed && typeof(Component).IsAssignableFrom(type))
+            {
+                Type made = type.IsAbstract ? ConcreteOf(type) : type;
+                if (made != null) c = AddComponent(made);
+            }
             return c;
+        }
+
+        static readonly Dictionary<Type, Type> s_concrete = new Dictionary<Type, Type>();
+        /// <summary>What a prefab holds where an abstract component is asked of it: a kind of it, the plainest one
+        /// (fewest steps down from it, then first by name) of those in its own assembly.</summary>
+        static Type ConcreteOf(Type type)
+        {
+            lock (s_concrete)
+            {
+                if (s_concrete.TryGetValue(type, out var found)) return found;
+                int depth = int.MaxValue;
+                foreach (var t in type.Assembly.GetTypes())
+                {
+                    if (t.IsAbstract || t.IsGenericTypeDefinition || !type.IsAssignableFrom(t)) continue;
+                    int d = 0;
+                    for (Type b = t; b != type; b = b.BaseType) d++;
+                    if (d < depth || d == depth && string.CompareOrdinal(t.FullName, found.FullName) < 0) { found = t; depth = d; }
+                }
+                return s_concrete[type] = found;
+            }
         }
         public Component GetComponent(string type)
         {

@@ -60,7 +60,7 @@ namespace UnityEngine
             if (type == typeof(Object) || type == typeof(GameObject))
                 return GameObject.Placeholder(name);
             if (typeof(Component).IsAssignableFrom(type))
-                return type.IsAbstract ? null : GameObject.Placeholder(name).GetComponent(type);
+                return GameObject.Placeholder(name).GetComponent(type);
             if (type.IsAbstract) return null;
             var blank = (Object)Activator.CreateInstance(type, true);
             blank.name = name;
