@@ -20,7 +20,7 @@ namespace Tests
 
         /// <summary>The scene's Game and DataManager, and the tables the game's start loads (TableManager.Init,
         /// from the loading screen that PanelInit opens).</summary>
-        private static void Start()
+        internal static void Start()
         {
             if (global::Game.Ins == null)
             {
@@ -45,7 +45,7 @@ namespace Tests
         }
 
         /// <summary>The UI root and the screens PanelInit registers when the game starts.</summary>
-        private static void Screens()
+        internal static void Screens()
         {
             Start();
             PanelInit init = new GameObject("PanelInit").AddComponent<PanelInit>();
@@ -107,7 +107,7 @@ namespace Tests
         }
 
         /// <summary>The logged-in player, as UserData.initialize keeps it from the login reply.</summary>
-        private static Net.Data.Player Login(int teamLevel, string json = "{}")
+        internal static Net.Data.Player Login(int teamLevel, string json = "{}")
         {
             Net.Data.Player player = Net.MsgJson.JsonDeserializeObject<Net.Data.Player>(json);
             player.TeamLevel = teamLevel;

@@ -1,0 +1,53 @@
+using UI;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The rules the screens of UI/UiA.. to UiK.. reckon on the client: prices, rewards and what each
+    /// screen chooses to show, through the screens PanelManage makes.
+    /// </summary>
+    public class UiAKTests
+    {
+        private static string Text(PanelBase panel, string path)
+        {
+            return PanelTools.Find<UILabel>(panel.Root, path).text;
+        }
+
+        /// <summary>
+        /// Diamonds for coin and for vigour: the next buy costs (and yields) the row of today's count
+        /// plus one; the VIP row sets how many buys a day; once all are used the coin screen shows the
+        /// last buy's row.
+        /// </summary>
+        [Fact]
+        public void DiamondBuysPriceTheNextBuyByTodaysCountWithinTheVipLimit()
+        {
+            ScreensTests.Screens();
+            try
+            {
+                UiDiamondToCoin coin = PanelManage.me.GetPanel<UiDiamondToCoin>(PanelID.ChangeToCoin);
+                ScreensTests.Login(10, "{\"Vip\":1,\"DailyTimes\":{\"Diamond2Coin\":1}}");
+                coin.SetVisible(true);
+                Assert.Equal("Exchanges left today:3times", Text(coin, "ShowTimes"));
+                Assert.Equal("20", Text(coin, "Body/DiamondIcon/Label"));
+                Assert.Equal("12000", Text(coin, "Body/CoinIcon/Label"));
+
+                ScreensTests.Login(10, "{\"Vip\":1,\"DailyTimes\":{\"Diamond2Coin\":4}}");
+                coin.SetVisible(true);
+                Assert.Equal("Exchanges left today:0times", Text(coin, "ShowTimes"));
+                Assert.Equal("40", Text(coin, "Body/DiamondIcon/Label"));
+                Assert.Equal("16000", Text(coin, "Body/CoinIcon/Label"));
+
+                UiDiamondToVigour vigour = PanelManage.me.GetPanel<UiDiamondToVigour>(PanelID.ChangeToVigour);
+                ScreensTests.Login(10, "{\"Vip\":1,\"Vigour\":{\"BuyTimes\":1}}");
+                vigour.SetVisible(true);
+                Assert.Equal("Spend[FFF024]100diamonds for vigour. Bought today:1/3.", Text(vigour, "ShowLbl"));
+            }
+            finally
+            {
+                PanelManage.Release();
+            }
+        }
+    }
+}
