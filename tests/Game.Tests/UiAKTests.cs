@@ -49,5 +49,44 @@ namespace Tests
                 PanelManage.Release();
             }
         }
+
+        /// <summary>
+        /// The welfare preview shows the first recharge tier above the player's VIP exp: the
+        /// diamonds still needed, its rewards (empty slots hidden), and the layout with a description
+        /// only for a tier that has one; past the last tier it is at its top.
+        /// </summary>
+        [Fact]
+        public void WelfarePreviewShowsTheFirstTierNotReached()
+        {
+            ScreensTests.Screens();
+            try
+            {
+                // PanelInit registers neither factory nor prefab for this screen; it is made as PanelManage makes any.
+                PanelManage.me.AddPanelFactory(PanelID.FuLiReward, new PanelFactory<UiFuLiRewardPanel>());
+                PanelManage.me.addResource(PanelID.FuLiReward, "UiFuLiReward");
+                UiFuLiRewardPanel fuli = PanelManage.me.GetPanel<UiFuLiRewardPanel>(PanelID.FuLiReward);
+                ScreensTests.Login(10, "{\"VipExp\":320}");
+                fuli.SetVisible(true);
+                Assert.False(fuli.mSinglePanel1.mObj.activeSelf);
+                Assert.Equal("320", Text(fuli, "Ui2/WenZi1/Label"));
+                Assert.Equal("180", Text(fuli, "Ui2/WenZi2/Label"));
+                Assert.Equal(new[] { true, true, false, false, false }, System.Array.ConvertAll(new[] { 1, 2, 3, 4, 5 },
+                    i => PanelTools.Find(fuli.Root, "Ui2/ScrollViewBody/UiBagItem" + i).activeSelf));
+                Assert.False(fuli.IsMax());
+
+                ScreensTests.Login(10, "{\"VipExp\":99}");
+                fuli.SetVisible(true);
+                Assert.False(fuli.mSinglePanel2.mObj.activeSelf);
+                Assert.Equal("First recharge gift", Text(fuli, "Ui1/ShuoMing"));
+                Assert.Equal("1", Text(fuli, "Ui1/WenZi2/Label"));
+
+                ScreensTests.Login(10, "{\"VipExp\":500}");
+                Assert.True(fuli.IsMax());
+            }
+            finally
+            {
+                PanelManage.Release();
+            }
+        }
     }
 }
