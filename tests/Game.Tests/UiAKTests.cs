@@ -88,5 +88,48 @@ namespace Tests
                 PanelManage.Release();
             }
         }
+
+        /// <summary>
+        /// Combining pieces: the count runs from 1 to the full batches the bag holds, the cost is the
+        /// count times the recipe's coin (red past the player's coin), and a combine the player
+        /// can't pay opens the diamond-to-coin screen instead.
+        /// </summary>
+        [Fact]
+        public void CombineCostsTheRecipesCoinPerBatchUpToTheBatchesHeld()
+        {
+            ScreensTests.Screens();
+            try
+            {
+                ScreensTests.Login(10, "{\"Coin\":3000,\"Bag\":{\"Item\":{\"210101\":23}}}");
+                DataMgr.DataManager.getEquipRefineData().synthData = Table<ItemSynthesis>.me.GetById(210101);
+                UiEquipHeChengPanel combine = PanelManage.me.GetPanel<UiEquipHeChengPanel>(PanelID.EquipHeCheng);
+                combine.SetVisible(true);
+                UILabel cost = PanelTools.Find<UILabel>(combine.Root, "XiaoHao");
+                Assert.Equal("1/2", Text(combine, "percentLabel"));
+                Assert.Equal("2000", cost.text);
+                Assert.Equal(Color.white, cost.color);
+
+                for (int i = 0; i < 3; i++)
+                {
+                    PanelTools.Find(combine.Root, "IncreaseBtn").SendMessage("OnClick");
+                }
+                Assert.Equal("2/2", Text(combine, "percentLabel"));
+                Assert.Equal("4000", cost.text);
+                Assert.Equal(Color.red, cost.color);
+
+                PanelTools.Find(combine.Root, "ShiYongBtn").SendMessage("OnClick");
+                Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.ChangeToCoin));
+
+                for (int i = 0; i < 3; i++)
+                {
+                    PanelTools.Find(combine.Root, "DecreaseBtn").SendMessage("OnClick");
+                }
+                Assert.Equal("1/2", Text(combine, "percentLabel"));
+            }
+            finally
+            {
+                PanelManage.Release();
+            }
+        }
     }
 }
