@@ -131,5 +131,33 @@ namespace Tests
                 PanelManage.Release();
             }
         }
+
+        /// <summary>
+        /// A normal stage's multi-sweep runs as many times as the vigour pays for, ten at most, and
+        /// its button says so.
+        /// </summary>
+        [Fact]
+        public void MultiSweepRunsWhatTheVigourPaysForUpToTen()
+        {
+            ScreensTests.Screens();
+            try
+            {
+                UiInstanceDesc desc = PanelManage.me.GetPanel<UiInstanceDesc>(PanelID.InstanceDescPanel);
+                GameData.Ins.mCurrentInstanceType = 0;
+                DataMgr.DataManager.getInstaceDescData().curretInstanceId = 10101;
+                foreach (int[] vigourRuns in new[] { new[] { 42, 7 }, new[] { 95, 10 } })
+                {
+                    ScreensTests.Login(10, "{\"Vigour\":{\"Value\":" + vigourRuns[0] + "}}");
+                    desc.UpdateDataCount();
+                    desc.UpdateReset();
+                    Assert.Equal(vigourRuns[1], desc.count);
+                    Assert.Equal("Sweep" + vigourRuns[1] + "times", Text(desc, "SaoDang/ButtonDuoCiSaoDang/Label"));
+                }
+            }
+            finally
+            {
+                PanelManage.Release();
+            }
+        }
     }
 }
