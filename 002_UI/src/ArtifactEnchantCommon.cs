@@ -42,6 +42,6 @@ public class ArtifactEnchantCommon : UiCommon
             return;
         }
         SingletonMonoBehaviourNoCreate<HttpMgr>.me.SendMsg(ReqURL.EQUIP_ENCHANT, (List<MsgData> data) => UpdateUi(), false,
-            UrlParam.GenParams("id", artifact.artifect.Id));
+            UrlParam.GenParams("artifactId", artifact.artifect.Id));
     }
 }

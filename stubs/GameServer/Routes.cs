@@ -19,6 +19,7 @@ namespace GameServer
             RegisterSocial(r);
             RegisterWorld(r);
             RegisterRest(r);
+            RegisterMore(r);
         }
 
         static void RegisterPlayer(Dictionary<string, Action<Ctx>> r)

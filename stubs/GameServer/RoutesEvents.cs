@@ -148,11 +148,12 @@ namespace GameServer
                 foreach (int id in c.Ints("ids")) FinishQuest(c, id);
             };
 
-            // No configured events run here: the event list and configuration are empty, and a claim
-            // on one of them is refused.
+            // No configured events run here: the configuration holds only the fight-power event (key
+            // 10, which the client always reads) out of force, and a claim on an event is refused.
             r["event/cfgeventinfo"] = c => c.Send(Ack.ACK_EVENT_CFGEVENTINFO, new JObject
             {
-                ["CnfEvets"] = new JObject(), ["EDropRate"] = new JObject(), ["EExtDrop"] = new JObject()
+                ["CnfEvets"] = new JObject { ["10"] = new JObject { ["Id"] = 10, ["StartTime"] = 0, ["EndTime"] = 0, ["Desc"] = "" } },
+                ["EDropRate"] = new JObject(), ["EExtDrop"] = new JObject()
             });
             r["event/refreshevent"] = c => c.Send(Ack.ACK_EVENT_IDS, new JObject { ["EventIds"] = c.P["Event"]["EventIds"] });
             foreach (string path in new[]

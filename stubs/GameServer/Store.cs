@@ -27,6 +27,9 @@ namespace GameServer
         public int ArenaPos;
         /// <summary>The account's fights in the arena and in the cross-server arena (Net.Data.ArenaLogItem).</summary>
         public JArray ArenaLogs = new JArray(), CrossLogs = new JArray();
+        /// <summary>The activity tasks claimed ("activity/task"), and the orders asked for before paying (never paid).</summary>
+        public JObject ActvClaimed = new JObject();
+        public JArray Orders = new JArray();
     }
 
     public class Store
