@@ -9,24 +9,17 @@ namespace UI
     /// cards are marked, the last line-up is restored, and the tutorial steps of the first
     /// stages point at its tabs, cards and battle button.
     /// </summary>
-    public class UIGrid1Instance : UIGridBase
+    public class UIGrid1Instance : UIGridLineup
     {
-        const PanelID id = PanelID.GridInstancePanel;
-
         /// <summary>The spirit tab (the guide opens it).</summary>
         public GameObject m_godTab;
 
         /// <summary>The button that goes on to the battle (the guide points at it).</summary>
         public GameObject m_close_Btn;
 
-        public override string GetResPath()
+        public UIGrid1Instance()
+            : base(PanelID.GridInstancePanel, true, PlayerPreName.GridInstancePutongLast, PlayerPreName.GridInstancePutongLast1)
         {
-            return "UIGrid.prefab";
-        }
-
-        public override PanelID GetPanelID()
-        {
-            return id;
         }
 
         protected override void Initimp(List<GameObject> prefabs)
@@ -34,17 +27,6 @@ namespace UI
             base.Initimp(prefabs);
             m_godTab = mBtnList[1].gameObject;
             m_close_Btn = m_BtnNext;
-        }
-
-        protected override void initCardList()
-        {
-            isShowTuiJian = true;
-            GameData.Ins.SetGridTuiJian(DataMgr.DataManager.getInstaceDescData().curretInstanceId);
-            pListAllGodCards = new List<Card>(Singleton<CardList>.me.mGodCards.ToArray());
-            pListAllCards = new List<Card>(Singleton<CardList>.me.cards.ToArray());
-            pListAllCards.Sort(Utils.CompareByHeroCards);
-            GameData.Ins.m_gridTempArr = Singleton<PlayerPrefabManager>.me.GetFromLocalIntArray(PlayerPreName.GridInstancePutongLast, 21);
-            GameData.Ins.mCurrentGridSelectGodId = Singleton<PlayerPrefabManager>.me.GetFromLocalInt(PlayerPreName.GridInstancePutongLast1, 0);
         }
 
         protected override void onShow()

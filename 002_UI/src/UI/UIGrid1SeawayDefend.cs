@@ -1,33 +1,18 @@
-using System.Collections.Generic;
-using Client.Data;
-
 namespace UI
 {
     /// <summary>
     /// The line-up that guards the own island of the sea route (GridType.EscortLandDefend), built from the island line-up the server holds; the check screen saves it.
     /// </summary>
-    public class UIGrid1SeawayDefend : UIGridBase
+    public class UIGrid1SeawayDefend : UIGridLineup
     {
-        const PanelID id = PanelID.GreatZhenRongGrid;
-
-        public override string GetResPath()
+        public UIGrid1SeawayDefend()
+            : base(PanelID.GreatZhenRongGrid, false)
         {
-            return "UIGrid.prefab";
         }
 
-        public override PanelID GetPanelID()
+        protected override void LoadLineup()
         {
-            return id;
-        }
-
-        protected override void initCardList()
-        {
-            isShowTuiJian = false;
-            pListAllGodCards = new List<Card>(Singleton<CardList>.me.mGodCards.ToArray());
-            pListAllCards = new List<Card>(Singleton<CardList>.me.cards.ToArray());
-            pListAllCards.Sort(Utils.CompareByHeroCards);
-            GameData.Ins.m_gridTempArr = UtilsGrid.GetBattleGrids(DataMgr.DataManager.getSeawayData().islandEmbattle);
-            GameData.Ins.mCurrentGridSelectGodId = DataMgr.DataManager.getSeawayData().islandEmbattle.BattleAnimal;
+            LoadLineup(DataMgr.DataManager.getSeawayData().islandEmbattle);
         }
     }
 }

@@ -1,33 +1,18 @@
-using System.Collections.Generic;
-using Client.Data;
-
 namespace UI
 {
     /// <summary>
     /// The line-up that guards the own ship on the sea route (GridType.EscortShipDefend), built from the ship line-up the server holds; the check screen saves it.
     /// </summary>
-    public class UIGrid1SeawayDefendShip : UIGridBase
+    public class UIGrid1SeawayDefendShip : UIGridLineup
     {
-        const PanelID id = PanelID.GreatMyBoatDefend;
-
-        public override string GetResPath()
+        public UIGrid1SeawayDefendShip()
+            : base(PanelID.GreatMyBoatDefend, false)
         {
-            return "UIGrid.prefab";
         }
 
-        public override PanelID GetPanelID()
+        protected override void LoadLineup()
         {
-            return id;
-        }
-
-        protected override void initCardList()
-        {
-            isShowTuiJian = false;
-            pListAllGodCards = new List<Card>(Singleton<CardList>.me.mGodCards.ToArray());
-            pListAllCards = new List<Card>(Singleton<CardList>.me.cards.ToArray());
-            pListAllCards.Sort(Utils.CompareByHeroCards);
-            GameData.Ins.m_gridTempArr = UtilsGrid.GetBattleGrids(DataMgr.DataManager.getSeawayData().boatdefend);
-            GameData.Ins.mCurrentGridSelectGodId = DataMgr.DataManager.getSeawayData().boatdefend.BattleAnimal;
+            LoadLineup(DataMgr.DataManager.getSeawayData().boatdefend);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Client.Data;
 
 namespace UI
@@ -6,30 +5,17 @@ namespace UI
     /// <summary>
     /// The defence line-up of the online arena (GridType.ArenaOnlineGridDefend), built from the defence the server holds; the check screen saves it.
     /// </summary>
-    public class UiArenaOnlineGridDefend : UIGridBase
+    public class UiArenaOnlineGridDefend : UIGridLineup
     {
-        const PanelID id = PanelID.ArenaOnlineGridDefend;
-
-        public override string GetResPath()
+        public UiArenaOnlineGridDefend()
+            : base(PanelID.ArenaOnlineGridDefend, false)
         {
-            return "UIGrid.prefab";
         }
 
-        public override PanelID GetPanelID()
+        protected override void LoadLineup()
         {
-            return id;
-        }
-
-        protected override void initCardList()
-        {
-            isShowTuiJian = false;
-            pListAllGodCards = new List<Card>(Singleton<CardList>.me.mGodCards.ToArray());
-            pListAllCards = new List<Card>(Singleton<CardList>.me.cards.ToArray());
-            pListAllCards.Sort(Utils.CompareByHeroCards);
             Net.Data.CrossArena arena = Singleton<UserData>.me.player.CrossArena;
-            Net.Data.EmbattleBase defend = arena == null ? null : arena.DefenseEmbattle;
-            GameData.Ins.m_gridTempArr = UtilsGrid.GetBattleGrids(defend);
-            GameData.Ins.mCurrentGridSelectGodId = defend == null ? 0 : defend.BattleAnimal;
+            LoadLineup(arena == null ? null : arena.DefenseEmbattle);
         }
     }
 }
