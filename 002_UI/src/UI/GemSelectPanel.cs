@@ -9,41 +9,26 @@ namespace UI
     /// view the bag gems that may go into the slot (a click sets it) and the gem shards there are
     /// enough of to merge (a click merges them); in the "set" view the gems set on cards.
     /// </summary>
-    public class GemSelectPanel : PanelBase
+    public class GemSelectPanel : UIListPopup
     {
-        const PanelID id = PanelID.GemSelect;
-
-        private GameObject m_gemPrefab;
         private GameObject m_piecePrefab;
-        private GameObject m_grid;
         private GemSelectType m_type;
-        private List<GameObject> m_items = new List<GameObject>();
 
         private GemStoneData GemData
         {
             get { return DataMgr.DataManager.getGemData(); }
         }
 
-        public override string GetResPath()
+        public GemSelectPanel()
+            : base(PanelID.GemSelect, "UiGemstoneChoose.prefab")
         {
-            return "UiGemstoneChoose.prefab";
         }
 
-        public override PanelID GetPanelID()
+        protected override void InitParts(List<GameObject> prefabs)
         {
-            return id;
-        }
-
-        protected override void Initimp(List<GameObject> prefabs)
-        {
-            m_gemPrefab = prefabs[1];
             m_piecePrefab = prefabs[2];
-            m_clostBtn = PanelTools.FindChild(Root, "ButtonClose");
-            m_grid = PanelTools.Find(Root, "ScrollView/Grid");
             UIEventListener.Get(PanelTools.FindChild(Root, "KeXuan")).onClick = delegate (GameObject go) { UpdateType(GemSelectType.SelectGem); };
             UIEventListener.Get(PanelTools.FindChild(Root, "YiXiangQian")).onClick = delegate (GameObject go) { UpdateType(GemSelectType.HeveGemed); };
-            m_IsCanSetDepth = true;
-            SetVisible(false);
         }
 
         protected override void onShow()
@@ -57,13 +42,12 @@ namespace UI
         {
             m_type = type;
             GemData.SetSelectType(type);
-            PanelTools.DestroyGameObject(m_items);
-            m_items.Clear();
+            ClearRows();
             List<GemStone> gems = type == GemSelectType.SelectGem ? GemData.GetChooseStoneList() : GemData.GetHaveGemed();
             for (int i = 0; i < gems.Count; i++)
             {
                 GemStone gem = gems[i];
-                GameObject go = PanelTools.AddChild(m_grid, m_gemPrefab);
+                GameObject go = AddRow(m_itemPrefab);
                 RelifeGemItem row = new RelifeGemItem();
                 row.Init(go);
                 row.UpdateItem(gem);
@@ -71,7 +55,6 @@ namespace UI
                 {
                     UIEventListener.Get(go).onClick = delegate (GameObject b) { GemData.SendWearStoneMsg(gem.gemStone.Id); };
                 }
-                m_items.Add(go);
             }
             if (type == GemSelectType.SelectGem)
             {
@@ -79,15 +62,14 @@ namespace UI
                 for (int i = 0; i < pieces.Count; i++)
                 {
                     Item piece = pieces[i];
-                    GameObject go = PanelTools.AddChild(m_grid, m_piecePrefab);
+                    GameObject go = AddRow(m_piecePrefab);
                     ParameterDef.SetItemAtlasAndIcon(PanelTools.FindChild<UISprite>(go, "Icon"), piece.item.Icon, false);
                     PanelTools.FindChild<UILabel>(go, "Name").text = piece.item.Name;
                     PanelTools.FindChild<UILabel>(go, "Num").text = Singleton<UiBagData>.me.GetDrugCountById(piece.item.Id).ToString();
                     UIEventListener.Get(PanelTools.FindChild(go, "HeCheng")).onClick = delegate (GameObject b) { GemData.SendStoneMerge(piece.item.Id); };
-                    m_items.Add(go);
                 }
             }
-            m_grid.GetComponent<UIGrid>().Reposition();
+            Reposition();
         }
     }
 }

@@ -8,50 +8,28 @@ namespace UI
     /// The gem choice of the smelting screen (prefab UiCard/UiGemstoneChoose): the bag gems set
     /// on no card; the one clicked becomes the gem to break down and the smelting screen returns.
     /// </summary>
-    public class UIRelifeGemSelect : PanelBase
+    public class UIRelifeGemSelect : UIListPopup
     {
-        const PanelID id = PanelID.RelifeGemSelect;
-
-        private GameObject m_gemPrefab;
-        private GameObject m_grid;
-        private List<GameObject> m_items = new List<GameObject>();
-
-        public override string GetResPath()
+        public UIRelifeGemSelect()
+            : base(PanelID.RelifeGemSelect, "UiGemstoneChoose.prefab")
         {
-            return "UiGemstoneChoose.prefab";
-        }
-
-        public override PanelID GetPanelID()
-        {
-            return id;
-        }
-
-        protected override void Initimp(List<GameObject> prefabs)
-        {
-            m_gemPrefab = prefabs[1];
-            m_clostBtn = PanelTools.FindChild(Root, "ButtonClose");
-            m_grid = PanelTools.Find(Root, "ScrollView/Grid");
-            m_IsCanSetDepth = true;
-            SetVisible(false);
         }
 
         protected override void onShow()
         {
             base.onShow();
-            PanelTools.DestroyGameObject(m_items);
-            m_items.Clear();
+            ClearRows();
             List<GemStone> gems = DataMgr.DataManager.getGemData().GetRelifeGemList();
             for (int i = 0; i < gems.Count; i++)
             {
                 GemStone gem = gems[i];
-                GameObject go = PanelTools.AddChild(m_grid, m_gemPrefab);
+                GameObject go = AddRow(m_itemPrefab);
                 RelifeGemItem row = new RelifeGemItem();
                 row.Init(go);
                 row.UpdateItem(gem);
                 UIEventListener.Get(go).onClick = delegate (GameObject b) { OnSelect(gem); };
-                m_items.Add(go);
             }
-            m_grid.GetComponent<UIGrid>().Reposition();
+            Reposition();
         }
 
         private void OnSelect(GemStone gem)

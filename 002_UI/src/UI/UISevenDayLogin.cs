@@ -10,33 +10,18 @@ namespace UI
     /// The seven-day login gifts (prefab UiActivity/UiSevenDayLogin): one SignDayItem a day of
     /// the selected activity, each claimable, claimed or still locked as its task says.
     /// </summary>
-    public class UISevenDayLogin : PanelBase
+    public class UISevenDayLogin : UIListPopup
     {
-        const PanelID id = PanelID.SevenDayLogin;
-
-        private GameObject m_itemPrefab;
-        private GameObject m_grid;
         private UILabel m_titleText;
-        private List<GameObject> m_items = new List<GameObject>();
 
-        public override string GetResPath()
+        public UISevenDayLogin()
+            : base(PanelID.SevenDayLogin, "UiSevenDayLogin.prefab")
         {
-            return "UiSevenDayLogin.prefab";
         }
 
-        public override PanelID GetPanelID()
+        protected override void InitParts(List<GameObject> prefabs)
         {
-            return id;
-        }
-
-        protected override void Initimp(List<GameObject> prefabs)
-        {
-            m_itemPrefab = prefabs[1];
-            m_clostBtn = PanelTools.FindChild(Root, "ButtonClose");
             m_titleText = PanelTools.Find<UILabel>(Root, "Bg/WenZi");
-            m_grid = PanelTools.Find(Root, "ScrollView/Grid");
-            m_IsCanSetDepth = true;
-            SetVisible(false);
         }
 
         protected override void onShow()
@@ -58,14 +43,14 @@ namespace UI
             {
                 if (i == m_items.Count)
                 {
-                    m_items.Add(PanelTools.AddChild(m_grid, m_itemPrefab));
+                    AddRow(m_itemPrefab);
                 }
                 m_items[i].SetActive(true);
                 SignDayItem item = m_items[i].GetComponent<SignDayItem>();
                 item.init(activity.Tasks[i], DataManager.getAllActivityData().GetActivityTableData(activityId, activity.Tasks[i].Id));
                 item.set7DaySize();
             }
-            m_grid.GetComponent<UIGrid>().Reposition();
+            Reposition();
         }
     }
 }

@@ -10,34 +10,19 @@ namespace UI
     /// for each GloryPointData, claimable once the day's points reach it and not yet claimed
     /// (the claimed ones are the bits of CrossArena.DailyRewardBitSet).
     /// </summary>
-    public class UiArenaOnlineJiFenReward : PanelBase
+    public class UiArenaOnlineJiFenReward : UIListPopup
     {
-        const PanelID id = PanelID.ArenaOnlineJifen;
-
-        private GameObject m_itemPrefab;
-        private GameObject m_grid;
         private UILabel m_pointLabel;
-        private List<GameObject> m_items = new List<GameObject>();
 
-        public override string GetResPath()
+        public UiArenaOnlineJiFenReward()
+            : base(PanelID.ArenaOnlineJifen, "UiGloryPeakIntegral.prefab")
         {
-            return "UiGloryPeakIntegral.prefab";
         }
 
-        public override PanelID GetPanelID()
+        protected override void InitParts(List<GameObject> prefabs)
         {
-            return id;
-        }
-
-        protected override void Initimp(List<GameObject> prefabs)
-        {
-            m_itemPrefab = prefabs[1];
-            m_clostBtn = PanelTools.FindChild(Root, "ButtonClose");
-            m_grid = PanelTools.Find(Root, "ScrollView/Grid");
             m_pointLabel = PanelTools.Find<UILabel>(Root, "JiFen/Label");
             UIEventListener.Get(PanelTools.FindChild(Root, "YiJianLingQu")).onClick = OnGetAllClick;
-            m_IsCanSetDepth = true;
-            SetVisible(false);
         }
 
         protected override void onShow()
@@ -49,8 +34,7 @@ namespace UI
         /// <summary>Shows each reward with its state and counts the claimable ones.</summary>
         public void UpdateList()
         {
-            PanelTools.DestroyGameObject(m_items);
-            m_items.Clear();
+            ClearRows();
             Net.Data.CrossArena arena = Singleton<UserData>.me.player.CrossArena;
             int point = arena == null ? 0 : arena.Value;
             m_pointLabel.text = point.ToString();
@@ -68,16 +52,15 @@ namespace UI
                 {
                     data.JiFenNum++;
                 }
-                GameObject go = PanelTools.AddChild(m_grid, m_itemPrefab);
+                GameObject go = AddRow(m_itemPrefab);
                 PanelTools.FindChild<UILabel>(go, "Desc").text = row.Desc;
                 PanelTools.FindChild(go, "YiLingQu").SetActive(claimed);
                 GameObject btn = PanelTools.FindChild(go, "LingQu");
                 btn.SetActive(claimable);
                 int rewardId = row.Id;
                 UIEventListener.Get(btn).onClick = delegate (GameObject b) { data.SendMsgGetReward(rewardId); };
-                m_items.Add(go);
             }
-            m_grid.GetComponent<UIGrid>().Reposition();
+            Reposition();
         }
 
         private void OnGetAllClick(GameObject go)

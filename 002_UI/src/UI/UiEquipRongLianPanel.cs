@@ -11,36 +11,21 @@ namespace UI
     /// picker, one bag item each, and the smelting coins held; smelting sends the picked
     /// equipment and shows what comes back. The smelting shop opens from here.
     /// </summary>
-    public class UiEquipRongLianPanel : PanelBase
+    public class UiEquipRongLianPanel : UIListPopup
     {
-        const PanelID id = PanelID.EquipRongLian;
-
-        private GameObject m_bagItemPrefab;
-        private GameObject m_grid;
         private UILabel m_coinLabel;
-        private List<GameObject> m_items = new List<GameObject>();
 
-        public override string GetResPath()
+        public UiEquipRongLianPanel()
+            : base(PanelID.EquipRongLian, "UiEquipRongLian.prefab")
         {
-            return "UiEquipRongLian.prefab";
         }
 
-        public override PanelID GetPanelID()
+        protected override void InitParts(List<GameObject> prefabs)
         {
-            return id;
-        }
-
-        protected override void Initimp(List<GameObject> prefabs)
-        {
-            m_bagItemPrefab = prefabs[1];
-            m_clostBtn = PanelTools.FindChild(Root, "ButtonClose");
-            m_grid = PanelTools.Find(Root, "ScrollView/Grid");
             m_coinLabel = PanelTools.Find<UILabel>(Root, "Coin/Label");
             UIEventListener.Get(PanelTools.FindChild(Root, "ButtonSelect")).onClick = OnSelectClick;
             UIEventListener.Get(PanelTools.FindChild(Root, "ButtonRongLian")).onClick = OnSmeltClick;
             UIEventListener.Get(PanelTools.FindChild(Root, "ButtonShop")).onClick = OnShopClick;
-            m_IsCanSetDepth = true;
-            SetVisible(false);
         }
 
         protected override void onShow()
@@ -53,16 +38,13 @@ namespace UI
         /// <summary>Shows the picked equipment and the smelting coins.</summary>
         public void UpdatePicked()
         {
-            PanelTools.DestroyGameObject(m_items);
-            m_items.Clear();
+            ClearRows();
             List<Item> picked = DataManager.getRelifiData()._itemList;
             for (int i = 0; i < picked.Count; i++)
             {
-                GameObject go = PanelTools.AddChild(m_grid, m_bagItemPrefab);
-                go.GetComponent<BagItem>().InitShow(picked[i], false);
-                m_items.Add(go);
+                AddRow(m_itemPrefab).GetComponent<BagItem>().InitShow(picked[i], false);
             }
-            m_grid.GetComponent<UIGrid>().Reposition();
+            Reposition();
             m_coinLabel.text = Singleton<UserData>.me.player.SmeltCoin.ToString();
         }
 

@@ -11,38 +11,17 @@ namespace UI
     /// each; a row's choose button picks it and closes the picker, and the smelting screen
     /// shows the picked goods.
     /// </summary>
-    public class UiEquipRongLianSelect : PanelBase
+    public class UiEquipRongLianSelect : UIListPopup
     {
-        const PanelID id = PanelID.EquipRongLianSelect;
-
-        private GameObject m_itemPrefab;
-        private GameObject m_grid;
-        private List<GameObject> m_items = new List<GameObject>();
-
-        public override string GetResPath()
+        public UiEquipRongLianSelect()
+            : base(PanelID.EquipRongLianSelect, "UiEquipSelect.prefab")
         {
-            return "UiEquipSelect.prefab";
-        }
-
-        public override PanelID GetPanelID()
-        {
-            return id;
-        }
-
-        protected override void Initimp(List<GameObject> prefabs)
-        {
-            m_itemPrefab = prefabs[1];
-            m_clostBtn = PanelTools.FindChild(Root, "ButtonClose");
-            m_grid = PanelTools.Find(Root, "ScrollView/Grid");
-            m_IsCanSetDepth = true;
-            SetVisible(false);
         }
 
         protected override void onShow()
         {
             base.onShow();
-            PanelTools.DestroyGameObject(m_items);
-            m_items.Clear();
+            ClearRows();
             TapType tap = DataManager.getRelifiData()._tapType;
             List<Item> goods;
             if (tap == TapType.equip)
@@ -59,11 +38,9 @@ namespace UI
             }
             for (int i = 0; i < goods.Count; i++)
             {
-                GameObject go = PanelTools.AddChild(m_grid, m_itemPrefab);
-                go.GetComponent<UiEquipRongLianSelectItem>().UpdateEquipRonglian(goods[i], tap == TapType.equip, tap == TapType.artifact);
-                m_items.Add(go);
+                AddRow(m_itemPrefab).GetComponent<UiEquipRongLianSelectItem>().UpdateEquipRonglian(goods[i], tap == TapType.equip, tap == TapType.artifact);
             }
-            m_grid.GetComponent<UIGrid>().Reposition();
+            Reposition();
         }
 
         protected override void onHide()
