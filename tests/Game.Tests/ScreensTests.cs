@@ -13,44 +13,43 @@ namespace Tests
     /// </summary>
     public class ScreensTests
     {
-        private static void Call(object target, string method)
-        {
-            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
-        }
-
-        /// <summary>The scene's Game and DataManager, and the tables the game's start loads (TableManager.Init,
-        /// from the loading screen that PanelInit opens).</summary>
+        /// <summary>
+        /// The first scene as the start makes it, with the server stand-in on loopback (once in a process): Game
+        /// registers the screens (PanelInit) and its loading screen loads the tables (TableManager.Init).
+        /// </summary>
         private static void Start()
         {
-            if (global::Game.Ins == null)
+            if (Net.HttpMgr.me == null)
             {
-                if (GameObject.Find("UI Root") == null)
-                {
-                    new GameObject("UI Root");
-                }
-                new GameObject("Game").AddComponent<global::Game>();
+                GameServer.Server server = new GameServer.Server();
+                server.Start();
+                Player.Program.Boot(server.Url, server.PublicKeyPem);
             }
-            if (SingletonMonoBehaviourNoCreate<DataMgr.DataManager>.me == null)
+            for (int frame = 0; frame < 3000 && !GameData.Ins.mIsCsvLoadingComplete; frame++)
             {
-                new GameObject("DataManager").AddComponent<DataMgr.DataManager>();
-            }
-            if (!GameData.Ins.mIsCsvLoadingComplete)
-            {
-                for (int frame = 0; frame < 3000 && !GameData.Ins.mIsCsvLoadingComplete; frame++)
-                {
-                    FrameLoop.Step();
-                    System.Threading.Thread.Sleep(5);
-                }
+                FrameLoop.Step();
+                System.Threading.Thread.Sleep(5);
             }
         }
 
-        /// <summary>The UI root and the screens PanelInit registers when the game starts.</summary>
+        private static Net.Data.Player loggedIn;
+
+        /// <summary>
+        /// The start and a login through the login screen (once in a process): the player the server stand-in
+        /// hands out, back in place of any that a test set.
+        /// </summary>
         private static void Screens()
         {
             Start();
-            PanelInit init = new GameObject("PanelInit").AddComponent<PanelInit>();
-            Call(init, "InitFactory");
-            Call(init, "InitResource");
+            if (loggedIn == null)
+            {
+                Player.Program.Run("wait 10");
+                Player.Program.Run("type Login Input screens");
+                Player.Program.Run("click loginBtn");
+                Player.Program.Run("wait 5");
+                loggedIn = Singleton<Client.Data.UserData>.me.player;
+            }
+            typeof(Client.Data.UserData).GetProperty("player").SetValue(Singleton<Client.Data.UserData>.me, loggedIn);
         }
 
         /// <summary>
@@ -67,43 +66,36 @@ namespace Tests
                 .GetField("m_panels", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PanelManage.me);
             List<string> wrong = new List<string>();
             int opened = 0;
-            try
+            foreach (PanelID id in new List<PanelID>(factories.Keys))
             {
-                foreach (PanelID id in new List<PanelID>(factories.Keys))
+                try
                 {
-                    try
-                    {
-                        PanelManage.me.getPanelById(id);
-                        opened++;
-                    }
-                    catch (Exception)
-                    {
-                        // Some screens need string rows or the login's data that the test's tables lack;
-                        // the screen is made before its Initimp runs.
-                    }
-                    // A screen whose constructor needs a missing string row is asked without running it.
-                    PanelBase panel;
-                    if (!made.TryGetValue(id, out panel))
-                    {
-                        panel = (PanelBase)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(
-                            factories[id].GetType().GetGenericArguments()[0]);
-                    }
-                    // The Thai login copy answers with the Taiwan one's id; it has no close button to go wrong.
-                    if (panel.GetPanelID() != id && id != PanelID.ThaiLoginSelectPanel)
-                    {
-                        wrong.Add(id + " -> " + panel.GetType().Name + " " + panel.GetPanelID());
-                    }
+                    PanelManage.me.getPanelById(id);
+                    opened++;
                 }
-                // 57 of the 370 screens still need string rows or login data that the shipped tables
-                // lack; every other one opens.
-                Assert.Equal(370, factories.Count);
-                Assert.True(opened >= 313, opened + " screens opened");
-                Assert.Empty(wrong);
+                catch (Exception)
+                {
+                    // Some screens still need string rows that the shipped tables lack; the screen is
+                    // made before its Initimp runs.
+                }
+                // A screen whose constructor needs a missing string row is asked without running it.
+                PanelBase panel;
+                if (!made.TryGetValue(id, out panel))
+                {
+                    panel = (PanelBase)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(
+                        factories[id].GetType().GetGenericArguments()[0]);
+                }
+                // The Thai login copy answers with the Taiwan one's id; it has no close button to go wrong.
+                if (panel.GetPanelID() != id && id != PanelID.ThaiLoginSelectPanel)
+                {
+                    wrong.Add(id + " -> " + panel.GetType().Name + " " + panel.GetPanelID());
+                }
             }
-            finally
-            {
-                PanelManage.Release();
-            }
+            // 52 of the 370 screens still need string rows that the shipped tables lack or throw in their
+            // Initimp; every other one opens.
+            Assert.Equal(370, factories.Count);
+            Assert.True(opened >= 318, opened + " screens opened");
+            Assert.Empty(wrong);
         }
 
         /// <summary>The logged-in player, as UserData.initialize keeps it from the login reply.</summary>
@@ -120,20 +112,13 @@ namespace Tests
         public void LoadingScreenTipsAreTheRowsOfTheTeamLevel()
         {
             Screens();
-            try
-            {
-                Uiloading loading = PanelManage.me.GetPanel<Uiloading>(PanelID.LoadingPanel);
-                Login(99);
-                Assert.Equal(Table<UiLoadingTipsData>.me.datas.Length, loading.GetStringList().Count);
-                Login(100);
-                Assert.Empty(loading.GetStringList());
-                loading.ShowLoading(0.456f);
-                Assert.Equal("46%", PanelTools.Find<UILabel>(loading.Root, "Loading/ShuZi").text);
-            }
-            finally
-            {
-                PanelManage.Release();
-            }
+            Uiloading loading = PanelManage.me.GetPanel<Uiloading>(PanelID.LoadingPanel);
+            Login(99);
+            Assert.Equal(Table<UiLoadingTipsData>.me.datas.Length, loading.GetStringList().Count);
+            Login(100);
+            Assert.Empty(loading.GetStringList());
+            loading.ShowLoading(0.456f);
+            Assert.Equal("46%", PanelTools.Find<UILabel>(loading.Root, "Loading/ShuZi").text);
         }
 
         /// <summary>Part 9: a card's stars show within their five-star tier, in the tier's sprite, centred.</summary>
@@ -167,24 +152,17 @@ namespace Tests
         public void WinScreenExpBarFillsThroughEachLevelGained()
         {
             Screens();
-            try
-            {
-                UiWin win = PanelManage.me.GetPanel<UiWin>(PanelID.BattleWinPanel);
-                typeof(UiWin).GetField("curlevel", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(win, 5);
-                Login(7);
-                // The screen is shown when the battle's results arrive; its tweens run only while it is.
-                win.Root.SetActive(true);
+            UiWin win = PanelManage.me.GetPanel<UiWin>(PanelID.BattleWinPanel);
+            typeof(UiWin).GetField("curlevel", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(win, 5);
+            Login(7);
+            // The screen is shown when the battle's results arrive; its tweens run only while it is.
+            win.Root.SetActive(true);
 
-                win.SetExpSlider(0.25f, 0.5f);
-                FrameLoop.Run(10);
+            win.SetExpSlider(0.25f, 0.5f);
+            FrameLoop.Run(10);
 
-                Assert.Equal(0.25f, PanelTools.Find<UISlider>(win.Root, "Atrribute/Lv/Uirange").value, 3);
-                Assert.Equal(" 7", PanelTools.Find<UILabel>(win.Root, "Atrribute/Lv/Label").text);
-            }
-            finally
-            {
-                PanelManage.Release();
-            }
+            Assert.Equal(0.25f, PanelTools.Find<UISlider>(win.Root, "Atrribute/Lv/Uirange").value, 3);
+            Assert.Equal(" 7", PanelTools.Find<UILabel>(win.Root, "Atrribute/Lv/Label").text);
         }
 
         /// <summary>
