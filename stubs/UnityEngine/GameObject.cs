@@ -226,9 +226,20 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             var c = GetComponentNoCreate(type);
-            if (c == null && m_placeholder && !m_destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+            if (c == null && m_placeholder && !m_destroyed && typeof(Component).IsAssignableFrom(type) && (type = Concrete(type)) != null)
                 c = AddComponent(type);
             return c;
+        }
+        /// <summary>The kind of blank component a placeholder makes: an abstract one (UITweener, Collider) as the
+        /// first concrete kind of it by name in its assembly, as a prefab holds one kind or another.</summary>
+        static Type Concrete(Type type)
+        {
+            if (!type.IsAbstract) return type;
+            Type found = null;
+            foreach (Type t in type.Assembly.GetTypes())
+                if (!t.IsAbstract && !t.IsGenericTypeDefinition && type.IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null
+                    && (found == null || string.CompareOrdinal(t.Name, found.Name) < 0)) found = t;
+            return found;
         }
         public Component GetComponent(string type)
         {

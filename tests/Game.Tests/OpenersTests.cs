@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using Client.Data;
+using DataMgr;
+using UI;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Issue 16's screens opened from what opens each in the game, with the game started and logged in through
+    /// the server stand-in: a click on the object the opener wired to its handler, or the opener's own method
+    /// (a reply handler, a part of a screen).
+    /// </summary>
+    public class OpenersTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                FrameLoop.Step();
+                Thread.Sleep(5);
+            }
+        }
+
+        /// <summary>The start (Player's first scene and its server stand-in), logged in to the main screen.</summary>
+        static void LogIn()
+        {
+            GameServer.Server server = new GameServer.Server();
+            server.Start();
+            Player.Program.Boot(server.Url, server.PublicKeyPem);
+            for (int i = 0; i < 3000 && Player.Program.Find("loginBtn") == null; i++) Frames(1);
+            Player.Program.Run("type Login Input opener");
+            Player.Program.Run("click loginBtn");
+            for (int i = 0; i < 3000 && !PanelManage.me.IsVisiblePanelById(PanelID.MainPanel); i++) Frames(1);
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.MainPanel));
+        }
+
+        /// <summary>Opens the opener screen as the game does, then clicks the object it wired to handler (or calls
+        /// handler, where the screen wired a lambda or sets the listener later).</summary>
+        static void Open(PanelID opener, string handler)
+        {
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, opener, null, true);
+            Call(PanelManage.me.getPanelById(opener), handler);
+        }
+
+        /// <summary>The opener's own method: a click on the object wired to it under a screen or a part, else the call.</summary>
+        static void Call(object opener, string method, params object[] args)
+        {
+            GameObject root = opener is PanelBase panel ? panel.Root : opener is Component c ? c.gameObject : null;
+            if (root != null && args.Length == 0)
+            {
+                foreach (UIEventListener listener in root.GetComponentsInChildren<UIEventListener>(true))
+                {
+                    if (listener.onClick != null && listener.onClick.Method.Name == method && listener.onClick.Target == opener)
+                    {
+                        Player.Program.Click(listener.gameObject);
+                        return;
+                    }
+                }
+            }
+            MethodInfo m = opener.GetType().GetMethod(method, Any);
+            if (args.Length == 0 && m.GetParameters().Length == 1) args = new object[] { root ?? new GameObject(method) };
+            m.Invoke(opener, args);
+        }
+
+        /// <summary>The part of a screen (a MonoBehaviour its prefab holds) that opens the next one.</summary>
+        static T Part<T>(PanelID screen) where T : Component
+        {
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, screen, null, true);
+            T part = PanelManage.me.getPanelById(screen).Root.GetComponentInChildren<T>(true);
+            return part ?? PanelManage.me.getPanelById(screen).Root.AddComponent<T>();
+        }
+
+        static void Grid(GridType type, PanelID desc, string handler)
+        {
+            DataManager.getGridData().m_gridType = type;
+            Open(desc, handler);
+        }
+
+        /// <summary>The card the card screen shows (the player's first), as the card list's click chooses it.</summary>
+        static void CardChosen()
+        {
+            Singleton<UiCardData>.me.card = Singleton<CardList>.me.cards[0];
+        }
+
+        static void China(int accountType, string handler)
+        {
+            GameData.Ins.m_cnAccountType = accountType;
+            Open(PanelID.ChinaRegisterPanel, handler);
+        }
+
+        [Fact]
+        public void EachScreenOpensFromItsOpener()
+        {
+            LogIn();
+            var openers = new (PanelID screen, Action open)[]
+            {
+                // the main screen's buttons
+                (PanelID.ChatSelect, () => Open(PanelID.MainPanel, "OnOpenChatSelectClick")),
+                (PanelID.UIRelifeMaster, () => Open(PanelID.MainPanel, "OnReLifeShow")),
+                (PanelID.ActivityMainScenePanel, () => Open(PanelID.MainPanel, "OnActivityShow")),
+                (PanelID.RoutineRechargeEvent, () => Open(PanelID.MainPanel, "OnShowOneDayRecahrge")),
+                // the card screen and what it opens
+                (PanelID.AptitudeMain, () => { CardChosen(); Call(Part<UiCardMain>(PanelID.CardPanel), "OnAptitudeHandle"); }),
+                (PanelID.UiCardAdvanceTiShiPanel, () => { CardChosen(); Call(Part<UICardQualityPanel>(PanelID.UICardAdvancedPanel), "OnBtnClicck"); }),
+                (PanelID.GemSelect, () => { CardChosen(); Open(PanelID.GemMain, "SelectHandle"); }),
+                (PanelID.UIRelifeMaster, () => Open(PanelID.MainPanel, "OnReLifeShow")),
+                (PanelID.RelifeGemSelect, () => Call(Part<UIResolveGemCommon>(PanelID.UIRelifeMaster), "SelectHandel")),
+                (PanelID.EquipRongLianSelect, () => Open(PanelID.UIRelifeMaster, "OnSelectClick")),
+                // the China login screens, from the register screen
+                (PanelID.ChinaLoginPanel, () => Open(PanelID.ChinaRegisterPanel, "OnGotoLoginClick")),
+                (PanelID.ChinaSelectServerPanel, () => Open(PanelID.ChinaRegisterPanel, "switchPanel")),
+                (PanelID.ChinaMainPanel, () => China(1, "OnCancleClick")),
+                (PanelID.ChinaGuestPanel, () => China(2, "OnCancleClick")),
+                // the activities
+                (PanelID.SevenDayLogin, () => Call(Part<SaintSeiyaItemData>(PanelID.ActivitySaintSeiya), "onJumptoLogin")),
+                (PanelID.ArenaOnline, () => { Open(PanelID.ActivityMainScenePanel, "OnItemClick"); Call(PanelManage.me.getPanelById(PanelID.ActivityMainScenePanel), "OnGotoHandle"); }),
+                (PanelID.ArenaOnlineGridDefend, () => Open(PanelID.ArenaOnline, "OnDefendClick")),
+                (PanelID.ArenaOnlineJifen, () => Open(PanelID.ArenaOnline, "OnJiFenClick")),
+                (PanelID.ArenaOnlineRanking, () => { DataManager.getArenaOnlineData().SendAllTopMsg(1); Frames(100); }),
+                (PanelID.ArenaOnlinePlayerinfo, () => { DataManager.getArenaOnlineData().SendPlayerInfoMsg(1, 1); Frames(100); }),
+                (PanelID.InstanceBoxTips, () => { }),
+                // the line-ups, from the screens that start their battles
+                (PanelID.GridInstancePanel, () => Grid(GridType.InstanceGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")),
+                (PanelID.GridTrainPanel, () => Grid(GridType.TrainGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")),
+                (PanelID.GridHeroTrain, () => Grid(GridType.HeroTrain, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")),
+                (PanelID.GridLabourInstance, () => Open(PanelID.LabourInsDesc, "OnFightClick")),
+                (PanelID.GridMineDefendGrid, () => Open(PanelID.MineMainPanel, "OnDefendGridClick")),
+                (PanelID.GridMineAttackGrid, () => Call(DataManager.getMineData(), "GoToGridSwitch")),
+                (PanelID.GreatZhenRongGrid, () => Open(PanelID.GreatMyIsland, "OnTiaoZhengBtnClick")),
+                (PanelID.GridEscortAttackLand, () => Open(PanelID.GreatRobIsland, "OpenGrid")),
+                (PanelID.GridEscortAttackShip, () => Open(PanelID.GreatBoatDetail, "OpenGridBoatAttack")),
+                (PanelID.GreatMyBoatDefend, () => Open(PanelID.GreatLuXian, "OnMyselfHuSongClick")),
+            };
+            List<string> failed = new List<string>();
+            foreach (var row in openers)
+            {
+                try
+                {
+                    // hidden first, where an earlier row showed it
+                    if (PanelManage.me.IsVisiblePanelById(row.screen)) PanelManage.me.getPanelById(row.screen).Root.SetActive(false);
+                    row.open();
+                    Frames(5);
+                    if (!PanelManage.me.IsVisiblePanelById(row.screen)) failed.Add(row.screen + ": not shown");
+                }
+                catch (Exception e)
+                {
+                    failed.Add(row.screen + ": " + (e.InnerException ?? e));
+                }
+            }
+            Assert.True(failed.Count == 0, string.Join("\n", failed));
+        }
+    }
+}
