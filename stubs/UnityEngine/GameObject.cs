@@ -185,11 +185,14 @@ namespace UnityEngine
         }
 
         static int s_filling;
-        /// <summary>The size of an array the inspector would have set and the code leaves empty.</summary>
+        /// <summary>The size of an array or list the inspector would have set and the code leaves unmade.</summary>
         const int BlankArrayLength = 8;
+        /// <summary>The size of a list the inspector would have set and the code makes empty (rows of a screen).</summary>
+        const int BlankListLength = 2;
         /// <summary>A script on a placeholder gets what its prefab would have wired in the inspector: each empty
-        /// public or [SerializeField] GameObject/Component field (and empty slot of such an array; an array not made
-        /// gets BlankArrayLength slots) a blank child named after the field.</summary>
+        /// public or [SerializeField] GameObject/Component field (and empty slot of such an array; an array or list
+        /// not made gets BlankArrayLength entries, a list made empty BlankListLength) a blank child named after the
+        /// field.</summary>
         void FillInspectorFields(Component c)
         {
             s_filling++;
@@ -199,7 +202,8 @@ namespace UnityEngine
                     foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                     {
                         if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
-                        Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                        bool isList = f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>);
+                        Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : isList ? f.FieldType.GetGenericArguments()[0] : f.FieldType;
                         if (e != typeof(GameObject) && !typeof(Component).IsAssignableFrom(e)) continue;
                         if (f.FieldType.IsArray)
                         {
@@ -207,6 +211,13 @@ namespace UnityEngine
                             if (arr == null) f.SetValue(c, arr = Array.CreateInstance(e, BlankArrayLength));
                             for (int i = 0; i < arr.Length; i++)
                                 if (arr.GetValue(i) == null) arr.SetValue(Blank(m_transform.MakeChild(f.Name + i).gameObject, e), i);
+                        }
+                        else if (isList)
+                        {
+                            var list = (System.Collections.IList)f.GetValue(c);
+                            int n = list == null ? BlankArrayLength : list.Count == 0 ? BlankListLength : 0;
+                            if (list == null) f.SetValue(c, list = (System.Collections.IList)Activator.CreateInstance(f.FieldType));
+                            for (int i = 0; i < n; i++) list.Add(Blank(m_transform.MakeChild(f.Name + i).gameObject, e));
                         }
                         else if (f.GetValue(c) == null) f.SetValue(c, Blank(m_transform.MakeChild(f.Name).gameObject, e));
                     }
