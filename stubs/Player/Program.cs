@@ -93,22 +93,28 @@ namespace Player
             transponder.transform.parent = go.transform;
             transponder.AddComponent<MessageTransponder>();
             go.SetActive(true);
-            UnityEngine.SceneManagement.SceneManager.sceneLoaded += MainScene;
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += SceneLoaded;
             return game;
         }
 
-        /// <summary>What the main scene (GameData.MainSceneName) holds that the game finds by name: the holders
-        /// of the team's models (roleGroup) and its camera.</summary>
-        static void MainScene(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
+        /// <summary>What the scenes the game loads (not on disk) hold that it finds by name, each a blank placeholder
+        /// as a prefab that is not on disk is: the main scene's holders of the team's models (roleGroup) and its
+        /// camera, the call scene's summon stage (changjing_chouka).</summary>
+        static void SceneLoaded(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
         {
-            if (scene.name != GameData.MainSceneName) return;
-            GameObject roleGroup = new GameObject("roleGroup");
-            for (int i = 0; i < 6; i++) new GameObject("role" + i).transform.parent = roleGroup.transform;
-            roleGroup.AddComponent<MainRoleScene>();
-            GameObject camera = new GameObject("Main Camera");
-            camera.tag = "MainCamera";
-            camera.AddComponent<Camera>();
-            camera.transform.parent = new GameObject("CameraAnchor").transform;
+            if (scene.name == GameData.MainSceneName)
+            {
+                SceneObject("roleGroup");
+                SceneObject("CameraAnchor").transform.Find("Main Camera").tag = "MainCamera";
+            }
+            else if (scene.name == GameData.CallSceneName) SceneObject("changjing_chouka");
+        }
+
+        static GameObject SceneObject(string name)
+        {
+            GameObject go = GameObject.Placeholder(name);
+            go.EnterScene();
+            return go;
         }
 
         /// <summary>One typed command; false to stop.</summary>
