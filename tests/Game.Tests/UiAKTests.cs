@@ -159,5 +159,32 @@ namespace Tests
                 PanelManage.Release();
             }
         }
+
+        /// <summary>
+        /// The expedition shop's refresh prompt prices today's next refresh by the refreshes made,
+        /// in the currency of its cost row; past the row's last step every refresh costs the last.
+        /// </summary>
+        [Fact]
+        public void ShopRefreshCostsTheStepOfTodaysRefreshesThenTheLast()
+        {
+            ScreensTests.Screens();
+            try
+            {
+                UiCrusadeShopRef prompt = PanelManage.me.GetPanel<UiCrusadeShopRef>(PanelID.CrusadeShopRefPanel);
+                foreach (int[] refreshesCost in new[] { new[] { 1, 50 }, new[] { 5, 100 } })
+                {
+                    ScreensTests.Login(10, "{\"ExpdShop\":{\"RefNum\":" + refreshesCost[0] + "}}");
+                    prompt.SetVisible(true);
+                    Assert.Equal(refreshesCost[0].ToString(), Text(prompt, "shuaxinCount"));
+                    Assert.Equal(refreshesCost[1].ToString(), Text(prompt, "diamondCount"));
+                    Assert.Equal(refreshesCost[1], DataMgr.DataManager.getCrusadeData().ShopRefJiFen);
+                }
+                Assert.Equal("common20", PanelTools.Find<UISprite>(prompt.Root, "Bg/TuBiao").spriteName);
+            }
+            finally
+            {
+                PanelManage.Release();
+            }
+        }
     }
 }
