@@ -24,30 +24,23 @@ namespace Tests
         public void DiamondBuysPriceTheNextBuyByTodaysCountWithinTheVipLimit()
         {
             ScreensTests.Screens();
-            try
-            {
-                UiDiamondToCoin coin = PanelManage.me.GetPanel<UiDiamondToCoin>(PanelID.ChangeToCoin);
-                ScreensTests.Login(10, "{\"Vip\":1,\"DailyTimes\":{\"Diamond2Coin\":1}}");
-                coin.SetVisible(true);
-                Assert.Equal("Exchanges left today:3times", Text(coin, "ShowTimes"));
-                Assert.Equal("20", Text(coin, "Body/DiamondIcon/Label"));
-                Assert.Equal("12000", Text(coin, "Body/CoinIcon/Label"));
+            UiDiamondToCoin coin = PanelManage.me.GetPanel<UiDiamondToCoin>(PanelID.ChangeToCoin);
+            ScreensTests.Login(10, "{\"Vip\":1,\"DailyTimes\":{\"Diamond2Coin\":1}}");
+            coin.SetVisible(true);
+            Assert.Equal("Exchanges left today:3times", Text(coin, "ShowTimes"));
+            Assert.Equal("20", Text(coin, "Body/DiamondIcon/Label"));
+            Assert.Equal("12000", Text(coin, "Body/CoinIcon/Label"));
 
-                ScreensTests.Login(10, "{\"Vip\":1,\"DailyTimes\":{\"Diamond2Coin\":4}}");
-                coin.SetVisible(true);
-                Assert.Equal("Exchanges left today:0times", Text(coin, "ShowTimes"));
-                Assert.Equal("40", Text(coin, "Body/DiamondIcon/Label"));
-                Assert.Equal("16000", Text(coin, "Body/CoinIcon/Label"));
+            ScreensTests.Login(10, "{\"Vip\":1,\"DailyTimes\":{\"Diamond2Coin\":4}}");
+            coin.SetVisible(true);
+            Assert.Equal("Exchanges left today:0times", Text(coin, "ShowTimes"));
+            Assert.Equal("40", Text(coin, "Body/DiamondIcon/Label"));
+            Assert.Equal("16000", Text(coin, "Body/CoinIcon/Label"));
 
-                UiDiamondToVigour vigour = PanelManage.me.GetPanel<UiDiamondToVigour>(PanelID.ChangeToVigour);
-                ScreensTests.Login(10, "{\"Vip\":1,\"Vigour\":{\"BuyTimes\":1}}");
-                vigour.SetVisible(true);
-                Assert.Equal("Spend[FFF024]100diamonds for vigour. Bought today:1/3.", Text(vigour, "ShowLbl"));
-            }
-            finally
-            {
-                PanelManage.Release();
-            }
+            UiDiamondToVigour vigour = PanelManage.me.GetPanel<UiDiamondToVigour>(PanelID.ChangeToVigour);
+            ScreensTests.Login(10, "{\"Vip\":1,\"Vigour\":{\"BuyTimes\":1}}");
+            vigour.SetVisible(true);
+            Assert.Equal("Spend[FFF024]100diamonds for vigour. Bought today:1/3.", Text(vigour, "ShowLbl"));
         }
 
         /// <summary>
@@ -59,34 +52,27 @@ namespace Tests
         public void WelfarePreviewShowsTheFirstTierNotReached()
         {
             ScreensTests.Screens();
-            try
-            {
-                // PanelInit registers neither factory nor prefab for this screen; it is made as PanelManage makes any.
-                PanelManage.me.AddPanelFactory(PanelID.FuLiReward, new PanelFactory<UiFuLiRewardPanel>());
-                PanelManage.me.addResource(PanelID.FuLiReward, "UiFuLiReward");
-                UiFuLiRewardPanel fuli = PanelManage.me.GetPanel<UiFuLiRewardPanel>(PanelID.FuLiReward);
-                ScreensTests.Login(10, "{\"VipExp\":320}");
-                fuli.SetVisible(true);
-                Assert.False(fuli.mSinglePanel1.mObj.activeSelf);
-                Assert.Equal("320", Text(fuli, "Ui2/WenZi1/Label"));
-                Assert.Equal("180", Text(fuli, "Ui2/WenZi2/Label"));
-                Assert.Equal(new[] { true, true, false, false, false }, System.Array.ConvertAll(new[] { 1, 2, 3, 4, 5 },
-                    i => PanelTools.Find(fuli.Root, "Ui2/ScrollViewBody/UiBagItem" + i).activeSelf));
-                Assert.False(fuli.IsMax());
+            // PanelInit registers neither factory nor prefab for this screen; it is made as PanelManage makes any.
+            PanelManage.me.AddPanelFactory(PanelID.FuLiReward, new PanelFactory<UiFuLiRewardPanel>());
+            PanelManage.me.addResource(PanelID.FuLiReward, "UiFuLiReward");
+            UiFuLiRewardPanel fuli = PanelManage.me.GetPanel<UiFuLiRewardPanel>(PanelID.FuLiReward);
+            ScreensTests.Login(10, "{\"VipExp\":320}");
+            fuli.SetVisible(true);
+            Assert.False(fuli.mSinglePanel1.mObj.activeSelf);
+            Assert.Equal("320", Text(fuli, "Ui2/WenZi1/Label"));
+            Assert.Equal("180", Text(fuli, "Ui2/WenZi2/Label"));
+            Assert.Equal(new[] { true, true, false, false, false }, System.Array.ConvertAll(new[] { 1, 2, 3, 4, 5 },
+                i => PanelTools.Find(fuli.Root, "Ui2/ScrollViewBody/UiBagItem" + i).activeSelf));
+            Assert.False(fuli.IsMax());
 
-                ScreensTests.Login(10, "{\"VipExp\":99}");
-                fuli.SetVisible(true);
-                Assert.False(fuli.mSinglePanel2.mObj.activeSelf);
-                Assert.Equal("First recharge gift", Text(fuli, "Ui1/ShuoMing"));
-                Assert.Equal("1", Text(fuli, "Ui1/WenZi2/Label"));
+            ScreensTests.Login(10, "{\"VipExp\":99}");
+            fuli.SetVisible(true);
+            Assert.False(fuli.mSinglePanel2.mObj.activeSelf);
+            Assert.Equal("First recharge gift", Text(fuli, "Ui1/ShuoMing"));
+            Assert.Equal("1", Text(fuli, "Ui1/WenZi2/Label"));
 
-                ScreensTests.Login(10, "{\"VipExp\":500}");
-                Assert.True(fuli.IsMax());
-            }
-            finally
-            {
-                PanelManage.Release();
-            }
+            ScreensTests.Login(10, "{\"VipExp\":500}");
+            Assert.True(fuli.IsMax());
         }
 
         /// <summary>
@@ -98,38 +84,31 @@ namespace Tests
         public void CombineCostsTheRecipesCoinPerBatchUpToTheBatchesHeld()
         {
             ScreensTests.Screens();
-            try
+            ScreensTests.Login(10, "{\"Coin\":3000,\"Bag\":{\"Item\":{\"210101\":23}}}");
+            DataMgr.DataManager.getEquipRefineData().synthData = Table<ItemSynthesis>.me.GetById(210101);
+            UiEquipHeChengPanel combine = PanelManage.me.GetPanel<UiEquipHeChengPanel>(PanelID.EquipHeCheng);
+            combine.SetVisible(true);
+            UILabel cost = PanelTools.Find<UILabel>(combine.Root, "XiaoHao");
+            Assert.Equal("1/2", Text(combine, "percentLabel"));
+            Assert.Equal("2000", cost.text);
+            Assert.Equal(Color.white, cost.color);
+
+            for (int i = 0; i < 3; i++)
             {
-                ScreensTests.Login(10, "{\"Coin\":3000,\"Bag\":{\"Item\":{\"210101\":23}}}");
-                DataMgr.DataManager.getEquipRefineData().synthData = Table<ItemSynthesis>.me.GetById(210101);
-                UiEquipHeChengPanel combine = PanelManage.me.GetPanel<UiEquipHeChengPanel>(PanelID.EquipHeCheng);
-                combine.SetVisible(true);
-                UILabel cost = PanelTools.Find<UILabel>(combine.Root, "XiaoHao");
-                Assert.Equal("1/2", Text(combine, "percentLabel"));
-                Assert.Equal("2000", cost.text);
-                Assert.Equal(Color.white, cost.color);
-
-                for (int i = 0; i < 3; i++)
-                {
-                    PanelTools.Find(combine.Root, "IncreaseBtn").SendMessage("OnClick");
-                }
-                Assert.Equal("2/2", Text(combine, "percentLabel"));
-                Assert.Equal("4000", cost.text);
-                Assert.Equal(Color.red, cost.color);
-
-                PanelTools.Find(combine.Root, "ShiYongBtn").SendMessage("OnClick");
-                Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.ChangeToCoin));
-
-                for (int i = 0; i < 3; i++)
-                {
-                    PanelTools.Find(combine.Root, "DecreaseBtn").SendMessage("OnClick");
-                }
-                Assert.Equal("1/2", Text(combine, "percentLabel"));
+                PanelTools.Find(combine.Root, "IncreaseBtn").SendMessage("OnClick");
             }
-            finally
+            Assert.Equal("2/2", Text(combine, "percentLabel"));
+            Assert.Equal("4000", cost.text);
+            Assert.Equal(Color.red, cost.color);
+
+            PanelTools.Find(combine.Root, "ShiYongBtn").SendMessage("OnClick");
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.ChangeToCoin));
+
+            for (int i = 0; i < 3; i++)
             {
-                PanelManage.Release();
+                PanelTools.Find(combine.Root, "DecreaseBtn").SendMessage("OnClick");
             }
+            Assert.Equal("1/2", Text(combine, "percentLabel"));
         }
 
         /// <summary>
@@ -140,23 +119,16 @@ namespace Tests
         public void MultiSweepRunsWhatTheVigourPaysForUpToTen()
         {
             ScreensTests.Screens();
-            try
+            UiInstanceDesc desc = PanelManage.me.GetPanel<UiInstanceDesc>(PanelID.InstanceDescPanel);
+            GameData.Ins.mCurrentInstanceType = 0;
+            DataMgr.DataManager.getInstaceDescData().curretInstanceId = 10101;
+            foreach (int[] vigourRuns in new[] { new[] { 42, 7 }, new[] { 95, 10 } })
             {
-                UiInstanceDesc desc = PanelManage.me.GetPanel<UiInstanceDesc>(PanelID.InstanceDescPanel);
-                GameData.Ins.mCurrentInstanceType = 0;
-                DataMgr.DataManager.getInstaceDescData().curretInstanceId = 10101;
-                foreach (int[] vigourRuns in new[] { new[] { 42, 7 }, new[] { 95, 10 } })
-                {
-                    ScreensTests.Login(10, "{\"Vigour\":{\"Value\":" + vigourRuns[0] + "}}");
-                    desc.UpdateDataCount();
-                    desc.UpdateReset();
-                    Assert.Equal(vigourRuns[1], desc.count);
-                    Assert.Equal("Sweep" + vigourRuns[1] + "times", Text(desc, "SaoDang/ButtonDuoCiSaoDang/Label"));
-                }
-            }
-            finally
-            {
-                PanelManage.Release();
+                ScreensTests.Login(10, "{\"Vigour\":{\"Value\":" + vigourRuns[0] + "}}");
+                desc.UpdateDataCount();
+                desc.UpdateReset();
+                Assert.Equal(vigourRuns[1], desc.count);
+                Assert.Equal("Sweep" + vigourRuns[1] + "times", Text(desc, "SaoDang/ButtonDuoCiSaoDang/Label"));
             }
         }
 
@@ -168,22 +140,39 @@ namespace Tests
         public void ShopRefreshCostsTheStepOfTodaysRefreshesThenTheLast()
         {
             ScreensTests.Screens();
-            try
+            UiCrusadeShopRef prompt = PanelManage.me.GetPanel<UiCrusadeShopRef>(PanelID.CrusadeShopRefPanel);
+            foreach (int[] refreshesCost in new[] { new[] { 1, 50 }, new[] { 5, 100 } })
             {
-                UiCrusadeShopRef prompt = PanelManage.me.GetPanel<UiCrusadeShopRef>(PanelID.CrusadeShopRefPanel);
-                foreach (int[] refreshesCost in new[] { new[] { 1, 50 }, new[] { 5, 100 } })
-                {
-                    ScreensTests.Login(10, "{\"ExpdShop\":{\"RefNum\":" + refreshesCost[0] + "}}");
-                    prompt.SetVisible(true);
-                    Assert.Equal(refreshesCost[0].ToString(), Text(prompt, "shuaxinCount"));
-                    Assert.Equal(refreshesCost[1].ToString(), Text(prompt, "diamondCount"));
-                    Assert.Equal(refreshesCost[1], DataMgr.DataManager.getCrusadeData().ShopRefJiFen);
-                }
-                Assert.Equal("common20", PanelTools.Find<UISprite>(prompt.Root, "Bg/TuBiao").spriteName);
+                ScreensTests.Login(10, "{\"ExpdShop\":{\"RefNum\":" + refreshesCost[0] + "}}");
+                prompt.SetVisible(true);
+                Assert.Equal(refreshesCost[0].ToString(), Text(prompt, "shuaxinCount"));
+                Assert.Equal(refreshesCost[1].ToString(), Text(prompt, "diamondCount"));
+                Assert.Equal(refreshesCost[1], DataMgr.DataManager.getCrusadeData().ShopRefJiFen);
             }
-            finally
+            Assert.Equal("common20", PanelTools.Find<UISprite>(prompt.Root, "Bg/TuBiao").spriteName);
+        }
+
+        /// <summary>
+        /// The diamond summon's price: the day's free draw while there is one, else a held ticket
+        /// (item 202), else 300 diamonds; ten draws take ten tickets once ten are held, else 2700.
+        /// </summary>
+        [Fact]
+        public void DiamondSummonIsFreeThenByTicketThenByDiamonds()
+        {
+            ScreensTests.Screens();
+            UiCallHero summon = PanelManage.me.GetPanel<UiCallHero>(PanelID.CallHeroPanel);
+            foreach (string[] caseOne in new[]
             {
-                PanelManage.Release();
+                new[] { "{\"DiamondRollCard\":1}", "{}", "Free", "2700" },
+                new[] { "{}", "{\"202\":12}", "12/1", "12/10" },
+                new[] { "{}", "{\"202\":3}", "3/1", "2700" },
+                new[] { "{}", "{}", "300", "2700" },
+            })
+            {
+                ScreensTests.Login(10, "{\"DailyTimes\":" + caseOne[0] + ",\"Bag\":{\"Item\":" + caseOne[1] + "},\"OneTime\":{}}");
+                summon.update();
+                Assert.Equal(caseOne[2], Text(summon, "DiamondDraw/ZuanShiZhaoHuan/diamondName"));
+                Assert.Equal(caseOne[3], Text(summon, "DiamondDraw/ZuanShiShiLianZhao/Label"));
             }
         }
     }
