@@ -16,9 +16,9 @@ namespace Tests
         }
 
         /// <summary>
-        /// Diamonds for coin and for vigour: the next buy costs (and yields) the row of today's count
-        /// plus one; the VIP row sets how many buys a day; once all are used the coin screen shows the
-        /// last buy's row.
+        /// Diamonds for coin, vigour and skill points: the next buy costs (and yields) the row of
+        /// today's count plus one; the VIP row sets how many buys a day; once all are used the coin
+        /// screen shows the last buy's row.
         /// </summary>
         [Fact]
         public void DiamondBuysPriceTheNextBuyByTodaysCountWithinTheVipLimit()
@@ -41,6 +41,15 @@ namespace Tests
             ScreensTests.Login(10, "{\"Vip\":1,\"Vigour\":{\"BuyTimes\":1}}");
             vigour.SetVisible(true);
             Assert.Equal("Spend[FFF024]100diamonds for vigour. Bought today:1/3.", Text(vigour, "ShowLbl"));
+
+            // Skill points cost 20 more with each buy; VIP 4 doubles the ten buys a day.
+            UiDiamondToSkillPoint skill = PanelManage.me.GetPanel<UiDiamondToSkillPoint>(PanelID.ChangeToSkillPoint);
+            ScreensTests.Login(10, "{\"Vip\":3,\"SkillPoint\":{\"BuyTimes\":0}}");
+            skill.SetVisible(true);
+            Assert.Equal("Spend20diamonds for skill points (10 buys a day). Bought today:0.", Text(skill, "ShowLbl"));
+            ScreensTests.Login(10, "{\"Vip\":4,\"SkillPoint\":{\"BuyTimes\":2}}");
+            skill.SetVisible(true);
+            Assert.Equal("Spend60diamonds for skill points (20 buys a day). Bought today:2.", Text(skill, "ShowLbl"));
         }
 
         /// <summary>
