@@ -48,10 +48,11 @@ namespace GameServer
                 for (int i = 0; i < ids.Length; i++)
                 {
                     int n = Math.Min(i < counts.Length ? (int)counts[i] : 1, c.ItemCount((int)ids[i]));
+                    if (n <= 0) continue;
                     c.Item((int)ids[i], -n);
                     soul += c.T.Int("ItemValue", (int)ids[i], "RecycleSoul", 0) * n;
                 }
-                c.Counter("SoulCoin", Ack.ACK_SOUL_COIN, soul);
+                if (soul != 0) c.Counter("SoulCoin", Ack.ACK_SOUL_COIN, soul);
             };
             // Smelting equipment, as the client reckons its return: the smelt points of the equipment,
             // its star and its refining, 60% of the coin spent on it and its sell price, and the items
@@ -80,6 +81,11 @@ namespace GameServer
                         int n = c.T.Int("EquipmentSplit", equipId * 10, "Item" + i + "Count", 0) * c.T.Int("Item", equipId * 10, "Value", 0);
                         items[item] = (items.ContainsKey(item) ? items[item] : 0) + n;
                     }
+                }
+                if (gone.Count == 0)
+                {
+                    c.Error("no such equip");
+                    return;
                 }
                 c.DelEquips(gone.ToArray());
                 c.Coin(coin);

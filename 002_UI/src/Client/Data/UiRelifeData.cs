@@ -117,8 +117,10 @@ namespace Client.Data
             {
                 if (isPreview)
                 {
+                    // The mail list gets the items and the gem coins a breakdown gives.
+                    DataMgr.DataManager.getMailData().mItemList.Clear();
                     UtilsRewards.ReceiveRewardsCallBack(listData, false);
-                    _previewList = new List<Item>(DataMgr.DataManager.getUtilsRewardData().GetItemList());
+                    _previewList = new List<Item>(DataMgr.DataManager.getMailData().mItemList);
                     DataMgr.DataManager.getMailData().mItemList.Clear();
                 }
                 else
