@@ -99,7 +99,8 @@ namespace GameServer
                 JArray gone = new JArray();
                 foreach (long id in c.Longs("ids"))
                     if (bag.Remove(id.ToString())) gone.Add(id);
-                c.Send(Ack.ACK_ARTIFACT_DECOMPOSE, new JObject { ["Ids"] = gone });
+                if (gone.Count == 0) c.Error("no such artifact");
+                else c.Send(Ack.ACK_ARTIFACT_DECOMPOSE, new JObject { ["Ids"] = gone });
             };
             // Strengthening an artifact raises it one level.
             r["equip/enchant"] = c =>
