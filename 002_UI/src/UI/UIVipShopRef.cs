@@ -71,7 +71,7 @@ namespace UI
         }
 
         //刷新界面
-        public void UpdateUi()
+        public virtual void UpdateUi()
         {
             // The cost row for this dialog is looked up by the fixed id 18, not by
             // UiShopData.SYSTEM_REF_ID.
