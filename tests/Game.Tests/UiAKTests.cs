@@ -1,0 +1,163 @@
+using UI;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The rules the screens of UI/UiA.. to UiK.. reckon on the client: prices, rewards and what each
+    /// screen chooses to show, through the screens PanelManage makes.
+    /// </summary>
+    public class UiAKTests
+    {
+        private static string Text(PanelBase panel, string path)
+        {
+            return PanelTools.Find<UILabel>(panel.Root, path).text;
+        }
+
+        /// <summary>
+        /// Diamonds for coin and for vigour: the next buy costs (and yields) the row of today's count
+        /// plus one; the VIP row sets how many buys a day; once all are used the coin screen shows the
+        /// last buy's row.
+        /// </summary>
+        [Fact]
+        public void DiamondBuysPriceTheNextBuyByTodaysCountWithinTheVipLimit()
+        {
+            ScreensTests.Screens();
+            try
+            {
+                UiDiamondToCoin coin = PanelManage.me.GetPanel<UiDiamondToCoin>(PanelID.ChangeToCoin);
+                ScreensTests.Login(10, "{\"Vip\":1,\"DailyTimes\":{\"Diamond2Coin\":1}}");
+                coin.SetVisible(true);
+                Assert.Equal("Exchanges left today:3times", Text(coin, "ShowTimes"));
+                Assert.Equal("20", Text(coin, "Body/DiamondIcon/Label"));
+                Assert.Equal("12000", Text(coin, "Body/CoinIcon/Label"));
+
+                ScreensTests.Login(10, "{\"Vip\":1,\"DailyTimes\":{\"Diamond2Coin\":4}}");
+                coin.SetVisible(true);
+                Assert.Equal("Exchanges left today:0times", Text(coin, "ShowTimes"));
+                Assert.Equal("40", Text(coin, "Body/DiamondIcon/Label"));
+                Assert.Equal("16000", Text(coin, "Body/CoinIcon/Label"));
+
+                UiDiamondToVigour vigour = PanelManage.me.GetPanel<UiDiamondToVigour>(PanelID.ChangeToVigour);
+                ScreensTests.Login(10, "{\"Vip\":1,\"Vigour\":{\"BuyTimes\":1}}");
+                vigour.SetVisible(true);
+                Assert.Equal("Spend[FFF024]100diamonds for vigour. Bought today:1/3.", Text(vigour, "ShowLbl"));
+            }
+            finally
+            {
+                PanelManage.Release();
+            }
+        }
+
+        /// <summary>
+        /// The welfare preview shows the first recharge tier above the player's VIP exp: the
+        /// diamonds still needed, its rewards (empty slots hidden), and the layout with a description
+        /// only for a tier that has one; past the last tier it is at its top.
+        /// </summary>
+        [Fact]
+        public void WelfarePreviewShowsTheFirstTierNotReached()
+        {
+            ScreensTests.Screens();
+            try
+            {
+                // PanelInit registers neither factory nor prefab for this screen; it is made as PanelManage makes any.
+                PanelManage.me.AddPanelFactory(PanelID.FuLiReward, new PanelFactory<UiFuLiRewardPanel>());
+                PanelManage.me.addResource(PanelID.FuLiReward, "UiFuLiReward");
+                UiFuLiRewardPanel fuli = PanelManage.me.GetPanel<UiFuLiRewardPanel>(PanelID.FuLiReward);
+                ScreensTests.Login(10, "{\"VipExp\":320}");
+                fuli.SetVisible(true);
+                Assert.False(fuli.mSinglePanel1.mObj.activeSelf);
+                Assert.Equal("320", Text(fuli, "Ui2/WenZi1/Label"));
+                Assert.Equal("180", Text(fuli, "Ui2/WenZi2/Label"));
+                Assert.Equal(new[] { true, true, false, false, false }, System.Array.ConvertAll(new[] { 1, 2, 3, 4, 5 },
+                    i => PanelTools.Find(fuli.Root, "Ui2/ScrollViewBody/UiBagItem" + i).activeSelf));
+                Assert.False(fuli.IsMax());
+
+                ScreensTests.Login(10, "{\"VipExp\":99}");
+                fuli.SetVisible(true);
+                Assert.False(fuli.mSinglePanel2.mObj.activeSelf);
+                Assert.Equal("First recharge gift", Text(fuli, "Ui1/ShuoMing"));
+                Assert.Equal("1", Text(fuli, "Ui1/WenZi2/Label"));
+
+                ScreensTests.Login(10, "{\"VipExp\":500}");
+                Assert.True(fuli.IsMax());
+            }
+            finally
+            {
+                PanelManage.Release();
+            }
+        }
+
+        /// <summary>
+        /// Combining pieces: the count runs from 1 to the full batches the bag holds, the cost is the
+        /// count times the recipe's coin (red past the player's coin), and a combine the player
+        /// can't pay opens the diamond-to-coin screen instead.
+        /// </summary>
+        [Fact]
+        public void CombineCostsTheRecipesCoinPerBatchUpToTheBatchesHeld()
+        {
+            ScreensTests.Screens();
+            try
+            {
+                ScreensTests.Login(10, "{\"Coin\":3000,\"Bag\":{\"Item\":{\"210101\":23}}}");
+                DataMgr.DataManager.getEquipRefineData().synthData = Table<ItemSynthesis>.me.GetById(210101);
+                UiEquipHeChengPanel combine = PanelManage.me.GetPanel<UiEquipHeChengPanel>(PanelID.EquipHeCheng);
+                combine.SetVisible(true);
+                UILabel cost = PanelTools.Find<UILabel>(combine.Root, "XiaoHao");
+                Assert.Equal("1/2", Text(combine, "percentLabel"));
+                Assert.Equal("2000", cost.text);
+                Assert.Equal(Color.white, cost.color);
+
+                for (int i = 0; i < 3; i++)
+                {
+                    PanelTools.Find(combine.Root, "IncreaseBtn").SendMessage("OnClick");
+                }
+                Assert.Equal("2/2", Text(combine, "percentLabel"));
+                Assert.Equal("4000", cost.text);
+                Assert.Equal(Color.red, cost.color);
+
+                PanelTools.Find(combine.Root, "ShiYongBtn").SendMessage("OnClick");
+                Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.ChangeToCoin));
+
+                for (int i = 0; i < 3; i++)
+                {
+                    PanelTools.Find(combine.Root, "DecreaseBtn").SendMessage("OnClick");
+                }
+                Assert.Equal("1/2", Text(combine, "percentLabel"));
+            }
+            finally
+            {
+                PanelManage.Release();
+            }
+        }
+
+        /// <summary>
+        /// A normal stage's multi-sweep runs as many times as the vigour pays for, ten at most, and
+        /// its button says so.
+        /// </summary>
+        [Fact]
+        public void MultiSweepRunsWhatTheVigourPaysForUpToTen()
+        {
+            ScreensTests.Screens();
+            try
+            {
+                UiInstanceDesc desc = PanelManage.me.GetPanel<UiInstanceDesc>(PanelID.InstanceDescPanel);
+                GameData.Ins.mCurrentInstanceType = 0;
+                DataMgr.DataManager.getInstaceDescData().curretInstanceId = 10101;
+                foreach (int[] vigourRuns in new[] { new[] { 42, 7 }, new[] { 95, 10 } })
+                {
+                    ScreensTests.Login(10, "{\"Vigour\":{\"Value\":" + vigourRuns[0] + "}}");
+                    desc.UpdateDataCount();
+                    desc.UpdateReset();
+                    Assert.Equal(vigourRuns[1], desc.count);
+                    Assert.Equal("Sweep" + vigourRuns[1] + "times", Text(desc, "SaoDang/ButtonDuoCiSaoDang/Label"));
+                }
+            }
+            finally
+            {
+                PanelManage.Release();
+            }
+        }
+    }
+}
