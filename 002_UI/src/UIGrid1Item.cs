@@ -75,25 +75,35 @@ public class UIGrid1Item : MonoBehaviour
             return;
         }
         Type = card.data.Type;
-        UISprite frame = UI.PanelTools.FindChild<UISprite>(gameObject, "Sprite");
+        ShowCard(gameObject, card);
+        SetActiveChild("Level", isShowLevel);
+        SetActiveChild("TuiJian", isShowTuiJian);
+    }
+
+    /// <summary>
+    /// Shows card on a card head (this cell or GridItem's): quality frame, head, profession,
+    /// level and stars.
+    /// </summary>
+    public static void ShowCard(GameObject cell, Card card)
+    {
+        UISprite frame = UI.PanelTools.FindChild<UISprite>(cell, "Sprite");
         if (frame != null)
         {
             frame.spriteName = CardUtils.getQualityBoxName(card.card.Quality);
         }
-        ParameterDef.SetHeadAtlasAndIcon(UI.PanelTools.FindChild<UISprite>(gameObject, "ItemHead"), card.GetCard2DFigurelName());
-        UISprite prof = UI.PanelTools.FindChild<UISprite>(gameObject, "ProIcon");
+        ParameterDef.SetHeadAtlasAndIcon(UI.PanelTools.FindChild<UISprite>(cell, "ItemHead"), card.GetCard2DFigurelName());
+        UISprite prof = UI.PanelTools.FindChild<UISprite>(cell, "ProIcon");
         if (prof != null)
         {
             prof.spriteName = CardUtils.GetProfIconName(card.data.CardProf);
         }
-        SetActiveChild("Level", isShowLevel);
-        UILabel level = UI.PanelTools.Find<UILabel>(gameObject, "Level/lvLbl");
+        UILabel level = UI.PanelTools.Find<UILabel>(cell, "Level/lvLbl");
         if (level != null)
         {
             level.text = card.card.Level.ToString();
         }
         // Spirits (type 2) show no stars.
-        GameObject stars = UI.PanelTools.Find(gameObject, "Stars");
+        GameObject stars = UI.PanelTools.Find(cell, "Stars");
         if (stars != null)
         {
             stars.SetActive(card.card.Type != 2);
@@ -102,12 +112,11 @@ public class UIGrid1Item : MonoBehaviour
                 List<GameObject> starList = new List<GameObject>();
                 for (int i = 0; i < 6; i++)
                 {
-                    starList.Add(UI.PanelTools.Find(gameObject, "Stars/Star" + i));
+                    starList.Add(UI.PanelTools.Find(cell, "Stars/Star" + i));
                 }
                 CardUtils.CardStarView(starList, card.card.Star, stars, new Vector3(-45, -45, 0), 0, 20);
             }
         }
-        SetActiveChild("TuiJian", isShowTuiJian);
     }
 
     /// <summary>
