@@ -195,7 +195,7 @@ namespace GameServer
             {
                 ["Id"] = id, ["Value"] = 0, ["Changed"] = 0,
                 ["Type"] = t.Int(table, id, "Type", 1),
-                ["Equips"] = Zeros(6), ["Artifacts"] = new JObject(), ["ArtifactMasters"] = new JObject(), ["EquipBind"] = Zeros(6),
+                ["Equips"] = Zeros(4), ["Artifacts"] = new JObject(), ["ArtifactMasters"] = new JObject(), ["EquipBind"] = Zeros(4),
                 ["Skills"] = new JArray(t.Int(table, id, "NormalSkill", 0), t.Int(table, id, "SmallSkill", 0), t.Int(table, id, "BigSkill", 0)),
                 ["PassSkills"] = new JArray(t.Int(table, id, "PassSkill1", 0), t.Int(table, id, "PassSkill2", 0)),
                 ["PursuitSkills"] = Zeros(2),

@@ -49,7 +49,8 @@ namespace Tests
             Call(PanelManage.me.getPanelById(opener), handler);
         }
 
-        /// <summary>The opener's own method: a click on the object wired to it under a screen or a part, else the call.</summary>
+        /// <summary>The opener's own method: a click (or a press held down) on the object wired to it under a screen
+        /// or a part, else the call.</summary>
         static void Call(object opener, string method, params object[] args)
         {
             GameObject root = opener is PanelBase panel ? panel.Root : opener is Component c ? c.gameObject : null;
@@ -62,11 +63,27 @@ namespace Tests
                         Player.Program.Click(listener.gameObject);
                         return;
                     }
+                    if (listener.onPress != null && listener.onPress.Method.Name == method)
+                    {
+                        listener.gameObject.SendMessage("OnPress", true);
+                        return;
+                    }
                 }
             }
             MethodInfo m = opener.GetType().GetMethod(method, Any);
             if (args.Length == 0 && m.GetParameters().Length == 1) args = new object[] { root ?? new GameObject(method) };
             m.Invoke(opener, args);
+        }
+
+        static object Field(object owner, string name)
+        {
+            return owner.GetType().GetField(name, Any).GetValue(owner);
+        }
+
+        /// <summary>A click on the object at path under a screen.</summary>
+        static void Click(PanelID screen, string path)
+        {
+            Player.Program.Click(PanelTools.Find(PanelManage.me.getPanelById(screen).Root, path));
         }
 
         /// <summary>The part of a screen (a MonoBehaviour its prefab holds) that opens the next one.</summary>
@@ -77,8 +94,10 @@ namespace Tests
             return part ?? PanelManage.me.getPanelById(screen).Root.AddComponent<T>();
         }
 
+        /// <summary>The line-up of a battle, from the screen that starts it (the stage's, chosen on the map).</summary>
         static void Grid(GridType type, PanelID desc, string handler)
         {
+            DataManager.getInstaceDescData().curretInstanceId = GameData.Ins.currentInsanceId = 10101;
             DataManager.getGridData().m_gridType = type;
             Open(desc, handler);
         }
@@ -87,6 +106,21 @@ namespace Tests
         static void CardChosen()
         {
             Singleton<UiCardData>.me.card = Singleton<CardList>.me.cards[0];
+        }
+
+        /// <summary>A step taken at a team level the player has reached (the system it opens is unlocked).</summary>
+        static void Level(int teamLevel, Action step)
+        {
+            int level = Singleton<UserData>.me.player.TeamLevel;
+            Singleton<UserData>.me.player.TeamLevel = teamLevel;
+            try
+            {
+                step();
+            }
+            finally
+            {
+                Singleton<UserData>.me.player.TeamLevel = level;
+            }
         }
 
         static void China(int accountType, string handler)
@@ -108,8 +142,8 @@ namespace Tests
                 (PanelID.RoutineRechargeEvent, () => Open(PanelID.MainPanel, "OnShowOneDayRecahrge")),
                 // the card screen and what it opens
                 (PanelID.AptitudeMain, () => { CardChosen(); Call(Part<UiCardMain>(PanelID.CardPanel), "OnAptitudeHandle"); }),
-                (PanelID.UiCardAdvanceTiShiPanel, () => { CardChosen(); Call(Part<UICardQualityPanel>(PanelID.UICardAdvancedPanel), "OnBtnClicck"); }),
-                (PanelID.GemSelect, () => { CardChosen(); Open(PanelID.GemMain, "SelectHandle"); }),
+                (PanelID.UiCardAdvanceTiShiPanel, () => { CardChosen(); Call(Part<UICardQualityPanel>(PanelID.CardPanel), "OnBtnClicck"); }),
+                (PanelID.GemSelect, () => { CardChosen(); Call(((UIGemItem[])Field(Part<UiCardMain>(PanelID.CardPanel), "gemItems"))[0], "OnToGemSelectPanle"); }),
                 (PanelID.UIRelifeMaster, () => Open(PanelID.MainPanel, "OnReLifeShow")),
                 (PanelID.RelifeGemSelect, () => Call(Part<UIResolveGemCommon>(PanelID.UIRelifeMaster), "SelectHandel")),
                 (PanelID.EquipRongLianSelect, () => Open(PanelID.UIRelifeMaster, "OnSelectClick")),
@@ -119,13 +153,13 @@ namespace Tests
                 (PanelID.ChinaMainPanel, () => China(1, "OnCancleClick")),
                 (PanelID.ChinaGuestPanel, () => China(2, "OnCancleClick")),
                 // the activities
-                (PanelID.SevenDayLogin, () => Call(Part<SaintSeiyaItemData>(PanelID.ActivitySaintSeiya), "onJumptoLogin")),
-                (PanelID.ArenaOnline, () => { Open(PanelID.ActivityMainScenePanel, "OnItemClick"); Call(PanelManage.me.getPanelById(PanelID.ActivityMainScenePanel), "OnGotoHandle"); }),
+                (PanelID.SevenDayLogin, () => Call(new GameObject("UiSaintSeiyaItem").AddComponent<SaintSeiyaItemData>(), "onJumptoLogin")),
+                (PanelID.ArenaOnline, () => { Open(PanelID.MainPanel, "OnActivityShow"); Click(PanelID.ActivityMainScenePanel, "Grid/Item8"); Level(35, () => Click(PanelID.ActivityMainScenePanel, "GoTo")); }),
                 (PanelID.ArenaOnlineGridDefend, () => Open(PanelID.ArenaOnline, "OnDefendClick")),
                 (PanelID.ArenaOnlineJifen, () => Open(PanelID.ArenaOnline, "OnJiFenClick")),
                 (PanelID.ArenaOnlineRanking, () => { DataManager.getArenaOnlineData().SendAllTopMsg(1); Frames(100); }),
                 (PanelID.ArenaOnlinePlayerinfo, () => { DataManager.getArenaOnlineData().SendPlayerInfoMsg(1, 1); Frames(100); }),
-                (PanelID.InstanceBoxTips, () => { }),
+                (PanelID.InstanceBoxTips, () => Open(PanelID.InstancePanel, "OnCloseButtonPress")),
                 // the line-ups, from the screens that start their battles
                 (PanelID.GridInstancePanel, () => Grid(GridType.InstanceGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")),
                 (PanelID.GridTrainPanel, () => Grid(GridType.TrainGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")),

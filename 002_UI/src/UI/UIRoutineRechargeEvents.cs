@@ -37,6 +37,7 @@ namespace UI
             bg = PanelTools.Find<UITexture>(Root, "Bg/tu");
             titleText = PanelTools.Find<UILabel>(Root, "Bg/WenZi");
             grid = PanelTools.Find<UIGrid>(Root, "scrollview/Grid");
+            SetVisible(false);
         }
 
         protected override void onShow()

@@ -47,7 +47,11 @@ namespace UI
                 m_items[i].SetActive(false);
             }
             string activityId = DataManager.getAllActivityData().GetSelectID();
-            m_titleText.text = DataManager.getAllActivityData().GetActivityTableData(activityId, string.Empty).TitleName;
+            ActivityData title = DataManager.getAllActivityData().GetActivityTableData(activityId, string.Empty);
+            if (title != null)
+            {
+                m_titleText.text = title.TitleName;
+            }
             List<ActivitySingleData> list = DataManager.getAllActivityData().GetDataByAllActvityType(DataManager.getAllActivityData().GetAllActivityTypeById(activityId));
             ActivitySingleData activity = list.Find(a => a.Id == activityId);
             if (activity == null || activity.Tasks == null)
