@@ -46,6 +46,7 @@ namespace Tests
         static void Open(PanelID opener, string handler)
         {
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, opener, null, true);
+            Frames(30);
             Call(PanelManage.me.getPanelById(opener), handler);
         }
 
@@ -92,6 +93,14 @@ namespace Tests
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, screen, null, true);
             T part = PanelManage.me.getPanelById(screen).Root.GetComponentInChildren<T>(true);
             return part ?? PanelManage.me.getPanelById(screen).Root.AddComponent<T>();
+        }
+
+        /// <summary>The first chapter's map (art that is not shipped, a placeholder) holds one stage object a stage
+        /// of its Chapter row (10101-10102).</summary>
+        static void Chapter()
+        {
+            GameObject map = (GameObject)Resources.Load("UIPrefab/instance/InstanceItem101");
+            map.GetComponent<UiInstanceGroup>().InstanceGroup = new[] { map.transform.Find("Mission1").gameObject, map.transform.Find("Mission2").gameObject };
         }
 
         /// <summary>The line-up of a battle, from the screen that starts it (the stage's, chosen on the map).</summary>
@@ -159,7 +168,7 @@ namespace Tests
                 (PanelID.ArenaOnlineJifen, () => Open(PanelID.ArenaOnline, "OnJiFenClick")),
                 (PanelID.ArenaOnlineRanking, () => { DataManager.getArenaOnlineData().SendAllTopMsg(1); Frames(100); }),
                 (PanelID.ArenaOnlinePlayerinfo, () => { DataManager.getArenaOnlineData().SendPlayerInfoMsg(1, 1); Frames(100); }),
-                (PanelID.InstanceBoxTips, () => Open(PanelID.InstancePanel, "OnCloseButtonPress")),
+                (PanelID.InstanceBoxTips, () => { Chapter(); Open(PanelID.InstancePanel, "OnCloseButtonPress"); }),
                 // the line-ups, from the screens that start their battles
                 (PanelID.GridInstancePanel, () => Grid(GridType.InstanceGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")),
                 (PanelID.GridTrainPanel, () => Grid(GridType.TrainGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")),

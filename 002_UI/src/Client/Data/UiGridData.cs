@@ -12,9 +12,12 @@ namespace Client.Data
     /// </summary>
     public class UiGridData
     {
-        // SystemUnlock rows that open the slots, one row a slot.
-        private static readonly int[] HeroSlotUnlockIds = { 25, 26, 27, 28, 29 };
-        private static readonly int[] GodSlotUnlockIds = { 30, 31 };
+        // SystemUnlock rows that open the slots, one row a slot, after the slots always open (the first two
+        // heroes and the first spirit; UIGridBase keys the hero locks 12-14 by rows 25-27, the spirit locks by 28-31).
+        private static readonly int[] HeroSlotUnlockIds = { 25, 26, 27 };
+        private static readonly int[] GodSlotUnlockIds = { 28, 29, 30, 31 };
+        private const int HERO_OPEN = 2;
+        private const int GOD_OPEN = 1;
         private static readonly int[] AidOneSlotUnlockIds = { 39, 40, 41, 42, 43 };
         private static readonly int[] AidTwoSlotUnlockIds = { 44, 45, 46, 47, 48 };
 
@@ -46,12 +49,12 @@ namespace Client.Data
 
         public void UpdateGridLock()
         {
-            unlockNums = CountUnlocked(HeroSlotUnlockIds);
+            unlockNums = HERO_OPEN + CountUnlocked(HeroSlotUnlockIds);
         }
 
         public void unlockGodAnimalGrid()
         {
-            mUnlockGodAnimalGridNums = CountUnlocked(GodSlotUnlockIds);
+            mUnlockGodAnimalGridNums = GOD_OPEN + CountUnlocked(GodSlotUnlockIds);
         }
 
         public void UpdateGridAidHeroLock()
