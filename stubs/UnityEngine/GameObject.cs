@@ -189,7 +189,7 @@ namespace UnityEngine
         const int BlankArrayLength = 8;
         /// <summary>A script on a placeholder gets what its prefab would have wired in the inspector: each empty
         /// public or [SerializeField] GameObject/Component field (and empty slot of such an array; an array not made
-        /// gets BlankArrayLength slots) a blank child named after the field.</summary>
+        /// gets BlankArrayLength slots, as does a List not made) a blank child named after the field.</summary>
         void FillInspectorFields(Component c)
         {
             s_filling++;
@@ -199,9 +199,17 @@ namespace UnityEngine
                     foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                     {
                         if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
-                        Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                        bool list = f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>);
+                        Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : list ? f.FieldType.GetGenericArguments()[0] : f.FieldType;
                         if (e != typeof(GameObject) && !typeof(Component).IsAssignableFrom(e)) continue;
-                        if (f.FieldType.IsArray)
+                        if (list)
+                        {
+                            if (f.GetValue(c) != null) continue;
+                            var items = (System.Collections.IList)Activator.CreateInstance(f.FieldType);
+                            for (int i = 0; i < BlankArrayLength; i++) items.Add(Blank(m_transform.MakeChild(f.Name + i).gameObject, e));
+                            f.SetValue(c, items);
+                        }
+                        else if (f.FieldType.IsArray)
                         {
                             var arr = (Array)f.GetValue(c);
                             if (arr == null) f.SetValue(c, arr = Array.CreateInstance(e, BlankArrayLength));
