@@ -131,6 +131,7 @@ namespace GameServer
         ACK_LOOP_NOTIFY = 224,
         ACK_EVENT_CFGDAILYRECHARGE = 228,
         ACK_CARD_FOSTER = 229,
+        ACK_WORLD_BOSS_INFO = 230,
         ACK_TOWER_INFO = 232,
         ACK_TOWER_START = 233,
         ACK_TOWER_TOPDATA = 236,

@@ -163,6 +163,29 @@ namespace GameServer
             }
             r["labour/ifight"] = c => PveStart(c, false);
             r["worldboss/start"] = c => PveStart(c, false);
+            // The world boss: none is scheduled here (its open and close times are 0); buying adds a
+            // fight, an appointment keeps the line-up to fight with, each answered with the boss's state.
+            r["worldboss/open"] = c => SendWorldBoss(c);
+            r["worldboss/buytimes"] = c =>
+            {
+                JObject b = WorldBoss(c);
+                b["BuyTimes"] = (int)b["BuyTimes"] + 1;
+                b["LeftTimes"] = (int)b["LeftTimes"] + 1;
+                SendWorldBoss(c);
+            };
+            r["worldboss/appointment"] = c =>
+            {
+                WorldBoss(c)["Appointment"] = new JObject
+                {
+                    ["PID"] = c.A.Pid, ["Nick"] = c.P["User"]["Nick"], ["Embattle"] = ParseEmbattle(c), ["AutoBuy"] = c.Int("autoBuy") == 1
+                };
+                SendWorldBoss(c);
+            };
+            r["worldboss/cancelappointment"] = c =>
+            {
+                WorldBoss(c)["Appointment"] = null;
+                SendWorldBoss(c);
+            };
             r["labour/ifinish"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_FINISH, new JObject { ["Value"] = c.Int("damage") });
             // The boss fight's result carries the damage the client reports (as the first role's), and the
             // player's place among the boss's fighters (the only one here).
@@ -232,6 +255,23 @@ namespace GameServer
                 c.Send(Ack.ACK_TOWER_INFO, new JObject { ["Tower"] = tower });
             };
             r["minecave/finish"] = c => c.Send(Ack.ACK_MINECAVE_INFO, new JObject { ["MineInfo"] = c.P["playMine"], ["MineCaveInfo"] = new JObject() });
+        }
+
+        static JObject WorldBoss(Ctx c)
+        {
+            if (c.A.WorldBoss == null)
+                c.A.WorldBoss = new JObject
+                {
+                    ["BossID"] = 0, ["Top"] = new JArray(), ["OpenTime"] = c.P["Ext"]["WorldBossOpenTime"], ["CloseTime"] = c.P["Ext"]["WorldBossCloseTime"],
+                    ["SelfDamage"] = new JObject { ["PID"] = c.A.Pid, ["Nick"] = c.P["User"]["Nick"], ["Rank"] = 0, ["Damage"] = 0 },
+                    ["Appointment"] = null, ["LeftTimes"] = 1, ["RefTime"] = 0, ["BuyTimes"] = 0
+                };
+            return c.A.WorldBoss;
+        }
+
+        static void SendWorldBoss(Ctx c)
+        {
+            c.Send(Ack.ACK_WORLD_BOSS_INFO, new JObject { ["WorldBoss"] = WorldBoss(c) });
         }
 
         /// <summary>Sweeping gives the instance's coin and exp n times and reports each run.</summary>

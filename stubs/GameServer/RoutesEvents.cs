@@ -168,7 +168,7 @@ namespace GameServer
                 "event/cfgusecoin", "event/cfgusediamond", "event/cfgrecharge", "event/cfgtotallogin", "event/cfgdiamondroll",
                 "event/cfgfinesister", "event/cfgdailyrecharge", "event/fightreward", "event/fightupreward", "event/exchange",
                 "event/limititem", "event/limititemvip", "event/usecoin", "event/charge", "event/diamondroll", "event/gainfp",
-                "event/openCnfSingleReCharge", "event/roulette"
+                "event/openCnfSingleReCharge", "event/roulette", "event/usediamond", "event/dailycharge"
             })
                 r[path] = c => c.Error("no such event");
 

@@ -189,6 +189,31 @@ namespace GameServer
                 c.Coin(c.T.Int("Item", (int)e["EquipId"], "SellCoin", 0));
             };
 
+            // Gems: stones make the gem of the same id (the stone item's Value of them, quality from the
+            // id's thousands); a gem is set in a card's slot pos and taken out again, broken through and
+            // enhanced a level at a time, each change sent as the gem's status.
+            r["gem/merge"] = c =>
+            {
+                int stone = c.Int("id");
+                if (c.ItemCount(stone) == 0)
+                {
+                    c.Error("no such stone");
+                    return;
+                }
+                c.Item(stone, -Math.Max(1, c.T.Int("Item", stone, "Value", 1)));
+                JObject gem = new JObject
+                {
+                    ["Id"] = c.A.NextId++, ["GemId"] = stone, ["CardId"] = 0, ["Type"] = 0, ["Suit"] = 0, ["Quality"] = stone / 1000 % 10,
+                    ["BreakLevel"] = 0, ["EnhanceLevel"] = 0, ["Fp"] = 0
+                };
+                c.P["Bag"]["Gem"][gem["Id"].ToString()] = gem;
+                c.Send(Ack.ACK_GET_GEM_STATUS, new JObject { ["Status"] = 1, ["Gem"] = gem });
+            };
+            r["gem/install"] = c => SetGem(c, true);
+            r["gem/uninstall"] = c => SetGem(c, false);
+            r["gem/break"] = c => GemStep(c, "BreakLevel", 1);
+            r["gem/enhance"] = c => GemStep(c, "EnhanceLevel", Math.Max(1, c.Int("times", 1)));
+
             // Composing takes the pieces and makes the artifact of the same id in the artifact table.
             r["artifact/compose"] = c =>
             {
@@ -250,6 +275,34 @@ namespace GameServer
             }
             e[field] = (int)e[field] + n;
             c.EquipChanged(e);
+        }
+
+        static JObject HeldGem(Ctx c)
+        {
+            JObject gem = c.P["Bag"]["Gem"][c.Long("gemId").ToString()] as JObject;
+            if (gem == null) c.Error("no such gem");
+            return gem;
+        }
+
+        static void GemStep(Ctx c, string field, int n)
+        {
+            JObject gem = HeldGem(c);
+            if (gem == null) return;
+            gem[field] = (int)gem[field] + n;
+            c.Send(Ack.ACK_GET_GEM_STATUS, new JObject { ["Status"] = 0, ["Gem"] = gem });
+        }
+
+        static void SetGem(Ctx c, bool on)
+        {
+            JObject gem = HeldGem(c), card = gem == null ? null : CardOf(c, "cardId");
+            if (card == null) return;
+            JArray slots = (JArray)card["Gem"];
+            int pos = c.Int("pos");
+            while (slots.Count <= pos) slots.Add(0);
+            slots[pos] = on ? gem["Id"] : 0;
+            gem["CardId"] = on ? card["Id"] : 0;
+            c.Send(Ack.ACK_GET_GEM_STATUS, new JObject { ["Status"] = 0, ["Gem"] = gem });
+            c.CardChanged(card);
         }
 
         static void NewArtifact(Ctx c, int artifactId)

@@ -22,6 +22,8 @@ namespace GameServer
         public JObject Boat;
         /// <summary>Ads watched (WatchVideoTime by ad id), and the summon's cast items and plays.</summary>
         public JObject Videos = new JObject();
+        /// <summary>The account's world boss (Net.Data.TWorldBossInfo), made on first use.</summary>
+        public JObject WorldBoss;
         public int CastItems, CastPlays;
         /// <summary>The arena rank, 1 the top: accounts join at the bottom, a won challenge swaps upward.</summary>
         public int ArenaPos;
