@@ -68,9 +68,9 @@ namespace GameServer
         }
 
         /// <summary>A fight's start; one of an instance needs its row, the legion's and the world boss's fight their own monsters.</summary>
-        static void PveStart(Ctx c, bool instance)
+        static void PveStart(Ctx c, bool instance, int id = 0)
         {
-            int id = InstanceId(c);
+            if (id == 0) id = InstanceId(c);
             if (instance && c.T.Row("Instance", id) == null)
             {
                 c.Error("no such instance");
@@ -83,12 +83,21 @@ namespace GameServer
                 int g = c.T.Int("Instance", id, "Step" + i, 0);
                 if (g != 0) groups.Add(g);
             }
+            // The legion's boss keeps its hp between fights, so the client takes each monster's hp from the
+            // start (Monsters, by role slot: the monsters of group j at 9 * (j + 1) on): here they start whole.
+            JArray monsters = new JArray();
+            for (int slot = 0; !instance && slot < 9 * (groups.Count + 1); slot++)
+            {
+                int m = slot < 9 ? 0 : c.T.Int("MonsterGroup", (int)groups[slot / 9 - 1], "M" + (slot % 9 + 1), 0);
+                int hp = m == 0 ? 0 : Stat(c, m, "CardHp", "HealthGrowth", c.T.Int("MonsterGroup", (int)groups[slot / 9 - 1], "Level", 1));
+                monsters.Add(new JObject { ["Id"] = m, ["Hp"] = hp, ["Mp"] = 0 });
+            }
             c.Send(Ack.ACK_START_INSTANCE, new JObject
             {
                 ["InstanceId"] = id,
                 ["PveStruct"] = new JObject
                 {
-                    ["Self"] = LineUp(c, c.P), ["MonsterGroup"] = groups, ["Monsters"] = new JArray(), ["CallAnimalStep"] = 0, ["StartGroup"] = 0,
+                    ["Self"] = LineUp(c, c.P), ["MonsterGroup"] = groups, ["Monsters"] = monsters, ["CallAnimalStep"] = 0, ["StartGroup"] = 0,
                     ["Seed"] = BattleSeed(c), ["BattleType"] = c.Int("battletype"), ["SelfFPBuff"] = 0, ["TargetFPBuff"] = 0, ["DefeatBuff"] = 0
                 },
                 ["DropPacks"] = new JObject { ["DropCoin"] = c.T.Int("Instance", id, "Coin", 0) }
@@ -162,8 +171,8 @@ namespace GameServer
                 r[kind + "/finish"] = PveFinish;
             }
             r["labour/ifight"] = c => PveStart(c, false);
-            r["worldboss/start"] = c => PveStart(c, false);
-            // The world boss: none is scheduled here (its open and close times are 0); buying adds a
+            r["worldboss/start"] = c => PveStart(c, false, (int)WorldBoss(c)["BossID"]);
+            // The world boss: instance 40201, open for an hour from the account's start; buying adds a
             // fight, an appointment keeps the line-up to fight with, each answered with the boss's state.
             r["worldboss/open"] = c => SendWorldBoss(c);
             r["worldboss/buytimes"] = c =>
@@ -262,7 +271,7 @@ namespace GameServer
             if (c.A.WorldBoss == null)
                 c.A.WorldBoss = new JObject
                 {
-                    ["BossID"] = 0, ["Top"] = new JArray(), ["OpenTime"] = c.P["Ext"]["WorldBossOpenTime"], ["CloseTime"] = c.P["Ext"]["WorldBossCloseTime"],
+                    ["BossID"] = 40201, ["Top"] = new JArray(), ["OpenTime"] = c.P["Ext"]["WorldBossOpenTime"], ["CloseTime"] = c.P["Ext"]["WorldBossCloseTime"],
                     ["SelfDamage"] = new JObject { ["PID"] = c.A.Pid, ["Nick"] = c.P["User"]["Nick"], ["Rank"] = 0, ["Damage"] = 0 },
                     ["Appointment"] = null, ["LeftTimes"] = 1, ["RefTime"] = 0, ["BuyTimes"] = 0
                 };

@@ -156,8 +156,8 @@ namespace GameServer
                 },
                 ["Ext"] = new JObject
                 {
-                    ["ExtTimes"] = new JObject(), ["LabourTreasure"] = false, ["LabourChapter"] = 0, ["WorldBossOpenTime"] = 0,
-                    ["WorldBossCloseTime"] = 0, ["SeawayArrived"] = false,
+                    ["ExtTimes"] = new JObject(), ["LabourTreasure"] = false, ["LabourChapter"] = 0, ["WorldBossOpenTime"] = now,
+                    ["WorldBossCloseTime"] = now + 3600, ["SeawayArrived"] = false,
                     ["Consts"] = new JObject { ["MaxPeakLevel"] = t.Rows("PeakLevel").Count, ["MaxTeamLevel"] = Math.Max(1, t.Rows("Level").Count) }
                 },
                 ["OpenTime"] = (int)now,
