@@ -73,10 +73,7 @@ namespace UI
                 Singleton<ErrorManager>.me.LonginSystemHandler(result);
                 return;
             }
-            PlayerPrefs.SetString(SDKParams.PLAYER_GUEST_LOGIN_TAG, jsonData["Id"].ToString());
-            PlayerPrefs.SetString(SDKParams.PLAYER_LOGIN_GUID_TAG, jsonData["GUID"].ToString());
-            PlayerPrefs.SetString(SDKParams.PLAYER_LOGIN_KEY_TAG, jsonData["Key"].ToString());
-            PlayerPrefs.SetString(SDKParams.PLAYER_LOGIN_TIMESTAMP_TAG, jsonData["LoginTime"].ToString());
+            UIChinalMain.KeepAccount(jsonData);
             PlayerPrefs.SetString(SDKParams.PLAYER_LOGIN_PHONE_TAG, _phoneText.value);
             PlayerPrefs.SetString(SDKParams.PLAYER_LOGIN_PASS_TAG, _pwdText.value);
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ChinaSelectServerPanel, null);

@@ -72,12 +72,21 @@ namespace UI
                 Singleton<ErrorManager>.me.LonginSystemHandler(result);
                 return;
             }
+            KeepAccount(jsonData);
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ChinaGuestPanel, null);
+            SetVisible(false);
+        }
+
+        /// <summary>
+        /// Keeps the account the account server answered with (its Id, GUID, Key and LoginTime);
+        /// the server list logs in with it.
+        /// </summary>
+        public static void KeepAccount(LitJson.JsonData jsonData)
+        {
             PlayerPrefs.SetString(SDKParams.PLAYER_GUEST_LOGIN_TAG, jsonData["Id"].ToString());
             PlayerPrefs.SetString(SDKParams.PLAYER_LOGIN_GUID_TAG, jsonData["GUID"].ToString());
             PlayerPrefs.SetString(SDKParams.PLAYER_LOGIN_KEY_TAG, jsonData["Key"].ToString());
             PlayerPrefs.SetString(SDKParams.PLAYER_LOGIN_TIMESTAMP_TAG, jsonData["LoginTime"].ToString());
-            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ChinaGuestPanel, null);
-            SetVisible(false);
         }
     }
 }
