@@ -79,12 +79,13 @@ namespace GameServer
                 c.Item(id, -c.T.Int("ItemSynthesis", id, "Count", 1) * n);
                 c.Give(new Dictionary<int, int> { [result] = n });
             };
-            // A gift to choose from: the ItemChoose row of the gift lists the choices (ItemGroup) and
-            // their counts (NumGroup).
+            // A gift to choose from: the ItemChoose row the gift's Value names lists the choices (ItemGroup)
+            // and their counts (NumGroup).
             r["item/itemchoose"] = c =>
             {
                 int gift = c.Int("itemid"), choice = c.Int("chooseid"), count = Math.Max(1, c.Int("usecount", 1));
-                int[] ids = c.T.Ints("ItemChoose", gift, "ItemGroup"), nums = c.T.Ints("ItemChoose", gift, "NumGroup");
+                int row = c.T.Int("Item", gift, "Value", 0);
+                int[] ids = c.T.Ints("ItemChoose", row, "ItemGroup"), nums = c.T.Ints("ItemChoose", row, "NumGroup");
                 int at = Array.IndexOf(ids, choice);
                 if (at < 0)
                 {

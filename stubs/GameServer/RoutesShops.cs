@@ -25,7 +25,7 @@ namespace GameServer
             new ShopDef { Open = "shop/open", Ref = "shop/ref", Buy = "shop/buy", Owner = p => p, Field = "Shop", Id = Ack.ACK_SHOP_STATE },
             new ShopDef { Open = "soulshop/open", Ref = "soulshop/ref", Buy = "soulshop/buy", Owner = p => p, Field = "SoulShop", Id = Ack.ACK_SHOP_SOUL },
             new ShopDef { Open = "vshop/open", Ref = "vshop/ref", Buy = "vshop/buy", Owner = p => p, Field = "VIPShop", Id = Ack.ACK_VIP_SHOP },
-            new ShopDef { Ref = "smeltshop/ref", Buy = "smeltshop/buy", Owner = p => p, Field = "SmeltShop", Id = Ack.ACK_SMELT_SHOP, Table = "ShopSmelt" },
+            new ShopDef { Ref = "smeltshop/ref", Owner = p => p, Field = "SmeltShop", Id = Ack.ACK_SMELT_SHOP, Table = "ShopSmelt" },
             new ShopDef { Open = "expd/openshop", Ref = "expd/refshop", Buy = "expd/buyitem", Owner = p => p, Field = "ExpdShop", Id = Ack.ACK_EXPD_SHOP },
             new ShopDef { Open = "arena/openshop", Ref = "arena/refshop", Buy = "arena/buyitem", Owner = p => p["Arena"], Field = "Shop", Id = Ack.ACK_ARENA_SHOP },
             new ShopDef { Open = "labour/openshop", Ref = "labour/refshop", Buy = "labour/buyitem", Owner = p => p["Labour"], Field = "Shop", Id = Ack.ACK_LABOUR_SHOP, Table = "ShopLabour" },
@@ -75,7 +75,7 @@ namespace GameServer
                     Stock(c, shop, s.Table);
                     c.Send(s.Id, new JObject { ["Shop"] = shop });
                 };
-                r[s.Buy] = c =>
+                if (s.Buy != null) r[s.Buy] = c =>
                 {
                     JObject shop = shopOf(c);
                     JArray items = (JArray)shop["Items"];
@@ -91,6 +91,7 @@ namespace GameServer
                 };
             }
             // Shops kept in a table of their own: the row names the item.
+            r["smeltshop/buy"] = c => BuyRow(c, "ShopSmelt", "ItemId", c.Int("addr"), Math.Max(1, c.Int("count", 1)));
             r["enchantshop/buy"] = c => BuyRow(c, "ShopEnchant", "ItemId", c.Int("addr"), Math.Max(1, c.Int("count", 1)));
             r["vmall/buy"] = c => BuyRow(c, "ShopPoint", "CommodityId", c.Int("addr"), Math.Max(1, c.Int("count", 1)));
             // Reward counters beside the currency shops: the reward row (its table) is given and its bit
