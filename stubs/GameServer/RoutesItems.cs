@@ -215,13 +215,20 @@ namespace GameServer
             r["gem/break"] = c => GemStep(c, "BreakLevel", 1);
             r["gem/enhance"] = c => GemStep(c, "EnhanceLevel", Math.Max(1, c.Int("times", 1)));
 
-            // Composing takes the pieces and makes the artifact of the same id in the artifact table.
+            // Composing takes the pieces and makes the artifact of the same id in the artifact table, or
+            // (an equipment's pieces, as the bag sends them) the equipment of the piece's ItemSynthesis row.
             r["artifact/compose"] = c =>
             {
-                int piece = c.Int("id");
-                if (c.T.Row("Artifact", piece) == null)
+                int piece = c.Int("id"), equip = c.T.Int("ItemSynthesis", piece, "ResultItemId", 0);
+                if (c.T.Row("Artifact", piece) == null && c.T.Row("Equipment", equip) == null)
                 {
                     c.Error("nothing to make");
+                    return;
+                }
+                if (c.T.Row("Artifact", piece) == null)
+                {
+                    c.Item(piece, -c.T.Int("ItemSynthesis", piece, "Count", 1));
+                    c.NewEquip(equip);
                     return;
                 }
                 c.Item(piece, -Math.Max(1, c.T.Int("Item", piece, "Value", 1)));

@@ -271,7 +271,7 @@ namespace GameServer
             foreach (KeyValuePair<int, int> kv in items)
             {
                 if (kv.Value == 0 || kv.Key == 0) continue;
-                if (T.Row("Card", kv.Key) != null && T.Row("Item", kv.Key) == null) NewCard(kv.Key);
+                if (T.Row("Card", kv.Key) != null) NewCard(kv.Key);
                 else Item(kv.Key, kv.Value);
             }
         }
