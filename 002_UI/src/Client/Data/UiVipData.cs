@@ -40,7 +40,7 @@ namespace Client.Data
         /// </summary>
         public VipData GetByLevel(int level)
         {
-            return Singleton<Table<VipData>>.me.GetById(level);
+            return Singleton<Table<VipData>>.me.GetByStrId(level, "Level");
         }
 
         /// <summary>
