@@ -99,15 +99,29 @@ namespace Player
 
         /// <summary>What the scenes the game loads (not on disk) hold that it finds by name, each a blank placeholder
         /// as a prefab that is not on disk is: the main scene's holders of the team's models (roleGroup) and its
-        /// camera, the call scene's summon stage (changjing_chouka).</summary>
+        /// camera, the call scene's summon stage (changjing_chouka). The main scene comes after the tables.</summary>
         static void SceneLoaded(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
         {
             if (scene.name == GameData.MainSceneName)
             {
                 SceneObject("roleGroup");
                 SceneObject("CameraAnchor").transform.Find("Main Camera").tag = "MainCamera";
+                ChapterMaps();
             }
             else if (scene.name == GameData.CallSceneName) SceneObject("changjing_chouka");
+        }
+
+        /// <summary>The chapter maps (prefabs that are not on disk) hold a stage object a stage of their Chapter row,
+        /// named Mission1, Mission2 ... as the instance screen reads them.</summary>
+        static void ChapterMaps()
+        {
+            foreach (InstanceChapterData chapter in Table<InstanceChapterData>.me.GetAllDataList())
+            {
+                GameObject map = (GameObject)Resources.Load("UIPrefab/instance/InstanceItem" + chapter.Id);
+                GameObject[] stages = new GameObject[chapter.End - chapter.Start + 1];
+                for (int i = 0; i < stages.Length; i++) stages[i] = map.transform.Find("Mission" + (i + 1)).gameObject;
+                map.GetComponent<UiInstanceGroup>().InstanceGroup = stages;
+            }
         }
 
         static GameObject SceneObject(string name)

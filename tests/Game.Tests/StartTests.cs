@@ -19,18 +19,21 @@ namespace Tests
         readonly GameServer.Server server = new GameServer.Server();
         readonly Process player;
         readonly StringBuilder output = new StringBuilder();
+        readonly StringBuilder errors = new StringBuilder();
         readonly string keyFile = Path.GetTempFileName();
 
         public StartTests()
         {
             server.Start();
             File.WriteAllText(keyFile, server.PublicKeyPem);
-            var info = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+            var info = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
             foreach (string a in new[] { typeof(Player.Program).Assembly.Location, "--server", server.Url, "--public-key", keyFile })
                 info.ArgumentList.Add(a);
             player = Process.Start(info);
             player.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
             player.BeginOutputReadLine();
+            player.ErrorDataReceived += (s, e) => { lock (errors) errors.AppendLine(e.Data); };
+            player.BeginErrorReadLine();
         }
 
         public void Dispose()
@@ -84,6 +87,9 @@ namespace Tests
             Assert.Equal("captain", main.Groups[2].Value);
             Assert.Equal((string)player["Coin"], main.Groups[3].Value);
             Assert.Equal((string)player["Diamond"], main.Groups[4].Value);
+            // and the main scene loaded under it, with no error or exception logged on the way
+            Assert.True(ShowUntil(@"UiMain2\(Clone\)", "wait 2").Success);
+            lock (errors) Assert.Equal("", errors.ToString().Trim());
         }
     }
 }
