@@ -121,6 +121,31 @@ namespace Tests
         }
 
         /// <summary>
+        /// Resolving gear: the normal mode gives back 60% of the gear's own materials, rounded up,
+        /// plus the split's sure returns; the advanced mode gives all of both. The coin comes first.
+        /// </summary>
+        [Fact]
+        public void NormalResolveReturnsSixtyPercentOfTheGearsMaterials()
+        {
+            ScreensTests.Screens();
+            Client.Data.UIEquipResolveData resolve = DataMgr.DataManager.getEquipResolveData();
+            resolve.Init();
+            resolve.FenJieFanHuan.Add(300101, new Client.Data.FenJieBack { bideNum = 5, kenengNum = 2 });
+            UiEquipResolveInfo info = PanelManage.me.GetPanel<UiEquipResolveInfo>(PanelID.EquipResolveInfo);
+            Transform returns = PanelTools.Find(info.Root, "ScollViewBody/Scroll View/FenJieHuoDe/Grid").transform;
+            foreach (int[] typeCount in new[] { new[] { 0, 5 }, new[] { 1, 7 } })
+            {
+                info.resolveType = typeCount[0];
+                info.SetVisible(true);
+                Assert.Equal(2, returns.childCount);
+                Assert.Equal(100002, returns.GetChild(0).GetComponent<BagItem>().ItemData.item.Id);
+                Assert.Equal(300101, returns.GetChild(1).GetComponent<BagItem>().ItemData.item.Id);
+                Assert.Equal(typeCount[1], returns.GetChild(1).GetComponent<BagItem>().ItemData.count);
+                info.SetVisible(false);
+            }
+        }
+
+        /// <summary>
         /// A normal stage's multi-sweep runs as many times as the vigour pays for, ten at most, and
         /// its button says so.
         /// </summary>
