@@ -146,6 +146,31 @@ namespace Tests
         }
 
         /// <summary>
+        /// The growth fund lists the rewards the team level reached and not yet claimed first, with
+        /// their claim button; then those not reached; the claimed last, marked as claimed.
+        /// </summary>
+        [Fact]
+        public void GrowthFundListsTheClaimableFirstWithTheirClaimButton()
+        {
+            ScreensTests.Screens();
+            // Bought (bit 0), rewards 1 and 2 claimed; team level 47 reaches rewards 1 to 5.
+            ScreensTests.Login(47, "{\"Event\":{\"GrowthFund\":7}}");
+            UiGrowth growth = PanelManage.me.GetPanel<UiGrowth>(PanelID.GrowthPanel);
+            growth.SetVisible(true);
+            FrameLoop.Step();
+            Transform grid = PanelTools.Find(growth.Root, "ScrollViewBody/ScrollView/Grid").transform;
+            Assert.Equal(10, grid.childCount);
+            string states = "";
+            for (int i = 0; i < grid.childCount; i++)
+            {
+                UiGrowthItem tile = grid.GetChild(i).GetComponent<UiGrowthItem>();
+                states += tile.LingQuButton.activeSelf ? "C" : tile.HasLingQu.activeSelf ? "H" : tile.CannotLingQu.activeSelf ? "-" : "?";
+            }
+            Assert.Equal("CCC-----HH", states);
+            Assert.Equal("Reach team level 30", grid.GetChild(0).GetComponent<UiGrowthItem>().title.text);
+        }
+
+        /// <summary>
         /// A normal stage's multi-sweep runs as many times as the vigour pays for, ten at most, and
         /// its button says so.
         /// </summary>

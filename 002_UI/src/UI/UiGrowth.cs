@@ -407,14 +407,14 @@ namespace UI
         {
             switch (status)
             {
-                case GrowthItemStatus.CanReceive:
+                case GrowthItemStatus.Receiveed:
                     {
                         uiItem.HasLingQu.SetActive(true);
                         uiItem.CannotLingQu.SetActive(false);
                         uiItem.LingQuButton.SetActive(false);
                         break;
                     }
-                case GrowthItemStatus.Receiveed:
+                case GrowthItemStatus.CanReceive:
                     {
                         uiItem.HasLingQu.SetActive(false);
                         uiItem.CannotLingQu.SetActive(false);
