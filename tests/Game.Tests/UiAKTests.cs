@@ -121,6 +121,56 @@ namespace Tests
         }
 
         /// <summary>
+        /// Resolving gear: the normal mode gives back 60% of the gear's own materials, rounded up,
+        /// plus the split's sure returns; the advanced mode gives all of both. The coin comes first.
+        /// </summary>
+        [Fact]
+        public void NormalResolveReturnsSixtyPercentOfTheGearsMaterials()
+        {
+            ScreensTests.Screens();
+            Client.Data.UIEquipResolveData resolve = DataMgr.DataManager.getEquipResolveData();
+            resolve.Init();
+            resolve.FenJieFanHuan.Add(300101, new Client.Data.FenJieBack { bideNum = 5, kenengNum = 2 });
+            UiEquipResolveInfo info = PanelManage.me.GetPanel<UiEquipResolveInfo>(PanelID.EquipResolveInfo);
+            Transform returns = PanelTools.Find(info.Root, "ScollViewBody/Scroll View/FenJieHuoDe/Grid").transform;
+            foreach (int[] typeCount in new[] { new[] { 0, 5 }, new[] { 1, 7 } })
+            {
+                info.resolveType = typeCount[0];
+                info.SetVisible(true);
+                Assert.Equal(2, returns.childCount);
+                Assert.Equal(100002, returns.GetChild(0).GetComponent<BagItem>().ItemData.item.Id);
+                Assert.Equal(300101, returns.GetChild(1).GetComponent<BagItem>().ItemData.item.Id);
+                Assert.Equal(typeCount[1], returns.GetChild(1).GetComponent<BagItem>().ItemData.count);
+                info.SetVisible(false);
+            }
+        }
+
+        /// <summary>
+        /// The growth fund lists the rewards the team level reached and not yet claimed first, with
+        /// their claim button; then those not reached; the claimed last, marked as claimed.
+        /// </summary>
+        [Fact]
+        public void GrowthFundListsTheClaimableFirstWithTheirClaimButton()
+        {
+            ScreensTests.Screens();
+            // Bought (bit 0), rewards 1 and 2 claimed; team level 47 reaches rewards 1 to 5.
+            ScreensTests.Login(47, "{\"Event\":{\"GrowthFund\":7}}");
+            UiGrowth growth = PanelManage.me.GetPanel<UiGrowth>(PanelID.GrowthPanel);
+            growth.SetVisible(true);
+            FrameLoop.Step();
+            Transform grid = PanelTools.Find(growth.Root, "ScrollViewBody/ScrollView/Grid").transform;
+            Assert.Equal(10, grid.childCount);
+            string states = "";
+            for (int i = 0; i < grid.childCount; i++)
+            {
+                UiGrowthItem tile = grid.GetChild(i).GetComponent<UiGrowthItem>();
+                states += tile.LingQuButton.activeSelf ? "C" : tile.HasLingQu.activeSelf ? "H" : tile.CannotLingQu.activeSelf ? "-" : "?";
+            }
+            Assert.Equal("CCC-----HH", states);
+            Assert.Equal("Reach team level 30", grid.GetChild(0).GetComponent<UiGrowthItem>().title.text);
+        }
+
+        /// <summary>
         /// A normal stage's multi-sweep runs as many times as the vigour pays for, ten at most, and
         /// its button says so.
         /// </summary>
