@@ -24,11 +24,12 @@ namespace Tests
                 GameServer.Server server = new GameServer.Server();
                 server.Start();
                 Player.Program.Boot(server.Url, server.PublicKeyPem);
-            }
-            for (int frame = 0; frame < 3000 && !GameData.Ins.mIsCsvLoadingComplete; frame++)
-            {
-                FrameLoop.Step();
-                System.Threading.Thread.Sleep(5);
+                // The loading screen clears the flag again once it has gone on to the login screen.
+                for (int frame = 0; frame < 3000 && !GameData.Ins.mIsCsvLoadingComplete; frame++)
+                {
+                    FrameLoop.Step();
+                    System.Threading.Thread.Sleep(5);
+                }
             }
         }
 
