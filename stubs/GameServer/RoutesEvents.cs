@@ -148,13 +148,15 @@ namespace GameServer
                 foreach (int id in c.Ints("ids")) FinishQuest(c, id);
             };
 
-            // No configured events run here: the configuration holds only the fight-power event (key
-            // 10, which the client always reads) out of force, and a claim on an event is refused.
-            r["event/cfgeventinfo"] = c => c.Send(Ack.ACK_EVENT_CFGEVENTINFO, new JObject
+            // No configured events run here: the configuration holds each event the client reads (keys
+            // 1-15 but 6; it always reads key 10) out of force, and a claim on an event is refused.
+            r["event/cfgeventinfo"] = c =>
             {
-                ["CnfEvets"] = new JObject { ["10"] = new JObject { ["Id"] = 10, ["StartTime"] = 0, ["EndTime"] = 0, ["Desc"] = "" } },
-                ["EDropRate"] = new JObject(), ["EExtDrop"] = new JObject()
-            });
+                JObject events = new JObject();
+                foreach (int key in new[] { 1, 2, 3, 4, 5, 7, 8, 9, 10, 11, 12, 13, 14, 15 })
+                    events[key.ToString()] = new JObject { ["Id"] = key, ["StartTime"] = 0, ["EndTime"] = 0, ["Desc"] = "", ["Reward"] = new JObject() };
+                c.Send(Ack.ACK_EVENT_CFGEVENTINFO, new JObject { ["CnfEvets"] = events, ["EDropRate"] = new JObject(), ["EExtDrop"] = new JObject() });
+            };
             r["event/refreshevent"] = c => c.Send(Ack.ACK_EVENT_IDS, new JObject { ["EventIds"] = c.P["Event"]["EventIds"] });
             foreach (string path in new[]
             {
