@@ -173,6 +173,9 @@ namespace GameServer
                 ["KofShop"] = Shop(), ["TowerShop"] = Shop(), ["GemShop"] = Shop()
             };
             Routes.FirstQuests(t, p);
+            // The events of the Event table, each under its type; their times decide which of them run.
+            foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("Event"))
+                p["Event"]["EventIds"][row["Type"]] = int.Parse(row["Id"]);
             // The first hero of the card table (type 1), the card the guide first shows, in the line-up.
             foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("Card"))
             {
