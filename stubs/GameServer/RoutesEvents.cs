@@ -149,12 +149,16 @@ namespace GameServer
             };
 
             // No configured events run here: the configuration holds each event the client reads (keys
-            // 1-15 but 6; it always reads key 10) out of force, and a claim on an event is refused.
+            // 1-15 but 6; it always reads key 10) already ended; a claim on any event is refused.
             r["event/cfgeventinfo"] = c =>
             {
                 JObject events = new JObject();
                 foreach (int key in new[] { 1, 2, 3, 4, 5, 7, 8, 9, 10, 11, 12, 13, 14, 15 })
-                    events[key.ToString()] = new JObject { ["Id"] = key, ["StartTime"] = 0, ["EndTime"] = 0, ["Desc"] = "", ["Reward"] = new JObject() };
+                    events[key.ToString()] = new JObject
+                    {
+                        ["Id"] = key, ["StartTime"] = 0, ["EndTime"] = 0, ["Reward"] = new JObject(), ["Reward2"] = new JObject(), ["Desc"] = "",
+                        ["CardId"] = 0, ["NeedDiamond"] = 0, ["Exchange"] = new JObject()
+                    };
                 c.Send(Ack.ACK_EVENT_CFGEVENTINFO, new JObject { ["CnfEvets"] = events, ["EDropRate"] = new JObject(), ["EExtDrop"] = new JObject() });
             };
             r["event/refreshevent"] = c => c.Send(Ack.ACK_EVENT_IDS, new JObject { ["EventIds"] = c.P["Event"]["EventIds"] });
@@ -163,7 +167,7 @@ namespace GameServer
                 "event/cfgusecoin", "event/cfgusediamond", "event/cfgrecharge", "event/cfgtotallogin", "event/cfgdiamondroll",
                 "event/cfgfinesister", "event/cfgdailyrecharge", "event/fightreward", "event/fightupreward", "event/exchange",
                 "event/limititem", "event/limititemvip", "event/usecoin", "event/charge", "event/diamondroll", "event/gainfp",
-                "event/openCnfSingleReCharge", "event/roulette"
+                "event/openCnfSingleReCharge", "event/roulette", "event/usediamond", "event/dailycharge"
             })
                 r[path] = c => c.Error("no such event");
 
