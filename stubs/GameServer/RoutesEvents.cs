@@ -148,20 +148,19 @@ namespace GameServer
                 foreach (int id in c.Ints("ids")) FinishQuest(c, id);
             };
 
-            // No configured events run here: the configuration holds only the fight-power event (10),
-            // which the client's event screen looks up by id, already ended; a claim on any event is refused.
-            r["event/cfgeventinfo"] = c => c.Send(Ack.ACK_EVENT_CFGEVENTINFO, new JObject
+            // No configured events run here: the configuration holds each event the client reads (keys
+            // 1-15 but 6; it always reads key 10) already ended; a claim on any event is refused.
+            r["event/cfgeventinfo"] = c =>
             {
-                ["CnfEvets"] = new JObject
-                {
-                    ["10"] = new JObject
+                JObject events = new JObject();
+                foreach (int key in new[] { 1, 2, 3, 4, 5, 7, 8, 9, 10, 11, 12, 13, 14, 15 })
+                    events[key.ToString()] = new JObject
                     {
-                        ["Id"] = 10, ["StartTime"] = 0, ["EndTime"] = 0, ["Reward"] = new JObject(), ["Reward2"] = new JObject(), ["Desc"] = "",
+                        ["Id"] = key, ["StartTime"] = 0, ["EndTime"] = 0, ["Reward"] = new JObject(), ["Reward2"] = new JObject(), ["Desc"] = "",
                         ["CardId"] = 0, ["NeedDiamond"] = 0, ["Exchange"] = new JObject()
-                    }
-                },
-                ["EDropRate"] = new JObject(), ["EExtDrop"] = new JObject()
-            });
+                    };
+                c.Send(Ack.ACK_EVENT_CFGEVENTINFO, new JObject { ["CnfEvets"] = events, ["EDropRate"] = new JObject(), ["EExtDrop"] = new JObject() });
+            };
             r["event/refreshevent"] = c => c.Send(Ack.ACK_EVENT_IDS, new JObject { ["EventIds"] = c.P["Event"]["EventIds"] });
             foreach (string path in new[]
             {
