@@ -66,6 +66,8 @@ namespace Tests
                 .GetField("m_panels", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PanelManage.me);
             List<string> wrong = new List<string>();
             int opened = 0;
+            // The shop's openers choose the chest kind it sells before they open it.
+            DataMgr.DataManager.getChestManager().SetShowType(Client.Data.ChestType.Enchant);
             foreach (PanelID id in new List<PanelID>(factories.Keys))
             {
                 try
@@ -75,7 +77,7 @@ namespace Tests
                 }
                 catch (Exception)
                 {
-                    // Some screens still need string rows that the shipped tables lack; the screen is
+                    // Some screens still need table rows that the shipped tables lack; the screen is
                     // made before its Initimp runs.
                 }
                 // A screen whose constructor needs a missing string row is asked without running it.
@@ -91,10 +93,10 @@ namespace Tests
                     wrong.Add(id + " -> " + panel.GetType().Name + " " + panel.GetPanelID());
                 }
             }
-            // 52 of the 370 screens still need string rows that the shipped tables lack or throw in their
-            // Initimp; every other one opens.
+            // 15 of the 370 screens still need table rows that the shipped tables lack (the activities'
+            // rows, the ring's cards); every other one opens.
             Assert.Equal(370, factories.Count);
-            Assert.True(opened >= 318, opened + " screens opened");
+            Assert.True(opened >= 355, opened + " screens opened");
             Assert.Empty(wrong);
         }
 

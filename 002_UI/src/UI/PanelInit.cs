@@ -509,6 +509,8 @@ namespace UI
             PanelManage.me.addResource(PanelID.EquipQuery, "UIEquip2/UiEquipQueryItem");
             PanelManage.me.addResource(PanelID.EquipQueryDetail, "UIEquip2/UiEquipQueryDetail");
             PanelManage.me.addResource(PanelID.EquipUpStar, "UIEquip2/UiEquipUpStar");
+            PanelManage.me.addResource(PanelID.EquipChangePanel, "UIEquip2/UiEquipChange");
+            PanelManage.me.addResource(PanelID.EquipChangePanel, "UIEquip2/UiEquipBagItem");
             PanelManage.me.addResource(PanelID.EquipResolve, "UIEquip2/UIEquipResolve");
             PanelManage.me.addResource(PanelID.EquipResolveFinish, "UIEquip2/UIEquipResolveFinish");
             PanelManage.me.addResource(PanelID.EquipResolveFinish, "UiBagItem");
