@@ -77,26 +77,19 @@ namespace Tests
                 }
                 catch (Exception)
                 {
-                    // Some screens still need table rows that the shipped tables lack; the screen is
-                    // made before its Initimp runs.
+                    // The screen is made (and kept) before its Initimp runs.
                 }
-                // A screen whose constructor needs a missing string row is asked without running it.
-                PanelBase panel;
-                if (!made.TryGetValue(id, out panel))
-                {
-                    panel = (PanelBase)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(
-                        factories[id].GetType().GetGenericArguments()[0]);
-                }
+                PanelBase panel = made[id];
                 // The Thai login copy answers with the Taiwan one's id; it has no close button to go wrong.
                 if (panel.GetPanelID() != id && id != PanelID.ThaiLoginSelectPanel)
                 {
                     wrong.Add(id + " -> " + panel.GetType().Name + " " + panel.GetPanelID());
                 }
             }
-            // 15 of the 370 screens still need table rows that the shipped tables lack (the activities'
-            // rows, the ring's cards); every other one opens.
+            // 14 of the 370 screens, the activities', still need the rows of their running activity;
+            // every other one opens.
             Assert.Equal(370, factories.Count);
-            Assert.True(opened >= 355, opened + " screens opened");
+            Assert.True(opened >= 356, opened + " screens opened");
             Assert.Empty(wrong);
         }
 
