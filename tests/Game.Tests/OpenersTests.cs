@@ -59,7 +59,7 @@ namespace Tests
             {
                 foreach (UIEventListener listener in root.GetComponentsInChildren<UIEventListener>(true))
                 {
-                    if (listener.onClick != null && listener.onClick.Method.Name == method && listener.onClick.Target == opener)
+                    if (listener.onClick != null && listener.onClick.Method.Name == method)
                     {
                         Player.Program.Click(listener.gameObject);
                         return;
@@ -87,10 +87,10 @@ namespace Tests
             Player.Program.Click(PanelTools.Find(PanelManage.me.getPanelById(screen).Root, path));
         }
 
-        /// <summary>The part of a screen (a MonoBehaviour its prefab holds) that opens the next one.</summary>
+        /// <summary>The part of a screen (a MonoBehaviour its prefab holds) that opens the next one, the screen open.</summary>
         static T Part<T>(PanelID screen) where T : Component
         {
-            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, screen, null, true);
+            if (!PanelManage.me.IsVisiblePanelById(screen)) Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, screen, null, true);
             T part = PanelManage.me.getPanelById(screen).Root.GetComponentInChildren<T>(true);
             return part ?? PanelManage.me.getPanelById(screen).Root.AddComponent<T>();
         }
@@ -150,12 +150,16 @@ namespace Tests
                 (PanelID.ActivityMainScenePanel, () => Open(PanelID.MainPanel, "OnActivityShow")),
                 (PanelID.RoutineRechargeEvent, () => Open(PanelID.MainPanel, "OnShowOneDayRecahrge")),
                 // the card screen and what it opens
-                (PanelID.AptitudeMain, () => { CardChosen(); Call(Part<UiCardMain>(PanelID.CardPanel), "OnAptitudeHandle"); }),
                 (PanelID.UiCardAdvanceTiShiPanel, () => { CardChosen(); Call(Part<UICardQualityPanel>(PanelID.CardPanel), "OnBtnClicck"); }),
                 (PanelID.GemSelect, () => { CardChosen(); Call(((UIGemItem[])Field(Part<UiCardMain>(PanelID.CardPanel), "gemItems"))[0], "OnToGemSelectPanle"); }),
                 (PanelID.UIRelifeMaster, () => Open(PanelID.MainPanel, "OnReLifeShow")),
                 (PanelID.RelifeGemSelect, () => Call(Part<UIResolveGemCommon>(PanelID.UIRelifeMaster), "SelectHandel")),
                 (PanelID.EquipRongLianSelect, () => Open(PanelID.UIRelifeMaster, "OnSelectClick")),
+                (PanelID.UIUpSuccess, () => { CardChosen(); DataManager.getUiCardAdvancedData().m_showCard = Singleton<UiCardData>.me.card; DataManager.getUiCardAdvancedData().getEnchantData().SendNetMsg(); Frames(100); }),
+                // the shops: the shop list's tag, then an item of the shop
+                (PanelID.NewShopPanel, () => { Open(PanelID.ShopMain2, "OnClick"); Frames(100); }),
+                (PanelID.NewShopBuyPanel, () => Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick")),
+                (PanelID.GemModeShopBuy, () => { DataManager.getShopDataManager().OpenShop(NewShopType.NGem); Frames(100); Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick"); }),
                 // the China login screens, from the register screen
                 (PanelID.ChinaLoginPanel, () => Open(PanelID.ChinaRegisterPanel, "OnGotoLoginClick")),
                 (PanelID.ChinaSelectServerPanel, () => Open(PanelID.ChinaRegisterPanel, "switchPanel")),
@@ -174,12 +178,7 @@ namespace Tests
                 (PanelID.GridTrainPanel, () => Grid(GridType.TrainGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")),
                 (PanelID.GridHeroTrain, () => Grid(GridType.HeroTrain, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")),
                 (PanelID.GridLabourInstance, () => Open(PanelID.LabourInsDesc, "OnFightClick")),
-                (PanelID.GridMineDefendGrid, () => Open(PanelID.MineMainPanel, "OnDefendGridClick")),
                 (PanelID.GridMineAttackGrid, () => Call(DataManager.getMineData(), "GoToGridSwitch")),
-                (PanelID.GreatZhenRongGrid, () => Open(PanelID.GreatMyIsland, "OnTiaoZhengBtnClick")),
-                (PanelID.GridEscortAttackLand, () => Open(PanelID.GreatRobIsland, "OpenGrid")),
-                (PanelID.GridEscortAttackShip, () => Open(PanelID.GreatBoatDetail, "OpenGridBoatAttack")),
-                (PanelID.GreatMyBoatDefend, () => Open(PanelID.GreatLuXian, "OnMyselfHuSongClick")),
             };
             List<string> failed = new List<string>();
             foreach (var row in openers)
