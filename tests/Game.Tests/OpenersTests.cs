@@ -149,10 +149,9 @@ namespace Tests
                 (PanelID.UIRelifeMaster, () => Open(PanelID.MainPanel, "OnReLifeShow")),
                 (PanelID.ActivityMainScenePanel, () => Open(PanelID.MainPanel, "OnActivityShow")),
                 (PanelID.RoutineRechargeEvent, () => Open(PanelID.MainPanel, "OnShowOneDayRecahrge")),
-                // the card screen and what it opens
+                // the card screen and what it opens, the rebirth screen and what it opens
                 (PanelID.UiCardAdvanceTiShiPanel, () => { CardChosen(); Call(Part<UICardQualityPanel>(PanelID.CardPanel), "OnBtnClicck"); }),
                 (PanelID.GemSelect, () => { CardChosen(); Call(((UIGemItem[])Field(Part<UiCardMain>(PanelID.CardPanel), "gemItems"))[0], "OnToGemSelectPanle"); }),
-                (PanelID.UIRelifeMaster, () => Open(PanelID.MainPanel, "OnReLifeShow")),
                 (PanelID.RelifeGemSelect, () => Call(Part<UIResolveGemCommon>(PanelID.UIRelifeMaster), "SelectHandel")),
                 (PanelID.EquipRongLianSelect, () => Open(PanelID.UIRelifeMaster, "OnSelectClick")),
                 (PanelID.UIUpSuccess, () => { CardChosen(); DataManager.getUiCardAdvancedData().m_showCard = Singleton<UiCardData>.me.card; DataManager.getUiCardAdvancedData().getEnchantData().SendNetMsg(); Frames(100); }),
@@ -178,7 +177,7 @@ namespace Tests
                 (PanelID.GridTrainPanel, () => Grid(GridType.TrainGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")),
                 (PanelID.GridHeroTrain, () => Grid(GridType.HeroTrain, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")),
                 (PanelID.GridLabourInstance, () => Open(PanelID.LabourInsDesc, "OnFightClick")),
-                (PanelID.GridMineAttackGrid, () => Call(DataManager.getMineData(), "GoToGridSwitch")),
+                (PanelID.GridMineAttackGrid, () => Call(DataManager.getMineData(), "OccupyMine")),
             };
             List<string> failed = new List<string>();
             foreach (var row in openers)
