@@ -142,42 +142,42 @@ namespace Tests
         public void EachScreenOpensFromItsOpener()
         {
             LogIn();
-            var openers = new (PanelID screen, Action open)[]
+            var openers = new (PanelID screen, Action open, string shows)[]
             {
                 // the main screen's buttons
-                (PanelID.ChatSelect, () => Open(PanelID.MainPanel, "OnOpenChatSelectClick")),
-                (PanelID.UIRelifeMaster, () => Open(PanelID.MainPanel, "OnReLifeShow")),
-                (PanelID.ActivityMainScenePanel, () => Open(PanelID.MainPanel, "OnActivityShow")),
-                (PanelID.RoutineRechargeEvent, () => Open(PanelID.MainPanel, "OnShowOneDayRecahrge")),
+                (PanelID.ChatSelect, () => Open(PanelID.MainPanel, "OnOpenChatSelectClick"), null),
+                (PanelID.UIRelifeMaster, () => Open(PanelID.MainPanel, "OnReLifeShow"), null),
+                (PanelID.ActivityMainScenePanel, () => Open(PanelID.MainPanel, "OnActivityShow"), null),
+                (PanelID.RoutineRechargeEvent, () => Open(PanelID.MainPanel, "OnShowOneDayRecahrge"), null),
                 // the card screen and what it opens, the rebirth screen and what it opens
-                (PanelID.UiCardAdvanceTiShiPanel, () => { CardChosen(); Call(Part<UICardQualityPanel>(PanelID.CardPanel), "OnBtnClicck"); }),
-                (PanelID.GemSelect, () => { CardChosen(); Call(((UIGemItem[])Field(Part<UiCardMain>(PanelID.CardPanel), "gemItems"))[0], "OnToGemSelectPanle"); }),
-                (PanelID.RelifeGemSelect, () => Call(Part<UIResolveGemCommon>(PanelID.UIRelifeMaster), "SelectHandel")),
-                (PanelID.EquipRongLianSelect, () => Open(PanelID.UIRelifeMaster, "OnSelectClick")),
-                (PanelID.UIUpSuccess, () => { CardChosen(); DataManager.getUiCardAdvancedData().m_showCard = Singleton<UiCardData>.me.card; DataManager.getUiCardAdvancedData().getEnchantData().SendNetMsg(); Frames(100); }),
+                (PanelID.UiCardAdvanceTiShiPanel, () => { CardChosen(); Call(Part<UICardQualityPanel>(PanelID.CardPanel), "OnBtnClicck"); }, "Swordsman"),
+                (PanelID.GemSelect, () => { CardChosen(); Call(((UIGemItem[])Field(Part<UiCardMain>(PanelID.CardPanel), "gemItems"))[0], "OnToGemSelectPanle"); }, null),
+                (PanelID.RelifeGemSelect, () => Call(Part<UIResolveGemCommon>(PanelID.UIRelifeMaster), "SelectHandel"), null),
+                (PanelID.EquipRongLianSelect, () => Open(PanelID.UIRelifeMaster, "OnSelectClick"), null),
+                (PanelID.UIUpSuccess, () => { CardChosen(); DataManager.getUiCardAdvancedData().m_showCard = Singleton<UiCardData>.me.card; DataManager.getUiCardAdvancedData().getEnchantData().SendNetMsg(); Frames(100); }, "Swordsman"),
                 // the shops: the shop list's tag, then an item of the shop
-                (PanelID.NewShopPanel, () => { Open(PanelID.ShopMain2, "OnClick"); Frames(100); }),
-                (PanelID.NewShopBuyPanel, () => Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick")),
-                (PanelID.GemModeShopBuy, () => { DataManager.getShopDataManager().OpenShop(NewShopType.NGem); Frames(100); Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick"); }),
+                (PanelID.NewShopPanel, () => { Open(PanelID.ShopMain2, "OnClick"); Frames(100); }, null),
+                (PanelID.NewShopBuyPanel, () => Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick"), "Small EXP Potion"),
+                (PanelID.GemModeShopBuy, () => { DataManager.getShopDataManager().OpenShop(NewShopType.NGem); Frames(100); Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick"); }, null),
                 // the China login screens, from the register screen
-                (PanelID.ChinaLoginPanel, () => Open(PanelID.ChinaRegisterPanel, "OnGotoLoginClick")),
-                (PanelID.ChinaSelectServerPanel, () => Open(PanelID.ChinaRegisterPanel, "switchPanel")),
-                (PanelID.ChinaMainPanel, () => China(1, "OnCancleClick")),
-                (PanelID.ChinaGuestPanel, () => China(2, "OnCancleClick")),
+                (PanelID.ChinaLoginPanel, () => Open(PanelID.ChinaRegisterPanel, "OnGotoLoginClick"), null),
+                (PanelID.ChinaSelectServerPanel, () => Open(PanelID.ChinaRegisterPanel, "switchPanel"), null),
+                (PanelID.ChinaMainPanel, () => China(1, "OnCancleClick"), null),
+                (PanelID.ChinaGuestPanel, () => China(2, "OnCancleClick"), null),
                 // the activities
-                (PanelID.SevenDayLogin, () => Call(new GameObject("UiSaintSeiyaItem").AddComponent<SaintSeiyaItemData>(), "onJumptoLogin")),
-                (PanelID.ArenaOnline, () => { Open(PanelID.MainPanel, "OnActivityShow"); Click(PanelID.ActivityMainScenePanel, "Grid/Item8"); Level(35, () => Click(PanelID.ActivityMainScenePanel, "GoTo")); }),
-                (PanelID.ArenaOnlineGridDefend, () => Open(PanelID.ArenaOnline, "OnDefendClick")),
-                (PanelID.ArenaOnlineJifen, () => Open(PanelID.ArenaOnline, "OnJiFenClick")),
-                (PanelID.ArenaOnlineRanking, () => { DataManager.getArenaOnlineData().SendAllTopMsg(1); Frames(100); }),
-                (PanelID.ArenaOnlinePlayerinfo, () => { DataManager.getArenaOnlineData().SendPlayerInfoMsg(1, 1); Frames(100); }),
-                (PanelID.InstanceBoxTips, () => { Chapter(); Open(PanelID.InstancePanel, "OnCloseButtonPress"); }),
+                (PanelID.SevenDayLogin, () => Call(new GameObject("UiSaintSeiyaItem").AddComponent<SaintSeiyaItemData>(), "onJumptoLogin"), null),
+                (PanelID.ArenaOnline, () => { Open(PanelID.MainPanel, "OnActivityShow"); Click(PanelID.ActivityMainScenePanel, "Grid/Item8"); Level(35, () => Click(PanelID.ActivityMainScenePanel, "GoTo")); }, null),
+                (PanelID.ArenaOnlineGridDefend, () => Open(PanelID.ArenaOnline, "OnDefendClick"), null),
+                (PanelID.ArenaOnlineJifen, () => Open(PanelID.ArenaOnline, "OnJiFenClick"), null),
+                (PanelID.ArenaOnlineRanking, () => { DataManager.getArenaOnlineData().SendAllTopMsg(1); Frames(100); }, "opener"),
+                (PanelID.ArenaOnlinePlayerinfo, () => { DataManager.getArenaOnlineData().SendPlayerInfoMsg(1, 1); Frames(100); }, "opener"),
+                (PanelID.InstanceBoxTips, () => { Chapter(); Open(PanelID.InstancePanel, "OnCloseButtonPress"); }, "1000"),
                 // the line-ups, from the screens that start their battles
-                (PanelID.GridInstancePanel, () => Grid(GridType.InstanceGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")),
-                (PanelID.GridTrainPanel, () => Grid(GridType.TrainGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")),
-                (PanelID.GridHeroTrain, () => Grid(GridType.HeroTrain, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")),
-                (PanelID.GridLabourInstance, () => Open(PanelID.LabourInsDesc, "OnFightClick")),
-                (PanelID.GridMineAttackGrid, () => Call(DataManager.getMineData(), "OccupyMine")),
+                (PanelID.GridInstancePanel, () => Grid(GridType.InstanceGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle"), "Unlocks at level 3."),
+                (PanelID.GridTrainPanel, () => Grid(GridType.TrainGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle"), null),
+                (PanelID.GridHeroTrain, () => Grid(GridType.HeroTrain, PanelID.InstanceDescPanel, "OnBagOverFlowHandle"), null),
+                (PanelID.GridLabourInstance, () => Open(PanelID.LabourInsDesc, "OnFightClick"), null),
+                (PanelID.GridMineAttackGrid, () => Call(DataManager.getMineData(), "OccupyMine"), null),
             };
             List<string> failed = new List<string>();
             foreach (var row in openers)
@@ -189,6 +189,8 @@ namespace Tests
                     row.open();
                     Frames(5);
                     if (!PanelManage.me.IsVisiblePanelById(row.screen)) failed.Add(row.screen + ": not shown");
+                    else if (row.shows != null && !Array.Exists(PanelManage.me.getPanelById(row.screen).Root.GetComponentsInChildren<UILabel>(), l => l.text == row.shows))
+                        failed.Add(row.screen + ": shows no \"" + row.shows + "\"");
                 }
                 catch (Exception e)
                 {
