@@ -90,9 +90,15 @@ namespace Tests
         /// <summary>The part of a screen (a MonoBehaviour its prefab holds) that opens the next one, the screen open.</summary>
         static T Part<T>(PanelID screen) where T : Component
         {
+            GameObject root = Shown(screen).Root;
+            return root.GetComponentInChildren<T>(true) ?? root.AddComponent<T>();
+        }
+
+        /// <summary>The screen, opened as the game does unless it is open.</summary>
+        static PanelBase Shown(PanelID screen)
+        {
             if (!PanelManage.me.IsVisiblePanelById(screen)) Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, screen, null, true);
-            T part = PanelManage.me.getPanelById(screen).Root.GetComponentInChildren<T>(true);
-            return part ?? PanelManage.me.getPanelById(screen).Root.AddComponent<T>();
+            return PanelManage.me.getPanelById(screen);
         }
 
         /// <summary>The first chapter's map (art that is not shipped, a placeholder) holds one stage object a stage
@@ -101,6 +107,14 @@ namespace Tests
         {
             GameObject map = (GameObject)Resources.Load("UIPrefab/instance/InstanceItem101");
             map.GetComponent<UiInstanceGroup>().InstanceGroup = new[] { map.transform.Find("Mission1").gameObject, map.transform.Find("Mission2").gameObject };
+        }
+
+        /// <summary>The card screen's artifact slots (art that is not shipped) are named with their index at offset 14,
+        /// where UiCard reads it.</summary>
+        static void ArtifactSlots()
+        {
+            GameObject[] slots = PanelTools.Find<UiEquipsBg>(Shown(PanelID.CardPanel).Root, "UiCardMain/UiCardEquipGroup").pArtifactBg;
+            for (int i = 0; i < slots.Length; i++) slots[i].name = "ArtifactSlotBg" + i;
         }
 
         /// <summary>The line-up of a battle, from the screen that starts it (the stage's, chosen on the map).</summary>
@@ -142,6 +156,8 @@ namespace Tests
         public void EachScreenOpensFromItsOpener()
         {
             LogIn();
+            // an artifact the server gave (as its reply's data trigger adds it)
+            Singleton<ArtifactList>.me.UpdateArtifectList(new Net.Data.Artifect { Id = 1, ArtifactId = 400101 });
             var openers = new (PanelID screen, Action open, string shows)[]
             {
                 // the main screen's buttons
@@ -152,6 +168,7 @@ namespace Tests
                 // the card screen and what it opens, the rebirth screen and what it opens
                 (PanelID.UiCardAdvanceTiShiPanel, () => { CardChosen(); Call(Part<UICardQualityPanel>(PanelID.CardPanel), "OnBtnClicck"); }, "Swordsman"),
                 (PanelID.GemSelect, () => { CardChosen(); Call(((UIGemItem[])Field(Part<UiCardMain>(PanelID.CardPanel), "gemItems"))[0], "OnToGemSelectPanle"); }, null),
+                (PanelID.ArtifactSelect, () => { CardChosen(); ArtifactSlots(); Level(42, () => Call(Shown(PanelID.CardPanel), "OnToArtifactChange")); }, "Sky Blade"),
                 (PanelID.RelifeGemSelect, () => Call(Part<UIResolveGemCommon>(PanelID.UIRelifeMaster), "SelectHandel"), null),
                 (PanelID.EquipRongLianSelect, () => Open(PanelID.UIRelifeMaster, "OnSelectClick"), null),
                 (PanelID.UIUpSuccess, () => { CardChosen(); DataManager.getUiCardAdvancedData().m_showCard = Singleton<UiCardData>.me.card; DataManager.getUiCardAdvancedData().getEnchantData().SendNetMsg(); Frames(100); }, "Swordsman"),
