@@ -262,6 +262,15 @@ namespace GameServer
                 }
                 a["CardId"] = c.Int("actionType") == 1 ? c.Int("cardId") : 0;
                 c.Send(Ack.ACK_ARTIFACT, new JObject { ["Artifact"] = a });
+                // The card wears it in the slot of its type (Artifacts: slot -> artifact id, as the client reads them).
+                JObject card = c.Card(c.Int("cardId"));
+                if (card != null)
+                {
+                    string slot = c.T.Int("Artifact", (int)a["ArtifactId"], "Type", 1).ToString();
+                    if (c.Int("actionType") == 1) card["Artifacts"][slot] = a["Id"];
+                    else ((JObject)card["Artifacts"]).Remove(slot);
+                    c.CardChanged(card);
+                }
             };
         }
 

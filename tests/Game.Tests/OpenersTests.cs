@@ -29,7 +29,7 @@ namespace Tests
         }
 
         /// <summary>The start (Player's first scene and its server stand-in), logged in to the main screen.</summary>
-        static void LogIn()
+        static GameServer.Server LogIn()
         {
             GameServer.Server server = new GameServer.Server();
             server.Start();
@@ -39,6 +39,7 @@ namespace Tests
             Player.Program.Run("click loginBtn");
             for (int i = 0; i < 3000 && !PanelManage.me.IsVisiblePanelById(PanelID.MainPanel); i++) Frames(1);
             Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.MainPanel));
+            return server;
         }
 
         /// <summary>Opens the opener screen as the game does, then clicks the object it wired to handler (or calls
@@ -155,9 +156,11 @@ namespace Tests
         [Fact]
         public void EachScreenOpensFromItsOpener()
         {
-            LogIn();
-            // an artifact the server gave (as its reply's data trigger adds it)
-            Singleton<ArtifactList>.me.UpdateArtifectList(new Net.Data.Artifect { Id = 1, ArtifactId = 400101 });
+            GameServer.Server server = LogIn();
+            // an artifact the server gave, in its bag and as its reply's data trigger adds it to the client's
+            var artifact = new Net.Data.Artifect { Id = 900001, ArtifactId = 400101, Level = 1 };
+            server.Store.Find("opener").Player["Bag"]["Artifact"][artifact.Id.ToString()] = Newtonsoft.Json.Linq.JObject.FromObject(artifact);
+            Singleton<ArtifactList>.me.UpdateArtifectList(artifact);
             var openers = new (PanelID screen, Action open, string shows)[]
             {
                 // the main screen's buttons
@@ -169,6 +172,7 @@ namespace Tests
                 (PanelID.UiCardAdvanceTiShiPanel, () => { CardChosen(); Call(Part<UICardQualityPanel>(PanelID.CardPanel), "OnBtnClicck"); }, "Swordsman"),
                 (PanelID.GemSelect, () => { CardChosen(); Call(((UIGemItem[])Field(Part<UiCardMain>(PanelID.CardPanel), "gemItems"))[0], "OnToGemSelectPanle"); }, null),
                 (PanelID.ArtifactSelect, () => { CardChosen(); ArtifactSlots(); Level(42, () => Call(Shown(PanelID.CardPanel), "OnToArtifactChange")); }, "Sky Blade"),
+                (PanelID.ArtifactMain, () => { Call(Part<ArtifactSelectItem>(PanelID.ArtifactSelect), "OnChooseClick"); Frames(100); Level(42, () => Call(Shown(PanelID.CardPanel), "onToArtifactHave")); }, "Sky Blade"),
                 (PanelID.RelifeGemSelect, () => Call(Part<UIResolveGemCommon>(PanelID.UIRelifeMaster), "SelectHandel"), null),
                 (PanelID.EquipRongLianSelect, () => Open(PanelID.UIRelifeMaster, "OnSelectClick"), null),
                 (PanelID.UIUpSuccess, () => { CardChosen(); DataManager.getUiCardAdvancedData().m_showCard = Singleton<UiCardData>.me.card; DataManager.getUiCardAdvancedData().getEnchantData().SendNetMsg(); Frames(100); }, "Swordsman"),
