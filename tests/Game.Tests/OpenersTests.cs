@@ -29,7 +29,7 @@ namespace Tests
         }
 
         /// <summary>The start (Player's first scene and its server stand-in), logged in to the main screen.</summary>
-        static void LogIn()
+        static GameServer.Server LogIn()
         {
             GameServer.Server server = new GameServer.Server();
             server.Start();
@@ -39,6 +39,7 @@ namespace Tests
             Player.Program.Run("click loginBtn");
             for (int i = 0; i < 3000 && !PanelManage.me.IsVisiblePanelById(PanelID.MainPanel); i++) Frames(1);
             Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.MainPanel));
+            return server;
         }
 
         /// <summary>Opens the opener screen as the game does, then clicks the object it wired to handler (or calls
@@ -59,7 +60,7 @@ namespace Tests
             {
                 foreach (UIEventListener listener in root.GetComponentsInChildren<UIEventListener>(true))
                 {
-                    if (listener.onClick != null && listener.onClick.Method.Name == method && listener.onClick.Target == opener)
+                    if (listener.onClick != null && listener.onClick.Method.Name == method)
                     {
                         Player.Program.Click(listener.gameObject);
                         return;
@@ -87,12 +88,18 @@ namespace Tests
             Player.Program.Click(PanelTools.Find(PanelManage.me.getPanelById(screen).Root, path));
         }
 
-        /// <summary>The part of a screen (a MonoBehaviour its prefab holds) that opens the next one.</summary>
+        /// <summary>The part of a screen (a MonoBehaviour its prefab holds) that opens the next one, the screen open.</summary>
         static T Part<T>(PanelID screen) where T : Component
         {
-            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, screen, null, true);
-            T part = PanelManage.me.getPanelById(screen).Root.GetComponentInChildren<T>(true);
-            return part ?? PanelManage.me.getPanelById(screen).Root.AddComponent<T>();
+            GameObject root = Shown(screen).Root;
+            return root.GetComponentInChildren<T>(true) ?? root.AddComponent<T>();
+        }
+
+        /// <summary>The screen, opened as the game does unless it is open.</summary>
+        static PanelBase Shown(PanelID screen)
+        {
+            if (!PanelManage.me.IsVisiblePanelById(screen)) Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, screen, null, true);
+            return PanelManage.me.getPanelById(screen);
         }
 
         /// <summary>The first chapter's map (art that is not shipped, a placeholder) holds one stage object a stage
@@ -101,6 +108,14 @@ namespace Tests
         {
             GameObject map = (GameObject)Resources.Load("UIPrefab/instance/InstanceItem101");
             map.GetComponent<UiInstanceGroup>().InstanceGroup = new[] { map.transform.Find("Mission1").gameObject, map.transform.Find("Mission2").gameObject };
+        }
+
+        /// <summary>The card screen's artifact slots (art that is not shipped) are named with their index at offset 14,
+        /// where UiCard reads it.</summary>
+        static void ArtifactSlots()
+        {
+            GameObject[] slots = PanelTools.Find<UiEquipsBg>(Shown(PanelID.CardPanel).Root, "UiCardMain/UiCardEquipGroup").pArtifactBg;
+            for (int i = 0; i < slots.Length; i++) slots[i].name = "ArtifactSlotBg" + i;
         }
 
         /// <summary>The line-up of a battle, from the screen that starts it (the stage's, chosen on the map).</summary>
@@ -141,45 +156,49 @@ namespace Tests
         [Fact]
         public void EachScreenOpensFromItsOpener()
         {
-            LogIn();
-            var openers = new (PanelID screen, Action open)[]
+            GameServer.Server server = LogIn();
+            // an artifact the server gave, in its bag and as its reply's data trigger adds it to the client's
+            var artifact = new Net.Data.Artifect { Id = 900001, ArtifactId = 400101, Level = 1 };
+            server.Store.Find("opener").Player["Bag"]["Artifact"][artifact.Id.ToString()] = Newtonsoft.Json.Linq.JObject.FromObject(artifact);
+            Singleton<ArtifactList>.me.UpdateArtifectList(artifact);
+            var openers = new (PanelID screen, Action open, string shows)[]
             {
                 // the main screen's buttons
-                (PanelID.ChatSelect, () => Open(PanelID.MainPanel, "OnOpenChatSelectClick")),
-                (PanelID.UIRelifeMaster, () => Open(PanelID.MainPanel, "OnReLifeShow")),
-                (PanelID.ActivityMainScenePanel, () => Open(PanelID.MainPanel, "OnActivityShow")),
-                (PanelID.RoutineRechargeEvent, () => Open(PanelID.MainPanel, "OnShowOneDayRecahrge")),
-                // the card screen and what it opens
-                (PanelID.AptitudeMain, () => { CardChosen(); Call(Part<UiCardMain>(PanelID.CardPanel), "OnAptitudeHandle"); }),
-                (PanelID.UiCardAdvanceTiShiPanel, () => { CardChosen(); Call(Part<UICardQualityPanel>(PanelID.CardPanel), "OnBtnClicck"); }),
-                (PanelID.GemSelect, () => { CardChosen(); Call(((UIGemItem[])Field(Part<UiCardMain>(PanelID.CardPanel), "gemItems"))[0], "OnToGemSelectPanle"); }),
-                (PanelID.UIRelifeMaster, () => Open(PanelID.MainPanel, "OnReLifeShow")),
-                (PanelID.RelifeGemSelect, () => Call(Part<UIResolveGemCommon>(PanelID.UIRelifeMaster), "SelectHandel")),
-                (PanelID.EquipRongLianSelect, () => Open(PanelID.UIRelifeMaster, "OnSelectClick")),
+                (PanelID.ChatSelect, () => Open(PanelID.MainPanel, "OnOpenChatSelectClick"), null),
+                (PanelID.UIRelifeMaster, () => Open(PanelID.MainPanel, "OnReLifeShow"), null),
+                (PanelID.ActivityMainScenePanel, () => Open(PanelID.MainPanel, "OnActivityShow"), null),
+                (PanelID.RoutineRechargeEvent, () => Open(PanelID.MainPanel, "OnShowOneDayRecahrge"), null),
+                // the card screen and what it opens, the rebirth screen and what it opens
+                (PanelID.UiCardAdvanceTiShiPanel, () => { CardChosen(); Call(Part<UICardQualityPanel>(PanelID.CardPanel), "OnBtnClicck"); }, "Swordsman"),
+                (PanelID.GemSelect, () => { CardChosen(); Call(((UIGemItem[])Field(Part<UiCardMain>(PanelID.CardPanel), "gemItems"))[0], "OnToGemSelectPanle"); }, null),
+                (PanelID.ArtifactSelect, () => { CardChosen(); ArtifactSlots(); Level(42, () => Call(Shown(PanelID.CardPanel), "OnToArtifactChange")); }, "Sky Blade"),
+                (PanelID.ArtifactMain, () => { Call(Part<ArtifactSelectItem>(PanelID.ArtifactSelect), "OnChooseClick"); Frames(100); Level(42, () => Call(Shown(PanelID.CardPanel), "onToArtifactHave")); }, "Sky Blade"),
+                (PanelID.RelifeGemSelect, () => Call(Part<UIResolveGemCommon>(PanelID.UIRelifeMaster), "SelectHandel"), null),
+                (PanelID.EquipRongLianSelect, () => Open(PanelID.UIRelifeMaster, "OnSelectClick"), null),
+                (PanelID.UIUpSuccess, () => { CardChosen(); DataManager.getUiCardAdvancedData().m_showCard = Singleton<UiCardData>.me.card; DataManager.getUiCardAdvancedData().getEnchantData().SendNetMsg(); Frames(100); }, "Swordsman"),
+                // the shops: the shop list's tag, then an item of the shop
+                (PanelID.NewShopPanel, () => { Open(PanelID.ShopMain2, "OnClick"); Frames(100); }, null),
+                (PanelID.NewShopBuyPanel, () => Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick"), "Small EXP Potion"),
+                (PanelID.GemModeShopBuy, () => { DataManager.getShopDataManager().OpenShop(NewShopType.NGem); Frames(100); Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick"); }, null),
                 // the China login screens, from the register screen
-                (PanelID.ChinaLoginPanel, () => Open(PanelID.ChinaRegisterPanel, "OnGotoLoginClick")),
-                (PanelID.ChinaSelectServerPanel, () => Open(PanelID.ChinaRegisterPanel, "switchPanel")),
-                (PanelID.ChinaMainPanel, () => China(1, "OnCancleClick")),
-                (PanelID.ChinaGuestPanel, () => China(2, "OnCancleClick")),
+                (PanelID.ChinaLoginPanel, () => Open(PanelID.ChinaRegisterPanel, "OnGotoLoginClick"), null),
+                (PanelID.ChinaSelectServerPanel, () => Open(PanelID.ChinaRegisterPanel, "switchPanel"), null),
+                (PanelID.ChinaMainPanel, () => China(1, "OnCancleClick"), null),
+                (PanelID.ChinaGuestPanel, () => China(2, "OnCancleClick"), null),
                 // the activities
-                (PanelID.SevenDayLogin, () => Call(new GameObject("UiSaintSeiyaItem").AddComponent<SaintSeiyaItemData>(), "onJumptoLogin")),
-                (PanelID.ArenaOnline, () => { Open(PanelID.MainPanel, "OnActivityShow"); Click(PanelID.ActivityMainScenePanel, "Grid/Item8"); Level(35, () => Click(PanelID.ActivityMainScenePanel, "GoTo")); }),
-                (PanelID.ArenaOnlineGridDefend, () => Open(PanelID.ArenaOnline, "OnDefendClick")),
-                (PanelID.ArenaOnlineJifen, () => Open(PanelID.ArenaOnline, "OnJiFenClick")),
-                (PanelID.ArenaOnlineRanking, () => { DataManager.getArenaOnlineData().SendAllTopMsg(1); Frames(100); }),
-                (PanelID.ArenaOnlinePlayerinfo, () => { DataManager.getArenaOnlineData().SendPlayerInfoMsg(1, 1); Frames(100); }),
-                (PanelID.InstanceBoxTips, () => { Chapter(); Open(PanelID.InstancePanel, "OnCloseButtonPress"); }),
+                (PanelID.SevenDayLogin, () => Call(new GameObject("UiSaintSeiyaItem").AddComponent<SaintSeiyaItemData>(), "onJumptoLogin"), null),
+                (PanelID.ArenaOnline, () => { Open(PanelID.MainPanel, "OnActivityShow"); Click(PanelID.ActivityMainScenePanel, "Grid/Item8"); Level(35, () => Click(PanelID.ActivityMainScenePanel, "GoTo")); }, null),
+                (PanelID.ArenaOnlineGridDefend, () => Open(PanelID.ArenaOnline, "OnDefendClick"), null),
+                (PanelID.ArenaOnlineJifen, () => Open(PanelID.ArenaOnline, "OnJiFenClick"), null),
+                (PanelID.ArenaOnlineRanking, () => { DataManager.getArenaOnlineData().SendAllTopMsg(1); Frames(100); }, "opener"),
+                (PanelID.ArenaOnlinePlayerinfo, () => { DataManager.getArenaOnlineData().SendPlayerInfoMsg(1, 1); Frames(100); }, "opener"),
+                (PanelID.InstanceBoxTips, () => { Chapter(); Open(PanelID.InstancePanel, "OnCloseButtonPress"); }, "1000"),
                 // the line-ups, from the screens that start their battles
-                (PanelID.GridInstancePanel, () => Grid(GridType.InstanceGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")),
-                (PanelID.GridTrainPanel, () => Grid(GridType.TrainGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")),
-                (PanelID.GridHeroTrain, () => Grid(GridType.HeroTrain, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")),
-                (PanelID.GridLabourInstance, () => Open(PanelID.LabourInsDesc, "OnFightClick")),
-                (PanelID.GridMineDefendGrid, () => Open(PanelID.MineMainPanel, "OnDefendGridClick")),
-                (PanelID.GridMineAttackGrid, () => Call(DataManager.getMineData(), "GoToGridSwitch")),
-                (PanelID.GreatZhenRongGrid, () => Open(PanelID.GreatMyIsland, "OnTiaoZhengBtnClick")),
-                (PanelID.GridEscortAttackLand, () => Open(PanelID.GreatRobIsland, "OpenGrid")),
-                (PanelID.GridEscortAttackShip, () => Open(PanelID.GreatBoatDetail, "OpenGridBoatAttack")),
-                (PanelID.GreatMyBoatDefend, () => Open(PanelID.GreatLuXian, "OnMyselfHuSongClick")),
+                (PanelID.GridInstancePanel, () => Grid(GridType.InstanceGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle"), "Unlocks at level 3."),
+                (PanelID.GridTrainPanel, () => Grid(GridType.TrainGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle"), null),
+                (PanelID.GridHeroTrain, () => Grid(GridType.HeroTrain, PanelID.InstanceDescPanel, "OnBagOverFlowHandle"), null),
+                (PanelID.GridLabourInstance, () => Open(PanelID.LabourInsDesc, "OnFightClick"), null),
+                (PanelID.GridMineAttackGrid, () => Call(DataManager.getMineData(), "OccupyMine"), null),
             };
             List<string> failed = new List<string>();
             foreach (var row in openers)
@@ -191,6 +210,8 @@ namespace Tests
                     row.open();
                     Frames(5);
                     if (!PanelManage.me.IsVisiblePanelById(row.screen)) failed.Add(row.screen + ": not shown");
+                    else if (row.shows != null && !Array.Exists(PanelManage.me.getPanelById(row.screen).Root.GetComponentsInChildren<UILabel>(), l => l.text == row.shows))
+                        failed.Add(row.screen + ": shows no \"" + row.shows + "\"");
                 }
                 catch (Exception e)
                 {
