@@ -24,11 +24,12 @@ namespace Tests
                 GameServer.Server server = new GameServer.Server();
                 server.Start();
                 Player.Program.Boot(server.Url, server.PublicKeyPem);
-            }
-            for (int frame = 0; frame < 3000 && !GameData.Ins.mIsCsvLoadingComplete; frame++)
-            {
-                FrameLoop.Step();
-                System.Threading.Thread.Sleep(5);
+                // The loading screen clears the flag again once it has gone on to the login screen.
+                for (int frame = 0; frame < 3000 && !GameData.Ins.mIsCsvLoadingComplete; frame++)
+                {
+                    FrameLoop.Step();
+                    System.Threading.Thread.Sleep(5);
+                }
             }
         }
 
@@ -66,6 +67,8 @@ namespace Tests
                 .GetField("m_panels", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PanelManage.me);
             List<string> wrong = new List<string>();
             int opened = 0;
+            // The shop's openers choose the chest kind it sells before they open it.
+            DataMgr.DataManager.getChestManager().SetShowType(Client.Data.ChestType.Enchant);
             foreach (PanelID id in new List<PanelID>(factories.Keys))
             {
                 try
@@ -75,26 +78,19 @@ namespace Tests
                 }
                 catch (Exception)
                 {
-                    // Some screens still need string rows that the shipped tables lack; the screen is
-                    // made before its Initimp runs.
+                    // The screen is made (and kept) before its Initimp runs.
                 }
-                // A screen whose constructor needs a missing string row is asked without running it.
-                PanelBase panel;
-                if (!made.TryGetValue(id, out panel))
-                {
-                    panel = (PanelBase)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(
-                        factories[id].GetType().GetGenericArguments()[0]);
-                }
+                PanelBase panel = made[id];
                 // The Thai login copy answers with the Taiwan one's id; it has no close button to go wrong.
                 if (panel.GetPanelID() != id && id != PanelID.ThaiLoginSelectPanel)
                 {
                     wrong.Add(id + " -> " + panel.GetType().Name + " " + panel.GetPanelID());
                 }
             }
-            // 52 of the 370 screens still need string rows that the shipped tables lack or throw in their
-            // Initimp; every other one opens.
+            // 14 of the 370 screens, the activities', still need the rows of their running activity;
+            // every other one opens.
             Assert.Equal(370, factories.Count);
-            Assert.True(opened >= 318, opened + " screens opened");
+            Assert.True(opened >= 356, opened + " screens opened");
             Assert.Empty(wrong);
         }
 
