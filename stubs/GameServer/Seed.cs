@@ -176,6 +176,9 @@ namespace GameServer
             // The events of the Event table, each under its type; their times decide which of them run.
             foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("Event"))
                 p["Event"]["EventIds"][row["Type"]] = int.Parse(row["Id"]);
+            // Each peak skill at its first level: of each type, the PeakSkill row of level 0 (SkillLevels: type -> row id).
+            foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("PeakSkill"))
+                if (row["Level"] == "0") p["Peak"]["SkillLevels"][row["Type"]] = int.Parse(row["Id"]);
             // The first hero of the card table (type 1), the card the guide first shows, in the line-up.
             foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("Card"))
             {

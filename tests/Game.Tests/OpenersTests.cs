@@ -168,6 +168,7 @@ namespace Tests
                 (PanelID.UIRelifeMaster, () => Open(PanelID.MainPanel, "OnReLifeShow"), null),
                 (PanelID.ActivityMainScenePanel, () => Open(PanelID.MainPanel, "OnActivityShow"), null),
                 (PanelID.RoutineRechargeEvent, () => Open(PanelID.MainPanel, "OnShowOneDayRecahrge"), null),
+                (PanelID.PeakLevelPanel, () => Open(PanelID.MainPanel, "OnPeakLevelHandle"), "Lv0"),
                 // the card screen and what it opens, the rebirth screen and what it opens
                 (PanelID.UiCardAdvanceTiShiPanel, () => { CardChosen(); Call(Part<UICardQualityPanel>(PanelID.CardPanel), "OnBtnClicck"); }, "Swordsman"),
                 (PanelID.GemSelect, () => { CardChosen(); Call(((UIGemItem[])Field(Part<UiCardMain>(PanelID.CardPanel), "gemItems"))[0], "OnToGemSelectPanle"); }, null),
