@@ -156,8 +156,8 @@ namespace GameServer
                 },
                 ["Ext"] = new JObject
                 {
-                    ["ExtTimes"] = new JObject(), ["LabourTreasure"] = false, ["LabourChapter"] = 0, ["WorldBossOpenTime"] = 0,
-                    ["WorldBossCloseTime"] = 0, ["SeawayArrived"] = false,
+                    ["ExtTimes"] = new JObject(), ["LabourTreasure"] = false, ["LabourChapter"] = 0, ["WorldBossOpenTime"] = now,
+                    ["WorldBossCloseTime"] = now + 3600, ["SeawayArrived"] = false,
                     ["Consts"] = new JObject { ["MaxPeakLevel"] = t.Rows("PeakLevel").Count, ["MaxTeamLevel"] = Math.Max(1, t.Rows("Level").Count) }
                 },
                 ["OpenTime"] = (int)now,
@@ -173,6 +173,9 @@ namespace GameServer
                 ["KofShop"] = Shop(), ["TowerShop"] = Shop(), ["GemShop"] = Shop()
             };
             Routes.FirstQuests(t, p);
+            // The events of the Event table, each under its type; their times decide which of them run.
+            foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("Event"))
+                p["Event"]["EventIds"][row["Type"]] = int.Parse(row["Id"]);
             // The first hero of the card table (type 1), the card the guide first shows, in the line-up.
             foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("Card"))
             {
