@@ -54,8 +54,9 @@ namespace Tests
         }
 
         /// <summary>
-        /// Each screen PanelInit registers is made by its factory through PanelManage.getPanelById and
-        /// is the screen of its id: its close button hides the screen by the id GetPanelID gives.
+        /// Each screen PanelInit registers opens after a login, made by its factory through
+        /// PanelManage.getPanelById, and is the screen of its id: its close button hides the screen by the id
+        /// GetPanelID gives.
         /// </summary>
         [Fact]
         public void EveryRegisteredScreenIsMadeByItsFactoryUnderItsOwnId()
@@ -63,34 +64,26 @@ namespace Tests
             Screens();
             var factories = (Dictionary<PanelID, PanelFactoryBase>)typeof(PanelManage)
                 .GetField("m_factorys", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PanelManage.me);
-            var made = (Dictionary<PanelID, PanelBase>)typeof(PanelManage)
-                .GetField("m_panels", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PanelManage.me);
             List<string> wrong = new List<string>();
-            int opened = 0;
             // The shop's openers choose the chest kind it sells before they open it.
             DataMgr.DataManager.getChestManager().SetShowType(Client.Data.ChestType.Enchant);
             foreach (PanelID id in new List<PanelID>(factories.Keys))
             {
                 try
                 {
-                    PanelManage.me.getPanelById(id);
-                    opened++;
+                    PanelBase panel = PanelManage.me.getPanelById(id);
+                    // The Thai login copy answers with the Taiwan one's id; it has no close button to go wrong.
+                    if (panel.GetPanelID() != id && id != PanelID.ThaiLoginSelectPanel)
+                    {
+                        wrong.Add(id + " -> " + panel.GetType().Name + " " + panel.GetPanelID());
+                    }
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
-                    // The screen is made (and kept) before its Initimp runs.
-                }
-                PanelBase panel = made[id];
-                // The Thai login copy answers with the Taiwan one's id; it has no close button to go wrong.
-                if (panel.GetPanelID() != id && id != PanelID.ThaiLoginSelectPanel)
-                {
-                    wrong.Add(id + " -> " + panel.GetType().Name + " " + panel.GetPanelID());
+                    wrong.Add(id + ": " + e.GetBaseException().Message);
                 }
             }
-            // 14 of the 370 screens, the activities', still need the rows of their running activity;
-            // every other one opens.
             Assert.Equal(370, factories.Count);
-            Assert.True(opened >= 356, opened + " screens opened");
             Assert.Empty(wrong);
         }
 
