@@ -1,8 +1,9 @@
 // The start: a stand-in for the Unity player and the game's first scene, not part of the game. It makes the
 // scene objects that the game's code finds by name ("Game" with the Game, HttpMgr, DataManager components and
-// its "MessageTransponder" child; "UI Root" with its camera), sets their inspector values (the server address
-// and its public key, from the command line or the server stand-in it starts on 127.0.0.1), runs the engine
-// stand-in's frame loop, and reads typed commands: show, click PATH, type PATH TEXT, wait SECONDS, quit.
+// its "MessageTransponder" child; "UI Root" with its camera and ScreenBottomBg) and those of the scenes the game
+// loads, sets their inspector values (the server address and its public key, from the command line or the
+// server stand-in it starts on 127.0.0.1), runs the engine stand-in's frame loop, and reads typed commands:
+// show, click PATH, type PATH TEXT, wait SECONDS, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Reflection;
