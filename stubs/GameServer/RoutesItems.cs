@@ -79,12 +79,13 @@ namespace GameServer
                 c.Item(id, -c.T.Int("ItemSynthesis", id, "Count", 1) * n);
                 c.Give(new Dictionary<int, int> { [result] = n });
             };
-            // A gift to choose from: the ItemChoose row of the gift lists the choices (ItemGroup) and
-            // their counts (NumGroup).
+            // A gift to choose from: the ItemChoose row the gift's Value names lists the choices (ItemGroup)
+            // and their counts (NumGroup).
             r["item/itemchoose"] = c =>
             {
                 int gift = c.Int("itemid"), choice = c.Int("chooseid"), count = Math.Max(1, c.Int("usecount", 1));
-                int[] ids = c.T.Ints("ItemChoose", gift, "ItemGroup"), nums = c.T.Ints("ItemChoose", gift, "NumGroup");
+                int row = c.T.Int("Item", gift, "Value", 0);
+                int[] ids = c.T.Ints("ItemChoose", row, "ItemGroup"), nums = c.T.Ints("ItemChoose", row, "NumGroup");
                 int at = Array.IndexOf(ids, choice);
                 if (at < 0)
                 {
@@ -262,6 +263,15 @@ namespace GameServer
                 }
                 a["CardId"] = c.Int("actionType") == 1 ? c.Int("cardId") : 0;
                 c.Send(Ack.ACK_ARTIFACT, new JObject { ["Artifact"] = a });
+                // The card wears it in the slot of its type (Artifacts: slot -> artifact id, as the client reads them).
+                JObject card = c.Card(c.Int("cardId"));
+                if (card != null)
+                {
+                    string slot = c.T.Int("Artifact", (int)a["ArtifactId"], "Type", 1).ToString();
+                    if (c.Int("actionType") == 1) card["Artifacts"][slot] = a["Id"];
+                    else ((JObject)card["Artifacts"]).Remove(slot);
+                    c.CardChanged(card);
+                }
             };
         }
 
