@@ -367,6 +367,11 @@ public static partial class Utils
     /// </summary>
     public static GameObject FindGameObjectInChildren(string name, Transform parent)
     {
+        Transform direct = parent.Find(name);
+        if (direct != null)
+        {
+            return direct.gameObject;
+        }
         for (int i = 0; i < parent.childCount; i++)
         {
             Transform child = parent.GetChild(i);

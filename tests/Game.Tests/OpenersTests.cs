@@ -200,6 +200,7 @@ namespace Tests
                 (PanelID.GridHeroTrain, () => Grid(GridType.HeroTrain, PanelID.InstanceDescPanel, "OnBagOverFlowHandle"), null),
                 (PanelID.GridLabourInstance, () => Open(PanelID.LabourInsDesc, "OnFightClick"), null),
                 (PanelID.GridMineAttackGrid, () => Call(DataManager.getMineData(), "OccupyMine"), null),
+                (PanelID.GridMineDefendGrid, () => Level(50, () => { DataManager.getMineData().SendGetMineData(); Frames(100); Open(PanelID.MineMainPanel, "OnDefendGridClick"); }), null),
             };
             List<string> failed = new List<string>();
             foreach (var row in openers)
