@@ -18,7 +18,7 @@ namespace GameServer
             {
                 ["PID"] = a.Pid, ["Nick"] = p["User"]["Nick"], ["HeadPort"] = p["User"]["HeadPort"], ["Frame"] = p["User"]["Frame"],
                 ["TeamLevel"] = p["TeamLevel"], ["LabourID"] = p["Labour"]["Id"], ["Labour"] = p["Labour"]["Name"], ["RollTimes"] = 0, ["SailTime"] = 0,
-                ["Quality"] = 1, ["Buff"] = new JObject(), ["Seaway"] = 0, ["GuardPID"] = 0, ["State"] = 0, ["Content"] = new JArray(), ["Left"] = new JArray(),
+                ["Quality"] = 1, ["Buff"] = new JObject(), ["Seaway"] = 0, ["GuardPID"] = 0, ["State"] = 0, ["Content"] = new JArray(0, 0, 0, 0), ["Left"] = new JArray(0, 0, 0, 0),
                 ["Position"] = 0, ["Log"] = new JArray(), ["RobTimes"] = 0, ["PVP"] = PvpOf(c, a), ["FP"] = 0, ["RobbedBy"] = new JArray(), ["IsAppointment"] = false
             };
             return a.Boat;
@@ -150,7 +150,13 @@ namespace GameServer
                 for (int i = 1; i <= IslandCount; i++) map[i.ToString()] = Island(c, i);
                 c.Send(Ack.ACK_SEAWAY_ISLANDMAP, new JObject { ["Island"] = map });
             };
-            r["seaway/getislandinfo"] = c => c.Send(Ack.ACK_SEAWAY_ISLAND, new JObject { ["Island"] = Island(c, c.Int("id")) });
+            // An island's info: the island, and the line-up of its holder that an attack meets.
+            r["seaway/getislandinfo"] = c =>
+            {
+                JObject island = Island(c, c.Int("id"));
+                c.Send(Ack.ACK_SEAWAY_ISLAND, new JObject { ["Island"] = island });
+                c.Send(Ack.ACK_SEAWAY_ISLAND_PVP_INFO, new JObject { ["Island"] = island, ["PVP"] = island["PVP"] });
+            };
             r["seaway/myisland"] = c => c.Send(Ack.ACK_SEAWAY_ISLAND, new JObject { ["Island"] = MyIsland(c) });
             r["seaway/setislandfilter"] = c =>
             {
@@ -178,16 +184,13 @@ namespace GameServer
                 island["Labour"] = p["Labour"]["Name"];
                 island["LabourID"] = p["Labour"]["Id"];
                 island["TakeTime"] = Ctx.Now;
+                island["PVP"] = PvpOf(c, c.A);
                 Bump(p["Seaway"], "RobIslandTimes");
                 c.Send(Ack.ACK_SEAWAY_CAPTURE_ISLAND, new JObject { ["Content"] = new JArray(), ["Island"] = island });
             };
-            r["seaway/getislandreward"] = c =>
-            {
-                JObject island = MyIsland(c);
-                long coin = island == null ? 0 : (long)island["ProduceCoin"];
-                if (island != null) island["ProduceCoin"] = 0;
-                c.Send(Ack.ACK_SEAWAY_ISLAND_CHANGE, new JObject { ["Value"] = coin });
-            };
+            // What the client asks on a notice that the islands changed (176): the news of its own island (lost, ACK 159/160),
+            // none here. Answering 176 again would have the client ask once more after each sea reply, dropping its callbacks.
+            r["seaway/getislandreward"] = c => { };
             foreach (string path in new[] { "seaway/islandroblog", "seaway/islanddefendlog", "seaway/battlelog" })
                 r[path] = c => c.Send(Ack.ACK_SEAWAY_LOG, new JObject { ["Log"] = new JArray() });
             r["seaway/resetrobcd"] = c =>

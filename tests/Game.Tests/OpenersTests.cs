@@ -153,6 +153,26 @@ namespace Tests
             Open(PanelID.ChinaRegisterPanel, handler);
         }
 
+        /// <summary>The sea route screen, opened as the main screen's button opens it.</summary>
+        static PanelBase Sea()
+        {
+            Open(PanelID.MainPanel, "GotoSeaway");
+            Frames(100);
+            return Shown(PanelID.GreatRoute);
+        }
+
+        /// <summary>A request of a second player (the rival, at team level 30, where robbing opens) on the sea route,
+        /// with the id it sends.</summary>
+        static void Rival(GameServer.Server server, string path, string id)
+        {
+            if (server.Store.Find("rival") == null)
+            {
+                server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "rival" });
+                server.Store.Find("rival").Player["TeamLevel"] = 30;
+            }
+            server.Store.Handle(path, new Dictionary<string, string> { ["sid"] = server.Store.Find("rival").Sid, ["id"] = id });
+        }
+
         [Fact]
         public void EachScreenOpensFromItsOpener()
         {
@@ -200,6 +220,10 @@ namespace Tests
                 (PanelID.GridHeroTrain, () => Grid(GridType.HeroTrain, PanelID.InstanceDescPanel, "OnBagOverFlowHandle"), null),
                 (PanelID.GridLabourInstance, () => Open(PanelID.LabourInsDesc, "OnFightClick"), null),
                 (PanelID.GridMineAttackGrid, () => Call(DataManager.getMineData(), "OccupyMine"), null),
+                (PanelID.GridEscortAttackShip, () => { Rival(server, "seaway/selectseaway", "1"); Call(Sea(), "OnShipModelClick", server.Store.Find("rival").Pid.ToString()); Frames(100); Level(30, () => Call(Shown(PanelID.GreatBoatDetail), "OnQiangDuoClick")); Frames(100); }, "Unlocks at level 3."),
+                (PanelID.GreatMyBoatDefend, () => { Call(Sea(), "OnHuSongBtnClick"); Frames(100); Call(Shown(PanelID.GreatMyShip), "OnStartBtnClick"); Frames(30); Open(PanelID.GreatLuXian, "OnMyselfHuSongClick"); }, "Unlocks at level 3."),
+                (PanelID.GridEscortAttackLand, () => { Rival(server, "seaway/attackislandstart", "2"); Call(Sea(), "OnIslandModelClick", "2"); Frames(100); Call(Shown(PanelID.GreatRobIsland), "OnRobBtnClick"); }, "Unlocks at level 3."),
+                (PanelID.GreatZhenRongGrid, () => { Call(Sea(), "OnIslandModelClick", "1"); Call(Shown(PanelID.PromptPanel3), "OnClose"); Frames(300); Call(Shown(PanelID.GreatMyIsland), "OnTiaoZhengBtnClick"); }, "Unlocks at level 3."),
                 (PanelID.GridMineDefendGrid, () => Level(50, () => { DataManager.getMineData().SendGetMineData(); Frames(100); Open(PanelID.MineMainPanel, "OnDefendGridClick"); }), null),
             };
             List<string> failed = new List<string>();
