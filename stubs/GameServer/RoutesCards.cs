@@ -184,7 +184,14 @@ namespace GameServer
                 }
             };
             r["card/guideroll"] = r["card/roll"];
-            r["card/getsoulbox"] = c => c.Send(Ack.ACK_SOULBOX, new JObject { ["SoulBox"] = new JObject() });
+            // The week's soul box: the first hero of the card table (type 1), the heroes as its souls.
+            r["card/getsoulbox"] = c =>
+            {
+                JArray souls = new JArray();
+                foreach (Dictionary<string, string> row in c.T.Rows("Card"))
+                    if (Get(row, "Type") == "1") souls.Add(int.Parse(Get(row, "Id")));
+                c.Send(Ack.ACK_SOULBOX, new JObject { ["SoulBox"] = new JObject { ["CardID"] = souls[0], ["NeedDiamond"] = 0, ["SoulsID"] = souls } });
+            };
             r["arena/embattle"] = Embattle(c => c.P["Arena"], "DefenseEmbattle", Ack.ACK_EMBATTLE);
             r["cross/embattle"] = Embattle(c => c.P["CrossArena"], "DefenseEmbattle", Ack.ACK_CROSS_EMBATTLE);
             r["minecave/embattle"] = Embattle(c => c.P["playMine"], "DefenseEmbattle", Ack.ACK_MINE_EMBATTLE);
