@@ -21,6 +21,7 @@ namespace Tests
         readonly StringBuilder output = new StringBuilder();
         readonly StringBuilder errors = new StringBuilder();
         readonly string keyFile = Path.GetTempFileName();
+        int missed;
 
         public StartTests()
         {
@@ -30,7 +31,7 @@ namespace Tests
             foreach (string a in new[] { typeof(Player.Program).Assembly.Location, "--server", server.Url, "--public-key", keyFile })
                 info.ArgumentList.Add(a);
             player = Process.Start(info);
-            player.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+            player.OutputDataReceived += (s, e) => { lock (output) { output.AppendLine(e.Data); if (e.Data != null && e.Data.StartsWith("no active object")) missed++; } };
             player.BeginOutputReadLine();
             player.ErrorDataReceived += (s, e) => { lock (errors) errors.AppendLine(e.Data); };
             player.BeginErrorReadLine();
@@ -89,6 +90,49 @@ namespace Tests
             Assert.Equal((string)player["Diamond"], main.Groups[4].Value);
             // and the main scene loaded under it, with no error or exception logged on the way
             Assert.True(ShowUntil(@"UiMain2\(Clone\)", "wait 2").Success);
+            lock (errors) Assert.Equal("", errors.ToString().Trim());
+        }
+
+        [Fact]
+        public void EachButtonOfTheMainScreenOpensItsScreenWithNothingLogged()
+        {
+            Assert.True(ShowUntil(@"UILogin\(Clone\)\s+loginBtn").Success);
+            Assert.True(ShowUntil(@"UiMain2\(Clone\)", "type Login Input captain", "click loginBtn").Success);
+            player.StandardInput.WriteLine("wait 3");   // the replies that follow the login (events, drop rates) come in
+
+            // each button, then the close of its screen where that screen hides the main one
+            foreach (string step in new[] {
+                "AnchorBottomRight/ButtonJuQing UIInstance(Clone)/AnchorTopLeft/Button_Back",
+                "AnchorBottomRight/ButtonActive UiActivityMain4(Clone)/AnchorTopLeft/Button_Back",
+                "AnchorBottomRight/ButtonZhaoHuan Uidrawcard(Clone)/AnchorTopLeft/ButtonBack",
+                "AnchorTopRight/ButtonGrowth UiGrowthFund(Clone)/CloseButton",
+                "AnchorTopRight/ButtonEmail UiEmailMain(Clone)/ButtonClose",
+                "AnchorTopRight/QiRiLiBao UiSevenDayLogin(Clone)/ButtonClose",
+                "AnchorTopLeft/HeadCover/Vip UiVipMain(Clone)/Close",
+                "AnchorTopLeft/HeadCover/LiBao UiVipMain(Clone)/Close",
+                "AnchorTopLeft/HeadCover/HeadSprite UiTeamInfo(Clone)/TeamInfoButtons/ButtonBack",
+                "AnchorTopLeft/GiftButton UiEvents(Clone)/CloseButton",
+                "AnchorTopLeft/SignButton UISign(Clone)/CloseButton/CloseButton",
+                "AnchorTopLeft/FirstRerchargeButton UiFirstRechargeReward(Clone)/CloseButton",
+                "AnchorTop/TopArea/CoinSprite/JiaSprite UiDiamondToCoin(Clone)/ButtonBack",
+                "AnchorTop/TopArea/DiamoadSprite/JiaSprite UiVipMain(Clone)/Close",
+                "AnchorTop/TopArea/VigourSprite/JiaSprite UiDiamondToVigour(Clone)/ButtonBack",
+                "AnchorBottomLeft/LiaoTian/ButtonChat",
+                "AnchorBottomLeft/LiaoTian/ButtonSet UiChatSet(Clone)/ButtonClose",
+                "AnchorBottomLeft/ButtonShop UiShopMain2(Clone)/AnchorTopLeft/ButtonBack",
+                "AnchorBottomLeft/ButtonBag UIBag(Clone)/AnchorTopLeft/Button_Back",
+                "AnchorBottomLeft/Buttonrenwu UiTask(Clone)/AnchorTopLeft/ButtonBack",
+                "AnchorBottomLeft/ButtonCard UiListHero(Clone)/AnchorTopLeft/ButtonBack",
+                "AnchorTopRight/FuLiReward" })
+            {
+                string[] clicks = step.Split(' ');
+                player.StandardInput.WriteLine("click UiMain2(Clone)/" + clicks[0]);
+                player.StandardInput.WriteLine("wait 1");
+                if (clicks.Length > 1) player.StandardInput.WriteLine("click " + clicks[1]);
+            }
+
+            Assert.True(ShowUntil(@"UiTimedLogin\(Clone\)", "wait 2").Success);
+            Assert.Equal(0, missed);
             lock (errors) Assert.Equal("", errors.ToString().Trim());
         }
     }
