@@ -211,7 +211,7 @@ namespace GameServer
                 ["Level"] = Math.Max(1, t.Int(table, id, "Level", 1)),
                 ["Talent"] = talent, ["Exp"] = 0, ["Lp"] = 0, ["LpLevel"] = 0, ["Mettle"] = 0, ["Cultivation"] = 0, ["Knowledge"] = 0, ["Fp"] = 0,
                 ["CreateTime"] = Ctx.Now, ["Step"] = 0, ["ExpStar"] = 0, ["UpStarTime"] = 0,
-                ["Foster"] = new JObject { ["BreakStep"] = 0, ["Level"] = 0, ["Value"] = Zeros(5), ["TempValue"] = Zeros(5), ["Times"] = Zeros(5) },
+                ["Foster"] = new JObject { ["BreakStep"] = 0, ["Level"] = 1, ["Value"] = Zeros(4), ["TempValue"] = Zeros(4), ["Times"] = Zeros(5) },
                 ["StepEnhanceLevel"] = Zeros(6), ["StepEnchantLevel"] = Zeros(6), ["AptitudesId"] = 0, ["AptitudesStep"] = 0,
                 ["Gem"] = Zeros(6), ["GemSuit"] = new JArray(), ["Fight"] = new JObject { ["Props"] = new JArray() }
             };

@@ -171,6 +171,7 @@ namespace Tests
                 (PanelID.PeakLevelPanel, () => Open(PanelID.MainPanel, "OnPeakLevelHandle"), "Lv0"),
                 // the card screen and what it opens, the rebirth screen and what it opens
                 (PanelID.UiCardAdvanceTiShiPanel, () => { CardChosen(); Call(Part<UICardQualityPanel>(PanelID.CardPanel), "OnBtnClicck"); }, "Swordsman"),
+                (PanelID.AptitudeMain, () => { CardChosen(); Call(Part<UiCardMain>(PanelID.CardPanel), "OnAptitudeHandle"); }, "Attack"),
                 (PanelID.GemSelect, () => { CardChosen(); Call(((UIGemItem[])Field(Part<UiCardMain>(PanelID.CardPanel), "gemItems"))[0], "OnToGemSelectPanle"); }, null),
                 (PanelID.ArtifactSelect, () => { CardChosen(); ArtifactSlots(); Level(42, () => Call(Shown(PanelID.CardPanel), "OnToArtifactChange")); }, "Sky Blade"),
                 (PanelID.ArtifactMain, () => { Call(Part<ArtifactSelectItem>(PanelID.ArtifactSelect), "OnChooseClick"); Frames(100); Level(42, () => Call(Shown(PanelID.CardPanel), "onToArtifactHave")); }, "Sky Blade"),
