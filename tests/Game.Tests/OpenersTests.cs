@@ -182,6 +182,7 @@ namespace Tests
                 (PanelID.NewShopPanel, () => { Open(PanelID.ShopMain2, "OnClick"); Frames(100); }, null),
                 (PanelID.NewShopBuyPanel, () => Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick"), "Small EXP Potion"),
                 (PanelID.GemModeShopBuy, () => { DataManager.getShopDataManager().OpenShop(NewShopType.NGem); Frames(100); Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick"); }, null),
+                (PanelID.ArtifactBuyTip, () => { Shown(PanelID.SelectChest); Click(PanelID.SelectChest, "ArtifactChest"); Call(Shown(PanelID.UIEnchantPanel), "ExchangeHandle"); Call(Shown(PanelID.EnchantShop), "OnItemClick"); Click(PanelID.ChestBuyPanel, "WuPinTu/TuPian"); }, "Sky Blade Piece"),
                 // the China login screens, from the register screen
                 (PanelID.ChinaLoginPanel, () => Open(PanelID.ChinaRegisterPanel, "OnGotoLoginClick"), null),
                 (PanelID.ChinaSelectServerPanel, () => Open(PanelID.ChinaRegisterPanel, "switchPanel"), null),
