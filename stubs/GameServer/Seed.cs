@@ -176,6 +176,9 @@ namespace GameServer
             // The events of the Event table, each under its type; their times decide which of them run.
             foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("Event"))
                 p["Event"]["EventIds"][row["Type"]] = int.Parse(row["Id"]);
+            // Each peak skill at its first level: of each type, the PeakSkill row of level 0 (SkillLevels: type -> row id).
+            foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("PeakSkill"))
+                if (row["Level"] == "0") p["Peak"]["SkillLevels"][row["Type"]] = int.Parse(row["Id"]);
             // The first hero of the card table (type 1), the card the guide first shows, in the line-up.
             foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("Card"))
             {
@@ -208,7 +211,7 @@ namespace GameServer
                 ["Level"] = Math.Max(1, t.Int(table, id, "Level", 1)),
                 ["Talent"] = talent, ["Exp"] = 0, ["Lp"] = 0, ["LpLevel"] = 0, ["Mettle"] = 0, ["Cultivation"] = 0, ["Knowledge"] = 0, ["Fp"] = 0,
                 ["CreateTime"] = Ctx.Now, ["Step"] = 0, ["ExpStar"] = 0, ["UpStarTime"] = 0,
-                ["Foster"] = new JObject { ["BreakStep"] = 0, ["Level"] = 0, ["Value"] = Zeros(5), ["TempValue"] = Zeros(5), ["Times"] = Zeros(5) },
+                ["Foster"] = new JObject { ["BreakStep"] = 0, ["Level"] = 1, ["Value"] = Zeros(4), ["TempValue"] = Zeros(4), ["Times"] = Zeros(5) },
                 ["StepEnhanceLevel"] = Zeros(6), ["StepEnchantLevel"] = Zeros(6), ["AptitudesId"] = 0, ["AptitudesStep"] = 0,
                 ["Gem"] = Zeros(6), ["GemSuit"] = new JArray(), ["Fight"] = new JObject { ["Props"] = new JArray() }
             };
