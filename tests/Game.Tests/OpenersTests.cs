@@ -191,6 +191,7 @@ namespace Tests
                 (PanelID.PeakLevelPanel, () => Open(PanelID.MainPanel, "OnPeakLevelHandle"), "Lv0"),
                 // the card screen and what it opens, the rebirth screen and what it opens
                 (PanelID.UiCardAdvanceTiShiPanel, () => { CardChosen(); Call(Part<UICardQualityPanel>(PanelID.CardPanel), "OnBtnClicck"); }, "Swordsman"),
+                (PanelID.AptitudeMain, () => { CardChosen(); Call(Part<UiCardMain>(PanelID.CardPanel), "OnAptitudeHandle"); }, "Attack"),
                 (PanelID.GemSelect, () => { CardChosen(); Call(((UIGemItem[])Field(Part<UiCardMain>(PanelID.CardPanel), "gemItems"))[0], "OnToGemSelectPanle"); }, null),
                 (PanelID.ArtifactSelect, () => { CardChosen(); ArtifactSlots(); Level(42, () => Call(Shown(PanelID.CardPanel), "OnToArtifactChange")); }, "Sky Blade"),
                 (PanelID.ArtifactMain, () => { Call(Part<ArtifactSelectItem>(PanelID.ArtifactSelect), "OnChooseClick"); Frames(100); Level(42, () => Call(Shown(PanelID.CardPanel), "onToArtifactHave")); }, "Sky Blade"),
@@ -201,6 +202,7 @@ namespace Tests
                 (PanelID.NewShopPanel, () => { Open(PanelID.ShopMain2, "OnClick"); Frames(100); }, null),
                 (PanelID.NewShopBuyPanel, () => Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick"), "Small EXP Potion"),
                 (PanelID.GemModeShopBuy, () => { DataManager.getShopDataManager().OpenShop(NewShopType.NGem); Frames(100); Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick"); }, null),
+                (PanelID.ArtifactBuyTip, () => { Shown(PanelID.SelectChest); Click(PanelID.SelectChest, "ArtifactChest"); Call(Shown(PanelID.UIEnchantPanel), "ExchangeHandle"); Call(Shown(PanelID.EnchantShop), "OnItemClick"); Click(PanelID.ChestBuyPanel, "WuPinTu/TuPian"); }, "Sky Blade Piece"),
                 // the China login screens, from the register screen
                 (PanelID.ChinaLoginPanel, () => Open(PanelID.ChinaRegisterPanel, "OnGotoLoginClick"), null),
                 (PanelID.ChinaSelectServerPanel, () => Open(PanelID.ChinaRegisterPanel, "switchPanel"), null),
