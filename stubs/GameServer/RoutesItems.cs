@@ -247,12 +247,8 @@ namespace GameServer
             };
             r["artifact/upstar"] = c =>
             {
-                JObject a = c.P["Bag"]["Artifact"][c.Long("artifactId").ToString()] as JObject;
-                if (a == null)
-                {
-                    c.Error("no such artifact");
-                    return;
-                }
+                JObject a = ArtifactOf(c);
+                if (a == null) return;
                 a["Star"] = (int)a["Star"] + 1;
                 c.Send(Ack.ACK_ARTIFACT_UPSTAR, new JObject
                 {
@@ -262,12 +258,8 @@ namespace GameServer
             // actionType 1 puts the artifact on the card, anything else takes it off.
             r["artifact/fitoutin"] = c =>
             {
-                JObject a = c.P["Bag"]["Artifact"][c.Long("artifactId").ToString()] as JObject;
-                if (a == null)
-                {
-                    c.Error("no such artifact");
-                    return;
-                }
+                JObject a = ArtifactOf(c);
+                if (a == null) return;
                 a["CardId"] = c.Int("actionType") == 1 ? c.Int("cardId") : 0;
                 c.Send(Ack.ACK_ARTIFACT, new JObject { ["Artifact"] = a });
                 // The card wears it in the slot of its type (Artifacts: slot -> artifact id, as the client reads them).

@@ -105,12 +105,8 @@ namespace GameServer
             // Strengthening an artifact raises it one level.
             r["equip/enchant"] = c =>
             {
-                JObject a = c.P["Bag"]["Artifact"][c.Long("artifactId").ToString()] as JObject;
-                if (a == null)
-                {
-                    c.Error("no such artifact");
-                    return;
-                }
+                JObject a = ArtifactOf(c);
+                if (a == null) return;
                 a["Level"] = (int)a["Level"] + 1;
                 a["Exp"] = 0;
                 c.Send(Ack.ACK_ARTIFACT_LEVEL_AND_EXP, new JObject { ["ArtifactId"] = a["Id"], ["Exp"] = a["Exp"], ["Level"] = a["Level"] });
@@ -189,6 +185,14 @@ namespace GameServer
                 case "金币": case "coin": return 4;
                 default: return 1;
             }
+        }
+
+        /// <summary>The artifact the request's artifactId names, or null after refusing.</summary>
+        static JObject ArtifactOf(Ctx c)
+        {
+            JObject a = c.P["Bag"]["Artifact"][c.Long("artifactId").ToString()] as JObject;
+            if (a == null) c.Error("no such artifact");
+            return a;
         }
 
         static JObject GemOf(Ctx c)
