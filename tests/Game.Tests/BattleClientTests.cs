@@ -68,22 +68,8 @@ namespace Tests
         [Fact]
         public void AnArenaBattleEndsWithTheResultTheHostComputed()
         {
-            // The first scene, as the start makes it, with the server stand-in on loopback (unless an earlier
-            // test started the game with its server: it starts once in a process).
-            GameServer.Server server = null;
-            if (Net.HttpMgr.me == null)
-            {
-                server = new GameServer.Server();
-                server.Start();
-                Player.Program.Boot(server.Url, server.PublicKeyPem);
-            }
-            // Its start shows the loading screen, which loads the tables (TableManager.Init) on worker
-            // threads; the frames run until they are in (or an earlier start in this process put them in).
-            for (int frame = 0; frame < 3000 && (Table<CardTableData>.me.datas == null || TableManager.me.GetLoadTablesCount() > 0 || GameData.Ins.numThreads > 0); frame++)
-            {
-                FrameLoop.Step();
-                Thread.Sleep(5);
-            }
+            // The first scene, as the start makes it, with the server stand-in on loopback and the tables loaded.
+            ScreensTests.Start();
             PanelManage.me.AddPanelFactory(PanelID.MainPanel, new PanelFactory<MainScreen>());
             Singleton<ExpGroupSetMgr>.me.m_mapSkillTextGroupContents["skill_10001"] =
                 new Dictionary<SkillExpGroupUseage, string> { { SkillExpGroupUseage.attack, Attack } };
@@ -116,7 +102,6 @@ namespace Tests
                 FrameLoop.Step();
             }
             SceneManager.sceneLoaded -= BattleScene;
-            if (server != null) server.Stop();
 
             Assert.NotNull(ended);
             BattleResult host = Singleton<BattleClient.BattleClient>.me.GetHostBattleResult();

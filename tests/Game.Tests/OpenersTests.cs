@@ -31,9 +31,7 @@ namespace Tests
         /// <summary>The start (Player's first scene and its server stand-in), logged in to the main screen.</summary>
         static GameServer.Server LogIn()
         {
-            GameServer.Server server = new GameServer.Server();
-            server.Start();
-            Player.Program.Boot(server.Url, server.PublicKeyPem);
+            GameServer.Server server = ScreensTests.Start();
             for (int i = 0; i < 3000 && Player.Program.Find("loginBtn") == null; i++) Frames(1);
             Player.Program.Run("type Login Input opener");
             Player.Program.Run("click loginBtn");

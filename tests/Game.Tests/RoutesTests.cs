@@ -38,13 +38,7 @@ namespace Tests
         /// <summary>The game started on the server stand-in and the account logged in, holding one new Iron Sword.</summary>
         static Net.Data.Equip LoginWithSword(string uid)
         {
-            if (server == null)
-            {
-                server = new GameServer.Server();
-                server.Start();
-                Player.Program.Boot(server.Url, server.PublicKeyPem);
-            }
-            Frames(() => Table<CardTableData>.me.datas != null && TableManager.me.GetLoadTablesCount() == 0 && GameData.Ins.numThreads == 0);
+            server = ScreensTests.Start();
             Send("login", UrlParam.GenParams("uid", uid), UrlParam.GenParams("sex", 1), UrlParam.GenParams("nick", uid));
             // The sword's pieces come by mail (Refining Stone 300101 is the Iron Sword's BaseItem) and are merged.
             server.Store.SendMail(uid, "pieces", "", new Dictionary<int, int> { [300101] = 1 });

@@ -13,24 +13,27 @@ namespace Tests
     /// </summary>
     public class ScreensTests
     {
+        private static GameServer.Server server;
+
         /// <summary>
         /// The first scene as the start makes it, with the server stand-in on loopback (once in a process): Game
-        /// registers the screens (PanelInit) and its loading screen loads the tables (TableManager.Init).
+        /// registers the screens (PanelInit) and its loading screen loads the tables (TableManager.Init) on worker
+        /// threads; the frames run until they are in.
         /// </summary>
-        internal static void Start()
+        internal static GameServer.Server Start()
         {
-            if (Net.HttpMgr.me == null)
+            if (server == null)
             {
-                GameServer.Server server = new GameServer.Server();
+                server = new GameServer.Server();
                 server.Start();
                 Player.Program.Boot(server.Url, server.PublicKeyPem);
-                // The loading screen clears the flag again once it has gone on to the login screen.
-                for (int frame = 0; frame < 3000 && !GameData.Ins.mIsCsvLoadingComplete; frame++)
-                {
-                    FrameLoop.Step();
-                    System.Threading.Thread.Sleep(5);
-                }
             }
+            for (int frame = 0; frame < 3000 && (Table<CardTableData>.me.datas == null || TableManager.me.GetLoadTablesCount() > 0 || GameData.Ins.numThreads > 0); frame++)
+            {
+                FrameLoop.Step();
+                System.Threading.Thread.Sleep(5);
+            }
+            return server;
         }
 
         private static Net.Data.Player loggedIn;
