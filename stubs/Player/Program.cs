@@ -2,8 +2,9 @@
 // scene objects that the game's code finds by name ("Game" with the Game, HttpMgr, DataManager components and
 // its "MessageTransponder" child; "UI Root" with its camera and ScreenBottomBg) and those of the scenes the game
 // loads, sets their inspector values (the server address and its public key, from the command line or the
-// server stand-in it starts on 127.0.0.1), runs the engine stand-in's frame loop, and reads typed commands:
-// show, click PATH, type PATH TEXT, wait SECONDS, quit.
+// server stand-in it starts on 127.0.0.1; the login type; whether the guide runs), runs the engine stand-in's
+// frame loop, and reads typed commands: show, click PATH, press PATH, release PATH, type PATH TEXT,
+// drag PATH TARGETPATH, key KEYCODE, wait SECONDS, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Reflection;
@@ -18,10 +19,15 @@ namespace Player
         public static int Main(string[] args)
         {
             string url = null, key = null;
-            for (int i = 0; i + 1 < args.Length; i += 2)
+            ELoginType loginType = ELoginType.UseDefault;
+            bool guide = false;
+            for (int i = 0; i < args.Length; i++)
             {
-                if (args[i] == "--server") url = args[i + 1];
-                else if (args[i] == "--public-key") key = System.IO.File.ReadAllText(args[i + 1]);
+                if (args[i] == "--guide") guide = true;
+                else if (i + 1 == args.Length) break;
+                else if (args[i] == "--server") url = args[++i];
+                else if (args[i] == "--public-key") key = System.IO.File.ReadAllText(args[++i]);
+                else if (args[i] == "--login-type") loginType = (ELoginType)Enum.Parse(typeof(ELoginType), args[++i]);
             }
             GameServer.Server server = null;
             if (url == null)
@@ -32,7 +38,7 @@ namespace Player
                 key = server.PublicKeyPem;
             }
             Console.WriteLine("server: " + url);
-            Boot(url, key);
+            Boot(url, key, loginType, guide);
 
             var lines = new BlockingCollection<string>();
             var reader = new Thread(() =>
@@ -58,8 +64,9 @@ namespace Player
             return 0;
         }
 
-        /// <summary>The first scene: what the game finds by name, with the inspector values it reads.</summary>
-        public static Game Boot(string url, string publicKey)
+        /// <summary>The first scene: what the game finds by name, with the inspector values it reads (the login type;
+        /// the guide is skipped unless asked for).</summary>
+        public static Game Boot(string url, string publicKey, ELoginType loginType = ELoginType.UseDefault, bool guide = false)
         {
             GameObject camera = new GameObject("Main Camera");
             camera.tag = "MainCamera";
@@ -81,7 +88,8 @@ namespace Player
             Game game = go.AddComponent<Game>();
             game.useOutNetUrl = false;
             game.localUrlpath = url;
-            game.isSkipGuid = true;
+            game.isSkipGuid = !guide;
+            game.m_eLoginType = loginType;
             game.mUIRoot = uiRoot.GetComponent<UIRoot>();
             game.ScreenBottomBg = screenBottomBg;
             Net.HttpMgr http = go.AddComponent<Net.HttpMgr>();
@@ -154,48 +162,128 @@ namespace Player
                     }
                     return true;
                 case "click":
+                case "press":
+                case "release":
                 case "type":
+                case "drag":
                     // a path may hold spaces ("Login Input"): the longest start of the rest that names an object
-                    string rest = parts.Length > 1 ? parts[1] : "", text = "";
-                    GameObject target = Find(rest);
-                    for (int i = rest.LastIndexOf(' '); target == null && parts[0] == "type" && i > 0; i = rest.LastIndexOf(' ', i - 1))
-                    {
-                        target = Find(rest.Substring(0, i));
-                        if (target != null) text = rest.Substring(i + 1);
-                    }
+                    string rest = parts.Length > 1 ? parts[1] : "", after = "";
+                    GameObject target = parts[0] == "type" ? FindStart(rest, text => true, out after)
+                        : parts[0] == "drag" ? FindStart(rest, path => Find(path) != null, out after) : Find(rest);
                     if (target == null)
                     {
                         Console.WriteLine("no active object " + rest);
                         return true;
                     }
                     if (parts[0] == "click") Click(target);
-                    else Type(target, text);
+                    else if (parts[0] == "type") Type(target, after);
+                    else if (parts[0] == "drag") Drag(target, Find(after));
+                    else Press(target, parts[0] == "press");
+                    FrameLoop.Step();
+                    return true;
+                case "key":
+                    KeyCode key;
+                    if (parts.Length < 2 || !Enum.TryParse(parts[1], out key))
+                    {
+                        Console.WriteLine("no key " + (parts.Length > 1 ? parts[1] : ""));
+                        return true;
+                    }
+                    // down for one frame
+                    Input.SetKey(key, true);
+                    FrameLoop.Step();
+                    Input.SetKey(key, false);
                     FrameLoop.Step();
                     return true;
                 default:
-                    Console.WriteLine("commands: show | click PATH | type PATH TEXT | wait SECONDS | quit");
+                    Console.WriteLine("commands: show | click PATH | press PATH | release PATH | type PATH TEXT | drag PATH TARGETPATH | key KEYCODE | wait SECONDS | quit");
                     return true;
             }
         }
 
-        /// <summary>An active object by its path under the UI root (or from a scene root); none is made on a placeholder.</summary>
+        /// <summary>An active object by its path under the UI root (or from a scene root); none is made on a placeholder.
+        /// A segment NAME#N is the N-th active child of that name, counting from 1.</summary>
         public static GameObject Find(string path)
         {
-            GameObject root = GameObject.Find("UI Root");
-            Transform t = root != null ? root.transform.FindNoCreate(path) : null;
-            GameObject go = t != null ? t.gameObject : GameObject.Find(path);
+            return Find(null, path);
+        }
+
+        static GameObject Find(Transform from, string path)
+        {
+            int mark = path.IndexOf('#');
+            if (mark >= 0)
+            {
+                int slash = path.LastIndexOf('/', mark), end = path.IndexOf('/', mark), n;
+                if (end < 0) end = path.Length;
+                string name = path.Substring(slash + 1, mark - slash - 1);
+                // a name alone: among the siblings of the first object of that name, as a name alone finds it
+                GameObject parent = slash >= 0 ? Find(from, path.Substring(0, slash)) : from != null ? from.gameObject
+                    : Find(name) != null ? Find(name).transform.parent.gameObject : null;
+                if (parent == null || !int.TryParse(path.Substring(mark + 1, end - mark - 1), out n)) return null;
+                foreach (Transform child in parent.transform)
+                {
+                    if (child.name != name || !child.gameObject.activeSelf || --n > 0) continue;
+                    return end == path.Length ? child.gameObject : Find(child, path.Substring(end + 1));
+                }
+                return null;
+            }
+            GameObject uiRoot = GameObject.Find("UI Root");
+            Transform start = from != null ? from : uiRoot != null ? uiRoot.transform : null;
+            Transform t = start != null ? start.FindNoCreate(path) : null;
+            GameObject go = t != null ? t.gameObject : from == null ? GameObject.Find(path) : null;
             return go != null && go.activeInHierarchy ? go : null;
         }
 
-        /// <summary>A click as NGUI's camera sends it: OnClick to the object, unless its collider is off.</summary>
+        /// <summary>The longest start of text (up to a space) that names an active object and leaves a rest that fits.</summary>
+        static GameObject FindStart(string text, Func<string, bool> fits, out string after)
+        {
+            for (int i = text.Length; i > 0; i = text.LastIndexOf(' ', i - 1))
+            {
+                after = i < text.Length ? text.Substring(i + 1) : "";
+                GameObject go = Find(text.Substring(0, i));
+                if (go != null && fits(after)) return go;
+            }
+            after = "";
+            return null;
+        }
+
+        /// <summary>A click as NGUI's camera sends it: a press, its release and OnClick to the object, unless its collider is off.</summary>
         public static void Click(GameObject go)
         {
-            Collider collider = (Collider)go.GetComponentNoCreate(typeof(Collider));
-            if (collider != null && !collider.enabled) return;
-            UICamera.hoveredObject = go;
-            go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-            go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+            if (!Press(go, true)) return;
+            Press(go, false);
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        }
+
+        /// <summary>A press (or its release) as NGUI's camera sends it: OnPress to the object under the pointer,
+        /// unless its collider is off.</summary>
+        public static bool Press(GameObject go, bool pressed)
+        {
+            Collider collider = (Collider)go.GetComponentNoCreate(typeof(Collider));
+            if (collider != null && !collider.enabled) return false;
+            UICamera.hoveredObject = go;
+            go.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
+            return true;
+        }
+
+        /// <summary>A drag and drop as NGUI's camera delivers it: the press, the drag's start and move to the object
+        /// dragged (a clone, where the object makes one), then over the target its end, the release and OnDrop.</summary>
+        public static void Drag(GameObject go, GameObject target)
+        {
+            UICamera.MouseOrTouch touch = new UICamera.MouseOrTouch();
+            touch.dragged = go;
+            UICamera.currentTouch = touch;
+            if (Press(go, true))
+            {
+                Vector3 delta = target.transform.position - go.transform.position;
+                touch.totalDelta = new Vector2(delta.x, delta.y);
+                UICamera.Notify(go, "OnDragStart", null);
+                UICamera.Notify(touch.dragged, "OnDrag", touch.totalDelta);
+                UICamera.hoveredObject = target;
+                UICamera.Notify(touch.dragged, "OnDragEnd", null);
+                UICamera.Notify(go, "OnPress", false);
+                UICamera.Notify(target, "OnDrop", touch.dragged);
+            }
+            UICamera.currentTouch = null;
         }
 
         public static void Type(GameObject go, string text)
