@@ -4,7 +4,7 @@
 // loads, sets their inspector values (the server address and its public key, from the command line or the
 // server stand-in it starts on 127.0.0.1; the login type; whether the guide runs), runs the engine stand-in's
 // frame loop, and reads typed commands: show, click PATH, press PATH, release PATH, type PATH TEXT,
-// drag PATH TARGETPATH, key KEYCODE, wait SECONDS, quit.
+// drag PATH TARGETPATH, key KEYCODE, signin ACCOUNT, wait SECONDS, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Reflection;
@@ -181,6 +181,11 @@ namespace Player
                     else Press(target, parts[0] == "press");
                     FrameLoop.Step();
                     return true;
+                case "signin":
+                    // the channel SDK's own sign-in (under --login-type UseU8SDK)
+                    U8SDKInterface.Instance.SignIn(parts.Length > 1 ? parts[1] : "");
+                    FrameLoop.Step();
+                    return true;
                 case "key":
                     KeyCode key;
                     if (parts.Length < 2 || !Enum.TryParse(parts[1], out key))
@@ -195,7 +200,7 @@ namespace Player
                     FrameLoop.Step();
                     return true;
                 default:
-                    Console.WriteLine("commands: show | click PATH | press PATH | release PATH | type PATH TEXT | drag PATH TARGETPATH | key KEYCODE | wait SECONDS | quit");
+                    Console.WriteLine("commands: show | click PATH | press PATH | release PATH | type PATH TEXT | drag PATH TARGETPATH | key KEYCODE | signin ACCOUNT | wait SECONDS | quit");
                     return true;
             }
         }
