@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using System.Threading;
 using BattleClient;
 using UnityEngine;
@@ -100,6 +103,40 @@ namespace Tests
             LoadTables();
 
             Assert.Equal("Please enter an account name.", StringManager.me.GetById(StringIndex.Name611));
+        }
+
+        /// <summary>
+        /// Each StringIndex and MetaConfigIndex member that the game's sources name resolves through its
+        /// manager: a missing row throws KeyNotFoundException, as on the screen that reads it.
+        /// </summary>
+        [Fact]
+        public void EveryStringAndMetaIdTheCodeReadsHasARow()
+        {
+            LoadTables();
+
+            string root = Path.GetDirectoryName(Application.dataPath);
+            var missing = new SortedSet<string>();
+            foreach (string part in new[] { "001_part", "002_UI" })
+            {
+                foreach (string file in Directory.GetFiles(Path.Combine(root, part), "*.cs", SearchOption.AllDirectories))
+                {
+                    string source = File.ReadAllText(file);
+                    foreach (Match read in Regex.Matches(source, @"(StringIndex|MetaConfigIndex)\.Name(\d+)"))
+                    {
+                        int id = int.Parse(read.Groups[2].Value);
+                        try
+                        {
+                            if (read.Groups[1].Value == "StringIndex") StringManager.me.GetById(id);
+                            else MetaConfigManager.me.GetById((MetaConfigIndex)id);
+                        }
+                        catch (KeyNotFoundException)
+                        {
+                            missing.Add(read.Value);
+                        }
+                    }
+                }
+            }
+            Assert.Empty(missing);
         }
     }
 }
