@@ -221,8 +221,9 @@ namespace Player
                 if (end < 0) end = path.Length;
                 string name = path.Substring(slash + 1, mark - slash - 1);
                 // a name alone: among the siblings of the first object of that name, as a name alone finds it
+                GameObject first = slash < 0 && from == null ? Find(name) : null;
                 GameObject parent = slash >= 0 ? Find(from, path.Substring(0, slash)) : from != null ? from.gameObject
-                    : Find(name) != null ? Find(name).transform.parent.gameObject : null;
+                    : first != null && first.transform.parent != null ? first.transform.parent.gameObject : null;
                 if (parent == null || !int.TryParse(path.Substring(mark + 1, end - mark - 1), out n)) return null;
                 foreach (Transform child in parent.transform)
                 {
