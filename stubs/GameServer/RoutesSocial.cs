@@ -15,14 +15,32 @@ namespace GameServer
             return new JObject
             {
                 ["Pid"] = a.Pid, ["Nick"] = p["User"]["Nick"], ["Level"] = p["TeamLevel"], ["Head"] = p["User"]["HeadPort"], ["Frame"] = p["User"]["Frame"],
-                ["Sex"] = p["User"]["Sex"], ["WinTimes"] = 0, ["HistoryTop"] = Rank(a), ["LastTop"] = Rank(a), ["Position"] = Rank(a), ["Fp"] = 0,
+                ["Sex"] = p["User"]["Sex"], ["WinTimes"] = 0, ["HistoryTop"] = Rank(a), ["LastTop"] = Rank(a), ["Position"] = Rank(a), ["Fp"] = Power(a),
                 ["ServerId"] = 1, ["Vip"] = p["Vip"]
             };
         }
 
+        /// <summary>The arena place as the client reads it (Position, HistoryTop): 0 the top.</summary>
         static int Rank(Account a)
         {
-            return a.ArenaPos;
+            return a.ArenaPos - 1;
+        }
+
+        /// <summary>The power of the account's line-up: its heroes' Fp, as the client adds it up (CardUtils.GetSelfEmbattleFp).</summary>
+        static int Power(Account a)
+        {
+            int fp = 0;
+            foreach (JToken id in (JArray)a.Player["Embattle"]["Heros"])
+                if (a.Player["Cards"][id.ToString()] != null) fp += (int)a.Player["Cards"][id.ToString()]["Fp"];
+            return fp;
+        }
+
+        /// <summary>The accounts from the arena's top place down.</summary>
+        static JArray Ranked(Ctx c, Func<Account, JToken> f)
+        {
+            JArray list = new JArray();
+            foreach (Account a in c.S.Accounts.OrderBy(a => a.ArenaPos)) list.Add(f(a));
+            return list;
         }
 
         /// <summary>A won challenge of a higher-ranked rival (pid) swaps the two ranks.</summary>
@@ -34,8 +52,8 @@ namespace GameServer
                 int pos = target.ArenaPos, diff = c.A.ArenaPos - pos;
                 target.ArenaPos = c.A.ArenaPos;
                 c.A.ArenaPos = pos;
-                target.Player[arena]["TopData"]["Position"] = target.ArenaPos;
-                c.Send(arena == "Arena" ? Ack.ACK_ARENA_HISTORY_TOP : Ack.ACK_CROSS_ARENA_HISTORY_TOP, new JObject { ["CurPos"] = pos, ["Diff"] = diff, ["Diamond"] = 0 });
+                target.Player[arena]["TopData"]["Position"] = Rank(target);
+                c.Send(arena == "Arena" ? Ack.ACK_ARENA_HISTORY_TOP : Ack.ACK_CROSS_ARENA_HISTORY_TOP, new JObject { ["CurPos"] = Rank(c.A), ["Diff"] = diff, ["Diamond"] = 0 });
             }
             JObject self = c.P["User"] as JObject, other = (target ?? c.A).Player["User"] as JObject;
             Func<JObject, JObject, bool, JObject> log = (me, them, attacker) => new JObject
@@ -46,9 +64,49 @@ namespace GameServer
             (arena == "Arena" ? c.A.ArenaLogs : c.A.CrossLogs).Add(log(self, other, true));
             if (target != null && target != c.A) (arena == "Arena" ? target.ArenaLogs : target.CrossLogs).Add(log(other, self, false));
             JObject a = (JObject)c.P[arena];
-            a["TopData"]["Position"] = c.A.ArenaPos;
+            a["TopData"]["Position"] = Rank(c.A);
+            a["TopData"]["HistoryTop"] = Math.Min((int)a["TopData"]["HistoryTop"], Rank(c.A));
             a["DailyTimes"] = (int)a["DailyTimes"] + 1;
-            c.Send(id, new JObject { ["BattleWin"] = true, ["SelfPos"] = c.A.ArenaPos, ["TargetPos"] = target == null ? 0 : target.ArenaPos });
+            c.Send(id, new JObject { ["BattleWin"] = true, ["SelfPos"] = Rank(c.A), ["TargetPos"] = target == null ? 0 : Rank(target) });
+        }
+
+        /// <summary>The soul stone of the three-round arena's weekly reward: the first hero's (item 110001).</summary>
+        const int KofRewardCard = 110001;
+
+        /// <summary>
+        /// The account's three-round arena standing (Net.Data.KofTop, kept as Kof.Top): made on first use
+        /// at grade 1 (DPos, a KofReward row) with that grade's lowest score.
+        /// </summary>
+        static JObject KofStanding(Ctx c, Account a)
+        {
+            JObject kof = (JObject)a.Player["Kof"];
+            if (kof["Top"] == null)
+                kof["Top"] = new JObject
+                {
+                    ["Score"] = c.T.Int("KofReward", 1, "PointBottom", 0), ["CurScore"] = 0, ["DPos"] = 1, ["HistoryTopDPos"] = 1,
+                    ["WinTimes"] = 0, ["PlayTimes"] = 0, ["ComboWinTimes"] = 0, ["ComboLoseTimes"] = 0,
+                    ["Bon"] = new JObject { ["Result"] = new JArray(0, 0, 0), ["Type"] = 0, ["Index"] = 0 }
+                };
+            return (JObject)kof["Top"];
+        }
+
+        /// <summary>The standing with its player, its three ready cards and its place (Pos, 1 the top) among the accounts by score.</summary>
+        static JObject KofTop(Ctx c, Account a)
+        {
+            JObject top = KofStanding(c, a);
+            top["Pid"] = a.Pid;
+            top["Uid"] = a.Uid;
+            top["Nick"] = a.Player["User"]["Nick"];
+            top["Level"] = a.Player["TeamLevel"];
+            top["Head"] = a.Player["User"]["HeadPort"];
+            top["Frame"] = a.Player["User"]["Frame"];
+            top["LabourId"] = a.Player["Labour"]["Id"];
+            top["Labour"] = a.Player["Labour"]["Name"];
+            JObject pvp = PvpOf(c, a);
+            pvp["Cards"] = new JArray(((JArray)a.Player["Kof"]["ReadyCards"]).Select(id => a.Player["Cards"][id.ToString()] ?? JValue.CreateNull()));
+            top["Pvp"] = pvp;
+            top["Pos"] = 1 + c.S.Accounts.Count(o => o.Pid < a.Pid ? (int)KofStanding(c, o)["Score"] >= (int)top["Score"] : (int)KofStanding(c, o)["Score"] > (int)top["Score"]);
+            return top;
         }
 
         static JObject PvpOf(Ctx c, Account a)
@@ -61,7 +119,7 @@ namespace GameServer
             {
                 ["Pid"] = a.Pid, ["Head"] = p["User"]["HeadPort"], ["Frame"] = p["User"]["Frame"], ["Sex"] = p["User"]["Sex"], ["Nick"] = p["User"]["Nick"],
                 ["TeamLevel"] = p["TeamLevel"], ["Labour"] = p["Labour"]["Name"], ["Cards"] = cards, ["Animals"] = new JArray(), ["Helpers"] = new JArray(),
-                ["FP"] = 0, ["TotalFP"] = 0, ["VipLevel"] = p["Vip"]
+                ["FP"] = Power(a), ["TotalFP"] = Power(a), ["VipLevel"] = p["Vip"]
             };
         }
 
@@ -136,7 +194,7 @@ namespace GameServer
             {
                 ["HasNewLog"] = c.A.ArenaLogs.Any(l => !(bool)l["IsRead"]), ["Players"] = Others(c, TopOf), ["PvpData"] = Others(c, a => PvpOf(c, a))
             });
-            r["arena/top"] = c => c.Send(Ack.ACK_ARENA_TOP50, new JObject { ["Top"] = All(c, TopOf), ["FPs"] = All(c, a => 0) });
+            r["arena/top"] = c => c.Send(Ack.ACK_ARENA_TOP50, new JObject { ["Top"] = Ranked(c, TopOf), ["FPs"] = Ranked(c, a => Power(a)) });
             r["arena/info"] = c =>
             {
                 Account a = Target(c);
@@ -173,7 +231,7 @@ namespace GameServer
             {
                 ["HasNewLog"] = false, ["Players"] = Others(c, TopOf), ["PvpData"] = Others(c, a => PvpOf(c, a))
             });
-            r["cross/rank"] = c => c.Send(Ack.ACK_CROSS_ARENA_RANK, new JObject { ["Players"] = All(c, TopOf), ["MyRank"] = Rank(c.A) });
+            r["cross/rank"] = c => c.Send(Ack.ACK_CROSS_ARENA_RANK, new JObject { ["Players"] = Ranked(c, TopOf), ["MyRank"] = c.A.ArenaPos });
             r["cross/info"] = c =>
             {
                 Account a = Target(c);
@@ -211,25 +269,20 @@ namespace GameServer
                 }
             };
 
-            // Three-round arena: ranks of the accounts, a rival drawn from them, a fight reported won.
-            Func<Account, JObject> kofTop = a => new JObject
-            {
-                ["Pid"] = a.Pid, ["Uid"] = a.Uid, ["Nick"] = a.Player["User"]["Nick"], ["Level"] = a.Player["TeamLevel"], ["Head"] = a.Player["User"]["HeadPort"],
-                ["Frame"] = a.Player["User"]["Frame"], ["Score"] = 0, ["CurScore"] = 0, ["DPos"] = Rank(a), ["HistoryTopDPos"] = Rank(a), ["Pos"] = Rank(a),
-                ["WinTimes"] = 0, ["PlayTimes"] = 0, ["LabourId"] = a.Player["Labour"]["Id"], ["Labour"] = a.Player["Labour"]["Name"], ["IsFirstIn"] = false
-            };
+            // Three-round arena: each account's standing, a rival drawn from the accounts, a fight reported
+            // won counted in the standing.
             r["kof/self"] = c =>
             {
-                c.P["Kof"]["Top"] = kofTop(c.A);
-                c.Send(Ack.ACK_KOF_SELF_TOP, new JObject { ["Top"] = c.P["Kof"]["Top"], ["RewardCardId"] = 0 });
+                c.Send(Ack.ACK_KOF_SELF_TOP, new JObject { ["Top"] = KofTop(c, c.A), ["RewardCardId"] = KofRewardCard });
             };
-            r["kof/top"] = c => c.Send(Ack.ACK_KOF_TOP, new JObject { ["Top"] = All(c, kofTop) });
+            r["kof/top"] = c => c.Send(Ack.ACK_KOF_TOP, new JObject { ["Top"] = new JArray(c.S.Accounts.Select(a => KofTop(c, a)).OrderBy(t => (int)t["Pos"])) });
             r["kof/rand"] = c =>
             {
                 Account a = c.A;
                 foreach (Account o in c.S.Accounts)
                     if (o != c.A) a = o;
                 c.A.KofRival = a;
+                c.P["Kof"]["ReadyCards"] = new JArray(c.Int("id1"), c.Int("id2"), c.Int("id3"));
                 c.Send(Ack.ACK_KOF_RAND, new JObject
                 {
                     ["Level"] = a.Player["TeamLevel"], ["Nick"] = a.Player["User"]["Nick"], ["Head"] = a.Player["User"]["HeadPort"], ["Frame"] = a.Player["User"]["Frame"]
@@ -256,9 +309,16 @@ namespace GameServer
             {
                 JObject body = PvpBody(c);
                 c.Send(Ack.ACK_KOF_FIGHT, new JObject { ["PvpStruct"] = body["PvpStruct"], ["Result"] = body["Result"] });
+                JObject top = KofStanding(c, c.A);
+                top["PlayTimes"] = (int)top["PlayTimes"] + 1;
+                top["WinTimes"] = (int)top["WinTimes"] + 1;
+                top["ComboWinTimes"] = (int)top["ComboWinTimes"] + 1;
+                top["ComboLoseTimes"] = 0;
+                top = KofTop(c, c.A);
                 c.Send(Ack.ACK_KOF_RESULT, new JObject
                 {
-                    ["Changed"] = 0, ["Score"] = 0, ["DPos"] = Rank(c.A), ["Pos"] = Rank(c.A), ["WinTimes"] = 1, ["PlayTimes"] = 1, ["ComboWinTimes"] = 1, ["ComboLoseTimes"] = 0
+                    ["Changed"] = top["CurScore"], ["Score"] = top["Score"], ["DPos"] = top["DPos"], ["HistoryTopDPos"] = top["HistoryTopDPos"], ["Pos"] = top["Pos"],
+                    ["WinTimes"] = top["WinTimes"], ["PlayTimes"] = top["PlayTimes"], ["ComboWinTimes"] = top["ComboWinTimes"], ["ComboLoseTimes"] = 0, ["Bon"] = top["Bon"]
                 });
             };
             r["kof/buy"] = c =>
@@ -276,7 +336,7 @@ namespace GameServer
                 int type = c.Int("type", 1);
                 if (type == 3)
                 {
-                    c.Send(Ack.ACK_RANK_AREAN, new JObject { ["Top"] = All(c, TopOf), ["FPs"] = All(c, a => 0) });
+                    c.Send(Ack.ACK_RANK_AREAN, new JObject { ["Top"] = Ranked(c, TopOf), ["FPs"] = Ranked(c, a => Power(a)) });
                     return;
                 }
                 Ack id = type == 2 ? Ack.ACK_RANK_CARDGRID : type == 4 ? Ack.ACK_RANK_BESTCARD : type == 5 ? Ack.ACK_RANK_MINE : Ack.ACK_RANK_LEVEL;
@@ -285,7 +345,7 @@ namespace GameServer
                     ["RankData"] = All(c, a => new JObject
                     {
                         ["Pid"] = a.Pid, ["Level"] = a.Player["TeamLevel"], ["Nick"] = a.Player["User"]["Nick"], ["Head"] = a.Player["User"]["HeadPort"],
-                        ["Frame"] = a.Player["User"]["Frame"], ["Fp"] = 0
+                        ["Frame"] = a.Player["User"]["Frame"], ["Fp"] = Power(a)
                     })
                 });
             };
@@ -294,7 +354,7 @@ namespace GameServer
                 Account a = Target(c);
                 JArray cards = new JArray();
                 foreach (JProperty card in ((JObject)a.Player["Cards"]).Properties()) cards.Add(card.Value);
-                c.Send(Ack.ACK_RANK_EMBATTLE, new JObject { ["Fp"] = 0, ["PvpData"] = PvpOf(c, a), ["EmBattle"] = a.Player["Embattle"], ["Cards"] = cards });
+                c.Send(Ack.ACK_RANK_EMBATTLE, new JObject { ["Fp"] = Power(a), ["PvpData"] = PvpOf(c, a), ["EmBattle"] = a.Player["Embattle"], ["Cards"] = cards });
             };
 
             RegisterLabour(r);

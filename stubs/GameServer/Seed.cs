@@ -37,7 +37,7 @@ namespace GameServer
 
         static JObject TopData(long pid, string nick, int pos)
         {
-            return new JObject { ["Pid"] = pid, ["Nick"] = nick, ["Level"] = 1, ["Position"] = pos };
+            return new JObject { ["Pid"] = pid, ["Nick"] = nick, ["Level"] = 1, ["Position"] = pos, ["HistoryTop"] = pos, ["LastTop"] = pos };
         }
 
         static JObject Reward() { return new JObject { ["Count"] = 0, ["Bit"] = 0 }; }

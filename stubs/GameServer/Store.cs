@@ -137,7 +137,7 @@ namespace GameServer
             if (a == null)
             {
                 a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1, ArenaPos = byUid.Count + 1 };
-                a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos);
+                a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos - 1);
                 byUid[uid] = a;
             }
             if (a.Sid != null) bySid.Remove(a.Sid);

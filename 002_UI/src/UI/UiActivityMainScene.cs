@@ -96,6 +96,7 @@ namespace UI
                     Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ActivityTrialPanel);
                     break;
                 case SystemUnlockType.ArenaOpen:
+                    GameData.Ins.m_isRefreshArenaTimes = true;
                     Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ArenaPanel);
                     break;
                 case SystemUnlockType.TrainOpen:
