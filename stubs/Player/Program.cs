@@ -94,13 +94,29 @@ namespace Player
             transponder.transform.parent = go.transform;
             transponder.AddComponent<MessageTransponder>();
             go.SetActive(true);
+            Prefabs();
             UnityEngine.SceneManagement.SceneManager.sceneLoaded += SceneLoaded;
             return game;
         }
 
+        /// <summary>What the screens' prefabs (not on disk) hold that the code reads from them: the card screen's
+        /// equipment and artifact slots named with their index where UiCard reads it (the 12th and 15th character),
+        /// and the settings screen's toggles in their on layout (the "Guan" marker of each hidden), as UISystemSet
+        /// shows them unless a setting is off.</summary>
+        static void Prefabs()
+        {
+            GameObject card = Resources.Load<GameObject>("UIPrefab/UiCard/UiCard2");
+            UiEquipsBg slots = card.transform.Find("UiCardMain/UiCardEquipGroup").GetComponent<UiEquipsBg>();
+            for (int i = 0; i < slots.pEquipsBg.Length; i++) slots.pEquipsBg[i].name = "pEquipsBg".PadRight(11, '_') + i;
+            for (int i = 0; i < slots.pArtifactBg.Length; i++) slots.pArtifactBg[i].name = "pArtifactBg".PadRight(14, '_') + i;
+            GameObject settings = Resources.Load<GameObject>("UIPrefab/Team/UiSystemSet");
+            foreach (string toggle in new[] { "soundPanel/Music", "soundPanel/Sound", "TuiSong/Pk", "TuiSong/TiLi", "TuiSong/Boss", "TuiSong/HangLu", "TuiSong/Shop" })
+                settings.transform.Find(toggle + "/Guan").gameObject.SetActive(false);
+        }
+
         /// <summary>What the scenes the game loads (not on disk) hold that it finds by name, each a blank placeholder
         /// as a prefab that is not on disk is: the main scene's holders of the team's models (roleGroup) and its
-        /// camera, the call scene's summon stage (changjing_chouka). The main scene comes after the tables.</summary>
+        /// camera, the call scene's summon stage (changjing_chouka) with its reveal clip's event. The main scene comes after the tables.</summary>
         static void SceneLoaded(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
         {
             if (scene.name == GameData.MainSceneName)
@@ -109,7 +125,12 @@ namespace Player
                 SceneObject("CameraAnchor").transform.Find("Main Camera").tag = "MainCamera";
                 ChapterMaps();
             }
-            else if (scene.name == GameData.CallSceneName) SceneObject("changjing_chouka");
+            else if (scene.name == GameData.CallSceneName)
+            {
+                // the reveal clip calls its script back when it has played (its event at its end)
+                AnimationClip reveal = SceneObject("changjing_chouka").GetComponent<Animation>().GetClip("shangkan");
+                reveal.AddEvent(new AnimationEvent { time = reveal.length, functionName = "AnimationComplete" });
+            }
         }
 
         /// <summary>The chapter maps (prefabs that are not on disk) hold a stage object a stage of their Chapter row,

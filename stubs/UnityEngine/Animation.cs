@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Animation: a plain class that keeps what is set on it; it moves nothing: a state asked for by name is made on demand with a blank clip, and a played state counts as playing for its clip's length
+// Stand-in for the Unity engine's Animation: a plain class that keeps what is set on it; it moves nothing: a state asked for by name is made on demand with a blank clip, and a played state counts as playing for its clip's length; each frame a played clip raises the events (AnimationEvent) whose time it has reached, as a message to the scripts of its object
 using System.Collections;
 using System.Collections.Generic;
 
@@ -6,6 +6,7 @@ namespace UnityEngine
 {
     public class Animation : Behaviour, IEnumerable
     {
+        static readonly List<Animation> s_played = new List<Animation>();
         readonly List<AnimationState> m_states = new List<AnimationState>();
         public AnimationClip clip { get; set; }
         public WrapMode wrapMode { get; set; }
@@ -31,7 +32,10 @@ namespace UnityEngine
         public bool Play(string animation)
         {
             foreach (var s in m_states) s.m_start = -1f;
-            this[animation].time = 0f;
+            AnimationState state = this[animation];
+            state.time = 0f;
+            state.m_raisedTo = -1f;
+            if (!s_played.Contains(this)) s_played.Add(this);
             return true;
         }
         public bool Play(PlayMode mode) { return Play(); }
@@ -42,6 +46,32 @@ namespace UnityEngine
         public void Stop() { foreach (var s in m_states) s.m_start = -1f; }
         public void Stop(string name) { foreach (var s in m_states) if (s.name == name) s.m_start = -1f; }
         public void Sample() { }
+        /// <summary>Called by the frame loop after Update: each played clip of an active object raises the events whose
+        /// time it has passed since the last frame (a looping clip once in each of its rounds), its function called
+        /// with the event's string parameter on the object's scripts.</summary>
+        internal static void RaiseEvents()
+        {
+            foreach (var animation in s_played.ToArray())
+            {
+                bool playing = false;
+                foreach (var s in animation.m_states)
+                {
+                    if (s.m_start < 0f || s.clip == null) continue;
+                    playing |= s.playing;
+                    if (!animation.isActiveAndEnabled) continue;
+                    bool loop = s.wrapMode == WrapMode.Loop && s.length > 0f;
+                    float from = s.m_raisedTo, to = loop ? s.time : Mathf.Min(s.time, s.length);
+                    s.m_raisedTo = to;
+                    foreach (var e in s.clip.events)
+                        for (float t = e.time; t <= to; t += s.length)
+                        {
+                            if (t > from) animation.gameObject.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.RequireReceiver);
+                            if (!loop) break;
+                        }
+                }
+                if (!playing || animation.m_destroyed) s_played.Remove(animation);
+            }
+        }
         public IEnumerator GetEnumerator() { return new List<AnimationState>(m_states).GetEnumerator(); }
     }
 }

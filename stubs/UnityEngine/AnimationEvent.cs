@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's AnimationEvent: a plain class that keeps what is set on it
+// Stand-in for the Unity engine's AnimationEvent: a plain class that keeps what is set on it; the clip that holds it raises it (Animation)
 namespace UnityEngine
 {
     public class AnimationEvent
@@ -6,7 +6,5 @@ namespace UnityEngine
         public float time { get; set; }
         public string functionName { get; set; }
         public string stringParameter { get; set; }
-        public float floatParameter { get; set; }
-        public int intParameter { get; set; }
     }
 }

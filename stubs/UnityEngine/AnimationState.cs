@@ -4,6 +4,8 @@ namespace UnityEngine
     public class AnimationState
     {
         internal float m_start = -1f;
+        /// <summary>The clip time up to which its events have been raised.</summary>
+        internal float m_raisedTo = -1f;
         public string name { get; set; }
         public AnimationClip clip { get; set; }
         public float length { get { return clip == null ? 0f : clip.length; } }

@@ -39,8 +39,8 @@ namespace UnityEngine
         internal static void ScheduleDestroy(Object obj, float delay) { s_destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay)); }
         internal static List<MonoBehaviour> Behaviours() { return new List<MonoBehaviour>(s_behaviours); }
 
-        /// <summary>One frame: Time advances; Start (once), FixedUpdate, Update, coroutines, Invoke timers,
-        /// LateUpdate, OnGUI, end-of-frame coroutines, then the destroys that are due.</summary>
+        /// <summary>One frame: Time advances; Start (once), FixedUpdate, Update, coroutines, Invoke timers, clip
+        /// events, LateUpdate, OnGUI, end-of-frame coroutines, then the destroys that are due.</summary>
         public static void Step()
         {
             WaitPending();
@@ -56,6 +56,7 @@ namespace UnityEngine
             Call(all, "Update");
             foreach (var mb in all) if (!mb.m_destroyed) mb.StepCoroutines(false);
             foreach (var mb in all) if (!mb.m_destroyed) mb.StepInvokes();
+            Animation.RaiseEvents();
             Call(all, "LateUpdate");
             Call(all, "OnGUI");
             foreach (var mb in Behaviours()) if (!mb.m_destroyed) mb.StepCoroutines(true);

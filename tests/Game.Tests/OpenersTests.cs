@@ -108,14 +108,6 @@ namespace Tests
             map.GetComponent<UiInstanceGroup>().InstanceGroup = new[] { map.transform.Find("Mission1").gameObject, map.transform.Find("Mission2").gameObject };
         }
 
-        /// <summary>The card screen's artifact slots (art that is not shipped) are named with their index at offset 14,
-        /// where UiCard reads it.</summary>
-        static void ArtifactSlots()
-        {
-            GameObject[] slots = PanelTools.Find<UiEquipsBg>(Shown(PanelID.CardPanel).Root, "UiCardMain/UiCardEquipGroup").pArtifactBg;
-            for (int i = 0; i < slots.Length; i++) slots[i].name = "ArtifactSlotBg" + i;
-        }
-
         /// <summary>The line-up of a battle, from the screen that starts it (the stage's, chosen on the map).</summary>
         static void Grid(GridType type, PanelID desc, string handler)
         {
@@ -191,7 +183,7 @@ namespace Tests
                 (PanelID.UiCardAdvanceTiShiPanel, () => { CardChosen(); Call(Part<UICardQualityPanel>(PanelID.CardPanel), "OnBtnClicck"); }, "Swordsman"),
                 (PanelID.AptitudeMain, () => { CardChosen(); Call(Part<UiCardMain>(PanelID.CardPanel), "OnAptitudeHandle"); }, "Attack"),
                 (PanelID.GemSelect, () => { CardChosen(); Call(((UIGemItem[])Field(Part<UiCardMain>(PanelID.CardPanel), "gemItems"))[0], "OnToGemSelectPanle"); }, null),
-                (PanelID.ArtifactSelect, () => { CardChosen(); ArtifactSlots(); Level(42, () => Call(Shown(PanelID.CardPanel), "OnToArtifactChange")); }, "Sky Blade"),
+                (PanelID.ArtifactSelect, () => { CardChosen(); Level(42, () => Call(Shown(PanelID.CardPanel), "OnToArtifactChange")); }, "Sky Blade"),
                 (PanelID.ArtifactMain, () => { Call(Part<ArtifactSelectItem>(PanelID.ArtifactSelect), "OnChooseClick"); Frames(100); Level(42, () => Call(Shown(PanelID.CardPanel), "onToArtifactHave")); }, "Sky Blade"),
                 (PanelID.RelifeGemSelect, () => Call(Part<UIResolveGemCommon>(PanelID.UIRelifeMaster), "SelectHandel"), null),
                 (PanelID.EquipRongLianSelect, () => Open(PanelID.UIRelifeMaster, "OnSelectClick"), null),
