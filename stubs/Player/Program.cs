@@ -124,7 +124,8 @@ namespace Player
 
         /// <summary>What the scenes the game loads (not on disk) hold that it finds by name, each a blank placeholder
         /// as a prefab that is not on disk is: the main scene's holders of the team's models (roleGroup) and its
-        /// camera, the call scene's summon stage (changjing_chouka) with its reveal clip's event. The main scene comes after the tables.</summary>
+        /// camera, the call scene's summon stage (changjing_chouka) with its reveal clip's event. The main scene comes
+        /// after the tables.</summary>
         static void SceneLoaded(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
         {
             if (scene.name == GameData.MainSceneName)
