@@ -244,7 +244,18 @@ namespace GameServer
             r["arena/start"] = c => c.Send(Ack.ACK_ARENA_START, PvpBody(c));
             r["cross/start"] = c => c.Send(Ack.ACK_CROSS_ARENA_START, PvpBody(c));
             r["expd/start"] = c => c.Send(Ack.ACK_EXPD_START, PvpBody(c));
-            r["tower/startfight"] = c => c.Send(Ack.ACK_TOWER_START, PvpBody(c));
+            // The tower: the rival chosen (mode 0-2 of the floor's three) is fought; a won floor gives mode + 1 stars,
+            // moves on a floor, keeps the best floor and stars, offers the TowerBuff rows every third floor.
+            r["tower/startfight"] = c =>
+            {
+                JObject body = PvpBody(c), tower = (JObject)c.P["Tower"];
+                tower["Mode"] = c.Int("mode");
+                JArray target = new JArray();
+                foreach (JToken card in (JArray)tower["EnemyCards"][c.Int("mode")]["Cards"])
+                    if (card.Type == JTokenType.Object) target.Add(BattleCard(c, (JObject)card));
+                body["PvpStruct"]["Target"] = target;
+                c.Send(Ack.ACK_TOWER_START, body);
+            };
             r["seaway/robboatstart"] = c => c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, PvpBody(c));
             r["minecave/start"] = c => c.Send(Ack.ACK_ARENA_START, PvpBody(c));
             r["arena/finish"] = c => Challenge(c, "Arena", Ack.ACK_ARENA_FINISH);
@@ -259,8 +270,27 @@ namespace GameServer
             r["tower/finishfight"] = c =>
             {
                 JObject tower = (JObject)c.P["Tower"];
-                tower["OneceProgress"] = (int)(tower["OneceProgress"] ?? 0) + 1;
-                tower["HistoryProgress"] = Math.Max((int)(tower["HistoryProgress"] ?? 0), (int)tower["OneceProgress"]);
+                int cleared = (int)(tower["OneceProgress"] ?? 1), star = (int)(tower["Mode"] ?? 0) + 1;
+                tower["OneceProgress"] = cleared + 1;
+                tower["OneceGetStar"] = (int)(tower["OneceGetStar"] ?? 0) + star;
+                tower["HistoryProgress"] = Math.Max((int)(tower["HistoryProgress"] ?? 0), cleared);
+                tower["HardProgress"] = Math.Max((int)(tower["HardProgress"] ?? 0), cleared);
+                tower["HistoryStar"] = Math.Max((int)(tower["HistoryStar"] ?? 0), (int)tower["OneceGetStar"]);
+                tower["PreviousResult"] = true;
+                tower["FreeBox"] = false;
+                if (cleared % 3 == 0)
+                {
+                    JObject buffs = new JObject();
+                    foreach (Dictionary<string, string> row in c.T.Rows("TowerBuff")) buffs[Get(row, "Id")] = false;
+                    tower["Buff"] = buffs;
+                    tower["BuffCancel"] = false;
+                    c.Send(Ack.ACK_TOWER_BUFFINFO, new JObject { ["Ids"] = buffs, ["Index"] = 0 });
+                }
+                c.Send(Ack.ACK_TOWER_STOP, new JObject
+                {
+                    ["Win"] = true, ["Progress"] = tower["OneceProgress"], ["Star"] = tower["OneceGetStar"], ["CardsInfo"] = tower["CardsInfo"], ["HardMode"] = 0,
+                    ["ECardsInfo"] = new JObject(), ["FightStar"] = star, ["Reset"] = false
+                });
                 c.Send(Ack.ACK_TOWER_INFO, new JObject { ["Tower"] = tower });
             };
             r["minecave/finish"] = c => c.Send(Ack.ACK_MINECAVE_INFO, new JObject { ["MineInfo"] = c.P["playMine"], ["MineCaveInfo"] = new JObject() });

@@ -2,6 +2,7 @@
 // mines, battle combos, video rewards, the summon and the small event screens.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -52,20 +53,20 @@ namespace GameServer
                 SendExpedition(c);
             };
 
-            // Tower: boxes and sweeps give the TowerReward row whose floors (LevelBottom to LevelTop) hold
-            // the best floor reached; buffs are kept by id.
+            // Tower: boxes and sweeps give the TowerReward row whose band (LevelTop to LevelBottom, as the client
+            // reads it) holds the best floor reached; buffs are kept by id.
             Action<Ctx, int> towerReward = (c, times) =>
             {
                 int floor = Math.Max(1, (int)(Tower(c)["HistoryProgress"] ?? 0)), bottom, top;
                 foreach (Dictionary<string, string> row in c.T.Rows("TowerReward"))
-                    if (int.TryParse(Get(row, "LevelBottom"), out bottom) && int.TryParse(Get(row, "LevelTop"), out top) && bottom <= floor && floor <= top)
+                    if (int.TryParse(Get(row, "LevelBottom"), out bottom) && int.TryParse(Get(row, "LevelTop"), out top) && top <= floor && floor <= bottom)
                         GiveRow(c, row, Math.Max(1, times));
             };
             r["tower/box"] = c =>
             {
                 towerReward(c, c.Int("times", 1));
-                Tower(c)["FreeBox"] = false;
-                c.Send(Ack.ACK_TOWER_BOX, new JObject { ["DiamondBox"] = 0, ["FreeBox"] = false });
+                Tower(c)["FreeBox"] = true;
+                c.Send(Ack.ACK_TOWER_BOX, new JObject { ["DiamondBox"] = 0, ["FreeBox"] = true });
             };
             r["tower/sweep"] = c =>
             {
@@ -91,6 +92,7 @@ namespace GameServer
             {
                 JObject t = Tower(c);
                 t["Buff"][c.Int("id").ToString()] = true;
+                t["ConsumStar"] = (int)(t["ConsumStar"] ?? 0) + c.T.Int("TowerBuff", c.Int("id"), "NeedStar", 0);
                 c.Send(Ack.ACK_TOWER_BUFF, new JObject { ["CommonProp"] = t["CommonProp"], ["IdStatus"] = t["Buff"], ["Consume"] = t["ConsumStar"] ?? 0 });
             };
             r["tower/buffcancel"] = c =>
@@ -98,8 +100,22 @@ namespace GameServer
                 Tower(c)["BuffCancel"] = true;
                 c.Send(Ack.ACK_TOWER_BUFFCANCEL, new JObject { ["Status"] = true });
             };
-            r["tower/topdata"] = c => c.Send(Ack.ACK_TOWER_TOPDATA, new JObject { ["Data"] = new JArray() });
-            r["tower/selfrank"] = c => c.Send(Ack.ACK_TOWER_RANKREWARD, new JObject { ["Index"] = Rank(c.A) });
+            // The tower's ranking: each account's best floor and stars (the client sorts them).
+            r["tower/topdata"] = c => c.Send(Ack.ACK_TOWER_TOPDATA, new JObject
+            {
+                ["Data"] = All(c, a => new JObject
+                {
+                    ["Pid"] = a.Pid, ["Nick"] = a.Player["User"]["Nick"], ["Level"] = a.Player["TeamLevel"], ["Head"] = a.Player["User"]["HeadPort"],
+                    ["Frame"] = a.Player["User"]["Frame"], ["FP"] = Power(a), ["LabourName"] = a.Player["Labour"]["Name"],
+                    ["Progress"] = a.Player["Tower"]["HistoryProgress"] ?? 0, ["Star"] = a.Player["Tower"]["HistoryStar"] ?? 0
+                })
+            });
+            // The player's place in the tower's ranking (1 the top; -1 before a floor is cleared).
+            r["tower/selfrank"] = c =>
+            {
+                Func<Account, int> best = a => (int)(a.Player["Tower"]["HistoryProgress"] ?? 0);
+                c.Send(Ack.ACK_TOWER_RANKREWARD, new JObject { ["Index"] = best(c.A) == 0 ? -1 : 1 + c.S.Accounts.Count(a => best(a) > best(c.A)) });
+            };
             // Jumping skips to the best floor reached.
             r["tower/jump"] = c =>
             {

@@ -163,9 +163,10 @@ namespace GameServer
                 ["OpenTime"] = (int)now,
                 ["Tower"] = new JObject
                 {
-                    ["CardsInfo"] = new JObject(), ["EnemyCardsInfo"] = new JArray(), ["EnemyCards"] = new JArray(), ["Embattle"] = Embattle(),
+                    ["CardsInfo"] = new JObject(), ["Embattle"] = Embattle(),
                     ["Buff"] = new JObject(), ["CommonProp"] = new JArray(), ["SpecifyProp"] = new JObject(), ["OnlyProf"] = new JArray(),
-                    ["CardsBuffMp"] = new JObject(), ["SweepDiamondBox"] = new JObject(), ["StepReward"] = BitSet(512)
+                    ["CardsBuffMp"] = new JObject(), ["SweepDiamondBox"] = new JObject(), ["StepReward"] = BitSet(512),
+                    ["OneceProgress"] = 1, ["EnemyCards"] = TowerRivals(t), ["EnemyCardsInfo"] = new JArray(new JObject(), new JObject(), new JObject())
                 },
                 ["SmeltCoin"] = 0L, ["SmeltShop"] = Shop(),
                 ["Peak"] = new JObject { ["TeamExp"] = 0, ["TeamLevel"] = 0, ["SkillLevels"] = new JObject() },
@@ -189,6 +190,26 @@ namespace GameServer
                 break;
             }
             return p;
+        }
+
+        /// <summary>A tower floor's three rivals to choose from (Net.Data.PvpData), each the monsters of the card table (type 3) in its six slots.</summary>
+        public static JArray TowerRivals(Tables t)
+        {
+            JArray rivals = new JArray();
+            for (int i = 0; i < 3; i++)
+            {
+                JArray cards = new JArray();
+                string nick = "";
+                foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("Card"))
+                    if (row.ContainsKey("Type") && row["Type"] == "3")
+                    {
+                        cards.Add(NewCard(t, int.Parse(row["Id"])));
+                        nick = row["CardName"];
+                    }
+                while (cards.Count < 6) cards.Add(JValue.CreateNull());
+                rivals.Add(new JObject { ["Pid"] = 0, ["Nick"] = nick, ["TeamLevel"] = 1, ["Cards"] = cards });
+            }
+            return rivals;
         }
 
         /// <summary>A card as the client holds it (Net.Data.Card), its skills, star and quality from CardTableData.</summary>

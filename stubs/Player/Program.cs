@@ -124,8 +124,8 @@ namespace Player
 
         /// <summary>What the scenes the game loads (not on disk) hold that it finds by name, each a blank placeholder
         /// as a prefab that is not on disk is: the main scene's holders of the team's models (roleGroup) and its
-        /// camera, the call scene's summon stage (changjing_chouka) with its reveal clip's event. The main scene comes
-        /// after the tables.</summary>
+        /// camera, the tower scene's stage (its QianCengTaScene script), the call scene's summon stage
+        /// (changjing_chouka) with its reveal clip's event. The main scene comes after the tables.</summary>
         static void SceneLoaded(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
         {
             if (scene.name == GameData.MainSceneName)
@@ -134,6 +134,7 @@ namespace Player
                 SceneObject("CameraAnchor").transform.Find("Main Camera").tag = "MainCamera";
                 ChapterMaps();
             }
+            else if (scene.name == UI.UiActivityMainScene.TowerSceneName) SceneObject("QianCengTa").AddComponent<QianCengTaScene>();
             else if (scene.name == GameData.CallSceneName)
             {
                 // the reveal clip calls its script back when it has played (its event at its end)

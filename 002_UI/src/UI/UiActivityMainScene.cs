@@ -19,6 +19,9 @@ namespace UI
             SystemUnlockType.WorldBoss, SystemUnlockType.JewelHole
         };
 
+        /// <summary>The tower's scene: its stage (QianCengTaScene) under the tower screen, where its fights are fought too.</summary>
+        public const string TowerSceneName = "qiancengta";
+
         /// <summary>The button that opens the chosen activity (the guide points at it).</summary>
         public GameObject m_GotoBtn;
 
@@ -109,7 +112,7 @@ namespace UI
                     Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.KOFMainPanel);
                     break;
                 case SystemUnlockType.QianCengT:
-                    Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.QianCengTaPanel);
+                    Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.QianCengTaPanel, TowerSceneName);
                     break;
                 case SystemUnlockType.ArenaOnlie:
                     Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.ArenaOnline, "ArenaOnlineScreen");
