@@ -93,7 +93,8 @@ namespace UI
                     Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.GreatRoute, GameData.SeaWaySceneName);
                     break;
                 case SystemUnlockType.ExpedOpen:
-                    Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ExpedPanel);
+                    // The expedition asks for its stages and opens in its scene, as the card screen goes back to it.
+                    ExpedBeforeBattle.me.StartExpedMain(true);
                     break;
                 case SystemUnlockType.TrialOpen:
                     Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ActivityTrialPanel);
