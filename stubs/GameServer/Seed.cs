@@ -35,9 +35,9 @@ namespace GameServer
             return new JObject { ["Items"] = new JArray(), ["LastRefTime"] = Ctx.Now, ["RefNum"] = 0, ["PagerRefNum"] = 0 };
         }
 
-        static JObject TopData(long pid, string nick, int pos)
+        static JObject TopData(long pid, string nick, int level, int pos)
         {
-            return new JObject { ["Pid"] = pid, ["Nick"] = nick, ["Level"] = 1, ["Position"] = pos };
+            return new JObject { ["Pid"] = pid, ["Nick"] = nick, ["Level"] = level, ["Position"] = pos };
         }
 
         static JObject Reward() { return new JObject { ["Count"] = 0, ["Bit"] = 0 }; }
@@ -45,7 +45,10 @@ namespace GameServer
         public static JObject NewPlayer(Tables t, string uid, string nick, long pid, int sex, int arenaPos)
         {
             long now = Ctx.Now;
-            int level = 1;
+            // A new player starts at the top team level of the level table, with enough of each currency
+            // that the client checks before it sends a request; VIP stays 0 (only payment raises it).
+            int level = Math.Max(1, t.Rows("Level").Count);
+            const int plenty = 10000000;
             int vigour = t.Int("Level", level, "Vigour_Max", 100);
             JObject p = new JObject
             {
@@ -60,8 +63,8 @@ namespace GameServer
                 },
                 ["Vigour"] = new JObject { ["Value"] = vigour, ["MaxValue"] = vigour, ["LastReTime"] = now, ["BuyTimes"] = 0 },
                 ["SkillPoint"] = new JObject { ["Value"] = 10, ["LastReTime"] = now, ["BuyTimes"] = 0 },
-                ["Coin"] = 0L, ["GemCoin"] = 0, ["GemToken"] = 0, ["GloryCoin"] = 0, ["Diamond"] = 0, ["SoulCoin"] = 0,
-                ["EnchantCoin"] = 0, ["HistoryFp"] = 0, ["Vip"] = 0, ["VipExp"] = 0, ["VipGMExp"] = 0,
+                ["Coin"] = (long)plenty, ["GemCoin"] = plenty, ["GemToken"] = plenty, ["GloryCoin"] = plenty, ["Diamond"] = plenty,
+                ["SoulCoin"] = plenty, ["EnchantCoin"] = plenty, ["HistoryFp"] = 0, ["Vip"] = 0, ["VipExp"] = 0, ["VipGMExp"] = 0,
                 ["TeamExp"] = 0, ["TeamLevel"] = level, ["TeamPreLevel"] = level,
                 ["Friends"] = new JObject(),
                 ["Instance"] = new JObject
@@ -95,7 +98,7 @@ namespace GameServer
                     ["Id"] = 0, ["Name"] = "", ["DailyWorship"] = 0, ["WorshipIncome"] = 0, ["MaxLimit"] = 0, ["Log"] = new JArray(), ["Claim"] = "",
                     ["Members"] = new JObject(), ["Applyers"] = new JObject(), ["CreateDate"] = 0, ["Icon"] = 0, ["LvlLimit"] = 0, ["Require"] = 0,
                     ["LabourSkill"] = 0, ["DailySkillDevTimes"] = 0, ["DailyDigTimes"] = 0, ["DailyDigBuyTimes"] = 0, ["IsGetTreasure"] = false,
-                    ["Coin"] = 0, ["Exp"] = 0, ["Level"] = 0, ["Shop"] = Shop(), ["Skills"] = new JObject(), ["SkillsExp"] = new JObject(),
+                    ["Coin"] = plenty, ["Exp"] = 0, ["Level"] = 0, ["Shop"] = Shop(), ["Skills"] = new JObject(), ["SkillsExp"] = new JObject(),
                     ["Treasure"] = new JObject { ["PosX"] = 0, ["PosY"] = 0, ["Progress"] = 0, ["Quality"] = 0 },
                     ["Instance"] = new JObject { ["DailyLootsDist"] = false, ["ChapterClear"] = new JObject(), ["BossesHp"] = new JObject() },
                     ["InstanceData"] = new JObject
@@ -103,7 +106,7 @@ namespace GameServer
                         ["DailyTimes"] = new JObject(), ["LootsOrder"] = new JObject(), ["Damage"] = new JObject(),
                         ["Reward"] = new JObject(), ["LastRefTime"] = new JObject()
                     },
-                    ["TreasureDigLog"] = new JArray(), ["CurrentChapter"] = 0, ["MyExp"] = 0
+                    ["TreasureDigLog"] = new JArray(), ["CurrentChapter"] = 0, ["MyExp"] = plenty
                 },
                 ["Mail"] = new JObject { ["Mails"] = new JObject() },
                 ["Expd"] = new JObject
@@ -114,15 +117,15 @@ namespace GameServer
                 ["Arena"] = new JObject
                 {
                     ["AddValue"] = 0, ["DefenseEmbattle"] = Embattle(), ["DailyTimes"] = 0, ["BuyTimes"] = 0, ["FailCD"] = 0, ["Value"] = 0,
-                    ["TopData"] = TopData(pid, nick, arenaPos), ["Shop"] = Shop(), ["Reward"] = new JObject { ["CoinCount"] = 0, ["DiamondCount"] = 0, ["Bit"] = 0 }
+                    ["TopData"] = TopData(pid, nick, level, arenaPos), ["Shop"] = Shop(), ["Reward"] = new JObject { ["CoinCount"] = 0, ["DiamondCount"] = 0, ["Bit"] = 0 }
                 },
                 ["CrossArena"] = new JObject
                 {
                     ["AddValue"] = 0, ["DefenseEmbattle"] = Embattle(), ["DailyTimes"] = 0, ["BuyTimes"] = 0, ["FailCD"] = 0, ["Value"] = 0,
-                    ["TopData"] = TopData(pid, nick, arenaPos), ["Shop"] = Shop(), ["Reward"] = new JObject { ["CoinCount"] = 0, ["DiamondCount"] = 0, ["Bit"] = 0 },
+                    ["TopData"] = TopData(pid, nick, level, arenaPos), ["Shop"] = Shop(), ["Reward"] = new JObject { ["CoinCount"] = 0, ["DiamondCount"] = 0, ["Bit"] = 0 },
                     ["RefreshTimes"] = 0, ["HistoryTop"] = 0
                 },
-                ["GloryShop"] = Shop(), ["ExpdShop"] = Shop(), ["ExpdScore"] = 0,
+                ["GloryShop"] = Shop(), ["ExpdShop"] = Shop(), ["ExpdScore"] = plenty,
                 ["Privilege"] = new JObject { ["MonthCard"] = new JObject() },
                 ["Guide"] = new JObject { ["Sequeue"] = 0, ["Separate"] = 0, ["OpenFunc"] = 0, ["ClickFunc"] = 0 },
                 ["Event"] = new JObject
@@ -147,7 +150,7 @@ namespace GameServer
                 ["Achievements"] = new JObject { ["Frames"] = new JObject(), ["UsedFrames"] = BitSet(512) },
                 ["Seaway"] = new JObject
                 {
-                    ["Coin"] = 0, ["Shop"] = Shop(), ["GuardInfo"] = new JObject { ["PID"] = pid, ["Nick"] = nick, ["TeamLevel"] = level }
+                    ["Coin"] = plenty, ["Shop"] = Shop(), ["GuardInfo"] = new JObject { ["PID"] = pid, ["Nick"] = nick, ["TeamLevel"] = level }
                 },
                 ["playMine"] = new JObject
                 {
@@ -167,9 +170,9 @@ namespace GameServer
                     ["Buff"] = new JObject(), ["CommonProp"] = new JArray(), ["SpecifyProp"] = new JObject(), ["OnlyProf"] = new JArray(),
                     ["CardsBuffMp"] = new JObject(), ["SweepDiamondBox"] = new JObject(), ["StepReward"] = BitSet(512)
                 },
-                ["SmeltCoin"] = 0L, ["SmeltShop"] = Shop(),
+                ["SmeltCoin"] = (long)plenty, ["SmeltShop"] = Shop(),
                 ["Peak"] = new JObject { ["TeamExp"] = 0, ["TeamLevel"] = 0, ["SkillLevels"] = new JObject() },
-                ["AnimalTraining"] = 0, ["VipCoin"] = 0, ["VIPMallCount"] = new JObject(), ["KofCoin"] = 0, ["TowerCoin"] = 0,
+                ["AnimalTraining"] = 0, ["VipCoin"] = 0, ["VIPMallCount"] = new JObject(), ["KofCoin"] = plenty, ["TowerCoin"] = plenty,
                 ["KofShop"] = Shop(), ["TowerShop"] = Shop(), ["GemShop"] = Shop()
             };
             Routes.FirstQuests(t, p);
@@ -179,14 +182,15 @@ namespace GameServer
             // Each peak skill at its first level: of each type, the PeakSkill row of level 0 (SkillLevels: type -> row id).
             foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("PeakSkill"))
                 if (row["Level"] == "0") p["Peak"]["SkillLevels"][row["Type"]] = int.Parse(row["Id"]);
-            // The first hero of the card table (type 1), the card the guide first shows, in the line-up.
+            // The first three heroes of the card table (type 1), in the line-up; the first is the card the guide first shows.
+            int heroes = 0;
             foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("Card"))
             {
                 int id;
                 if (!row.ContainsKey("Type") || row["Type"] != "1" || !int.TryParse(row["Id"], out id)) continue;
                 p["Cards"][id.ToString()] = NewCard(t, id);
-                p["Embattle"]["Heros"][0] = id;
-                break;
+                p["Embattle"]["Heros"][heroes] = id;
+                if (++heroes == 3) break;
             }
             return p;
         }

@@ -99,6 +99,17 @@ namespace Tests
             return player;
         }
 
+        /// <summary>Issue 27: a new player starts at the top team level, so the main screen's guild button (the guild
+        /// opens at team level 18) opens the guild's create screen instead of a level tip.</summary>
+        [Fact]
+        public void ANewPlayersGuildButtonOpensTheGuild()
+        {
+            Screens();
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.MainPanel, null, true);
+            Player.Program.Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonGongHui");
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.LabourCreatPanel));
+        }
+
         /// <summary>Part 13: the loading screen's tips are the rows whose level range holds the team level.</summary>
         [Fact]
         public void LoadingScreenTipsAreTheRowsOfTheTeamLevel()
