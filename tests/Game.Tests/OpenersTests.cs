@@ -130,7 +130,8 @@ namespace Tests
             Singleton<UiCardData>.me.card = Singleton<CardList>.me.cards[0];
         }
 
-        /// <summary>A step taken at a team level the player has reached (the system it opens is unlocked).</summary>
+        /// <summary>A step taken at a team level the player has reached (the system it opens is unlocked, or the
+        /// grid still locks its help slots: level 1).</summary>
         static void Level(int teamLevel, Action step)
         {
             int level = Singleton<UserData>.me.player.TeamLevel;
@@ -215,15 +216,15 @@ namespace Tests
                 (PanelID.ArenaOnlinePlayerinfo, () => { DataManager.getArenaOnlineData().SendPlayerInfoMsg(1, 1); Frames(100); }, "opener"),
                 (PanelID.InstanceBoxTips, () => { Chapter(); Open(PanelID.InstancePanel, "OnCloseButtonPress"); }, "1000"),
                 // the line-ups, from the screens that start their battles
-                (PanelID.GridInstancePanel, () => Grid(GridType.InstanceGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle"), "Unlocks at level 3."),
+                (PanelID.GridInstancePanel, () => Level(1, () => Grid(GridType.InstanceGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle")), "Unlocks at level 3."),
                 (PanelID.GridTrainPanel, () => Grid(GridType.TrainGrid, PanelID.InstanceDescPanel, "OnBagOverFlowHandle"), null),
                 (PanelID.GridHeroTrain, () => Grid(GridType.HeroTrain, PanelID.InstanceDescPanel, "OnBagOverFlowHandle"), null),
                 (PanelID.GridLabourInstance, () => Open(PanelID.LabourInsDesc, "OnFightClick"), null),
                 (PanelID.GridMineAttackGrid, () => Call(DataManager.getMineData(), "OccupyMine"), null),
-                (PanelID.GridEscortAttackShip, () => { Rival(server, "seaway/selectseaway", "1"); Call(Sea(), "OnShipModelClick", server.Store.Find("rival").Pid.ToString()); Frames(100); Level(30, () => Call(Shown(PanelID.GreatBoatDetail), "OnQiangDuoClick")); Frames(100); }, "Unlocks at level 3."),
-                (PanelID.GreatMyBoatDefend, () => { Call(Sea(), "OnHuSongBtnClick"); Frames(100); Call(Shown(PanelID.GreatMyShip), "OnStartBtnClick"); Frames(30); Open(PanelID.GreatLuXian, "OnMyselfHuSongClick"); }, "Unlocks at level 3."),
-                (PanelID.GridEscortAttackLand, () => { Rival(server, "seaway/attackislandstart", "2"); Call(Sea(), "OnIslandModelClick", "2"); Frames(100); Call(Shown(PanelID.GreatRobIsland), "OnRobBtnClick"); }, "Unlocks at level 3."),
-                (PanelID.GreatZhenRongGrid, () => { Call(Sea(), "OnIslandModelClick", "1"); Call(Shown(PanelID.PromptPanel3), "OnClose"); Frames(300); Call(Shown(PanelID.GreatMyIsland), "OnTiaoZhengBtnClick"); }, "Unlocks at level 3."),
+                (PanelID.GridEscortAttackShip, () => Level(1, () => { Rival(server, "seaway/selectseaway", "1"); Call(Sea(), "OnShipModelClick", server.Store.Find("rival").Pid.ToString()); Frames(100); Level(30, () => Call(Shown(PanelID.GreatBoatDetail), "OnQiangDuoClick")); Frames(100); }), "Unlocks at level 3."),
+                (PanelID.GreatMyBoatDefend, () => Level(1, () => { Call(Sea(), "OnHuSongBtnClick"); Frames(100); Call(Shown(PanelID.GreatMyShip), "OnStartBtnClick"); Frames(30); Open(PanelID.GreatLuXian, "OnMyselfHuSongClick"); }), "Unlocks at level 3."),
+                (PanelID.GridEscortAttackLand, () => Level(1, () => { Rival(server, "seaway/attackislandstart", "2"); Call(Sea(), "OnIslandModelClick", "2"); Frames(100); Call(Shown(PanelID.GreatRobIsland), "OnRobBtnClick"); }), "Unlocks at level 3."),
+                (PanelID.GreatZhenRongGrid, () => Level(1, () => { Call(Sea(), "OnIslandModelClick", "1"); Call(Shown(PanelID.PromptPanel3), "OnClose"); Frames(300); Call(Shown(PanelID.GreatMyIsland), "OnTiaoZhengBtnClick"); }), "Unlocks at level 3."),
                 (PanelID.GridMineDefendGrid, () => Level(50, () => { DataManager.getMineData().SendGetMineData(); Frames(100); Open(PanelID.MineMainPanel, "OnDefendGridClick"); }), null),
             };
             List<string> failed = new List<string>();

@@ -57,6 +57,7 @@ namespace Tests
             UiRelifeData data = DataManager.getRelifiData();
             data._tapType = TapType.equip;
             data._itemList.Add(new Client.Data.Equip { equip = sword, item = Table<ItemData>.me.GetById(sword.EquipId), count = 1 });
+            long smeltCoin = Singleton<UserData>.me.player.SmeltCoin, coin = Singleton<UserData>.me.player.Coin;
 
             screen.SendMSG();
             Frames(() => data._itemList.Count == 0);
@@ -64,8 +65,8 @@ namespace Tests
             Assert.Empty(data._itemList);
             Assert.Empty(Singleton<UserData>.me.player.Bag.Equip);
             Assert.Empty(server.Store.Find("smelter").Player["Bag"]["Equip"]);
-            Assert.Equal(10, Singleton<UserData>.me.player.SmeltCoin);   // Equipment 200101's SmeltPoint
-            Assert.Equal(200, Singleton<UserData>.me.player.Coin);       // its SellCoin (nothing was spent on it)
+            Assert.Equal(smeltCoin + 10, Singleton<UserData>.me.player.SmeltCoin);   // Equipment 200101's SmeltPoint
+            Assert.Equal(coin + 200, Singleton<UserData>.me.player.Coin);           // its SellCoin (nothing was spent on it)
         }
     }
 }

@@ -120,7 +120,7 @@ namespace Tests
                 "AnchorBottomLeft/LiaoTian/ButtonChat",
                 "AnchorBottomLeft/LiaoTian/ButtonSet UiChatSet(Clone)/ButtonClose",
                 "AnchorBottomLeft/ButtonShop UiShopMain2(Clone)/AnchorTopLeft/ButtonBack",
-                "AnchorBottomLeft/ButtonBag UIBag(Clone)/AnchorTopLeft/Button_Back",
+                "AnchorBottomLeft/ButtonBag UiBagMain(Clone)/AnchorTopLeft/ButtonBack",
                 "AnchorBottomLeft/Buttonrenwu UiTask(Clone)/AnchorTopLeft/ButtonBack",
                 "AnchorBottomLeft/ButtonCard UiListHero(Clone)/AnchorTopLeft/ButtonBack",
                 "AnchorTopRight/FuLiReward" })
