@@ -17,10 +17,12 @@ namespace Tests
         public void TabsByNumberPressAndReleaseDragAndKeysReachTheirScreens()
         {
             ScreensTests.Screens();
-            Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonBag", "wait 1", "click UIBag(Clone)/TabParent/BagTab#3");
+            Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonBag", "click UiBagMain(Clone)/Scroll View/Grid/UiBagMainItem", "wait 1",
+                "click UIBag(Clone)/TabParent/BagTab#3");
             Assert.Equal(UiBagData.ListArea.Filter.StarStone, UiBagData.me.listArea.filter);
 
-            Run("click UIBag(Clone)/AnchorTopLeft/Button_Back", "click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 3",
+            Run("click UIBag(Clone)/AnchorTopLeft/Button_Back", "click UiBagMain(Clone)/AnchorTopLeft/ButtonBack",
+                "click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 3",
                 "press UIInstance(Clone)/AnchorBottomRight/StarReward/Tong/Close");
             PanelBase tips = PanelManage.me.GetPanel<UiInstanceBoxTips>(PanelID.InstanceBoxTips);
             Assert.True(tips.IsVisible());
@@ -28,7 +30,8 @@ namespace Tests
             Assert.False(tips.IsVisible());
 
             Run("click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission1", "wait 1", "click UiInstanceDesc(Clone)/StartBattle", "wait 1",
-                "click UiGridItem_10001", "click UIGrid(Clone)/StartBattle", "wait 1", "drag checkTeam0 checkTeam1");
+                "click UiGridItem_10001", "click UIGrid(Clone)/StartBattle", "click UiDiamondToVigour(Clone)/Button1", "wait 1",
+                "drag checkTeam0 checkTeam1");
             Assert.Equal(new[] { 0, 10001 }, GameData.Ins.m_gridTempArr[0..2]);
 
             Run("key Escape");
