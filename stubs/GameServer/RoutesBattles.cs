@@ -112,8 +112,10 @@ namespace GameServer
             JObject done = (JObject)c.P["Instance"]["Instances"];
             bool first = done[id.ToString()] == null;
             if (first || (int)done[id.ToString()] < star) done[id.ToString()] = star;
-            if (first && c.Int("type", 1) == 1 && (int)c.P["Instance"]["Chapter"][0] * 100 + (int)c.P["Instance"]["Chapter"][1] < id % 10000)
-                c.P["Instance"]["Chapter"] = new JArray((id % 10000) / 100, id % 100);
+            // The furthest stage reached: of the normal chapters (type 1) or the elite ones (type 2).
+            string reached = c.Int("type", 1) == 2 ? "HighChapter" : "Chapter";
+            if (first && c.Int("type", 1) <= 2 && (int)c.P["Instance"][reached][0] * 100 + (int)c.P["Instance"][reached][1] < id % 10000)
+                c.P["Instance"][reached] = new JArray((id % 10000) / 100, id % 100);
             c.Send(Ack.ACK_INSTANCE, new JObject { ["InstanceId"] = id, ["Star"] = star });
             JObject daily = (JObject)c.P["Instance"]["DailyInstanceTimes"];
             daily[id.ToString()] = (daily[id.ToString()] == null ? 0 : (int)daily[id.ToString()]) + 1;
