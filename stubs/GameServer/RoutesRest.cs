@@ -11,7 +11,8 @@ namespace GameServer
     {
         const int ExpdStages = 10;
 
-        /// <summary>An expedition's ten rivals: the other accounts in turn, the player itself when alone.</summary>
+        /// <summary>An expedition's ten rivals: the other accounts in turn, the player itself when alone; each in six slots,
+        /// each card at its full hp (EnemyCardsInfo by card id).</summary>
         static void NewExpedition(Ctx c, bool hard)
         {
             List<Account> rivals = new List<Account>();
@@ -21,8 +22,13 @@ namespace GameServer
             JArray enemies = new JArray(), infos = new JArray();
             for (int i = 0; i < ExpdStages; i++)
             {
-                enemies.Add(PvpOf(c, rivals[i % rivals.Count]));
-                infos.Add(new JObject());
+                JObject rival = PvpOf(c, rivals[i % rivals.Count]), info = new JObject();
+                JArray cards = (JArray)rival["Cards"];
+                foreach (JObject card in LineUp(c, rivals[i % rivals.Count].Player))
+                    info[card["Id"].ToString()] = new JObject { ["Hp"] = card["MaxHp"], ["Mp"] = 0, ["MaxHp"] = card["MaxHp"] };
+                while (cards.Count < 6) cards.Add(JValue.CreateNull());
+                enemies.Add(rival);
+                infos.Add(info);
             }
             JObject expd = (JObject)c.P["Expd"];
             expd["Progress"] = 0;

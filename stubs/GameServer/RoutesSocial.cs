@@ -47,13 +47,16 @@ namespace GameServer
         static void Challenge(Ctx c, string arena, Ack id)
         {
             Account target = c.S.FindPid(c.Long("pid"));
+            JObject a = (JObject)c.P[arena];
             if (target != null && target.ArenaPos < c.A.ArenaPos)
             {
-                int pos = target.ArenaPos, diff = c.A.ArenaPos - pos;
+                int pos = target.ArenaPos, diff = (int)a["TopData"]["HistoryTop"] - Rank(target);
                 target.ArenaPos = c.A.ArenaPos;
                 c.A.ArenaPos = pos;
                 target.Player[arena]["TopData"]["Position"] = Rank(target);
-                c.Send(arena == "Arena" ? Ack.ACK_ARENA_HISTORY_TOP : Ack.ACK_CROSS_ARENA_HISTORY_TOP, new JObject { ["CurPos"] = Rank(c.A), ["Diff"] = diff, ["Diamond"] = 0 });
+                // a place above the best reached so far
+                if (diff > 0)
+                    c.Send(arena == "Arena" ? Ack.ACK_ARENA_HISTORY_TOP : Ack.ACK_CROSS_ARENA_HISTORY_TOP, new JObject { ["CurPos"] = Rank(c.A), ["Diff"] = diff, ["Diamond"] = 0 });
             }
             JObject self = c.P["User"] as JObject, other = (target ?? c.A).Player["User"] as JObject;
             Func<JObject, JObject, bool, JObject> log = (me, them, attacker) => new JObject
@@ -63,11 +66,11 @@ namespace GameServer
             };
             (arena == "Arena" ? c.A.ArenaLogs : c.A.CrossLogs).Add(log(self, other, true));
             if (target != null && target != c.A) (arena == "Arena" ? target.ArenaLogs : target.CrossLogs).Add(log(other, self, false));
-            JObject a = (JObject)c.P[arena];
             a["TopData"]["Position"] = Rank(c.A);
             a["TopData"]["HistoryTop"] = Math.Min((int)a["TopData"]["HistoryTop"], Rank(c.A));
             a["DailyTimes"] = (int)a["DailyTimes"] + 1;
-            c.Send(id, new JObject { ["BattleWin"] = true, ["SelfPos"] = Rank(c.A), ["TargetPos"] = target == null ? 0 : Rank(target) });
+            // the places after the fight as the client reads them: TargetPos the player's, SelfPos the rival's
+            c.Send(id, new JObject { ["BattleWin"] = true, ["SelfPos"] = Rank(target ?? c.A), ["TargetPos"] = Rank(c.A) });
         }
 
         /// <summary>The soul stone of the three-round arena's weekly reward: the first hero's (item 110001).</summary>

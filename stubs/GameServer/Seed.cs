@@ -167,9 +167,9 @@ namespace GameServer
                 ["Tower"] = new JObject
                 {
                     ["CardsInfo"] = new JObject(), ["Embattle"] = Embattle(),
-                    ["Buff"] = new JObject(), ["CommonProp"] = new JArray(), ["SpecifyProp"] = new JObject(), ["OnlyProf"] = new JArray(),
+                    ["Buff"] = new JObject(), ["CommonProp"] = new JArray(), ["SpecifyProp"] = new JObject(),
                     ["CardsBuffMp"] = new JObject(), ["SweepDiamondBox"] = new JObject(), ["StepReward"] = BitSet(512),
-                    ["OneceProgress"] = 1, ["EnemyCards"] = TowerRivals(t), ["EnemyCardsInfo"] = new JArray(new JObject(), new JObject(), new JObject())
+                    ["OneceProgress"] = 1, ["OnlyProf"] = new JArray(1, 2, 3, 4), ["EnemyCards"] = TowerRivals(t), ["EnemyCardsInfo"] = new JArray(new JObject(), new JObject(), new JObject())
                 },
                 ["SmeltCoin"] = (long)plenty, ["SmeltShop"] = Shop(),
                 ["Peak"] = new JObject { ["TeamExp"] = 0, ["TeamLevel"] = 0, ["SkillLevels"] = new JObject() },
@@ -197,7 +197,7 @@ namespace GameServer
         }
 
         /// <summary>A tower floor's three rivals to choose from (Net.Data.PvpData), each the monsters of the card table (type 3) in its six slots.</summary>
-        public static JArray TowerRivals(Tables t)
+        static JArray TowerRivals(Tables t)
         {
             JArray rivals = new JArray();
             for (int i = 0; i < 3; i++)

@@ -284,12 +284,13 @@ namespace Player
         }
 
         /// <summary>A press (or its release) as NGUI's camera sends it: OnPress to the object under the pointer,
-        /// unless its collider is off.</summary>
+        /// unless its collider is off; the mouse button is held down meanwhile (Input.GetMouseButtonDown).</summary>
         public static bool Press(GameObject go, bool pressed)
         {
             Collider collider = (Collider)go.GetComponentNoCreate(typeof(Collider));
             if (collider != null && !collider.enabled) return false;
             UICamera.hoveredObject = go;
+            Input.SetMouseButton(0, pressed);
             go.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
             return true;
         }
