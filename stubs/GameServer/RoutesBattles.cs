@@ -115,6 +115,7 @@ namespace GameServer
             if (first && c.Int("type", 1) == 1 && (int)c.P["Instance"]["Chapter"][0] * 100 + (int)c.P["Instance"]["Chapter"][1] < id % 10000)
                 c.P["Instance"]["Chapter"] = new JArray((id % 10000) / 100, id % 100);
             c.Send(Ack.ACK_INSTANCE, new JObject { ["InstanceId"] = id, ["Star"] = star });
+            if (c.Int("type", 1) == 1) AdvanceQuests(c, 3, 1);
             JObject daily = (JObject)c.P["Instance"]["DailyInstanceTimes"];
             daily[id.ToString()] = (daily[id.ToString()] == null ? 0 : (int)daily[id.ToString()]) + 1;
             c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = id, ["Value"] = daily[id.ToString()] });
@@ -283,7 +284,7 @@ namespace GameServer
             c.Send(Ack.ACK_WORLD_BOSS_INFO, new JObject { ["WorldBoss"] = WorldBoss(c) });
         }
 
-        /// <summary>Sweeping gives the instance's coin and exp n times and reports each run.</summary>
+        /// <summary>Sweeping gives the instance's coin and exp n times and reports each run; it opens the VIP shop.</summary>
         static void Sweep(Ctx c, int id, int n)
         {
             JObject result = new JObject();
@@ -299,6 +300,8 @@ namespace GameServer
             daily[id.ToString()] = (daily[id.ToString()] == null ? 0 : (int)daily[id.ToString()]) + n;
             c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = id, ["Value"] = daily[id.ToString()] });
             c.Send(Ack.ACK_SWEEP_RESULT, new JObject { ["Result"] = result });
+            AdvanceQuests(c, 3, n);
+            OpenVipShop(c);
         }
     }
 }

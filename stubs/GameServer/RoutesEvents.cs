@@ -96,6 +96,18 @@ namespace GameServer
                 if (Get(row, "PreId") == "0" && Get(row, "Id") != null) quests[Get(row, "Id")] = 0;
         }
 
+        /// <summary>Adds n to the count of each held quest of the QuestType (3: instances won), sent as ACK_QUEST_STATE.</summary>
+        public static void AdvanceQuests(Ctx c, int questType, int n)
+        {
+            JObject quests = (JObject)c.P["Quest"]["Quests"];
+            foreach (JProperty q in new List<JProperty>(quests.Properties()))
+            {
+                if (c.T.Int("Quest", int.Parse(q.Name), "QuestType", 0) != questType) continue;
+                q.Value = (int)q.Value + n;
+                c.Send(Ack.ACK_QUEST_STATE, new JObject { ["Id"] = int.Parse(q.Name), ["Value"] = q.Value });
+            }
+        }
+
         static void FinishQuest(Ctx c, int id)
         {
             JObject quests = (JObject)c.P["Quest"]["Quests"];

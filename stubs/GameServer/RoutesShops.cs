@@ -1,5 +1,6 @@
-// Stand-in for the game server's shops: each shop is a Net.Data.Shop of the player, stocked from the
-// item table; opening sends it, refreshing restocks it, buying gives the item in the slot.
+// Stand-in for the game server's shops: each shop is a Net.Data.Shop of the player, stocked with the
+// items priced in its currency (ItemValue); opening sends it, refreshing restocks it, buying gives the
+// item in the slot for its price and empties the slot.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
@@ -16,43 +17,64 @@ namespace GameServer
             public Func<JObject, JToken> Owner;
             public string Field;
             public Ack Id;
-            /// <summary>The shop's own goods table (ItemId, Currency), else the item table.</summary>
+            /// <summary>The shop's own goods table (ItemId), else the ItemValue rows priced in Column.</summary>
             public string Table;
+            /// <summary>The ItemValue column of the shop's price and the client's CurrencyType of it.</summary>
+            public string Column;
+            public int Currency;
         }
 
         static readonly ShopDef[] Shops =
         {
-            new ShopDef { Open = "shop/open", Ref = "shop/ref", Buy = "shop/buy", Owner = p => p, Field = "Shop", Id = Ack.ACK_SHOP_STATE },
-            new ShopDef { Open = "soulshop/open", Ref = "soulshop/ref", Buy = "soulshop/buy", Owner = p => p, Field = "SoulShop", Id = Ack.ACK_SHOP_SOUL },
-            new ShopDef { Open = "vshop/open", Ref = "vshop/ref", Buy = "vshop/buy", Owner = p => p, Field = "VIPShop", Id = Ack.ACK_VIP_SHOP },
-            new ShopDef { Ref = "smeltshop/ref", Owner = p => p, Field = "SmeltShop", Id = Ack.ACK_SMELT_SHOP, Table = "ShopSmelt" },
-            new ShopDef { Open = "expd/openshop", Ref = "expd/refshop", Buy = "expd/buyitem", Owner = p => p, Field = "ExpdShop", Id = Ack.ACK_EXPD_SHOP },
-            new ShopDef { Open = "arena/openshop", Ref = "arena/refshop", Buy = "arena/buyitem", Owner = p => p["Arena"], Field = "Shop", Id = Ack.ACK_ARENA_SHOP },
-            new ShopDef { Open = "labour/openshop", Ref = "labour/refshop", Buy = "labour/buyitem", Owner = p => p["Labour"], Field = "Shop", Id = Ack.ACK_LABOUR_SHOP, Table = "ShopLabour" },
-            new ShopDef { Open = "seaway/openshop", Ref = "seaway/refshop", Buy = "seaway/buyitem", Owner = p => p["Seaway"], Field = "Shop", Id = Ack.ACK_SEAWAY_SHOP },
-            new ShopDef { Open = "kof/shopopen", Ref = "kof/shoprefresh", Buy = "kof/shopbuy", Owner = p => p, Field = "KofShop", Id = Ack.ACK_KOF_SHOP },
-            new ShopDef { Open = "tower/shopopen", Ref = "tower/shoprefresh", Buy = "tower/shopbuy", Owner = p => p, Field = "TowerShop", Id = Ack.ACK_TOWER_SHOP },
-            new ShopDef { Open = "gem/shopopen", Buy = "gem/shopbuy", Owner = p => p, Field = "GemShop", Id = Ack.ACK_GEM_SHOE },
-            new ShopDef { Open = "glory/open", Ref = "glory/refresh", Buy = "glory/buy", Owner = p => p, Field = "GloryShop", Id = Ack.ACK_CROSS_GLORYSHOP },
+            new ShopDef { Open = "shop/open", Ref = "shop/ref", Buy = "shop/buy", Owner = p => p, Field = "Shop", Id = Ack.ACK_SHOP_STATE, Column = "Diamond", Currency = 2 },
+            new ShopDef { Open = "soulshop/open", Ref = "soulshop/ref", Buy = "soulshop/buy", Owner = p => p, Field = "SoulShop", Id = Ack.ACK_SHOP_SOUL, Column = "SoulCoin", Currency = 9 },
+            new ShopDef { Open = "vshop/open", Ref = "vshop/ref", Buy = "vshop/buy", Owner = p => p, Field = "VIPShop", Id = Ack.ACK_VIP_SHOP, Column = "Diamond", Currency = 2 },
+            new ShopDef { Ref = "smeltshop/ref", Owner = p => p, Field = "SmeltShop", Id = Ack.ACK_SMELT_SHOP, Table = "ShopSmelt", Column = "SmeltCoin", Currency = 7 },
+            new ShopDef { Open = "expd/openshop", Ref = "expd/refshop", Buy = "expd/buyitem", Owner = p => p, Field = "ExpdShop", Id = Ack.ACK_EXPD_SHOP, Column = "ExpdScore", Currency = 4 },
+            new ShopDef { Open = "arena/openshop", Ref = "arena/refshop", Buy = "arena/buyitem", Owner = p => p["Arena"], Field = "Shop", Id = Ack.ACK_ARENA_SHOP, Column = "ArenaCoin", Currency = 3 },
+            new ShopDef { Open = "labour/openshop", Ref = "labour/refshop", Buy = "labour/buyitem", Owner = p => p["Labour"], Field = "Shop", Id = Ack.ACK_LABOUR_SHOP, Table = "ShopLabour", Column = "LabourCoin", Currency = 5 },
+            new ShopDef { Open = "seaway/openshop", Ref = "seaway/refshop", Buy = "seaway/buyitem", Owner = p => p["Seaway"], Field = "Shop", Id = Ack.ACK_SEAWAY_SHOP, Column = "SeaCoin", Currency = 6 },
+            new ShopDef { Open = "kof/shopopen", Ref = "kof/shoprefresh", Buy = "kof/shopbuy", Owner = p => p, Field = "KofShop", Id = Ack.ACK_KOF_SHOP, Column = "KofCoin", Currency = 12 },
+            new ShopDef { Open = "tower/shopopen", Ref = "tower/shoprefresh", Buy = "tower/shopbuy", Owner = p => p, Field = "TowerShop", Id = Ack.ACK_TOWER_SHOP, Column = "TowerCoin", Currency = 13 },
+            new ShopDef { Open = "gem/shopopen", Buy = "gem/shopbuy", Owner = p => p, Field = "GemShop", Id = Ack.ACK_GEM_SHOE, Column = "GemCoin", Currency = 20 },
+            new ShopDef { Open = "glory/open", Ref = "glory/refresh", Buy = "glory/buy", Owner = p => p, Field = "GloryShop", Id = Ack.ACK_CROSS_GLORYSHOP, Column = "GloryCoin", Currency = 14 },
         };
 
         /// <summary>
-        /// Stocks a shop with ShopSize goods of its table (the item table when it has none), starting
-        /// further on at each refresh; the price is the item's SellCoin.
+        /// Stocks a shop with up to ShopSize goods, one of each: the rows of its table, else the ItemValue
+        /// rows with a price in its currency, starting further on at each refresh.
         /// </summary>
-        static void Stock(Ctx c, JObject shop, string table)
+        static void Stock(Ctx c, JObject shop, ShopDef s)
         {
-            List<Dictionary<string, string>> rows = c.T.Rows(table ?? "Item");
-            JArray items = new JArray();
-            for (int i = 0; i < ShopSize && i < rows.Count; i++)
+            List<int> goods = new List<int>();
+            foreach (Dictionary<string, string> row in c.T.Rows(s.Table ?? "ItemValue"))
             {
-                Dictionary<string, string> row = rows[((int)shop["RefNum"] * ShopSize + i) % rows.Count];
-                int id, currency;
-                int.TryParse(Get(row, table == null ? "Id" : "ItemId"), out id);
-                if (!int.TryParse(Get(row, "Currency"), out currency)) currency = 1;
-                items.Add(new JObject { ["Id"] = id, ["Num"] = 1, ["Currency"] = currency, ["Money"] = c.T.Int("Item", id, "SellCoin", 0), ["Specials"] = 0 });
+                int id;
+                if (int.TryParse(Get(row, s.Table == null ? "Id" : "ItemId"), out id) && (s.Table != null || c.T.Int("ItemValue", id, s.Column, 0) > 0)) goods.Add(id);
+            }
+            JArray items = new JArray();
+            for (int i = 0; i < ShopSize && i < goods.Count; i++)
+            {
+                int id = goods[((int)shop["RefNum"] * ShopSize + i) % goods.Count];
+                items.Add(new JObject { ["Id"] = id, ["Num"] = 1, ["Currency"] = s.Currency, ["Money"] = c.T.Int("ItemValue", id, s.Column, 0), ["Specials"] = 0 });
             }
             shop["Items"] = items;
+        }
+
+        /// <summary>Opens the VIP shop for an hour (DailyCDS.VIPShopTriggerCD, the time it closes).</summary>
+        static void OpenVipShop(Ctx c)
+        {
+            c.P["DailyCDS"]["VIPShopTriggerCD"] = Ctx.Now + 3600;
+            c.Send(Ack.ACK_VIP_SHOP_TRIGGER, new JObject { ["Id"] = c.P["DailyCDS"]["VIPShopTriggerCD"] });
+        }
+
+        /// <summary>Takes a price from the player's currency of the client's CurrencyType (coin, diamond, soul or smelt coin).</summary>
+        static void Pay(Ctx c, int currency, int price)
+        {
+            if (currency == 1) c.Coin(-price);
+            else if (currency == 2) c.Diamond(-price);
+            else if (currency == 9) c.Counter("SoulCoin", Ack.ACK_SOUL_COIN, -price);
+            else if (currency == 7) c.Counter("SmeltCoin", Ack.ACK_SMELT_COIN, -price);
         }
 
         static void RegisterShops(Dictionary<string, Action<Ctx>> r)
@@ -63,7 +85,7 @@ namespace GameServer
                 Func<Ctx, JObject> shopOf = c =>
                 {
                     JObject shop = (JObject)s.Owner(c.P)[s.Field];
-                    if (((JArray)shop["Items"]).Count == 0) Stock(c, shop, s.Table);
+                    if (((JArray)shop["Items"]).Count == 0) Stock(c, shop, s);
                     return shop;
                 };
                 if (s.Open != null) r[s.Open] = c => c.Send(s.Id, new JObject { ["Shop"] = shopOf(c) });
@@ -72,7 +94,7 @@ namespace GameServer
                     JObject shop = shopOf(c);
                     shop["RefNum"] = (int)shop["RefNum"] + 1;
                     shop["LastRefTime"] = Ctx.Now;
-                    Stock(c, shop, s.Table);
+                    Stock(c, shop, s);
                     c.Send(s.Id, new JObject { ["Shop"] = shop });
                 };
                 if (s.Buy != null) r[s.Buy] = c =>
@@ -80,13 +102,16 @@ namespace GameServer
                     JObject shop = shopOf(c);
                     JArray items = (JArray)shop["Items"];
                     int addr = c.Int("addr");
-                    if (addr < 0 || addr >= items.Count)
+                    if (addr < 0 || addr >= items.Count || (int)items[addr]["Num"] <= 0)
                     {
                         c.Error("no such slot");
                         return;
                     }
                     JObject slot = (JObject)items[addr];
-                    c.Give(new Dictionary<int, int> { [(int)slot["Id"]] = (int)slot["Num"] * Math.Max(1, c.Int("count", 1)) });
+                    int count = Math.Max(1, c.Int("count", 1));
+                    Pay(c, (int)slot["Currency"], (int)slot["Money"] * count);
+                    c.Give(new Dictionary<int, int> { [(int)slot["Id"]] = (int)slot["Num"] * count });
+                    slot["Num"] = 0;
                     c.Send(s.Id, new JObject { ["Shop"] = shop });
                 };
             }

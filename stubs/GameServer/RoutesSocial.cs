@@ -25,7 +25,7 @@ namespace GameServer
             return a.ArenaPos;
         }
 
-        /// <summary>A won challenge of a higher-ranked rival (pid) swaps the two ranks.</summary>
+        /// <summary>A won challenge of a higher-ranked rival (pid) swaps the two ranks; the rival gets a mail of it.</summary>
         static void Challenge(Ctx c, string arena, Ack id)
         {
             Account target = c.S.FindPid(c.Long("pid"));
@@ -35,6 +35,7 @@ namespace GameServer
                 target.ArenaPos = c.A.ArenaPos;
                 c.A.ArenaPos = pos;
                 target.Player[arena]["TopData"]["Position"] = target.ArenaPos;
+                c.S.SendMail(target.Uid, "Arena", c.P["User"]["Nick"] + " beat you in the arena; your rank is now " + target.ArenaPos + ".", null);
                 c.Send(arena == "Arena" ? Ack.ACK_ARENA_HISTORY_TOP : Ack.ACK_CROSS_ARENA_HISTORY_TOP, new JObject { ["CurPos"] = pos, ["Diff"] = diff, ["Diamond"] = 0 });
             }
             JObject self = c.P["User"] as JObject, other = (target ?? c.A).Player["User"] as JObject;

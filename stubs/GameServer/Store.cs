@@ -122,7 +122,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// login: the account of the uid (made from the tables on first login) gets a new sid; the reply
+        /// login: the account of the uid (made from the tables on first login, with a welcome mail) gets a new sid; the reply
         /// is the whole player, which the client reads as Net.Data.Player.
         /// </summary>
         void Login(Ctx c)
@@ -139,6 +139,7 @@ namespace GameServer
                 a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1, ArenaPos = byUid.Count + 1 };
                 a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos);
                 byUid[uid] = a;
+                Mail(uid, "Welcome", "Welcome to the game! A gift to start with.", new Dictionary<int, int> { [303] = 5, [304] = 2 });
             }
             if (a.Sid != null) bySid.Remove(a.Sid);
             a.Sid = Guid.NewGuid().ToString("N");
