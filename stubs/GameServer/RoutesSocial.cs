@@ -97,10 +97,11 @@ namespace GameServer
             };
         }
 
-        static JArray ChatList(List<JObject> list)
+        /// <summary>The messages of a channel from index from on.</summary>
+        static JArray ChatList(List<JObject> list, int from)
         {
             JArray a = new JArray();
-            foreach (JObject m in list) a.Add(m);
+            for (int i = Math.Min(from, list.Count); i < list.Count; i++) a.Add(list[i]);
             return a;
         }
 
@@ -114,22 +115,31 @@ namespace GameServer
 
         static void RegisterSocial(Dictionary<string, Action<Ctx>> r)
         {
-            // Chat: one world channel and one per legion; a message is kept and the channel sent back.
-            Action<Ctx> world = c => c.Send(Ack.ACK_WORLD_CHAT_LIST, new JObject { ["ChatList"] = ChatList(c.S.Chat) });
-            Action<Ctx> labour = c => c.Send(Ack.ACK_LABOUR_CHAT_LIST, new JObject { ["ChatList"] = ChatList(LabourChat(c)) });
-            r["chat/worldopen"] = world;
-            r["chat/worldref"] = world;
+            // Chat: one world channel and one per legion; a message is kept. Opening a channel sends it
+            // whole, a refresh or a message the ones the account has not been sent yet.
+            Action<Ctx, bool> world = (c, whole) =>
+            {
+                c.Send(Ack.ACK_WORLD_CHAT_LIST, new JObject { ["ChatList"] = ChatList(c.S.Chat, whole ? 0 : c.A.WorldChatSent) });
+                c.A.WorldChatSent = c.S.Chat.Count;
+            };
+            Action<Ctx, bool> labour = (c, whole) =>
+            {
+                c.Send(Ack.ACK_LABOUR_CHAT_LIST, new JObject { ["ChatList"] = ChatList(LabourChat(c), whole ? 0 : c.A.LabourChatSent) });
+                c.A.LabourChatSent = LabourChat(c).Count;
+            };
+            r["chat/worldopen"] = c => world(c, true);
+            r["chat/worldref"] = c => world(c, false);
             r["chat/world"] = c =>
             {
                 c.S.Chat.Add(ChatOf(c, c.Str("text")));
-                world(c);
+                world(c, false);
             };
-            r["chat/labouropen"] = labour;
-            r["chat/labourref"] = labour;
+            r["chat/labouropen"] = c => labour(c, true);
+            r["chat/labourref"] = c => labour(c, false);
             r["chat/labour"] = c =>
             {
                 LabourChat(c).Add(ChatOf(c, c.Str("text")));
-                labour(c);
+                labour(c, false);
             };
 
             // Arena: the other accounts are the rivals, ranked by when they were made.

@@ -25,6 +25,8 @@ namespace GameServer
         /// <summary>The account's world boss (Net.Data.TWorldBossInfo), made on first use.</summary>
         public JObject WorldBoss;
         public int CastItems, CastPlays;
+        /// <summary>How many messages of the world chat and of the legion's chat the account has been sent.</summary>
+        public int WorldChatSent, LabourChatSent;
         /// <summary>The arena rank, 1 the top: accounts join at the bottom, a won challenge swaps upward.</summary>
         public int ArenaPos;
         /// <summary>The account's fights in the arena and in the cross-server arena (Net.Data.ArenaLogItem).</summary>
