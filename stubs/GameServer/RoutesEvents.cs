@@ -11,7 +11,7 @@ namespace GameServer
         /// <summary>
         /// Gives the reward a table row names: Coin, Diamond, Vigour, Exp (team), SoulCoin, Card, ItemId with
         /// Count or ItemCount, ItemIdN with ItemNumN or ItemCountN, Item[] with ItemCount[], RewardN =
-        /// [id, count] or [kind, id, count].
+        /// [id, count] or [kind, id, count] (kind 0 coin, 1 diamond, -1 none).
         /// </summary>
         public static void GiveRow(Ctx c, Dictionary<string, string> row, int times = 1)
         {
@@ -44,7 +44,10 @@ namespace GameServer
             for (int i = 1; i <= 6; i++)
             {
                 int[] reward = Ints(Get(row, "Reward" + i));
-                if (reward.Length < 2 || reward[reward.Length - 2] == 0) continue;
+                // [kind, id, count] as Utils.RewardItem reads it: kind 0 coin, 1 diamond, -1 none, else the item or card id.
+                if (reward.Length == 3 && reward[0] == 0) c.Coin((long)reward[2] * times);
+                else if (reward.Length == 3 && reward[0] == 1) c.Diamond(reward[2] * times);
+                if (reward.Length < 2 || reward[reward.Length - 2] == 0 || (reward.Length == 3 && reward[0] <= 1)) continue;
                 int id = reward[reward.Length - 2];
                 items[id] = (items.ContainsKey(id) ? items[id] : 0) + reward[reward.Length - 1] * times;
             }
@@ -214,22 +217,37 @@ namespace GameServer
             };
             r["event/getTotalCheckin"] = c =>
             {
-                // The reward of the current row is given; the next row (when the table has one) becomes current.
+                // The reward of the current row is given; the next row (when the table has one) becomes
+                // current, its NeedTime the sign-ins its draw needs (DrawCount, as UISign reads it).
                 JObject total = (JObject)c.P["Event"]["TotalCheckIn"];
-                total["DrawCount"] = (int)total["DrawCount"] + 1;
                 GiveRow(c, c.T.Row("CheckinAdd", (int)total["TotalId"]));
-                if (c.T.Row("CheckinAdd", (int)total["TotalId"] + 1) != null) total["TotalId"] = (int)total["TotalId"] + 1;
+                int next = (int)total["TotalId"] + 1;
+                if (c.T.Row("CheckinAdd", next) != null) total["TotalId"] = next;
+                total["DrawCount"] = c.T.Int("CheckinAdd", next, "NeedTime", int.MaxValue);
                 c.Send(Ack.ACK_EVENT_TOTAL_CHECKIN, new JObject { ["TotalCheckIn"] = total });
             };
+            // The luxury sign-in: three reward groups for today, group g giving g of the calendar's item,
+            // 500g coin and 10g diamonds; a group is claimed (state 2) once bought, which is never here.
             r["event/getBestCheckinInfo"] = c =>
             {
-                c.Send(Ack.ACK_EVENT_BEST_CHECKIN_INFO, new JObject { ["CheckInfo"] = new JArray() });
+                JArray groups = new JArray();
+                for (int g = 1; g <= 3; g++)
+                    groups.Add(new JObject
+                    {
+                        ["Mon"] = DateTime.UtcNow.Month, ["Day"] = DateTime.UtcNow.Day, ["RewardGroup"] = g, ["ProductId"] = 0,
+                        ["Reward1"] = new JArray(7, CheckinItem(c, DateTime.UtcNow.Day), g), ["Reward2"] = new JArray(0, 0, 500 * g), ["Reward3"] = new JArray(1, 0, 10 * g)
+                    });
+                c.Send(Ack.ACK_EVENT_BEST_CHECKIN_INFO, new JObject { ["CheckInfo"] = groups });
                 c.Send(Ack.ACK_EVENT_BEST_CHECKIN, new JObject { ["BestCheckIn"] = c.P["Event"]["BestCheckIn"] });
             };
             r["event/openBestCheckin"] = c =>
             {
                 JObject best = (JObject)c.P["Event"]["BestCheckIn"];
-                best[c.Int("rewardGroup").ToString()] = 1;
+                int g = c.Int("rewardGroup");
+                best[g.ToString()] = 2;
+                c.Give(new Dictionary<int, int> { [CheckinItem(c, DateTime.UtcNow.Day)] = g });
+                c.Coin(500 * g);
+                c.Diamond(10 * g);
                 c.Send(Ack.ACK_EVENT_BEST_CHECKIN, new JObject { ["BestCheckIn"] = best });
             };
             r["event/dailylogin"] = c =>

@@ -173,6 +173,8 @@ namespace GameServer
                 ["KofShop"] = Shop(), ["TowerShop"] = Shop(), ["GemShop"] = Shop()
             };
             Routes.FirstQuests(t, p);
+            // The check-in total's first draw needs the NeedTime of CheckinAdd row 1 (DrawCount, as UISign reads it).
+            p["Event"]["TotalCheckIn"]["DrawCount"] = t.Int("CheckinAdd", 1, "NeedTime", 0);
             // The events of the Event table, each under its type; their times decide which of them run.
             foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("Event"))
                 p["Event"]["EventIds"][row["Type"]] = int.Parse(row["Id"]);
