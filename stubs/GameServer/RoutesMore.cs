@@ -12,8 +12,8 @@ namespace GameServer
         static void RegisterMore(Dictionary<string, Action<Ctx>> r)
         {
             // The activities in force are the Valid rows of the Activity table, one activity per
-            // ActivityId with its rows as tasks; no condition is checked, so a task not yet claimed
-            // can be claimed.
+            // ActivityId with its rows as tasks; a task not yet claimed can be claimed once its
+            // condition is met (Met).
             r["actv/all"] = c => c.Send(Ack.ACK_GET_ALL_ACTIVITY, new JObject { ["List"] = Activities(c, null) });
             r["actv/single"] = c => c.Send(Ack.ACK_ACTV_SINGLE_ACTIVITY, new JObject { ["List"] = Activities(c, c.Str("id")) });
             r["actv/claim"] = c =>
@@ -167,10 +167,34 @@ namespace GameServer
                 bool claimed = c.A.ActvClaimed[id + "/" + Get(row, "TaskId")] != null;
                 ((JArray)a["Tasks"]).Add(new JObject
                 {
-                    ["Id"] = Get(row, "TaskId"), ["Kind"] = Get(row, "TaskKind"), ["Claimable"] = !claimed, ["Claimed"] = claimed, ["Progress"] = "0"
+                    ["Id"] = Get(row, "TaskId"), ["Kind"] = Get(row, "TaskKind"), ["Claimable"] = !claimed && Met(c, row), ["Claimed"] = claimed,
+                    ["Progress"] = c.P["Other"]["LoginDays"].ToString()
                 });
             }
             return list;
+        }
+
+        /// <summary>
+        /// A task's first condition: "login" N met from the N-th day logged in, "time" HH:mm-HH:mm within
+        /// those hours, "recharge" never (no payment is made here); other kinds are not checked.
+        /// </summary>
+        static bool Met(Ctx c, Dictionary<string, string> row)
+        {
+            string value = Get(row, "CondValue1") ?? "";
+            switch (Get(row, "CondType1"))
+            {
+                case "login":
+                    int day;
+                    return !int.TryParse(value, out day) || (int)c.P["Other"]["LoginDays"] >= day;
+                case "time":
+                    string[] hours = value.Split('-');
+                    TimeSpan now = DateTime.Now.TimeOfDay, from, to;
+                    return hours.Length == 2 && TimeSpan.TryParse(hours[0], out from) && TimeSpan.TryParse(hours[1], out to) && now >= from && now < to;
+                case "recharge":
+                    return false;
+                default:
+                    return true;
+            }
         }
 
         /// <summary>A gift type as the Activity table writes it, by code or name: 1 item, 2 diamond, 3 card, 4 coin.</summary>
