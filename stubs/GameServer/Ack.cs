@@ -151,6 +151,7 @@ namespace GameServer
         ACK_SMELT_COIN = 250,
         ACK_SMELT_SHOP = 251,
         ACK_ARENA_LOG_STATE = 253,
+        ACK_ONLINE_ROLLITEM = 255,
         ACK_TOWER_STEPREWARD = 256,
         ACK_PEAK_SKILL_LEVEL = 262,
         ACK_EVENT_DAILY_LOGIN_BIT = 263,

@@ -256,26 +256,43 @@ namespace GameServer
                 c.Send(Ack.ACK_EVENT_DAILY_LOGIN_BIT, new JObject { ["Id"] = v });
             };
 
-            // Online reward: the next step of the OnlineReward table.
-            r["event/onlinerewardItem"] = c => c.Send(Ack.ACK_ONLINE_REWARD, new JObject { ["OnlineReward"] = c.P["Event"]["OnlineReward"] });
+            // Online reward: a wheel of the OnlineReward rows (one prize a row, Online the minutes its step
+            // waits); each claim takes the first prize not yet taken (Bit, by GiftSeq; Position the
+            // prize's place), and the next step's wait starts. Step is the claims made, -1 once all are.
+            r["event/onlinerewardItem"] = c =>
+            {
+                JArray info = new JArray(), times = new JArray();
+                foreach (Dictionary<string, string> row in c.T.Rows("OnlineReward"))
+                {
+                    int coin, diamond;
+                    int.TryParse(Get(row, "Coin"), out coin);
+                    int.TryParse(Get(row, "Diamond"), out diamond);
+                    info.Add(new JObject
+                    {
+                        ["Id"] = int.Parse(Get(row, "GiftSeq")), ["RewardType"] = coin > 0 ? 0 : diamond > 0 ? 1 : 7, ["RewardId"] = int.Parse(Get(row, "ItemId1") ?? "0"),
+                        ["RewardNum"] = coin > 0 ? coin : diamond > 0 ? diamond : int.Parse(Get(row, "ItemNum1") ?? "0")
+                    });
+                    times.Add(int.Parse(Get(row, "Online")));
+                }
+                c.Send(Ack.ACK_ONLINE_ROLLITEM, new JObject { ["Info"] = info, ["Times"] = times });
+                c.Send(Ack.ACK_ONLINE_REWARD, new JObject { ["OnlineReward"] = c.P["Event"]["OnlineReward"] });
+            };
             r["event/onlinereward"] = c =>
             {
-                // Step is the GiftSeq of the reward to take next; -1 once the last is taken.
                 JObject o = (JObject)c.P["Event"]["OnlineReward"];
-                int step = (int)o["Step"];
-                if (step == -1)
+                List<Dictionary<string, string>> rows = c.T.Rows("OnlineReward");
+                int place = rows.FindIndex(row => ((uint)o["Bit"] & (1u << int.Parse(Get(row, "GiftSeq")))) == 0);
+                if ((int)o["Step"] == -1 || place < 0)
                 {
                     c.Error("no reward left");
                     return;
                 }
-                Dictionary<string, string> next = null;
-                foreach (Dictionary<string, string> row in c.T.Rows("OnlineReward"))
-                {
-                    if (Get(row, "GiftSeq") == step.ToString()) GiveRow(c, row);
-                    if (Get(row, "GiftSeq") == (step + 1).ToString()) next = row;
-                }
-                o["Step"] = next == null ? -1 : step + 1;
+                GiveRow(c, rows[place]);
+                SetBit(o, "Bit", int.Parse(Get(rows[place], "GiftSeq")));
+                o["Position"] = place + 1;
+                o["Step"] = (int)o["Step"] + 1 < rows.Count ? (int)o["Step"] + 1 : -1;
                 o["BeginTime"] = Ctx.Now;
+                o["OnlineTime"] = 0;
                 c.Send(Ack.ACK_ONLINE_REWARD, new JObject { ["OnlineReward"] = o });
             };
             r["event/carnival"] = c =>

@@ -128,7 +128,7 @@ namespace GameServer
                 ["Event"] = new JObject
                 {
                     ["EventIds"] = new JObject(), ["SevenLogin"] = 0, ["MonthCheckIn"] = 0,
-                    ["OnlineReward"] = new JObject { ["BeginTime"] = now, ["OnlineTime"] = 0, ["Step"] = 1, ["Bit"] = 0, ["Position"] = 0 },
+                    ["OnlineReward"] = new JObject { ["BeginTime"] = now, ["OnlineTime"] = 0, ["Step"] = 0, ["Bit"] = 0, ["Position"] = 0 },
                     ["Roulette"] = new JObject { ["Index"] = 0 }, ["GrowthFund"] = 0, ["VipGift"] = 0, ["Carnivals"] = new JObject(),
                     ["UseCoin"] = Reward(), ["AllCharge"] = Reward(), ["UseDiam"] = Reward(), ["DiamRoll"] = Reward(), ["CnfUseCoin"] = Reward(),
                     ["CnfUseDiamond"] = Reward(), ["CnfRecharge"] = Reward(), ["CnfFight"] = Reward(), ["CnfFightUp"] = Reward(),
