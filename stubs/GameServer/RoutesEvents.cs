@@ -330,7 +330,20 @@ namespace GameServer
             r["event/monthcard"] = c => c.Error("not bought");
             r["event/getfcgifts"] = c => c.Error("not charged");
             r["event/claimfcreward"] = c => c.Error("not charged");
-            r["event/fcgiftsinfo"] = c => c.Send(Ack.ACK_EVENT_FIRSTCHARGE_GIFTS, new JObject { ["Gifts"] = new JArray() });
+            // The first-charge gifts are those of the FirstCharge activity's rows (GiftTypeN: 1 item, 2 diamond, 3 card, 4 coin).
+            r["event/fcgiftsinfo"] = c =>
+            {
+                JArray gifts = new JArray();
+                foreach (Dictionary<string, string> row in c.T.Rows("Activity").FindAll(t => Get(t, "ActivityId") == "FirstCharge"))
+                    for (int i = 1; i <= 4; i++)
+                    {
+                        int id, n;
+                        if (!int.TryParse(Get(row, "GiftNum" + i), out n) || n <= 0) continue;
+                        int.TryParse(Get(row, "GiftId" + i), out id);
+                        gifts.Add(new JObject { ["Type"] = GiftType(Get(row, "GiftType" + i)), ["ItemId"] = id, ["Count"] = n, ["DoubleLevel"] = 0 });
+                    }
+                c.Send(Ack.ACK_EVENT_FIRSTCHARGE_GIFTS, new JObject { ["Gifts"] = gifts });
+            };
             r["event/fcrewardsinfo"] = c => c.Send(Ack.ACK_EVENT_FIRSTCHARGES_GIFTS, new JObject { ["List"] = new JArray() });
             r["event/dailychargeupdate"] = c => c.Send(Ack.ACK_DAILYCHARGE, (JObject)c.P["Event"]["DailyReward"]);
             r["event/cfgdailyrechargerefresh"] = c => c.Send(Ack.ACK_EVENT_CFGDAILYRECHARGE, (JObject)c.P["Event"]["CnfDailyRecharge"]);
