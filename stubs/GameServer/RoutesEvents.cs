@@ -320,8 +320,11 @@ namespace GameServer
                 }
                 c.Send(Ack.ACK_EVENT_GROWTHFUND, new JObject { ["Value"] = c.P["Event"]["GrowthFund"] });
             };
+            // A VIP gift is bought for its NeedDiamond and gives its VipLevel row's rewards.
             r["event/vippackage"] = c =>
             {
+                c.Diamond(-c.T.Int("VipLevel", c.Int("vippkgid"), "NeedDiamond", 0));
+                GiveRow(c, c.T.Row("VipLevel", c.Int("vippkgid")));
                 uint v = SetBit(c.P["Event"], "VipGift", c.Int("vippkgid"));
                 c.Send(Ack.ACK_EVENT_VIPPKG, new JObject { ["Value"] = v });
             };
