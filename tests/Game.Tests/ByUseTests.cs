@@ -1,0 +1,147 @@
+using Client.Data;
+using UI;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Issue 31's jobs typed after the start and a login as a user types them: shops, tasks, mail, chat,
+    /// sign-in, the seven-day login, online rewards, first charge, VIP gifts and the growth fund.
+    /// </summary>
+    public class ByUseTests
+    {
+        static Net.Data.Player Me { get { return Singleton<UserData>.me.player; } }
+
+        /// <summary>The login (once), and the main screen alone, as a test's job starts from it.</summary>
+        static void AtMain()
+        {
+            ScreensTests.Screens();
+            PanelManage.me.HideAll();
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.MainPanel, null, true);
+            Run("wait 1");
+        }
+
+        static void Run(params string[] commands)
+        {
+            foreach (string command in commands) Player.Program.Run(command);
+        }
+
+        static GameObject Find(string path)
+        {
+            return Player.Program.Find(path);
+        }
+
+        /// <summary>The hero shop sells the heroes priced in soul coins; a bought slot is sold out and ignores clicks, a refresh restocks it.</summary>
+        [Fact]
+        public void HeroShopBuysForSoulCoinsAndRefreshRestocks()
+        {
+            AtMain();
+            Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonShop", "wait 1", "click UiShopMain2(Clone)/ScrollView/Grid/UiShopMain2Item(Clone)", "wait 1");
+            Net.Data.ShopItem first = Me.SoulShop.Items[0];
+            Assert.Equal(9, first.Currency);
+            long soul = Me.SoulCoin;
+            Run("click UiShopClass(Clone)/ScrollView/Grid/UiShopItem3(Clone)", "wait 1", "click UiShopBuy(Clone)/Button", "wait 1");
+            Assert.Equal(0, Me.SoulShop.Items[0].Num);
+            Assert.Equal(soul - first.Money, Me.SoulCoin);
+            Run("click UiShopClass(Clone)/ScrollView/Grid/UiShopItem3(Clone)", "wait 1");
+            Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.NewShopBuyPanel));
+            Run("click UiShopClass(Clone)/ShuaXin/Button", "wait 1");
+            Assert.Equal(1, Me.SoulShop.Items[0].Num);
+        }
+
+        /// <summary>A quest not yet done only tips; a won instance counts for quest 1001, which is then claimed and followed by 1002.</summary>
+        [Fact]
+        public void QuestCountsWonInstancesAndIsClaimedWhenDone()
+        {
+            AtMain();
+            Run("click UiMain2(Clone)/AnchorBottomLeft/Buttonrenwu", "wait 1", "click UiTask(Clone)/ScrollView_zhangjieSelect/ScrollView/Grid/item0", "wait 1");
+            Assert.Equal(0, Me.Quest.Quests[1001]);
+            // The won fight's report, as the battle's end sends it for stage 10101.
+            Net.HttpMgr.me.SendMsg("instance/finish", null, false, Net.UrlParam.GenParams("star", 3), Net.UrlParam.GenParams("type", 1),
+                Net.UrlParam.GenParams("cid", 1), Net.UrlParam.GenParams("index", 1));
+            Run("wait 1");
+            Assert.True(PanelTools.FindChild(Find("UiTask(Clone)/ScrollView_zhangjieSelect/ScrollView/Grid/item0"), "TaskFinish").activeSelf);
+            Run("click UiTask(Clone)/ScrollView_zhangjieSelect/ScrollView/Grid/item0", "wait 1");
+            Assert.False(Me.Quest.Quests.ContainsKey(1001));
+            Assert.True(Me.Quest.Quests.ContainsKey(1002));
+        }
+
+        /// <summary>The welcome mail's items are taken, then the read mail is deleted and the box is empty.</summary>
+        [Fact]
+        public void WelcomeMailIsTakenThenDeleted()
+        {
+            AtMain();
+            Run("click UiMain2(Clone)/AnchorTopRight/ButtonEmail", "wait 1");
+            Assert.Equal("Welcome", Find("UiEmailMain(Clone)/ScrollViewBody/ScrollView/Grid/UiEmailMainItem(Clone)/HuoDong").GetComponent<UILabel>().text);
+            int potions = Singleton<UiBagData>.me.GetDrugCountById(303);
+            Run("click UiEmailMain(Clone)/ScrollViewBody/ScrollView/Grid/UiEmailMainItem(Clone)/LingQu", "wait 1");
+            Assert.Equal(potions + 5, Singleton<UiBagData>.me.GetDrugCountById(303));
+            Run("click UiEmailMain(Clone)/YiJianShanChu", "wait 1");
+            Assert.Empty(DataMgr.DataManager.getMailData().mMails);
+        }
+
+        /// <summary>A message sent to the world chat shows once, a refresh adds nothing, and an empty one is not sent.</summary>
+        [Fact]
+        public void WorldChatShowsEachMessageOnce()
+        {
+            AtMain();
+            Run("click UiMain2(Clone)/AnchorBottomLeft/LiaoTian/ButtonChat", "wait 1", "click UiChatMain(Clone)/ShuRuKuang/FaSong",
+                "type UiChatMain(Clone)/ShuRuKuang/Input hello all", "click UiChatMain(Clone)/ShuRuKuang/FaSong", "wait 1");
+            DataMgr.DataManager.getChatData().GetNewDataByChannel(0);
+            Run("wait 1");
+            Assert.Single(DataMgr.DataManager.getChatData().m_WordList.FindAll(m => m.Content == "hello all"));
+            Assert.DoesNotContain(DataMgr.DataManager.getChatData().m_WordList, m => m.Content == "");
+        }
+
+        /// <summary>Today's sign-in reaches the first total (1 of 1), whose coin is given; the next total needs 3 and hides its claim.</summary>
+        [Fact]
+        public void SignInReachesTheTotalWhoseCoinIsGiven()
+        {
+            AtMain();
+            Run("click UiMain2(Clone)/AnchorTopLeft/SignButton", "wait 1", "click UISign(Clone)/ScrollViewBody/ScrollView/Grid/UiSignItem(Clone)", "wait 1");
+            Assert.Equal(1u, Me.Event.MonthCheckIn & 1u);
+            Assert.True(Find("UISign(Clone)/LeiJiQianDao/TotalRewardPanel").activeSelf);
+            long coin = Me.Coin;
+            Run("click UISign(Clone)/LeiJiQianDao/TotalRewardPanel", "wait 1");
+            Assert.Equal(coin + 500, Me.Coin);
+            Assert.Equal(3, Me.Event.TotalCheckIn.DrawCount);
+        }
+
+        /// <summary>The seven-day login's first day is claimed; the second, not yet reached, has no claim.</summary>
+        [Fact]
+        public void SevenDayLoginClaimsTheDaysReached()
+        {
+            AtMain();
+            Run("click UiMain2(Clone)/AnchorTopRight/QiRiLiBao", "wait 1", "click UiSevenDayLogin(Clone)/ScrollView/Grid/UiSignDayItem(Clone)/click", "wait 1");
+            Assert.True(Find("UiSevenDayLogin(Clone)/ScrollView/Grid/UiSignDayItem(Clone)/recieved").activeSelf);
+            Assert.Null(Find("UiSevenDayLogin(Clone)/ScrollView/Grid/UiSignDayItem(Clone)#2/click"));
+        }
+
+        /// <summary>The online reward's first prize is claimed at once; the next waits its minute.</summary>
+        [Fact]
+        public void OnlineRewardGivesThePrizesStepByStep()
+        {
+            AtMain();
+            Run("click UiMain2(Clone)/AnchorTopRight/HuoDongBUtton", "wait 1", "click UiMain2(Clone)/AnchorTopRight/ChargePanel/OnlineButton", "wait 1",
+                "click UiOnlineReward(Clone)/Button", "wait 3");
+            Assert.Equal(1, Me.Event.OnlineReward.Step);
+            Assert.Equal(1, Me.Event.OnlineReward.Position);
+            Assert.NotNull(Find("UiOnlineReward(Clone)/Button1"));
+        }
+
+        /// <summary>The first charge shows its gifts; a VIP gift above the VIP level and the growth fund below VIP 2 are refused.</summary>
+        [Fact]
+        public void FirstChargeGiftsShowAndVipGiftAndFundNeedTheirVip()
+        {
+            AtMain();
+            Run("click UiMain2(Clone)/AnchorTopLeft/FirstRerchargeButton", "wait 1");
+            Assert.Equal("100", Find("UiFirstRechargeReward(Clone)/ScrollViewBody/UiBagItem(Clone)/Num").GetComponent<UILabel>().text);
+            Run("click UiFirstRechargeReward(Clone)/CloseButton", "click UiMain2(Clone)/AnchorTopLeft/HeadCover/Vip", "wait 1",
+                "click UiVipMain(Clone)/Detail/XiaYiGe", "click UiVipMain(Clone)/Detail/LiBao/BuyButton", "wait 1");
+            Assert.Equal(0u, Me.Event.VipGift);
+            Run("click UiVipMain(Clone)/Close", "click UiMain2(Clone)/AnchorTopRight/ButtonGrowth", "wait 1", "click UiGrowthFund(Clone)/BuyButton", "wait 1");
+            Assert.Equal(0u, Me.Event.GrowthFund);
+        }
+    }
+}
