@@ -19,7 +19,7 @@ namespace GameServer
             public Ack Id;
             /// <summary>The shop's own goods table (ItemId), else the ItemValue rows priced in Column.</summary>
             public string Table;
-            /// <summary>The ItemValue column of the shop's price and the client's CurrencyType of it.</summary>
+            /// <summary>The ItemValue column of the shop's price (null: none) and the client's CurrencyType of it.</summary>
             public string Column;
             public int Currency;
         }
@@ -34,15 +34,16 @@ namespace GameServer
             new ShopDef { Open = "arena/openshop", Ref = "arena/refshop", Buy = "arena/buyitem", Owner = p => p["Arena"], Field = "Shop", Id = Ack.ACK_ARENA_SHOP, Column = "ArenaCoin", Currency = 3 },
             new ShopDef { Open = "labour/openshop", Ref = "labour/refshop", Buy = "labour/buyitem", Owner = p => p["Labour"], Field = "Shop", Id = Ack.ACK_LABOUR_SHOP, Table = "ShopLabour", Column = "LabourCoin", Currency = 5 },
             new ShopDef { Open = "seaway/openshop", Ref = "seaway/refshop", Buy = "seaway/buyitem", Owner = p => p["Seaway"], Field = "Shop", Id = Ack.ACK_SEAWAY_SHOP, Column = "SeaCoin", Currency = 6 },
-            new ShopDef { Open = "kof/shopopen", Ref = "kof/shoprefresh", Buy = "kof/shopbuy", Owner = p => p, Field = "KofShop", Id = Ack.ACK_KOF_SHOP, Column = "KofCoin", Currency = 12 },
-            new ShopDef { Open = "tower/shopopen", Ref = "tower/shoprefresh", Buy = "tower/shopbuy", Owner = p => p, Field = "TowerShop", Id = Ack.ACK_TOWER_SHOP, Column = "TowerCoin", Currency = 13 },
+            new ShopDef { Open = "kof/shopopen", Ref = "kof/shoprefresh", Buy = "kof/shopbuy", Owner = p => p, Field = "KofShop", Id = Ack.ACK_KOF_SHOP, Currency = 12 },
+            new ShopDef { Open = "tower/shopopen", Ref = "tower/shoprefresh", Buy = "tower/shopbuy", Owner = p => p, Field = "TowerShop", Id = Ack.ACK_TOWER_SHOP, Currency = 13 },
             new ShopDef { Open = "gem/shopopen", Buy = "gem/shopbuy", Owner = p => p, Field = "GemShop", Id = Ack.ACK_GEM_SHOE, Column = "GemCoin", Currency = 20 },
             new ShopDef { Open = "glory/open", Ref = "glory/refresh", Buy = "glory/buy", Owner = p => p, Field = "GloryShop", Id = Ack.ACK_CROSS_GLORYSHOP, Column = "GloryCoin", Currency = 14 },
         };
 
         /// <summary>
         /// Stocks a shop with up to ShopSize goods, one of each: the rows of its table, else the ItemValue
-        /// rows with a price in its currency, starting further on at each refresh.
+        /// rows with a price in its currency (every row, at no price, for a currency ItemValue has no column
+        /// of: the three-round arena's and the tower's), starting further on at each refresh.
         /// </summary>
         static void Stock(Ctx c, JObject shop, ShopDef s)
         {
@@ -50,13 +51,13 @@ namespace GameServer
             foreach (Dictionary<string, string> row in c.T.Rows(s.Table ?? "ItemValue"))
             {
                 int id;
-                if (int.TryParse(Get(row, s.Table == null ? "Id" : "ItemId"), out id) && (s.Table != null || c.T.Int("ItemValue", id, s.Column, 0) > 0)) goods.Add(id);
+                if (int.TryParse(Get(row, s.Table == null ? "Id" : "ItemId"), out id) && (s.Table != null || s.Column == null || c.T.Int("ItemValue", id, s.Column, 0) > 0)) goods.Add(id);
             }
             JArray items = new JArray();
             for (int i = 0; i < ShopSize && i < goods.Count; i++)
             {
                 int id = goods[((int)shop["RefNum"] * ShopSize + i) % goods.Count];
-                items.Add(new JObject { ["Id"] = id, ["Num"] = 1, ["Currency"] = s.Currency, ["Money"] = c.T.Int("ItemValue", id, s.Column, 0), ["Specials"] = 0 });
+                items.Add(new JObject { ["Id"] = id, ["Num"] = 1, ["Currency"] = s.Currency, ["Money"] = s.Column == null ? 0 : c.T.Int("ItemValue", id, s.Column, 0), ["Specials"] = 0 });
             }
             shop["Items"] = items;
         }

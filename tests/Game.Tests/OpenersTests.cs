@@ -190,7 +190,7 @@ namespace Tests
                 (PanelID.UIUpSuccess, () => { CardChosen(); DataManager.getUiCardAdvancedData().m_showCard = Singleton<UiCardData>.me.card; DataManager.getUiCardAdvancedData().getEnchantData().SendNetMsg(); Frames(100); }, "Swordsman"),
                 // the shops: the shop list's tag, then an item of the shop
                 (PanelID.NewShopPanel, () => { Open(PanelID.ShopMain2, "OnClick"); Frames(100); }, null),
-                (PanelID.NewShopBuyPanel, () => Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick"), "Small EXP Potion"),
+                (PanelID.NewShopBuyPanel, () => Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick"), "Sorceress"),
                 (PanelID.GemModeShopBuy, () => { DataManager.getShopDataManager().OpenShop(NewShopType.NGem); Frames(100); Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick"); }, null),
                 (PanelID.ArtifactBuyTip, () => { Shown(PanelID.SelectChest); Click(PanelID.SelectChest, "ArtifactChest"); Call(Shown(PanelID.UIEnchantPanel), "ExchangeHandle"); Call(Shown(PanelID.EnchantShop), "OnItemClick"); Click(PanelID.ChestBuyPanel, "WuPinTu/TuPian"); }, "Sky Blade Piece"),
                 // the China login screens, from the register screen
