@@ -110,6 +110,16 @@ namespace Player
                 ChapterMaps();
             }
             else if (scene.name == GameData.CallSceneName) SceneObject("changjing_chouka");
+            else if (scene.name != GameData.DefSceneName) BattleScene();
+        }
+
+        /// <summary>A battle scene: its camera, the camera's anchor and the stations the fight is placed at
+        /// (BattleInformations/BeginPos, EndPos, MonsterPos, RolePos), found by name.</summary>
+        static void BattleScene()
+        {
+            SceneObject("Main Camera").tag = "MainCamera";
+            SceneObject("CameraAnchor1");
+            SceneObject("BattleInformations");
         }
 
         /// <summary>The chapter maps (prefabs that are not on disk) hold a stage object a stage of their Chapter row,

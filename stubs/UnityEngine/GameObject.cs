@@ -224,7 +224,13 @@ namespace UnityEngine
             }
             finally { s_filling--; }
         }
-        static object Blank(GameObject go, Type type) { return type == typeof(GameObject) ? (object)go : go.GetComponent(type); }
+        /// <summary>What an inspector field of a prefab holds: the object, or a component of it (one the game adds
+        /// where it is missing too, as the prefab set it).</summary>
+        static object Blank(GameObject go, Type type)
+        {
+            if (type == typeof(GameObject)) return go;
+            return go.GetComponent(type) ?? go.AddComponent(type.IsAbstract ? ConcreteOf(type) : type);
+        }
 
         internal Component GetComponentNoCreate(Type type)
         {
@@ -237,12 +243,92 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             var c = GetComponentNoCreate(type);
-            if (c == null && m_placeholder && !m_destroyed && typeof(Component).IsAssignableFrom(type))
+            if (c == null && m_placeholder && !m_destroyed && typeof(Component).IsAssignableFrom(type) && !AddedWhereMissing(type))
             {
                 Type made = type.IsAbstract ? ConcreteOf(type) : type;
                 if (made != null) c = AddComponent(made);
             }
             return c;
+        }
+
+        static HashSet<Type> s_addedWhereMissing;
+        /// <summary>Whether the game's own scripts (source outside stubs/) add this component, one of their own, where it
+        /// is missing (<c>if (!GetComponent&lt;T&gt;()) { AddComponent&lt;T&gt;(); Init(); }</c> in one method) and ask for it
+        /// nowhere without a null check: a prefab does not hold it, so a placeholder does not make it on demand.
+        /// The engine's and NGUI's components, and those some code uses unchecked, are held by prefabs.</summary>
+        static bool AddedWhereMissing(Type type)
+        {
+            lock (s_concrete)
+            {
+                if (s_addedWhereMissing == null)
+                {
+                    s_addedWhereMissing = new HashSet<Type>();
+                    foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+                        if (Array.Exists(assembly.GetReferencedAssemblies(), a => a.Name == typeof(GameObject).Assembly.GetName().Name))
+                            FindAddedWhereMissing(assembly);
+                }
+                return s_addedWhereMissing.Contains(type);
+            }
+        }
+        static void FindAddedWhereMissing(System.Reflection.Assembly assembly)
+        {
+            string pdbPath = System.IO.Path.ChangeExtension(assembly.Location, ".pdb");
+            if (assembly.Location.Length == 0 || !System.IO.File.Exists(pdbPath)) return;
+            var scripts = new HashSet<Type>();
+            var addedWhereMissing = new HashSet<Type>();
+            var usedUnchecked = new HashSet<Type>();
+            using (var provider = System.Reflection.Metadata.MetadataReaderProvider.FromPortablePdbStream(System.IO.File.OpenRead(pdbPath)))
+            {
+                var pdb = provider.GetMetadataReader();
+                foreach (var handle in pdb.MethodDebugInformation)
+                {
+                    var document = pdb.GetMethodDebugInformation(handle).Document;
+                    if (document.IsNil || pdb.GetString(pdb.GetDocument(document).Name).Replace('\\', '/').Contains("/stubs/")) continue;
+                    var method = assembly.ManifestModule.ResolveMethod(System.Reflection.Metadata.Ecma335.MetadataTokens.GetToken(handle.ToDefinitionHandle()));
+                    scripts.Add(method.DeclaringType);
+                    byte[] il = method.GetMethodBody()?.GetILAsByteArray();
+                    if (il == null) continue;
+                    var asked = new HashSet<Type>();
+                    var usedHere = new HashSet<Type>();
+                    var added = new HashSet<Type>();
+                    // a call (0x28) or callvirt (0x6F) of a generic method's instantiation (a MethodSpec token, table 0x2B)
+                    for (int i = 0; i + 4 < il.Length; i++)
+                    {
+                        if (il[i] != 0x28 && il[i] != 0x6F || il[i + 4] != 0x2B) continue;
+                        System.Reflection.MethodBase called;
+                        try { called = method.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)); }
+                        catch (ArgumentException) { continue; }
+                        if (called.DeclaringType != typeof(GameObject) && called.DeclaringType != typeof(Component)) continue;
+                        Type component = called.GetGenericArguments()[0];
+                        if (called.Name == "AddComponent") added.Add(component);
+                        else if (called.Name != "GetComponent") continue;
+                        else if (NullChecked(il, i + 5, method.Module)) asked.Add(component);
+                        else usedHere.Add(component);
+                    }
+                    usedHere.ExceptWith(added);
+                    usedUnchecked.UnionWith(usedHere);
+                    asked.IntersectWith(added);
+                    addedWhereMissing.UnionWith(asked);
+                }
+            }
+            addedWhereMissing.IntersectWith(scripts);
+            addedWhereMissing.ExceptWith(usedUnchecked);
+            s_addedWhereMissing.UnionWith(addedWhereMissing);
+        }
+        /// <summary>Whether the value a call left (the IL from at) is compared with null: kept in a local and loaded
+        /// again, then an engine object's ==, != or bool, or a branch on it.</summary>
+        static bool NullChecked(byte[] il, int at, System.Reflection.Module module)
+        {
+            if (at < il.Length && il[at] >= 0x0A && il[at] <= 0x0D) at++;             // stloc.0-3
+            else if (at + 1 < il.Length && il[at] == 0x13) at += 2;                   // stloc.s
+            if (at < il.Length && il[at] >= 0x06 && il[at] <= 0x09) at++;             // ldloc.0-3
+            else if (at + 1 < il.Length && il[at] == 0x11) at += 2;                   // ldloc.s
+            if (at < il.Length && il[at] == 0x14) at++;                               // ldnull
+            if (at >= il.Length) return false;
+            if (il[at] == 0x2C || il[at] == 0x2D || il[at] == 0x39 || il[at] == 0x3A) return true;  // brfalse, brtrue
+            if (il[at] != 0x28 || at + 4 >= il.Length) return false;
+            try { return module.ResolveMethod(BitConverter.ToInt32(il, at + 1)).DeclaringType == typeof(Object); }
+            catch (ArgumentException) { return false; }
         }
 
         static readonly Dictionary<Type, Type> s_concrete = new Dictionary<Type, Type>();
