@@ -110,7 +110,17 @@ namespace Player
                 ChapterMaps();
             }
             else if (scene.name == GameData.CallSceneName) SceneObject("changjing_chouka");
+            else if (scene.name == GameData.SeaWaySceneName) SeawayScene();
             else if (scene.name != GameData.DefSceneName) BattleScene();
+        }
+
+        /// <summary>The seaway scene: its camera under CameraAnchor and an island model (daoyu1/HD002_dahanghai_daoyu_N)
+        /// for each island id of the route.</summary>
+        static void SeawayScene()
+        {
+            SceneObject("CameraAnchor").transform.Find("Main Camera").tag = "MainCamera";
+            Transform islands = SceneObject("daoyu1").transform;
+            for (int id = 1; id <= (int)GREATSEAWAY_ISLAND_ID.GREATSEAWAY_ISLAND_ID_MAX; id++) islands.Find("HD002_dahanghai_daoyu_" + id);
         }
 
         /// <summary>A battle scene: its camera, the camera's anchor and the stations the fight is placed at
