@@ -55,7 +55,7 @@ namespace Tests
         public void QuestCountsWonInstancesAndIsClaimedWhenDone()
         {
             AtMain();
-            Run("click UiMain2(Clone)/AnchorBottomLeft/Buttonrenwu", "wait 1", "click UiTask(Clone)/ScrollView_zhangjieSelect/ScrollView/Grid/item0", "wait 1");
+            Run("click UiMain2(Clone)/AnchorBottomLeft/Buttonrenwu", "wait 1", "click UiTask(Clone)/ZhuXianButton", "click UiTask(Clone)/ScrollView_zhangjieSelect/ScrollView/Grid/item0", "wait 1");
             Assert.Equal(0, Me.Quest.Quests[1001]);
             // The won fight's report, as the battle's end sends it for stage 10101.
             Net.HttpMgr.me.SendMsg("instance/finish", null, false, Net.UrlParam.GenParams("star", 3), Net.UrlParam.GenParams("type", 1),
