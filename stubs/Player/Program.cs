@@ -124,8 +124,10 @@ namespace Player
 
         /// <summary>What the scenes the game loads (not on disk) hold that it finds by name, each a blank placeholder
         /// as a prefab that is not on disk is: the main scene's holders of the team's models (roleGroup) and its
-        /// camera, the tower scene's stage (its QianCengTaScene script), the call scene's summon stage
-        /// (changjing_chouka) with its reveal clip's event. The main scene comes after the tables.</summary>
+        /// camera, the call scene's summon stage (changjing_chouka) with its reveal clip's event, the seaway scene's
+        /// camera and islands, and each other scene (the battle scenes the tables name) a battle's; the tower scene
+        /// also its stage (the QianCengTaScene script), the expedition's scene its gate (Scene/men) and its stations
+        /// found by tag. The main scene comes after the tables.</summary>
         static void SceneLoaded(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
         {
             if (scene.name == GameData.MainSceneName)
@@ -134,13 +136,41 @@ namespace Player
                 SceneObject("CameraAnchor").transform.Find("Main Camera").tag = "MainCamera";
                 ChapterMaps();
             }
-            else if (scene.name == UI.UiActivityMainScene.TowerSceneName) SceneObject("QianCengTa").AddComponent<QianCengTaScene>();
             else if (scene.name == GameData.CallSceneName)
             {
                 // the reveal clip calls its script back when it has played (its event at its end)
                 AnimationClip reveal = SceneObject("changjing_chouka").GetComponent<Animation>().GetClip("shangkan");
                 reveal.AddEvent(new AnimationEvent { time = reveal.length, functionName = "AnimationComplete" });
             }
+            else if (scene.name == GameData.SeaWaySceneName) SeawayScene();
+            else if (scene.name != GameData.DefSceneName)
+            {
+                BattleScene();
+                if (scene.name == UI.UiActivityMainScene.TowerSceneName) SceneObject("QianCengTa").AddComponent<QianCengTaScene>();
+                if (scene.name == ExpedBeforeBattle.SCENE_NAME)
+                {
+                    SceneObject("Scene");
+                    GameObject.Find("BattleInformations").tag = "BattleInformations";
+                }
+            }
+        }
+
+        /// <summary>The seaway scene: its camera under CameraAnchor and an island model (daoyu1/HD002_dahanghai_daoyu_N)
+        /// for each island id of the route.</summary>
+        static void SeawayScene()
+        {
+            SceneObject("CameraAnchor").transform.Find("Main Camera").tag = "MainCamera";
+            Transform islands = SceneObject("daoyu1").transform;
+            for (int id = 1; id <= (int)GREATSEAWAY_ISLAND_ID.GREATSEAWAY_ISLAND_ID_MAX; id++) islands.Find("HD002_dahanghai_daoyu_" + id);
+        }
+
+        /// <summary>A battle scene: its camera, the camera's anchor and the stations the fight is placed at
+        /// (BattleInformations/BeginPos, EndPos, MonsterPos, RolePos), found by name.</summary>
+        static void BattleScene()
+        {
+            SceneObject("Main Camera").tag = "MainCamera";
+            SceneObject("CameraAnchor1");
+            SceneObject("BattleInformations");
         }
 
         /// <summary>The chapter maps (prefabs that are not on disk) hold a stage object a stage of their Chapter row,
