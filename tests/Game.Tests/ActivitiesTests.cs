@@ -85,6 +85,31 @@ namespace Tests
                 "Easy/JianDan/RenWu/Touxiang1/UiGrid1Item/ItemHead").spriteName);
         }
 
+        /// <summary>The hall starts the expedition in its scene: its first stage's rival (another account) shows with
+        /// the stage count.</summary>
+        [Fact]
+        public void TheCrusadeShowsItsFirstStage()
+        {
+            ScreensTests.Screens();
+            Rivals("arena1");
+            Hall(1);
+            Run("wait 5");
+            Assert.Equal("1/10", Text(PanelID.CrusadeListPanel, "GuanKaJinDu/GuanKa"));
+            Assert.NotEqual("screens", Text(PanelID.CrusadeListPanel, "ZhanDuiXinXi/MingCheng"));
+        }
+
+        /// <summary>The rankings' tabs: the team level tab lists the accounts, the arena tab the arena's places.</summary>
+        [Fact]
+        public void TheRankingsListTheAccountsByTab()
+        {
+            ScreensTests.Screens();
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.MainPanel, null, true);
+            Run("click UiMain2(Clone)/AnchorTopRight/ButtonRank", "wait 2");
+            Assert.Equal("1", Text(PanelID.RankingPanel, "List/Scroll View/Grid/000/MySelf/Rank"));
+            Run("click UiMainRankingClassItem(Clone)#4/Toggle", "wait 2");
+            Assert.Equal("screens", Text(PanelID.RankingPanel, "List/Scroll View/Grid/000/MySelf/Name"));
+        }
+
         /// <summary>The world boss screen lists its reward bands (WorldBossReward).</summary>
         [Fact]
         public void TheWorldBossScreenListsItsRewards()
