@@ -126,8 +126,8 @@ namespace Player
         /// as a prefab that is not on disk is: the main scene's holders of the team's models (roleGroup) and its
         /// camera, the call scene's summon stage (changjing_chouka) with its reveal clip's event, the seaway scene's
         /// camera and islands, and each other scene (the battle scenes the tables name) a battle's; the tower scene
-        /// also its stage (the QianCengTaScene script), the expedition's scene its gate (Scene/men) and its stations
-        /// found by tag. The main scene comes after the tables.</summary>
+        /// also its models (Scene) with its stage script (QianCengTaScene), the expedition's scene its models with the
+        /// gate (Scene/men) and its stations found by tag. The main scene comes after the tables.</summary>
         static void SceneLoaded(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
         {
             if (scene.name == GameData.MainSceneName)
@@ -146,11 +146,13 @@ namespace Player
             else if (scene.name != GameData.DefSceneName)
             {
                 BattleScene();
-                if (scene.name == UI.UiActivityMainScene.TowerSceneName) SceneObject("QianCengTa").AddComponent<QianCengTaScene>();
-                if (scene.name == ExpedBeforeBattle.SCENE_NAME)
+                if (scene.name == UI.UiActivityMainScene.TowerSceneName || scene.name == ExpedBeforeBattle.SCENE_NAME)
                 {
-                    SceneObject("Scene");
-                    GameObject.Find("BattleInformations").tag = "BattleInformations";
+                    // the scene's models (Scene, tagged BattleScene): the tower's stage script, the expedition's gate
+                    GameObject models = SceneObject("Scene");
+                    models.tag = "BattleScene";
+                    if (scene.name == UI.UiActivityMainScene.TowerSceneName) models.AddComponent<QianCengTaScene>();
+                    else GameObject.Find("BattleInformations").tag = "BattleInformations";
                 }
             }
         }
