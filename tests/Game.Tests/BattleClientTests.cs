@@ -17,7 +17,7 @@ namespace Tests
             ScreensTests.Screens();
             long coin = Singleton<Client.Data.UserData>.me.player.Coin;
             foreach (string command in new[] { "click ButtonJuQing", "wait 2", "click Mission1", "wait 2", "click StartBattle", "wait 2",
-                "click UIGrid(Clone)/StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 6", "click ButtonAuto" })
+                "click UiGridItem_10001", "click UiGridItem_10002", "click UiGridItem_10003", "wait 1", "click UIGrid(Clone)/StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 6", "click ButtonAuto" })
             {
                 Player.Program.Run(command);
             }
