@@ -109,8 +109,9 @@ namespace Player
 
         /// <summary>What the screens' prefabs (not on disk) hold that the code reads from them: the card screen's
         /// equipment and artifact slots named with their index where UiCard reads it (the 12th and 15th character),
-        /// and the settings screen's toggles in their on layout (the "Guan" marker of each hidden), as UISystemSet
-        /// shows them unless a setting is off.</summary>
+        /// the settings screen's toggles in their on layout (the "Guan" marker of each hidden), as UISystemSet
+        /// shows them unless a setting is off, and the guide's figure with an action besides idle, one of which
+        /// UiGuideModel.randomPlay plays.</summary>
         static void Prefabs()
         {
             GameObject card = Resources.Load<GameObject>("UIPrefab/UiCard/UiCard2");
@@ -120,6 +121,9 @@ namespace Player
             GameObject settings = Resources.Load<GameObject>("UIPrefab/Team/UiSystemSet");
             foreach (string toggle in new[] { "soundPanel/Music", "soundPanel/Sound", "TuiSong/Pk", "TuiSong/TiLi", "TuiSong/Boss", "TuiSong/HangLu", "TuiSong/Shop" })
                 settings.transform.Find(toggle + "/Guan").gameObject.SetActive(false);
+            Animation figure = Resources.Load<GameObject>("Actor/xinshouzhidaoyuan").GetComponent<Animation>();
+            figure.GetClip("idle");
+            figure.GetClip("attack");
         }
 
         /// <summary>What the scenes the game loads (not on disk) hold that it finds by name, each a blank placeholder
@@ -142,6 +146,7 @@ namespace Player
                 reveal.AddEvent(new AnimationEvent { time = reveal.length, functionName = "AnimationComplete" });
             }
             else if (scene.name == GameData.SeaWaySceneName) SeawayScene();
+            else if (scene.name == "qiancengta") TowerScene();
             else if (scene.name != GameData.DefSceneName) BattleScene();
         }
 
@@ -152,6 +157,20 @@ namespace Player
             SceneObject("CameraAnchor").transform.Find("Main Camera").tag = "MainCamera";
             Transform islands = SceneObject("daoyu1").transform;
             for (int id = 1; id <= (int)GREATSEAWAY_ISLAND_ID.GREATSEAWAY_ISLAND_ID_MAX; id++) islands.Find("HD002_dahanghai_daoyu_" + id);
+        }
+
+        /// <summary>The tower's scene (the battle scene BattleManageController names for a tower fight): a battle's
+        /// objects and its models' root "Scene" (tag BattleScene), whose QianCengTaScene holds the enemy anchor, the six
+        /// hero slots and the three animations that its inspector sets.</summary>
+        static void TowerScene()
+        {
+            BattleScene();
+            GameObject models = SceneObject("Scene");
+            models.tag = "BattleScene";
+            QianCengTaScene tower = models.GetComponent<QianCengTaScene>();
+            tower.enemy = models.transform.Find("enemy");
+            for (int i = 0; i < tower.myHero.Length; i++) tower.myHero[i] = models.transform.Find("myHero" + i);
+            for (int i = 0; i < tower.mAnimas.Length; i++) tower.mAnimas[i] = models.transform.Find("anima" + i).GetComponent<Animation>();
         }
 
         /// <summary>A battle scene: its camera, the camera's anchor and the stations the fight is placed at
