@@ -131,7 +131,7 @@ namespace GameServer
                 ["Event"] = new JObject
                 {
                     ["EventIds"] = new JObject(), ["SevenLogin"] = 0, ["MonthCheckIn"] = 0,
-                    ["OnlineReward"] = new JObject { ["BeginTime"] = now, ["OnlineTime"] = 0, ["Step"] = 1, ["Bit"] = 0, ["Position"] = 0 },
+                    ["OnlineReward"] = new JObject { ["BeginTime"] = now, ["OnlineTime"] = 0, ["Step"] = 0, ["Bit"] = 0, ["Position"] = 0 },
                     ["Roulette"] = new JObject { ["Index"] = 0 }, ["GrowthFund"] = 0, ["VipGift"] = 0, ["Carnivals"] = new JObject(),
                     ["UseCoin"] = Reward(), ["AllCharge"] = Reward(), ["UseDiam"] = Reward(), ["DiamRoll"] = Reward(), ["CnfUseCoin"] = Reward(),
                     ["CnfUseDiamond"] = Reward(), ["CnfRecharge"] = Reward(), ["CnfFight"] = Reward(), ["CnfFightUp"] = Reward(),
@@ -176,6 +176,8 @@ namespace GameServer
                 ["KofShop"] = Shop(), ["TowerShop"] = Shop(), ["GemShop"] = Shop()
             };
             Routes.FirstQuests(t, p);
+            // The check-in total's first draw needs the NeedTime of CheckinAdd row 1 (DrawCount, as UISign reads it).
+            p["Event"]["TotalCheckIn"]["DrawCount"] = t.Int("CheckinAdd", 1, "NeedTime", 0);
             // The events of the Event table, each under its type; their times decide which of them run.
             foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("Event"))
                 p["Event"]["EventIds"][row["Type"]] = int.Parse(row["Id"]);
