@@ -189,6 +189,12 @@ namespace GameServer
             // Seven-day, monthly and running sign-ins: the day is recorded and the row's reward given.
             r["event/seven"] = c =>
             {
+                // A day is claimed once, from that day logged in.
+                if ((int)c.P["Other"]["LoginDays"] < c.Int("day") || ((int)c.P["Event"]["SevenLogin"] & (1 << (c.Int("day") & 31))) != 0)
+                {
+                    c.Error("day not reached");
+                    return;
+                }
                 foreach (Dictionary<string, string> row in c.T.Rows("EventSevenSign"))
                     if (Get(row, "Days") == c.Int("day").ToString()) GiveRow(c, row);
                 c.P["Event"]["SevenLogin"] = (int)c.P["Event"]["SevenLogin"] | (1 << (c.Int("day") & 31));
@@ -295,9 +301,20 @@ namespace GameServer
                 o["OnlineTime"] = 0;
                 c.Send(Ack.ACK_ONLINE_REWARD, new JObject { ["OnlineReward"] = o });
             };
+            // A carnival task is claimed once, when done: Type 1 the team level FinishValue, 2 the
+            // stage FinishId won; other types are not checked.
             r["event/carnival"] = c =>
             {
                 JObject carnivals = (JObject)c.P["Event"]["Carnivals"];
+                Dictionary<string, string> task = c.T.Row("CarnivalReward", c.Int("id"));
+                string type = Get(task, "Type");
+                if (task == null || carnivals[c.Int("id").ToString()] != null
+                    || (type == "1" && (int)c.P["TeamLevel"] < int.Parse(Get(task, "FinishValue")))
+                    || (type == "2" && c.P["Instance"]["Instances"][Get(task, "FinishId")] == null))
+                {
+                    c.Error("task not done");
+                    return;
+                }
                 carnivals[c.Int("id").ToString()] = 1;
                 GiveRow(c, c.T.Row("CarnivalReward", c.Int("id")));
                 c.Send(Ack.ACK_CARNIVAL, new JObject { ["Carnivals"] = carnivals });

@@ -192,8 +192,12 @@ namespace GameServer
                 c.A.CastPlays += Math.Max(1, c.Int("count", 1));
                 cast(c);
             };
-            // A cash product is bought with money, which is never taken here: none remains to buy.
-            r["cashproduct/remain"] = c => c.Send(Ack.ACK_CASHPRODUCT_GETREMAIN, new JObject { ["Remain"] = "0", ["Limit"] = "0" });
+            // A cash product is bought with money, which is never taken here: its whole Limit remains.
+            r["cashproduct/remain"] = c =>
+            {
+                string limit = c.T.Rows("CashProduct").Find(t => Get(t, "ProductId") == c.Str("ProductId")) is Dictionary<string, string> row ? Get(row, "Limit") : "0";
+                c.Send(Ack.ACK_CASHPRODUCT_GETREMAIN, new JObject { ["Remain"] = limit, ["Limit"] = limit });
+            };
 
             // The event screens of configured events: no event is configured, so their lists are empty.
             r["event/cfgfinesisterinfo"] = c => c.Send(Ack.ACK_EVENT_FINESISTERINFO, new JObject { ["Info"] = new JArray(), ["First"] = 0 });

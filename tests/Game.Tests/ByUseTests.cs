@@ -130,6 +130,20 @@ namespace Tests
             Assert.NotNull(Find("UiOnlineReward(Clone)/Button1"));
         }
 
+        /// <summary>The carnival (event 112, running from the account's creation) gives a done task's reward; a task not done has no claim, a later day only tips.</summary>
+        [Fact]
+        public void CarnivalClaimsADoneTaskAndTipsALaterDay()
+        {
+            AtMain();
+            long coin = Me.Coin;
+            Run("click UiMain2(Clone)/AnchorTopRight/JNHButton", "wait 1", "click UiCarnival(Clone)/Task/ScrollViewBody/ScrollView/Grid/UiCarnivalItem(Clone)/KeLingQu", "wait 1");
+            Assert.Equal(1, Me.Event.Carnivals[1]);
+            Assert.Equal(coin + 1000, Me.Coin);
+            Run("click UiCarnival(Clone)/Task/2|2", "click UiCarnival(Clone)/LeftButton/Button2", "wait 0.2");
+            Assert.True(Find("UiCarnival(Clone)/Task/ScrollViewBody/ScrollView/Grid/UiCarnivalItem(Clone)/LingQuHui").activeSelf);
+            Assert.Equal("This day is not open yet.", Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
+        }
+
         /// <summary>The first charge shows its gifts; a VIP gift above the VIP level and the growth fund below VIP 2 are refused.</summary>
         [Fact]
         public void FirstChargeGiftsShowAndVipGiftAndFundNeedTheirVip()
