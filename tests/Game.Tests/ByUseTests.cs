@@ -144,6 +144,21 @@ namespace Tests
             Assert.Equal("This day is not open yet.", Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
         }
 
+        /// <summary>A sweep of a stage won with three stars opens the VIP shop for a while, and its tip goes to the VIP shop.</summary>
+        [Fact]
+        public void SweepOpensTheVipShop()
+        {
+            AtMain();
+            // The won fight's report, as the battle's end sends it for stage 10101.
+            Net.HttpMgr.me.SendMsg("instance/finish", null, false, Net.UrlParam.GenParams("star", 3), Net.UrlParam.GenParams("type", 1),
+                Net.UrlParam.GenParams("cid", 1), Net.UrlParam.GenParams("index", 1));
+            Run("wait 1", "click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2", "click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission1", "wait 1",
+                "click UiInstanceDesc(Clone)/SaoDang/ButtonSaoDang", "wait 5");
+            Assert.True(Me.DailyCDS.VIPShopTriggerCD > Singleton<ServerTime>.me.serverTime);
+            Run("click UiHighShop(Clone)/Button", "wait 1");
+            Assert.Equal("VIP shop", Find("UiShopClass(Clone)/ShopName").GetComponent<UILabel>().text);
+        }
+
         /// <summary>The first charge shows its gifts; a VIP gift above the VIP level and the growth fund below VIP 2 are refused.</summary>
         [Fact]
         public void FirstChargeGiftsShowAndVipGiftAndFundNeedTheirVip()
