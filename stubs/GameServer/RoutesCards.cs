@@ -62,8 +62,10 @@ namespace GameServer
                 if (card == null) return;
                 card["Star"] = (int)card["Star"] + 1;
                 card["UpStarTime"] = Ctx.Now;
-                c.Send(Ack.ACK_CARD_STAR, new JObject { ["Id"] = card["Id"], ["Value"] = card["Star"] });
+                // The card first, then its star: the client's screens keep the card they showed, which
+                // ACK_CARD replaces and ACK_CARD_STAR then raises, and show it before and after the star.
                 c.CardChanged(card);
+                c.Send(Ack.ACK_CARD_STAR, new JObject { ["Id"] = card["Id"], ["Value"] = card["Star"] });
             };
             r["card/upanimalstar"] = r["card/upstar"];
             r["card/uplevel"] = c =>
@@ -100,6 +102,8 @@ namespace GameServer
                 JObject card = CardOf(c);
                 if (card == null) return;
                 card["Quality"] = (int)card["Quality"] + 1;
+                // The four steps (Step bits 1-4) belong to a quality: the new one starts with none done.
+                card["Step"] = 0;
                 c.Send(Ack.ACK_CARD_QUALITY, new JObject { ["Id"] = card["Id"], ["Value"] = card["Quality"], ["Value2"] = 0 });
                 c.CardChanged(card);
             };
