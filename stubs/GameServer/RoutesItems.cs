@@ -11,7 +11,7 @@ namespace GameServer
         static void RegisterItems(Dictionary<string, Action<Ctx>> r)
         {
             // Using an item takes it from the bag and gives its Value: as exp to the card named by cardid,
-            // else as vigour (item type 7).
+            // else as vigour (item type 7), else (a box, item type 20) the items of the DropItem row it names.
             r["item/use"] = c =>
             {
                 int id = c.Int("id"), count = Math.Max(1, c.Int("count", 1));
@@ -20,6 +20,14 @@ namespace GameServer
                 JObject card = c.Card(c.Int("cardid"));
                 if (card != null) CardExp(c, card, value);
                 else if (c.T.Int("Item", id, "ItemType", 0) == 7) AddVigour(c, value);
+                else if (c.T.Int("Item", id, "ItemType", 0) == 20)
+                {
+                    int box = c.T.Int("Item", id, "Value", 0);
+                    int[] items = c.T.Ints("DropItem", box, "Items"), counts = c.T.Ints("DropItem", box, "Count");
+                    Dictionary<int, int> got = new Dictionary<int, int>();
+                    for (int i = 0; i < items.Length; i++) got[items[i]] = (i < counts.Length ? counts[i] : 1) * count;
+                    c.Give(got);
+                }
             };
             r["item/sell"] = c =>
             {

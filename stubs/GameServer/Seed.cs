@@ -42,6 +42,25 @@ namespace GameServer
 
         static JObject Reward() { return new JObject { ["Count"] = 0, ["Bit"] = 0 }; }
 
+        /// <summary>What a new player holds to reach each job of the bag: summon tickets, EXP draughts, the choice
+        /// chest and the random box, equipment pieces and stones.</summary>
+        static readonly int[][] StartItems =
+        {
+            new[] { 201, 20 }, new[] { 202, 10 }, new[] { 305, 2 }, new[] { 307, 2 }, new[] { 2001, 50 }, new[] { 2002, 20 },
+            new[] { 2003, 10 }, new[] { 210101, 20 }, new[] { 300101, 20 }
+        };
+        static readonly int[] StartEquips = { 200101, 200201 };
+
+        /// <summary>An equip as the client holds it (Net.Data.Equip), at level 1 and worn by no card.</summary>
+        public static JObject NewEquip(int id, int equipId)
+        {
+            return new JObject
+            {
+                ["Id"] = id, ["EquipId"] = equipId, ["Level"] = 1, ["Star"] = 0, ["Coin"] = 0, ["Items"] = new JObject(),
+                ["Lucky"] = 0, ["CardId"] = 0, ["RefineLevel"] = 0
+            };
+        }
+
         public static JObject NewPlayer(Tables t, string uid, string nick, long pid, int sex, int arenaPos)
         {
             long now = Ctx.Now;
@@ -173,6 +192,13 @@ namespace GameServer
                 ["KofShop"] = Shop(), ["TowerShop"] = Shop(), ["GemShop"] = Shop()
             };
             Routes.FirstQuests(t, p);
+            // The starting bag: items by id and count, and equipment (ids from 1; the account's next id follows them).
+            foreach (int[] item in StartItems) p["Bag"]["Item"][item[0].ToString()] = item[1];
+            foreach (int equipId in StartEquips)
+            {
+                int id = ((JObject)p["Bag"]["Equip"]).Count + 1;
+                p["Bag"]["Equip"][id.ToString()] = NewEquip(id, equipId);
+            }
             // The events of the Event table, each under its type; their times decide which of them run.
             foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("Event"))
                 p["Event"]["EventIds"][row["Type"]] = int.Parse(row["Id"]);

@@ -138,6 +138,7 @@ namespace GameServer
             {
                 a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1, ArenaPos = byUid.Count + 1 };
                 a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos);
+                a.NextId += ((JObject)a.Player["Bag"]["Equip"]).Count;
                 byUid[uid] = a;
             }
             if (a.Sid != null) bySid.Remove(a.Sid);
@@ -310,11 +311,7 @@ namespace GameServer
         public JObject NewEquip(int equipId)
         {
             int id = A.NextId++;
-            JObject e = new JObject
-            {
-                ["Id"] = id, ["EquipId"] = equipId, ["Level"] = 1, ["Star"] = 0, ["Coin"] = 0, ["Items"] = new JObject(),
-                ["Lucky"] = 0, ["CardId"] = 0, ["RefineLevel"] = 0
-            };
+            JObject e = Seed.NewEquip(id, equipId);
             P["Bag"]["Equip"][id.ToString()] = e;
             Send(Ack.ACK_NEW_EQUIP, new JObject { ["Equip"] = e });
             return e;
