@@ -90,22 +90,23 @@ namespace GameServer
                     if ((int)skills[i] != 0) skills[i] = (int)skills[i] + 1;
                 c.CardChanged(card);
             };
+            // A step (Step bit 1-4) of the card's quality; without a step (the card screen's button) the quality itself.
             r["card/upstep"] = c =>
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
+                if (!c.Has("step"))
+                {
+                    UpQuality(c, card);
+                    return;
+                }
                 card["Step"] = (int)card["Step"] | (1 << c.Int("step"));
                 c.CardChanged(card);
             };
             r["card/upquality"] = c =>
             {
                 JObject card = CardOf(c);
-                if (card == null) return;
-                card["Quality"] = (int)card["Quality"] + 1;
-                // The four steps (Step bits 1-4) belong to a quality: the new one starts with none done.
-                card["Step"] = 0;
-                c.Send(Ack.ACK_CARD_QUALITY, new JObject { ["Id"] = card["Id"], ["Value"] = card["Quality"], ["Value2"] = 0 });
-                c.CardChanged(card);
+                if (card != null) UpQuality(c, card);
             };
             r["card/enhance"] = c =>
             {
@@ -199,6 +200,15 @@ namespace GameServer
             r["arena/embattle"] = Embattle(c => c.P["Arena"], "DefenseEmbattle", Ack.ACK_EMBATTLE);
             r["cross/embattle"] = Embattle(c => c.P["CrossArena"], "DefenseEmbattle", Ack.ACK_CROSS_EMBATTLE);
             r["minecave/embattle"] = Embattle(c => c.P["playMine"], "DefenseEmbattle", Ack.ACK_MINE_EMBATTLE);
+        }
+
+        /// <summary>The next quality, whose four steps (Step bits 1-4) start with none done.</summary>
+        static void UpQuality(Ctx c, JObject card)
+        {
+            card["Quality"] = (int)card["Quality"] + 1;
+            card["Step"] = 0;
+            c.Send(Ack.ACK_CARD_QUALITY, new JObject { ["Id"] = card["Id"], ["Value"] = card["Quality"], ["Value2"] = 0 });
+            c.CardChanged(card);
         }
 
         static string Get(Dictionary<string, string> row, string k)
