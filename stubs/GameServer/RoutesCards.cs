@@ -173,19 +173,27 @@ namespace GameServer
                 if (card != null) LevelUp(c, card, 1);
             };
             // Recruiting: card/buy takes the card its fragments make; a roll (the guide's too, whose id
-            // names its roll, not a card) gives the first cards of the card table the player does not
-            // hold yet (type 1 for heroes).
+            // names its roll, not a card) gives, a call at a time, the heroes of the card table (type 1) in
+            // turn: one the player does not hold as a card, one held as its souls (CardStarLevel's
+            // NeedItemId, the first GainSoul count). Each call takes a ticket of its kind while the player
+            // holds one (201 coin calls, type 1; 202 diamond calls, type 2).
             r["card/buy"] = c => c.NewCard(c.Int("id"));
             r["card/roll"] = c =>
             {
-                int times = Math.Max(1, c.Int("times", 1));
+                int ticket = c.Int("type") == 1 ? 201 : c.Int("type") == 2 ? 202 : 0;
+                if (c.ItemCount(ticket) > 0) c.Item(ticket, -Math.Min(c.ItemCount(ticket), Math.Max(1, c.Int("times", 1))));
+                List<int> heroes = new List<int>();
                 foreach (Dictionary<string, string> row in c.T.Rows("Card"))
                 {
-                    if (times == 0) break;
                     int id;
-                    if (!int.TryParse(Get(row, "Id"), out id) || Get(row, "Type") != "1" || c.Card(id) != null) continue;
-                    c.NewCard(id);
-                    times--;
+                    if (int.TryParse(Get(row, "Id"), out id) && Get(row, "Type") == "1") heroes.Add(id);
+                }
+                for (int i = 0; i < Math.Max(1, c.Int("times", 1)) && heroes.Count > 0; i++)
+                {
+                    int id = heroes[i % heroes.Count];
+                    int[] souls = c.T.Ints("CardStarLevel", id, "GainSoul");
+                    if (c.Card(id) == null) c.NewCard(id);
+                    else c.Item(c.T.Int("CardStarLevel", id, "NeedItemId", 0), souls.Length > 0 ? souls[0] : 1);
                 }
             };
             r["card/guideroll"] = r["card/roll"];
