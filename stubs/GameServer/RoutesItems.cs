@@ -146,7 +146,13 @@ namespace GameServer
                 c.EquipChanged(e);
                 c.Send(Ack.ACK_EQUIP_AGG_LEVELS, new JObject { ["Value"] = gains });
             };
-            r["equip/refine"] = c => EquipStep(c, "RefineLevel", 1);
+            // Refining takes the materials (items "A-0-B-0", 0 an empty slot) and raises the refine level.
+            r["equip/refine"] = c =>
+            {
+                foreach (int item in c.Ints("items"))
+                    if (item != 0) c.Item(item, -1);
+                EquipStep(c, "RefineLevel", 1);
+            };
             r["equip/upstar"] = c =>
             {
                 JObject e = c.Equip(c.Long("id"));
