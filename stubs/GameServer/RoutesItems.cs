@@ -104,28 +104,34 @@ namespace GameServer
                 c.Give(new Dictionary<int, int> { [choice] = (at < nums.Length ? nums[at] : 1) * count });
             };
 
-            // equip/on: equipid on card cardid at slot addr (equipid 0 takes the slot's equip off).
+            // equip/on: equipid on card cardid at slot addr (1-based, the card's Equips index + 1); equipid 0
+            // takes the slot's equip off. Lists ("1-2-3-4") put on or take off several at once.
             r["equip/on"] = c =>
             {
                 JObject card = CardOf(c, "cardid");
                 if (card == null) return;
-                int addr = c.Int("addr");
                 JArray slots = (JArray)card["Equips"];
-                while (slots.Count <= addr) slots.Add(0);
-                long old = (long)slots[addr];
-                long id = c.Long("equipid");
-                JObject oldEquip = old == 0 ? null : c.Equip(old);
-                if (oldEquip != null)
+                int[] addrs = c.Ints("addr");
+                long[] ids = c.Longs("equipid");
+                for (int i = 0; i < addrs.Length; i++)
                 {
-                    oldEquip["CardId"] = 0;
-                    c.Send(Ack.ACK_UNLOAD_EQUIP, new JObject { ["CardId"] = card["Id"], ["Addr"] = addr, ["EquipId"] = old });
-                }
-                JObject e = id == 0 ? null : c.Equip(id);
-                slots[addr] = e == null ? 0 : id;
-                if (e != null)
-                {
-                    e["CardId"] = card["Id"];
-                    c.Send(Ack.ACK_ON_EQUIP, new JObject { ["CardId"] = card["Id"], ["Addr"] = addr, ["EquipId"] = id });
+                    int addr = addrs[i], slot = addr - 1;
+                    long id = i < ids.Length ? ids[i] : 0;
+                    while (slots.Count <= slot) slots.Add(0);
+                    long old = (long)slots[slot];
+                    JObject oldEquip = old == 0 ? null : c.Equip(old);
+                    if (oldEquip != null)
+                    {
+                        oldEquip["CardId"] = 0;
+                        c.Send(Ack.ACK_UNLOAD_EQUIP, new JObject { ["CardId"] = card["Id"], ["Addr"] = slot, ["EquipId"] = old });
+                    }
+                    JObject e = id == 0 ? null : c.Equip(id);
+                    slots[slot] = e == null ? 0 : id;
+                    if (e != null)
+                    {
+                        e["CardId"] = card["Id"];
+                        c.Send(Ack.ACK_ON_EQUIP, new JObject { ["CardId"] = card["Id"], ["Addr"] = slot, ["EquipId"] = id });
+                    }
                 }
                 c.CardChanged(card);
             };

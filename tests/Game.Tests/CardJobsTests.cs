@@ -1,0 +1,119 @@
+using Client.Data;
+using UI;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Issue 28's jobs typed into the Player after the start and a login, from the main screen, as a player
+    /// runs them: cards, summon, bag and equipment.
+    /// </summary>
+    public class CardJobsTests
+    {
+        const string Card = "click UiMain2(Clone)/AnchorBottomLeft/ButtonCard";
+        const string FirstHero = "click UiListHero(Clone)/List/ScrollView/Grid/HeroCard(Clone)";
+
+        /// <summary>Star up: the success screen shows the hero's old star before and the raised one after.</summary>
+        [Fact]
+        public void StarUpShowsTheOldStarBeforeAndTheNewOneAfter()
+        {
+            Start(Card, "wait 2", FirstHero, "wait 2");
+            Net.Data.Card hero = UserData.me.player.Cards[UiCardData.me.card.card.Id];
+            int star = hero.Star;
+            Run("click UiCardMain/btnUpgradStar", "wait 2", "click UiUpStarPreview(Clone)/Button", "wait 3");
+
+            GameObject success = PanelManage.me.GetPanel<UIUpSuccessPanel>(PanelID.UIUpSuccess).Root;
+            Assert.Equal(star + 1, UserData.me.player.Cards[hero.Id].Star);
+            Assert.Equal(star, Lit(success.transform.GetChild(1).gameObject));
+            Assert.Equal(star + 1, Lit(success.transform.GetChild(2).gameObject));
+        }
+
+        /// <summary>Step and quality: the four steps, then the quality, which starts with no step done.</summary>
+        [Fact]
+        public void FourStepsThenTheQualityRaiseTheHero()
+        {
+            Start(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#1", "wait 1");
+            Run("click UiCardProperty/Button", "wait 2", "click UiTalentTuPo(Clone)/Button", "wait 2");
+            int id = DataMgr.DataManager.getUiCardAdvancedData().m_showCard.card.Id, quality = UserData.me.player.Cards[id].Quality;
+            for (int i = 1; i <= 4; i++)
+                Run("click UiTalent(Clone)/Talent/TalentChoose/Talent" + i, "wait 1", "click UiTalent(Clone)/TuPo/TuPoButton", "wait 2",
+                    "click UiUpSuccess(Clone)/ButtonBack", "wait 1");
+            Assert.Equal(30, UserData.me.player.Cards[id].Step);
+            Run("click UiTalent(Clone)/YingXiongTuPo/TuPoButton", "wait 2");
+
+            Assert.Equal(quality + 1, UserData.me.player.Cards[id].Quality);
+            Assert.Equal(0, UserData.me.player.Cards[id].Step);
+        }
+
+        /// <summary>Summon: two coin ten-calls spend the twenty tickets, ten results each; a third opens the ticket's sources.</summary>
+        [Fact]
+        public void CoinTenCallsSpendTicketsAndThenShowWhereToGetThem()
+        {
+            Start("click UiMain2(Clone)/AnchorBottomRight/ButtonZhaoHuan", "wait 3", "click GoldDraw/JinBiShiLianZhao", "wait 10");
+            while (Player.Program.Find("UiAcquireTalk(Clone)/Button") != null) Run("click UiAcquireTalk(Clone)/Button", "wait 5");
+            int shown = 0;
+            foreach (Transform item in Player.Program.Find("UiCallReward(Clone)/Items").transform)
+                if (item.name == "UiBagItem(Clone)" && item.gameObject.activeSelf) shown++;
+            Assert.Equal(10, shown);
+            Run("click UiCallReward(Clone)/Acbuttons/ZhaoHuan", "wait 10", "click UiCallReward(Clone)/Acbuttons/QueDing", "wait 3",
+                "click GoldDraw/JinBiShiLianZhao", "wait 2");
+
+            Assert.Equal(0, UiBagData.me.GetDrugCountById(201));
+            Assert.Equal(201, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
+        }
+
+        /// <summary>Bag: the random box opens into its drop row's items, two boxes at once.</summary>
+        [Fact]
+        public void RandomBoxGivesItsDropRow()
+        {
+            Start("click UiMain2(Clone)/AnchorBottomLeft/ButtonBag", "wait 2", "click UiBagMain(Clone)/Scroll View/Grid/UiBagMainItem", "wait 2",
+                "click UIBag(Clone)/TabParent/BagTab#5", "wait 1");
+            int potions = UiBagData.me.GetDrugCountById(303);
+            foreach (Transform item in Player.Program.Find("UIBag(Clone)/ScrollViewList/grid").transform)
+                if (item.Find("Icon").GetComponent<UISprite>().spriteName == "Item307") Run("click UIBag(Clone)/ScrollViewList/grid/" + item.name);
+            Run("wait 1", "click UIBag(Clone)/DetailPanel/SellBtn", "wait 2",
+                "click UirandomGiftSelect(Clone)/ShuLiang/ZengJia/3", "click UirandomGiftSelect(Clone)/Button", "wait 3");
+
+            Assert.False(UserData.me.player.Bag.Item.ContainsKey(307));
+            Assert.Equal(potions + 2, UiBagData.me.GetDrugCountById(303));
+        }
+
+        /// <summary>Equipment: the sword put on the hero's first slot, then strengthened a level.</summary>
+        [Fact]
+        public void SwordPutOnAndStrengthened()
+        {
+            Start(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#3", "wait 2", "click UiCardMain/UiCardEquipGroup/pEquipsBg__0",
+                "wait 2", "press UiCardEquipMain/ScrollViewBody/ScrollView/Grid/000", "release UiCardEquipMain/ScrollViewBody/ScrollView/Grid/000",
+                "wait 2", "click UiCardEquip2/XieXiaButton", "wait 2");
+            Net.Data.Equip sword = UserData.me.player.Bag.Equip[UserData.me.player.Cards[UiCardData.me.card.card.Id].Equips[0]];
+            Run("click UiCardEquip2/ScrollViewBody/ScrollView/Grid/QiangHua/QiangHuaButton", "wait 2", "click UiEquipUpStar(Clone)/Strength/QiangHuaButton",
+                "wait 2");
+
+            Assert.Equal(200101, sword.EquipId);
+            Assert.Equal(2, UserData.me.player.Bag.Equip[sword.Id].Level);
+        }
+
+        /// <summary>The login, then the commands from the main screen.</summary>
+        static void Start(params string[] commands)
+        {
+            ScreensTests.Screens();
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.MainPanel, null, true);
+            Run(commands);
+        }
+
+        static void Run(params string[] commands)
+        {
+            foreach (string command in commands) Player.Program.Run(command);
+        }
+
+        /// <summary>The stars lit on a head (its Stars' StarClone children shown).</summary>
+        static int Lit(GameObject head)
+        {
+            int lit = 0;
+            foreach (Transform star in head.transform.Find("Stars"))
+                if (star.name.StartsWith("StarClone") && star.gameObject.activeSelf && star.localScale != Vector3.zero) lit++;
+            return lit;
+        }
+    }
+}
