@@ -25,7 +25,7 @@ namespace GameServer
             return a.ArenaPos;
         }
 
-        /// <summary>A won challenge of a higher-ranked rival (pid) swaps the two ranks.</summary>
+        /// <summary>A won challenge of a higher-ranked rival (pid) swaps the two ranks; the rival gets a mail of it.</summary>
         static void Challenge(Ctx c, string arena, Ack id)
         {
             Account target = c.S.FindPid(c.Long("pid"));
@@ -35,6 +35,7 @@ namespace GameServer
                 target.ArenaPos = c.A.ArenaPos;
                 c.A.ArenaPos = pos;
                 target.Player[arena]["TopData"]["Position"] = target.ArenaPos;
+                c.S.SendMail(target.Uid, "Arena", c.P["User"]["Nick"] + " beat you in the arena; your rank is now " + target.ArenaPos + ".", null);
                 c.Send(arena == "Arena" ? Ack.ACK_ARENA_HISTORY_TOP : Ack.ACK_CROSS_ARENA_HISTORY_TOP, new JObject { ["CurPos"] = pos, ["Diff"] = diff, ["Diamond"] = 0 });
             }
             JObject self = c.P["User"] as JObject, other = (target ?? c.A).Player["User"] as JObject;
@@ -96,10 +97,11 @@ namespace GameServer
             };
         }
 
-        static JArray ChatList(List<JObject> list)
+        /// <summary>The messages of a channel from index from on.</summary>
+        static JArray ChatList(List<JObject> list, int from)
         {
             JArray a = new JArray();
-            foreach (JObject m in list) a.Add(m);
+            for (int i = Math.Min(from, list.Count); i < list.Count; i++) a.Add(list[i]);
             return a;
         }
 
@@ -113,22 +115,31 @@ namespace GameServer
 
         static void RegisterSocial(Dictionary<string, Action<Ctx>> r)
         {
-            // Chat: one world channel and one per legion; a message is kept and the channel sent back.
-            Action<Ctx> world = c => c.Send(Ack.ACK_WORLD_CHAT_LIST, new JObject { ["ChatList"] = ChatList(c.S.Chat) });
-            Action<Ctx> labour = c => c.Send(Ack.ACK_LABOUR_CHAT_LIST, new JObject { ["ChatList"] = ChatList(LabourChat(c)) });
-            r["chat/worldopen"] = world;
-            r["chat/worldref"] = world;
+            // Chat: one world channel and one per legion; a message is kept. Opening a channel sends it
+            // whole, a refresh or a message the ones the account has not been sent yet.
+            Action<Ctx, bool> world = (c, whole) =>
+            {
+                c.Send(Ack.ACK_WORLD_CHAT_LIST, new JObject { ["ChatList"] = ChatList(c.S.Chat, whole ? 0 : c.A.WorldChatSent) });
+                c.A.WorldChatSent = c.S.Chat.Count;
+            };
+            Action<Ctx, bool> labour = (c, whole) =>
+            {
+                c.Send(Ack.ACK_LABOUR_CHAT_LIST, new JObject { ["ChatList"] = ChatList(LabourChat(c), whole ? 0 : c.A.LabourChatSent) });
+                c.A.LabourChatSent = LabourChat(c).Count;
+            };
+            r["chat/worldopen"] = c => world(c, true);
+            r["chat/worldref"] = c => world(c, false);
             r["chat/world"] = c =>
             {
                 c.S.Chat.Add(ChatOf(c, c.Str("text")));
-                world(c);
+                world(c, false);
             };
-            r["chat/labouropen"] = labour;
-            r["chat/labourref"] = labour;
+            r["chat/labouropen"] = c => labour(c, true);
+            r["chat/labourref"] = c => labour(c, false);
             r["chat/labour"] = c =>
             {
                 LabourChat(c).Add(ChatOf(c, c.Str("text")));
-                labour(c);
+                labour(c, false);
             };
 
             // Arena: the other accounts are the rivals, ranked by when they were made.

@@ -25,6 +25,8 @@ namespace GameServer
         /// <summary>The account's world boss (Net.Data.TWorldBossInfo), made on first use.</summary>
         public JObject WorldBoss;
         public int CastItems, CastPlays;
+        /// <summary>How many messages of the world chat and of the legion's chat the account has been sent.</summary>
+        public int WorldChatSent, LabourChatSent;
         /// <summary>The arena rank, 1 the top: accounts join at the bottom, a won challenge swaps upward.</summary>
         public int ArenaPos;
         /// <summary>The account's fights in the arena and in the cross-server arena (Net.Data.ArenaLogItem).</summary>
@@ -122,7 +124,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// login: the account of the uid (made from the tables on first login) gets a new sid; the reply
+        /// login: the account of the uid (made from the tables on first login, with a welcome mail) gets a new sid; the reply
         /// is the whole player, which the client reads as Net.Data.Player.
         /// </summary>
         void Login(Ctx c)
@@ -140,6 +142,7 @@ namespace GameServer
                 a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos);
                 a.NextId += ((JObject)a.Player["Bag"]["Equip"]).Count;
                 byUid[uid] = a;
+                Mail(uid, "Welcome", "Welcome to the game! A gift to start with.", new Dictionary<int, int> { [303] = 5, [304] = 2 });
             }
             if (a.Sid != null) bySid.Remove(a.Sid);
             a.Sid = Guid.NewGuid().ToString("N");
