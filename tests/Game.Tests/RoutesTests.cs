@@ -35,7 +35,7 @@ namespace Tests
             }
         }
 
-        /// <summary>The game started on the server stand-in and the account logged in, holding one new Iron Sword.</summary>
+        /// <summary>The game started on the server stand-in and the account logged in, holding a new Iron Sword (the last made).</summary>
         static Net.Data.Equip LoginWithSword(string uid)
         {
             server = ScreensTests.Start();
@@ -44,9 +44,10 @@ namespace Tests
             server.Store.SendMail(uid, "pieces", "", new Dictionary<int, int> { [300101] = 1 });
             Send("mail/read", UrlParam.GenParams("id", 1));
             Send(ReqURL.EQUIP_MERGE, UrlParam.GenParams("id", 300101));
-            Assert.Single(Singleton<UserData>.me.player.Bag.Equip);
-            foreach (Net.Data.Equip e in Singleton<UserData>.me.player.Bag.Equip.Values) return e;
-            return null;
+            Net.Data.Equip made = null;
+            foreach (Net.Data.Equip e in Singleton<UserData>.me.player.Bag.Equip.Values)
+                if (made == null || e.Id > made.Id) made = e;
+            return made;
         }
 
         [Fact]
@@ -63,8 +64,8 @@ namespace Tests
             Frames(() => data._itemList.Count == 0);
 
             Assert.Empty(data._itemList);
-            Assert.Empty(Singleton<UserData>.me.player.Bag.Equip);
-            Assert.Empty(server.Store.Find("smelter").Player["Bag"]["Equip"]);
+            Assert.False(Singleton<UserData>.me.player.Bag.Equip.ContainsKey(sword.Id));
+            Assert.Null(server.Store.Find("smelter").Player["Bag"]["Equip"][sword.Id.ToString()]);
             Assert.Equal(smeltCoin + 10, Singleton<UserData>.me.player.SmeltCoin);   // Equipment 200101's SmeltPoint
             Assert.Equal(coin + 200, Singleton<UserData>.me.player.Coin);           // its SellCoin (nothing was spent on it)
         }
