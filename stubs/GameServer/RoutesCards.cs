@@ -62,8 +62,10 @@ namespace GameServer
                 if (card == null) return;
                 card["Star"] = (int)card["Star"] + 1;
                 card["UpStarTime"] = Ctx.Now;
-                c.Send(Ack.ACK_CARD_STAR, new JObject { ["Id"] = card["Id"], ["Value"] = card["Star"] });
+                // The card first, then its star: the client's screens keep the card they showed, which
+                // ACK_CARD replaces and ACK_CARD_STAR then raises, and show it before and after the star.
                 c.CardChanged(card);
+                c.Send(Ack.ACK_CARD_STAR, new JObject { ["Id"] = card["Id"], ["Value"] = card["Star"] });
             };
             r["card/upanimalstar"] = r["card/upstar"];
             r["card/uplevel"] = c =>
@@ -88,20 +90,23 @@ namespace GameServer
                     if ((int)skills[i] != 0) skills[i] = (int)skills[i] + 1;
                 c.CardChanged(card);
             };
+            // A step (Step bit 1-4) of the card's quality; without a step (the card screen's button) the quality itself.
             r["card/upstep"] = c =>
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
+                if (!c.Has("step"))
+                {
+                    UpQuality(c, card);
+                    return;
+                }
                 card["Step"] = (int)card["Step"] | (1 << c.Int("step"));
                 c.CardChanged(card);
             };
             r["card/upquality"] = c =>
             {
                 JObject card = CardOf(c);
-                if (card == null) return;
-                card["Quality"] = (int)card["Quality"] + 1;
-                c.Send(Ack.ACK_CARD_QUALITY, new JObject { ["Id"] = card["Id"], ["Value"] = card["Quality"], ["Value2"] = 0 });
-                c.CardChanged(card);
+                if (card != null) UpQuality(c, card);
             };
             r["card/enhance"] = c =>
             {
@@ -168,19 +173,27 @@ namespace GameServer
                 if (card != null) LevelUp(c, card, 1);
             };
             // Recruiting: card/buy takes the card its fragments make; a roll (the guide's too, whose id
-            // names its roll, not a card) gives the first cards of the card table the player does not
-            // hold yet (type 1 for heroes).
+            // names its roll, not a card) gives, a call at a time, the heroes of the card table (type 1) in
+            // turn: one the player does not hold as a card, one held as its souls (CardStarLevel's
+            // NeedItemId, the first GainSoul count). Each call takes a ticket of its kind while the player
+            // holds one (201 coin calls, type 1; 202 diamond calls, type 2).
             r["card/buy"] = c => c.NewCard(c.Int("id"));
             r["card/roll"] = c =>
             {
-                int times = Math.Max(1, c.Int("times", 1));
+                int ticket = c.Int("type") == 1 ? 201 : c.Int("type") == 2 ? 202 : 0;
+                if (c.ItemCount(ticket) > 0) c.Item(ticket, -Math.Min(c.ItemCount(ticket), Math.Max(1, c.Int("times", 1))));
+                List<int> heroes = new List<int>();
                 foreach (Dictionary<string, string> row in c.T.Rows("Card"))
                 {
-                    if (times == 0) break;
                     int id;
-                    if (!int.TryParse(Get(row, "Id"), out id) || Get(row, "Type") != "1" || c.Card(id) != null) continue;
-                    c.NewCard(id);
-                    times--;
+                    if (int.TryParse(Get(row, "Id"), out id) && Get(row, "Type") == "1") heroes.Add(id);
+                }
+                for (int i = 0; i < Math.Max(1, c.Int("times", 1)) && heroes.Count > 0; i++)
+                {
+                    int id = heroes[i % heroes.Count];
+                    int[] souls = c.T.Ints("CardStarLevel", id, "GainSoul");
+                    if (c.Card(id) == null) c.NewCard(id);
+                    else c.Item(c.T.Int("CardStarLevel", id, "NeedItemId", 0), souls.Length > 0 ? souls[0] : 1);
                 }
             };
             r["card/guideroll"] = r["card/roll"];
@@ -195,6 +208,15 @@ namespace GameServer
             r["arena/embattle"] = Embattle(c => c.P["Arena"], "DefenseEmbattle", Ack.ACK_EMBATTLE);
             r["cross/embattle"] = Embattle(c => c.P["CrossArena"], "DefenseEmbattle", Ack.ACK_CROSS_EMBATTLE);
             r["minecave/embattle"] = Embattle(c => c.P["playMine"], "DefenseEmbattle", Ack.ACK_MINE_EMBATTLE);
+        }
+
+        /// <summary>The next quality, whose four steps (Step bits 1-4) start with none done.</summary>
+        static void UpQuality(Ctx c, JObject card)
+        {
+            card["Quality"] = (int)card["Quality"] + 1;
+            card["Step"] = 0;
+            c.Send(Ack.ACK_CARD_QUALITY, new JObject { ["Id"] = card["Id"], ["Value"] = card["Quality"], ["Value2"] = 0 });
+            c.CardChanged(card);
         }
 
         static string Get(Dictionary<string, string> row, string k)
