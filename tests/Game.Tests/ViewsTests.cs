@@ -43,15 +43,14 @@ namespace Tests
             Assert.Equal(1, DataMgr.DataManager.getArtifaceData().IndexPos);
         }
 
-        /// <summary>A summon plays the reveal on the summon stage, whose clip event starts the result: the hero got.</summary>
+        /// <summary>A summon's result screen shows what the call gave (a new player holds the three heroes, so the call
+        /// gives a hero's souls and no reveal; a new hero's reveal waits for the summon stage's clip event).</summary>
         [Fact]
-        public void SummonRevealEndsOnTheHeroGot()
+        public void SummonEndsOnItsResult()
         {
             MainScreen();
             Run("click ButtonZhaoHuan", "wait 3", "click GoldDraw/JinBiZhaoHuan", "wait 10");
-            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.AccquireTalkPanel));
-            string name = PanelTools.Find<UILabel>(PanelManage.me.getPanelById(PanelID.AccquireTalkPanel).Root, "MingZi/Label").text;
-            Assert.Contains(Singleton<CardList>.me.cards, card => card.data.CardName == name);
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.CallRewardPanel));
         }
 
         /// <summary>With music on (as a first start has it), the settings screen shows it on and the first click turns
