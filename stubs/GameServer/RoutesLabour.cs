@@ -42,11 +42,13 @@ namespace GameServer
             ((JObject)legion["Applyers"]).Remove(a.Pid.ToString());
             a.Player["Labour"]["Id"] = legion["Id"];
             a.Player["Labour"]["Name"] = legion["Name"];
+            LogLine(legion, a.Player["User"]["Nick"] + (profession == 2 ? " founded the guild" : " joined the guild"));
         }
 
         static void Leave(Account a, JObject legion)
         {
             ((JObject)legion["Members"]).Remove(a.Pid.ToString());
+            LogLine(legion, a.Player["User"]["Nick"] + " left the guild");
             JObject mine = (JObject)a.Player["Labour"];
             mine["Id"] = 0;
             mine["Name"] = "";
@@ -63,7 +65,7 @@ namespace GameServer
                     ["ID"] = l["Id"], ["Members"] = ((JObject)l["Members"]).Count, ["MaxLimit"] = l["MaxLimit"], ["Name"] = l["Name"], ["Icon"] = l["Icon"],
                     ["Sign"] = l["Applyers"][c.A.Pid.ToString()] != null ? 1 : 0, ["Require"] = l["Require"], ["Lvllimit"] = l["LvlLimit"], ["Level"] = l["Level"]
                 });
-            c.Send(Ack.ACK_LABOUR_LIST, new JObject { ["PageCount"] = 1, ["CurPage"] = page, ["Labours"] = list });
+            c.Send(Ack.ACK_LABOUR_LIST, new JObject { ["PageCount"] = 0, ["CurPage"] = page, ["Labours"] = list });
         }
 
         static Action<Ctx> InLegion(Action<Ctx, JObject> f)
@@ -74,6 +76,46 @@ namespace GameServer
                 if (legion == null) c.Error("not in a legion");
                 else f(c, legion);
             };
+        }
+
+        /// <summary>The LabourSkill row of a skill type at a level, or null.</summary>
+        static Dictionary<string, string> SkillRow(Ctx c, string type, string level)
+        {
+            foreach (Dictionary<string, string> row in c.T.Rows("LabourSkill"))
+                if (row["Type"] == type && row["Level"] == level) return row;
+            return null;
+        }
+
+        /// <summary>
+        /// Adds exp to the legion and to the member's contribution of the day. The legion's level table is the
+        /// server's own (the client has none): a legion climbs a level for each ExpPerLevel exp.
+        /// </summary>
+        static void AddExp(JObject legion, Account a, int exp)
+        {
+            legion["Exp"] = (int)legion["Exp"] + exp;
+            legion["Level"] = 1 + (int)legion["Exp"] / ExpPerLevel;
+            JToken m = legion["Members"][a.Pid.ToString()];
+            if (m != null) m["DailyExp"] = (int)m["DailyExp"] + exp;
+        }
+
+        const int ExpPerLevel = 50;
+
+        /// <summary>The member's counts of the day (ACK_LABOUR_CD_TIMES).</summary>
+        static void SendTimes(Ctx c)
+        {
+            JObject mine = (JObject)c.P["Labour"];
+            c.Send(Ack.ACK_LABOUR_CD_TIMES, new JObject
+            {
+                ["DailyWorship"] = mine["DailyWorship"], ["DailySkillDevTimes"] = mine["DailySkillDevTimes"], ["DailyDigTimes"] = mine["DailyDigTimes"],
+                ["DailyDigBuyTimes"] = mine["DailyDigBuyTimes"], ["IsGetTreasure"] = mine["IsGetTreasure"], ["ShopRefNum"] = mine["Shop"]["RefNum"],
+                ["TreasureDigLog"] = mine["TreasureDigLog"], ["InstanceDailyTimes"] = mine["InstanceData"]["DailyTimes"]
+            });
+        }
+
+        /// <summary>A line of the legion's log, the newest first.</summary>
+        static void LogLine(JObject legion, string text)
+        {
+            ((JArray)legion["Log"]).Insert(0, new JObject { ["Text"] = text, ["Date"] = Ctx.Now });
         }
 
         static void RegisterLabour(Dictionary<string, Action<Ctx>> r)
@@ -101,7 +143,7 @@ namespace GameServer
                     ["MaxLimit"] = 30, ["Skills"] = new JObject(), ["SkillsExp"] = new JObject()
                 };
                 c.S.Labours[id] = legion;
-                Join(c.A, legion, 1);
+                Join(c.A, legion, 2);
                 SendLegion(c, legion);
             };
             // Applying to a legion that asks nothing (Require 0) joins it; otherwise the player waits
@@ -116,7 +158,7 @@ namespace GameServer
                 }
                 if ((int)legion["Require"] == 0)
                 {
-                    Join(c.A, legion, 3);
+                    Join(c.A, legion, 0);
                     SendLegion(c, legion);
                     return;
                 }
@@ -132,7 +174,7 @@ namespace GameServer
             {
                 JArray list = new JArray();
                 foreach (JProperty a in ((JObject)legion["Applyers"]).Properties()) list.Add(a.Value);
-                c.Send(Ack.ACK_LABOUR_APPLY_LIST, new JObject { ["PageCount"] = 1, ["CurPage"] = c.Int("page"), ["Applyers"] = list });
+                c.Send(Ack.ACK_LABOUR_APPLY_LIST, new JObject { ["PageCount"] = 0, ["CurPage"] = c.Int("page"), ["Applyers"] = list });
             });
             r["labour/add"] = InLegion((c, legion) =>
             {
@@ -142,7 +184,7 @@ namespace GameServer
                     c.Error("no such applicant");
                     return;
                 }
-                Join(a, legion, 3);
+                Join(a, legion, 0);
                 c.Send(Ack.ACK_LABOUR_ADDMEM, new JObject { ["Mem"] = legion["Members"][a.Pid.ToString()] });
             });
             r["labour/refuse"] = InLegion((c, legion) =>
@@ -150,7 +192,8 @@ namespace GameServer
                 ((JObject)legion["Applyers"]).Remove(c.Long("pid").ToString());
                 c.Send(Ack.ACK_LABOUR_REFUSE, new JObject { ["Id"] = c.Long("pid") });
             });
-            // action 2 puts the member out; any other action becomes the member's rank.
+            // Ranks: 0 member, 1 vice leader, 2 leader. Action 3 puts the member out; action 2 makes the member
+            // the leader, and the old leader takes the member's rank; any other action becomes the member's rank.
             r["labour/changemem"] = InLegion((c, legion) =>
             {
                 Account a = c.S.FindPid(c.Long("pid"));
@@ -161,8 +204,15 @@ namespace GameServer
                     return;
                 }
                 int action = c.Int("action");
-                if (action == 2) Leave(a, legion);
-                else m["Profession"] = action;
+                if (action == 3) Leave(a, legion);
+                else
+                {
+                    if (action == 2)
+                        foreach (JProperty o in ((JObject)legion["Members"]).Properties())
+                            if ((int)o.Value["Profession"] == 2) o.Value["Profession"] = m["Profession"];
+                    m["Profession"] = action;
+                    LogLine(legion, m["Nick"] + (action == 2 ? " became the guild leader" : action == 1 ? " became a vice leader" : " became a member"));
+                }
                 c.Send(Ack.ACK_LABOUR_MANAGE, new JObject { ["State"] = action });
             });
             r["labour/baseset"] = InLegion((c, legion) =>
@@ -170,7 +220,7 @@ namespace GameServer
                 legion["Icon"] = c.Int("icon");
                 legion["Require"] = c.Int("require");
                 legion["LvlLimit"] = c.Int("lvllimit");
-                c.Send(Ack.ACK_LABOUR_SET, new JObject { ["Id"] = legion["Icon"], ["Value"] = legion["Require"], ["Changed"] = legion["LvlLimit"] });
+                c.Send(Ack.ACK_LABOUR_SET, new JObject { ["Id"] = legion["Icon"], ["Changed"] = legion["Require"], ["Value"] = legion["LvlLimit"] });
             });
             r["labour/changeclaim"] = InLegion((c, legion) =>
             {
@@ -215,15 +265,33 @@ namespace GameServer
                 c.Send(Ack.ACK_LABOUR_WORSHIP, new JObject { ["DailyWorship"] = mine["DailyWorship"], ["WorshipIncome"] = 0 });
             };
 
-            // Skills: the legion's skill levels and the member's chosen skill.
-            r["labour/upskill"] = c =>
+            // Research: the legion's skill of a type (its LabourSkill row id) takes the SkillStep of the
+            // chosen LabourSkillOptions row and moves to the next level's row at the row's Exp; the member
+            // takes the option's LabourCoin and the legion its LabourExp.
+            r["labour/upskill"] = InLegion((c, legion) =>
             {
-                JObject skills = (JObject)c.P["Labour"]["Skills"];
+                JObject skills = (JObject)legion["Skills"], exps = (JObject)legion["SkillsExp"], mine = (JObject)c.P["Labour"];
                 string k = c.Int("skill").ToString();
-                skills[k] = (skills[k] == null ? 0 : (int)skills[k]) + 1;
-                c.Send(Ack.ACK_LABOUR_SKILL_UP, new JObject { ["Value"] = skills[k] });
-            };
-            r["labour/getskills"] = c => c.Send(Ack.ACK_LABOUR_SKILLS, new JObject { ["IDs"] = c.P["Labour"]["Skills"], ["Exps"] = c.P["Labour"]["SkillsExp"] });
+                int option = c.Int("type");
+                Dictionary<string, string> row = skills[k] == null ? SkillRow(c, k, "0") : c.T.Row("LabourSkill", (int)skills[k]);
+                int exp = (exps[k] == null ? 0 : (int)exps[k]) + c.T.Int("LabourSkillOptions", option, "SkillStep", 0);
+                Dictionary<string, string> next = SkillRow(c, k, (int.Parse(row["Level"]) + 1).ToString());
+                if (next != null && exp >= int.Parse(row["Exp"]))
+                {
+                    exp -= int.Parse(row["Exp"]);
+                    row = next;
+                }
+                skills[k] = int.Parse(row["Id"]);
+                exps[k] = exp;
+                mine["DailySkillDevTimes"] = (int)mine["DailySkillDevTimes"] + 1;
+                mine["Coin"] = (int)mine["Coin"] + c.T.Int("LabourSkillOptions", option, "LabourCoin", 0);
+                AddExp(legion, c.A, c.T.Int("LabourSkillOptions", option, "LabourExp", 0));
+                c.Send(Ack.ACK_LABOUR_COIN, new JObject { ["Value"] = mine["Coin"] });
+                c.Send(Ack.ACK_LABOUR_EXP, new JObject { ["Value"] = legion["Exp"] });
+                SendTimes(c);
+                c.Send(Ack.ACK_LABOUR_SKILL_UP, new JObject { ["Value"] = skills[k], ["Value2"] = exp });
+            });
+            r["labour/getskills"] = InLegion((c, legion) => c.Send(Ack.ACK_LABOUR_SKILLS, new JObject { ["IDs"] = legion["Skills"], ["Exps"] = legion["SkillsExp"] }));
             r["labour/changeskill"] = c =>
             {
                 c.P["Labour"]["LabourSkill"] = c.Int("skill");
