@@ -142,6 +142,13 @@ namespace GameServer
                     ["Applyers"] = new JObject(), ["CreateDate"] = Ctx.Now, ["LvlLimit"] = 0, ["Require"] = 0, ["Exp"] = 0, ["Level"] = 1,
                     ["MaxLimit"] = 30, ["Skills"] = new JObject(), ["SkillsExp"] = new JObject()
                 };
+                // The legion starts with each skill type at its level-0 row.
+                foreach (Dictionary<string, string> row in c.T.Rows("LabourSkill"))
+                    if (row["Level"] == "0")
+                    {
+                        legion["Skills"][row["Type"]] = int.Parse(row["Id"]);
+                        legion["SkillsExp"][row["Type"]] = 0;
+                    }
                 c.S.Labours[id] = legion;
                 Join(c.A, legion, 2);
                 SendLegion(c, legion);
@@ -273,8 +280,8 @@ namespace GameServer
                 JObject skills = (JObject)legion["Skills"], exps = (JObject)legion["SkillsExp"], mine = (JObject)c.P["Labour"];
                 string k = c.Int("skill").ToString();
                 int option = c.Int("type");
-                Dictionary<string, string> row = skills[k] == null ? SkillRow(c, k, "0") : c.T.Row("LabourSkill", (int)skills[k]);
-                int exp = (exps[k] == null ? 0 : (int)exps[k]) + c.T.Int("LabourSkillOptions", option, "SkillStep", 0);
+                Dictionary<string, string> row = c.T.Row("LabourSkill", (int)skills[k]);
+                int exp = (int)exps[k] + c.T.Int("LabourSkillOptions", option, "SkillStep", 0);
                 Dictionary<string, string> next = SkillRow(c, k, (int.Parse(row["Level"]) + 1).ToString());
                 if (next != null && exp >= int.Parse(row["Exp"]))
                 {
