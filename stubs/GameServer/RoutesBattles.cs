@@ -195,7 +195,6 @@ namespace GameServer
                 WorldBoss(c)["Appointment"] = null;
                 SendWorldBoss(c);
             };
-            r["labour/ifinish"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_FINISH, new JObject { ["Value"] = c.Int("damage") });
             // The boss fight's result carries the damage the client reports (as the first role's), and the
             // player's place among the boss's fighters (the only one here).
             r["worldboss/finish"] = c =>

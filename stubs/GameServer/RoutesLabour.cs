@@ -2,6 +2,7 @@
 // skills), and each member's own part (worship, digging, the legion instance) kept on its player.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -116,6 +117,74 @@ namespace GameServer
         static void LogLine(JObject legion, string text)
         {
             ((JArray)legion["Log"]).Insert(0, new JObject { ["Text"] = text, ["Date"] = Ctx.Now });
+        }
+
+        /// <summary>The legion's dungeon (Net.Data.LabourInstance), made on first use.</summary>
+        static JObject Dungeon(JObject legion)
+        {
+            if (legion["Instance"] == null)
+            {
+                legion["Instance"] = new JObject { ["DailyLootsDist"] = false, ["ChapterClear"] = new JObject(), ["BossesHp"] = new JObject() };
+                legion["Chapters"] = new JObject();
+                legion["LootsLog"] = new JArray();
+            }
+            return (JObject)legion["Instance"];
+        }
+
+        /// <summary>A chapter's fight data (Net.Data.LabourInstanceFight), with its loot applications and handouts.</summary>
+        static JObject Chapter(JObject legion, int cid)
+        {
+            Dungeon(legion);
+            string k = cid.ToString();
+            if (legion["Chapters"][k] == null)
+                legion["Chapters"][k] = new JObject
+                {
+                    ["Assist"] = 0, ["AssistList"] = new JObject(), ["DamageTopData"] = new JObject(), ["OnceDamageTopData"] = new JObject(),
+                    ["Bosses"] = new JObject(), ["Orders"] = new JObject(), ["Given"] = new JObject()
+                };
+            return (JObject)legion["Chapters"][k];
+        }
+
+        /// <summary>The bosses (instance ids) of a guild chapter, cid the Chapter row's id less 300.</summary>
+        static List<int> Bosses(Ctx c, int cid)
+        {
+            List<int> list = new List<int>();
+            for (int b = c.T.Int("Chapter", 300 + cid, "Start", 0); b != 0 && b <= c.T.Int("Chapter", 300 + cid, "End", 0); b++) list.Add(b);
+            return list;
+        }
+
+        static int[] Drops(Ctx c, int cid)
+        {
+            return c.T.Ints("Chapter", 300 + cid, "DropGroup");
+        }
+
+        static long BossHp(Ctx c, JObject legion, int boss)
+        {
+            JToken hp = Dungeon(legion)["BossesHp"][boss.ToString()];
+            if (hp != null) return (long)hp;
+            long whole = 0;
+            for (int m = 1; m <= 6; m++) whole += c.T.Int("Card", c.T.Int("MonsterGroup", boss, "M" + m, 0), "FinalHp", 0);
+            return whole;
+        }
+
+        /// <summary>A chapter as the client reads it (ACK_LABOUR_INSTANCE_CHAPTER): the loot left of each drop, who asked for it.</summary>
+        static void SendChapter(Ctx c, JObject legion)
+        {
+            int cid = c.Int("cid");
+            JObject fight = Chapter(legion, cid), loots = new JObject();
+            int down = 0;
+            foreach (int b in Bosses(c, cid)) if (BossHp(c, legion, b) == 0) down++;
+            foreach (int item in Drops(c, cid)) loots[item.ToString()] = down - (fight["Given"][item.ToString()] == null ? 0 : (int)fight["Given"][item.ToString()]);
+            JObject data = new JObject();
+            foreach (string f in new[] { "Assist", "AssistList", "DamageTopData", "OnceDamageTopData", "Bosses" }) data[f] = fight[f];
+            c.Send(Ack.ACK_LABOUR_INSTANCE_CHAPTER, new JObject
+            {
+                ["ChapterInfo"] = new JObject
+                {
+                    ["LastResetTime"] = Ctx.Now, ["IsPass"] = Dungeon(legion)["ChapterClear"][cid.ToString()] != null,
+                    ["LootsTable"] = loots, ["LootsOrderList"] = fight["Orders"], ["InstanceData"] = data
+                }
+            });
         }
 
         static void RegisterLabour(Dictionary<string, Action<Ctx>> r)
@@ -325,54 +394,103 @@ namespace GameServer
                 c.Send(Ack.ACK_LABOUR_GET_TREASURE, new JObject { ["State"] = true });
             };
 
-            // The legion instance: its state, a chapter, the loot orders and the member's damage.
-            Action<Ctx> instance = c => c.Send(Ack.ACK_LABOUR_INSTANCE, new JObject { ["LabourInstance"] = c.P["Labour"]["Instance"] });
-            Func<Ctx, JObject> chapter = c => new JObject
-            {
-                ["LastResetTime"] = Ctx.Now, ["IsPass"] = c.P["Labour"]["Instance"]["ChapterClear"][c.Int("cid").ToString()] != null,
-                ["LootsTable"] = new JObject(), ["LootsOrderList"] = new JObject(),
-                ["InstanceData"] = new JObject
-                {
-                    ["Assist"] = 0, ["AssistList"] = new JObject(), ["DamageTopData"] = new JObject(), ["OnceDamageTopData"] = new JObject(), ["Bosses"] = new JObject()
-                }
-            };
+            // The legion's dungeon, shared by its members: the bosses' health (at first the summed FinalHp of
+            // the monster group of the boss's own id, as the client sums it), the cleared chapters, and each
+            // chapter's damage by member, assists, loot (one of each of the chapter's DropGroup items per boss
+            // down) and the applications for it; each member keeps its own tries and damage (InstanceData).
             Action<Ctx> lite = c => c.Send(Ack.ACK_LABOUR_LITE_INSTANCE, new JObject { ["InstanceData"] = c.P["Labour"]["InstanceData"] });
-            r["labour/iopen"] = c =>
+            r["labour/iopen"] = InLegion((c, legion) =>
             {
-                instance(c);
+                c.Send(Ack.ACK_LABOUR_INSTANCE, new JObject { ["LabourInstance"] = Dungeon(legion) });
                 lite(c);
-            };
-            r["labour/ichapteropen"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_CHAPTER, new JObject { ["ChapterInfo"] = chapter(c) });
-            r["labour/ireset"] = c =>
+            });
+            r["labour/ichapteropen"] = InLegion((c, legion) => SendChapter(c, legion));
+            r["labour/ireset"] = InLegion((c, legion) =>
             {
-                ((JObject)c.P["Labour"]["Instance"]["BossesHp"]).Remove(c.Int("cid").ToString());
-                c.Send(Ack.ACK_LABOUR_INSTANCE_CHAPTER, new JObject { ["ChapterInfo"] = chapter(c) });
-            };
-            r["labour/iassist"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_CHAPTER, new JObject { ["ChapterInfo"] = chapter(c) });
+                JObject hp = (JObject)Dungeon(legion)["BossesHp"];
+                foreach (int boss in Bosses(c, c.Int("cid"))) hp.Remove(boss.ToString());
+                ((JObject)Dungeon(legion)["ChapterClear"]).Remove(c.Int("cid").ToString());
+                ((JObject)legion["Chapters"]).Remove(c.Int("cid").ToString());
+                SendChapter(c, legion);
+            });
+            // Each assist adds a point to the chapter's attack bonus (a percent).
+            r["labour/iassist"] = InLegion((c, legion) =>
+            {
+                JObject fight = Chapter(legion, c.Int("cid"));
+                fight["Assist"] = (int)fight["Assist"] + c.Int("times");
+                Bump(fight["AssistList"], c.A.Pid.ToString(), c.Int("times"));
+                SendChapter(c, legion);
+            });
             r["labour/idamagereset"] = c =>
             {
                 ((JObject)c.P["Labour"]["InstanceData"]["Damage"]).Remove(c.Int("cid").ToString());
                 lite(c);
             };
-            r["labour/ilootsorder"] = c =>
+            r["labour/ifinish"] = InLegion((c, legion) =>
+            {
+                int cid = c.Int("cid"), boss = 30000 + cid * 100 + c.Int("index");
+                int damage = c.Int("damage");
+                JObject dungeon = Dungeon(legion), hp = (JObject)dungeon["BossesHp"], fight = Chapter(legion, cid), data = (JObject)c.P["Labour"]["InstanceData"];
+                hp[boss.ToString()] = Math.Max(0, BossHp(c, legion, boss) - damage);
+                bool clear = true;
+                foreach (int b in Bosses(c, cid)) clear &= BossHp(c, legion, b) == 0;
+                if (clear) dungeon["ChapterClear"][cid.ToString()] = true;
+                Bump(fight["DamageTopData"], c.A.Pid.ToString(), damage);
+                fight["OnceDamageTopData"][c.A.Pid.ToString()] = Math.Max(damage, (int?)fight["OnceDamageTopData"][c.A.Pid.ToString()] ?? 0);
+                Bump(data["Damage"], cid.ToString(), damage);
+                Bump(data["DailyTimes"], cid.ToString(), 1);
+                c.Send(Ack.ACK_LABOUR_INSTANCE, new JObject { ["LabourInstance"] = dungeon });
+                SendChapter(c, legion);
+                lite(c);
+                c.Send(Ack.ACK_LABOUR_INSTANCE_FINISH, new JObject
+                {
+                    ["InstanceId"] = boss,
+                    ["Result"] = new JObject
+                    {
+                        ["Roles"] = new JArray(new JObject { ["Id"] = c.P["Embattle"]["Heros"][0] }), ["Winlose"] = hp[boss.ToString()].Value<long>() == 0,
+                        ["Statistics"] = new JObject { ["StatsHpList"] = new JArray(new JObject { ["RoleIndex"] = 0, ["RoleId"] = 0, ["DamageHp"] = damage }) }
+                    }
+                });
+            });
+            r["labour/ilootsorder"] = InLegion((c, legion) =>
             {
                 JObject order = new JObject
                 {
-                    ["PID"] = c.A.Pid, ["Chapter"] = c.Int("cid"), ["Item"] = 0, ["Index"] = c.Int("index"), ["PresidentOrder"] = false,
-                    ["OrderTime"] = Ctx.Now, ["ReceiveTime"] = 0
+                    ["PID"] = c.A.Pid, ["Chapter"] = c.Int("cid"), ["Item"] = Drops(c, c.Int("cid"))[c.Int("index")], ["Index"] = c.Int("index"),
+                    ["PresidentOrder"] = false, ["OrderTime"] = Ctx.Now, ["ReceiveTime"] = 0
                 };
                 c.P["Labour"]["InstanceData"]["LootsOrder"] = order;
+                JObject orders = (JObject)Chapter(legion, c.Int("cid"))["Orders"];
+                string k = c.Int("index").ToString();
+                if (orders[k] == null) orders[k] = new JArray();
+                ((JArray)orders[k]).Add(c.A.Pid);
                 c.Send(Ack.ACK_LABOUR_INSTANCE_LOOTS_ORDER, new JObject { ["LootsOrder"] = order });
-            };
-            r["labour/ilootsdist"] = c =>
+            });
+            // The leader gives one of a loot item to an applicant; it comes by mail.
+            r["labour/ilootsdist"] = InLegion((c, legion) =>
             {
                 Account a = c.S.FindPid(c.Long("pid"));
-                if (a != null) a.Player["Labour"]["InstanceData"]["LootsOrder"]["ReceiveTime"] = Ctx.Now;
-                c.Send(Ack.ACK_LABOUR_INSTANCE_LOOTS_LOG, new JObject { ["LootsLog"] = new JArray() });
-            };
-            r["labour/ilootslog"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_LOOTS_LOG, new JObject { ["LootsLog"] = new JArray() });
+                int cid = c.Int("cid"), item = Drops(c, cid)[c.Int("index")];
+                JObject fight = Chapter(legion, cid);
+                Bump(fight["Given"], item.ToString(), 1);
+                JArray applied = fight["Orders"][c.Int("index").ToString()] as JArray;
+                if (applied != null) applied.Remove(applied.FirstOrDefault(p => (long)p == c.Long("pid")));
+                JObject order = new JObject
+                {
+                    ["PID"] = c.Long("pid"), ["Chapter"] = cid, ["Item"] = item, ["Index"] = c.Int("index"), ["PresidentOrder"] = true,
+                    ["OrderTime"] = Ctx.Now, ["ReceiveTime"] = Ctx.Now
+                };
+                ((JArray)legion["LootsLog"]).Add(order);
+                if (a != null)
+                {
+                    a.Player["Labour"]["InstanceData"]["LootsOrder"] = order.DeepClone();
+                    c.S.SendMail(a.Uid, "Guild dungeon loot", "Your share of the guild dungeon's loot.", new Dictionary<int, int> { [item] = 1 });
+                }
+                c.Send(Ack.ACK_LABOUR_INSTANCE_LOOTS_LOG, new JObject { ["LootsLog"] = legion["LootsLog"] });
+            });
+            r["labour/ilootslog"] = InLegion((c, legion) => c.Send(Ack.ACK_LABOUR_INSTANCE_LOOTS_LOG, new JObject { ["LootsLog"] = legion["LootsLog"] }));
             r["labour/iembattle"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_EMBATTLE, new JObject { ["Embattle"] = c.P["Embattle"], ["Fp"] = 0 });
-            r["labour/iabort"] = instance;
+            r["labour/iabort"] = InLegion((c, legion) => c.Send(Ack.ACK_LABOUR_INSTANCE, new JObject { ["LabourInstance"] = Dungeon(legion) }));
         }
     }
 }

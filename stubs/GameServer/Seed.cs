@@ -103,7 +103,7 @@ namespace GameServer
                     ["Instance"] = new JObject { ["DailyLootsDist"] = false, ["ChapterClear"] = new JObject(), ["BossesHp"] = new JObject() },
                     ["InstanceData"] = new JObject
                     {
-                        ["DailyTimes"] = new JObject(), ["LootsOrder"] = new JObject(), ["Damage"] = new JObject(),
+                        ["DailyTimes"] = new JObject(), ["LootsOrder"] = null, ["Damage"] = new JObject(),
                         ["Reward"] = new JObject(), ["LastRefTime"] = new JObject()
                     },
                     ["TreasureDigLog"] = new JArray(), ["CurrentChapter"] = 0, ["MyExp"] = plenty
