@@ -69,7 +69,7 @@ namespace GameServer
                 c.P["User"]["Frame"] = c.Int("id");
                 c.Send(Ack.ACK_CHANGE_FRAME, new JObject { ["Id"] = c.Int("id"), ["Value"] = c.Int("id"), ["Changed"] = 0 });
             };
-            r["minecave/info"] = c => c.Send(Ack.ACK_MINECAVE_INFO, new JObject { ["MineInfo"] = c.P["playMine"], ["MineCaveInfo"] = new JObject() });
+            r["minecave/info"] = SendMines;
 
             // Mail: the box, reading one (marked read, its attachments given), reading all, deleting the read ones.
             r["mail/get"] = c => c.Send(Ack.ACK_MAILS, new JObject { ["Mails"] = c.P["Mail"]["Mails"] });

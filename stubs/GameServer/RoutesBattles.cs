@@ -143,7 +143,12 @@ namespace GameServer
 
         static JObject PvpBody(Ctx c)
         {
-            JArray self = LineUp(c, c.P), target = LineUp(c, Opponent(c));
+            return PvpBody(c, Opponent(c));
+        }
+
+        static JObject PvpBody(Ctx c, JObject opponent)
+        {
+            JArray self = LineUp(c, c.P), target = LineUp(c, opponent);
             return new JObject
             {
                 ["PvpStruct"] = new JObject { ["Self"] = self, ["Target"] = target, ["Seed"] = BattleSeed(c), ["BattleType"] = c.Int("battletype") },
@@ -245,7 +250,15 @@ namespace GameServer
             r["expd/start"] = c => c.Send(Ack.ACK_EXPD_START, PvpBody(c));
             r["tower/startfight"] = c => c.Send(Ack.ACK_TOWER_START, PvpBody(c));
             r["seaway/robboatstart"] = c => c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, PvpBody(c));
-            r["minecave/start"] = c => c.Send(Ack.ACK_ARENA_START, PvpBody(c));
+            // A mine that someone holds is fought against its holder, a free one against its MineConfig instance.
+            r["minecave/start"] = c =>
+            {
+                JObject mine;
+                c.A.MineFight = c.Int("id");
+                if (c.S.Mines.TryGetValue(c.A.MineFight, out mine))
+                    c.Send(Ack.ACK_ARENA_START, PvpBody(c, c.S.FindPid((long)mine["MineOwner"]["Pid"]).Player));
+                else PveStart(c, true, c.T.Int("MineConfig", c.A.MineFight, "InstanceId", 0));
+            };
             r["arena/finish"] = c => Challenge(c, "Arena", Ack.ACK_ARENA_FINISH);
             r["cross/finish"] = c => Challenge(c, "CrossArena", Ack.ACK_CROSS_ARENA_FINISH);
             r["expd/finish"] = c =>
@@ -262,7 +275,11 @@ namespace GameServer
                 tower["HistoryProgress"] = Math.Max((int)(tower["HistoryProgress"] ?? 0), (int)tower["OneceProgress"]);
                 c.Send(Ack.ACK_TOWER_INFO, new JObject { ["Tower"] = tower });
             };
-            r["minecave/finish"] = c => c.Send(Ack.ACK_MINECAVE_INFO, new JObject { ["MineInfo"] = c.P["playMine"], ["MineCaveInfo"] = new JObject() });
+            r["minecave/finish"] = c =>
+            {
+                if (c.Int("result") == 1) Occupy(c, c.A.MineFight);
+                SendMines(c);
+            };
         }
 
         static JObject WorldBoss(Ctx c)

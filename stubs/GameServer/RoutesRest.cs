@@ -39,6 +39,53 @@ namespace GameServer
 
         static JObject Tower(Ctx c) { return (JObject)c.P["Tower"]; }
 
+        /// <summary>The player's mine and the caves (MineCaveConfig) with the mines held in each, shared by the accounts.</summary>
+        static void SendMines(Ctx c)
+        {
+            JObject caves = new JObject();
+            foreach (Dictionary<string, string> row in c.T.Rows("MineCaveConfig"))
+            {
+                JObject held = new JObject();
+                foreach (int id in Ints(Get(row, "MineId")))
+                {
+                    JObject mine;
+                    if (c.S.Mines.TryGetValue(id, out mine)) held[id.ToString()] = mine;
+                }
+                caves[row["Id"]] = new JObject
+                {
+                    ["Id"] = int.Parse(row["Id"]), ["CaveQuality"] = int.Parse(row["CaveQuality"]), ["CaveCount"] = int.Parse(row["CaveCount"]),
+                    ["CaveRegion"] = int.Parse(row["CaveRegion"]), ["PlayerNum"] = held.Count, ["LabourName"] = "", ["LabourId"] = 0, ["MemberNum"] = 0,
+                    ["MineList"] = held
+                };
+            }
+            c.Send(Ack.ACK_MINECAVE_INFO, new JObject { ["MineInfo"] = c.P["playMine"], ["MineCaveInfo"] = caves });
+        }
+
+        /// <summary>A won mine fight: the mine becomes the player's (its former holder's is left without one).</summary>
+        static void Occupy(Ctx c, int id)
+        {
+            JObject old;
+            if (c.S.Mines.TryGetValue(id, out old))
+            {
+                Account holder = c.S.FindPid((long)old["MineOwner"]["Pid"]);
+                if (holder != null) holder.Player["playMine"]["MineId"] = 0;
+            }
+            int mine = (int)c.P["playMine"]["MineId"];
+            if (mine != 0) c.S.Mines.Remove(mine);
+            JObject labour = (JObject)c.P["Labour"];
+            c.S.Mines[id] = new JObject
+            {
+                ["Id"] = id, ["InstanceId"] = c.T.Int("MineConfig", id, "InstanceId", 0), ["StartTime"] = DateTime.UtcNow, ["OwnTime"] = 0, ["CurReward"] = new JObject(),
+                ["MineOwner"] = new JObject
+                {
+                    ["Pid"] = c.A.Pid, ["Nick"] = c.P["User"]["Nick"], ["LabourId"] = labour["Id"], ["LabourName"] = labour["Name"], ["Fp"] = 0,
+                    ["MineLevel"] = c.P["playMine"]["MineLevel"]
+                }
+            };
+            c.P["playMine"]["MineId"] = id;
+            c.P["playMine"]["MineStartTime"] = DateTime.UtcNow;
+        }
+
         static void RegisterRest(Dictionary<string, Action<Ctx>> r)
         {
             r["expd/open"] = c =>
@@ -114,7 +161,7 @@ namespace GameServer
             };
 
             // Mines.
-            Action<Ctx> mineInfo = c => c.Send(Ack.ACK_MINECAVE_INFO, new JObject { ["MineInfo"] = c.P["playMine"], ["MineCaveInfo"] = new JObject() });
+            Action<Ctx> mineInfo = SendMines;
             r["minecave/owner"] = c =>
             {
                 Account a = Target(c);
@@ -134,9 +181,18 @@ namespace GameServer
                 Bump(c.P["playMine"], "MineDuraTime", 3600);
                 mineInfo(c);
             };
+            // Collecting: the mine's CoinOutput is its coin per hour, given for the time it was held; the mine is left.
             r["minecave/settle"] = c =>
             {
-                c.P["playMine"]["MineId"] = 0;
+                JObject m = (JObject)c.P["playMine"];
+                int id = (int)m["MineId"];
+                if (id != 0)
+                {
+                    long held = (long)(DateTime.UtcNow - (DateTime)m["MineStartTime"]).TotalSeconds;
+                    c.Coin(held * c.T.Int("MineConfig", id, "CoinOutput", 0) / 3600);
+                    c.S.Mines.Remove(id);
+                }
+                m["MineId"] = 0;
                 mineInfo(c);
             };
             r["minecave/reward"] = c => c.Send(Ack.ACK_MINECAVE_READ_REWARD, new JObject { ["ReadList"] = new JArray(c.Int("id")) });

@@ -25,6 +25,8 @@ namespace GameServer
         /// <summary>The account's world boss (Net.Data.TWorldBossInfo), made on first use.</summary>
         public JObject WorldBoss;
         public int CastItems, CastPlays;
+        /// <summary>The mine the account is fighting for (minecave/start's id), taken at its finish.</summary>
+        public int MineFight;
         /// <summary>The arena rank, 1 the top: accounts join at the bottom, a won challenge swaps upward.</summary>
         public int ArenaPos;
         /// <summary>The account's fights in the arena and in the cross-server arena (Net.Data.ArenaLogItem).</summary>
@@ -46,6 +48,8 @@ namespace GameServer
         public readonly Dictionary<int, List<JObject>> LabourChat = new Dictionary<int, List<JObject>>();
         public readonly Dictionary<int, JObject> Labours = new Dictionary<int, JObject>();
         public readonly Dictionary<int, JObject> Islands = new Dictionary<int, JObject>();
+        /// <summary>The mines held (Net.Data.Mine by MineConfig id), shared by the accounts.</summary>
+        public readonly Dictionary<int, JObject> Mines = new Dictionary<int, JObject>();
 
         public Store(Tables tables)
         {
