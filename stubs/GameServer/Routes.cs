@@ -27,7 +27,11 @@ namespace GameServer
             // The broadcast ticker: the loop notifications in force (none are scheduled).
             r["setting/loop"] = c => c.Send(Ack.ACK_LOOP_NOTIFY, new JObject { ["Notify"] = new JArray() });
             // The clock: the server time in seconds.
-            r["idle"] = c => c.Send(Ack.ACK_IDLE_TIME, new JObject { ["Id"] = Ctx.Now });
+            r["idle"] = c =>
+            {
+                c.Send(Ack.ACK_IDLE_TIME, new JObject { ["Id"] = Ctx.Now });
+                if (Arrived(c.A)) c.Send(Ack.ACK_SEAWAY_BOAT_ARRIVED, new JObject { ["Boat"] = c.A.Boat });
+            };
             // Vigour and skill points come back one step each while below their maximum.
             r["card/rv"] = c =>
             {

@@ -24,6 +24,18 @@ namespace GameServer
             return a.Boat;
         }
 
+        /// <summary>
+        /// A voyage takes 900 seconds, as the client counts it down: a boat past it has arrived (State 2, the
+        /// player's Ext.SeawayArrived), which is true once and then told with ACK_SEAWAY_BOAT_ARRIVED.
+        /// </summary>
+        public static bool Arrived(Account a)
+        {
+            if (a.Boat == null || (int)a.Boat["State"] != 1 || Ctx.Now - (long)a.Boat["SailTime"] < 900) return false;
+            a.Boat["State"] = 2;
+            a.Player["Ext"]["SeawayArrived"] = true;
+            return true;
+        }
+
         static void SendBoat(Ctx c, Account a)
         {
             c.Send(Ack.ACK_SEAWAY_BOAT, new JObject { ["Boat"] = BoatOf(c, a) });
@@ -106,6 +118,7 @@ namespace GameServer
             {
                 JObject boat = BoatOf(c, c.A);
                 boat["State"] = 0;
+                c.P["Ext"]["SeawayArrived"] = false;
                 long coin = 1000L * (int)boat["Quality"];
                 JObject s = (JObject)c.P["Seaway"];
                 s["Coin"] = (long)s["Coin"] + coin;

@@ -152,6 +152,7 @@ namespace GameServer
             p["Sid"] = a.Sid;
             p["ServerTime"] = Ctx.Now;
             p["LastLoginTime"] = Ctx.Now;
+            Routes.Arrived(a);
             if (c.Str("version") != null) p["Version"] = c.Str("version");
             c.Send(Ack.ACK_LOGIN, p);
         }

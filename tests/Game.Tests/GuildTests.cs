@@ -1,0 +1,90 @@
+using Client.Data;
+using UI;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The guild, its dungeon, the mines and the seaway, from the main screen through the Player's typed commands.
+    /// </summary>
+    public class GuildTests
+    {
+        /// <summary>The start, logged in, on the main screen, in a guild of its own founding raised to level 2 by research.</summary>
+        static void InGuild()
+        {
+            ScreensTests.Screens();
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.MainPanel, GameData.MainSceneName);
+            Run("wait 3");
+            if (Singleton<UserData>.me.player.Labour.Id != 0) return;
+            Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonGongHui", "wait 1", "click ChuangJian",
+                "type ChuangJianGongNengQu/MingCheng/ShuRuKuang/Input Lions", "click ChuangJianGongNengQu/CreateGonghuiBtn", "wait 1",
+                "click GongHuiSkill", "wait 1", "click UiSkillItem(Clone)#1/shengJiButton", "wait 1",
+                "click YanFa2/Button", "wait 1", "click YanFa2/Button", "wait 1", "click YanFa3/Button", "wait 1",
+                "click UiLabourResearch(Clone)/AnchorTopLeft/ButtonBack", "wait 1");
+        }
+
+        /// <summary>
+        /// The founder leads the guild in its hall; three researches (20, 20 and 50 guild exp) raise it to level 2 and
+        /// the research screen shows the skill's progress (2 + 2 + 5 of 20).
+        /// </summary>
+        [Fact]
+        public void FounderLeadsAndResearchRaisesTheGuild()
+        {
+            InGuild();
+            Run("click GongHuiDaTing", "wait 1");
+            Assert.Equal("Guild leader", Label("UiLabourMain(Clone)/GongHuiChengYuan/ScrollViewBody/ScrollView/Grid/UiLabourMainItem(Clone)/ZhiWei"));
+            Run("click UiLabourMain(Clone)/AnchorTopLeft/ButtonBack", "click GongHuiSkill", "wait 1");
+            Assert.Equal("2", Label("UiLabourSkill(Clone)/GongHuiDengJiShu"));
+            Assert.Equal("9/20", Label("UiLabourSkill(Clone)/ScrollViewBody/ScrollView/Grid/UiSkillItem(Clone)/labelValue"));
+        }
+
+        /// <summary>At guild level 2 the dungeon lists its first chapter open and the second locked; an assist adds a point.</summary>
+        [Fact]
+        public void DungeonOpensItsFirstChapterAndTakesAnAssist()
+        {
+            InGuild();
+            Run("click InstanceButton", "wait 1");
+            Assert.NotNull(Player.Program.Find("UiLabourInstanceChapter(Clone)/ScrollViewBody/ScrollView/Grid/301/TiaoZhanButton"));
+            Assert.NotNull(Player.Program.Find("UiLabourInstanceChapter(Clone)/ScrollViewBody/ScrollView/Grid/302/WeiKaiQiButton"));
+            Run("click ScrollViewBody/ScrollView/Grid/301/TiaoZhanButton", "wait 1", "click UiLabourInstanceMain(Clone)/1", "wait 1",
+                "click ZhuLiButton", "wait 1", "click ZhuLiYiCi/Button", "click UiDiamondToVigour(Clone)/Button1", "wait 1");
+            Assert.Equal("Assist bonus:1%", Label("UiLabourInstanceSupport(Clone)/DangQianZhuli"));
+        }
+
+        /// <summary>The activity hall's mines show the cave of MineCaveConfig and its rules the mines of Meta 250.</summary>
+        [Fact]
+        public void MinesShowTheirCaveAndRules()
+        {
+            InGuild();
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click Grid/Item10", "click GoTo", "wait 1");
+            Assert.Equal("Copper Cave  (0/5)", Label("UiMineMain(Clone)/Kuang/Scroll View/UiMineItem(Clone)/CaveName"));
+            Run("click ButtonRegion/Help", "wait 1");
+            Assert.Equal("Copper Vein 1", Label("UiMineRule(Clone)/ScrollViewBody/ScrollView/OutputParent/UiMineRuleItem(Clone)/Name"));
+        }
+
+        /// <summary>A ship refreshed to the best quality refuses another refresh; set sail on a route, it shows as sailing.</summary>
+        [Fact]
+        public void SeawayShipSailsItsRoute()
+        {
+            InGuild();
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click Grid/Item0", "click GoTo", "wait 2",
+                "click YunSongButton", "wait 1");
+            for (int i = 0; i < 4; i++) Run("click ShuaXinButton", "wait 2");
+            Run("click ShuaXinButton");
+            Assert.Equal("The ship is already at the best quality.", Label("UiPromopt(Clone)/Sprite/TipsLabel"));
+            Run("click StartButton", "wait 1", "click SelectWay/Zhong", "click ZiJiButton", "wait 1", "click OneNum",
+                "click UIGrid(Clone)/StartBattle", "wait 1", "click UiCheckTeam1(Clone)/StartBattle", "wait 2");
+            Assert.Equal("Sailing", Label("UiSeawayMain(Clone)/YunSongButton/Label"));
+        }
+
+        static string Label(string path)
+        {
+            return Player.Program.Find(path).GetComponent<UILabel>().text;
+        }
+
+        static void Run(params string[] commands)
+        {
+            foreach (string command in commands) Player.Program.Run(command);
+        }
+    }
+}
