@@ -154,7 +154,7 @@ namespace GameServer
                 },
                 ["playMine"] = new JObject
                 {
-                    ["Pid"] = pid, ["MineLevel"] = 1, ["MineExp"] = 0, ["AttackEmbattle"] = Embattle(), ["DefenseEmbattle"] = Embattle(),
+                    ["Pid"] = pid, ["MineId"] = 0, ["MineLevel"] = 1, ["MineExp"] = 0, ["AttackEmbattle"] = Embattle(), ["DefenseEmbattle"] = Embattle(),
                     ["MineStartTime"] = DateTime.UtcNow, ["GPStartTime"] = DateTime.UtcNow, ["GPEndTime"] = DateTime.UtcNow
                 },
                 ["Ext"] = new JObject
