@@ -27,6 +27,8 @@ namespace GameServer
         public int CastItems, CastPlays;
         /// <summary>The mine the account is fighting for (minecave/start's id), taken at its finish.</summary>
         public int MineFight;
+        /// <summary>How many messages of the world chat and of the legion's chat the account has been sent.</summary>
+        public int WorldChatSent, LabourChatSent;
         /// <summary>The arena rank, 1 the top: accounts join at the bottom, a won challenge swaps upward.</summary>
         public int ArenaPos;
         /// <summary>The account's fights in the arena and in the cross-server arena (Net.Data.ArenaLogItem).</summary>
@@ -126,7 +128,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// login: the account of the uid (made from the tables on first login) gets a new sid; the reply
+        /// login: the account of the uid (made from the tables on first login, with a welcome mail) gets a new sid; the reply
         /// is the whole player, which the client reads as Net.Data.Player.
         /// </summary>
         void Login(Ctx c)
@@ -143,6 +145,7 @@ namespace GameServer
                 a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1, ArenaPos = byUid.Count + 1 };
                 a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos);
                 byUid[uid] = a;
+                Mail(uid, "Welcome", "Welcome to the game! A gift to start with.", new Dictionary<int, int> { [303] = 5, [304] = 2 });
             }
             if (a.Sid != null) bySid.Remove(a.Sid);
             a.Sid = Guid.NewGuid().ToString("N");
