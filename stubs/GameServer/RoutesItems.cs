@@ -11,7 +11,7 @@ namespace GameServer
         static void RegisterItems(Dictionary<string, Action<Ctx>> r)
         {
             // Using an item takes it from the bag and gives its Value: as exp to the card named by cardid,
-            // else as vigour (item type 7).
+            // else as vigour (item type 7), else (a box, item type 20) the items of the DropItem row it names.
             r["item/use"] = c =>
             {
                 int id = c.Int("id"), count = Math.Max(1, c.Int("count", 1));
@@ -20,6 +20,14 @@ namespace GameServer
                 JObject card = c.Card(c.Int("cardid"));
                 if (card != null) CardExp(c, card, value);
                 else if (c.T.Int("Item", id, "ItemType", 0) == 7) AddVigour(c, value);
+                else if (c.T.Int("Item", id, "ItemType", 0) == 20)
+                {
+                    int box = c.T.Int("Item", id, "Value", 0);
+                    int[] items = c.T.Ints("DropItem", box, "Items"), counts = c.T.Ints("DropItem", box, "Count");
+                    Dictionary<int, int> got = new Dictionary<int, int>();
+                    for (int i = 0; i < items.Length; i++) got[items[i]] = (i < counts.Length ? counts[i] : 1) * count;
+                    c.Give(got);
+                }
             };
             r["item/sell"] = c =>
             {
@@ -96,28 +104,34 @@ namespace GameServer
                 c.Give(new Dictionary<int, int> { [choice] = (at < nums.Length ? nums[at] : 1) * count });
             };
 
-            // equip/on: equipid on card cardid at slot addr (equipid 0 takes the slot's equip off).
+            // equip/on: equipid on card cardid at slot addr (1-based, the card's Equips index + 1); equipid 0
+            // takes the slot's equip off. Lists ("1-2-3-4") put on or take off several at once.
             r["equip/on"] = c =>
             {
                 JObject card = CardOf(c, "cardid");
                 if (card == null) return;
-                int addr = c.Int("addr");
                 JArray slots = (JArray)card["Equips"];
-                while (slots.Count <= addr) slots.Add(0);
-                long old = (long)slots[addr];
-                long id = c.Long("equipid");
-                JObject oldEquip = old == 0 ? null : c.Equip(old);
-                if (oldEquip != null)
+                int[] addrs = c.Ints("addr");
+                long[] ids = c.Longs("equipid");
+                for (int i = 0; i < addrs.Length; i++)
                 {
-                    oldEquip["CardId"] = 0;
-                    c.Send(Ack.ACK_UNLOAD_EQUIP, new JObject { ["CardId"] = card["Id"], ["Addr"] = addr, ["EquipId"] = old });
-                }
-                JObject e = id == 0 ? null : c.Equip(id);
-                slots[addr] = e == null ? 0 : id;
-                if (e != null)
-                {
-                    e["CardId"] = card["Id"];
-                    c.Send(Ack.ACK_ON_EQUIP, new JObject { ["CardId"] = card["Id"], ["Addr"] = addr, ["EquipId"] = id });
+                    int addr = addrs[i], slot = addr - 1;
+                    long id = i < ids.Length ? ids[i] : 0;
+                    while (slots.Count <= slot) slots.Add(0);
+                    long old = (long)slots[slot];
+                    JObject oldEquip = old == 0 ? null : c.Equip(old);
+                    if (oldEquip != null)
+                    {
+                        oldEquip["CardId"] = 0;
+                        c.Send(Ack.ACK_UNLOAD_EQUIP, new JObject { ["CardId"] = card["Id"], ["Addr"] = slot, ["EquipId"] = old });
+                    }
+                    JObject e = id == 0 ? null : c.Equip(id);
+                    slots[slot] = e == null ? 0 : id;
+                    if (e != null)
+                    {
+                        e["CardId"] = card["Id"];
+                        c.Send(Ack.ACK_ON_EQUIP, new JObject { ["CardId"] = card["Id"], ["Addr"] = slot, ["EquipId"] = id });
+                    }
                 }
                 c.CardChanged(card);
             };
@@ -138,7 +152,13 @@ namespace GameServer
                 c.EquipChanged(e);
                 c.Send(Ack.ACK_EQUIP_AGG_LEVELS, new JObject { ["Value"] = gains });
             };
-            r["equip/refine"] = c => EquipStep(c, "RefineLevel", 1);
+            // Refining takes the materials (items "A-0-B-0", 0 an empty slot) and raises the refine level.
+            r["equip/refine"] = c =>
+            {
+                foreach (int item in c.Ints("items"))
+                    if (item != 0) c.Item(item, -1);
+                EquipStep(c, "RefineLevel", 1);
+            };
             r["equip/upstar"] = c =>
             {
                 JObject e = c.Equip(c.Long("id"));
