@@ -2,6 +2,7 @@
 // skills), and each member's own part (worship, digging, the legion instance) kept on its player.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -42,11 +43,13 @@ namespace GameServer
             ((JObject)legion["Applyers"]).Remove(a.Pid.ToString());
             a.Player["Labour"]["Id"] = legion["Id"];
             a.Player["Labour"]["Name"] = legion["Name"];
+            LogLine(legion, a.Player["User"]["Nick"] + (profession == 2 ? " founded the guild" : " joined the guild"));
         }
 
         static void Leave(Account a, JObject legion)
         {
             ((JObject)legion["Members"]).Remove(a.Pid.ToString());
+            LogLine(legion, a.Player["User"]["Nick"] + " left the guild");
             JObject mine = (JObject)a.Player["Labour"];
             mine["Id"] = 0;
             mine["Name"] = "";
@@ -63,7 +66,7 @@ namespace GameServer
                     ["ID"] = l["Id"], ["Members"] = ((JObject)l["Members"]).Count, ["MaxLimit"] = l["MaxLimit"], ["Name"] = l["Name"], ["Icon"] = l["Icon"],
                     ["Sign"] = l["Applyers"][c.A.Pid.ToString()] != null ? 1 : 0, ["Require"] = l["Require"], ["Lvllimit"] = l["LvlLimit"], ["Level"] = l["Level"]
                 });
-            c.Send(Ack.ACK_LABOUR_LIST, new JObject { ["PageCount"] = 1, ["CurPage"] = page, ["Labours"] = list });
+            c.Send(Ack.ACK_LABOUR_LIST, new JObject { ["PageCount"] = 0, ["CurPage"] = page, ["Labours"] = list });
         }
 
         static Action<Ctx> InLegion(Action<Ctx, JObject> f)
@@ -74,6 +77,114 @@ namespace GameServer
                 if (legion == null) c.Error("not in a legion");
                 else f(c, legion);
             };
+        }
+
+        /// <summary>The LabourSkill row of a skill type at a level, or null.</summary>
+        static Dictionary<string, string> SkillRow(Ctx c, string type, string level)
+        {
+            foreach (Dictionary<string, string> row in c.T.Rows("LabourSkill"))
+                if (row["Type"] == type && row["Level"] == level) return row;
+            return null;
+        }
+
+        /// <summary>
+        /// Adds exp to the legion and to the member's contribution of the day. The legion's level table is the
+        /// server's own (the client has none): a legion climbs a level for each ExpPerLevel exp.
+        /// </summary>
+        static void AddExp(JObject legion, Account a, int exp)
+        {
+            legion["Exp"] = (int)legion["Exp"] + exp;
+            legion["Level"] = 1 + (int)legion["Exp"] / ExpPerLevel;
+            JToken m = legion["Members"][a.Pid.ToString()];
+            if (m != null) m["DailyExp"] = (int)m["DailyExp"] + exp;
+        }
+
+        const int ExpPerLevel = 50;
+
+        /// <summary>The member's counts of the day (ACK_LABOUR_CD_TIMES).</summary>
+        static void SendTimes(Ctx c)
+        {
+            JObject mine = (JObject)c.P["Labour"];
+            c.Send(Ack.ACK_LABOUR_CD_TIMES, new JObject
+            {
+                ["DailyWorship"] = mine["DailyWorship"], ["DailySkillDevTimes"] = mine["DailySkillDevTimes"], ["DailyDigTimes"] = mine["DailyDigTimes"],
+                ["DailyDigBuyTimes"] = mine["DailyDigBuyTimes"], ["IsGetTreasure"] = mine["IsGetTreasure"], ["ShopRefNum"] = mine["Shop"]["RefNum"],
+                ["TreasureDigLog"] = mine["TreasureDigLog"], ["InstanceDailyTimes"] = mine["InstanceData"]["DailyTimes"]
+            });
+        }
+
+        /// <summary>A line of the legion's log, the newest first.</summary>
+        static void LogLine(JObject legion, string text)
+        {
+            ((JArray)legion["Log"]).Insert(0, new JObject { ["Text"] = text, ["Date"] = Ctx.Now });
+        }
+
+        /// <summary>The legion's dungeon (Net.Data.LabourInstance), made on first use.</summary>
+        static JObject Dungeon(JObject legion)
+        {
+            if (legion["Instance"] == null)
+            {
+                legion["Instance"] = new JObject { ["DailyLootsDist"] = false, ["ChapterClear"] = new JObject(), ["BossesHp"] = new JObject() };
+                legion["Chapters"] = new JObject();
+                legion["LootsLog"] = new JArray();
+            }
+            return (JObject)legion["Instance"];
+        }
+
+        /// <summary>A chapter's fight data (Net.Data.LabourInstanceFight), with its loot applications and handouts.</summary>
+        static JObject Chapter(JObject legion, int cid)
+        {
+            Dungeon(legion);
+            string k = cid.ToString();
+            if (legion["Chapters"][k] == null)
+                legion["Chapters"][k] = new JObject
+                {
+                    ["Assist"] = 0, ["AssistList"] = new JObject(), ["DamageTopData"] = new JObject(), ["OnceDamageTopData"] = new JObject(),
+                    ["Bosses"] = new JObject(), ["Orders"] = new JObject(), ["Given"] = new JObject()
+                };
+            return (JObject)legion["Chapters"][k];
+        }
+
+        /// <summary>The bosses (instance ids) of a guild chapter, cid the Chapter row's id less 300.</summary>
+        static List<int> Bosses(Ctx c, int cid)
+        {
+            List<int> list = new List<int>();
+            for (int b = c.T.Int("Chapter", 300 + cid, "Start", 0); b != 0 && b <= c.T.Int("Chapter", 300 + cid, "End", 0); b++) list.Add(b);
+            return list;
+        }
+
+        static int[] Drops(Ctx c, int cid)
+        {
+            return c.T.Ints("Chapter", 300 + cid, "DropGroup");
+        }
+
+        static long BossHp(Ctx c, JObject legion, int boss)
+        {
+            JToken hp = Dungeon(legion)["BossesHp"][boss.ToString()];
+            if (hp != null) return (long)hp;
+            long whole = 0;
+            for (int m = 1; m <= 6; m++) whole += c.T.Int("Card", c.T.Int("MonsterGroup", boss, "M" + m, 0), "FinalHp", 0);
+            return whole;
+        }
+
+        /// <summary>A chapter as the client reads it (ACK_LABOUR_INSTANCE_CHAPTER): the loot left of each drop, who asked for it.</summary>
+        static void SendChapter(Ctx c, JObject legion)
+        {
+            int cid = c.Int("cid");
+            JObject fight = Chapter(legion, cid), loots = new JObject();
+            int down = 0;
+            foreach (int b in Bosses(c, cid)) if (BossHp(c, legion, b) == 0) down++;
+            foreach (int item in Drops(c, cid)) loots[item.ToString()] = down - (fight["Given"][item.ToString()] == null ? 0 : (int)fight["Given"][item.ToString()]);
+            JObject data = new JObject();
+            foreach (string f in new[] { "Assist", "AssistList", "DamageTopData", "OnceDamageTopData", "Bosses" }) data[f] = fight[f];
+            c.Send(Ack.ACK_LABOUR_INSTANCE_CHAPTER, new JObject
+            {
+                ["ChapterInfo"] = new JObject
+                {
+                    ["LastResetTime"] = Ctx.Now, ["IsPass"] = Dungeon(legion)["ChapterClear"][cid.ToString()] != null,
+                    ["LootsTable"] = loots, ["LootsOrderList"] = fight["Orders"], ["InstanceData"] = data
+                }
+            });
         }
 
         static void RegisterLabour(Dictionary<string, Action<Ctx>> r)
@@ -100,8 +211,15 @@ namespace GameServer
                     ["Applyers"] = new JObject(), ["CreateDate"] = Ctx.Now, ["LvlLimit"] = 0, ["Require"] = 0, ["Exp"] = 0, ["Level"] = 1,
                     ["MaxLimit"] = 30, ["Skills"] = new JObject(), ["SkillsExp"] = new JObject()
                 };
+                // The legion starts with each skill type at its level-0 row.
+                foreach (Dictionary<string, string> row in c.T.Rows("LabourSkill"))
+                    if (row["Level"] == "0")
+                    {
+                        legion["Skills"][row["Type"]] = int.Parse(row["Id"]);
+                        legion["SkillsExp"][row["Type"]] = 0;
+                    }
                 c.S.Labours[id] = legion;
-                Join(c.A, legion, 1);
+                Join(c.A, legion, 2);
                 SendLegion(c, legion);
             };
             // Applying to a legion that asks nothing (Require 0) joins it; otherwise the player waits
@@ -116,7 +234,7 @@ namespace GameServer
                 }
                 if ((int)legion["Require"] == 0)
                 {
-                    Join(c.A, legion, 3);
+                    Join(c.A, legion, 0);
                     SendLegion(c, legion);
                     return;
                 }
@@ -132,7 +250,7 @@ namespace GameServer
             {
                 JArray list = new JArray();
                 foreach (JProperty a in ((JObject)legion["Applyers"]).Properties()) list.Add(a.Value);
-                c.Send(Ack.ACK_LABOUR_APPLY_LIST, new JObject { ["PageCount"] = 1, ["CurPage"] = c.Int("page"), ["Applyers"] = list });
+                c.Send(Ack.ACK_LABOUR_APPLY_LIST, new JObject { ["PageCount"] = 0, ["CurPage"] = c.Int("page"), ["Applyers"] = list });
             });
             r["labour/add"] = InLegion((c, legion) =>
             {
@@ -142,7 +260,7 @@ namespace GameServer
                     c.Error("no such applicant");
                     return;
                 }
-                Join(a, legion, 3);
+                Join(a, legion, 0);
                 c.Send(Ack.ACK_LABOUR_ADDMEM, new JObject { ["Mem"] = legion["Members"][a.Pid.ToString()] });
             });
             r["labour/refuse"] = InLegion((c, legion) =>
@@ -150,7 +268,8 @@ namespace GameServer
                 ((JObject)legion["Applyers"]).Remove(c.Long("pid").ToString());
                 c.Send(Ack.ACK_LABOUR_REFUSE, new JObject { ["Id"] = c.Long("pid") });
             });
-            // action 2 puts the member out; any other action becomes the member's rank.
+            // Ranks: 0 member, 1 vice leader, 2 leader. Action 3 puts the member out; action 2 makes the member
+            // the leader, and the old leader takes the member's rank; any other action becomes the member's rank.
             r["labour/changemem"] = InLegion((c, legion) =>
             {
                 Account a = c.S.FindPid(c.Long("pid"));
@@ -161,8 +280,15 @@ namespace GameServer
                     return;
                 }
                 int action = c.Int("action");
-                if (action == 2) Leave(a, legion);
-                else m["Profession"] = action;
+                if (action == 3) Leave(a, legion);
+                else
+                {
+                    if (action == 2)
+                        foreach (JProperty o in ((JObject)legion["Members"]).Properties())
+                            if ((int)o.Value["Profession"] == 2) o.Value["Profession"] = m["Profession"];
+                    m["Profession"] = action;
+                    LogLine(legion, m["Nick"] + (action == 2 ? " became the guild leader" : action == 1 ? " became a vice leader" : " became a member"));
+                }
                 c.Send(Ack.ACK_LABOUR_MANAGE, new JObject { ["State"] = action });
             });
             r["labour/baseset"] = InLegion((c, legion) =>
@@ -170,7 +296,7 @@ namespace GameServer
                 legion["Icon"] = c.Int("icon");
                 legion["Require"] = c.Int("require");
                 legion["LvlLimit"] = c.Int("lvllimit");
-                c.Send(Ack.ACK_LABOUR_SET, new JObject { ["Id"] = legion["Icon"], ["Value"] = legion["Require"], ["Changed"] = legion["LvlLimit"] });
+                c.Send(Ack.ACK_LABOUR_SET, new JObject { ["Id"] = legion["Icon"], ["Changed"] = legion["Require"], ["Value"] = legion["LvlLimit"] });
             });
             r["labour/changeclaim"] = InLegion((c, legion) =>
             {
@@ -215,15 +341,33 @@ namespace GameServer
                 c.Send(Ack.ACK_LABOUR_WORSHIP, new JObject { ["DailyWorship"] = mine["DailyWorship"], ["WorshipIncome"] = 0 });
             };
 
-            // Skills: the legion's skill levels and the member's chosen skill.
-            r["labour/upskill"] = c =>
+            // Research: the legion's skill of a type (its LabourSkill row id) takes the SkillStep of the
+            // chosen LabourSkillOptions row and moves to the next level's row at the row's Exp; the member
+            // takes the option's LabourCoin and the legion its LabourExp.
+            r["labour/upskill"] = InLegion((c, legion) =>
             {
-                JObject skills = (JObject)c.P["Labour"]["Skills"];
+                JObject skills = (JObject)legion["Skills"], exps = (JObject)legion["SkillsExp"], mine = (JObject)c.P["Labour"];
                 string k = c.Int("skill").ToString();
-                skills[k] = (skills[k] == null ? 0 : (int)skills[k]) + 1;
-                c.Send(Ack.ACK_LABOUR_SKILL_UP, new JObject { ["Value"] = skills[k] });
-            };
-            r["labour/getskills"] = c => c.Send(Ack.ACK_LABOUR_SKILLS, new JObject { ["IDs"] = c.P["Labour"]["Skills"], ["Exps"] = c.P["Labour"]["SkillsExp"] });
+                int option = c.Int("type");
+                Dictionary<string, string> row = c.T.Row("LabourSkill", (int)skills[k]);
+                int exp = (int)exps[k] + c.T.Int("LabourSkillOptions", option, "SkillStep", 0);
+                Dictionary<string, string> next = SkillRow(c, k, (int.Parse(row["Level"]) + 1).ToString());
+                if (next != null && exp >= int.Parse(row["Exp"]))
+                {
+                    exp -= int.Parse(row["Exp"]);
+                    row = next;
+                }
+                skills[k] = int.Parse(row["Id"]);
+                exps[k] = exp;
+                mine["DailySkillDevTimes"] = (int)mine["DailySkillDevTimes"] + 1;
+                mine["Coin"] = (int)mine["Coin"] + c.T.Int("LabourSkillOptions", option, "LabourCoin", 0);
+                AddExp(legion, c.A, c.T.Int("LabourSkillOptions", option, "LabourExp", 0));
+                c.Send(Ack.ACK_LABOUR_COIN, new JObject { ["Value"] = mine["Coin"] });
+                c.Send(Ack.ACK_LABOUR_EXP, new JObject { ["Value"] = legion["Exp"] });
+                SendTimes(c);
+                c.Send(Ack.ACK_LABOUR_SKILL_UP, new JObject { ["Value"] = skills[k], ["Value2"] = exp });
+            });
+            r["labour/getskills"] = InLegion((c, legion) => c.Send(Ack.ACK_LABOUR_SKILLS, new JObject { ["IDs"] = legion["Skills"], ["Exps"] = legion["SkillsExp"] }));
             r["labour/changeskill"] = c =>
             {
                 c.P["Labour"]["LabourSkill"] = c.Int("skill");
@@ -250,54 +394,103 @@ namespace GameServer
                 c.Send(Ack.ACK_LABOUR_GET_TREASURE, new JObject { ["State"] = true });
             };
 
-            // The legion instance: its state, a chapter, the loot orders and the member's damage.
-            Action<Ctx> instance = c => c.Send(Ack.ACK_LABOUR_INSTANCE, new JObject { ["LabourInstance"] = c.P["Labour"]["Instance"] });
-            Func<Ctx, JObject> chapter = c => new JObject
-            {
-                ["LastResetTime"] = Ctx.Now, ["IsPass"] = c.P["Labour"]["Instance"]["ChapterClear"][c.Int("cid").ToString()] != null,
-                ["LootsTable"] = new JObject(), ["LootsOrderList"] = new JObject(),
-                ["InstanceData"] = new JObject
-                {
-                    ["Assist"] = 0, ["AssistList"] = new JObject(), ["DamageTopData"] = new JObject(), ["OnceDamageTopData"] = new JObject(), ["Bosses"] = new JObject()
-                }
-            };
+            // The legion's dungeon, shared by its members: the bosses' health (at first the summed FinalHp of
+            // the monster group of the boss's own id, as the client sums it), the cleared chapters, and each
+            // chapter's damage by member, assists, loot (one of each of the chapter's DropGroup items per boss
+            // down) and the applications for it; each member keeps its own tries and damage (InstanceData).
             Action<Ctx> lite = c => c.Send(Ack.ACK_LABOUR_LITE_INSTANCE, new JObject { ["InstanceData"] = c.P["Labour"]["InstanceData"] });
-            r["labour/iopen"] = c =>
+            r["labour/iopen"] = InLegion((c, legion) =>
             {
-                instance(c);
+                c.Send(Ack.ACK_LABOUR_INSTANCE, new JObject { ["LabourInstance"] = Dungeon(legion) });
                 lite(c);
-            };
-            r["labour/ichapteropen"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_CHAPTER, new JObject { ["ChapterInfo"] = chapter(c) });
-            r["labour/ireset"] = c =>
+            });
+            r["labour/ichapteropen"] = InLegion((c, legion) => SendChapter(c, legion));
+            r["labour/ireset"] = InLegion((c, legion) =>
             {
-                ((JObject)c.P["Labour"]["Instance"]["BossesHp"]).Remove(c.Int("cid").ToString());
-                c.Send(Ack.ACK_LABOUR_INSTANCE_CHAPTER, new JObject { ["ChapterInfo"] = chapter(c) });
-            };
-            r["labour/iassist"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_CHAPTER, new JObject { ["ChapterInfo"] = chapter(c) });
+                JObject hp = (JObject)Dungeon(legion)["BossesHp"];
+                foreach (int boss in Bosses(c, c.Int("cid"))) hp.Remove(boss.ToString());
+                ((JObject)Dungeon(legion)["ChapterClear"]).Remove(c.Int("cid").ToString());
+                ((JObject)legion["Chapters"]).Remove(c.Int("cid").ToString());
+                SendChapter(c, legion);
+            });
+            // Each assist adds a point to the chapter's attack bonus (a percent).
+            r["labour/iassist"] = InLegion((c, legion) =>
+            {
+                JObject fight = Chapter(legion, c.Int("cid"));
+                fight["Assist"] = (int)fight["Assist"] + c.Int("times");
+                Bump(fight["AssistList"], c.A.Pid.ToString(), c.Int("times"));
+                SendChapter(c, legion);
+            });
             r["labour/idamagereset"] = c =>
             {
                 ((JObject)c.P["Labour"]["InstanceData"]["Damage"]).Remove(c.Int("cid").ToString());
                 lite(c);
             };
-            r["labour/ilootsorder"] = c =>
+            r["labour/ifinish"] = InLegion((c, legion) =>
+            {
+                int cid = c.Int("cid"), boss = 30000 + cid * 100 + c.Int("index");
+                int damage = c.Int("damage");
+                JObject dungeon = Dungeon(legion), hp = (JObject)dungeon["BossesHp"], fight = Chapter(legion, cid), data = (JObject)c.P["Labour"]["InstanceData"];
+                hp[boss.ToString()] = Math.Max(0, BossHp(c, legion, boss) - damage);
+                bool clear = true;
+                foreach (int b in Bosses(c, cid)) clear &= BossHp(c, legion, b) == 0;
+                if (clear) dungeon["ChapterClear"][cid.ToString()] = true;
+                Bump(fight["DamageTopData"], c.A.Pid.ToString(), damage);
+                fight["OnceDamageTopData"][c.A.Pid.ToString()] = Math.Max(damage, (int?)fight["OnceDamageTopData"][c.A.Pid.ToString()] ?? 0);
+                Bump(data["Damage"], cid.ToString(), damage);
+                Bump(data["DailyTimes"], cid.ToString(), 1);
+                c.Send(Ack.ACK_LABOUR_INSTANCE, new JObject { ["LabourInstance"] = dungeon });
+                SendChapter(c, legion);
+                lite(c);
+                c.Send(Ack.ACK_LABOUR_INSTANCE_FINISH, new JObject
+                {
+                    ["InstanceId"] = boss,
+                    ["Result"] = new JObject
+                    {
+                        ["Roles"] = new JArray(new JObject { ["Id"] = c.P["Embattle"]["Heros"][0] }), ["Winlose"] = hp[boss.ToString()].Value<long>() == 0,
+                        ["Statistics"] = new JObject { ["StatsHpList"] = new JArray(new JObject { ["RoleIndex"] = 0, ["RoleId"] = 0, ["DamageHp"] = damage }) }
+                    }
+                });
+            });
+            r["labour/ilootsorder"] = InLegion((c, legion) =>
             {
                 JObject order = new JObject
                 {
-                    ["PID"] = c.A.Pid, ["Chapter"] = c.Int("cid"), ["Item"] = 0, ["Index"] = c.Int("index"), ["PresidentOrder"] = false,
-                    ["OrderTime"] = Ctx.Now, ["ReceiveTime"] = 0
+                    ["PID"] = c.A.Pid, ["Chapter"] = c.Int("cid"), ["Item"] = Drops(c, c.Int("cid"))[c.Int("index")], ["Index"] = c.Int("index"),
+                    ["PresidentOrder"] = false, ["OrderTime"] = Ctx.Now, ["ReceiveTime"] = 0
                 };
                 c.P["Labour"]["InstanceData"]["LootsOrder"] = order;
+                JObject orders = (JObject)Chapter(legion, c.Int("cid"))["Orders"];
+                string k = c.Int("index").ToString();
+                if (orders[k] == null) orders[k] = new JArray();
+                ((JArray)orders[k]).Add(c.A.Pid);
                 c.Send(Ack.ACK_LABOUR_INSTANCE_LOOTS_ORDER, new JObject { ["LootsOrder"] = order });
-            };
-            r["labour/ilootsdist"] = c =>
+            });
+            // The leader gives one of a loot item to an applicant; it comes by mail.
+            r["labour/ilootsdist"] = InLegion((c, legion) =>
             {
                 Account a = c.S.FindPid(c.Long("pid"));
-                if (a != null) a.Player["Labour"]["InstanceData"]["LootsOrder"]["ReceiveTime"] = Ctx.Now;
-                c.Send(Ack.ACK_LABOUR_INSTANCE_LOOTS_LOG, new JObject { ["LootsLog"] = new JArray() });
-            };
-            r["labour/ilootslog"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_LOOTS_LOG, new JObject { ["LootsLog"] = new JArray() });
+                int cid = c.Int("cid"), item = Drops(c, cid)[c.Int("index")];
+                JObject fight = Chapter(legion, cid);
+                Bump(fight["Given"], item.ToString(), 1);
+                JArray applied = fight["Orders"][c.Int("index").ToString()] as JArray;
+                if (applied != null) applied.Remove(applied.FirstOrDefault(p => (long)p == c.Long("pid")));
+                JObject order = new JObject
+                {
+                    ["PID"] = c.Long("pid"), ["Chapter"] = cid, ["Item"] = item, ["Index"] = c.Int("index"), ["PresidentOrder"] = true,
+                    ["OrderTime"] = Ctx.Now, ["ReceiveTime"] = Ctx.Now
+                };
+                ((JArray)legion["LootsLog"]).Add(order);
+                if (a != null)
+                {
+                    a.Player["Labour"]["InstanceData"]["LootsOrder"] = order.DeepClone();
+                    c.S.SendMail(a.Uid, "Guild dungeon loot", "Your share of the guild dungeon's loot.", new Dictionary<int, int> { [item] = 1 });
+                }
+                c.Send(Ack.ACK_LABOUR_INSTANCE_LOOTS_LOG, new JObject { ["LootsLog"] = legion["LootsLog"] });
+            });
+            r["labour/ilootslog"] = InLegion((c, legion) => c.Send(Ack.ACK_LABOUR_INSTANCE_LOOTS_LOG, new JObject { ["LootsLog"] = legion["LootsLog"] }));
             r["labour/iembattle"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_EMBATTLE, new JObject { ["Embattle"] = c.P["Embattle"], ["Fp"] = 0 });
-            r["labour/iabort"] = instance;
+            r["labour/iabort"] = InLegion((c, legion) => c.Send(Ack.ACK_LABOUR_INSTANCE, new JObject { ["LabourInstance"] = Dungeon(legion) }));
         }
     }
 }
