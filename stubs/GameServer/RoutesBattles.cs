@@ -146,7 +146,12 @@ namespace GameServer
 
         static JObject PvpBody(Ctx c)
         {
-            JArray self = LineUp(c, c.P), target = LineUp(c, Opponent(c));
+            return PvpBody(c, Opponent(c));
+        }
+
+        static JObject PvpBody(Ctx c, JObject opponent)
+        {
+            JArray self = LineUp(c, c.P), target = LineUp(c, opponent);
             return new JObject
             {
                 ["PvpStruct"] = new JObject { ["Self"] = self, ["Target"] = target, ["Seed"] = BattleSeed(c), ["BattleType"] = c.Int("battletype") },
@@ -198,7 +203,6 @@ namespace GameServer
                 WorldBoss(c)["Appointment"] = null;
                 SendWorldBoss(c);
             };
-            r["labour/ifinish"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_FINISH, new JObject { ["Value"] = c.Int("damage") });
             // The boss fight's result carries the damage the client reports (as the first role's), and the
             // player's place among the boss's fighters (the only one here).
             r["worldboss/finish"] = c =>
@@ -260,7 +264,15 @@ namespace GameServer
                 c.Send(Ack.ACK_TOWER_START, body);
             };
             r["seaway/robboatstart"] = c => c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, PvpBody(c));
-            r["minecave/start"] = c => c.Send(Ack.ACK_ARENA_START, PvpBody(c));
+            // A mine that someone holds is fought against its holder, a free one against its MineConfig instance.
+            r["minecave/start"] = c =>
+            {
+                JObject mine;
+                c.A.MineFight = c.Int("id");
+                if (c.S.Mines.TryGetValue(c.A.MineFight, out mine))
+                    c.Send(Ack.ACK_ARENA_START, PvpBody(c, c.S.FindPid((long)mine["MineOwner"]["Pid"]).Player));
+                else PveStart(c, true, c.T.Int("MineConfig", c.A.MineFight, "InstanceId", 0));
+            };
             r["arena/finish"] = c => Challenge(c, "Arena", Ack.ACK_ARENA_FINISH);
             r["cross/finish"] = c => Challenge(c, "CrossArena", Ack.ACK_CROSS_ARENA_FINISH);
             r["expd/finish"] = c =>
@@ -296,7 +308,11 @@ namespace GameServer
                 });
                 c.Send(Ack.ACK_TOWER_INFO, new JObject { ["Tower"] = tower });
             };
-            r["minecave/finish"] = c => c.Send(Ack.ACK_MINECAVE_INFO, new JObject { ["MineInfo"] = c.P["playMine"], ["MineCaveInfo"] = new JObject() });
+            r["minecave/finish"] = c =>
+            {
+                if (c.Int("result") == 1) Occupy(c, c.A.MineFight);
+                SendMines(c);
+            };
         }
 
         static JObject WorldBoss(Ctx c)

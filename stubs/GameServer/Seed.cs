@@ -122,7 +122,7 @@ namespace GameServer
                     ["Instance"] = new JObject { ["DailyLootsDist"] = false, ["ChapterClear"] = new JObject(), ["BossesHp"] = new JObject() },
                     ["InstanceData"] = new JObject
                     {
-                        ["DailyTimes"] = new JObject(), ["LootsOrder"] = new JObject(), ["Damage"] = new JObject(),
+                        ["DailyTimes"] = new JObject(), ["LootsOrder"] = null, ["Damage"] = new JObject(),
                         ["Reward"] = new JObject(), ["LastRefTime"] = new JObject()
                     },
                     ["TreasureDigLog"] = new JArray(), ["CurrentChapter"] = 0, ["MyExp"] = plenty
@@ -173,7 +173,7 @@ namespace GameServer
                 },
                 ["playMine"] = new JObject
                 {
-                    ["Pid"] = pid, ["MineLevel"] = 1, ["MineExp"] = 0, ["AttackEmbattle"] = Embattle(), ["DefenseEmbattle"] = Embattle(),
+                    ["Pid"] = pid, ["MineId"] = 0, ["MineLevel"] = 1, ["MineExp"] = 0, ["AttackEmbattle"] = Embattle(), ["DefenseEmbattle"] = Embattle(),
                     ["MineStartTime"] = DateTime.UtcNow, ["GPStartTime"] = DateTime.UtcNow, ["GPEndTime"] = DateTime.UtcNow
                 },
                 ["Ext"] = new JObject

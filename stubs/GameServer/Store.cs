@@ -25,6 +25,8 @@ namespace GameServer
         /// <summary>The account's world boss (Net.Data.TWorldBossInfo), made on first use.</summary>
         public JObject WorldBoss;
         public int CastItems, CastPlays;
+        /// <summary>The mine the account is fighting for (minecave/start's id), taken at its finish.</summary>
+        public int MineFight;
         /// <summary>How many messages of the world chat and of the legion's chat the account has been sent.</summary>
         public int WorldChatSent, LabourChatSent;
         /// <summary>The arena rank, 1 the top: accounts join at the bottom, a won challenge swaps upward.</summary>
@@ -48,6 +50,8 @@ namespace GameServer
         public readonly Dictionary<int, List<JObject>> LabourChat = new Dictionary<int, List<JObject>>();
         public readonly Dictionary<int, JObject> Labours = new Dictionary<int, JObject>();
         public readonly Dictionary<int, JObject> Islands = new Dictionary<int, JObject>();
+        /// <summary>The mines held (Net.Data.Mine by MineConfig id), shared by the accounts.</summary>
+        public readonly Dictionary<int, JObject> Mines = new Dictionary<int, JObject>();
 
         public Store(Tables tables)
         {
@@ -152,6 +156,7 @@ namespace GameServer
             p["Sid"] = a.Sid;
             p["ServerTime"] = Ctx.Now;
             p["LastLoginTime"] = Ctx.Now;
+            Routes.Arrived(a);
             if (c.Str("version") != null) p["Version"] = c.Str("version");
             c.Send(Ack.ACK_LOGIN, p);
         }
