@@ -87,9 +87,9 @@ namespace GameServer
                 foreach (KeyValuePair<string, string> kv in Form.Parse(plain, null)) form[kv.Key] = kv.Value;
             }
 
-            // the channel list the SDK's login screen reads: this server alone
+            // the channel list the SDK's login screen reads: this server alone; its notice (notify.lst): none
             string text = path == "server.lst" ? "{\"1\":{\"ID\":\"1\",\"Name\":\"127.0.0.1\",\"Address\":\"" + Url + "\",\"State\":1}}"
-                : Store.Handle(path, form);
+                : path == "notify.lst" ? string.Empty : Store.Handle(path, form);
             byte[] bytes = Encoding.UTF8.GetBytes(text);
             ctx.Response.StatusCode = 200;
             ctx.Response.ContentType = "text/plain; charset=utf-8";

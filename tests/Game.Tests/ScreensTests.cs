@@ -18,15 +18,15 @@ namespace Tests
         /// <summary>
         /// The first scene as the start makes it, with the server stand-in on loopback (once in a process): Game
         /// registers the screens (PanelInit) and its loading screen loads the tables (TableManager.Init) on worker
-        /// threads; the frames run until they are in.
+        /// threads; the frames run until they are in. The login type is the Player's --login-type.
         /// </summary>
-        internal static GameServer.Server Start()
+        internal static GameServer.Server Start(ELoginType loginType = ELoginType.UseDefault)
         {
             if (server == null)
             {
                 server = new GameServer.Server();
                 server.Start();
-                Player.Program.Boot(server.Url, server.PublicKeyPem);
+                Player.Program.Boot(server.Url, server.PublicKeyPem, loginType);
             }
             for (int frame = 0; frame < 3000 && (Table<CardTableData>.me.datas == null || TableManager.me.GetLoadTablesCount() > 0 || GameData.Ins.numThreads > 0); frame++)
             {
