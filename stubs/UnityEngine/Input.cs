@@ -18,7 +18,12 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return s_touches[index]; }
         public static bool anyKey { get { return s_keys.Count > 0 || s_mouse[0] || s_mouse[1] || s_mouse[2]; } }
 
-        public static void SetKey(KeyCode key, bool down) { if (down) s_keys.Add(key); else s_keys.Remove(key); }
+        public static void SetKey(KeyCode key, bool down)
+        {
+            if (down) s_keys.Add(key); else s_keys.Remove(key);
+            // Mouse0-Mouse2 are the mouse buttons
+            if (key >= KeyCode.Mouse0 && key <= KeyCode.Mouse2) s_mouse[key - KeyCode.Mouse0] = down;
+        }
         public static void SetMouseButton(int button, bool down) { s_mouse[button] = down; }
         public static void SetTouches(params Touch[] touches) { s_touches = touches ?? new Touch[0]; }
         public static void SetAxis(string axisName, float value) { s_axes[axisName] = value; }
