@@ -104,7 +104,17 @@ namespace Player
             go.SetActive(true);
             Prefabs();
             UnityEngine.SceneManagement.SceneManager.sceneLoaded += SceneLoaded;
+            GuideModel();
             return game;
+        }
+
+        /// <summary>The guide's model (a prefab that is not on disk) holds its clips, idle and an action, which the guide
+        /// screen plays at random (UiGuideModel.randomPlay).</summary>
+        static void GuideModel()
+        {
+            Animation animation = Resources.Load<GameObject>("Actor/xinshouzhidaoyuan").GetComponent<Animation>();
+            animation.GetClip("idle");
+            animation.GetClip("attack");
         }
 
         /// <summary>What the screens' prefabs (not on disk) hold that the code reads from them: the card screen's
