@@ -42,12 +42,13 @@ namespace GameServer
 
         static JObject Reward() { return new JObject { ["Count"] = 0, ["Bit"] = 0 }; }
 
-        public static JObject NewPlayer(Tables t, string uid, string nick, long pid, int sex, int arenaPos)
+        public static JObject NewPlayer(Tables t, string uid, string nick, long pid, int sex, int arenaPos, bool guide = false)
         {
             long now = Ctx.Now;
             // A new player starts at the top team level of the level table, with enough of each currency
             // that the client checks before it sends a request; VIP stays 0 (only payment raises it).
-            int level = Math.Max(1, t.Rows("Level").Count);
+            // The guide's new account starts at level 1 with the first hero, as the guide tells its story.
+            int level = guide ? 1 : Math.Max(1, t.Rows("Level").Count);
             const int plenty = 10000000;
             int vigour = t.Int("Level", level, "Vigour_Max", 100);
             JObject p = new JObject
@@ -190,7 +191,7 @@ namespace GameServer
                 if (!row.ContainsKey("Type") || row["Type"] != "1" || !int.TryParse(row["Id"], out id)) continue;
                 p["Cards"][id.ToString()] = NewCard(t, id);
                 p["Embattle"]["Heros"][heroes] = id;
-                if (++heroes == 3) break;
+                if (++heroes == (guide ? 1 : 3)) break;
             }
             return p;
         }

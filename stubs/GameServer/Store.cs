@@ -47,6 +47,9 @@ namespace GameServer
         public readonly Dictionary<int, JObject> Labours = new Dictionary<int, JObject>();
         public readonly Dictionary<int, JObject> Islands = new Dictionary<int, JObject>();
 
+        /// <summary>New players start as the guide's new account (level 1, the first hero): the Player's --guide.</summary>
+        public bool GuideAccounts;
+
         public Store(Tables tables)
         {
             Tables = tables;
@@ -137,7 +140,7 @@ namespace GameServer
             if (a == null)
             {
                 a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1, ArenaPos = byUid.Count + 1 };
-                a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos);
+                a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos, GuideAccounts);
                 byUid[uid] = a;
             }
             if (a.Sid != null) bySid.Remove(a.Sid);

@@ -33,6 +33,7 @@ namespace Player
             if (url == null)
             {
                 server = new GameServer.Server();
+                server.Store.GuideAccounts = guide;
                 server.Start();
                 url = server.Url;
                 key = server.PublicKeyPem;
