@@ -11,7 +11,7 @@ namespace GameServer
         /// <summary>
         /// Gives the reward a table row names: Coin, Diamond, Vigour, Exp (team), SoulCoin, Card, ItemId with
         /// Count or ItemCount, ItemIdN with ItemNumN or ItemCountN, Item[] with ItemCount[], RewardN =
-        /// [id, count] or [kind, id, count].
+        /// [id, count] or [kind, id, count] (kind 0 coin, 1 diamond, -1 none).
         /// </summary>
         public static void GiveRow(Ctx c, Dictionary<string, string> row, int times = 1)
         {
@@ -44,7 +44,10 @@ namespace GameServer
             for (int i = 1; i <= 6; i++)
             {
                 int[] reward = Ints(Get(row, "Reward" + i));
-                if (reward.Length < 2 || reward[reward.Length - 2] == 0) continue;
+                // [kind, id, count] as Utils.RewardItem reads it: kind 0 coin, 1 diamond, -1 none, else the item or card id.
+                if (reward.Length == 3 && reward[0] == 0) c.Coin((long)reward[2] * times);
+                else if (reward.Length == 3 && reward[0] == 1) c.Diamond(reward[2] * times);
+                if (reward.Length < 2 || reward[reward.Length - 2] == 0 || (reward.Length == 3 && reward[0] <= 1)) continue;
                 int id = reward[reward.Length - 2];
                 items[id] = (items.ContainsKey(id) ? items[id] : 0) + reward[reward.Length - 1] * times;
             }
@@ -94,6 +97,18 @@ namespace GameServer
             JObject quests = (JObject)player["Quest"]["Quests"];
             foreach (Dictionary<string, string> row in t.Rows("Quest"))
                 if (Get(row, "PreId") == "0" && Get(row, "Id") != null) quests[Get(row, "Id")] = 0;
+        }
+
+        /// <summary>Adds n to the count of each held quest of the QuestType (3: instances won), sent as ACK_QUEST_STATE.</summary>
+        public static void AdvanceQuests(Ctx c, int questType, int n)
+        {
+            JObject quests = (JObject)c.P["Quest"]["Quests"];
+            foreach (JProperty q in new List<JProperty>(quests.Properties()))
+            {
+                if (c.T.Int("Quest", int.Parse(q.Name), "QuestType", 0) != questType) continue;
+                q.Value = (int)q.Value + n;
+                c.Send(Ack.ACK_QUEST_STATE, new JObject { ["Id"] = int.Parse(q.Name), ["Value"] = q.Value });
+            }
         }
 
         static void FinishQuest(Ctx c, int id)
@@ -202,22 +217,37 @@ namespace GameServer
             };
             r["event/getTotalCheckin"] = c =>
             {
-                // The reward of the current row is given; the next row (when the table has one) becomes current.
+                // The reward of the current row is given; the next row (when the table has one) becomes
+                // current, its NeedTime the sign-ins its draw needs (DrawCount, as UISign reads it).
                 JObject total = (JObject)c.P["Event"]["TotalCheckIn"];
-                total["DrawCount"] = (int)total["DrawCount"] + 1;
                 GiveRow(c, c.T.Row("CheckinAdd", (int)total["TotalId"]));
-                if (c.T.Row("CheckinAdd", (int)total["TotalId"] + 1) != null) total["TotalId"] = (int)total["TotalId"] + 1;
+                int next = (int)total["TotalId"] + 1;
+                if (c.T.Row("CheckinAdd", next) != null) total["TotalId"] = next;
+                total["DrawCount"] = c.T.Int("CheckinAdd", next, "NeedTime", int.MaxValue);
                 c.Send(Ack.ACK_EVENT_TOTAL_CHECKIN, new JObject { ["TotalCheckIn"] = total });
             };
+            // The luxury sign-in: three reward groups for today, group g giving g of the calendar's item,
+            // 500g coin and 10g diamonds; a group is claimed (state 2) once bought, which is never here.
             r["event/getBestCheckinInfo"] = c =>
             {
-                c.Send(Ack.ACK_EVENT_BEST_CHECKIN_INFO, new JObject { ["CheckInfo"] = new JArray() });
+                JArray groups = new JArray();
+                for (int g = 1; g <= 3; g++)
+                    groups.Add(new JObject
+                    {
+                        ["Mon"] = DateTime.UtcNow.Month, ["Day"] = DateTime.UtcNow.Day, ["RewardGroup"] = g, ["ProductId"] = 0,
+                        ["Reward1"] = new JArray(7, CheckinItem(c, DateTime.UtcNow.Day), g), ["Reward2"] = new JArray(0, 0, 500 * g), ["Reward3"] = new JArray(1, 0, 10 * g)
+                    });
+                c.Send(Ack.ACK_EVENT_BEST_CHECKIN_INFO, new JObject { ["CheckInfo"] = groups });
                 c.Send(Ack.ACK_EVENT_BEST_CHECKIN, new JObject { ["BestCheckIn"] = c.P["Event"]["BestCheckIn"] });
             };
             r["event/openBestCheckin"] = c =>
             {
                 JObject best = (JObject)c.P["Event"]["BestCheckIn"];
-                best[c.Int("rewardGroup").ToString()] = 1;
+                int g = c.Int("rewardGroup");
+                best[g.ToString()] = 2;
+                c.Give(new Dictionary<int, int> { [CheckinItem(c, DateTime.UtcNow.Day)] = g });
+                c.Coin(500 * g);
+                c.Diamond(10 * g);
                 c.Send(Ack.ACK_EVENT_BEST_CHECKIN, new JObject { ["BestCheckIn"] = best });
             };
             r["event/dailylogin"] = c =>
@@ -226,26 +256,43 @@ namespace GameServer
                 c.Send(Ack.ACK_EVENT_DAILY_LOGIN_BIT, new JObject { ["Id"] = v });
             };
 
-            // Online reward: the next step of the OnlineReward table.
-            r["event/onlinerewardItem"] = c => c.Send(Ack.ACK_ONLINE_REWARD, new JObject { ["OnlineReward"] = c.P["Event"]["OnlineReward"] });
+            // Online reward: a wheel of the OnlineReward rows (one prize a row, Online the minutes its step
+            // waits); each claim takes the first prize not yet taken (Bit, by GiftSeq; Position the
+            // prize's place), and the next step's wait starts. Step is the claims made, -1 once all are.
+            r["event/onlinerewardItem"] = c =>
+            {
+                JArray info = new JArray(), times = new JArray();
+                foreach (Dictionary<string, string> row in c.T.Rows("OnlineReward"))
+                {
+                    int coin, diamond;
+                    int.TryParse(Get(row, "Coin"), out coin);
+                    int.TryParse(Get(row, "Diamond"), out diamond);
+                    info.Add(new JObject
+                    {
+                        ["Id"] = int.Parse(Get(row, "GiftSeq")), ["RewardType"] = coin > 0 ? 0 : diamond > 0 ? 1 : 7, ["RewardId"] = int.Parse(Get(row, "ItemId1") ?? "0"),
+                        ["RewardNum"] = coin > 0 ? coin : diamond > 0 ? diamond : int.Parse(Get(row, "ItemNum1") ?? "0")
+                    });
+                    times.Add(int.Parse(Get(row, "Online")));
+                }
+                c.Send(Ack.ACK_ONLINE_ROLLITEM, new JObject { ["Info"] = info, ["Times"] = times });
+                c.Send(Ack.ACK_ONLINE_REWARD, new JObject { ["OnlineReward"] = c.P["Event"]["OnlineReward"] });
+            };
             r["event/onlinereward"] = c =>
             {
-                // Step is the GiftSeq of the reward to take next; -1 once the last is taken.
                 JObject o = (JObject)c.P["Event"]["OnlineReward"];
-                int step = (int)o["Step"];
-                if (step == -1)
+                List<Dictionary<string, string>> rows = c.T.Rows("OnlineReward");
+                int place = rows.FindIndex(row => ((uint)o["Bit"] & (1u << int.Parse(Get(row, "GiftSeq")))) == 0);
+                if ((int)o["Step"] == -1 || place < 0)
                 {
                     c.Error("no reward left");
                     return;
                 }
-                Dictionary<string, string> next = null;
-                foreach (Dictionary<string, string> row in c.T.Rows("OnlineReward"))
-                {
-                    if (Get(row, "GiftSeq") == step.ToString()) GiveRow(c, row);
-                    if (Get(row, "GiftSeq") == (step + 1).ToString()) next = row;
-                }
-                o["Step"] = next == null ? -1 : step + 1;
+                GiveRow(c, rows[place]);
+                SetBit(o, "Bit", int.Parse(Get(rows[place], "GiftSeq")));
+                o["Position"] = place + 1;
+                o["Step"] = (int)o["Step"] + 1 < rows.Count ? (int)o["Step"] + 1 : -1;
                 o["BeginTime"] = Ctx.Now;
+                o["OnlineTime"] = 0;
                 c.Send(Ack.ACK_ONLINE_REWARD, new JObject { ["OnlineReward"] = o });
             };
             r["event/carnival"] = c =>
@@ -273,8 +320,11 @@ namespace GameServer
                 }
                 c.Send(Ack.ACK_EVENT_GROWTHFUND, new JObject { ["Value"] = c.P["Event"]["GrowthFund"] });
             };
+            // A VIP gift is bought for its NeedDiamond and gives its VipLevel row's rewards.
             r["event/vippackage"] = c =>
             {
+                c.Diamond(-c.T.Int("VipLevel", c.Int("vippkgid"), "NeedDiamond", 0));
+                GiveRow(c, c.T.Row("VipLevel", c.Int("vippkgid")));
                 uint v = SetBit(c.P["Event"], "VipGift", c.Int("vippkgid"));
                 c.Send(Ack.ACK_EVENT_VIPPKG, new JObject { ["Value"] = v });
             };
@@ -283,7 +333,20 @@ namespace GameServer
             r["event/monthcard"] = c => c.Error("not bought");
             r["event/getfcgifts"] = c => c.Error("not charged");
             r["event/claimfcreward"] = c => c.Error("not charged");
-            r["event/fcgiftsinfo"] = c => c.Send(Ack.ACK_EVENT_FIRSTCHARGE_GIFTS, new JObject { ["Gifts"] = new JArray() });
+            // The first-charge gifts are those of the FirstCharge activity's rows (GiftTypeN: 1 item, 2 diamond, 3 card, 4 coin).
+            r["event/fcgiftsinfo"] = c =>
+            {
+                JArray gifts = new JArray();
+                foreach (Dictionary<string, string> row in c.T.Rows("Activity").FindAll(t => Get(t, "ActivityId") == "FirstCharge"))
+                    for (int i = 1; i <= 4; i++)
+                    {
+                        int id, n;
+                        if (!int.TryParse(Get(row, "GiftNum" + i), out n) || n <= 0) continue;
+                        int.TryParse(Get(row, "GiftId" + i), out id);
+                        gifts.Add(new JObject { ["Type"] = GiftType(Get(row, "GiftType" + i)), ["ItemId"] = id, ["Count"] = n, ["DoubleLevel"] = 0 });
+                    }
+                c.Send(Ack.ACK_EVENT_FIRSTCHARGE_GIFTS, new JObject { ["Gifts"] = gifts });
+            };
             r["event/fcrewardsinfo"] = c => c.Send(Ack.ACK_EVENT_FIRSTCHARGES_GIFTS, new JObject { ["List"] = new JArray() });
             r["event/dailychargeupdate"] = c => c.Send(Ack.ACK_DAILYCHARGE, (JObject)c.P["Event"]["DailyReward"]);
             r["event/cfgdailyrechargerefresh"] = c => c.Send(Ack.ACK_EVENT_CFGDAILYRECHARGE, (JObject)c.P["Event"]["CnfDailyRecharge"]);

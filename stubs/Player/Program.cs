@@ -135,7 +135,8 @@ namespace Player
 
         /// <summary>What the scenes the game loads (not on disk) hold that it finds by name, each a blank placeholder
         /// as a prefab that is not on disk is: the main scene's holders of the team's models (roleGroup) and its
-        /// camera, the call scene's summon stage (changjing_chouka) with its reveal clip's event. The main scene comes
+        /// camera, the call scene's summon stage (changjing_chouka) with its reveal clip's event, the seaway scene's
+        /// camera and islands, and each other scene (the battle scenes the tables name) a battle's. The main scene comes
         /// after the tables.</summary>
         static void SceneLoaded(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
         {
@@ -151,6 +152,26 @@ namespace Player
                 AnimationClip reveal = SceneObject("changjing_chouka").GetComponent<Animation>().GetClip("shangkan");
                 reveal.AddEvent(new AnimationEvent { time = reveal.length, functionName = "AnimationComplete" });
             }
+            else if (scene.name == GameData.SeaWaySceneName) SeawayScene();
+            else if (scene.name != GameData.DefSceneName) BattleScene();
+        }
+
+        /// <summary>The seaway scene: its camera under CameraAnchor and an island model (daoyu1/HD002_dahanghai_daoyu_N)
+        /// for each island id of the route.</summary>
+        static void SeawayScene()
+        {
+            SceneObject("CameraAnchor").transform.Find("Main Camera").tag = "MainCamera";
+            Transform islands = SceneObject("daoyu1").transform;
+            for (int id = 1; id <= (int)GREATSEAWAY_ISLAND_ID.GREATSEAWAY_ISLAND_ID_MAX; id++) islands.Find("HD002_dahanghai_daoyu_" + id);
+        }
+
+        /// <summary>A battle scene: its camera, the camera's anchor and the stations the fight is placed at
+        /// (BattleInformations/BeginPos, EndPos, MonsterPos, RolePos), found by name.</summary>
+        static void BattleScene()
+        {
+            SceneObject("Main Camera").tag = "MainCamera";
+            SceneObject("CameraAnchor1");
+            SceneObject("BattleInformations");
         }
 
         /// <summary>The chapter maps (prefabs that are not on disk) hold a stage object a stage of their Chapter row,
