@@ -81,6 +81,64 @@ namespace Tests
             Run("click QuXiaoButton");
         }
 
+        /// <summary>
+        /// A new account's guide (the Player's --guide): the opening battle played to its second wave and end, the main
+        /// screen's dialogue and the create-role screen, which refuses the account's name with its tip and takes a random
+        /// name; a tap beside the hand's button leaves the main screen as it is, the hand's buttons summon the coin's and
+        /// the diamond's hero and lead back to the main screen's next step, the instance. (The opening runs once in a
+        /// process, as in a player's session: its text screen keeps its step, its story table drops each line it plays.)
+        /// </summary>
+        [Fact]
+        public void GuidePlaysTheOpeningBattleTheCreateRoleScreenAndTheSummonsToTheMainScreen()
+        {
+            NewAccountInGuide("guide");
+            try
+            {
+                string[] taps = { "key Mouse0", "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn" };
+                Until(() => Singleton<BattleClient.BattleClient>.me.banch == 2, taps);
+                Assert.Equal(2, Singleton<BattleClient.BattleClient>.me.banch);
+                Until(() => Player.Program.Find("UiTeamName(Clone)") != null, taps);
+                Run("wait 2", "type UiTeamName(Clone)/Input guide", "click QueDingButton");
+                Assert.Equal(StringManager.me.GetById(StringIndex.Name733), Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
+                Run("wait 3", "click SuiJiButton");
+                string random = PanelTools.Find<UIInput>(Player.Program.Find("UiTeamName(Clone)"), "Input").label.text;
+                Run("click QueDingButton", "wait 3");
+                Assert.Equal(random, UserData.me.player.User.Nick);
+                Run("click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/bg");
+                Assert.False(PanelManage.me.GetPanel<UiCallHero>(PanelID.CallHeroPanel).IsVisible());
+                Until(() => PanelManage.me.GetPanel<UiMain>(PanelID.MainPanel).IsVisible() && UserData.me.player.Cards.Count == 3,
+                    "click UiAcquireTalk(Clone)/Button", "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn");
+                Assert.Equal(3, UserData.me.player.Cards.Count);
+                Assert.Equal(StringManager.me.GetById(StringIndex.Name374), Player.Program.Find("GuidePanel(Clone)/iconTalk/Label").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                Game.Ins.isSkipGuid = true;
+                ScreensTests.Start().Store.GuideAccounts = false;
+            }
+        }
+
+        /// <summary>Back to the SDK's login screen, the guide on (as --guide leaves it and makes new accounts), a sign-in
+        /// as a new account.</summary>
+        static void NewAccountInGuide(string account)
+        {
+            MainScreen();
+            Run("click HeadCover/HeadSprite", "wait 1", "click GengHuanButton", "click UiDiamondToVigour(Clone)/Button1", "wait 3");
+            Game.Ins.isSkipGuid = false;
+            ScreensTests.Start().Store.GuideAccounts = true;
+            SignIn(account);
+        }
+
+        /// <summary>The commands and a second of game time, again and again until the condition holds (200 times at most).</summary>
+        static void Until(System.Func<bool> condition, params string[] commands)
+        {
+            for (int i = 0; i < 200 && !condition(); i++)
+            {
+                Run(commands);
+                FrameLoop.Run(1f);
+            }
+        }
+
         static void Run(params string[] commands)
         {
             foreach (string command in commands) Player.Program.Run(command);
