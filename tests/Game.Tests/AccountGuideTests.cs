@@ -58,7 +58,7 @@ namespace Tests
             MainScreen();
             string account = UserData.me.player.Uid;
             Run("click HeadCover/HeadSprite", "wait 1", "click GengHuanButton", "click UiDiamondToVigour(Clone)/ButtonBack", "wait 1");
-            Assert.Equal(account, UserData.me.player.Uid);
+            Assert.Null(Player.Program.Find("UILoginSDK(Clone)/ButtonSDKLogin"));
             Run("click GengHuanButton", "click UiDiamondToVigour(Clone)/Button1", "wait 3");
             Assert.NotNull(Player.Program.Find("UILoginSDK(Clone)/ButtonSDKLogin"));
             SignIn(account + "2");
