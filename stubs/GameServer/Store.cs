@@ -25,6 +25,8 @@ namespace GameServer
         /// <summary>The account's world boss (Net.Data.TWorldBossInfo), made on first use.</summary>
         public JObject WorldBoss;
         public int CastItems, CastPlays;
+        /// <summary>The mine the account is fighting for (minecave/start's id), taken at its finish.</summary>
+        public int MineFight;
         /// <summary>How many messages of the world chat and of the legion's chat the account has been sent.</summary>
         public int WorldChatSent, LabourChatSent;
         /// <summary>The arena rank, 1 the top: accounts join at the bottom, a won challenge swaps upward.</summary>
@@ -48,6 +50,8 @@ namespace GameServer
         public readonly Dictionary<int, List<JObject>> LabourChat = new Dictionary<int, List<JObject>>();
         public readonly Dictionary<int, JObject> Labours = new Dictionary<int, JObject>();
         public readonly Dictionary<int, JObject> Islands = new Dictionary<int, JObject>();
+        /// <summary>The mines held (Net.Data.Mine by MineConfig id), shared by the accounts.</summary>
+        public readonly Dictionary<int, JObject> Mines = new Dictionary<int, JObject>();
 
         /// <summary>New players start as the guide's new account (level 1, the first hero): the Player's --guide.</summary>
         public bool GuideAccounts;
@@ -143,6 +147,7 @@ namespace GameServer
             {
                 a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1, ArenaPos = byUid.Count + 1 };
                 a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos, GuideAccounts);
+                a.NextId += ((JObject)a.Player["Bag"]["Equip"]).Count;
                 byUid[uid] = a;
                 Mail(uid, "Welcome", "Welcome to the game! A gift to start with.", new Dictionary<int, int> { [303] = 5, [304] = 2 });
             }
@@ -154,6 +159,7 @@ namespace GameServer
             p["Sid"] = a.Sid;
             p["ServerTime"] = Ctx.Now;
             p["LastLoginTime"] = Ctx.Now;
+            Routes.Arrived(a);
             if (c.Str("version") != null) p["Version"] = c.Str("version");
             c.Send(Ack.ACK_LOGIN, p);
         }
@@ -316,11 +322,7 @@ namespace GameServer
         public JObject NewEquip(int equipId)
         {
             int id = A.NextId++;
-            JObject e = new JObject
-            {
-                ["Id"] = id, ["EquipId"] = equipId, ["Level"] = 1, ["Star"] = 0, ["Coin"] = 0, ["Items"] = new JObject(),
-                ["Lucky"] = 0, ["CardId"] = 0, ["RefineLevel"] = 0
-            };
+            JObject e = Seed.NewEquip(id, equipId);
             P["Bag"]["Equip"][id.ToString()] = e;
             Send(Ack.ACK_NEW_EQUIP, new JObject { ["Equip"] = e });
             return e;
