@@ -196,9 +196,10 @@ namespace GameServer
                 ["KofShop"] = Shop(), ["TowerShop"] = Shop(), ["GemShop"] = Shop()
             };
             Routes.FirstQuests(t, p);
-            // The starting bag: items by id and count, and equipment (ids from 1; the account's next id follows them).
-            foreach (int[] item in StartItems) p["Bag"]["Item"][item[0].ToString()] = item[1];
-            foreach (int equipId in StartEquips)
+            // The starting bag: items by id and count, and equipment (ids from 1; the account's next id follows them);
+            // the guide's new account starts without it.
+            foreach (int[] item in guide ? new int[0][] : StartItems) p["Bag"]["Item"][item[0].ToString()] = item[1];
+            foreach (int equipId in guide ? new int[0] : StartEquips)
             {
                 int id = ((JObject)p["Bag"]["Equip"]).Count + 1;
                 p["Bag"]["Equip"][id.ToString()] = NewEquip(id, equipId);

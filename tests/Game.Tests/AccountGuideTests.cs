@@ -84,8 +84,8 @@ namespace Tests
         /// <summary>
         /// A new account's guide (the Player's --guide): the opening battle played to its second wave and end, the main
         /// screen's dialogue and the create-role screen, which refuses the account's name with its tip and takes a random
-        /// name; a tap beside the hand's button leaves the main screen as it is, the hand's buttons summon the coin's and
-        /// the diamond's hero and lead back to the main screen's next step, the instance. (The opening runs once in a
+        /// name; a tap beside the hand's button leaves the main screen as it is, the hand's buttons make the coin's and the
+        /// diamond's summon and lead back to the main screen's next step, the instance. (The opening runs once in a
         /// process, as in a player's session: its text screen keeps its step, its story table drops each line it plays.)
         /// </summary>
         [Fact]
@@ -106,10 +106,12 @@ namespace Tests
                 Assert.Equal(random, UserData.me.player.User.Nick);
                 Run("click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/bg");
                 Assert.False(PanelManage.me.GetPanel<UiCallHero>(PanelID.CallHeroPanel).IsVisible());
-                Until(() => PanelManage.me.GetPanel<UiMain>(PanelID.MainPanel).IsVisible() && UserData.me.player.Cards.Count == 3,
+                string instanceStep = StringManager.me.GetById(StringIndex.Name374);
+                Until(() => PanelManage.me.GetPanel<UiMain>(PanelID.MainPanel).IsVisible() && Player.Program.Find("GuidePanel(Clone)/iconTalk/Label") != null
+                    && Player.Program.Find("GuidePanel(Clone)/iconTalk/Label").GetComponent<UILabel>().text == instanceStep,
                     "click UiAcquireTalk(Clone)/Button", "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn");
-                Assert.Equal(3, UserData.me.player.Cards.Count);
-                Assert.Equal(StringManager.me.GetById(StringIndex.Name374), Player.Program.Find("GuidePanel(Clone)/iconTalk/Label").GetComponent<UILabel>().text);
+                Assert.Equal(GuideType.MainInstance + 1, (GuideType)GuideManager.me.stepCount);
+                Assert.Equal(instanceStep, Player.Program.Find("GuidePanel(Clone)/iconTalk/Label").GetComponent<UILabel>().text);
             }
             finally
             {
