@@ -1,0 +1,149 @@
+using Client.Data;
+using UI;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The team info's rename, change account, quit and the guide, typed into the Player after a sign-in through
+    /// the channel SDK's login screen (--login-type UseU8SDK), as a user types them.
+    /// </summary>
+    public class AccountGuideTests
+    {
+        private static bool signedIn;
+
+        /// <summary>The start, and once in the process a sign-in as cap to the main screen.</summary>
+        static void MainScreen()
+        {
+            ScreensTests.Start(ELoginType.UseU8SDK);
+            if (!signedIn)
+            {
+                Run("wait 10");
+                SignIn("cap");
+                signedIn = true;
+            }
+        }
+
+        /// <summary>From the SDK's login screen: the sign-in, the notice closed, the game entered.</summary>
+        static void SignIn(string account)
+        {
+            Run("click ButtonSDKLogin", "signin " + account, "wait 3", "click SureBtn", "click UILoginSDK(Clone)/Button", "wait 3");
+        }
+
+        /// <summary>
+        /// The account's own name is refused with its tip and nothing is sent; a random name, confirmed, becomes
+        /// the nick on the team info.
+        /// </summary>
+        [Fact]
+        public void RenameRefusesTheAccountNameAndTakesARandomName()
+        {
+            MainScreen();
+            string account = UserData.me.player.Uid;
+            Run("click HeadCover/HeadSprite", "wait 1", "click TeamInfoButtons/Button1", "wait 1",
+                "type UiModifyNick(Clone)/Input " + account, "click ModifyTeamBT/Button1", "click ButtonConfirm");
+            Assert.Equal(StringManager.me.GetById(StringIndex.Name733), Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
+            Run("wait 3", "click ModifyTeamBT/Button3");
+            string random = PanelTools.Find<UIInput>(Player.Program.Find("UiModifyNick(Clone)"), "Input").label.text;
+            Run("click ModifyTeamBT/Button1", "click ButtonConfirm", "wait 2");
+            Assert.Equal(random, UserData.me.player.User.Nick);
+            Assert.Equal(random, Player.Program.Find("TextureNick/nickLabel").GetComponent<UILabel>().text);
+            Run("click TeamInfoButtons/ButtonBack");
+        }
+
+        /// <summary>The logout question cancelled keeps the account; confirmed, the SDK's login screen lets another in.</summary>
+        [Fact]
+        public void ChangeAccountCancelledKeepsTheAccountConfirmedSignsInAnother()
+        {
+            MainScreen();
+            string account = UserData.me.player.Uid;
+            Run("click HeadCover/HeadSprite", "wait 1", "click GengHuanButton", "click UiDiamondToVigour(Clone)/ButtonBack", "wait 1");
+            Assert.Null(Player.Program.Find("UILoginSDK(Clone)/ButtonSDKLogin"));
+            Run("click GengHuanButton", "click UiDiamondToVigour(Clone)/Button1", "wait 3");
+            Assert.NotNull(Player.Program.Find("UILoginSDK(Clone)/ButtonSDKLogin"));
+            SignIn(account + "2");
+            Assert.Equal(account + "2", UserData.me.player.Uid);
+            Assert.True(PanelManage.me.GetPanel<UiMain>(PanelID.MainPanel).IsVisible());
+        }
+
+        /// <summary>Escape's quit dialog cancelled keeps the game running; confirmed, the program ends.</summary>
+        [Fact]
+        public void QuitDialogCancelledKeepsTheGameConfirmedEndsIt()
+        {
+            MainScreen();
+            Run("key Escape", "click QuXiaoButton");
+            Assert.False(PanelManage.me.GetPanel<UIQuit>(PanelID.UIQUIT).IsVisible());
+            Assert.False(FrameLoop.QuitRequested);
+            Run("key Escape", "click QueDingButton");
+            Assert.True(FrameLoop.QuitRequested);
+            // the other tests of the process go on running frames
+            typeof(FrameLoop).GetProperty("QuitRequested").SetValue(null, false);
+            Run("click QuXiaoButton");
+        }
+
+        /// <summary>
+        /// A new account's guide (the Player's --guide): the opening battle played to its second wave and end, the main
+        /// screen's dialogue and the create-role screen, which refuses the account's name with its tip and takes a random
+        /// name; a tap beside the hand's button leaves the main screen as it is, the hand's buttons make the coin's and the
+        /// diamond's summon and lead back to the main screen's next step, the instance. (The opening runs once in a
+        /// process, as in a player's session: its text screen keeps its step, its story table drops each line it plays.)
+        /// </summary>
+        [Fact]
+        public void GuidePlaysTheOpeningBattleTheCreateRoleScreenAndTheSummonsToTheMainScreen()
+        {
+            NewAccountInGuide("guide");
+            try
+            {
+                string[] taps = { "key Mouse0", "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn" };
+                Until(() => Singleton<BattleClient.BattleClient>.me.banch == 2, taps);
+                Assert.Equal(2, Singleton<BattleClient.BattleClient>.me.banch);
+                Until(() => Player.Program.Find("UiTeamName(Clone)") != null, taps);
+                Run("wait 2", "type UiTeamName(Clone)/Input guide", "click QueDingButton");
+                Assert.Equal(StringManager.me.GetById(StringIndex.Name733), Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
+                Run("wait 3", "click SuiJiButton");
+                string random = PanelTools.Find<UIInput>(Player.Program.Find("UiTeamName(Clone)"), "Input").label.text;
+                Run("click QueDingButton", "wait 3");
+                Assert.Equal(random, UserData.me.player.User.Nick);
+                Run("click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/bg");
+                Assert.False(PanelManage.me.GetPanel<UiCallHero>(PanelID.CallHeroPanel).IsVisible());
+                string instanceStep = StringManager.me.GetById(StringIndex.Name374);
+                Until(() => PanelManage.me.GetPanel<UiMain>(PanelID.MainPanel).IsVisible() && Player.Program.Find("GuidePanel(Clone)/iconTalk/Label") != null
+                    && Player.Program.Find("GuidePanel(Clone)/iconTalk/Label").GetComponent<UILabel>().text == instanceStep,
+                    "click UiAcquireTalk(Clone)/Button", "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn");
+                Assert.Equal(GuideType.MainInstance + 1, (GuideType)GuideManager.me.stepCount);
+                Assert.Equal(instanceStep, Player.Program.Find("GuidePanel(Clone)/iconTalk/Label").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                Game.Ins.isSkipGuid = true;
+                ScreensTests.Start().Store.GuideAccounts = false;
+            }
+        }
+
+        /// <summary>Back to the SDK's login screen, the guide on (as --guide leaves it and makes new accounts), a sign-in
+        /// as a new account.</summary>
+        static void NewAccountInGuide(string account)
+        {
+            MainScreen();
+            Run("click HeadCover/HeadSprite", "wait 1", "click GengHuanButton", "click UiDiamondToVigour(Clone)/Button1", "wait 3");
+            Game.Ins.isSkipGuid = false;
+            ScreensTests.Start().Store.GuideAccounts = true;
+            SignIn(account);
+        }
+
+        /// <summary>The commands and a second of game time, again and again until the condition holds (200 times at most).</summary>
+        static void Until(System.Func<bool> condition, params string[] commands)
+        {
+            for (int i = 0; i < 200 && !condition(); i++)
+            {
+                Run(commands);
+                FrameLoop.Run(1f);
+            }
+        }
+
+        static void Run(params string[] commands)
+        {
+            foreach (string command in commands) Player.Program.Run(command);
+        }
+    }
+}
