@@ -222,11 +222,7 @@ namespace GameServer
                     return;
                 }
                 c.Item(stone, -Math.Max(1, c.T.Int("Item", stone, "Value", 1)));
-                JObject gem = new JObject
-                {
-                    ["Id"] = c.A.NextId++, ["GemId"] = stone, ["CardId"] = 0, ["Type"] = 0, ["Suit"] = 0, ["Quality"] = stone / 1000 % 10,
-                    ["BreakLevel"] = 0, ["EnhanceLevel"] = 0, ["Fp"] = 0
-                };
+                JObject gem = Seed.NewGem(c.T, c.A.NextId++, stone);
                 c.P["Bag"]["Gem"][gem["Id"].ToString()] = gem;
                 c.Send(Ack.ACK_GET_GEM_STATUS, new JObject { ["Status"] = 1, ["Gem"] = gem });
             };

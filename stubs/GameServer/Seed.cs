@@ -2,6 +2,7 @@
 // (Net.Data.Player, every section present), and new cards built from the client's own tables.
 using System;
 using System.IO;
+using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -50,6 +51,7 @@ namespace GameServer
             new[] { 2003, 10 }, new[] { 210101, 20 }, new[] { 300101, 20 }, new[] { 308, 20 }
         };
         static readonly int[] StartEquips = { 200101, 200201 };
+        static readonly int[] StartGems = { 31001, 32001 };
 
         /// <summary>An equip as the client holds it (Net.Data.Equip), at level 1 and worn by no card.</summary>
         public static JObject NewEquip(int id, int equipId)
@@ -58,6 +60,19 @@ namespace GameServer
             {
                 ["Id"] = id, ["EquipId"] = equipId, ["Level"] = 1, ["Star"] = 0, ["Coin"] = 0, ["Items"] = new JObject(),
                 ["Lucky"] = 0, ["CardId"] = 0, ["RefineLevel"] = 0
+            };
+        }
+
+        /// <summary>A gem as the client holds it (Net.Data.GemStone), of quality the id's thousands, set on no card, with
+        /// its GemstoneStrengthenData row's property and the suit whose GemstoneGroup holds it.</summary>
+        public static JObject NewGem(Tables t, long id, int gemId)
+        {
+            Dictionary<string, string> suit = t.Rows("GemstoneSuit").Find(row => ("|" + row["GemstoneGroup"] + "|").Contains("|" + gemId + "|"));
+            JObject prop = new JObject { [t.Int("GemstoneStrengthenData", gemId, "PropertyType", 0).ToString()] = t.Int("GemstoneStrengthenData", gemId, "PropertyValue", 0) };
+            return new JObject
+            {
+                ["Id"] = id, ["GemId"] = gemId, ["CardId"] = 0, ["Type"] = 0, ["Suit"] = suit == null ? 0 : int.Parse(suit["SuitId"]), ["Quality"] = gemId / 1000 % 10,
+                ["BreakLevel"] = 0, ["EnhanceLevel"] = 0, ["Fp"] = 0, ["Prop"] = prop, ["PersentProp"] = new JObject()
             };
         }
 
@@ -195,12 +210,17 @@ namespace GameServer
                 ["KofShop"] = Shop(), ["TowerShop"] = Shop(), ["GemShop"] = Shop()
             };
             Routes.FirstQuests(t, p);
-            // The starting bag: items by id and count, and equipment (ids from 1; the account's next id follows them).
+            // The starting bag: items by id and count, equipment and gems (ids from 1; the account's next id follows them).
             foreach (int[] item in StartItems) p["Bag"]["Item"][item[0].ToString()] = item[1];
             foreach (int equipId in StartEquips)
             {
                 int id = ((JObject)p["Bag"]["Equip"]).Count + 1;
                 p["Bag"]["Equip"][id.ToString()] = NewEquip(id, equipId);
+            }
+            foreach (int gemId in StartGems)
+            {
+                int id = ((JObject)p["Bag"]["Equip"]).Count + ((JObject)p["Bag"]["Gem"]).Count + 1;
+                p["Bag"]["Gem"][id.ToString()] = NewGem(t, id, gemId);
             }
             // The check-in total's first draw needs the NeedTime of CheckinAdd row 1 (DrawCount, as UISign reads it).
             p["Event"]["TotalCheckIn"]["DrawCount"] = t.Int("CheckinAdd", 1, "NeedTime", 0);
@@ -245,7 +265,7 @@ namespace GameServer
                 ["CreateTime"] = Ctx.Now, ["Step"] = 0, ["ExpStar"] = 0, ["UpStarTime"] = 0,
                 ["Foster"] = new JObject { ["BreakStep"] = 0, ["Level"] = 1, ["Value"] = Zeros(4), ["TempValue"] = Zeros(4), ["Times"] = Zeros(5) },
                 ["StepEnhanceLevel"] = Zeros(6), ["StepEnchantLevel"] = Zeros(6), ["AptitudesId"] = 0, ["AptitudesStep"] = 0,
-                ["Gem"] = Zeros(6), ["GemSuit"] = new JArray(), ["Fight"] = new JObject { ["Props"] = new JArray() }
+                ["Gem"] = Zeros(4), ["GemSuit"] = new JArray(), ["Fight"] = new JObject { ["Props"] = new JArray() }
             };
         }
     }
