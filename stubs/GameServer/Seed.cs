@@ -44,11 +44,11 @@ namespace GameServer
         static JObject Reward() { return new JObject { ["Count"] = 0, ["Bit"] = 0 }; }
 
         /// <summary>What a new player holds to reach each job of the bag: summon tickets, EXP draughts, the choice
-        /// chest and the random box, equipment pieces, stones and refining powder.</summary>
+        /// chest and the random box, equipment pieces, stones, refining powder and gem essence.</summary>
         static readonly int[][] StartItems =
         {
             new[] { 201, 20 }, new[] { 202, 10 }, new[] { 305, 2 }, new[] { 307, 2 }, new[] { 2001, 50 }, new[] { 2002, 20 },
-            new[] { 2003, 10 }, new[] { 210101, 20 }, new[] { 300101, 20 }, new[] { 308, 20 }
+            new[] { 2003, 10 }, new[] { 210101, 20 }, new[] { 300101, 20 }, new[] { 308, 20 }, new[] { 309, 25 }
         };
         static readonly int[] StartEquips = { 200101, 200201 };
         static readonly int[] StartGems = { 31001, 32001 };
