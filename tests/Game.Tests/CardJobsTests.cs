@@ -94,6 +94,27 @@ namespace Tests
             Assert.Equal(2, UserData.me.player.Bag.Equip[sword.Id].Level);
         }
 
+        /// <summary>Gems: the second slot is locked at card level 1; the Ruby set in the first, enhanced once (five at once
+        /// lack essence and show where to get it) and broken through once.</summary>
+        [Fact]
+        public void RubySetEnhancedAndBroken()
+        {
+            const string Gem = "click GemstoneMain(Clone)/";
+            Start(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#3", "wait 2", "click UiCardMain/Button/ButtonBg/Label2", "wait 2",
+                "click UiCardMain/CardGemstone/GemItem2/BackGround");
+            Assert.Equal("Opens at level 34", Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
+            Run("click UiCardMain/CardGemstone/GemItem1/BackGround", "wait 2", "click UiGemstoneChoose(Clone)/ScrollView/Grid/UiGemstoneChooseItem(Clone)#2",
+                "wait 3", "click UiCardMain/CardGemstone/GemItem1/GemItem/Icon", "wait 2", Gem + "GemstoneTab/QiangHua", "wait 2",
+                Gem + "QiangHua/QiangHua5/QiangHua5Button", "wait 1");
+            Assert.Equal(309, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
+            Run(Gem + "QiangHua/QiangHua1/QiangHua1Button", "wait 2", Gem + "GemstoneTab/TuPo", "wait 2", Gem + "GemstoneTuPo/BreakBtnObj/TuPoButton", "wait 3");
+
+            Net.Data.GemStone ruby = UserData.me.player.Bag.Gem[UserData.me.player.Cards[UiCardData.me.card.card.Id].Gem[0]];
+            Assert.Equal(31001, ruby.GemId);
+            Assert.Equal(1, ruby.EnhanceLevel);
+            Assert.Equal(1, ruby.BreakLevel);
+        }
+
         /// <summary>The login, then the commands from the main screen.</summary>
         static void Start(params string[] commands)
         {
