@@ -2,6 +2,7 @@
 // mines, battle combos, video rewards, the summon and the small event screens.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -10,7 +11,8 @@ namespace GameServer
     {
         const int ExpdStages = 10;
 
-        /// <summary>An expedition's ten rivals: the other accounts in turn, the player itself when alone.</summary>
+        /// <summary>An expedition's ten rivals: the other accounts in turn, the player itself when alone; each in six slots,
+        /// each card at its full hp (EnemyCardsInfo by card id).</summary>
         static void NewExpedition(Ctx c, bool hard)
         {
             List<Account> rivals = new List<Account>();
@@ -20,8 +22,13 @@ namespace GameServer
             JArray enemies = new JArray(), infos = new JArray();
             for (int i = 0; i < ExpdStages; i++)
             {
-                enemies.Add(PvpOf(c, rivals[i % rivals.Count]));
-                infos.Add(new JObject());
+                JObject rival = PvpOf(c, rivals[i % rivals.Count]), info = new JObject();
+                JArray cards = (JArray)rival["Cards"];
+                foreach (JObject card in LineUp(c, rivals[i % rivals.Count].Player))
+                    info[card["Id"].ToString()] = new JObject { ["Hp"] = card["MaxHp"], ["Mp"] = 0, ["MaxHp"] = card["MaxHp"] };
+                while (cards.Count < 6) cards.Add(JValue.CreateNull());
+                enemies.Add(rival);
+                infos.Add(info);
             }
             JObject expd = (JObject)c.P["Expd"];
             expd["Progress"] = 0;
@@ -99,20 +106,20 @@ namespace GameServer
                 SendExpedition(c);
             };
 
-            // Tower: boxes and sweeps give the TowerReward row whose floors (LevelBottom to LevelTop) hold
-            // the best floor reached; buffs are kept by id.
+            // Tower: boxes and sweeps give the TowerReward row whose band (LevelTop to LevelBottom, as the client
+            // reads it) holds the best floor reached; buffs are kept by id.
             Action<Ctx, int> towerReward = (c, times) =>
             {
                 int floor = Math.Max(1, (int)(Tower(c)["HistoryProgress"] ?? 0)), bottom, top;
                 foreach (Dictionary<string, string> row in c.T.Rows("TowerReward"))
-                    if (int.TryParse(Get(row, "LevelBottom"), out bottom) && int.TryParse(Get(row, "LevelTop"), out top) && bottom <= floor && floor <= top)
+                    if (int.TryParse(Get(row, "LevelBottom"), out bottom) && int.TryParse(Get(row, "LevelTop"), out top) && top <= floor && floor <= bottom)
                         GiveRow(c, row, Math.Max(1, times));
             };
             r["tower/box"] = c =>
             {
                 towerReward(c, c.Int("times", 1));
-                Tower(c)["FreeBox"] = false;
-                c.Send(Ack.ACK_TOWER_BOX, new JObject { ["DiamondBox"] = 0, ["FreeBox"] = false });
+                Tower(c)["FreeBox"] = true;
+                c.Send(Ack.ACK_TOWER_BOX, new JObject { ["DiamondBox"] = 0, ["FreeBox"] = true });
             };
             r["tower/sweep"] = c =>
             {
@@ -138,6 +145,7 @@ namespace GameServer
             {
                 JObject t = Tower(c);
                 t["Buff"][c.Int("id").ToString()] = true;
+                t["ConsumStar"] = (int)(t["ConsumStar"] ?? 0) + c.T.Int("TowerBuff", c.Int("id"), "NeedStar", 0);
                 c.Send(Ack.ACK_TOWER_BUFF, new JObject { ["CommonProp"] = t["CommonProp"], ["IdStatus"] = t["Buff"], ["Consume"] = t["ConsumStar"] ?? 0 });
             };
             r["tower/buffcancel"] = c =>
@@ -145,8 +153,22 @@ namespace GameServer
                 Tower(c)["BuffCancel"] = true;
                 c.Send(Ack.ACK_TOWER_BUFFCANCEL, new JObject { ["Status"] = true });
             };
-            r["tower/topdata"] = c => c.Send(Ack.ACK_TOWER_TOPDATA, new JObject { ["Data"] = new JArray() });
-            r["tower/selfrank"] = c => c.Send(Ack.ACK_TOWER_RANKREWARD, new JObject { ["Index"] = Rank(c.A) });
+            // The tower's ranking: each account's best floor and stars (the client sorts them).
+            r["tower/topdata"] = c => c.Send(Ack.ACK_TOWER_TOPDATA, new JObject
+            {
+                ["Data"] = All(c, a => new JObject
+                {
+                    ["Pid"] = a.Pid, ["Nick"] = a.Player["User"]["Nick"], ["Level"] = a.Player["TeamLevel"], ["Head"] = a.Player["User"]["HeadPort"],
+                    ["Frame"] = a.Player["User"]["Frame"], ["FP"] = Power(a), ["LabourName"] = a.Player["Labour"]["Name"],
+                    ["Progress"] = a.Player["Tower"]["HistoryProgress"] ?? 0, ["Star"] = a.Player["Tower"]["HistoryStar"] ?? 0
+                })
+            });
+            // The player's place in the tower's ranking (1 the top; -1 before a floor is cleared).
+            r["tower/selfrank"] = c =>
+            {
+                Func<Account, int> best = a => (int)(a.Player["Tower"]["HistoryProgress"] ?? 0);
+                c.Send(Ack.ACK_TOWER_RANKREWARD, new JObject { ["Index"] = best(c.A) == 0 ? -1 : 1 + c.S.Accounts.Count(a => best(a) > best(c.A)) });
+            };
             // Jumping skips to the best floor reached.
             r["tower/jump"] = c =>
             {

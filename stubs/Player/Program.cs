@@ -129,8 +129,9 @@ namespace Player
         /// <summary>What the scenes the game loads (not on disk) hold that it finds by name, each a blank placeholder
         /// as a prefab that is not on disk is: the main scene's holders of the team's models (roleGroup) and its
         /// camera, the call scene's summon stage (changjing_chouka) with its reveal clip's event, the seaway scene's
-        /// camera and islands, and each other scene (the battle scenes the tables name) a battle's. The main scene comes
-        /// after the tables.</summary>
+        /// camera and islands, and each other scene (the battle scenes the tables name) a battle's; the tower scene
+        /// also its models (Scene) with its stage script (QianCengTaScene), the expedition's scene its models with the
+        /// gate (Scene/men) and its stations found by tag. The main scene comes after the tables.</summary>
         static void SceneLoaded(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
         {
             if (scene.name == GameData.MainSceneName)
@@ -147,7 +148,16 @@ namespace Player
             }
             else if (scene.name == GameData.SeaWaySceneName) SeawayScene();
             else if (scene.name == "qiancengta") TowerScene();
-            else if (scene.name != GameData.DefSceneName) BattleScene();
+            else if (scene.name != GameData.DefSceneName)
+            {
+                BattleScene();
+                if (scene.name == ExpedBeforeBattle.SCENE_NAME)
+                {
+                    // the expedition's march: the scene's models with its gate (Scene/men), its stations found by tag
+                    SceneObject("Scene").tag = "BattleScene";
+                    GameObject.Find("BattleInformations").tag = "BattleInformations";
+                }
+            }
         }
 
         /// <summary>The seaway scene: its camera under CameraAnchor and an island model (daoyu1/HD002_dahanghai_daoyu_N)
@@ -323,12 +333,13 @@ namespace Player
         }
 
         /// <summary>A press (or its release) as NGUI's camera sends it: OnPress to the object under the pointer,
-        /// unless its collider is off.</summary>
+        /// unless its collider is off; the mouse button is held down meanwhile (Input.GetMouseButtonDown).</summary>
         public static bool Press(GameObject go, bool pressed)
         {
             Collider collider = (Collider)go.GetComponentNoCreate(typeof(Collider));
             if (collider != null && !collider.enabled) return false;
             UICamera.hoveredObject = go;
+            Input.SetMouseButton(0, pressed);
             go.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
             return true;
         }

@@ -19,6 +19,9 @@ namespace UI
             SystemUnlockType.WorldBoss, SystemUnlockType.JewelHole
         };
 
+        /// <summary>The tower's scene: its stage (QianCengTaScene) under the tower screen, where its fights are fought too.</summary>
+        public const string TowerSceneName = "qiancengta";
+
         /// <summary>The button that opens the chosen activity (the guide points at it).</summary>
         public GameObject m_GotoBtn;
 
@@ -90,12 +93,14 @@ namespace UI
                     Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.GreatRoute, GameData.SeaWaySceneName);
                     break;
                 case SystemUnlockType.ExpedOpen:
-                    Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ExpedPanel);
+                    // The expedition asks for its stages and opens in its scene, as the card screen goes back to it.
+                    ExpedBeforeBattle.me.StartExpedMain(true);
                     break;
                 case SystemUnlockType.TrialOpen:
                     Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ActivityTrialPanel);
                     break;
                 case SystemUnlockType.ArenaOpen:
+                    GameData.Ins.m_isRefreshArenaTimes = true;
                     Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.ArenaPanel);
                     break;
                 case SystemUnlockType.TrainOpen:
@@ -108,7 +113,7 @@ namespace UI
                     Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.KOFMainPanel);
                     break;
                 case SystemUnlockType.QianCengT:
-                    Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.QianCengTaPanel);
+                    Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.QianCengTaPanel, TowerSceneName);
                     break;
                 case SystemUnlockType.ArenaOnlie:
                     Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.ArenaOnline, "ArenaOnlineScreen");
