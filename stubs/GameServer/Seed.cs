@@ -2,6 +2,7 @@
 // (Net.Data.Player, every section present), and new cards built from the client's own tables.
 using System;
 using System.IO;
+using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -43,13 +44,14 @@ namespace GameServer
         static JObject Reward() { return new JObject { ["Count"] = 0, ["Bit"] = 0 }; }
 
         /// <summary>What a new player holds to reach each job of the bag: summon tickets, EXP draughts, the choice
-        /// chest and the random box, equipment pieces, stones and refining powder.</summary>
+        /// chest and the random box, equipment pieces, stones, refining powder and gem essence.</summary>
         static readonly int[][] StartItems =
         {
             new[] { 201, 20 }, new[] { 202, 10 }, new[] { 305, 2 }, new[] { 307, 2 }, new[] { 2001, 50 }, new[] { 2002, 20 },
-            new[] { 2003, 10 }, new[] { 210101, 20 }, new[] { 300101, 20 }, new[] { 308, 20 }
+            new[] { 2003, 10 }, new[] { 210101, 20 }, new[] { 300101, 20 }, new[] { 308, 20 }, new[] { 309, 25 }
         };
         static readonly int[] StartEquips = { 200101, 200201 };
+        static readonly int[] StartGems = { 31001, 32001 };
 
         /// <summary>An equip as the client holds it (Net.Data.Equip), at level 1 and worn by no card.</summary>
         public static JObject NewEquip(int id, int equipId)
@@ -61,12 +63,26 @@ namespace GameServer
             };
         }
 
-        public static JObject NewPlayer(Tables t, string uid, string nick, long pid, int sex, int arenaPos)
+        /// <summary>A gem as the client holds it (Net.Data.GemStone), of quality the id's thousands, set on no card, with
+        /// its GemstoneStrengthenData row's property and the suit whose GemstoneGroup holds it.</summary>
+        public static JObject NewGem(Tables t, long id, int gemId)
+        {
+            Dictionary<string, string> suit = t.Rows("GemstoneSuit").Find(row => ("|" + row["GemstoneGroup"] + "|").Contains("|" + gemId + "|"));
+            JObject prop = new JObject { [t.Int("GemstoneStrengthenData", gemId, "PropertyType", 0).ToString()] = t.Int("GemstoneStrengthenData", gemId, "PropertyValue", 0) };
+            return new JObject
+            {
+                ["Id"] = id, ["GemId"] = gemId, ["CardId"] = 0, ["Type"] = 0, ["Suit"] = suit == null ? 0 : int.Parse(suit["SuitId"]), ["Quality"] = gemId / 1000 % 10,
+                ["BreakLevel"] = 0, ["EnhanceLevel"] = 0, ["Fp"] = 0, ["Prop"] = prop, ["PersentProp"] = new JObject()
+            };
+        }
+
+        public static JObject NewPlayer(Tables t, string uid, string nick, long pid, int sex, int arenaPos, bool guide = false)
         {
             long now = Ctx.Now;
             // A new player starts at the top team level of the level table, with enough of each currency
             // that the client checks before it sends a request; VIP stays 0 (only payment raises it).
-            int level = Math.Max(1, t.Rows("Level").Count);
+            // The guide's new account starts at level 1 with the first hero, as the guide tells its story.
+            int level = guide ? 1 : Math.Max(1, t.Rows("Level").Count);
             const int plenty = 10000000;
             int vigour = t.Int("Level", level, "Vigour_Max", 100);
             JObject p = new JObject
@@ -196,12 +212,18 @@ namespace GameServer
                 ["KofShop"] = Shop(), ["TowerShop"] = Shop(), ["GemShop"] = Shop()
             };
             Routes.FirstQuests(t, p);
-            // The starting bag: items by id and count, and equipment (ids from 1; the account's next id follows them).
-            foreach (int[] item in StartItems) p["Bag"]["Item"][item[0].ToString()] = item[1];
-            foreach (int equipId in StartEquips)
+            // The starting bag: items by id and count, and equipment and gems (ids from 1; the account's next id follows them);
+            // the guide's new account starts without it.
+            foreach (int[] item in guide ? new int[0][] : StartItems) p["Bag"]["Item"][item[0].ToString()] = item[1];
+            foreach (int equipId in guide ? new int[0] : StartEquips)
             {
                 int id = ((JObject)p["Bag"]["Equip"]).Count + 1;
                 p["Bag"]["Equip"][id.ToString()] = NewEquip(id, equipId);
+            }
+            foreach (int gemId in guide ? new int[0] : StartGems)
+            {
+                int id = ((JObject)p["Bag"]["Equip"]).Count + ((JObject)p["Bag"]["Gem"]).Count + 1;
+                p["Bag"]["Gem"][id.ToString()] = NewGem(t, id, gemId);
             }
             // The check-in total's first draw needs the NeedTime of CheckinAdd row 1 (DrawCount, as UISign reads it).
             p["Event"]["TotalCheckIn"]["DrawCount"] = t.Int("CheckinAdd", 1, "NeedTime", 0);
@@ -219,7 +241,7 @@ namespace GameServer
                 if (!row.ContainsKey("Type") || row["Type"] != "1" || !int.TryParse(row["Id"], out id)) continue;
                 p["Cards"][id.ToString()] = NewCard(t, id);
                 p["Embattle"]["Heros"][heroes] = id;
-                if (++heroes == 3) break;
+                if (++heroes == (guide ? 1 : 3)) break;
             }
             return p;
         }
@@ -266,7 +288,7 @@ namespace GameServer
                 ["CreateTime"] = Ctx.Now, ["Step"] = 0, ["ExpStar"] = 0, ["UpStarTime"] = 0,
                 ["Foster"] = new JObject { ["BreakStep"] = 0, ["Level"] = 1, ["Value"] = Zeros(4), ["TempValue"] = Zeros(4), ["Times"] = Zeros(5) },
                 ["StepEnhanceLevel"] = Zeros(6), ["StepEnchantLevel"] = Zeros(6), ["AptitudesId"] = 0, ["AptitudesStep"] = 0,
-                ["Gem"] = Zeros(6), ["GemSuit"] = new JArray(), ["Fight"] = new JObject { ["Props"] = new JArray() }
+                ["Gem"] = Zeros(4), ["GemSuit"] = new JArray(), ["Fight"] = new JObject { ["Props"] = new JArray() }
             };
         }
     }

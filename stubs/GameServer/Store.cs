@@ -53,6 +53,9 @@ namespace GameServer
         /// <summary>The mines held (Net.Data.Mine by MineConfig id), shared by the accounts.</summary>
         public readonly Dictionary<int, JObject> Mines = new Dictionary<int, JObject>();
 
+        /// <summary>New players start as the guide's new account (level 1, the first hero): the Player's --guide.</summary>
+        public bool GuideAccounts;
+
         public Store(Tables tables)
         {
             Tables = tables;
@@ -143,8 +146,8 @@ namespace GameServer
             if (a == null)
             {
                 a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1, ArenaPos = byUid.Count + 1 };
-                a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos - 1);
-                a.NextId += ((JObject)a.Player["Bag"]["Equip"]).Count;
+                a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos - 1, GuideAccounts);
+                a.NextId += ((JObject)a.Player["Bag"]["Equip"]).Count + ((JObject)a.Player["Bag"]["Gem"]).Count;
                 byUid[uid] = a;
                 Mail(uid, "Welcome", "Welcome to the game! A gift to start with.", new Dictionary<int, int> { [303] = 5, [304] = 2 });
             }
