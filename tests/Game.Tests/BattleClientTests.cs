@@ -17,10 +17,18 @@ namespace Tests
             ScreensTests.Screens();
             long coin = Singleton<Client.Data.UserData>.me.player.Coin;
             foreach (string command in new[] { "click ButtonJuQing", "wait 2", "click Mission1", "wait 2", "click StartBattle", "wait 2",
-                "click UiGridItem_10001", "click UiGridItem_10002", "click UiGridItem_10003", "wait 1", "click UIGrid(Clone)/StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 6", "click ButtonAuto" })
+                "click UiGridItem_10001", "click UiGridItem_10002", "click UiGridItem_10003", "wait 1", "click UIGrid(Clone)/StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 6" })
             {
                 Player.Program.Run(command);
             }
+            // the stage's dialogue, a tap a line, then the fight
+            while (Player.Program.Find("UiDialogCommon(Clone)") != null)
+            {
+                Player.Program.Run("press UiDialogCommon(Clone)");
+                Player.Program.Run("release UiDialogCommon(Clone)");
+                Player.Program.Run("wait 1");
+            }
+            Player.Program.Run("click ButtonAuto");
             for (int frame = 0; frame < 30 * 300 && !PanelManage.me.IsVisiblePanelById(PanelID.BattleWinPanel); frame++)
             {
                 FrameLoop.Step();
