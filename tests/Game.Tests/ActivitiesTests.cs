@@ -143,20 +143,5 @@ namespace Tests
             Run("click UiXiuXingZhiDi(Clone)/HaiZeiBaoZang/YiJi/Tu", "wait 1");
             Assert.True(PanelTools.Find(PanelManage.me.getPanelById(PanelID.ActivityTrainPanel).Root, "HaiZeiBaoZang/ErJi").activeSelf);
         }
-
-        /// <summary>Stage 10101 won with three stars (its dialogue skipped) sweeps: one sweep lists the stage's coin.</summary>
-        [Fact]
-        public void AStageWonWithThreeStarsSweeps()
-        {
-            ScreensTests.Screens();
-            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.MainPanel, null, true);
-            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2", "click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission1", "wait 2",
-                "click UiInstanceDesc(Clone)/StartBattle", "wait 2", "click UiGridItem_10001", "click UiGridItem_10002", "click UiGridItem_10003", "wait 1",
-                "click UIGrid(Clone)/StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 6", "click UiDialogCommon(Clone)/JumpPass2", "wait 2", "click ButtonAuto");
-            for (int frame = 0; frame < 30 * 300 && !PanelManage.me.IsVisiblePanelById(PanelID.BattleWinPanel); frame++) UnityEngine.FrameLoop.Step();
-            Run("wait 5", "click UiWin(Clone)/ButtonNext", "wait 3", "click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission1", "wait 2",
-                "click UiInstanceDesc(Clone)/SaoDang/ButtonSaoDang", "wait 3");
-            Assert.Equal("200", Text(PanelID.InstanceSweepPanel, "ScrollViewBody/ScrollView/Grid/UiInstanceSweepItem(Clone)/JinBiShu"));
-        }
     }
 }

@@ -43,6 +43,15 @@ namespace Tests
             Assert.Equal("200", PanelTools.Find<UILabel>(win.Root, "Atrribute/Gold/Label").text);
             Assert.Equal(coin + 200, Singleton<Client.Data.UserData>.me.player.Coin);
             Assert.Equal(3, Singleton<Client.Data.UserData>.me.player.Instance.Instances[10101]);
+
+            // won with three stars, the stage sweeps: one fight's coin
+            foreach (string command in new[] { "click UiWin(Clone)/ButtonNext", "wait 3", "click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission1", "wait 2",
+                "click UiInstanceDesc(Clone)/SaoDang/ButtonSaoDang", "wait 3" })
+            {
+                Player.Program.Run(command);
+            }
+            Assert.Equal("200", PanelTools.Find<UILabel>(PanelManage.me.getPanelById(PanelID.InstanceSweepPanel).Root,
+                "ScrollViewBody/ScrollView/Grid/UiInstanceSweepItem(Clone)/JinBiShu").text);
         }
     }
 }
