@@ -122,8 +122,7 @@ namespace Player
         /// equipment and artifact slots named with their index where UiCard reads it (the 12th and 15th character),
         /// the settings screen's toggles in their on layout (the "Guan" marker of each hidden), as UISystemSet
         /// shows them unless a setting is off, and the guide's figure with an action besides idle, one of which
-        /// UiGuideModel.randomPlay plays, and the cave's mine screen with its five mine slots (Kuang/1 to 5, the anchors
-        /// of its model).</summary>
+        /// UiGuideModel.randomPlay plays.</summary>
         static void Prefabs()
         {
             GameObject card = Resources.Load<GameObject>("UIPrefab/UiCard/UiCard2");
@@ -136,8 +135,6 @@ namespace Player
             Animation figure = Resources.Load<GameObject>("Actor/xinshouzhidaoyuan").GetComponent<Animation>();
             figure.GetClip("idle");
             figure.GetClip("attack");
-            Transform mineSlots = Resources.Load<GameObject>("UIPrefab/UiMine/UiMineMain1").transform;
-            for (int i = 1; i <= 5; i++) mineSlots.Find("Kuang/" + i);
         }
 
         /// <summary>What the scenes the game loads (not on disk) hold that it finds by name, each a blank placeholder

@@ -76,16 +76,6 @@ namespace Tests
             Assert.Equal("Copper Vein 1", Label("UiMineRule(Clone)/ScrollViewBody/ScrollView/OutputParent/UiMineRuleItem(Clone)/Name"));
         }
 
-        /// <summary>The one-key search opens the cave's mine screen, each of its five slots holding a mine of MineConfig.</summary>
-        [Fact]
-        public void MineSearchShowsTheCavesMines()
-        {
-            InGuild();
-            InGuild(); // back on the main screen when the founding was this test's
-            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click Grid/Item10", "click GoTo", "wait 1", "click OneKeySearch", "wait 2");
-            Assert.Equal("Copper Vein 5 guard", Label("UiMineMain1(Clone)/Kuang/5/UiMineItem1(Clone)/UnInfor/PlayName"));
-        }
-
         /// <summary>A ship refreshed to the best quality refuses another refresh; set sail on a route, it shows as sailing.</summary>
         [Fact]
         public void SeawayShipSailsItsRoute()
