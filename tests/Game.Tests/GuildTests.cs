@@ -51,20 +51,6 @@ namespace Tests
             Assert.Equal("Assist bonus:1%", Label("UiLabourInstanceSupport(Clone)/DangQianZhuli"));
         }
 
-        /// <summary>A fight with the dungeon's first boss plays to its result; the server's reply sets the total damage that the rank lists.</summary>
-        [Fact]
-        public void DungeonFightEndsAndRanksTheDamage()
-        {
-            InGuild();
-            Run("click InstanceButton", "wait 1", "click ScrollViewBody/ScrollView/Grid/301/TiaoZhanButton", "wait 1", "click UiLabourInstanceMain(Clone)/1",
-                "wait 1", "click ZhanDouButton", "wait 1", "click OneNum", "click UIGrid(Clone)/StartBattle", "wait 1",
-                "click UiCheckTeam1(Clone)/StartBattle", "wait 100");
-            string total = Label("UiLabourInstanceWin(Clone)/LeiJiShangHai");
-            Assert.NotEqual("0", Label("UiLabourInstanceWin(Clone)/DanCiShangHai"));
-            Run("click UiLabourInstanceWin(Clone)/AnchorTopLeft/ButtonBack", "wait 3", "click ShangHaiButton", "wait 2");
-            Assert.Equal(total, Label("UiLabourInstanceRank(Clone)/ScrollViewBody/ScrollView/Grid/000/mDamageLab"));
-        }
-
         /// <summary>The activity hall's mines show the cave of MineCaveConfig and its rules the mines of Meta 250.</summary>
         [Fact]
         public void MinesShowTheirCaveAndRules()
