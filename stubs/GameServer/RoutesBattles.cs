@@ -104,10 +104,20 @@ namespace GameServer
             });
         }
 
-        /// <summary>A won fight (star above 0) is recorded with its best star and gives the instance's coin and exp.</summary>
+        /// <summary>The key a stage's fights of the day count under, as the client reads them: the trial's stages (map type 6)
+        /// and the divine beasts' (8) under their activity, a training stage (7) under its branch, another stage its own.</summary>
+        static int TimesKey(Ctx c, int id)
+        {
+            int map = c.T.Int("Instance", id, "MapType", 0);
+            return map == 6 ? 60000 : map == 7 ? id / 100 * 100 : map == 8 ? 80000 : id;
+        }
+
+        /// <summary>A won fight (star above 0) is recorded with its best star and gives the instance's coin and exp. A
+        /// training fight sends the share of its boss's health taken, in percent: a star for each third begun.</summary>
         static void PveFinish(Ctx c)
         {
             int id = InstanceId(c), star = c.Int("star");
+            if (c.Int("type", 1) == 7) star = Math.Min(3, (star + 32) / 33);
             if (star <= 0 || c.T.Row("Instance", id) == null) return;
             JObject done = (JObject)c.P["Instance"]["Instances"];
             bool first = done[id.ToString()] == null;
@@ -118,9 +128,7 @@ namespace GameServer
                 c.P["Instance"][reached] = new JArray((id % 10000) / 100, id % 100);
             c.Send(Ack.ACK_INSTANCE, new JObject { ["InstanceId"] = id, ["Star"] = star });
             if (c.Int("type", 1) == 1) AdvanceQuests(c, 3, 1);
-            JObject daily = (JObject)c.P["Instance"]["DailyInstanceTimes"];
-            daily[id.ToString()] = (daily[id.ToString()] == null ? 0 : (int)daily[id.ToString()]) + 1;
-            c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = id, ["Value"] = daily[id.ToString()] });
+            CountTimes(c, id, 1);
             int coin = c.T.Int("Instance", id, "Coin", 0), exp = c.T.Int("Instance", id, "Exp", 0);
             if (coin != 0) c.Coin(coin);
             if (exp != 0) TeamExp(c, exp);
@@ -332,6 +340,15 @@ namespace GameServer
             c.Send(Ack.ACK_WORLD_BOSS_INFO, new JObject { ["WorldBoss"] = WorldBoss(c) });
         }
 
+        /// <summary>Counts n fights of the day of a stage under its key and sends the new count.</summary>
+        static void CountTimes(Ctx c, int id, int n)
+        {
+            JObject daily = (JObject)c.P["Instance"]["DailyInstanceTimes"];
+            string k = TimesKey(c, id).ToString();
+            daily[k] = (daily[k] == null ? 0 : (int)daily[k]) + n;
+            c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = TimesKey(c, id), ["Value"] = daily[k] });
+        }
+
         /// <summary>Sweeping gives the instance's coin and exp n times and reports each run; it opens the VIP shop.</summary>
         static void Sweep(Ctx c, int id, int n)
         {
@@ -344,9 +361,7 @@ namespace GameServer
             int coin = c.T.Int("Instance", id, "Coin", 0), exp = c.T.Int("Instance", id, "Exp", 0);
             if (coin != 0) c.Coin((long)coin * n);
             if (exp != 0) TeamExp(c, exp * n);
-            JObject daily = (JObject)c.P["Instance"]["DailyInstanceTimes"];
-            daily[id.ToString()] = (daily[id.ToString()] == null ? 0 : (int)daily[id.ToString()]) + n;
-            c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = id, ["Value"] = daily[id.ToString()] });
+            CountTimes(c, id, n);
             c.Send(Ack.ACK_SWEEP_RESULT, new JObject { ["Result"] = result });
             AdvanceQuests(c, 3, n);
             OpenVipShop(c);
