@@ -4,6 +4,7 @@
 // player is reported won by the challenger (no odds are drawn here).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -211,18 +212,26 @@ namespace GameServer
                 WorldBoss(c)["Appointment"] = null;
                 SendWorldBoss(c);
             };
-            // The boss fight's result carries the damage the client reports (as the first role's), and the
-            // player's place among the boss's fighters (the only one here).
+            // The boss fight's result carries the damage the client reports (as the first role's); the fight takes a
+            // try, its damage adds to the player's total, and the boss's fighters (the accounts) are ranked by their totals.
             r["worldboss/finish"] = c =>
             {
+                JObject boss = WorldBoss(c), self = (JObject)boss["SelfDamage"];
+                boss["LeftTimes"] = (int)boss["LeftTimes"] - 1;
+                self["Damage"] = (long)self["Damage"] + c.Long("damage");
+                List<JObject> fighters = c.S.Accounts.Where(a => a.WorldBoss != null && (long)a.WorldBoss["SelfDamage"]["Damage"] > 0)
+                    .Select(a => (JObject)a.WorldBoss["SelfDamage"]).OrderByDescending(d => (long)d["Damage"]).ToList();
+                for (int i = 0; i < fighters.Count; i++) fighters[i]["Rank"] = i + 1;
+                boss["Top"] = new JArray(fighters.Take(50).Select(d => d.DeepClone()));
                 JObject hp = new JObject { ["RoleIndex"] = 0, ["RoleId"] = 0, ["DamageHp"] = c.Long("damage") };
                 c.Send(Ack.ACK_WORLD_BOSS_INSTANCE_FINISH, new JObject
                 {
                     ["InstanceId"] = 0, ["Result"] = new JObject { ["Statistics"] = new JObject { ["StatsHpList"] = new JArray(hp) }, ["Winlose"] = true }
                 });
+                SendWorldBoss(c);
                 c.Send(Ack.ACK_WORLD_BOSS_RANK_CHANGE, new JObject
                 {
-                    ["Self"] = new JObject { ["Rank"] = 1, ["Head"] = c.P["User"]["HeadPort"], ["Nick"] = c.P["User"]["Nick"] }
+                    ["Self"] = new JObject { ["Rank"] = self["Rank"], ["Head"] = c.P["User"]["HeadPort"], ["Nick"] = c.P["User"]["Nick"] }
                 });
             };
             r["instance/sweepnth"] = c => Sweep(c, c.Int("id"), Math.Max(1, c.Int("n", 1)));
@@ -283,9 +292,19 @@ namespace GameServer
             };
             r["arena/finish"] = c => Challenge(c, "Arena", Ack.ACK_ARENA_FINISH);
             r["cross/finish"] = c => Challenge(c, "CrossArena", Ack.ACK_CROSS_ARENA_FINISH);
+            // A crusade stage won gives its Expd row (mode * 100 + stage, as the crusade screen reads it): coin, score, drops.
             r["expd/finish"] = c =>
             {
                 JObject expd = (JObject)c.P["Expd"];
+                int stage = ((bool)expd["HardMode"] ? 200 : 100) + (int)expd["Progress"] + 1;
+                if (c.T.Row("Expd", stage) != null)
+                {
+                    c.Coin(c.T.Int("Expd", stage, "Coin", 0));
+                    c.Counter("ExpdScore", Ack.ACK_EXPD_SCORE, c.T.Int("Expd", stage, "Score", 0));
+                    Dictionary<int, int> drops = new Dictionary<int, int>();
+                    for (int i = 1; i <= 3; i++) drops[c.T.Int("Expd", stage, "Drop" + i, 0)] = 1;
+                    c.Give(drops);
+                }
                 expd["Progress"] = (int)expd["Progress"] + 1;
                 expd["WinCount"] = (int)expd["WinCount"] + 1;
                 c.Send(Ack.ACK_EXPD_STOP, new JObject { ["Winbattle"] = true, ["Progress"] = expd["Progress"] });

@@ -141,9 +141,22 @@ namespace GameServer
                 Tower(c)["SweepBuffDone"] = true;
                 c.Send(Ack.ACK_TOWER_SWEEPBUFFDONE, new JObject { ["Status"] = true });
             };
+            // A buff bought adds its property (TowerBuff Property and Value, ValueType 1 a percent) to the team's (cardid 0)
+            // or to the hero's.
             r["tower/bugbuff"] = c =>
             {
-                JObject t = Tower(c);
+                JObject t = Tower(c), prop = new JObject
+                {
+                    ["IsPercent"] = c.T.Int("TowerBuff", c.Int("id"), "ValueType", 0) == 1, ["Type"] = c.T.Int("TowerBuff", c.Int("id"), "Property", 0),
+                    ["Value"] = c.T.Int("TowerBuff", c.Int("id"), "Value", 0)
+                };
+                string card = c.Int("cardid").ToString();
+                if (card == "0") ((JArray)t["CommonProp"]).Add(prop);
+                else
+                {
+                    if (t["SpecifyProp"][card] == null) t["SpecifyProp"][card] = new JArray();
+                    ((JArray)t["SpecifyProp"][card]).Add(prop);
+                }
                 t["Buff"][c.Int("id").ToString()] = true;
                 t["ConsumStar"] = (int)(t["ConsumStar"] ?? 0) + c.T.Int("TowerBuff", c.Int("id"), "NeedStar", 0);
                 c.Send(Ack.ACK_TOWER_BUFF, new JObject { ["CommonProp"] = t["CommonProp"], ["IdStatus"] = t["Buff"], ["Consume"] = t["ConsumStar"] ?? 0 });

@@ -65,11 +65,17 @@ public abstract class UITweener : MonoBehaviour
         else Sample(mFactor, false);
     }
 
+    /// <summary>Runs onFinished as NGUI does: from a list of its own, so that what the delegates add meanwhile (a new tween's
+    /// callbacks) waits in a fresh list for the next end; the lasting delegates go back after them.</summary>
     void Finished()
     {
         UITweener previous = current;
         current = this;
-        EventDelegate.Execute(onFinished);
+        List<EventDelegate> running = onFinished;
+        onFinished = new List<EventDelegate>();
+        EventDelegate.Execute(running);
+        foreach (EventDelegate del in running)
+            if (del != null && !del.oneShot && !onFinished.Contains(del)) onFinished.Add(del);
         if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
             eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
         current = previous;
