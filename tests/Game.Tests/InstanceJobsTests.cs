@@ -1,0 +1,126 @@
+using UI;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Issue 29: the instances', training's, tower's and world boss's jobs typed into the Player after the start and a
+    /// login, each fight played by the client to the result that it computes; each test ends on the main screen.
+    /// </summary>
+    public class InstanceJobsTests
+    {
+        static void Run(params string[] commands)
+        {
+            foreach (string command in commands) Player.Program.Run(command);
+        }
+
+        static string Text(string path)
+        {
+            GameObject label = Player.Program.Find(path);
+            Assert.True(label != null, path + " is not shown:\n" + Player.Program.Show());
+            return label.GetComponent<UILabel>().text;
+        }
+
+        /// <summary>The main screen alone, as each test starts and ends.</summary>
+        static void MainScreen()
+        {
+            ScreensTests.Screens();
+            PanelManage.me.HideAll();
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.MainPanel, null, true);
+            Run("wait 1");
+        }
+
+        /// <summary>A fight from its stage's start button: the three heroes put in an empty line-up (of the line-up screen
+        /// shown: each kind of fight has its own), the team check, then the fight on auto, frame by frame, until the result
+        /// screen opens.</summary>
+        static void Fight(string start, PanelID result)
+        {
+            const string grid = "UI Root/UIGrid(Clone)#1/";
+            Run("click " + start, "wait 2");
+            if (Player.Program.Find(grid + "ContentList/herocard0/Sprite") == null)
+                foreach (string hero in new[] { "10001", "10002", "10003" })
+                    Run("click " + grid + "ContentList/ScrollViewList/Scroll View/grid/UiGridItem_" + hero);
+            Run("wait 1", "click " + grid + "StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 6", "click ButtonAuto");
+            for (int frame = 0; frame < 30 * 300 && !PanelManage.me.IsVisiblePanelById(result); frame++) FrameLoop.Step();
+            Assert.True(PanelManage.me.IsVisiblePanelById(result), Player.Program.Show());
+            // the result screen shows its rewards a moment after it opens
+            Run("wait 5");
+        }
+
+        /// <summary>The elite chapter's second stage after its first: a chest not yet earned only shows what it holds
+        /// while pressed; the two stages' six stars open the second chest (StarPrize 201: 2000 coin, 30 diamonds).</summary>
+        [Fact]
+        public void TheSecondEliteStageOpensTheSecondStarChest()
+        {
+            MainScreen();
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2", "click UIInstance(Clone)/BtnGroup/Button_jingYing", "wait 1");
+            const string chests = "UIInstance(Clone)/AnchorBottomRight/StarReward/";
+            Run("click UIInstance(Clone)/Items/InstanceItem201(Clone)/Mission1", "wait 1");
+            Fight("UiInstanceDesc(Clone)/StartBattle", PanelID.BattleWinPanel);
+            Run("click UiWin(Clone)/ButtonNext", "wait 3", "press " + chests + "Yin/Close", "wait 1");
+            Assert.Null(Player.Program.Find(chests + "Yin/Open"));
+            Assert.Equal("2000", Text("InstanceBaoXiangTips(Clone)/Grid/UiBagItem(Clone)/Num"));
+            Run("release " + chests + "Yin/Close", "wait 1");
+
+            Run("click UIInstance(Clone)/Items/InstanceItem201(Clone)/Mission2", "wait 1");
+            Fight("UiInstanceDesc(Clone)/StartBattle", PanelID.BattleWinPanel);
+            Assert.Equal("Swordsman Soul", Text("UiWin(Clone)/Rewards/bagitem0/MyNameLabel"));
+            long diamond = Singleton<Client.Data.UserData>.me.player.Diamond;
+            Run("click UiWin(Clone)/ButtonNext", "wait 3", "click " + chests + "Yin/Open", "wait 2");
+            Assert.Equal("2000", Text("UiMailReward(Clone)/gridPos/Scroll View/Grid/UiBagItem(Clone)/Num"));
+            Assert.Equal(diamond + 30, Singleton<Client.Data.UserData>.me.player.Diamond);
+            Run("click UiMailReward(Clone)/bgClick", "wait 1");
+            MainScreen();
+        }
+
+        /// <summary>The training's first stage: its stars are the share of the boss's health taken (TrianBattleController);
+        /// the chief falls, so 100% and three stars, which sweep; the day's five tries spent, the stage's sweep is refused.</summary>
+        [Fact]
+        public void TheTrainingWinsOnItsBossAndSweepsItsTries()
+        {
+            MainScreen();
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item4",
+                "click UiActivityMain4(Clone)/GoTo", "wait 3", "click UiXiuXingZhiDi(Clone)/HaiZeiBaoZang/YiJi/Tu", "wait 1");
+            const string stage = "UiXiuXingZhiDi(Clone)/HaiZeiBaoZang/ErJi/ScrollViewBody/ScrollView/Grid/NanDu1";
+            Run("click " + stage, "wait 2");
+            Fight("UiInstanceDesc(Clone)/StartBattle", PanelID.TrainWinPanel);
+            Assert.Equal("100%", Text("UiTrianWin(Clone)/Atrribute/WanChengJinDu/Label"));
+            Assert.Equal(3, Singleton<Client.Data.UserData>.me.player.Instance.Instances[70101]);
+
+            Run("click UiTrianWin(Clone)/ButtonNext", "wait 4", "click " + stage + "/Button", "wait 2");
+            Assert.Equal("500", Text("UiInstanceSweep(Clone)/ScrollViewBody/ScrollView/Grid/UiInstanceSweepItem(Clone)/JinBiShu"));
+            Run("click UiInstanceSweep(Clone)/ReSweepBtn", "wait 2", "click UiInstanceSweep(Clone)/ReSweepBtn", "wait 2",
+                "click UiInstanceSweep(Clone)/ReSweepBtn", "wait 2");
+            Assert.Equal("Attempts left:0", Text("UiXiuXingZhiDi(Clone)/HaiZeiBaoZang/XinXi/CiShu"));
+            Run("click UiInstanceSweep(Clone)/ButtonClose", "wait 1", "click " + stage + "/Button", "wait 1");
+            Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.InstanceSweepPanel));
+            Assert.Equal(5, Singleton<Client.Data.UserData>.me.GetRelationRefTimes(70100));
+            MainScreen();
+        }
+
+        /// <summary>The world boss: a fight takes the day's one try and ranks the player by its damage; with no try left
+        /// the start is refused; a bought try fights again and the rank shows the two fights' damage.</summary>
+        [Fact]
+        public void TheWorldBossRanksTheDamageOfEachTry()
+        {
+            MainScreen();
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item9",
+                "click UiActivityMain4(Clone)/GoTo", "wait 3");
+            Fight("UiWorldBossMain(Clone)/KaiShiTiaoZhan", PanelID.WorldBossFinishPanel);
+            long first = DataMgr.DataManager.getWordBossData().curdamage;
+            Assert.Equal("Damage:" + first, Text("UiWorldBossWin(Clone)/Damage/Label"));
+            Run("click UiWorldBossWin(Clone)/ButtonNext", "wait 4");
+            Assert.Equal("Tries left:0", Text("UiWorldBossMain(Clone)/ShengYuCiShu"));
+            Assert.Equal("1", Text("UiWorldBossMain(Clone)/PaiMing/Bottom/PaiMingLabel"));
+
+            Run("click UiWorldBossMain(Clone)/KaiShiTiaoZhan", "wait 1");
+            Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.GridWorldBoss));
+            Run("click UiWorldBossMain(Clone)/GouMaiCiShu", "wait 2");
+            Fight("UiWorldBossMain(Clone)/KaiShiTiaoZhan", PanelID.WorldBossFinishPanel);
+            Run("click UiWorldBossWin(Clone)/ButtonNext", "wait 4");
+            Assert.Equal((first + DataMgr.DataManager.getWordBossData().curdamage).ToString(), Text("UiWorldBossMain(Clone)/PaiMing/Bottom/ShuChuLabel"));
+            MainScreen();
+        }
+    }
+}
