@@ -122,5 +122,51 @@ namespace Tests
             Assert.Equal((first + DataMgr.DataManager.getWordBossData().curdamage).ToString(), Text("UiWorldBossMain(Clone)/PaiMing/Bottom/ShuChuLabel"));
             MainScreen();
         }
+
+        /// <summary>The crusade's first two stages: each won stage's chest holds its Expd row (101: 1000 coin and 10 points;
+        /// 102: 1200 coin and 12 points).</summary>
+        [Fact]
+        public void TheCrusadeGivesEachStagesReward()
+        {
+            MainScreen();
+            int score = Singleton<Client.Data.UserData>.me.player.ExpdScore;
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item1",
+                "click UiActivityMain4(Clone)/GoTo", "wait 12");
+            foreach (string coin in new[] { "1000", "1200" })
+            {
+                Fight("UICrusadeList(Clone)/XiaYiBu", PanelID.CrusadeWinPanel);
+                Run("click UiCrusadeWin(Clone)/BaoXiang/BaoXiangWuPin", "wait 2");
+                Assert.Equal(coin, Text("UiMailReward(Clone)/gridPos/Scroll View/Grid/UiBagItem(Clone)/Num"));
+                Run("click UiMailReward(Clone)/bgClick", "wait 1", "click UiCrusadeWin(Clone)/ButtonNext", "wait 12");
+            }
+            Assert.Equal("3/10", Text("UICrusadeList(Clone)/GuanKaJinDu/GuanKa"));
+            Assert.Equal(score + 22, Singleton<Client.Data.UserData>.me.player.ExpdScore);
+            Run("click UiCursadeMain2(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
+            MainScreen();
+        }
+
+        /// <summary>The tower's first three floors, each won on its easy rival for a star, open the buff shop: the second
+        /// buff needs 15 stars and is refused; the first (3 stars) gives the team attack +5%.</summary>
+        [Fact]
+        public void TheTowersThirdFloorSellsABuffForItsStars()
+        {
+            MainScreen();
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item7",
+                "click UiActivityMain4(Clone)/GoTo", "wait 3");
+            for (int floor = 1; floor <= 3; floor++)
+            {
+                Run("click UiQianCengTaMain(Clone)/Enemy", "wait 1");
+                Fight("UIQianCengTaList(Clone)/Easy/JianDan/XiaYiBu", PanelID.BattleWinPanel);
+                Run("click UiWin(Clone)/ButtonNext", "wait 9");
+            }
+            Run("click UiQianCengTaBuff(Clone)/Button2", "wait 1");
+            Assert.Null(Player.Program.Find("UiQianCengTaBuff(Clone)/Button2/Item/SellTag"));
+            Run("click UiQianCengTaBuff(Clone)/Button1", "wait 2");
+            Assert.NotNull(Player.Program.Find("UiQianCengTaBuff(Clone)/Button1/Item/SellTag"));
+            Run("click UiQianCengTaBuff(Clone)/Button", "wait 10");
+            Assert.Equal("Attack+5.0%", Text("UiQianCengTaMain(Clone)/MoShi/ShuXingNum0"));
+            Run("click UiQianCengTaMain(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
+            MainScreen();
+        }
     }
 }
