@@ -120,6 +120,8 @@ namespace Player
 
         /// <summary>What the screens' prefabs (not on disk) hold that the code reads from them: the card screen's
         /// equipment and artifact slots named with their index where UiCard reads it (the 12th and 15th character),
+        /// the skill tab's second talent name and the smelting picker row's talent in slots of their own (the code hides
+        /// their parents: an empty second talent, a row that is not a hero fragment),
         /// the settings screen's toggles in their on layout (the "Guan" marker of each hidden), as UISystemSet
         /// shows them unless a setting is off, and the guide's figure with an action besides idle, one of which
         /// UiGuideModel.randomPlay plays.</summary>
@@ -129,6 +131,10 @@ namespace Player
             UiEquipsBg slots = card.transform.Find("UiCardMain/UiCardEquipGroup").GetComponent<UiEquipsBg>();
             for (int i = 0; i < slots.pEquipsBg.Length; i++) slots.pEquipsBg[i].name = "pEquipsBg".PadRight(11, '_') + i;
             for (int i = 0; i < slots.pArtifactBg.Length; i++) slots.pArtifactBg[i].name = "pArtifactBg".PadRight(14, '_') + i;
+            UiCardSkill skills = card.transform.Find("UiCardSkill").GetComponent<UiCardSkill>();
+            skills.skill2Name.transform.parent = skills.transform.Find("TianFu2");
+            UiEquipRongLianSelectItem smeltRow = Resources.Load<GameObject>("UIPrefab/UiEquip2/UiEquipSelectItem").GetComponent<UiEquipRongLianSelectItem>();
+            smeltRow.talent.transform.parent = smeltRow.transform.Find("Talent");
             GameObject settings = Resources.Load<GameObject>("UIPrefab/Team/UiSystemSet");
             foreach (string toggle in new[] { "soundPanel/Music", "soundPanel/Sound", "TuiSong/Pk", "TuiSong/TiLi", "TuiSong/Boss", "TuiSong/HangLu", "TuiSong/Shop" })
                 settings.transform.Find(toggle + "/Guan").gameObject.SetActive(false);

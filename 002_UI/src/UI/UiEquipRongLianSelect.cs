@@ -38,7 +38,7 @@ namespace UI
             }
             for (int i = 0; i < goods.Count; i++)
             {
-                AddRow(m_itemPrefab).GetComponent<UiEquipRongLianSelectItem>().UpdateEquipRonglian(goods[i], tap == TapType.equip, tap == TapType.artifact);
+                AddRow(m_itemPrefab).GetComponent<UiEquipRongLianSelectItem>().UpdateShow(goods[i], true);
             }
             Reposition();
         }
