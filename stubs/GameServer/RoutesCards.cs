@@ -137,18 +137,31 @@ namespace GameServer
                 levels[k] = (levels[k] == null ? 0 : (int)levels[k]) + 1;
                 c.Send(Ack.ACK_PEAK_SKILL_LEVEL, new JObject { ["Id"] = c.Int("type"), ["Value"] = levels[k], ["Changed"] = 1 });
             };
+            // A talent roll gives each slot but the locked one (lock 1 or 2) a PursuitSkill row of the card, the
+            // rows in turn by the day's roll count.
             r["card/rollpursuit"] = c =>
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
-                c.Send(Ack.ACK_PURSUIT_SKILLS, new JObject { ["Id"] = card["Id"], ["Values"] = card["PursuitSkills"] });
+                List<int> rows = new List<int>();
+                foreach (Dictionary<string, string> row in c.T.Rows("PursuitSkill"))
+                    if (Get(row, "CardId") == card["Id"].ToString()) rows.Add(int.Parse(Get(row, "Id")));
+                JObject times = (JObject)c.P["DailyTimes"];
+                int roll = (int)times["RollPursuitSkillsTimes"];
+                times["RollPursuitSkillsTimes"] = roll + 1;
+                JArray skills = (JArray)card["PursuitSkills"];
+                for (int i = 0; i < skills.Count && rows.Count > 0; i++)
+                    if (c.Int("lock") != i + 1) skills[i] = rows[(roll + i) % rows.Count];
+                c.Send(Ack.ACK_PURSUIT_SKILLS, new JObject { ["Id"] = card["Id"], ["Values"] = skills });
             };
+            // Training rolls a change of each attribute (TempValue, as the client shows it: +1 a time), which
+            // fosterapply adds to the values.
             r["card/foster"] = c =>
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
-                JArray temp = (JArray)((JArray)card["Foster"]["Value"]).DeepClone();
-                for (int i = 0; i < temp.Count; i++) temp[i] = (int)temp[i] + Math.Max(1, c.Int("times", 1));
+                JArray temp = new JArray();
+                foreach (JToken v in (JArray)card["Foster"]["Value"]) temp.Add(Math.Max(1, c.Int("times", 1)));
                 card["Foster"]["TempValue"] = temp;
                 c.Send(Ack.ACK_CARD_FOSTER, new JObject { ["Id"] = card["Id"], ["Values"] = temp });
             };
@@ -156,7 +169,12 @@ namespace GameServer
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
-                card["Foster"]["Value"] = card["Foster"]["TempValue"].DeepClone();
+                JArray values = (JArray)card["Foster"]["Value"], temp = (JArray)card["Foster"]["TempValue"];
+                for (int i = 0; i < values.Count && i < temp.Count; i++)
+                {
+                    values[i] = (int)values[i] + (int)temp[i];
+                    temp[i] = 0;
+                }
                 c.CardChanged(card);
             };
             r["card/break"] = c =>
