@@ -182,7 +182,7 @@ namespace GameServer
                 ["Product"] = new JObject(),
                 ["Battle"] = new JObject { ["ComboLog"] = BitSet(512) },
                 ["Kof"] = new JObject { ["BuyTimes"] = 0, ["TodayTimes"] = 0, ["VipTimes"] = 0, ["Ready"] = false, ["ReadyCards"] = Zeros(3) },
-                ["Achievements"] = new JObject { ["Frames"] = new JObject(), ["UsedFrames"] = BitSet(512) },
+                ["Achievements"] = new JObject { ["Frames"] = new JObject { ["0"] = 0 }, ["UsedFrames"] = BitSet(512) },
                 ["Seaway"] = new JObject
                 {
                     ["Coin"] = plenty, ["Shop"] = Shop(), ["GuardInfo"] = new JObject { ["PID"] = pid, ["Nick"] = nick, ["TeamLevel"] = level }

@@ -115,6 +115,94 @@ namespace Tests
             Assert.Equal(1, ruby.BreakLevel);
         }
 
+        /// <summary>Skills: a skill's upgrade raises it a level; a second tap before the first is answered is ignored.</summary>
+        [Fact]
+        public void TwoQuickTapsRaiseASkillOneLevel()
+        {
+            Start(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#2", "wait 1");
+            Net.Data.Card hero = UserData.me.player.Cards[UiCardData.me.card.card.Id];
+            int skill = hero.Skills[2];
+            Run("click UiCard2(Clone)/UiCardSkill/UiCardSkillItem0/ShengJiButton", "click UiCard2(Clone)/UiCardSkill/UiCardSkillItem0/ShengJiButton", "wait 2");
+
+            Assert.Equal(skill + 1, UserData.me.player.Cards[hero.Id].Skills[2]);
+            Assert.Equal((skill % 1000 + 1).ToString(), Player.Program.Find("UiCardSkill/UiCardSkillItem0/Sprite/SkillLv").GetComponent<UILabel>().text);
+        }
+
+        /// <summary>Talents: below card level 20 the talent screen stays shut; at 20 a roll fills both talents, and with the
+        /// first locked a second lock is refused and the next roll keeps the first.</summary>
+        [Fact]
+        public void TalentsOpenAtLevel20AndARollKeepsTheLockedOne()
+        {
+            const string Talents = "click UiTalentConcise(Clone)/";
+            Start(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#2", "wait 1", "click UiCardSkill/TianFuButton");
+            Assert.Equal(StringManager.me.GetById(StringIndex.Name248) + 20, Tip());
+            Run("wait 2", "click UiCardMain/btnUpgradLevelPanel", "wait 2");
+            for (int i = 0; i < 5; i++) Run("click UiCardLevelUpMain(Clone)/DaJinYanYao/Button", "wait 1");
+            Run("click UiCardLevelUpMain(Clone)/CloseButton", "wait 1", "click UiCardSkill/TianFuButton", "wait 2", Talents + "XiLianButton", "wait 2");
+            int[] talents = (int[])UiCardData.me.card.card.PursuitSkills.Clone();
+            Run(Talents + "DangQianNew/Skill1/TuBiao/Button1", "wait 3", Talents + "DangQianNew/Skill2/TuBiao/Button2");
+            Assert.Equal(StringManager.me.GetById(StringIndex.Name900), Tip());
+            Run("wait 2", Talents + "XiLianButton", "wait 2");
+
+            Assert.Equal(UiCardData.me.card.card.Id * 10 + 1, talents[0]);
+            Assert.Equal(talents[0], UserData.me.player.Cards[UiCardData.me.card.card.Id].PursuitSkills[0]);
+            Assert.NotEqual(talents[1], UserData.me.player.Cards[UiCardData.me.card.card.Id].PursuitSkills[1]);
+        }
+
+        /// <summary>Foster: five trainings at once need VIP 2; a training's change, kept, raises each attribute.</summary>
+        [Fact]
+        public void AFosterTrainingKeptRaisesEachAttribute()
+        {
+            const string Foster = "click UiCard2(Clone)/UiPeiYang/";
+            Start(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#3", "wait 1", Foster + "PeiYangJieMian/PeiYang/JiaHao", "wait 1",
+                Foster + "PeiYangTimes/PeiYang2");
+            Assert.Equal(StringManager.me.GetById(StringIndex.Name1032), Tip());
+            int[] values = (int[])UserData.me.player.Cards[UiCardData.me.card.card.Id].Foster.Value.Clone();
+            Run("wait 2", Foster + "TiaoZhanButton", "wait 2", Foster + "TiHuanButton", "wait 3");
+
+            Assert.Equal(System.Array.ConvertAll(values, v => v + 1), UserData.me.player.Cards[UiCardData.me.card.card.Id].Foster.Value);
+            Assert.Null(Player.Program.Find("UiPeiYang/TiHuanButton"));
+        }
+
+        /// <summary>Smelting: the armour picked in the smelting picker is smelted into its smelt points; picked twice it
+        /// is put back.</summary>
+        [Fact]
+        public void TheArmourPickedIsSmeltedIntoItsPoints()
+        {
+            const string Rebirth = "click UIReLifeMaster(Clone)/";
+            Start("click UiMain2(Clone)/AnchorTopRight/chongshengtianshi", "wait 2", Rebirth + "Tab/Equip", "wait 1");
+            long points = UserData.me.player.SmeltCoin;
+            for (int i = 0; i < 3; i++)
+            {
+                Run(Rebirth + "RongLian/ButtonSelect", "wait 2");
+                foreach (Transform row in Player.Program.Find("UiEquipSelect(Clone)/ScrollView/Grid").transform)
+                    if (row.Find("sprIcon").GetComponent<UISprite>().spriteName == "Item200201") Player.Program.Click(row.Find("objBtn").gameObject);
+                Run("wait 1");
+                Assert.Equal(i % 2 == 0 ? 1 : 0, DataMgr.DataManager.getRelifiData()._itemList.Count);
+            }
+            long armour = ((Equip)DataMgr.DataManager.getRelifiData()._itemList[0]).equip.Id;
+            Run(Rebirth + "RongLian/ButtonRelife", "wait 3");
+
+            Assert.False(UserData.me.player.Bag.Equip.ContainsKey(armour));
+            Assert.Equal(points + 10, UserData.me.player.SmeltCoin);
+        }
+
+        /// <summary>Peak skills (the screen the main screen's DianFengDengJi opens, which it hides): two skills raised a
+        /// level; a second tap before the first is answered is ignored.</summary>
+        [Fact]
+        public void TwoPeakSkillsRaisedALevel()
+        {
+            Start();
+            Player.Program.Click(PanelManage.me.getPanelById(PanelID.MainPanel).Root.transform.Find("AnchorTopLeft/HeadCover/DianFengDengJi").gameObject);
+            Run("wait 1", "click UiDianFengDengJiMain(Clone)/Main/Bong/Team1/ShengJi", "click UiDianFengDengJiMain(Clone)/Main/Bong/Team1/ShengJi", "wait 1",
+                "click UiDianFengDengJiMain(Clone)/Main/Bong/Team2/ShengJi", "wait 1");
+
+            Assert.Equal(101, UserData.me.player.Peak.SkillLevels[1]);
+            Assert.Equal(201, UserData.me.player.Peak.SkillLevels[2]);
+            Assert.Equal("Lv1", Player.Program.Find("UiDianFengDengJiMain(Clone)/Main/Bong/Team2/Name/SX1Num").GetComponent<UILabel>().text);
+            Run("click UiDianFengDengJiMain(Clone)/Main/CloseButton");
+        }
+
         /// <summary>The login, then the commands from the main screen.</summary>
         static void Start(params string[] commands)
         {
@@ -126,6 +214,12 @@ namespace Tests
         static void Run(params string[] commands)
         {
             foreach (string command in commands) Player.Program.Run(command);
+        }
+
+        /// <summary>The text of the tip shown.</summary>
+        static string Tip()
+        {
+            return Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text;
         }
 
         /// <summary>The stars lit on a head (its Stars' StarClone children shown).</summary>
