@@ -326,8 +326,32 @@ namespace GameServer
             while (slots.Count <= pos) slots.Add(0);
             slots[pos] = on ? gem["Id"] : 0;
             gem["CardId"] = on ? card["Id"] : 0;
+            card["GemSuit"] = GemSuits(c, slots);
             c.Send(Ack.ACK_GET_GEM_STATUS, new JObject { ["Status"] = 0, ["Gem"] = gem });
             c.CardChanged(card);
+        }
+
+        /// <summary>The card's gem sets: of each set (GemstoneSuit's SuitId), the row of the most gems (NeedNumber) that
+        /// the card's gems of its GemstoneGroup reach.</summary>
+        static JArray GemSuits(Ctx c, JArray slots)
+        {
+            List<int> held = new List<int>();
+            foreach (JToken slot in slots)
+            {
+                JObject gem = (long)slot == 0 ? null : c.P["Bag"]["Gem"][slot.ToString()] as JObject;
+                if (gem != null) held.Add((int)gem["GemId"]);
+            }
+            Dictionary<string, Dictionary<string, string>> best = new Dictionary<string, Dictionary<string, string>>();
+            foreach (Dictionary<string, string> row in c.T.Rows("GemstoneSuit"))
+            {
+                int need = int.Parse(Get(row, "NeedNumber")), count = 0;
+                foreach (int gemId in Ints(Get(row, "GemstoneGroup"))) if (held.Contains(gemId)) count++;
+                Dictionary<string, string> other;
+                if (count >= need && (!best.TryGetValue(Get(row, "SuitId"), out other) || int.Parse(Get(other, "NeedNumber")) < need)) best[Get(row, "SuitId")] = row;
+            }
+            JArray suits = new JArray();
+            foreach (Dictionary<string, string> row in best.Values) suits.Add(int.Parse(Get(row, "Id")));
+            return suits;
         }
 
         static void NewArtifact(Ctx c, int artifactId)

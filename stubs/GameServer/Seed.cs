@@ -48,7 +48,7 @@ namespace GameServer
         static readonly int[][] StartItems =
         {
             new[] { 201, 20 }, new[] { 202, 10 }, new[] { 305, 2 }, new[] { 307, 2 }, new[] { 2001, 50 }, new[] { 2002, 20 },
-            new[] { 2003, 10 }, new[] { 210101, 20 }, new[] { 300101, 20 }, new[] { 308, 20 }, new[] { 309, 25 }
+            new[] { 2003, 10 }, new[] { 210101, 40 }, new[] { 300101, 20 }, new[] { 308, 20 }, new[] { 309, 25 }
         };
         static readonly int[] StartEquips = { 200101, 200201 };
         static readonly int[] StartGems = { 31001, 32001 };

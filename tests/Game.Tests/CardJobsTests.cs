@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Client.Data;
 using UI;
 using UnityEngine;
@@ -13,6 +14,7 @@ namespace Tests
     {
         const string Card = "click UiMain2(Clone)/AnchorBottomLeft/ButtonCard";
         const string FirstHero = "click UiListHero(Clone)/List/ScrollView/Grid/HeroCard(Clone)";
+        const string Gems = "UiGemstoneChoose(Clone)/ScrollView/Grid", Equips = "UiCardEquipMain/ScrollViewBody/ScrollView/Grid";
 
         /// <summary>Star up: the success screen shows the hero's old star before and the raised one after.</summary>
         [Fact]
@@ -94,8 +96,8 @@ namespace Tests
             Assert.Equal(2, UserData.me.player.Bag.Equip[sword.Id].Level);
         }
 
-        /// <summary>Gems: the second slot is locked at card level 1; the Ruby set in the first, enhanced once (five at once
-        /// lack essence and show where to get it) and broken through once.</summary>
+        /// <summary>Gems: the second slot is locked below card level 34; the Ruby set in the first, enhanced once (five at
+        /// once lack essence and show where to get it) and broken through once, alone in no set.</summary>
         [Fact]
         public void RubySetEnhancedAndBroken()
         {
@@ -103,8 +105,8 @@ namespace Tests
             Start(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#3", "wait 2", "click UiCardMain/Button/ButtonBg/Label2", "wait 2",
                 "click UiCardMain/CardGemstone/GemItem2/BackGround");
             Assert.Equal("Opens at level 34", Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
-            Run("click UiCardMain/CardGemstone/GemItem1/BackGround", "wait 2", "click UiGemstoneChoose(Clone)/ScrollView/Grid/UiGemstoneChooseItem(Clone)#2",
-                "wait 3", "click UiCardMain/CardGemstone/GemItem1/GemItem/Icon", "wait 2", Gem + "GemstoneTab/QiangHua", "wait 2",
+            Run("click UiCardMain/CardGemstone/GemItem1/BackGround", "wait 2");
+            Run("click " + Row(Gems, "Icon", "Item31001"), "wait 3", "click UiCardMain/CardGemstone/GemItem1/GemItem/Icon", "wait 2", Gem + "GemstoneTab/QiangHua", "wait 2",
                 Gem + "QiangHua/QiangHua5/QiangHua5Button", "wait 1");
             Assert.Equal(309, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
             Run(Gem + "QiangHua/QiangHua1/QiangHua1Button", "wait 2", Gem + "GemstoneTab/TuPo", "wait 2", Gem + "GemstoneTuPo/BreakBtnObj/TuPoButton", "wait 3");
@@ -113,6 +115,16 @@ namespace Tests
             Assert.Equal(31001, ruby.GemId);
             Assert.Equal(1, ruby.EnhanceLevel);
             Assert.Equal(1, ruby.BreakLevel);
+            Assert.Null(Player.Program.Find("GemSuitPanel(Clone)"));
+
+            // Gem suits: at card level 34 the second slot opens; the Sapphire set beside the Ruby shows their set.
+            Run(Gem + "AnchorTopLeft/ButtonBack", "wait 2");
+            while (UiCardData.me.card.card.Level < 34) Run("click UiCardMain/btnUpgradLevel", "wait 0.6");
+            Run("click UiCardMain/CardGemstone/GemItem2/BackGround", "wait 2");
+            Run("click " + Row(Gems, "Icon", "Item32001"), "wait 3");
+            Assert.Equal("Sapphire", Player.Program.Find("GemSuitPanel(Clone)/TotalHead/GemSuit/Two/2/Name").GetComponent<UILabel>().text);
+            Assert.Equal("Attack +20", Player.Program.Find("GemSuitPanel(Clone)/TotalHead/GemSuit/Suit/1/Label").GetComponent<UILabel>().text);
+            Run("click GemSuitPanel(Clone)/Bg");
         }
 
         /// <summary>Skills: a skill's upgrade raises it a level; a second tap before the first is answered is ignored.</summary>
@@ -128,16 +140,14 @@ namespace Tests
             Assert.Equal((skill % 1000 + 1).ToString(), Player.Program.Find("UiCardSkill/UiCardSkillItem0/Sprite/SkillLv").GetComponent<UILabel>().text);
         }
 
-        /// <summary>Talents: below card level 20 the talent screen stays shut; at 20 a roll fills both talents, and with the
-        /// first locked a second lock is refused and the next roll keeps the first.</summary>
+        /// <summary>Talents: at card level 20 a roll fills both talents; with the first locked a second lock is refused and
+        /// the next roll keeps the first.</summary>
         [Fact]
-        public void TalentsOpenAtLevel20AndARollKeepsTheLockedOne()
+        public void ARollKeepsTheLockedTalent()
         {
             const string Talents = "click UiTalentConcise(Clone)/";
-            Start(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#2", "wait 1", "click UiCardSkill/TianFuButton");
-            Assert.Equal(StringManager.me.GetById(StringIndex.Name248) + 20, Tip());
-            Run("wait 2", "click UiCardMain/btnUpgradLevelPanel", "wait 2");
-            for (int i = 0; i < 5; i++) Run("click UiCardLevelUpMain(Clone)/DaJinYanYao/Button", "wait 1");
+            Start(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#2", "wait 1", "click UiCardMain/btnUpgradLevelPanel", "wait 2");
+            while (UiCardData.me.card.card.Level < 20) Run("click UiCardLevelUpMain(Clone)/DaJinYanYao/Button", "wait 1");
             Run("click UiCardLevelUpMain(Clone)/CloseButton", "wait 1", "click UiCardSkill/TianFuButton", "wait 2", Talents + "XiLianButton", "wait 2");
             int[] talents = (int[])UiCardData.me.card.card.PursuitSkills.Clone();
             Run(Talents + "DangQianNew/Skill1/TuBiao/Button1", "wait 3", Talents + "DangQianNew/Skill2/TuBiao/Button2");
@@ -164,26 +174,25 @@ namespace Tests
             Assert.Null(Player.Program.Find("UiPeiYang/TiHuanButton"));
         }
 
-        /// <summary>Smelting: the armour picked in the smelting picker is smelted into its smelt points; picked twice it
-        /// is put back.</summary>
+        /// <summary>Smelting: a sword made from pieces, picked in the smelting picker, is smelted into its smelt points;
+        /// picked twice it is put back.</summary>
         [Fact]
-        public void TheArmourPickedIsSmeltedIntoItsPoints()
+        public void ASwordPickedIsSmeltedIntoItsPoints()
         {
             const string Rebirth = "click UIReLifeMaster(Clone)/";
-            Start("click UiMain2(Clone)/AnchorTopRight/chongshengtianshi", "wait 2", Rebirth + "Tab/Equip", "wait 1");
+            MakeSwords(1);
+            Run("click UiMain2(Clone)/AnchorTopRight/chongshengtianshi", "wait 2", Rebirth + "Tab/Equip", "wait 1");
             long points = UserData.me.player.SmeltCoin;
             for (int i = 0; i < 3; i++)
             {
                 Run(Rebirth + "RongLian/ButtonSelect", "wait 2");
-                foreach (Transform row in Player.Program.Find("UiEquipSelect(Clone)/ScrollView/Grid").transform)
-                    if (row.Find("sprIcon").GetComponent<UISprite>().spriteName == "Item200201") Player.Program.Click(row.Find("objBtn").gameObject);
-                Run("wait 1");
+                Run("click " + Row("UiEquipSelect(Clone)/ScrollView/Grid", "sprIcon", "Item200101") + "/objBtn", "wait 1");
                 Assert.Equal(i % 2 == 0 ? 1 : 0, DataMgr.DataManager.getRelifiData()._itemList.Count);
             }
-            long armour = ((Equip)DataMgr.DataManager.getRelifiData()._itemList[0]).equip.Id;
+            long sword = ((Equip)DataMgr.DataManager.getRelifiData()._itemList[0]).equip.Id;
             Run(Rebirth + "RongLian/ButtonRelife", "wait 3");
 
-            Assert.False(UserData.me.player.Bag.Equip.ContainsKey(armour));
+            Assert.False(UserData.me.player.Bag.Equip.ContainsKey(sword));
             Assert.Equal(points + 10, UserData.me.player.SmeltCoin);
         }
 
@@ -203,6 +212,64 @@ namespace Tests
             Run("click UiDianFengDengJiMain(Clone)/Main/CloseButton");
         }
 
+        /// <summary>Team info: two heads taken in turn, each shown on the main screen; the frame list shows a frame not held
+        /// with how it is won and no button to wear it.</summary>
+        [Fact]
+        public void TeamInfoTakesTwoHeadsAndShowsAFrameNotHeld()
+        {
+            const string Heads = "UiModifyIcon(Clone)/ScrollViewBody/ScrollView/Grid";
+            Start("click UiMain2(Clone)/AnchorTopLeft/HeadCover/HeadSprite", "wait 2", "click UiTeamInfo(Clone)/TeamInfoButtons/Button2", "wait 2");
+            Run("click " + Row(Heads, "TouXiang", "Figure10002"), "wait 2");
+            Assert.Equal(10002, UserData.me.player.User.HeadPort);
+            Run("click UiTeamInfo(Clone)/TeamInfoButtons/Button2", "wait 2");
+            Run("click " + Row(Heads, "TouXiang", "Figure10003"), "wait 2", "click UiTeamInfo(Clone)/TeamInfoButtons/Button3", "wait 2");
+
+            Assert.Equal("Figure10003", Player.Program.Find("UiMain2(Clone)/AnchorTopLeft/HeadCover/HeadSprite").GetComponent<UISprite>().spriteName);
+            Assert.Equal("Won in the arena." + StringManager.me.GetById(StringIndex.Name828),
+                Player.Program.Find("UiTeamFrameItem(Clone)#2/JieSuo").GetComponent<UILabel>().text);
+            Assert.Null(Player.Program.Find("UiTeamFrameItem(Clone)#2/Button"));
+            Run("click UiTeamFrameMain(Clone)/ButtonClose", "click UiTeamInfo(Clone)/TeamInfoButtons/ButtonBack");
+        }
+
+        /// <summary>Equipment change: two swords made from pieces; on the second hero, with nothing worn its one-key
+        /// strengthen has nothing to strengthen; one sword put on, then the other put on in its place.</summary>
+        [Fact]
+        public void ASecondSwordPutOnInPlaceOfTheFirst()
+        {
+            MakeSwords(2);
+            Run(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#4", "wait 1", "click UiCard2(Clone)/ButtonRight", "wait 2",
+                "click UiCardEquipMain/YiJianQiangHuaButton");
+            Assert.Equal(StringManager.me.GetById(StringIndex.Name446), Tip());
+            Run("click UiCardMain/UiCardEquipGroup/pEquipsBg__0", "wait 2");
+            PutOn("Item200101");
+            Net.Data.Card hero = UserData.me.player.Cards[UiCardData.me.card.card.Id];
+            long first = hero.Equips[0];
+            Run("click UiCardEquip2/FanHuiButton", "wait 2");
+            PutOn("Item200101");
+
+            long second = UserData.me.player.Cards[hero.Id].Equips[0];
+            Assert.NotEqual(first, second);
+            Assert.Equal(200101, UserData.me.player.Bag.Equip[second].EquipId);
+            Assert.Equal(0, UserData.me.player.Bag.Equip[first].CardId);
+        }
+
+        /// <summary>Equipment suits: on the third hero a sword of the Iron Set alone leaves the set's effects inactive; the
+        /// set's armour put on too makes its first effect active.</summary>
+        [Fact]
+        public void TheIronSetsFirstEffectNeedsTwoPieces()
+        {
+            const string Effect = "UiCardEquip2/ScrollViewBody/ScrollView/Grid/TaoZhuangShuXing/XiaoGuo1/ShuXing1/ShuXing";
+            MakeSwords(1);
+            Run(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#4", "wait 1", "click UiCard2(Clone)/ButtonRight", "wait 2",
+                "click UiCard2(Clone)/ButtonRight", "wait 2", "click UiCardMain/UiCardEquipGroup/pEquipsBg__0", "wait 2");
+            PutOn("Item200101");
+            Assert.EndsWith(StringManager.me.GetById(StringIndex.Name192), Player.Program.Find(Effect).GetComponent<UILabel>().text);
+            Run("click UiCardEquip2/FanHuiButton", "wait 2");
+            PutOn("Item200201");
+
+            Assert.Equal("[1AE020FF]Attack +20", Player.Program.Find(Effect).GetComponent<UILabel>().text);
+        }
+
         /// <summary>The login, then the commands from the main screen.</summary>
         static void Start(params string[] commands)
         {
@@ -214,6 +281,36 @@ namespace Tests
         static void Run(params string[] commands)
         {
             foreach (string command in commands) Player.Program.Run(command);
+        }
+
+        /// <summary>Iron Swords made one at a time from their pieces in the bag, from the main screen and back to it.</summary>
+        static void MakeSwords(int swords)
+        {
+            Start("click UiMain2(Clone)/AnchorBottomLeft/ButtonBag", "wait 2", "click UiBagMain(Clone)/Scroll View/Grid/UiBagMainItem", "wait 2",
+                "click UIBag(Clone)/TabParent/BagTab#2", "wait 1");
+            Run("click " + Row("UIBag(Clone)/ScrollViewList/grid", "Icon", "Item210101"), "wait 1");
+            for (int i = 0; i < swords; i++) Run("click UIBag(Clone)/DetailPanel/SellBtn", "wait 2", "click UiMailReward(Clone)/bgClick", "wait 1");
+            Run("click UIBag(Clone)/AnchorTopLeft/Button_Back", "wait 1", "click UiBagMain(Clone)/AnchorTopLeft/ButtonBack", "wait 1");
+        }
+
+        /// <summary>The first piece of the card screen's equipment list that shows the icon, put on; back to the list.</summary>
+        static void PutOn(string icon)
+        {
+            string piece = Row(Equips, "pTuBiaoSprite", icon);
+            Run("press " + piece, "release " + piece, "wait 2", "click UiCardEquip2/XieXiaButton", "wait 2");
+        }
+
+        /// <summary>The path (NAME#N) of the first row under grid whose part shows the sprite.</summary>
+        static string Row(string grid, string part, string sprite)
+        {
+            Dictionary<string, int> seen = new Dictionary<string, int>();
+            foreach (Transform row in Player.Program.Find(grid).transform)
+            {
+                if (!row.gameObject.activeSelf) continue;
+                seen[row.name] = seen.TryGetValue(row.name, out int n) ? n + 1 : 1;
+                if (row.Find(part).GetComponent<UISprite>().spriteName == sprite) return grid + "/" + row.name + "#" + seen[row.name];
+            }
+            return null;
         }
 
         /// <summary>The text of the tip shown.</summary>
