@@ -250,7 +250,7 @@ namespace GameServer
                 c.Item(piece, -Math.Max(1, c.T.Int("Item", piece, "Value", 1)));
                 NewArtifact(c, piece);
             };
-            // The artifact shop: the row of ShopArtifact names the artifact, count of them.
+            // The artifact shop: the row of ShopArtifact names the artifact (or an item, such as its pieces), count of them.
             r["artifact/exchange"] = c =>
             {
                 int artifact = c.T.Int("ShopArtifact", c.Int("itemIndex"), "ItemId", 0);
@@ -259,13 +259,20 @@ namespace GameServer
                     c.Error("no such goods");
                     return;
                 }
-                for (int i = Math.Max(1, c.Int("count", 1)); i > 0; i--) NewArtifact(c, artifact);
+                if (c.T.Row("Artifact", artifact) == null) c.Item(artifact, Math.Max(1, c.Int("count", 1)));
+                else for (int i = Math.Max(1, c.Int("count", 1)); i > 0; i--) NewArtifact(c, artifact);
             };
+            // A star takes the pieces its StarNeed names for the star held, and brings the skills of the new star's ArtifactStar row.
             r["artifact/upstar"] = c =>
             {
                 JObject a = ArtifactOf(c);
                 if (a == null) return;
-                a["Star"] = (int)a["Star"] + 1;
+                int artifact = (int)a["ArtifactId"], star = (int)a["Star"];
+                int[] need = c.T.Ints("Artifact", artifact, "StarNeed");
+                if (star < need.Length) c.Item(artifact * 10, -Math.Min(need[star], c.ItemCount(artifact * 10)));
+                a["Star"] = star + 1;
+                a["Skill1"] = c.T.Int("ArtifactStar", artifact * 10 + star + 1, "Skill1Id", 0);
+                a["Skill2"] = c.T.Int("ArtifactStar", artifact * 10 + star + 1, "Skill2Id", 0);
                 c.Send(Ack.ACK_ARTIFACT_UPSTAR, new JObject
                 {
                     ["ArtifactId"] = a["Id"], ["CardId"] = a["CardId"], ["UpStar"] = a["Star"], ["Skill1"] = a["Skill1"], ["Skill2"] = a["Skill2"]
@@ -332,13 +339,8 @@ namespace GameServer
 
         static void NewArtifact(Ctx c, int artifactId)
         {
-            int id = c.A.NextId++;
-            JObject a = new JObject
-            {
-                ["Id"] = id, ["ArtifactId"] = artifactId, ["ArtifactType"] = 0, ["Quality"] = 1, ["Level"] = 1, ["Star"] = 0, ["CardId"] = 0,
-                ["Exp"] = 0, ["Items"] = new JObject(), ["Skills"] = new JArray(), ["Skill1"] = 0, ["Skill2"] = 0
-            };
-            c.P["Bag"]["Artifact"][id.ToString()] = a;
+            JObject a = Seed.NewArtifact(c.T, c.A.NextId++, artifactId);
+            c.P["Bag"]["Artifact"][a["Id"].ToString()] = a;
             c.Send(Ack.ACK_ARTIFACT, new JObject { ["Artifact"] = a });
         }
     }

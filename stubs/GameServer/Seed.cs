@@ -44,14 +44,16 @@ namespace GameServer
         static JObject Reward() { return new JObject { ["Count"] = 0, ["Bit"] = 0 }; }
 
         /// <summary>What a new player holds to reach each job of the bag: summon tickets, EXP draughts, the choice
-        /// chest and the random box, equipment pieces, stones, refining powder and gem essence.</summary>
+        /// chest and the random box, equipment pieces, stones, refining powder, gem essence and pieces of the two artifacts.</summary>
         static readonly int[][] StartItems =
         {
             new[] { 201, 20 }, new[] { 202, 10 }, new[] { 305, 2 }, new[] { 307, 2 }, new[] { 2001, 50 }, new[] { 2002, 20 },
-            new[] { 2003, 10 }, new[] { 210101, 20 }, new[] { 300101, 20 }, new[] { 308, 20 }, new[] { 309, 25 }
+            new[] { 2003, 10 }, new[] { 210101, 20 }, new[] { 300101, 20 }, new[] { 308, 20 }, new[] { 309, 25 },
+            new[] { 4001010, 20 }, new[] { 4001020, 10 }
         };
         static readonly int[] StartEquips = { 200101, 200201 };
         static readonly int[] StartGems = { 31001, 32001 };
+        static readonly int[] StartArtifacts = { 400101, 400102 };
 
         /// <summary>An equip as the client holds it (Net.Data.Equip), at level 1 and worn by no card.</summary>
         public static JObject NewEquip(int id, int equipId)
@@ -60,6 +62,18 @@ namespace GameServer
             {
                 ["Id"] = id, ["EquipId"] = equipId, ["Level"] = 1, ["Star"] = 0, ["Coin"] = 0, ["Items"] = new JObject(),
                 ["Lucky"] = 0, ["CardId"] = 0, ["RefineLevel"] = 0
+            };
+        }
+
+        /// <summary>An artifact as the client holds it (Net.Data.Artifect), at level 1 and star 0, worn by no card, with the
+        /// skills of its star-0 ArtifactStar row (row id artifact id * 10 + star).</summary>
+        public static JObject NewArtifact(Tables t, long id, int artifactId)
+        {
+            return new JObject
+            {
+                ["Id"] = id, ["ArtifactId"] = artifactId, ["ArtifactType"] = 0, ["Quality"] = t.Int("Artifact", artifactId, "Quality", 1), ["Level"] = 1,
+                ["Star"] = 0, ["CardId"] = 0, ["Exp"] = 0, ["Items"] = new JObject(), ["Skills"] = new JArray(),
+                ["Skill1"] = t.Int("ArtifactStar", artifactId * 10, "Skill1Id", 0), ["Skill2"] = t.Int("ArtifactStar", artifactId * 10, "Skill2Id", 0)
             };
         }
 
@@ -212,7 +226,7 @@ namespace GameServer
                 ["KofShop"] = Shop(), ["TowerShop"] = Shop(), ["GemShop"] = Shop()
             };
             Routes.FirstQuests(t, p);
-            // The starting bag: items by id and count, and equipment and gems (ids from 1; the account's next id follows them);
+            // The starting bag: items by id and count, and equipment, gems and artifacts (ids from 1; the account's next id follows them);
             // the guide's new account starts without it.
             foreach (int[] item in guide ? new int[0][] : StartItems) p["Bag"]["Item"][item[0].ToString()] = item[1];
             foreach (int equipId in guide ? new int[0] : StartEquips)
@@ -224,6 +238,11 @@ namespace GameServer
             {
                 int id = ((JObject)p["Bag"]["Equip"]).Count + ((JObject)p["Bag"]["Gem"]).Count + 1;
                 p["Bag"]["Gem"][id.ToString()] = NewGem(t, id, gemId);
+            }
+            foreach (int artifactId in guide ? new int[0] : StartArtifacts)
+            {
+                int id = ((JObject)p["Bag"]["Equip"]).Count + ((JObject)p["Bag"]["Gem"]).Count + ((JObject)p["Bag"]["Artifact"]).Count + 1;
+                p["Bag"]["Artifact"][id.ToString()] = NewArtifact(t, id, artifactId);
             }
             // The check-in total's first draw needs the NeedTime of CheckinAdd row 1 (DrawCount, as UISign reads it).
             p["Event"]["TotalCheckIn"]["DrawCount"] = t.Int("CheckinAdd", 1, "NeedTime", 0);

@@ -147,7 +147,7 @@ namespace GameServer
             {
                 a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1, ArenaPos = byUid.Count + 1 };
                 a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos - 1, GuideAccounts);
-                a.NextId += ((JObject)a.Player["Bag"]["Equip"]).Count + ((JObject)a.Player["Bag"]["Gem"]).Count;
+                a.NextId += ((JObject)a.Player["Bag"]["Equip"]).Count + ((JObject)a.Player["Bag"]["Gem"]).Count + ((JObject)a.Player["Bag"]["Artifact"]).Count;
                 byUid[uid] = a;
                 Mail(uid, "Welcome", "Welcome to the game! A gift to start with.", new Dictionary<int, int> { [303] = 5, [304] = 2 });
             }
