@@ -67,7 +67,15 @@ namespace GameServer
                 c.CardChanged(card);
                 c.Send(Ack.ACK_CARD_STAR, new JObject { ["Id"] = card["Id"], ["Value"] = card["Star"] });
             };
-            r["card/upanimalstar"] = r["card/upstar"];
+            // A divine beast's star: its star exp (ExpStar, from practice and training) counts on toward the next star's
+            // TalentStar NeedExp; the star alone is sent (ACK_CARD_STAR raises the card the beast screen holds).
+            r["card/upanimalstar"] = c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                card["Star"] = (int)card["Star"] + 1;
+                c.Send(Ack.ACK_CARD_STAR, new JObject { ["Id"] = card["Id"], ["Value"] = card["Star"] });
+            };
             r["card/uplevel"] = c =>
             {
                 JObject card = CardOf(c);
@@ -126,7 +134,17 @@ namespace GameServer
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
-                Inc(card["Talent"], c.Int("index"), 1);
+                int index = c.Int("index");
+                int[] first = c.T.Ints("TalentTree", (int)card["Id"], "TIdArr");
+                if ((int)card["Type"] == 2 && index < first.Length)
+                {
+                    // A divine beast's talent holds its TalentUp row (0: the slot's first row, level 1); the next row
+                    // costs this row's Num of its Item.
+                    int row = (int)card["Talent"][index] == 0 ? first[index] : (int)card["Talent"][index];
+                    c.Item(c.T.Int("TalentUp", row, "Item", 0), -c.T.Int("TalentUp", row, "Num", 0));
+                    card["Talent"][index] = row;
+                }
+                Inc(card["Talent"], index, 1);
                 c.Send(Ack.ACK_TALENT_UP, new JObject { ["Value"] = card["Talent"][c.Int("index")], ["Changed"] = 1 });
                 c.CardChanged(card);
             };
@@ -159,18 +177,39 @@ namespace GameServer
                 card["Foster"]["Value"] = card["Foster"]["TempValue"].DeepClone();
                 c.CardChanged(card);
             };
+            // A divine beast's practice for its next star: each time takes the TalentStarCost row's grow (type 0 normal,
+            // 1 better, 2 best: [1] the item, [2] its count, [5] the coin or diamond price) and gives its exp.
             r["card/break"] = c =>
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
-                card["ExpStar"] = (int)card["ExpStar"] + Math.Max(1, c.Int("times", 1));
-                c.Send(Ack.ACK_CARD_ANIMALSTAR, new JObject { ["Exp"] = card["ExpStar"], ["BTime"] = Ctx.Now });
-                c.CardChanged(card);
+                int row = (int)card["Id"] * 100 + (int)card["Star"], type = c.Int("type"), times = Math.Max(1, c.Int("times", 1));
+                string kind = type == 1 ? "Better" : type == 2 ? "Best" : "Normal";
+                int[] grow = c.T.Ints("TalentStarCost", row, kind + "Grow");
+                if (grow.Length > 2) c.Item(grow[1], -grow[2] * times);
+                if (grow.Length > 5 && type == 1) c.Coin(-grow[5] * times);
+                if (grow.Length > 5 && type == 2) c.Diamond(-grow[5] * times);
+                card["ExpStar"] = (int)card["ExpStar"] + c.T.Int("TalentStarCost", row, kind + "Exp", 0) * times;
+                c.Send(Ack.ACK_CARD_ANIMALSTAR, new JObject { ["Exp"] = card["ExpStar"], ["BTime"] = card["UpStarTime"] });
             };
+            // Training: the beast startid trains from now (UpStarTime), the one that trained (stopid) keeps the exp
+            // of its minutes, 10 a minute as the client counts them.
             r["card/training"] = c =>
             {
-                JObject card = c.Card(c.Int("startid"));
-                if (card != null) LevelUp(c, card, 1);
+                JObject start = CardOf(c, "startid"), stop = c.Int("stopid") == c.Int("startid") ? null : c.Card(c.Int("stopid"));
+                if (start == null) return;
+                if (stop != null)
+                {
+                    stop["ExpStar"] = TrainedExp(stop);
+                    stop["UpStarTime"] = 0;
+                }
+                start["UpStarTime"] = Ctx.Now;
+                c.P["AnimalTraining"] = start["Id"];
+                c.Send(Ack.ACK_CARD_ANIMALTRAINING, new JObject
+                {
+                    ["StartId"] = start["Id"], ["StartCardExp"] = start["ExpStar"], ["StartCardUpTime"] = start["UpStarTime"],
+                    ["StopId"] = stop == null ? 0 : stop["Id"], ["StopCardExp"] = stop == null ? 0 : stop["ExpStar"], ["StopCardUpTime"] = 0
+                });
             };
             // Recruiting: card/buy takes the card its fragments make; a roll (the guide's too, whose id
             // names its roll, not a card) gives, a call at a time, the heroes of the card table (type 1) in
@@ -208,6 +247,13 @@ namespace GameServer
             r["arena/embattle"] = Embattle(c => c.P["Arena"], "DefenseEmbattle", Ack.ACK_EMBATTLE);
             r["cross/embattle"] = Embattle(c => c.P["CrossArena"], "DefenseEmbattle", Ack.ACK_CROSS_EMBATTLE);
             r["minecave/embattle"] = Embattle(c => c.P["playMine"], "DefenseEmbattle", Ack.ACK_MINE_EMBATTLE);
+        }
+
+        /// <summary>A divine beast's star exp with its training: 10 for each minute since UpStarTime (0: not training).</summary>
+        static int TrainedExp(JObject card)
+        {
+            long since = (long)card["UpStarTime"];
+            return (int)card["ExpStar"] + (since == 0 ? 0 : (int)((Ctx.Now - since) / 60) * 10);
         }
 
         /// <summary>The next quality, whose four steps (Step bits 1-4) start with none done.</summary>

@@ -44,12 +44,12 @@ namespace GameServer
         static JObject Reward() { return new JObject { ["Count"] = 0, ["Bit"] = 0 }; }
 
         /// <summary>What a new player holds to reach each job of the bag: summon tickets, EXP draughts, the choice
-        /// chest and the random box, equipment pieces, stones, refining powder, gem essence and pieces of the two artifacts.</summary>
+        /// chest and the random box, equipment pieces, stones, refining powder, gem essence, pieces of the two artifacts, a divine beast's training stones and souls.</summary>
         static readonly int[][] StartItems =
         {
             new[] { 201, 20 }, new[] { 202, 10 }, new[] { 305, 2 }, new[] { 307, 2 }, new[] { 2001, 50 }, new[] { 2002, 20 },
             new[] { 2003, 10 }, new[] { 210101, 20 }, new[] { 300101, 20 }, new[] { 308, 20 }, new[] { 309, 25 },
-            new[] { 4001010, 20 }, new[] { 4001020, 10 }
+            new[] { 4001010, 20 }, new[] { 4001020, 10 }, new[] { 5001, 5 }, new[] { 5099, 3 }
         };
         static readonly int[] StartEquips = { 200101, 200201 };
         static readonly int[] StartGems = { 31001, 32001 };
@@ -262,6 +262,9 @@ namespace GameServer
                 p["Embattle"]["Heros"][heroes] = id;
                 if (++heroes == (guide ? 1 : 3)) break;
             }
+            // The divine beasts of the card table (type 2), outside the line-up; the guide's new account has none.
+            foreach (System.Collections.Generic.Dictionary<string, string> row in guide ? new List<Dictionary<string, string>>() : t.Rows("Card"))
+                if (row.ContainsKey("Type") && row["Type"] == "2") p["Cards"][row["Id"]] = NewCard(t, int.Parse(row["Id"]));
             return p;
         }
 
@@ -290,7 +293,8 @@ namespace GameServer
         {
             string table = "Card";
             JArray talent = new JArray();
-            foreach (int v in t.Ints(table, id, "Talent")) talent.Add(v);
+            // A divine beast (type 2) starts with no talent learned: a 0 for each slot of its TalentTree row.
+            foreach (int v in t.Int(table, id, "Type", 1) == 2 ? new int[t.Ints("TalentTree", id, "TIdArr").Length] : t.Ints(table, id, "Talent")) talent.Add(v);
             return new JObject
             {
                 ["Id"] = id, ["Value"] = 0, ["Changed"] = 0,

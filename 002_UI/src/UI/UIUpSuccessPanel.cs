@@ -83,6 +83,13 @@ namespace UI
             // The "before" head of an advancement shows the quality below; only a star-up lights
             // the new star with the effect.
             effectStar.SetActive(false);
+            if (type == UpType.god)
+            {
+                // A divine beast's heads take HeadItem's short form, which draws a beast by its talent (as UiUpStarGodPanel).
+                new HeadItem(mHeadBefore, card, null);
+                new HeadItem(mHeadAfter, card, effectStar);
+                return;
+            }
             new HeadItem(mHeadBefore, card, 0, 0, null, 1f, true, type == UpType.JinJie);
             new HeadItem(mHeadAfter, card, 1, 0, type == UpType.UpStar ? effectStar : null, 1f, true);
         }
