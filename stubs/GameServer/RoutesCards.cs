@@ -271,12 +271,13 @@ namespace GameServer
             return row != null && row.TryGetValue(k, out v) ? v : null;
         }
 
-        /// <summary>Adds exp to a card, raising its level by the Exp column of the CardLevel table.</summary>
+        /// <summary>Adds exp to a card, raising its level by the Exp column of the CardLevel table (a divine beast's: AnimalLevel).</summary>
         public static void CardExp(Ctx c, JObject card, int exp)
         {
             int level = (int)card["Level"], old = level;
             int total = (int)card["Exp"] + exp, need;
-            while ((need = c.T.Int("CardLevel", level, "Exp", 0)) > 0 && total >= need && c.T.Row("CardLevel", level + 1) != null)
+            string table = (int)card["Type"] == 2 ? "AnimalLevel" : "CardLevel";
+            while ((need = c.T.Int(table, level, "Exp", 0)) > 0 && total >= need && c.T.Row(table, level + 1) != null)
             {
                 total -= need;
                 level++;
