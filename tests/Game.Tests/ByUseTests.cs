@@ -32,6 +32,14 @@ namespace Tests
             return Player.Program.Find(path);
         }
 
+        /// <summary>The won fight's report, as the battle's end sends it for stage 10101, and its reply.</summary>
+        static void WonFight()
+        {
+            Net.HttpMgr.me.SendMsg("instance/finish", null, false, Net.UrlParam.GenParams("star", 3), Net.UrlParam.GenParams("type", 1),
+                Net.UrlParam.GenParams("cid", 1), Net.UrlParam.GenParams("index", 1));
+            Run("wait 1");
+        }
+
         /// <summary>The hero shop sells the heroes priced in soul coins; a bought slot is sold out and ignores clicks, a refresh restocks it.</summary>
         [Fact]
         public void HeroShopBuysForSoulCoinsAndRefreshRestocks()
@@ -50,21 +58,27 @@ namespace Tests
             Assert.Equal(1, Me.SoulShop.Items[0].Num);
         }
 
-        /// <summary>A quest not yet done only tips; a won instance counts for quest 1001, which is then claimed and followed by 1002.</summary>
+        /// <summary>A quest not yet done only tips; a won instance counts for quest 1001, which is then claimed and followed by 1002; three wins finish the daily tasks.</summary>
         [Fact]
         public void QuestCountsWonInstancesAndIsClaimedWhenDone()
         {
             AtMain();
             Run("click UiMain2(Clone)/AnchorBottomLeft/Buttonrenwu", "wait 1", "click UiTask(Clone)/ZhuXianButton", "click UiTask(Clone)/ScrollView_zhangjieSelect/ScrollView/Grid/item0", "wait 1");
             Assert.Equal(0, Me.Quest.Quests[1001]);
-            // The won fight's report, as the battle's end sends it for stage 10101.
-            Net.HttpMgr.me.SendMsg("instance/finish", null, false, Net.UrlParam.GenParams("star", 3), Net.UrlParam.GenParams("type", 1),
-                Net.UrlParam.GenParams("cid", 1), Net.UrlParam.GenParams("index", 1));
-            Run("wait 1");
+            WonFight();
             Assert.True(PanelTools.FindChild(Find("UiTask(Clone)/ScrollView_zhangjieSelect/ScrollView/Grid/item0"), "TaskFinish").activeSelf);
             Run("click UiTask(Clone)/ScrollView_zhangjieSelect/ScrollView/Grid/item0", "wait 1");
             Assert.False(Me.Quest.Quests.ContainsKey(1001));
             Assert.True(Me.Quest.Quests.ContainsKey(1002));
+            // Two more wins finish both daily tasks; below VIP 3 their one-key claim is refused, each is claimed by itself.
+            WonFight();
+            WonFight();
+            Run("click UiMailReward(Clone)/bgClick", "click UiTask(Clone)/RiChangButton", "click UiTask(Clone)/YiJianLingQu", "wait 1");
+            Assert.Equal("Reach VIP 3 to use this.", Find("UiVipTiShi(Clone)/ShowLbl").GetComponent<UILabel>().text);
+            Assert.Empty(Me.Quest.DailyQuests);
+            Run("click UiVipTiShi(Clone)/CloseButton", "click UiTask(Clone)/ScrollView_zhangjieSelect/ScrollView/Grid/item0", "wait 1", "click UiMailReward(Clone)/bgClick",
+                "click UiTask(Clone)/ScrollView_zhangjieSelect/ScrollView/Grid/item0", "wait 1", "click UiMailReward(Clone)/bgClick", "click UiTask(Clone)/AnchorTopLeft/ButtonBack");
+            Assert.Equal(new[] { 2001, 2002 }, new System.Collections.Generic.SortedSet<int>(Me.Quest.DailyQuests.Keys));
         }
 
         /// <summary>The welcome mail's items are taken, then the read mail is deleted and the box is empty.</summary>
@@ -149,10 +163,8 @@ namespace Tests
         public void SweepOpensTheVipShop()
         {
             AtMain();
-            // The won fight's report, as the battle's end sends it for stage 10101.
-            Net.HttpMgr.me.SendMsg("instance/finish", null, false, Net.UrlParam.GenParams("star", 3), Net.UrlParam.GenParams("type", 1),
-                Net.UrlParam.GenParams("cid", 1), Net.UrlParam.GenParams("index", 1));
-            Run("wait 1", "click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2", "click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission1", "wait 1",
+            WonFight();
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2", "click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission1", "wait 1",
                 "click UiInstanceDesc(Clone)/SaoDang/ButtonSaoDang", "wait 5");
             Assert.True(Me.DailyCDS.VIPShopTriggerCD > Singleton<ServerTime>.me.serverTime);
             Run("click UiHighShop(Clone)/Button", "wait 1");
@@ -171,6 +183,55 @@ namespace Tests
             Assert.Equal(0u, Me.Event.VipGift);
             Run("click UiVipMain(Clone)/Close", "click UiMain2(Clone)/AnchorTopRight/ButtonGrowth", "wait 1", "click UiGrowthFund(Clone)/BuyButton", "wait 1");
             Assert.Equal(0u, Me.Event.GrowthFund);
+        }
+
+        /// <summary>The timed login's windows: the one the clock is in is claimed (its potion given), one outside it takes no click.</summary>
+        [Fact]
+        public void TimedLoginClaimsTheWindowTheClockIsIn()
+        {
+            AtMain();
+            int potions = Singleton<UiBagData>.me.GetDrugCountById(303), claimed = 0;
+            Run("click UiMain2(Clone)/AnchorTopRight/FuLiReward", "wait 1");
+            for (int window = 1; window <= 2; window++)
+            {
+                string item = "UiTimedLogin(Clone)/scrollview/TimedLoginItem(Clone)#" + window;
+                string[] hours = Find(item + "/timeLabel").GetComponent<UILabel>().text.Split('-');
+                System.TimeSpan now = System.DateTime.Now.TimeOfDay;
+                bool open = now >= System.TimeSpan.Parse(hours[0]) && now < System.TimeSpan.Parse(hours[1]);
+                Run("click " + item + "/clickBtn", "wait 1", "click UiMailReward(Clone)/bgClick");
+                Assert.Equal(open, Find(item + "/correct") != null);
+                claimed += open ? 1 : 0;
+            }
+            Assert.Equal(potions + claimed, Singleton<UiBagData>.me.GetDrugCountById(303));
+            PanelManage.me.getPanelById(PanelID.TimedLogin).SetVisible(false);
+        }
+
+        /// <summary>The VIP screen's month card opens the month card screen; a buy of either card, unpaid, leaves it to buy.</summary>
+        [Fact]
+        public void MonthCardsStayToBuyWhenUnpaid()
+        {
+            AtMain();
+            Run("click UiMain2(Clone)/AnchorTop/TopArea/DiamoadSprite/JiaSprite", "wait 1", "click UiVipMain(Clone)/ScrollViewBody/ScrollView/Grid/UiVipItem(Clone)#3", "wait 1",
+                "click UiMonthCard(Clone)/ScrollView/Grid/YueKa1/Button/Button3", "click UiMonthCard(Clone)/ScrollView/Grid/YueKa2/Button/Button3", "wait 1");
+            Assert.Equal(0L, Me.Privilege.MonthCard.NormalEndTime);
+            Assert.Equal(0L, Me.Privilege.MonthCard.HighEndTime);
+            Assert.Equal("Buy", Find("UiMonthCard(Clone)/ScrollView/Grid/YueKa2/Button/Button3/Label").GetComponent<UILabel>().text);
+            Run("click UiMonthCard(Clone)/CloseButton");
+        }
+
+        /// <summary>A luxury sign-in group not bought offers its recharge: the VIP screen opens for it, and closing it goes back to the sign-in.</summary>
+        [Fact]
+        public void LuxurySignInGroupLeadsToItsRecharge()
+        {
+            AtMain();
+            Run("click UiMain2(Clone)/AnchorTopLeft/SignButton", "wait 1", "click UISign(Clone)/Class/HaoHuanQianDao", "wait 1",
+                "click UISign(Clone)/HaoHuanQianDao/Scroll View/Grid/UiSignItem2(Clone)#2/Button", "wait 1");
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.VipPanel));
+            Assert.Equal(PayFropPanel.SignPanel, DataMgr.DataManager.getVipData().payFrom);
+            Run("click UiVipMain(Clone)/Close", "wait 1");
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.SignPanel));
+            Assert.Equal(0, Me.Event.BestCheckIn[2]);
+            Run("click UISign(Clone)/CloseButton/CloseButton");
         }
     }
 }
