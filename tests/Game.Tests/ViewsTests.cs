@@ -7,7 +7,7 @@ namespace Tests
 {
     /// <summary>
     /// What the views that are not on disk hold that the code reads, through the Player's typed commands: the card
-    /// screen's slot names, the summon stage's reveal clip event, the settings toggles' first state.
+    /// screen's slot names, the summon stage's reveal clip event (a new hero's), the settings toggles' first state.
     /// </summary>
     public class ViewsTests
     {
@@ -43,14 +43,42 @@ namespace Tests
             Assert.Equal(1, DataMgr.DataManager.getArtifaceData().IndexPos);
         }
 
-        /// <summary>A summon's result screen shows what the call gave (a new player holds the three heroes, so the call
-        /// gives a hero's souls and no reveal; a new hero's reveal waits for the summon stage's clip event).</summary>
+        /// <summary>
+        /// An account that holds the first hero alone (a new account under --guide: the server stand-in's GuideAccounts)
+        /// makes a diamond ten-call: the first hero comes as its souls, the other two as new heroes, each revealed on the
+        /// summon stage, whose clip event brings the hero's talk screen; after each the result screen goes on to its end.
+        /// </summary>
         [Fact]
-        public void SummonEndsOnItsResult()
+        public void SummonRevealsEachNewHeroThenEndsOnItsResult()
         {
             MainScreen();
-            Run("click ButtonZhaoHuan", "wait 3", "click GoldDraw/JinBiZhaoHuan", "wait 10");
-            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.CallRewardPanel));
+            GameServer.Server server = ScreensTests.Start();
+            server.Store.GuideAccounts = true;
+            try
+            {
+                LogIn("views");
+                Run("click ButtonZhaoHuan", "wait 3", "click DiamondDraw/ZuanShiShiLianZhao", "wait 10");
+                Assert.Equal(Table<CardTableData>.me.GetById(10002).CardName, Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label").GetComponent<UILabel>().text);
+                Run("click UiAcquireTalk(Clone)/Button", "wait 10");
+                Assert.Equal(Table<CardTableData>.me.GetById(10003).CardName, Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label").GetComponent<UILabel>().text);
+                Run("click UiAcquireTalk(Clone)/Button", "wait 10");
+                Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.CallRewardPanel));
+                Assert.Equal(3, Singleton<CardList>.me.cards.Count);
+                Run("click UiCallReward(Clone)/Acbuttons/QueDing", "wait 3");
+            }
+            finally
+            {
+                server.Store.GuideAccounts = false;
+                LogIn("screens");
+            }
+        }
+
+        /// <summary>Back to the login screen as the game goes back to it on a login error (UiPrompt2), and a login.</summary>
+        static void LogIn(string account)
+        {
+            PanelManage.me.HideAll();
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.LoginPanel, null, true);
+            Run("wait 2", "type Login Input " + account, "click loginBtn", "wait 5");
         }
 
         /// <summary>With music on (as a first start has it), the settings screen shows it on and the first click turns
