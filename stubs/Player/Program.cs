@@ -120,8 +120,9 @@ namespace Player
 
         /// <summary>What the screens' prefabs (not on disk) hold that the code reads from them: the card screen's
         /// equipment and artifact slots named with their index where UiCard reads it (the 12th and 15th character),
-        /// the settings screen's toggles in their on layout (the "Guan" marker of each hidden), as UISystemSet
-        /// shows them unless a setting is off, and the guide's figure with an action besides idle, one of which
+        /// the settings screen's toggles in their on layout (the "Guan" marker of each hidden, the knob right of
+        /// the middle, whose side UISystemSet flips and reads as a push topic's state), as UISystemSet shows them
+        /// unless a setting is off, and the guide's figure with an action besides idle, one of which
         /// UiGuideModel.randomPlay plays.</summary>
         static void Prefabs()
         {
@@ -130,8 +131,13 @@ namespace Player
             for (int i = 0; i < slots.pEquipsBg.Length; i++) slots.pEquipsBg[i].name = "pEquipsBg".PadRight(11, '_') + i;
             for (int i = 0; i < slots.pArtifactBg.Length; i++) slots.pArtifactBg[i].name = "pArtifactBg".PadRight(14, '_') + i;
             GameObject settings = Resources.Load<GameObject>("UIPrefab/Team/UiSystemSet");
-            foreach (string toggle in new[] { "soundPanel/Music", "soundPanel/Sound", "TuiSong/Pk", "TuiSong/TiLi", "TuiSong/Boss", "TuiSong/HangLu", "TuiSong/Shop" })
-                settings.transform.Find(toggle + "/Guan").gameObject.SetActive(false);
+            foreach (string path in new[] { "soundPanel/Music/MusicButton", "soundPanel/Sound/SoundButton", "TuiSong/Pk/Button", "TuiSong/TiLi/Button",
+                "TuiSong/Boss/Button", "TuiSong/HangLu/Button", "TuiSong/Shop/Button" })
+            {
+                Transform knob = settings.transform.Find(path);
+                knob.parent.Find("Guan").gameObject.SetActive(false);
+                knob.localPosition = new Vector3(30, 0, 0);
+            }
             Animation figure = Resources.Load<GameObject>("Actor/xinshouzhidaoyuan").GetComponent<Animation>();
             figure.GetClip("idle");
             figure.GetClip("attack");

@@ -7,7 +7,8 @@ namespace Tests
 {
     /// <summary>
     /// What the views that are not on disk hold that the code reads, through the Player's typed commands: the card
-    /// screen's slot names, the summon stage's reveal clip event (a new hero's), the settings toggles' first state.
+    /// screen's slot names, the summon stage's reveal clip event (a new hero's), the settings toggles' first state
+    /// (the marker shown, the knob's side).
     /// </summary>
     public class ViewsTests
     {
@@ -81,18 +82,24 @@ namespace Tests
             Run("wait 2", "type Login Input " + account, "click loginBtn", "wait 5");
         }
 
-        /// <summary>With music on (as a first start has it), the settings screen shows it on and the first click turns
-        /// it off.</summary>
+        /// <summary>With music and the push topics on (as a first start has them), the settings screen shows them on: the
+        /// first click on music turns it off; the first on a push topic (whose state is its knob's side) takes the topic
+        /// out of those pushed, the second puts it back.</summary>
         [Fact]
-        public void FirstClickOnMusicTurnsItOff()
+        public void FirstClickOnMusicOrAPushTopicTurnsItOff()
         {
             PlayerPrefabManager.me.SetToLocalBool(PlayerPreName.SoundMusicBool, true);
             MainScreen();
+            GameData.Ins.m_pushTag = "vigour,worldboss,arena,seaway,shop";
             Run("click HeadCover/HeadSprite", "wait 1", "click SheZhiButton", "wait 1");
             Assert.Null(Player.Program.Find("soundPanel/Music/Guan"));
             Run("click soundPanel/Music/MusicButton");
             Assert.False(GameData.Ins.canMusicPlay);
             Assert.NotNull(Player.Program.Find("soundPanel/Music/Guan"));
+            Run("click soundPanel/Music/MusicButton", "click TuiSongSheZhi", "click TuiSong/Pk/Button");
+            Assert.DoesNotContain("arena", GameData.Ins.m_pushTag.Split(','));
+            Run("click TuiSong/Pk/Button", "click UiSystemSet(Clone)/CloseButton");
+            Assert.Contains("arena", GameData.Ins.m_pushTag.Split(','));
         }
     }
 }
