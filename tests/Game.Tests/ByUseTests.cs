@@ -6,8 +6,9 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Issue 31's jobs typed after the start and a login as a user types them: shops, tasks, mail, chat,
-    /// sign-in, the seven-day login, online rewards, first charge, VIP gifts and the growth fund.
+    /// Issue 31's jobs typed after the start and a login as a user types them: shops, tasks, mail, chat, sign-in
+    /// (daily, total, luxury), the seven-day login, online and timed rewards, first charge, month cards, VIP gifts
+    /// and the growth fund.
     /// </summary>
     public class ByUseTests
     {
