@@ -198,7 +198,8 @@ namespace Tests
                 string item = "UiTimedLogin(Clone)/scrollview/TimedLoginItem(Clone)#" + window;
                 string[] hours = Find(item + "/timeLabel").GetComponent<UILabel>().text.Split('-');
                 System.TimeSpan now = System.DateTime.Now.TimeOfDay;
-                bool open = now >= System.TimeSpan.Parse(hours[0]) && now < System.TimeSpan.Parse(hours[1]);
+                // the client counts the window's last minute in
+                bool open = now >= System.TimeSpan.Parse(hours[0]) && now < System.TimeSpan.Parse(hours[1]) + System.TimeSpan.FromMinutes(1);
                 Run("click " + item + "/clickBtn", "wait 1", "click UiMailReward(Clone)/bgClick");
                 Assert.Equal(open, Find(item + "/correct") != null);
                 claimed += open ? 1 : 0;
@@ -207,7 +208,7 @@ namespace Tests
             PanelManage.me.getPanelById(PanelID.TimedLogin).SetVisible(false);
         }
 
-        /// <summary>The VIP screen's month card opens the month card screen; a buy of either card, unpaid, leaves it to buy.</summary>
+        /// <summary>The VIP screen's month card opens the month card screen; a buy of either card, with no payment made, leaves it to buy.</summary>
         [Fact]
         public void MonthCardsStayToBuyWhenUnpaid()
         {
