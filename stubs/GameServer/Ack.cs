@@ -49,6 +49,7 @@ namespace GameServer
         ACK_LABOUR_MANAGE = 67,
         ACK_EXPD_SHOP = 71,
         ACK_ARENA_SHOP = 72,
+        ACK_EXPD_SCORE = 73,
         ACK_LABOUR_QUIT = 74,
         ACK_ARENA_LOG = 75,
         ACK_LABOUR_CLAIM = 76,

@@ -69,13 +69,14 @@ namespace GameServer
             c.Send(Ack.ACK_VIP_SHOP_TRIGGER, new JObject { ["Id"] = c.P["DailyCDS"]["VIPShopTriggerCD"] });
         }
 
-        /// <summary>Takes a price from the player's currency of the client's CurrencyType (coin, diamond, soul or smelt coin).</summary>
+        /// <summary>Takes a price from the player's currency of the client's CurrencyType (coin, diamond, soul or smelt coin, expedition score).</summary>
         static void Pay(Ctx c, int currency, int price)
         {
             if (currency == 1) c.Coin(-price);
             else if (currency == 2) c.Diamond(-price);
             else if (currency == 9) c.Counter("SoulCoin", Ack.ACK_SOUL_COIN, -price);
             else if (currency == 7) c.Counter("SmeltCoin", Ack.ACK_SMELT_COIN, -price);
+            else if (currency == 4) c.Counter("ExpdScore", Ack.ACK_EXPD_SCORE, -price);
         }
 
         static void RegisterShops(Dictionary<string, Action<Ctx>> r)

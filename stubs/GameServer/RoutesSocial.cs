@@ -48,6 +48,7 @@ namespace GameServer
         {
             Account target = c.S.FindPid(c.Long("pid"));
             JObject a = (JObject)c.P[arena];
+            int before = c.A.ArenaPos;
             if (target != null && target.ArenaPos < c.A.ArenaPos)
             {
                 int pos = target.ArenaPos, diff = (int)a["TopData"]["HistoryTop"] - Rank(target);
@@ -59,14 +60,16 @@ namespace GameServer
                 if (diff > 0)
                     c.Send(arena == "Arena" ? Ack.ACK_ARENA_HISTORY_TOP : Ack.ACK_CROSS_ARENA_HISTORY_TOP, new JObject { ["CurPos"] = Rank(c.A), ["Diff"] = diff, ["Diamond"] = 0 });
             }
-            JObject self = c.P["User"] as JObject, other = (target ?? c.A).Player["User"] as JObject;
-            Func<JObject, JObject, bool, JObject> log = (me, them, attacker) => new JObject
+            // the attacker won (IsWin is the attacker's side); DiffPos the places the log's owner rose (less than 0) or fell
+            Func<JObject, JObject, bool, int, JObject> log = (me, them, attacker, diff) => new JObject
             {
-                ["Time"] = Ctx.Now, ["IsWin"] = attacker, ["SelfNick"] = me["Nick"], ["SelfHead"] = me["HeadPort"], ["SelfSex"] = me["Sex"],
-                ["TargetNick"] = them["Nick"], ["TargetHead"] = them["HeadPort"], ["TargetSex"] = them["Sex"], ["DiffPos"] = 0, ["IsAttacker"] = attacker, ["IsRead"] = false
+                ["Time"] = Ctx.Now, ["IsWin"] = true, ["SelfNick"] = me["User"]["Nick"], ["SelfHead"] = me["User"]["HeadPort"], ["SelfSex"] = me["User"]["Sex"],
+                ["SelfLevel"] = me["TeamLevel"], ["TargetNick"] = them["User"]["Nick"], ["TargetHead"] = them["User"]["HeadPort"], ["TargetSex"] = them["User"]["Sex"],
+                ["TargetLevel"] = them["TeamLevel"], ["DiffPos"] = diff, ["IsAttacker"] = attacker, ["IsRead"] = false
             };
-            (arena == "Arena" ? c.A.ArenaLogs : c.A.CrossLogs).Add(log(self, other, true));
-            if (target != null && target != c.A) (arena == "Arena" ? target.ArenaLogs : target.CrossLogs).Add(log(other, self, false));
+            JObject other = (target ?? c.A).Player;
+            (arena == "Arena" ? c.A.ArenaLogs : c.A.CrossLogs).Add(log(c.P, other, true, c.A.ArenaPos - before));
+            if (target != null && target != c.A) (arena == "Arena" ? target.ArenaLogs : target.CrossLogs).Add(log(other, c.P, false, before - c.A.ArenaPos));
             a["TopData"]["Position"] = Rank(c.A);
             a["TopData"]["HistoryTop"] = Math.Min((int)a["TopData"]["HistoryTop"], Rank(c.A));
             a["DailyTimes"] = (int)a["DailyTimes"] + 1;

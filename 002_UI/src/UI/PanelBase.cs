@@ -133,13 +133,13 @@ namespace UI
         }
 
         /// <summary>
-        /// Closing the screen that was last switched to goes back to the one before it; any other
-        /// screen (a pop-up over it) is only hidden.
+        /// A pop-up over the screen last switched to, while that screen shows, is only hidden; closing
+        /// any other screen (that screen itself, or a fight's result shown alone) goes back to the one before.
         /// </summary>
         protected virtual void OnCloseBtnClick(GameObject go)
         {
             PanelID id = GetPanelID();
-            Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, id, null, GameData.m_panelId != id);
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, id, null, GameData.m_panelId != id && PanelManage.me.IsVisiblePanelById(GameData.m_panelId));
         }
     }
 }
