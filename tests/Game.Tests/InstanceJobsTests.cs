@@ -68,9 +68,9 @@ namespace Tests
             Assert.Equal("Swordsman Soul", Text("UiWin(Clone)/Rewards/bagitem0/MyNameLabel"));
             long diamond = Singleton<Client.Data.UserData>.me.player.Diamond;
             Run("click UiWin(Clone)/ButtonNext", "wait 3", "click " + chests + "Yin/Open", "wait 2");
-            Assert.Equal("2000", Text("UiMailReward(Clone)/gridPos/Scroll View/Grid/UiBagItem(Clone)/Num"));
+            Assert.Equal("2000", Text("UI Root/UiMailReward(Clone)#1/gridPos/Scroll View/Grid/UiBagItem(Clone)/Num"));
             Assert.Equal(diamond + 30, Singleton<Client.Data.UserData>.me.player.Diamond);
-            Run("click UiMailReward(Clone)/bgClick", "wait 1");
+            Run("click UI Root/UiMailReward(Clone)#1/bgClick", "wait 1");
             MainScreen();
         }
 
@@ -136,8 +136,8 @@ namespace Tests
             {
                 Fight("UICrusadeList(Clone)/XiaYiBu", PanelID.CrusadeWinPanel);
                 Run("click UiCrusadeWin(Clone)/BaoXiang/BaoXiangWuPin", "wait 2");
-                Assert.Equal(coin, Text("UiMailReward(Clone)/gridPos/Scroll View/Grid/UiBagItem(Clone)/Num"));
-                Run("click UiMailReward(Clone)/bgClick", "wait 1", "click UiCrusadeWin(Clone)/ButtonNext", "wait 12");
+                Assert.Equal(coin, Text("UI Root/UiMailReward(Clone)#1/gridPos/Scroll View/Grid/UiBagItem(Clone)/Num"));
+                Run("click UI Root/UiMailReward(Clone)#1/bgClick", "wait 1", "click UiCrusadeWin(Clone)/ButtonNext", "wait 12");
             }
             Assert.Equal("3/10", Text("UICrusadeList(Clone)/GuanKaJinDu/GuanKa"));
             Assert.Equal(score + 22, Singleton<Client.Data.UserData>.me.player.ExpdScore);
