@@ -146,7 +146,8 @@ namespace Tests
         }
 
         /// <summary>The tower's first three floors, each won on its easy rival for a star, open the buff shop: the second
-        /// buff needs 15 stars and is refused; the first (3 stars) gives the team attack +5%.</summary>
+        /// buff needs 15 stars and is refused; the first (3 stars) gives the team attack +5%. The step rewards of the floors
+        /// reached are claimed.</summary>
         [Fact]
         public void TheTowersThirdFloorSellsABuffForItsStars()
         {
@@ -165,7 +166,22 @@ namespace Tests
             Assert.NotNull(Player.Program.Find("UiQianCengTaBuff(Clone)/Button1/Item/SellTag"));
             Run("click UiQianCengTaBuff(Clone)/Button", "wait 10");
             Assert.Equal("Attack+5.0%", Text("UiQianCengTaMain(Clone)/MoShi/ShuXingNum0"));
-            Run("click UiQianCengTaMain(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
+
+            // the step rewards of floors 1 and 3 are claimed (10 and 20 diamonds); floor 5's is not reached: no claim button
+            long diamond = Singleton<Client.Data.UserData>.me.player.Diamond;
+            Run("click UiQianCengTaMain(Clone)/AnNiuQu/ChengJiuJiangLi", "wait 2");
+            foreach (string step in new[] { "1", "3", "5" })
+                foreach (Transform row in Player.Program.Find("UiQianCengTaRankMain(Clone)/ScrollViewList/Grid").transform)
+                    if (row.Find("Bg/Label").GetComponent<UILabel>().text == step)
+                    {
+                        Assert.Equal(step != "5", row.Find("ButtonLingQu").gameObject.activeSelf);
+                        if (step == "5") break;
+                        Player.Program.Click(row.Find("ButtonLingQu").gameObject);
+                        Run("wait 2", "click UI Root/UiMailReward(Clone)#1/bgClick", "wait 1");
+                        break;
+                    }
+            Assert.Equal(diamond + 30, Singleton<Client.Data.UserData>.me.player.Diamond);
+            Run("click UiQianCengTaRankMain(Clone)/CloseButton", "wait 1", "click UiQianCengTaMain(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
             MainScreen();
         }
     }
