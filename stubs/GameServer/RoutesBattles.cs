@@ -186,15 +186,6 @@ namespace GameServer
                 r[kind + "/start"] = PveStart;
                 r[kind + "/finish"] = PveFinish;
             }
-            // The divine beasts' stages share one daily count, under 80000 (as the beast activity reads it).
-            r["animal/finish"] = c =>
-            {
-                PveFinish(c);
-                if (c.Int("star") <= 0) return;
-                JObject daily = (JObject)c.P["Instance"]["DailyInstanceTimes"];
-                daily["80000"] = (daily["80000"] == null ? 0 : (int)daily["80000"]) + 1;
-                c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = 80000, ["Value"] = daily["80000"] });
-            };
             r["labour/ifight"] = c => PveStart(c, false);
             r["worldboss/start"] = c => PveStart(c, false, (int)WorldBoss(c)["BossID"]);
             // The world boss: instance 40201, open for an hour from the account's start; buying adds a

@@ -204,20 +204,20 @@ namespace Tests
         }
 
         /// <summary>The login, then the commands from the main screen.</summary>
-        static void Start(params string[] commands)
+        internal static void Start(params string[] commands)
         {
             ScreensTests.Screens();
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.MainPanel, null, true);
             Run(commands);
         }
 
-        static void Run(params string[] commands)
+        internal static void Run(params string[] commands)
         {
             foreach (string command in commands) Player.Program.Run(command);
         }
 
         /// <summary>The text of the tip shown.</summary>
-        static string Tip()
+        internal static string Tip()
         {
             return Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text;
         }

@@ -1,0 +1,143 @@
+using Client.Data;
+using UI;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Issue 28's artifacts and divine beasts typed into the Player after the start and a login, from the main screen, as a
+    /// player runs them: an artifact put on a hero, levelled and starred; the beasts levelled, practised to a star, their
+    /// talents raised, and a beast stage fought.
+    /// </summary>
+    public class ArtifactGodTests
+    {
+        const string EquipTab = "click UiCardTab/mBtnPrefab(Clone)#3";
+        const string God = "click UiMain2(Clone)/AnchorBottomLeft/ButtonZhaoHuanShou";
+        const string Main = "click UiGodAnimalMain(Clone)/";
+
+        /// <summary>Artifact level: the Sky Blade put on the first hero's attack slot, strengthened a level.</summary>
+        [Fact]
+        public void ArtifactPutOnAndStrengthened()
+        {
+            Net.Data.Artifect blade = Wear(0, "Sky Blade");
+            int level = blade.Level;
+            CardJobsTests.Run("click UiArtifactMain(Clone)/Tab/QiangHua", "wait 1", "click UiArtifactMain(Clone)/QiangHua/QiangHuaButton", "wait 2");
+
+            Assert.Equal(400101, blade.ArtifactId);
+            Assert.Equal(level + 1, UserData.me.player.Bag.Artifact[blade.Id].Level);
+            Assert.Equal((level + 1).ToString(), Player.Program.Find("UiArtifactMain(Clone)/QiangHua/Level").GetComponent<UILabel>().text);
+        }
+
+        /// <summary>Artifact star: the Sky Shield's star takes its ten pieces and brings its next star's skills; the next
+        /// star lacks pieces and shows where to get them.</summary>
+        [Fact]
+        public void ArtifactStarTakesItsPiecesThenLacksThem()
+        {
+            Net.Data.Artifect shield = Wear(1, "Sky Shield");
+            CardJobsTests.Run("click UiArtifactMain(Clone)/Tab/ShengXing", "wait 1", "click UiArtifactMain(Clone)/ShengXing/ShengXingButton", "wait 2");
+
+            Assert.Equal(1, UserData.me.player.Bag.Artifact[shield.Id].Star);
+            Assert.Equal(0, UiBagData.me.GetDrugCountById(4001020));
+            CardJobsTests.Run("click UiUpSuccess(Clone)/ButtonBack", "wait 1");
+            Assert.Equal("[Skill 1]Iron Wall：Raises defence by 10%.", Player.Program.Find("UiArtifactMain(Clone)/ShengXing/Skill/SkillShuoMing1").GetComponent<UILabel>().text);
+            CardJobsTests.Run("click UiArtifactMain(Clone)/ShengXing/ShengXingButton");
+            Assert.Equal("Not enough materials.", CardJobsTests.Tip());
+            Assert.Equal(4001020, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
+        }
+
+        /// <summary>Beast level: the Fox Spirit a level up by the button, then fed two small draughts (100 EXP, short of the
+        /// next level).</summary>
+        [Fact]
+        public void BeastLevelsByTheButtonAndByDraughts()
+        {
+            CardJobsTests.Start(God, "wait 2");
+            int level = UserData.me.player.Cards[100001].Level;
+            CardJobsTests.Run(Main + "UpLevelAndStar/ShengJi/Button", "wait 2");
+            Assert.Equal(level + 1, UserData.me.player.Cards[100001].Level);
+            CardJobsTests.Run(Main + "UpLevelAndStar/ShengJi/JiaButton", "wait 2", "click UiCardLevelUpMain(Clone)/XiaoJinYanYao/Button", "wait 2",
+                "click UiCardLevelUpMain(Clone)/XiaoJinYanYao/Button", "wait 2", "click UiCardLevelUpMain(Clone)/CloseButton");
+
+            Assert.Equal(level + 1, UserData.me.player.Cards[100001].Level);
+            Assert.Equal(100, UserData.me.player.Cards[100001].Exp);
+        }
+
+        /// <summary>Beast star and break: two practices fill the Fox Spirit's star bar (100 of 100), its star rises; ten
+        /// practices lack stones and show where to get them.</summary>
+        [Fact]
+        public void BeastPractisesToItsNextStar()
+        {
+            CardJobsTests.Start(God, "wait 2", Main + "BottomButtin/ShengXingButton", "wait 1", Main + "UpLevelAndStar/ShengJi/TuPoButton", "wait 2");
+            int stones = UiBagData.me.GetDrugCountById(5001);
+            CardJobsTests.Run("click UiTuPo(Clone)/JinBiButton", "wait 2", "click UiTuPo(Clone)/JinBiButton", "wait 2");
+            Assert.Equal("100/100", Player.Program.Find("UiTuPo(Clone)/ShengJi/JinYan/Shu").GetComponent<UILabel>().text);
+            CardJobsTests.Run("click UiTuPo(Clone)/LiJiShengXing", "wait 2");
+
+            Assert.Equal(2, UserData.me.player.Cards[100001].Star);
+            Assert.Equal(stones - 2, UiBagData.me.GetDrugCountById(5001));
+            CardJobsTests.Run("click UiUpSuccess(Clone)/ButtonBack", "wait 1", "click UiTuPo(Clone)/ZuanShiButton", "wait 1");
+            Assert.Equal(5001, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
+        }
+
+        /// <summary>Beast talents: the Azure Dragon's Bite cannot pass the beast's level 1; a level up, and Bite rises a level
+        /// for one soul.</summary>
+        [Fact]
+        public void BeastTalentRisesUpToItsLevel()
+        {
+            const string Bite = Main + "JiNeng/gridLeft/000/btn";
+            CardJobsTests.Start(God, "wait 2", Main + "AnchorTopLeft/ScrollView/ScrollView/TouXiang(Clone)#2", "wait 1", Main + "BottomButtin/JiNengButton",
+                "wait 1", Bite);
+            Assert.Equal("Needs level 2.", CardJobsTests.Tip());
+            CardJobsTests.Run(Main + "BottomButtin/ShengJiButton", "wait 1", Main + "UpLevelAndStar/ShengJi/Button", "wait 2", Main + "BottomButtin/JiNengButton",
+                "wait 1", Bite, "wait 2");
+
+            Assert.Equal(120102, UserData.me.player.Cards[100002].Talent[0]);
+            Assert.Equal("2", Player.Program.Find("UiGodAnimalMain(Clone)/JiNeng/gridLeft/000/level").GetComponent<UILabel>().text);
+            Assert.Equal(2, UiBagData.me.GetDrugCountById(5099));
+        }
+
+        /// <summary>A beast's fight: stage 80101 of the beast activity won, its first drops given and one of the day's three
+        /// attempts spent; its sweep asks for VIP 5.</summary>
+        [Fact]
+        public void BeastStageWonThenItsSweepAsksForVip()
+        {
+            const string Beast = "click UiShenYuanLaoLong(Clone)/ScrollViewBody/ScrollView/Grid/ShenShou0/";
+            const string Stage = Beast + "ErJiJieMian/ScrollViewBody/ScrollView/Grid/UiInsItem/NanDu1";
+            CardJobsTests.Start();
+            int stones = UiBagData.me.GetDrugCountById(5001);
+            CardJobsTests.Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 2", "click Grid/Item5", "wait 1", "click GoTo", "wait 3",
+                Beast + "YiJiJieMian/Tu", "wait 1", Stage, "wait 2", "click StartBattle", "wait 2");
+            foreach (int hero in new[] { 10001, 10002, 10003 })
+                if (System.Array.IndexOf(GameData.Ins.m_gridTempArr, hero) < 0) CardJobsTests.Run("click UiGridItem_" + hero);
+            CardJobsTests.Run("click UIGrid(Clone)/StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 6", "click ButtonAuto");
+            for (int frame = 0; frame < 30 * 300 && !PanelManage.me.IsVisiblePanelById(PanelID.BattleWinPanel); frame++) FrameLoop.Step();
+            CardJobsTests.Run("wait 5");
+
+            Assert.Equal(3, UserData.me.player.Instance.Instances[80101]);
+            Assert.Equal(stones + 2, UiBagData.me.GetDrugCountById(5001));
+            CardJobsTests.Run("click UiWin(Clone)/ButtonNext", "wait 3");
+            Assert.Equal("Attempts left:2", Player.Program.Find("UiShenYuanLaoLong(Clone)/CiShu").GetComponent<UILabel>().text);
+            CardJobsTests.Run(Beast + "YiJiJieMian/Tu", "wait 1", Stage + "/Button");
+            Assert.Equal("Reach VIP 5 to sweep.", CardJobsTests.Tip());
+            CardJobsTests.Run("click UiShenYuanLaoLong(Clone)/AnchorTopLeft/ButtonBack", "wait 3");
+        }
+
+        /// <summary>The first hero's artifact slot (0 attack, 1 defence) holding the named artifact, put on from the slot's
+        /// picker when it is empty; the artifact screen of the slot open.</summary>
+        static Net.Data.Artifect Wear(int slot, string name)
+        {
+            string slotPath = "click UiCardMain/UiCardEquipGroup/pArtifactBg___" + slot;
+            CardJobsTests.Start("click UiMain2(Clone)/AnchorBottomLeft/ButtonCard", "wait 2", "click UiListHero(Clone)/List/ScrollView/Grid/HeroCard(Clone)",
+                "wait 2", EquipTab, "wait 2");
+            if (UiCardData.me.mainPanel.artifacts[slot] == null)
+            {
+                CardJobsTests.Run(slotPath, "wait 2");
+                foreach (Transform item in Player.Program.Find("UiArtifactSelect(Clone)/ScrollView/Grid").transform)
+                    if (item.gameObject.activeSelf && item.Find("lblName").GetComponent<UILabel>().text == name) Player.Program.Click(item.Find("objBtn").gameObject);
+                CardJobsTests.Run("wait 2");
+            }
+            CardJobsTests.Run(slotPath, "wait 2");
+            return UiCardData.me.mainPanel.artifacts[slot].artifect;
+        }
+    }
+}
