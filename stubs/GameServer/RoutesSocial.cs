@@ -203,11 +203,19 @@ namespace GameServer
                 labour(c, false);
             };
 
-            // Arena: the other accounts are the rivals, ranked by when they were made.
-            r["arena/rand"] = c => c.Send(Ack.ACK_ARENA_RAND, new JObject
+            // Arena: the other accounts are the rivals, ranked by when they were made. The arena asks for them as it opens
+            // from the activity hall, which marks its feature as visited (bit 4, its SystemUnlock id, of the guide's
+            // ClickFunc, which UiMain reads before it prompts for the arena).
+            r["arena/rand"] = c =>
             {
-                ["HasNewLog"] = c.A.ArenaLogs.Any(l => !(bool)l["IsRead"]), ["Players"] = Others(c, TopOf), ["PvpData"] = Others(c, a => PvpOf(c, a))
-            });
+                JObject g = (JObject)c.P["Guide"];
+                g["ClickFunc"] = (long)g["ClickFunc"] | 1L << 4;
+                c.Send(Ack.ACK_GUIDE, new JObject { ["Guide"] = g });
+                c.Send(Ack.ACK_ARENA_RAND, new JObject
+                {
+                    ["HasNewLog"] = c.A.ArenaLogs.Any(l => !(bool)l["IsRead"]), ["Players"] = Others(c, TopOf), ["PvpData"] = Others(c, a => PvpOf(c, a))
+                });
+            };
             r["arena/top"] = c => c.Send(Ack.ACK_ARENA_TOP50, new JObject { ["Top"] = Ranked(c, TopOf), ["FPs"] = Ranked(c, a => Power(a)) });
             r["arena/info"] = c =>
             {

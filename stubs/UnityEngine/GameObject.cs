@@ -253,8 +253,9 @@ namespace UnityEngine
 
         static HashSet<Type> s_addedWhereMissing;
         /// <summary>Whether the game's own scripts (source outside stubs/) add this component, one of their own, where it
-        /// is missing (<c>if (!GetComponent&lt;T&gt;()) { AddComponent&lt;T&gt;(); Init(); }</c> in one method) and ask for it
-        /// nowhere without a null check: a prefab does not hold it, so a placeholder does not make it on demand.
+        /// is missing (<c>if (!GetComponent&lt;T&gt;()) { AddComponent&lt;T&gt;(); Init(); }</c> in one method, or a helper of
+        /// theirs doing so for its T, as <c>Utils.getComponentSingleton&lt;T&gt;</c>) and ask for it nowhere without a null
+        /// check: a prefab does not hold it, so a placeholder does not make it on demand.
         /// The engine's and NGUI's components, and those some code uses unchecked, are held by prefabs.</summary>
         static bool AddedWhereMissing(Type type)
         {
@@ -277,6 +278,8 @@ namespace UnityEngine
             var scripts = new HashSet<Type>();
             var addedWhereMissing = new HashSet<Type>();
             var usedUnchecked = new HashSet<Type>();
+            var helpers = new HashSet<System.Reflection.MethodBase>();
+            var calls = new List<Tuple<System.Reflection.MethodBase, System.Reflection.MethodBase, Type>>();
             using (var provider = System.Reflection.Metadata.MetadataReaderProvider.FromPortablePdbStream(System.IO.File.OpenRead(pdbPath)))
             {
                 var pdb = provider.GetMetadataReader();
@@ -296,21 +299,36 @@ namespace UnityEngine
                     {
                         if (il[i] != 0x28 && il[i] != 0x6F || il[i + 4] != 0x2B) continue;
                         System.Reflection.MethodBase called;
-                        try { called = method.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)); }
+                        try { called = method.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1), method.DeclaringType.IsGenericType ? method.DeclaringType.GetGenericArguments() : null, method.IsGenericMethod ? method.GetGenericArguments() : null); }
                         catch (ArgumentException) { continue; }
-                        if (called.DeclaringType != typeof(GameObject) && called.DeclaringType != typeof(Component)) continue;
+                        if (called.DeclaringType != typeof(GameObject) && called.DeclaringType != typeof(Component))
+                        {
+                            calls.Add(Tuple.Create(method, (System.Reflection.MethodBase)((System.Reflection.MethodInfo)called).GetGenericMethodDefinition(), called.GetGenericArguments()[0]));
+                            continue;
+                        }
                         Type component = called.GetGenericArguments()[0];
                         if (called.Name == "AddComponent") added.Add(component);
                         else if (called.Name != "GetComponent") continue;
                         else if (NullChecked(il, i + 5, method.Module)) asked.Add(component);
                         else usedHere.Add(component);
                     }
+                    // a get-or-add helper: it asks for and adds a component of the kind its caller names
+                    if (method.IsGenericMethodDefinition && added.Overlaps(method.GetGenericArguments()) && (asked.Overlaps(added) || usedHere.Overlaps(added))) helpers.Add(method);
                     usedHere.ExceptWith(added);
                     usedUnchecked.UnionWith(usedHere);
                     asked.IntersectWith(added);
                     addedWhereMissing.UnionWith(asked);
                 }
             }
+            // a helper calling a helper for its own T is one too; each call of a helper for a kind adds that kind where missing
+            for (bool more = true; more; )
+            {
+                more = false;
+                foreach (var call in calls)
+                    if (helpers.Contains(call.Item2) && call.Item3.IsGenericMethodParameter && call.Item3.DeclaringMethod == call.Item1) more |= helpers.Add(call.Item1);
+            }
+            foreach (var call in calls)
+                if (helpers.Contains(call.Item2) && !call.Item3.IsGenericParameter) addedWhereMissing.Add(call.Item3);
             addedWhereMissing.IntersectWith(scripts);
             addedWhereMissing.ExceptWith(usedUnchecked);
             s_addedWhereMissing.UnionWith(addedWhereMissing);

@@ -110,6 +110,42 @@ namespace Tests
             Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.LabourCreatPanel));
         }
 
+        /// <summary>Issue 23: a fight's floating number (UiFloatEffectClient), handed back to the effect pool and out again,
+        /// lives on: the pool asks it for a DestroyByTimeCtrl, which its prefab does not hold (the game adds one where it
+        /// wants it); one made on demand ended it at once, and each hit logged a NullReferenceException at
+        /// UiFloatEffect.SetText.</summary>
+        [Fact]
+        public void AFightsFloatingNumberLivesUntilThePoolTakesItBack()
+        {
+            Start();
+            GameObject effect = ObjectsPoolMgr.me.CreateEffectObject("UIPrefab/", "UiFloatEffectClient", false);
+            ObjectsPoolMgr.me.ProcessEffectObjectDead(effect, "UIPrefab/");
+            Assert.Same(effect, ObjectsPoolMgr.me.CreateEffectObject("UIPrefab/", "UiFloatEffectClient", false));
+            // shown as UiFloatEffect.OnUpdate shows it
+            effect.SetActive(true);
+            FrameLoop.Run(1);
+            Assert.True(effect);
+        }
+
+        /// <summary>Issue 27: the arena, opened from the activity hall as its "new feature" prompt leads, is marked as
+        /// visited (bit 4 of the guide's ClickFunc, set by the server as the arena asks for its rivals), so the main
+        /// screen prompts for it no more.</summary>
+        [Fact]
+        public void TheArenasNewFeaturePromptEndsOnceTheArenaIsOpened()
+        {
+            Screens();
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.MainPanel, null, true);
+            foreach (string command in new[] { "click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 2", "click UiActivityMain4(Clone)/Grid/Item3",
+                "click UiActivityMain4(Clone)/GoTo", "wait 2" })
+            {
+                Player.Program.Run(command);
+            }
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.MainPanel, null, true);
+            Player.Program.Run("wait 1");
+            Assert.True(Utils.getGuideCommonValue(4, Singleton<Client.Data.UserData>.me.player.Guide.ClickFunc));
+            Assert.NotEqual(3, GuideManager.me.m_curCanOpenId);
+        }
+
         /// <summary>Part 13: the loading screen's tips are the rows whose level range holds the team level.</summary>
         [Fact]
         public void LoadingScreenTipsAreTheRowsOfTheTeamLevel()
