@@ -4,6 +4,7 @@
 // player is reported won by the challenger (no odds are drawn here).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -264,13 +265,20 @@ namespace GameServer
                 c.Send(Ack.ACK_TOWER_START, body);
             };
             r["seaway/robboatstart"] = c => c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, PvpBody(c));
-            // A mine that someone holds is fought against its holder, a free one against its MineConfig instance.
+            // A mine that someone holds is fought against its holder's defence line-up (the holder's line-up while that is
+            // empty), a free one against its MineConfig instance; each fight counts one of the day's attacks.
             r["minecave/start"] = c =>
             {
                 JObject mine;
                 c.A.MineFight = c.Int("id");
+                Bump(c.P["playMine"], "AtkTimes");
                 if (c.S.Mines.TryGetValue(c.A.MineFight, out mine))
-                    c.Send(Ack.ACK_ARENA_START, PvpBody(c, c.S.FindPid((long)mine["MineOwner"]["Pid"]).Player));
+                {
+                    JObject holder = c.S.FindPid((long)mine["MineOwner"]["Pid"]).Player;
+                    JToken defence = holder["playMine"]["DefenseEmbattle"];
+                    if (defence["Heros"].Any(id => (int)id != 0)) holder = new JObject { ["Embattle"] = defence, ["Cards"] = holder["Cards"] };
+                    c.Send(Ack.ACK_ARENA_START, PvpBody(c, holder));
+                }
                 else PveStart(c, true, c.T.Int("MineConfig", c.A.MineFight, "InstanceId", 0));
             };
             r["arena/finish"] = c => Challenge(c, "Arena", Ack.ACK_ARENA_FINISH);

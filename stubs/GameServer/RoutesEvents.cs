@@ -143,10 +143,10 @@ namespace GameServer
             return v;
         }
 
-        /// <summary>The sign-in calendar: day d gives the d-th row of the item table.</summary>
+        /// <summary>The sign-in calendar: day d gives the d-th row of the item table (its currencies, type 0, left out).</summary>
         static int CheckinItem(Ctx c, int day)
         {
-            List<Dictionary<string, string>> rows = c.T.Rows("Item");
+            List<Dictionary<string, string>> rows = c.T.Rows("Item").FindAll(row => Get(row, "ItemType") != "0");
             int id;
             return rows.Count > 0 && int.TryParse(Get(rows[Math.Abs(day) % rows.Count], "Id"), out id) ? id : 0;
         }

@@ -68,6 +68,9 @@ namespace GameServer
             c.Send(Ack.ACK_MINECAVE_INFO, new JObject { ["MineInfo"] = c.P["playMine"], ["MineCaveInfo"] = caves });
         }
 
+        /// <summary>How long a mine is held: 48 outputs of ten minutes (the eight hours the mine screen shows).</summary>
+        const int HoldSeconds = 8 * 3600;
+
         /// <summary>A won mine fight: the mine becomes the player's (its former holder's is left without one).</summary>
         static void Occupy(Ctx c, int id)
         {
@@ -82,7 +85,7 @@ namespace GameServer
             JObject labour = (JObject)c.P["Labour"];
             c.S.Mines[id] = new JObject
             {
-                ["Id"] = id, ["InstanceId"] = c.T.Int("MineConfig", id, "InstanceId", 0), ["StartTime"] = DateTime.UtcNow, ["OwnTime"] = 0, ["CurReward"] = new JObject(),
+                ["Id"] = id, ["InstanceId"] = c.T.Int("MineConfig", id, "InstanceId", 0), ["StartTime"] = DateTime.UtcNow, ["OwnTime"] = HoldSeconds, ["CurReward"] = new JObject(),
                 ["MineOwner"] = new JObject
                 {
                     ["Pid"] = c.A.Pid, ["Nick"] = c.P["User"]["Nick"], ["LabourId"] = labour["Id"], ["LabourName"] = labour["Name"], ["Fp"] = 0,
@@ -198,12 +201,17 @@ namespace GameServer
                 m["AtkTimes"] = 0;
                 c.Send(Ack.ACK_MINECAVE_BUYTIMES, new JObject { ["BuyTimes"] = m["AtkBuyTimes"], ["CurTimes"] = 0 });
             };
+            // Another hour for the held mine (its OwnTime, which the client counts down), one extension bought.
             r["minecave/addtime"] = c =>
             {
-                Bump(c.P["playMine"], "MineDuraTime", 3600);
+                JObject mine;
+                if (c.S.Mines.TryGetValue((int)c.P["playMine"]["MineId"], out mine)) Bump(mine, "OwnTime", 3600);
+                Bump(c.P["playMine"], "OwnBuyTimes");
                 mineInfo(c);
             };
-            // Collecting: the mine's CoinOutput is its coin per hour, given for the time it was held; the mine is left.
+            // Collecting: the mine's CoinOutput is its coin per ten minutes held (the mine screen's TenMin), raised by the
+            // player's mine level (MineCaveLevel CoinNum, hundredths of a percent), given for the whole ten minutes it was
+            // held; the mine is left.
             r["minecave/settle"] = c =>
             {
                 JObject m = (JObject)c.P["playMine"];
@@ -211,7 +219,8 @@ namespace GameServer
                 if (id != 0)
                 {
                     long held = (long)(DateTime.UtcNow - (DateTime)m["MineStartTime"]).TotalSeconds;
-                    c.Coin(held * c.T.Int("MineConfig", id, "CoinOutput", 0) / 3600);
+                    int output = c.T.Int("MineConfig", id, "CoinOutput", 0);
+                    c.Coin(held / 600 * (output + output * c.T.Int("MineCaveLevel", (int)m["MineLevel"], "CoinNum", 0) / 10000));
                     c.S.Mines.Remove(id);
                 }
                 m["MineId"] = 0;

@@ -122,7 +122,8 @@ namespace Player
         /// equipment and artifact slots named with their index where UiCard reads it (the 12th and 15th character),
         /// the settings screen's toggles in their on layout (the "Guan" marker of each hidden), as UISystemSet
         /// shows them unless a setting is off, and the guide's figure with an action besides idle, one of which
-        /// UiGuideModel.randomPlay plays.</summary>
+        /// UiGuideModel.randomPlay plays, and the cave's mine screen with its five mine slots (Kuang/1 to 5, the anchors
+        /// of its model).</summary>
         static void Prefabs()
         {
             GameObject card = Resources.Load<GameObject>("UIPrefab/UiCard/UiCard2");
@@ -135,6 +136,8 @@ namespace Player
             Animation figure = Resources.Load<GameObject>("Actor/xinshouzhidaoyuan").GetComponent<Animation>();
             figure.GetClip("idle");
             figure.GetClip("attack");
+            Transform mineSlots = Resources.Load<GameObject>("UIPrefab/UiMine/UiMineMain1").transform;
+            for (int i = 1; i <= 5; i++) mineSlots.Find("Kuang/" + i);
         }
 
         /// <summary>What the scenes the game loads (not on disk) hold that it finds by name, each a blank placeholder
@@ -304,7 +307,9 @@ namespace Player
                 if (end < 0) end = path.Length;
                 string name = path.Substring(slash + 1, mark - slash - 1);
                 // a name alone: among the siblings of the first object of that name, as a name alone finds it
-                GameObject first = slash < 0 && from == null ? Find(name) : null;
+                GameObject uiRootOfName = slash < 0 && from == null ? GameObject.Find("UI Root") : null;
+                Transform firstOfName = uiRootOfName != null ? uiRootOfName.transform.FindNoCreate(name) : null;
+                GameObject first = firstOfName != null ? firstOfName.gameObject : slash < 0 && from == null ? Find(name) : null;
                 GameObject parent = slash >= 0 ? Find(from, path.Substring(0, slash)) : from != null ? from.gameObject
                     : first != null && first.transform.parent != null ? first.transform.parent.gameObject : null;
                 if (parent == null || !int.TryParse(path.Substring(mark + 1, end - mark - 1), out n)) return null;
@@ -319,6 +324,10 @@ namespace Player
             Transform start = from != null ? from : uiRoot != null ? uiRoot.transform : null;
             Transform t = start != null ? start.FindNoCreate(path) : null;
             GameObject go = t != null ? t.gameObject : from == null ? GameObject.Find(path) : null;
+            // a screen shown beside a hidden copy of the same name (two line-up grids): the first active copy
+            int segment = path.IndexOf('/');
+            if (go != null && !go.activeInHierarchy && from == null && t != null)
+                return Find(segment < 0 ? path + "#1" : path.Substring(0, segment) + "#1" + path.Substring(segment));
             return go != null && go.activeInHierarchy ? go : null;
         }
 
