@@ -10,7 +10,7 @@ namespace Tests
     public class GuildTests
     {
         /// <summary>The start, logged in, on the main screen, in a guild of its own founding raised to level 2 by research.</summary>
-        static void InGuild()
+        internal static void InGuild()
         {
             ScreensTests.Screens();
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.MainPanel, GameData.MainSceneName);
