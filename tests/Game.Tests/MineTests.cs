@@ -144,7 +144,8 @@ namespace Tests
         {
             GuildTests.InGuild();
             Run("click InstanceButton", "wait 1", "click ScrollViewBody/ScrollView/Grid/301/TiaoZhanButton", "wait 1", "click UiLabourInstanceMain(Clone)/1",
-                "wait 1", "click ZhanDouButton", "wait 1", "click OneNum", "click UIGrid(Clone)/StartBattle", "wait 1",
+                "wait 1", "click ZhanDouButton", "wait 1", "click UiGridItem_10001", "click UiGridItem_10002", "click UiGridItem_10003",
+                "click UIGrid(Clone)/StartBattle", "wait 1",
                 "click UiCheckTeam1(Clone)/StartBattle");
             for (int i = 0; i < 40 && Player.Program.Find("UiLabourInstanceWin(Clone)") == null; i++) Run("wait 5");
             Assert.NotEqual("0", Label("UiLabourInstanceWin(Clone)/DanCiShangHai"));
