@@ -249,7 +249,13 @@ namespace GameServer
             };
 
             r["arena/start"] = c => c.Send(Ack.ACK_ARENA_START, PvpBody(c));
-            r["cross/start"] = c => c.Send(Ack.ACK_CROSS_ARENA_START, PvpBody(c));
+            // the online arena's start also sends the tries used with this one (its finish counts it), as the client reads them
+            r["cross/start"] = c =>
+            {
+                JObject arena = (JObject)c.P["CrossArena"];
+                c.Send(Ack.ACK_CROSS_ARENA_VALUE, new JObject { ["DailyTimes"] = (int)arena["DailyTimes"] + 1, ["Value"] = arena["Value"], ["Glory"] = c.P["GloryCoin"], ["AddType"] = 0 });
+                c.Send(Ack.ACK_CROSS_ARENA_START, PvpBody(c));
+            };
             r["expd/start"] = c => c.Send(Ack.ACK_EXPD_START, PvpBody(c));
             // The tower: the rival chosen (mode 0-2 of the floor's three) is fought; a won floor gives mode + 1 stars,
             // moves on a floor, keeps the best floor and stars, offers the TowerBuff rows every third floor.

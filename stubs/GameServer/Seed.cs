@@ -266,7 +266,7 @@ namespace GameServer
             return rivals;
         }
 
-        /// <summary>A card as the client holds it (Net.Data.Card), its skills, star and quality from CardTableData.</summary>
+        /// <summary>A card as the client holds it (Net.Data.Card), its skills, star and quality from CardTableData; its power (Fp) its row's hp plus attack.</summary>
         public static JObject NewCard(Tables t, int id)
         {
             string table = "Card";
@@ -284,7 +284,7 @@ namespace GameServer
                 ["Relations"] = new JArray(),
                 ["Star"] = t.Int(table, id, "Star", 1),
                 ["Level"] = Math.Max(1, t.Int(table, id, "Level", 1)),
-                ["Talent"] = talent, ["Exp"] = 0, ["Lp"] = 0, ["LpLevel"] = 0, ["Mettle"] = 0, ["Cultivation"] = 0, ["Knowledge"] = 0, ["Fp"] = 0,
+                ["Talent"] = talent, ["Exp"] = 0, ["Lp"] = 0, ["LpLevel"] = 0, ["Mettle"] = 0, ["Cultivation"] = 0, ["Knowledge"] = 0, ["Fp"] = t.Int(table, id, "CardHp", 0) + t.Int(table, id, "Ap", 0),
                 ["CreateTime"] = Ctx.Now, ["Step"] = 0, ["ExpStar"] = 0, ["UpStarTime"] = 0,
                 ["Foster"] = new JObject { ["BreakStep"] = 0, ["Level"] = 1, ["Value"] = Zeros(4), ["TempValue"] = Zeros(4), ["Times"] = Zeros(5) },
                 ["StepEnhanceLevel"] = Zeros(6), ["StepEnchantLevel"] = Zeros(6), ["AptitudesId"] = 0, ["AptitudesStep"] = 0,
