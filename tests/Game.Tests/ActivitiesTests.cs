@@ -10,12 +10,25 @@ namespace Tests
     /// </summary>
     public class ActivitiesTests
     {
+        /// <summary>The main screen alone, as a test leaves it.</summary>
+        static void Home()
+        {
+            PanelManage.me.HideAll();
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.MainPanel, null, true);
+        }
+
+        /// <summary>The logged-in main screen alone, then the commands.</summary>
+        static void FromMain(params string[] commands)
+        {
+            ScreensTests.Screens();
+            Home();
+            Run(commands);
+        }
+
         /// <summary>The main screen, then the activity hall's entry of that index opened by its go button.</summary>
         static void Hall(int item)
         {
-            ScreensTests.Screens();
-            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.MainPanel, null, true);
-            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item" + item,
+            FromMain("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item" + item,
                 "click UiActivityMain4(Clone)/GoTo", "wait 3");
         }
 
@@ -27,6 +40,22 @@ namespace Tests
         static string Text(PanelID id, string path)
         {
             return PanelTools.Find<UILabel>(PanelManage.me.getPanelById(id).Root, path).text;
+        }
+
+        /// <summary>The commands run, then the screen's label at path reads text.</summary>
+        static void Expect(string text, PanelID id, string path, params string[] commands)
+        {
+            Run(commands);
+            Assert.Equal(text, Text(id, path));
+        }
+
+        /// <summary>The shown line-up screen's start (a prompt for the empty aid slots), its check screen's start, the
+        /// fight on auto to its result screen, and that screen's next button.</summary>
+        static void Fight()
+        {
+            Run("click UI Root/UIGrid(Clone)#1/StartBattle", "wait 2", "click UiDiamondToVigour(Clone)/Button1", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 5");
+            if (!Singleton<BattleClient.BattleClient>.me.IsAutoBattle) Run("click ButtonAuto");
+            Run("wait 60", "click UiArenaWin(Clone)/ButtonNext", "wait 5");
         }
 
         /// <summary>Other accounts of the server stand-in, made by their own logins (they join the arena below the player).</summary>
@@ -59,17 +88,83 @@ namespace Tests
             Assert.Equal("screens", DataMgr.DataManager.getArenaData().mArenaTopData.Top[0].Nick);
         }
 
-        /// <summary>The three-round arena starts the player at the first grade of KofReward; its ranking lists the
-        /// accounts with their grades.</summary>
+        /// <summary>An arena win's next button goes back to the arena (the result screen, shown alone, closes to the
+        /// screen before the fight); its record names the rival's level; a rank reward is claimed once.</summary>
         [Fact]
-        public void TheKofScreenShowsTheGradeAndTheRanking()
+        public void TheArenaReturnsFromAWinToItsRecordAndRewards()
+        {
+            ScreensTests.Screens();
+            Rivals("arena1", "arena2", "arena3");
+            Hall(3);
+            Run("click UiArenaMain(Clone)/DuiZhanXinXi/WanJiaXinXi/WanJiaXinXi1/TiaoZhan", "wait 2");
+            Fight();
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.ArenaPanel));
+            Run("click UiArenaMain(Clone)/PaiMingTiao/DuiZhanJiLu", "wait 2");
+            Assert.Equal("50", Text(PanelID.ArenaRecordPanel, "ScrollViewBody/ScrollView/Grid/UiArenaRecordItem(Clone)/DengJi/DengJi"));
+            string reward = "UiArenaRankAward(Clone)/ScrollViewList/Grid/ArenaRewardTaskItem(Clone)#3/";
+            Run("click UiArenaRecord(Clone)/ButtonClose", "click UiArenaMain(Clone)/PaiMingTiao/PaiMingJiangLi", "wait 2", "click " + reward + "ButtonLingQu", "wait 2");
+            Assert.NotNull(Player.Program.Find(reward + "YiLingQu"));
+            Assert.Null(Player.Program.Find(reward + "ButtonLingQu"));
+            Home();
+        }
+
+        /// <summary>The arena shop's good bought is sold out (a click on it opens nothing); the expedition shop opens on
+        /// its win rewards, one not won yet refused, and its good costs expedition points.</summary>
+        [Fact]
+        public void TheArenaAndExpeditionShopsSell()
+        {
+            string good = "UiShopClass(Clone)/ScrollView/Grid/UiShopItem3(Clone)";
+            Hall(3);
+            Run("click UiArenaMain(Clone)/PaiMingTiao/DuiHuanJiangLi", "wait 2", "click " + good, "wait 1", "click UiShopBuy(Clone)/Button", "wait 1", "click " + good, "wait 1");
+            Assert.Equal("0", Player.Program.Find(good + "/lblNum").GetComponent<UILabel>().text);
+            Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.NewShopBuyPanel));
+            Hall(1);
+            Run("wait 5", "click UiCursadeMain2(Clone)/AnNiuQu/DuiHuanJiangLi", "wait 4", "click UiShopClass(Clone)/ScrollView/Grid/UiShopItem4(Clone)");
+            Assert.Equal("You cannot get this yet.", Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
+            long points = Client.Data.UserData.me.player.ExpdScore;
+            Run("click UiShopClass(Clone)/ChengJiu", "wait 1", "click " + good, "wait 1", "click UiShopBuy(Clone)/Button", "wait 1");
+            Assert.Equal(points - 10, Client.Data.UserData.me.player.ExpdScore);
+            Home();
+        }
+
+        /// <summary>The three-round arena starts the player at the first grade of KofReward; its ranking lists the
+        /// accounts with their grades; its rewards are the grade's; its shop opens.</summary>
+        [Fact]
+        public void TheKofScreenShowsTheGradeRankingRewardsAndShop()
         {
             ScreensTests.Screens();
             Rivals("kof1");
             Hall(6);
-            Assert.Equal("Bronze", Text(PanelID.KOFMainPanel, "DuanWei"));
             Run("click UiKOFMian(Clone)/PaiHangButton", "wait 1");
-            Assert.Equal("Bronze", Text(PanelID.KOFRankPanel, "ScrollViewBody/ScrollView/Grid/000/DuanWei"));
+            Assert.Equal(Text(PanelID.KOFMainPanel, "DuanWei"), Text(PanelID.KOFRankPanel, "ScrollViewBody/ScrollView/Grid/000/DuanWei"));
+            Run("click UiKOFRank(Clone)/AnchorTopLeft/ButtonBack", "click UiKOFMian(Clone)/JiangLiButton", "wait 1");
+            Assert.Equal("Bronzedaily reward", Text(PanelID.KOFRewardPanel, "JinRiJiangLi"));
+            Run("click UiKOFReward(Clone)/HeiDi", "click UiKOFMian(Clone)/Shop", "wait 2");
+            Assert.Equal("Division shop", Player.Program.Find("UiShopClass(Clone)/ShopName").GetComponent<UILabel>().text);
+            Home();
+        }
+
+        /// <summary>The online arena: a challenge without a defence line-up is refused; with one saved, a won challenge
+        /// goes back to the online arena with a try used, and its ranking puts the player where its list does.</summary>
+        [Fact]
+        public void TheOnlineArenaChallengeNeedsADefenceAndRanks()
+        {
+            ScreensTests.Screens();
+            Rivals("arena1", "arena2", "arena3");
+            Hall(8);
+            string rival = "UiGloryPeakMain(Clone)/Grid/UiGloryPeakMainItem(Clone)/TiaoZhan";
+            Run("click " + rival);
+            Assert.Equal("Set your defence line-up first.", Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
+            Run("click UiGloryPeakMain(Clone)/FangShou", "wait 2", "click UiGridItem_10001", "wait 1", "click UI Root/UIGrid(Clone)#1/StartBattle", "wait 2",
+                "click UiDiamondToVigour(Clone)/Button1", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 3");
+            Run("click " + rival, "wait 4", "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn", "click UiGridItem_10001", "click UiGridItem_10002",
+                "click UiGridItem_10003", "wait 1");
+            Fight();
+            Assert.Equal("8/9", Text(PanelID.ArenaOnline, "Times/Label"));
+            Run("click UiGloryPeakMain(Clone)/PaiHang", "wait 2");
+            Assert.Equal(Text(PanelID.ArenaOnlineRanking, "MyRank/Label"), PanelTools.Find<UILabel>(PanelManage.me.getPanelById(PanelID.ArenaOnlineRanking).Root,
+                "ScrollView/Grid/UiGloryPeakRankingItem(Clone)/PaiMing").text);
+            Home();
         }
 
         /// <summary>The tower opens in its scene at floor 1; its enemy opens the floor's three rivals; its ranking lists
@@ -102,12 +197,9 @@ namespace Tests
         [Fact]
         public void TheRankingsListTheAccountsByTab()
         {
-            ScreensTests.Screens();
-            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.MainPanel, null, true);
-            Run("click UiMain2(Clone)/AnchorTopRight/ButtonRank", "wait 2");
-            Assert.Equal("1", Text(PanelID.RankingPanel, "List/Scroll View/Grid/000/MySelf/Rank"));
-            Run("click UiMainRankingClassItem(Clone)#4/Toggle", "wait 2");
-            Assert.Equal("screens", Text(PanelID.RankingPanel, "List/Scroll View/Grid/000/MySelf/Name"));
+            FromMain("click UiMain2(Clone)/AnchorTopRight/ButtonRank", "wait 2");
+            Expect("1", PanelID.RankingPanel, "List/Scroll View/Grid/000/MySelf/Rank");
+            Expect("screens", PanelID.RankingPanel, "List/Scroll View/Grid/000/MySelf/Name", "click UiMainRankingClassItem(Clone)#4/Toggle", "wait 2");
         }
 
         /// <summary>The world boss screen lists its reward bands (WorldBossReward).</summary>
@@ -123,12 +215,9 @@ namespace Tests
         [Fact]
         public void TheEliteChapterOpensWithItsDailyTries()
         {
-            ScreensTests.Screens();
-            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.MainPanel, null, true);
-            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2", "click UIInstance(Clone)/BtnGroup/Button_jingYing", "wait 1");
-            Assert.Equal("Elite chapter 1 Elite Bandit Forest", Text(PanelID.InstancePanel, "PanelTitle/TitleLbl"));
-            Run("click UIInstance(Clone)/Items/InstanceItem201(Clone)/Mission1", "wait 1");
-            Assert.Equal("3/3", Text(PanelID.InstanceDescPanel, "JingYing/CiShu"));
+            FromMain("click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2", "click UIInstance(Clone)/BtnGroup/Button_jingYing", "wait 1");
+            Expect("Elite chapter 1 Elite Bandit Forest", PanelID.InstancePanel, "PanelTitle/TitleLbl");
+            Expect("3/3", PanelID.InstanceDescPanel, "JingYing/CiShu", "click UIInstance(Clone)/Items/InstanceItem201(Clone)/Mission1", "wait 1");
         }
 
         /// <summary>The trial's first dungeon lists its four stages of the difficulty chosen; the training's first
