@@ -4,6 +4,7 @@
 // player is reported won by the challenger (no odds are drawn here).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -104,10 +105,20 @@ namespace GameServer
             });
         }
 
-        /// <summary>A won fight (star above 0) is recorded with its best star and gives the instance's coin and exp.</summary>
+        /// <summary>The key a stage's fights of the day count under, as the client reads them: the trial's stages (map type 6)
+        /// and the divine beasts' (8) under their activity, a training stage (7) under its branch, another stage its own.</summary>
+        static int TimesKey(Ctx c, int id)
+        {
+            int map = c.T.Int("Instance", id, "MapType", 0);
+            return map == 6 ? 60000 : map == 7 ? id / 100 * 100 : map == 8 ? 80000 : id;
+        }
+
+        /// <summary>A won fight (star above 0) is recorded with its best star and gives the instance's coin and exp. A
+        /// training fight sends the share of its boss's health taken, in percent: a star for each third begun.</summary>
         static void PveFinish(Ctx c)
         {
             int id = InstanceId(c), star = c.Int("star");
+            if (c.Int("type", 1) == 7) star = Math.Min(3, (star + 32) / 33);
             if (star <= 0 || c.T.Row("Instance", id) == null) return;
             JObject done = (JObject)c.P["Instance"]["Instances"];
             bool first = done[id.ToString()] == null;
@@ -118,9 +129,7 @@ namespace GameServer
                 c.P["Instance"][reached] = new JArray((id % 10000) / 100, id % 100);
             c.Send(Ack.ACK_INSTANCE, new JObject { ["InstanceId"] = id, ["Star"] = star });
             if (c.Int("type", 1) == 1) AdvanceQuests(c, 3, 1);
-            JObject daily = (JObject)c.P["Instance"]["DailyInstanceTimes"];
-            daily[id.ToString()] = (daily[id.ToString()] == null ? 0 : (int)daily[id.ToString()]) + 1;
-            c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = id, ["Value"] = daily[id.ToString()] });
+            CountTimes(c, id, 1);
             int coin = c.T.Int("Instance", id, "Coin", 0), exp = c.T.Int("Instance", id, "Exp", 0);
             if (coin != 0) c.Coin(coin);
             if (exp != 0) TeamExp(c, exp);
@@ -203,18 +212,26 @@ namespace GameServer
                 WorldBoss(c)["Appointment"] = null;
                 SendWorldBoss(c);
             };
-            // The boss fight's result carries the damage the client reports (as the first role's), and the
-            // player's place among the boss's fighters (the only one here).
+            // The boss fight's result carries the damage the client reports (as the first role's); the fight takes a
+            // try, its damage adds to the player's total, and the boss's fighters (the accounts) are ranked by their totals.
             r["worldboss/finish"] = c =>
             {
+                JObject boss = WorldBoss(c), self = (JObject)boss["SelfDamage"];
+                boss["LeftTimes"] = (int)boss["LeftTimes"] - 1;
+                self["Damage"] = (long)self["Damage"] + c.Long("damage");
+                List<JObject> fighters = c.S.Accounts.Where(a => a.WorldBoss != null && (long)a.WorldBoss["SelfDamage"]["Damage"] > 0)
+                    .Select(a => (JObject)a.WorldBoss["SelfDamage"]).OrderByDescending(d => (long)d["Damage"]).ToList();
+                for (int i = 0; i < fighters.Count; i++) fighters[i]["Rank"] = i + 1;
+                boss["Top"] = new JArray(fighters.Take(50).Select(d => d.DeepClone()));
                 JObject hp = new JObject { ["RoleIndex"] = 0, ["RoleId"] = 0, ["DamageHp"] = c.Long("damage") };
                 c.Send(Ack.ACK_WORLD_BOSS_INSTANCE_FINISH, new JObject
                 {
                     ["InstanceId"] = 0, ["Result"] = new JObject { ["Statistics"] = new JObject { ["StatsHpList"] = new JArray(hp) }, ["Winlose"] = true }
                 });
+                SendWorldBoss(c);
                 c.Send(Ack.ACK_WORLD_BOSS_RANK_CHANGE, new JObject
                 {
-                    ["Self"] = new JObject { ["Rank"] = 1, ["Head"] = c.P["User"]["HeadPort"], ["Nick"] = c.P["User"]["Nick"] }
+                    ["Self"] = new JObject { ["Rank"] = self["Rank"], ["Head"] = c.P["User"]["HeadPort"], ["Nick"] = c.P["User"]["Nick"] }
                 });
             };
             r["instance/sweepnth"] = c => Sweep(c, c.Int("id"), Math.Max(1, c.Int("n", 1)));
@@ -270,20 +287,37 @@ namespace GameServer
                 c.Send(Ack.ACK_TOWER_START, body);
             };
             r["seaway/robboatstart"] = c => c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, PvpBody(c));
-            // A mine that someone holds is fought against its holder, a free one against its MineConfig instance.
+            // A mine that someone holds is fought against its holder's defence line-up (the holder's line-up while that is
+            // empty), a free one against its MineConfig instance; each fight counts one of the day's attacks.
             r["minecave/start"] = c =>
             {
                 JObject mine;
                 c.A.MineFight = c.Int("id");
+                Bump(c.P["playMine"], "AtkTimes");
                 if (c.S.Mines.TryGetValue(c.A.MineFight, out mine))
-                    c.Send(Ack.ACK_ARENA_START, PvpBody(c, c.S.FindPid((long)mine["MineOwner"]["Pid"]).Player));
+                {
+                    JObject holder = c.S.FindPid((long)mine["MineOwner"]["Pid"]).Player;
+                    JToken defence = holder["playMine"]["DefenseEmbattle"];
+                    if (defence["Heros"].Any(id => (int)id != 0)) holder = new JObject { ["Embattle"] = defence, ["Cards"] = holder["Cards"] };
+                    c.Send(Ack.ACK_ARENA_START, PvpBody(c, holder));
+                }
                 else PveStart(c, true, c.T.Int("MineConfig", c.A.MineFight, "InstanceId", 0));
             };
             r["arena/finish"] = c => Challenge(c, "Arena", Ack.ACK_ARENA_FINISH);
             r["cross/finish"] = c => Challenge(c, "CrossArena", Ack.ACK_CROSS_ARENA_FINISH);
+            // A crusade stage won gives its Expd row (mode * 100 + stage, as the crusade screen reads it): coin, score, drops.
             r["expd/finish"] = c =>
             {
                 JObject expd = (JObject)c.P["Expd"];
+                int stage = ((bool)expd["HardMode"] ? 200 : 100) + (int)expd["Progress"] + 1;
+                if (c.T.Row("Expd", stage) != null)
+                {
+                    c.Coin(c.T.Int("Expd", stage, "Coin", 0));
+                    c.Counter("ExpdScore", Ack.ACK_EXPD_SCORE, c.T.Int("Expd", stage, "Score", 0));
+                    Dictionary<int, int> drops = new Dictionary<int, int>();
+                    for (int i = 1; i <= 3; i++) drops[c.T.Int("Expd", stage, "Drop" + i, 0)] = 1;
+                    c.Give(drops);
+                }
                 expd["Progress"] = (int)expd["Progress"] + 1;
                 expd["WinCount"] = (int)expd["WinCount"] + 1;
                 c.Send(Ack.ACK_EXPD_STOP, new JObject { ["Winbattle"] = true, ["Progress"] = expd["Progress"] });
@@ -338,6 +372,15 @@ namespace GameServer
             c.Send(Ack.ACK_WORLD_BOSS_INFO, new JObject { ["WorldBoss"] = WorldBoss(c) });
         }
 
+        /// <summary>Counts n fights of the day of a stage under its key and sends the new count.</summary>
+        static void CountTimes(Ctx c, int id, int n)
+        {
+            JObject daily = (JObject)c.P["Instance"]["DailyInstanceTimes"];
+            string k = TimesKey(c, id).ToString();
+            daily[k] = (daily[k] == null ? 0 : (int)daily[k]) + n;
+            c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = TimesKey(c, id), ["Value"] = daily[k] });
+        }
+
         /// <summary>Sweeping gives the instance's coin and exp n times and reports each run; it opens the VIP shop.</summary>
         static void Sweep(Ctx c, int id, int n)
         {
@@ -350,9 +393,7 @@ namespace GameServer
             int coin = c.T.Int("Instance", id, "Coin", 0), exp = c.T.Int("Instance", id, "Exp", 0);
             if (coin != 0) c.Coin((long)coin * n);
             if (exp != 0) TeamExp(c, exp * n);
-            JObject daily = (JObject)c.P["Instance"]["DailyInstanceTimes"];
-            daily[id.ToString()] = (daily[id.ToString()] == null ? 0 : (int)daily[id.ToString()]) + n;
-            c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = id, ["Value"] = daily[id.ToString()] });
+            CountTimes(c, id, n);
             c.Send(Ack.ACK_SWEEP_RESULT, new JObject { ["Result"] = result });
             AdvanceQuests(c, 3, n);
             OpenVipShop(c);

@@ -67,7 +67,15 @@ namespace GameServer
                 c.CardChanged(card);
                 c.Send(Ack.ACK_CARD_STAR, new JObject { ["Id"] = card["Id"], ["Value"] = card["Star"] });
             };
-            r["card/upanimalstar"] = r["card/upstar"];
+            // A divine beast's star: its star exp (ExpStar, from practice and training) counts on toward the next star's
+            // TalentStar NeedExp; the star alone is sent (ACK_CARD_STAR raises the card the beast screen holds).
+            r["card/upanimalstar"] = c =>
+            {
+                JObject card = CardOf(c);
+                if (card == null) return;
+                card["Star"] = (int)card["Star"] + 1;
+                c.Send(Ack.ACK_CARD_STAR, new JObject { ["Id"] = card["Id"], ["Value"] = card["Star"] });
+            };
             r["card/uplevel"] = c =>
             {
                 JObject card = CardOf(c);
@@ -126,7 +134,17 @@ namespace GameServer
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
-                Inc(card["Talent"], c.Int("index"), 1);
+                int index = c.Int("index");
+                int[] first = c.T.Ints("TalentTree", (int)card["Id"], "TIdArr");
+                if ((int)card["Type"] == 2 && index < first.Length)
+                {
+                    // A divine beast's talent holds its TalentUp row (0: the slot's first row, level 1); the next row
+                    // costs this row's Num of its Item.
+                    int row = (int)card["Talent"][index] == 0 ? first[index] : (int)card["Talent"][index];
+                    c.Item(c.T.Int("TalentUp", row, "Item", 0), -c.T.Int("TalentUp", row, "Num", 0));
+                    card["Talent"][index] = row;
+                }
+                Inc(card["Talent"], index, 1);
                 c.Send(Ack.ACK_TALENT_UP, new JObject { ["Value"] = card["Talent"][c.Int("index")], ["Changed"] = 1 });
                 c.CardChanged(card);
             };
@@ -137,18 +155,31 @@ namespace GameServer
                 levels[k] = (levels[k] == null ? 0 : (int)levels[k]) + 1;
                 c.Send(Ack.ACK_PEAK_SKILL_LEVEL, new JObject { ["Id"] = c.Int("type"), ["Value"] = levels[k], ["Changed"] = 1 });
             };
+            // A talent roll gives each slot but the locked one (lock 1 or 2) a PursuitSkill row of the card, the
+            // rows in turn by the day's roll count.
             r["card/rollpursuit"] = c =>
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
-                c.Send(Ack.ACK_PURSUIT_SKILLS, new JObject { ["Id"] = card["Id"], ["Values"] = card["PursuitSkills"] });
+                List<int> rows = new List<int>();
+                foreach (Dictionary<string, string> row in c.T.Rows("PursuitSkill"))
+                    if (Get(row, "CardId") == card["Id"].ToString()) rows.Add(int.Parse(Get(row, "Id")));
+                JObject times = (JObject)c.P["DailyTimes"];
+                int roll = (int)times["RollPursuitSkillsTimes"];
+                times["RollPursuitSkillsTimes"] = roll + 1;
+                JArray skills = (JArray)card["PursuitSkills"];
+                for (int i = 0; i < skills.Count && rows.Count > 0; i++)
+                    if (c.Int("lock") != i + 1) skills[i] = rows[(roll + i) % rows.Count];
+                c.Send(Ack.ACK_PURSUIT_SKILLS, new JObject { ["Id"] = card["Id"], ["Values"] = skills });
             };
+            // Training rolls a change of each attribute (TempValue, as the client shows it: +1 a time), which
+            // fosterapply adds to the values.
             r["card/foster"] = c =>
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
-                JArray temp = (JArray)((JArray)card["Foster"]["Value"]).DeepClone();
-                for (int i = 0; i < temp.Count; i++) temp[i] = (int)temp[i] + Math.Max(1, c.Int("times", 1));
+                JArray temp = new JArray();
+                foreach (JToken v in (JArray)card["Foster"]["Value"]) temp.Add(Math.Max(1, c.Int("times", 1)));
                 card["Foster"]["TempValue"] = temp;
                 c.Send(Ack.ACK_CARD_FOSTER, new JObject { ["Id"] = card["Id"], ["Values"] = temp });
             };
@@ -156,21 +187,47 @@ namespace GameServer
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
-                card["Foster"]["Value"] = card["Foster"]["TempValue"].DeepClone();
+                JArray values = (JArray)card["Foster"]["Value"], temp = (JArray)card["Foster"]["TempValue"];
+                for (int i = 0; i < values.Count && i < temp.Count; i++)
+                {
+                    values[i] = (int)values[i] + (int)temp[i];
+                    temp[i] = 0;
+                }
                 c.CardChanged(card);
             };
+            // A divine beast's practice for its next star: each time takes the TalentStarCost row's grow (type 0 normal,
+            // 1 better, 2 best: [1] the item, [2] its count, [5] the coin or diamond price) and gives its exp.
             r["card/break"] = c =>
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
-                card["ExpStar"] = (int)card["ExpStar"] + Math.Max(1, c.Int("times", 1));
-                c.Send(Ack.ACK_CARD_ANIMALSTAR, new JObject { ["Exp"] = card["ExpStar"], ["BTime"] = Ctx.Now });
-                c.CardChanged(card);
+                int row = (int)card["Id"] * 100 + (int)card["Star"], type = c.Int("type"), times = Math.Max(1, c.Int("times", 1));
+                string kind = type == 1 ? "Better" : type == 2 ? "Best" : "Normal";
+                int[] grow = c.T.Ints("TalentStarCost", row, kind + "Grow");
+                if (grow.Length > 2) c.Item(grow[1], -grow[2] * times);
+                if (grow.Length > 5 && type == 1) c.Coin(-grow[5] * times);
+                if (grow.Length > 5 && type == 2) c.Diamond(-grow[5] * times);
+                card["ExpStar"] = (int)card["ExpStar"] + c.T.Int("TalentStarCost", row, kind + "Exp", 0) * times;
+                c.Send(Ack.ACK_CARD_ANIMALSTAR, new JObject { ["Exp"] = card["ExpStar"], ["BTime"] = card["UpStarTime"] });
             };
+            // Training: the beast startid trains from now (UpStarTime), the one that trained (stopid) keeps the exp
+            // of its minutes, 10 a minute as the client counts them.
             r["card/training"] = c =>
             {
-                JObject card = c.Card(c.Int("startid"));
-                if (card != null) LevelUp(c, card, 1);
+                JObject start = CardOf(c, "startid"), stop = c.Int("stopid") == c.Int("startid") ? null : c.Card(c.Int("stopid"));
+                if (start == null) return;
+                if (stop != null)
+                {
+                    stop["ExpStar"] = TrainedExp(stop);
+                    stop["UpStarTime"] = 0;
+                }
+                start["UpStarTime"] = Ctx.Now;
+                c.P["AnimalTraining"] = start["Id"];
+                c.Send(Ack.ACK_CARD_ANIMALTRAINING, new JObject
+                {
+                    ["StartId"] = start["Id"], ["StartCardExp"] = start["ExpStar"], ["StartCardUpTime"] = start["UpStarTime"],
+                    ["StopId"] = stop == null ? 0 : stop["Id"], ["StopCardExp"] = stop == null ? 0 : stop["ExpStar"], ["StopCardUpTime"] = 0
+                });
             };
             // Recruiting: card/buy takes the card its fragments make; a roll (the guide's too, whose id
             // names its roll, not a card) gives, a call at a time, the heroes of the card table (type 1) in
@@ -210,6 +267,13 @@ namespace GameServer
             r["minecave/embattle"] = Embattle(c => c.P["playMine"], "DefenseEmbattle", Ack.ACK_MINE_EMBATTLE);
         }
 
+        /// <summary>A divine beast's star exp with its training: 10 for each minute since UpStarTime (0: not training).</summary>
+        static int TrainedExp(JObject card)
+        {
+            long since = (long)card["UpStarTime"];
+            return (int)card["ExpStar"] + (since == 0 ? 0 : (int)((Ctx.Now - since) / 60) * 10);
+        }
+
         /// <summary>The next quality, whose four steps (Step bits 1-4) start with none done.</summary>
         static void UpQuality(Ctx c, JObject card)
         {
@@ -225,12 +289,13 @@ namespace GameServer
             return row != null && row.TryGetValue(k, out v) ? v : null;
         }
 
-        /// <summary>Adds exp to a card, raising its level by the Exp column of the CardLevel table.</summary>
+        /// <summary>Adds exp to a card, raising its level by the Exp column of the CardLevel table (a divine beast's: AnimalLevel).</summary>
         public static void CardExp(Ctx c, JObject card, int exp)
         {
             int level = (int)card["Level"], old = level;
             int total = (int)card["Exp"] + exp, need;
-            while ((need = c.T.Int("CardLevel", level, "Exp", 0)) > 0 && total >= need && c.T.Row("CardLevel", level + 1) != null)
+            string table = (int)card["Type"] == 2 ? "AnimalLevel" : "CardLevel";
+            while ((need = c.T.Int(table, level, "Exp", 0)) > 0 && total >= need && c.T.Row(table, level + 1) != null)
             {
                 total -= need;
                 level++;

@@ -120,21 +120,36 @@ namespace Player
 
         /// <summary>What the screens' prefabs (not on disk) hold that the code reads from them: the card screen's
         /// equipment and artifact slots named with their index where UiCard reads it (the 12th and 15th character),
-        /// the settings screen's toggles in their on layout (the "Guan" marker of each hidden), as UISystemSet
-        /// shows them unless a setting is off, and the guide's figure with an action besides idle, one of which
-        /// UiGuideModel.randomPlay plays.</summary>
+        /// the skill tab's second talent name and the smelting picker row's talent in slots of their own (the code hides
+        /// their parents: an empty second talent, a row that is not a hero fragment),
+        /// the settings screen's toggles in their on layout (the "Guan" marker of each hidden, the knob right of
+        /// the middle, whose side UISystemSet flips and reads as a push topic's state), as UISystemSet shows them
+        /// unless a setting is off, and the guide's figure with an action besides idle, one of which
+        /// UiGuideModel.randomPlay plays, and the cave's mine screen with its five mine slots (Kuang/1 to 5, the anchors
+        /// of its model).</summary>
         static void Prefabs()
         {
             GameObject card = Resources.Load<GameObject>("UIPrefab/UiCard/UiCard2");
             UiEquipsBg slots = card.transform.Find("UiCardMain/UiCardEquipGroup").GetComponent<UiEquipsBg>();
             for (int i = 0; i < slots.pEquipsBg.Length; i++) slots.pEquipsBg[i].name = "pEquipsBg".PadRight(11, '_') + i;
             for (int i = 0; i < slots.pArtifactBg.Length; i++) slots.pArtifactBg[i].name = "pArtifactBg".PadRight(14, '_') + i;
+            UiCardSkill skills = card.transform.Find("UiCardSkill").GetComponent<UiCardSkill>();
+            skills.skill2Name.transform.parent = skills.transform.Find("TianFu2");
+            UiEquipRongLianSelectItem smeltRow = Resources.Load<GameObject>("UIPrefab/UiEquip2/UiEquipSelectItem").GetComponent<UiEquipRongLianSelectItem>();
+            smeltRow.talent.transform.parent = smeltRow.transform.Find("Talent");
             GameObject settings = Resources.Load<GameObject>("UIPrefab/Team/UiSystemSet");
-            foreach (string toggle in new[] { "soundPanel/Music", "soundPanel/Sound", "TuiSong/Pk", "TuiSong/TiLi", "TuiSong/Boss", "TuiSong/HangLu", "TuiSong/Shop" })
-                settings.transform.Find(toggle + "/Guan").gameObject.SetActive(false);
+            foreach (string path in new[] { "soundPanel/Music/MusicButton", "soundPanel/Sound/SoundButton", "TuiSong/Pk/Button", "TuiSong/TiLi/Button",
+                "TuiSong/Boss/Button", "TuiSong/HangLu/Button", "TuiSong/Shop/Button" })
+            {
+                Transform knob = settings.transform.Find(path);
+                knob.parent.Find("Guan").gameObject.SetActive(false);
+                knob.localPosition = new Vector3(30, 0, 0);
+            }
             Animation figure = Resources.Load<GameObject>("Actor/xinshouzhidaoyuan").GetComponent<Animation>();
             figure.GetClip("idle");
             figure.GetClip("attack");
+            Transform mineSlots = Resources.Load<GameObject>("UIPrefab/UiMine/UiMineMain1").transform;
+            for (int i = 1; i <= 5; i++) mineSlots.Find("Kuang/" + i);
         }
 
         /// <summary>What the scenes the game loads (not on disk) hold that it finds by name, each a blank placeholder
@@ -304,7 +319,9 @@ namespace Player
                 if (end < 0) end = path.Length;
                 string name = path.Substring(slash + 1, mark - slash - 1);
                 // a name alone: among the siblings of the first object of that name, as a name alone finds it
-                GameObject first = slash < 0 && from == null ? Find(name) : null;
+                GameObject uiRootOfName = slash < 0 && from == null ? GameObject.Find("UI Root") : null;
+                Transform firstOfName = uiRootOfName != null ? uiRootOfName.transform.FindNoCreate(name) : null;
+                GameObject first = firstOfName != null ? firstOfName.gameObject : slash < 0 && from == null ? Find(name) : null;
                 GameObject parent = slash >= 0 ? Find(from, path.Substring(0, slash)) : from != null ? from.gameObject
                     : first != null && first.transform.parent != null ? first.transform.parent.gameObject : null;
                 if (parent == null || !int.TryParse(path.Substring(mark + 1, end - mark - 1), out n)) return null;
@@ -319,6 +336,10 @@ namespace Player
             Transform start = from != null ? from : uiRoot != null ? uiRoot.transform : null;
             Transform t = start != null ? start.FindNoCreate(path) : null;
             GameObject go = t != null ? t.gameObject : from == null ? GameObject.Find(path) : null;
+            // a screen shown beside a hidden copy of the same name (two line-up grids): the first active copy
+            int segment = path.IndexOf('/');
+            if (go != null && !go.activeInHierarchy && from == null && t != null)
+                return Find(segment < 0 ? path + "#1" : path.Substring(0, segment) + "#1" + path.Substring(segment));
             return go != null && go.activeInHierarchy ? go : null;
         }
 
