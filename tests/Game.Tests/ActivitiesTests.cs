@@ -156,7 +156,7 @@ namespace Tests
             Run("click " + rival);
             Assert.Equal("Set your defence line-up first.", Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
             Run("click UiGloryPeakMain(Clone)/FangShou", "wait 2", "click UiGridItem_10001", "wait 1", "click UI Root/UIGrid(Clone)#1/StartBattle", "wait 2",
-                "click UiDiamondToVigour(Clone)/Button1", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 3");
+                "click UiCheckTeam1(Clone)/StartBattle", "wait 3");
             Run("click " + rival, "wait 4", "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn", "click UiGridItem_10001", "click UiGridItem_10002",
                 "click UiGridItem_10003", "wait 1");
             Fight();
