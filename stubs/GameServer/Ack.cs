@@ -47,6 +47,7 @@ namespace GameServer
         ACK_LABOUR_LIST = 65,
         ACK_LABOUR_SET = 66,
         ACK_LABOUR_MANAGE = 67,
+        ACK_ARENA_UPDATE = 69,
         ACK_EXPD_SHOP = 71,
         ACK_ARENA_SHOP = 72,
         ACK_EXPD_SCORE = 73,

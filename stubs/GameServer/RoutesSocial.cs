@@ -73,6 +73,13 @@ namespace GameServer
             a["TopData"]["Position"] = Rank(c.A);
             a["TopData"]["HistoryTop"] = Math.Min((int)a["TopData"]["HistoryTop"], Rank(c.A));
             a["DailyTimes"] = (int)a["DailyTimes"] + 1;
+            // the arena's tries and places as the client refreshes them (ArenaUpdate)
+            if (arena == "Arena")
+                c.Send(Ack.ACK_ARENA_UPDATE, new JObject
+                {
+                    ["DailyTimes"] = a["DailyTimes"], ["Value"] = a["Value"], ["DefenseEmbattle"] = a["DefenseEmbattle"], ["FailCD"] = a["FailCD"], ["BuyTimes"] = a["BuyTimes"],
+                    ["HistoryTop"] = a["TopData"]["HistoryTop"], ["LastTop"] = a["TopData"]["LastTop"], ["Position"] = a["TopData"]["Position"], ["WinTimes"] = 0
+                });
             // the places after the fight as the client reads them: TargetPos the player's, SelfPos the rival's
             c.Send(id, new JObject { ["BattleWin"] = true, ["SelfPos"] = Rank(target ?? c.A), ["TargetPos"] = Rank(c.A) });
         }

@@ -89,7 +89,7 @@ namespace Tests
         }
 
         /// <summary>An arena win's next button goes back to the arena (the result screen, shown alone, closes to the
-        /// screen before the fight); its record names the rival's level; a rank reward is claimed once.</summary>
+        /// screen before the fight) with a try used; its record names the rival's level; a rank reward is claimed once.</summary>
         [Fact]
         public void TheArenaReturnsFromAWinToItsRecordAndRewards()
         {
@@ -98,7 +98,7 @@ namespace Tests
             Hall(3);
             Run("click UiArenaMain(Clone)/DuiZhanXinXi/WanJiaXinXi/WanJiaXinXi1/TiaoZhan", "wait 2");
             Fight();
-            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.ArenaPanel));
+            Assert.Equal("4/5", Text(PanelID.ArenaPanel, "DuiZhanXinXi/TiaoZhanCiShu/CiShu"));
             Run("click UiArenaMain(Clone)/PaiMingTiao/DuiZhanJiLu", "wait 2");
             Assert.Equal("50", Text(PanelID.ArenaRecordPanel, "ScrollViewBody/ScrollView/Grid/UiArenaRecordItem(Clone)/DengJi/DengJi"));
             string reward = "UiArenaRankAward(Clone)/ScrollViewList/Grid/ArenaRewardTaskItem(Clone)#3/";
@@ -156,7 +156,7 @@ namespace Tests
             Run("click " + rival);
             Assert.Equal("Set your defence line-up first.", Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
             Run("click UiGloryPeakMain(Clone)/FangShou", "wait 2", "click UiGridItem_10001", "wait 1", "click UI Root/UIGrid(Clone)#1/StartBattle", "wait 2",
-                "click UiCheckTeam1(Clone)/StartBattle", "wait 3");
+                "click UiDiamondToVigour(Clone)/Button1", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 3");
             Run("click " + rival, "wait 4", "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn", "click UiGridItem_10001", "click UiGridItem_10002",
                 "click UiGridItem_10003", "wait 1");
             Fight();
