@@ -252,15 +252,15 @@ namespace GameServer
             };
             // The client's own cheat report needs no answer.
             r["battle/cheat"] = c => { };
-            // Buying the sacred beasts' fights again: the day's count of the fight is cleared and the
-            // purchase counted.
+            // Buying the sacred beasts' fights again: the day's count of their fights (under the key the client
+            // reads) is cleared and the purchase counted.
             r["animal/buytimes"] = c =>
             {
                 string k = c.Int("id").ToString();
                 JObject times = (JObject)c.P["Instance"]["HighInstanceResetTimes"];
                 times[k] = (times[k] == null ? 0 : (int)times[k]) + 1;
-                c.P["Instance"]["DailyInstanceTimes"][k] = 0;
-                c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = c.Int("id"), ["Value"] = 0 });
+                c.P["Instance"]["DailyInstanceTimes"][TimesKey(c, c.Int("id")).ToString()] = 0;
+                c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = TimesKey(c, c.Int("id")), ["Value"] = 0 });
                 c.Send(Ack.ACK_HIGH_INSTANCE_RESET_TIMES, new JObject { ["Value"] = times[k] });
             };
 
