@@ -42,9 +42,11 @@ public class CameraPathBezierAnimator : MonoBehaviour
         m_percent = 0;
     }
 
+    /// <summary>Where on the path the animation stands, in seconds of pathTime, as the game's one call gives it
+    /// (ShipItem: the seconds since the boat sailed, on a path of 900).</summary>
     public void SetPercent(float percent)
     {
-        m_percent = Mathf.Clamp01(percent);
+        m_percent = pathTime > 0 ? Mathf.Clamp01(percent / pathTime) : 1;
     }
 
     public void ClearAnimationFinished()

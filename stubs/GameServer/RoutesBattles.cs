@@ -263,7 +263,6 @@ namespace GameServer
                 body["PvpStruct"]["Target"] = target;
                 c.Send(Ack.ACK_TOWER_START, body);
             };
-            r["seaway/robboatstart"] = c => c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, PvpBody(c));
             // A mine that someone holds is fought against its holder, a free one against its MineConfig instance.
             r["minecave/start"] = c =>
             {

@@ -18,10 +18,16 @@ namespace GameServer
             {
                 ["PID"] = a.Pid, ["Nick"] = p["User"]["Nick"], ["HeadPort"] = p["User"]["HeadPort"], ["Frame"] = p["User"]["Frame"],
                 ["TeamLevel"] = p["TeamLevel"], ["LabourID"] = p["Labour"]["Id"], ["Labour"] = p["Labour"]["Name"], ["RollTimes"] = 0, ["SailTime"] = 0,
-                ["Quality"] = 1, ["Buff"] = new JObject(), ["Seaway"] = 0, ["GuardPID"] = 0, ["State"] = 0, ["Content"] = new JArray(0, 0, 0, 0), ["Left"] = new JArray(0, 0, 0, 0),
+                ["Quality"] = 1, ["Buff"] = new JObject(), ["Seaway"] = 0, ["GuardPID"] = 0, ["State"] = 0, ["Content"] = Cargo(1), ["Left"] = Cargo(1),
                 ["Position"] = 0, ["Log"] = new JArray(), ["RobTimes"] = 0, ["PVP"] = PvpOf(c, a), ["FP"] = 0, ["RobbedBy"] = new JArray(), ["IsAppointment"] = false
             };
             return a.Boat;
+        }
+
+        /// <summary>A boat's cargo (exp, coin, sea coin, diamonds, as the client lists Content): 1000 sea coin a quality step.</summary>
+        static JArray Cargo(int quality)
+        {
+            return new JArray(0, 0, 1000 * quality, 0);
         }
 
         /// <summary>
@@ -91,18 +97,24 @@ namespace GameServer
         static void RegisterWorld(Dictionary<string, Action<Ctx>> r)
         {
             r["seaway/openboat"] = c => SendBoat(c, c.S.FindPid(c.Long("pid")) ?? c.A);
+            // A prayer gives the boat the next of the four buffs (attack, defence, health, speed), 10% each.
             r["seaway/boatpray"] = c =>
             {
-                Bump(BoatOf(c, c.A), "RollTimes");
+                JObject buff = (JObject)BoatOf(c, c.A)["Buff"];
+                Bump(buff, "Times");
+                buff["Type"] = ((int)buff["Times"] - 1) % 4 + 1;
+                buff["Value"] = 1000;
                 SendBoat(c, c.A);
             };
             r["seaway/rollquality"] = c =>
             {
                 JObject boat = BoatOf(c, c.A);
                 boat["Quality"] = Math.Min(5, (int)boat["Quality"] + 1);
+                boat["Content"] = boat["Left"] = Cargo((int)boat["Quality"]);
                 Bump(boat, "RollTimes");
                 Bump(c.P["Seaway"], "RollBoatTimes");
                 SendBoat(c, c.A);
+                SendCdTimes(c);
             };
             r["seaway/selectseaway"] = c =>
             {
@@ -119,7 +131,7 @@ namespace GameServer
                 JObject boat = BoatOf(c, c.A);
                 boat["State"] = 0;
                 c.P["Ext"]["SeawayArrived"] = false;
-                long coin = 1000L * (int)boat["Quality"];
+                long coin = (int)boat["Left"][2];
                 JObject s = (JObject)c.P["Seaway"];
                 s["Coin"] = (long)s["Coin"] + coin;
                 c.Send(Ack.ACK_SEAWAY_COIN, new JObject { ["Value"] = s["Coin"], ["Changed"] = coin });
@@ -135,6 +147,22 @@ namespace GameServer
             {
                 Account a = c.S.FindPid(c.Long("pid")) ?? c.A;
                 c.Send(Ack.ACK_SEAWAY_BOAT_PVP, new JObject { ["Boat"] = BoatOf(c, a), ["PVP"] = PvpOf(c, a) });
+            };
+            // A robbery (won, as every fight here): the robber takes 15% (the client's ROB_BOAT_PER) of the sea coin left on
+            // the boat, which counts the robbery and its robber; the robber's robberies count and its cool-down starts.
+            r["seaway/robboatstart"] = c =>
+            {
+                c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, PvpBody(c));
+                JObject boat = BoatOf(c, c.S.FindPid(c.Long("pid"))), s = (JObject)c.P["Seaway"];
+                int taken = (int)((int)boat["Left"][2] * 0.15);
+                boat["Left"][2] = (int)boat["Left"][2] - taken;
+                Bump(boat, "RobTimes");
+                ((JArray)boat["RobbedBy"]).Add(c.A.Pid);
+                s["Coin"] = (long)s["Coin"] + taken;
+                Bump(s, "RobBoatTimes");
+                s["RobBoatCD"] = Ctx.Now;
+                c.Send(Ack.ACK_SEAWAY_COIN, new JObject { ["Value"] = s["Coin"], ["Changed"] = taken });
+                SendCdTimes(c);
             };
             r["seaway/getboatembattle"] = c => c.Send(Ack.ACK_EMBATTLE, new JObject { ["Embattle"] = c.P["Embattle"], ["Fp"] = 0 });
             r["seaway/selfguard"] = c =>
@@ -197,6 +225,7 @@ namespace GameServer
                 island["Labour"] = p["Labour"]["Name"];
                 island["LabourID"] = p["Labour"]["Id"];
                 island["TakeTime"] = Ctx.Now;
+                island["LeaveTime"] = Ctx.Now + 21600;
                 island["PVP"] = PvpOf(c, c.A);
                 Bump(p["Seaway"], "RobIslandTimes");
                 c.Send(Ack.ACK_SEAWAY_CAPTURE_ISLAND, new JObject { ["Content"] = new JArray(), ["Island"] = island });

@@ -171,13 +171,26 @@ namespace Player
             }
         }
 
-        /// <summary>The seaway scene: its camera under CameraAnchor and an island model (daoyu1/HD002_dahanghai_daoyu_N)
-        /// for each island id of the route.</summary>
+        /// <summary>The seaway scene: its camera under CameraAnchor (the Camera that Camera.main finds), with the scene's tap
+        /// script (GreatSceneTouch), and an island model (daoyu1/HD002_dahanghai_daoyu_N, with its collider) for each island
+        /// id of the route.
+        /// The anchor stands where the game's view of the route (SceneTouch: the camera at (-301.45, 65.2, 15) under it,
+        /// turned (41.1, 180, 0), then moved 129.5 to its left) looks at the scene's origin, where the boats the game makes
+        /// stand; the islands stand in a row across it.</summary>
         static void SeawayScene()
         {
-            SceneObject("CameraAnchor").transform.Find("Main Camera").tag = "MainCamera";
+            GameObject anchor = SceneObject("CameraAnchor");
+            anchor.transform.position = new Vector3(171.95f, 0f, 59.6f);
+            GameObject camera = anchor.transform.Find("Main Camera").gameObject;
+            camera.GetComponent<Camera>().tag = "MainCamera";
+            camera.AddComponent<GreatSceneTouch>();
             Transform islands = SceneObject("daoyu1").transform;
-            for (int id = 1; id <= (int)GREATSEAWAY_ISLAND_ID.GREATSEAWAY_ISLAND_ID_MAX; id++) islands.Find("HD002_dahanghai_daoyu_" + id);
+            for (int id = 1; id <= (int)GREATSEAWAY_ISLAND_ID.GREATSEAWAY_ISLAND_ID_MAX; id++)
+            {
+                Transform island = islands.Find("HD002_dahanghai_daoyu_" + id);
+                island.position = new Vector3((id - 8) * 6f, 0f, 0f);
+                island.gameObject.AddComponent<BoxCollider>();
+            }
         }
 
         /// <summary>The tower's scene (the battle scene BattleManageController names for a tower fight): a battle's
@@ -258,7 +271,8 @@ namespace Player
                         Console.WriteLine("no active object " + rest);
                         return true;
                     }
-                    if (parts[0] == "click") Click(target);
+                    if (parts[0] == "click" && target.transform.root.name != "UI Root") Tap(target);
+                    else if (parts[0] == "click") Click(target);
                     else if (parts[0] == "type") Type(target, after);
                     else if (parts[0] == "drag") Drag(target, Find(after));
                     else Press(target, parts[0] == "press");
@@ -335,12 +349,27 @@ namespace Player
             return null;
         }
 
-        /// <summary>A click as NGUI's camera sends it: a press, its release and OnClick to the object, unless its collider is off.</summary>
+        /// <summary>A click as NGUI's camera sends it: a press, its release and OnClick to the object, unless its collider is off;
+        /// during OnClick the finger that ends there is the one touch (Input.GetTouch(0)), at the object's point on the screen.</summary>
         public static void Click(GameObject go)
         {
             if (!Press(go, true)) return;
             Press(go, false);
+            Vector3 point = UICamera.currentCamera != null ? UICamera.currentCamera.WorldToScreenPoint(go.transform.position) : Vector3.zero;
+            Input.SetTouches(new Touch { position = point, phase = TouchPhase.Ended, tapCount = 1 });
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            Input.SetTouches();
+        }
+
+        /// <summary>A tap on a scene object (not a screen's): the left button down for a frame at the object's point on the
+        /// main camera's screen, over no screen; the scene's own script casts the ray.</summary>
+        public static void Tap(GameObject go)
+        {
+            Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
+            UICamera.hoveredObject = null;
+            Input.SetMouseButton(0, true);
+            FrameLoop.Step();
+            Input.SetMouseButton(0, false);
         }
 
         /// <summary>A press (or its release) as NGUI's camera sends it: OnPress to the object under the pointer,
