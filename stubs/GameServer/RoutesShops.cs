@@ -69,13 +69,14 @@ namespace GameServer
             c.Send(Ack.ACK_VIP_SHOP_TRIGGER, new JObject { ["Id"] = c.P["DailyCDS"]["VIPShopTriggerCD"] });
         }
 
-        /// <summary>Takes a price from the player's currency of the client's CurrencyType (coin, diamond, soul or smelt coin).</summary>
+        /// <summary>Takes a price from the player's currency of the client's CurrencyType (coin, diamond, soul, smelt or sea coin).</summary>
         static void Pay(Ctx c, int currency, int price)
         {
             if (currency == 1) c.Coin(-price);
             else if (currency == 2) c.Diamond(-price);
             else if (currency == 9) c.Counter("SoulCoin", Ack.ACK_SOUL_COIN, -price);
             else if (currency == 7) c.Counter("SmeltCoin", Ack.ACK_SMELT_COIN, -price);
+            else if (currency == 6) SeaCoin(c, -price);
         }
 
         static void RegisterShops(Dictionary<string, Action<Ctx>> r)
@@ -86,7 +87,7 @@ namespace GameServer
                 Func<Ctx, JObject> shopOf = c =>
                 {
                     JObject shop = (JObject)s.Owner(c.P)[s.Field];
-                    if (((JArray)shop["Items"]).Count == 0) Stock(c, shop, s);
+                    if (!(shop["Items"] is JArray) || ((JArray)shop["Items"]).Count == 0) Stock(c, shop, s);
                     return shop;
                 };
                 if (s.Open != null) r[s.Open] = c => c.Send(s.Id, new JObject { ["Shop"] = shopOf(c) });

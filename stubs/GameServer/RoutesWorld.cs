@@ -89,6 +89,14 @@ namespace GameServer
             });
         }
 
+        /// <summary>Adds to the player's sea coin and tells the client the new amount and the change.</summary>
+        static void SeaCoin(Ctx c, long change)
+        {
+            JObject s = (JObject)c.P["Seaway"];
+            s["Coin"] = (long)s["Coin"] + change;
+            c.Send(Ack.ACK_SEAWAY_COIN, new JObject { ["Value"] = s["Coin"], ["Changed"] = change });
+        }
+
         static void Bump(JToken owner, string field, int n = 1)
         {
             owner[field] = (owner[field] == null ? 0 : (int)owner[field]) + n;
@@ -131,10 +139,7 @@ namespace GameServer
                 JObject boat = BoatOf(c, c.A);
                 boat["State"] = 0;
                 c.P["Ext"]["SeawayArrived"] = false;
-                long coin = (int)boat["Left"][2];
-                JObject s = (JObject)c.P["Seaway"];
-                s["Coin"] = (long)s["Coin"] + coin;
-                c.Send(Ack.ACK_SEAWAY_COIN, new JObject { ["Value"] = s["Coin"], ["Changed"] = coin });
+                SeaCoin(c, (int)boat["Left"][2]);
                 SendBoat(c, c.A);
             };
             r["seaway/updateboats"] = c =>
@@ -149,19 +154,20 @@ namespace GameServer
                 c.Send(Ack.ACK_SEAWAY_BOAT_PVP, new JObject { ["Boat"] = BoatOf(c, a), ["PVP"] = PvpOf(c, a) });
             };
             // A robbery (won, as every fight here): the robber takes 15% (the client's ROB_BOAT_PER) of the sea coin left on
-            // the boat, which counts the robbery and its robber; the robber's robberies count and its cool-down starts.
+            // the boat, which counts the robbery and its robber; the robber's robberies (of the day and in all) count and its
+            // cool-down starts.
             r["seaway/robboatstart"] = c =>
             {
                 c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, PvpBody(c));
-                JObject boat = BoatOf(c, c.S.FindPid(c.Long("pid"))), s = (JObject)c.P["Seaway"];
+                JObject boat = BoatOf(c, c.S.FindPid(c.Long("pid")));
                 int taken = (int)((int)boat["Left"][2] * 0.15);
                 boat["Left"][2] = (int)boat["Left"][2] - taken;
                 Bump(boat, "RobTimes");
                 ((JArray)boat["RobbedBy"]).Add(c.A.Pid);
-                s["Coin"] = (long)s["Coin"] + taken;
-                Bump(s, "RobBoatTimes");
-                s["RobBoatCD"] = Ctx.Now;
-                c.Send(Ack.ACK_SEAWAY_COIN, new JObject { ["Value"] = s["Coin"], ["Changed"] = taken });
+                SeaCoin(c, taken);
+                Bump(c.P["Seaway"], "RobBoatTimes");
+                Bump(c.P["Seaway"], "TotalRobBoatTimes");
+                c.P["Seaway"]["RobBoatCD"] = Ctx.Now;
                 SendCdTimes(c);
             };
             r["seaway/getboatembattle"] = c => c.Send(Ack.ACK_EMBATTLE, new JObject { ["Embattle"] = c.P["Embattle"], ["Fp"] = 0 });

@@ -199,7 +199,8 @@ namespace GameServer
                 ["Achievements"] = new JObject { ["Frames"] = new JObject { ["0"] = 0 }, ["UsedFrames"] = BitSet(512) },
                 ["Seaway"] = new JObject
                 {
-                    ["Coin"] = plenty, ["Shop"] = Shop(), ["GuardInfo"] = new JObject { ["PID"] = pid, ["Nick"] = nick, ["TeamLevel"] = level }
+                    // the sea shop is stocked when first opened (the client asks for a shop that holds no goods list)
+                    ["Coin"] = plenty, ["Shop"] = new JObject { ["Items"] = null, ["LastRefTime"] = now, ["RefNum"] = 0, ["PagerRefNum"] = 0 }, ["GuardInfo"] = new JObject { ["PID"] = pid, ["Nick"] = nick, ["TeamLevel"] = level }
                 },
                 ["playMine"] = new JObject
                 {
