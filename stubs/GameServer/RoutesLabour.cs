@@ -374,13 +374,23 @@ namespace GameServer
                 c.Send(Ack.ACK_LABOUR_SKILL, new JObject { ["Id"] = c.Int("skill") });
             };
 
-            // Treasure digging.
+            // Treasure digging: a dig finds 100 guild coin and digs the treasure half out (it lies where it was first dug);
+            // dug out (100), it is claimed once for its prize (five Small EXP Potions, 303).
             r["labour/treasuredig"] = c =>
             {
-                JObject mine = (JObject)c.P["Labour"];
+                JObject mine = (JObject)c.P["Labour"], treasure = (JObject)mine["Treasure"];
                 mine["DailyDigTimes"] = (int)mine["DailyDigTimes"] + 1;
                 ((JArray)mine["TreasureDigLog"]).Add(c.Int("x") * 100 + c.Int("y"));
                 c.Send(Ack.ACK_LABOUR_DIG_TIMES, new JObject { ["Value"] = mine["DailyDigTimes"], ["Changed"] = 1 });
+                mine["Coin"] = (int)mine["Coin"] + 100;
+                c.Send(Ack.ACK_LABOUR_COIN, new JObject { ["Value"] = mine["Coin"], ["Changed"] = 100 });
+                if ((int)treasure["Progress"] == 0)
+                {
+                    treasure["PosX"] = c.Int("x");
+                    treasure["PosY"] = c.Int("y");
+                }
+                treasure["Progress"] = Math.Min(100, (int)treasure["Progress"] + 50);
+                c.Send(Ack.ACK_LABOUR_TREASURE, new JObject { ["Treasure"] = treasure });
             };
             r["labour/treasurebuy"] = c =>
             {
@@ -392,6 +402,7 @@ namespace GameServer
             {
                 c.P["Labour"]["IsGetTreasure"] = true;
                 c.Send(Ack.ACK_LABOUR_GET_TREASURE, new JObject { ["State"] = true });
+                c.Give(new Dictionary<int, int> { [303] = 5 });
             };
 
             // The legion's dungeon, shared by its members: the bosses' health (at first the summed FinalHp of

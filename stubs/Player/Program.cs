@@ -136,6 +136,10 @@ namespace Player
             skills.skill2Name.transform.parent = skills.transform.Find("TianFu2");
             UiEquipRongLianSelectItem smeltRow = Resources.Load<GameObject>("UIPrefab/UiEquip2/UiEquipSelectItem").GetComponent<UiEquipRongLianSelectItem>();
             smeltRow.talent.transform.parent = smeltRow.transform.Find("Talent");
+            // the treasure dig's magnifier: its clip, played as it shows, tells animationFinish at its end (the dig is sent then)
+            Animation lens = Resources.Load<GameObject>("UIPrefab/UiLabour/UiLabourTreasureMain").transform.Find("UI_Effect_FoundTreasure").GetComponent<Animation>();
+            lens.clip = lens.GetClip("UI_Effect_FoundTreasure");
+            lens.clip.AddEvent(new AnimationEvent { time = lens.clip.length, functionName = "OnFinished" });
             GameObject settings = Resources.Load<GameObject>("UIPrefab/Team/UiSystemSet");
             foreach (string path in new[] { "soundPanel/Music/MusicButton", "soundPanel/Sound/SoundButton", "TuiSong/Pk/Button", "TuiSong/TiLi/Button",
                 "TuiSong/Boss/Button", "TuiSong/HangLu/Button", "TuiSong/Shop/Button" })

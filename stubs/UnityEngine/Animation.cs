@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Animation: a plain class that keeps what is set on it; it moves nothing: a state asked for by name is made on demand with a blank clip, and a played state counts as playing for its clip's length; each frame a played clip raises the events (AnimationEvent) whose time it has reached, as a message to the scripts of its object
+// Stand-in for the Unity engine's Animation: a plain class that keeps what is set on it; it moves nothing: its default clip (playAutomatically) plays as its object comes alive; a state asked for by name is made on demand with a blank clip, and a played state counts as playing for its clip's length; each frame a played clip raises the events (AnimationEvent) whose time it has reached, as a message to the scripts of its object
 using System.Collections;
 using System.Collections.Generic;
 
@@ -46,6 +46,13 @@ namespace UnityEngine
         public void Stop() { foreach (var s in m_states) s.m_start = -1f; }
         public void Stop(string name) { foreach (var s in m_states) if (s.name == name) s.m_start = -1f; }
         public void Sample() { }
+        bool m_live;
+        /// <summary>Called as its object comes alive or goes: with playAutomatically, the default clip plays each time it does.</summary>
+        internal void SetLive(bool live)
+        {
+            if (live && !m_live && playAutomatically) Play();
+            m_live = live;
+        }
         /// <summary>Called by the frame loop after Update: each played clip of an active object raises the events whose
         /// time it has passed since the last frame (a looping clip once in each of its rounds), its function called
         /// with the event's string parameter on the object's scripts.</summary>

@@ -85,7 +85,8 @@ namespace UnityEngine
         }
         internal List<Component> ComponentsSnapshot() { return new List<Component>(m_components); }
 
-        /// <summary>Brings the components of this tree in line with whether it is live: Awake/OnEnable or OnDisable.</summary>
+        /// <summary>Brings the components of this tree in line with whether it is live: Awake/OnEnable or OnDisable (an
+        /// Animation plays its default clip).</summary>
         internal void RefreshTree()
         {
             foreach (var go in new List<GameObject>(SelfAndDescendants()))
@@ -94,6 +95,7 @@ namespace UnityEngine
                 bool live = go.Live;
                 foreach (var c in go.ComponentsSnapshot())
                 {
+                    if (c is Animation animation) animation.SetLive(live && animation.enabled);
                     if (!(c is MonoBehaviour mb) || c.m_destroyed) continue;
                     if (live && go.Live) mb.Wake();
                     else if (!live) mb.Sleep();
