@@ -178,9 +178,14 @@ namespace GameServer
                 c.P["Seaway"]["GuardInfo"]["Target"] = c.Str("heros") ?? "";
                 SendBoat(c, c.A);
             };
+            // An invited guildmate guards the boat: its guard record shows it busy with the inviter's boat and counts the day's guard.
             r["seaway/inviteguard"] = c =>
             {
                 BoatOf(c, c.A)["GuardPID"] = c.Long("pid");
+                JToken guard = c.S.FindPid(c.Long("pid")).Player["Seaway"]["GuardInfo"];
+                guard["State"] = 1;
+                guard["Target"] = c.P["User"]["Nick"];
+                Bump(guard, "DailyGuard");
                 SendBoat(c, c.A);
             };
             r["seaway/labourguards"] = c =>
@@ -188,7 +193,10 @@ namespace GameServer
                 JArray guards = new JArray();
                 foreach (Account a in c.S.Accounts)
                     if (a != c.A && (int)a.Player["Labour"]["Id"] != 0 && (int)a.Player["Labour"]["Id"] == (int)c.P["Labour"]["Id"])
+                    {
+                        a.Player["Seaway"]["GuardInfo"]["HeadPort"] = a.Player["User"]["HeadPort"];
                         guards.Add(a.Player["Seaway"]["GuardInfo"]);
+                    }
                 c.Send(Ack.ACK_SEAWAY_LABOUR_GUARDS, new JObject { ["Guards"] = guards });
             };
             r["seaway/openislandmap"] = c =>
@@ -218,23 +226,29 @@ namespace GameServer
                 if (island != null) island["Embattle"] = e;
                 c.Send(Ack.ACK_EMBATTLE, new JObject { ["Embattle"] = e, ["Fp"] = 0 });
             };
-            // Taking an island: a won attack makes the attacker its holder.
+            // An attack on an island (won, as every fight here) meets its holder's line-up: a capture (force 0) makes the
+            // attacker its holder for 21600 seconds (the client's ISLAND_HAVE_TIME), a robbery (force 2) counts among the
+            // day's robberies and leaves it to its holder; the island produces nothing here, so nothing is taken.
             r["seaway/attackislandstart"] = c =>
             {
-                c.Send(Ack.ACK_SEAWAY_ATTACK_ISLAND_START, PvpBody(c));
-                JObject island = Island(c, c.Int("id"));
-                JObject p = c.P;
-                island["PID"] = c.A.Pid;
-                island["Nick"] = p["User"]["Nick"];
-                island["HeadPort"] = p["User"]["HeadPort"];
-                island["TeamLevel"] = p["TeamLevel"];
-                island["Labour"] = p["Labour"]["Name"];
-                island["LabourID"] = p["Labour"]["Id"];
-                island["TakeTime"] = Ctx.Now;
-                island["LeaveTime"] = Ctx.Now + 21600;
-                island["PVP"] = PvpOf(c, c.A);
-                Bump(p["Seaway"], "RobIslandTimes");
-                c.Send(Ack.ACK_SEAWAY_CAPTURE_ISLAND, new JObject { ["Content"] = new JArray(), ["Island"] = island });
+                JObject island = Island(c, c.Int("id")), p = c.P;
+                Account holder = c.S.FindPid((long)island["PID"]);
+                c.Send(Ack.ACK_SEAWAY_ATTACK_ISLAND_START, holder == null ? PvpBody(c) : PvpBody(c, holder.Player));
+                if (c.Int("force") == 0)
+                {
+                    island["PID"] = c.A.Pid;
+                    island["Nick"] = p["User"]["Nick"];
+                    island["HeadPort"] = p["User"]["HeadPort"];
+                    island["TeamLevel"] = p["TeamLevel"];
+                    island["Labour"] = p["Labour"]["Name"];
+                    island["LabourID"] = p["Labour"]["Id"];
+                    island["TakeTime"] = Ctx.Now;
+                    island["LeaveTime"] = Ctx.Now + 21600;
+                    island["PVP"] = PvpOf(c, c.A);
+                }
+                else Bump(p["Seaway"], "RobIslandTimes");
+                c.Send(Ack.ACK_SEAWAY_CAPTURE_ISLAND, new JObject { ["Content"] = new JArray(0, 0, 0, 0), ["Island"] = island });
+                SendCdTimes(c);
             };
             // What the client asks on a notice that the islands changed (176): the news of its own island (lost, ACK 159/160),
             // none here. Answering 176 again would have the client ask once more after each sea reply, dropping its callbacks.
