@@ -1,0 +1,170 @@
+using System.Collections.Generic;
+using Client.Data;
+using UI;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The seaway (ships, convoy, robbery, islands, its shop) and the guild's treasure dig, from the main screen through
+    /// the Player's typed commands; each test leaves the game on the main screen.
+    /// </summary>
+    public class SeawayTests
+    {
+        /// <summary>The login (once), and the main scene with its main screen alone.</summary>
+        static void AtMain()
+        {
+            ScreensTests.Screens();
+            PanelManage.me.HideAll();
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.MainPanel, GameData.MainSceneName);
+            Run("wait 3");
+        }
+
+        /// <summary>The seaway's route screen, opened from the activity hall.</summary>
+        static void AtSea()
+        {
+            AtMain();
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click Grid/Item0", "click GoTo", "wait 5");
+        }
+
+        /// <summary>
+        /// A ship refreshed to quality 2 carries 2000 sea coin; two prayers give the attack, then the defence buff; the guild
+        /// escort is refused without a guild; escorted alone it sails, and the escort button then only tells so.
+        /// </summary>
+        [Fact]
+        public void ShipPraysAndSailsAlone()
+        {
+            AtSea();
+            Run("click YunSongButton", "wait 1", "click ShuaXinButton", "wait 2", "click QiFu/Button", "wait 1");
+            Assert.Equal("2000", Label("UiSeawayCarry(Clone)/JiangLi/Grid/UiBagItem(Clone)/Num"));
+            Assert.Equal("Attack bonus:10%", Label("UiSeawayCarry(Clone)/QiFu/XiaoGuo"));
+            Run("click QiFu/Button", "wait 1");
+            Assert.Equal("Defence bonus:10%", Label("UiSeawayCarry(Clone)/QiFu/XiaoGuo"));
+            Run("click StartButton", "wait 1");
+            // out of the double-reward hours the booking tip comes first
+            if (Player.Program.Find("ShiJian/Time2/Button") != null) Run("click ShiJian/Time2/Button", "wait 1");
+            Run("click SelectWay/Zhong", "click GongHuiButton");
+            Assert.Equal("Join a guild to escort.", Tip());
+            Run("click ZiJiButton", "wait 1", "click OneNum", "click UIGrid(Clone)/StartBattle", "wait 1",
+                "click UiCheckTeam1(Clone)/StartBattle", "wait 2");
+            Assert.Equal("Sailing", Label("UiSeawayMain(Clone)/YunSongButton/Label"));
+            Run("click YunSongButton");
+            Assert.Equal("Your ship is sailing.", Tip());
+            AtMain();
+        }
+
+        /// <summary>
+        /// Another player's ship, sailing at quality 1 (1000 sea coin), is robbed of 15% (150); a second robbery at once is
+        /// refused while the robbery cools down.
+        /// </summary>
+        [Fact]
+        public void RivalShipIsRobbedThenCoolsDown()
+        {
+            GameServer.Server server = ScreensTests.Start();
+            AtSea();
+            server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "sailor" });
+            server.Store.Handle("seaway/selectseaway", new Dictionary<string, string> { ["sid"] = server.Store.Find("sailor").Sid, ["id"] = "1" });
+            Run("click HuanYiPiButton", "wait 2", "click " + ShipOf("sailor"), "wait 1", "click UiSeawayBoatDetails(Clone)/QiangDuoButton", "wait 1");
+            // the three heroes into the line-up (the robbery's line-up is kept from the last one)
+            foreach (int hero in new[] { 10001, 10002, 10003 })
+                if (System.Array.IndexOf(GameData.Ins.m_gridTempArr, hero) < 0) Run("click UiGridItem_" + hero);
+            Run("click UIGrid(Clone)/StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 8", "click ButtonAuto", "wait 40");
+            Assert.Equal("150", Label("UiWinSeaway(Clone)/Atrribute/HangHaiBi/Label"));
+            Run("click UiWinSeaway(Clone)/ButtonNext", "wait 5", "click " + ShipOf("sailor"), "wait 1", "click UiSeawayBoatDetails(Clone)/QiangDuoButton");
+            Assert.Equal("Robbing is cooling down.", Tip());
+            AtMain();
+        }
+
+        /// <summary>A free island tapped in the scene is occupied for six hours; holding it, another free island is refused.</summary>
+        [Fact]
+        public void IslandIsOccupiedOnce()
+        {
+            AtSea();
+            Run("click daoyu1/HD002_dahanghai_daoyu_3", "wait 1", "click UiDiamondToVigour(Clone)/Button1", "wait 12");
+            Assert.StartsWith("6:00:", Label("UiSeawayIsland(Clone)/ZhanDaoShiJian"));
+            Run("click UiSeawayIsland(Clone)/AnchorTopLeft/ButtonBack", "wait 2", "click daoyu1/HD002_dahanghai_daoyu_5", "wait 0.2");
+            Assert.Equal("You already hold an island.", Tip());
+            AtMain();
+        }
+
+        /// <summary>
+        /// The sea shop opens on its robbery rewards (two robberies are not yet done); its goods cost sea coin (10 and 20),
+        /// a refresh restocks the sold slots.
+        /// </summary>
+        [Fact]
+        public void SeaShopSellsForSeaCoin()
+        {
+            AtSea();
+            Run("click ShopButton", "wait 2", "click UiShopClass(Clone)/ScrollView/Grid/UiShopItem4(Clone)#2");
+            Assert.Equal("You cannot get this yet.", Tip());
+            long coin = Singleton<UserData>.me.player.Seaway.Coin;
+            Run("click ChengJiu", "wait 1", "click UiShopClass(Clone)/ScrollView/Grid/UiShopItem3(Clone)#1", "wait 1",
+                "click UiShopBuy(Clone)/Button", "wait 1", "click UiShopClass(Clone)/ScrollView/Grid/UiShopItem3(Clone)#2", "wait 1",
+                "click UiShopBuy(Clone)/Button", "wait 1");
+            Assert.Equal(coin - 30, Singleton<UserData>.me.player.Seaway.Coin);
+            Run("click UiShopClass(Clone)/ShuaXin/Button", "wait 1");
+            Assert.Equal("1", Label("UiShopClass(Clone)/ScrollView/Grid/UiShopItem3(Clone)#2/lblNum"));
+            AtMain();
+        }
+
+        /// <summary>
+        /// In a guild, each dig (tapped on the dig ground) finds 100 guild contribution and digs the treasure half out; half
+        /// dug it cannot be claimed, dug out it gives five Small EXP Potions.
+        /// </summary>
+        [Fact]
+        public void TreasureIsDugOutAndClaimed()
+        {
+            AtMain();
+            if (Singleton<UserData>.me.player.Labour.Id == 0)
+                Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonGongHui", "wait 1", "click ChuangJian",
+                    "type ChuangJianGongNengQu/MingCheng/ShuRuKuang/Input Sailors", "click ChuangJianGongNengQu/CreateGonghuiBtn", "wait 1");
+            else Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonGongHui", "wait 1");
+            Run("click GongHuiTreasure", "wait 1", "click UiLabourTreasureMain(Clone)/Bg/Container", "wait 3");
+            Assert.Equal("100", Reward("Num"));
+            Player.Program.Click(In(PanelID.LabourTreasureCallReward, "Acbuttons/QueDing"));
+            Run("wait 1", "click UiLabourTreasureMain(Clone)/Dian1");
+            Assert.Equal("The treasure is not ready to claim yet.", Tip());
+            Run("click UiLabourTreasureMain(Clone)/Bg/Container", "wait 3");
+            Player.Program.Click(In(PanelID.LabourTreasureCallReward, "Acbuttons/QueDing"));
+            Run("wait 1", "click UiLabourTreasureMain(Clone)/Dian1", "wait 3");
+            Assert.Equal("Small EXP Potion", Reward("MyNameLabel"));
+            Assert.Equal("5", Reward("Num"));
+            AtMain();
+        }
+
+        /// <summary>The route screen's ship of a player, by the name it shows.</summary>
+        static string ShipOf(string nick)
+        {
+            for (int n = 1; Player.Program.Find("UiSeawayInfo(Clone)#" + n) != null; n++)
+                if (Label("UiSeawayInfo(Clone)#" + n + "/nameLab") == nick) return "UiSeawayInfo(Clone)#" + n;
+            return null;
+        }
+
+        /// <summary>An object of a screen (the reward screen's prefab is shared by other screens, so its name is not enough).</summary>
+        static UnityEngine.GameObject In(PanelID screen, string path)
+        {
+            return PanelManage.me.getPanelById(screen).Root.transform.Find(path).gameObject;
+        }
+
+        /// <summary>A label of the treasure's reward, the first shown.</summary>
+        static string Reward(string label)
+        {
+            return In(PanelID.LabourTreasureCallReward, "Items/UiBagItem(Clone)/" + label).GetComponent<UILabel>().text;
+        }
+
+        static string Tip()
+        {
+            return Label("UiPromopt(Clone)/Sprite/TipsLabel");
+        }
+
+        static string Label(string path)
+        {
+            return Player.Program.Find(path).GetComponent<UILabel>().text;
+        }
+
+        static void Run(params string[] commands)
+        {
+            foreach (string command in commands) Player.Program.Run(command);
+        }
+    }
+}
