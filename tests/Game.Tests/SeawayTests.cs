@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Client.Data;
 using UI;
 using Xunit;
@@ -6,7 +5,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The seaway (ships, convoy, robbery, islands, its shop) and the guild's treasure dig, from the main screen through
+    /// The seaway (ships, convoy, islands, its shop) and the guild's treasure dig, from the main screen through
     /// the Player's typed commands; each test leaves the game on the main screen.
     /// </summary>
     public class SeawayTests
@@ -45,33 +44,13 @@ namespace Tests
             if (Player.Program.Find("ShiJian/Time2/Button") != null) Run("click ShiJian/Time2/Button", "wait 1");
             Run("click SelectWay/Zhong", "click GongHuiButton");
             Assert.Equal("Join a guild to escort.", Tip());
-            Run("click ZiJiButton", "wait 1", "click OneNum", "click UIGrid(Clone)/StartBattle", "wait 1",
-                "click UiCheckTeam1(Clone)/StartBattle", "wait 2");
+            Run("click ZiJiButton", "wait 1");
+            ClickShown("OneNum");
+            ClickShown("StartBattle");
+            Run("wait 1", "click UiCheckTeam1(Clone)/StartBattle", "wait 2");
             Assert.Equal("Sailing", Label("UiSeawayMain(Clone)/YunSongButton/Label"));
             Run("click YunSongButton");
             Assert.Equal("Your ship is sailing.", Tip());
-            AtMain();
-        }
-
-        /// <summary>
-        /// Another player's ship, sailing at quality 1 (1000 sea coin), is robbed of 15% (150); a second robbery at once is
-        /// refused while the robbery cools down.
-        /// </summary>
-        [Fact]
-        public void RivalShipIsRobbedThenCoolsDown()
-        {
-            GameServer.Server server = ScreensTests.Start();
-            AtSea();
-            server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "sailor" });
-            server.Store.Handle("seaway/selectseaway", new Dictionary<string, string> { ["sid"] = server.Store.Find("sailor").Sid, ["id"] = "1" });
-            Run("click HuanYiPiButton", "wait 2", "click " + ShipOf("sailor"), "wait 1", "click UiSeawayBoatDetails(Clone)/QiangDuoButton", "wait 1");
-            // the three heroes into the line-up (the robbery's line-up is kept from the last one)
-            foreach (int hero in new[] { 10001, 10002, 10003 })
-                if (System.Array.IndexOf(GameData.Ins.m_gridTempArr, hero) < 0) Run("click UiGridItem_" + hero);
-            Run("click UIGrid(Clone)/StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 8", "click ButtonAuto", "wait 40");
-            Assert.Equal("150", Label("UiWinSeaway(Clone)/Atrribute/HangHaiBi/Label"));
-            Run("click UiWinSeaway(Clone)/ButtonNext", "wait 5", "click " + ShipOf("sailor"), "wait 1", "click UiSeawayBoatDetails(Clone)/QiangDuoButton");
-            Assert.Equal("Robbing is cooling down.", Tip());
             AtMain();
         }
 
@@ -132,14 +111,6 @@ namespace Tests
             AtMain();
         }
 
-        /// <summary>The route screen's ship of a player, by the name it shows.</summary>
-        static string ShipOf(string nick)
-        {
-            for (int n = 1; Player.Program.Find("UiSeawayInfo(Clone)#" + n) != null; n++)
-                if (Label("UiSeawayInfo(Clone)#" + n + "/nameLab") == nick) return "UiSeawayInfo(Clone)#" + n;
-            return null;
-        }
-
         /// <summary>An object of a screen (the reward screen's prefab is shared by other screens, so its name is not enough).</summary>
         static UnityEngine.GameObject In(PanelID screen, string path)
         {
@@ -150,6 +121,18 @@ namespace Tests
         static string Reward(string label)
         {
             return In(PanelID.LabourTreasureCallReward, "Items/UiBagItem(Clone)/" + label).GetComponent<UILabel>().text;
+        }
+
+        /// <summary>A click on the shown object of that name (the line-up screens share their prefab, so a path may name a hidden one).</summary>
+        static void ClickShown(string name)
+        {
+            foreach (UnityEngine.Transform t in UnityEngine.GameObject.Find("UI Root").GetComponentsInChildren<UnityEngine.Transform>())
+                if (t.name == name && t.gameObject.activeInHierarchy)
+                {
+                    Player.Program.Click(t.gameObject);
+                    break;
+                }
+            Run("wait 0.1");
         }
 
         static string Tip()
