@@ -286,7 +286,6 @@ namespace GameServer
                 body["PvpStruct"]["Target"] = target;
                 c.Send(Ack.ACK_TOWER_START, body);
             };
-            r["seaway/robboatstart"] = c => c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, PvpBody(c));
             // A mine that someone holds is fought against its holder's defence line-up (the holder's line-up while that is
             // empty), a free one against its MineConfig instance; each fight counts one of the day's attacks.
             r["minecave/start"] = c =>

@@ -69,7 +69,7 @@ namespace GameServer
             c.Send(Ack.ACK_VIP_SHOP_TRIGGER, new JObject { ["Id"] = c.P["DailyCDS"]["VIPShopTriggerCD"] });
         }
 
-        /// <summary>Takes a price from the player's currency of the client's CurrencyType (coin, diamond, soul or smelt coin, expedition score).</summary>
+        /// <summary>Takes a price from the player's currency of the client's CurrencyType (coin, diamond, soul, smelt or sea coin, expedition score).</summary>
         static void Pay(Ctx c, int currency, int price)
         {
             if (currency == 1) c.Coin(-price);
@@ -77,6 +77,7 @@ namespace GameServer
             else if (currency == 9) c.Counter("SoulCoin", Ack.ACK_SOUL_COIN, -price);
             else if (currency == 7) c.Counter("SmeltCoin", Ack.ACK_SMELT_COIN, -price);
             else if (currency == 4) c.Counter("ExpdScore", Ack.ACK_EXPD_SCORE, -price);
+            else if (currency == 6) SeaCoin(c, -price);
         }
 
         static void RegisterShops(Dictionary<string, Action<Ctx>> r)
@@ -87,7 +88,7 @@ namespace GameServer
                 Func<Ctx, JObject> shopOf = c =>
                 {
                     JObject shop = (JObject)s.Owner(c.P)[s.Field];
-                    if (((JArray)shop["Items"]).Count == 0) Stock(c, shop, s);
+                    if (!(shop["Items"] is JArray) || ((JArray)shop["Items"]).Count == 0) Stock(c, shop, s);
                     return shop;
                 };
                 if (s.Open != null) r[s.Open] = c => c.Send(s.Id, new JObject { ["Shop"] = shopOf(c) });

@@ -18,10 +18,16 @@ namespace GameServer
             {
                 ["PID"] = a.Pid, ["Nick"] = p["User"]["Nick"], ["HeadPort"] = p["User"]["HeadPort"], ["Frame"] = p["User"]["Frame"],
                 ["TeamLevel"] = p["TeamLevel"], ["LabourID"] = p["Labour"]["Id"], ["Labour"] = p["Labour"]["Name"], ["RollTimes"] = 0, ["SailTime"] = 0,
-                ["Quality"] = 1, ["Buff"] = new JObject(), ["Seaway"] = 0, ["GuardPID"] = 0, ["State"] = 0, ["Content"] = new JArray(0, 0, 0, 0), ["Left"] = new JArray(0, 0, 0, 0),
+                ["Quality"] = 1, ["Buff"] = new JObject(), ["Seaway"] = 0, ["GuardPID"] = 0, ["State"] = 0, ["Content"] = Cargo(1), ["Left"] = Cargo(1),
                 ["Position"] = 0, ["Log"] = new JArray(), ["RobTimes"] = 0, ["PVP"] = PvpOf(c, a), ["FP"] = 0, ["RobbedBy"] = new JArray(), ["IsAppointment"] = false
             };
             return a.Boat;
+        }
+
+        /// <summary>A boat's cargo (exp, coin, sea coin, diamonds, as the client lists Content): 1000 sea coin a quality step.</summary>
+        static JArray Cargo(int quality)
+        {
+            return new JArray(0, 0, 1000 * quality, 0);
         }
 
         /// <summary>
@@ -83,6 +89,14 @@ namespace GameServer
             });
         }
 
+        /// <summary>Adds to the player's sea coin and tells the client the new amount and the change.</summary>
+        static void SeaCoin(Ctx c, long change)
+        {
+            JObject s = (JObject)c.P["Seaway"];
+            s["Coin"] = (long)s["Coin"] + change;
+            c.Send(Ack.ACK_SEAWAY_COIN, new JObject { ["Value"] = s["Coin"], ["Changed"] = change });
+        }
+
         static void Bump(JToken owner, string field, int n = 1)
         {
             owner[field] = (owner[field] == null ? 0 : (int)owner[field]) + n;
@@ -91,18 +105,24 @@ namespace GameServer
         static void RegisterWorld(Dictionary<string, Action<Ctx>> r)
         {
             r["seaway/openboat"] = c => SendBoat(c, c.S.FindPid(c.Long("pid")) ?? c.A);
+            // A prayer gives the boat the next of the four buffs (attack, defence, health, speed), 10% each.
             r["seaway/boatpray"] = c =>
             {
-                Bump(BoatOf(c, c.A), "RollTimes");
+                JObject buff = (JObject)BoatOf(c, c.A)["Buff"];
+                Bump(buff, "Times");
+                buff["Type"] = ((int)buff["Times"] - 1) % 4 + 1;
+                buff["Value"] = 1000;
                 SendBoat(c, c.A);
             };
             r["seaway/rollquality"] = c =>
             {
                 JObject boat = BoatOf(c, c.A);
                 boat["Quality"] = Math.Min(5, (int)boat["Quality"] + 1);
+                boat["Content"] = boat["Left"] = Cargo((int)boat["Quality"]);
                 Bump(boat, "RollTimes");
                 Bump(c.P["Seaway"], "RollBoatTimes");
                 SendBoat(c, c.A);
+                SendCdTimes(c);
             };
             r["seaway/selectseaway"] = c =>
             {
@@ -119,10 +139,7 @@ namespace GameServer
                 JObject boat = BoatOf(c, c.A);
                 boat["State"] = 0;
                 c.P["Ext"]["SeawayArrived"] = false;
-                long coin = 1000L * (int)boat["Quality"];
-                JObject s = (JObject)c.P["Seaway"];
-                s["Coin"] = (long)s["Coin"] + coin;
-                c.Send(Ack.ACK_SEAWAY_COIN, new JObject { ["Value"] = s["Coin"], ["Changed"] = coin });
+                SeaCoin(c, (int)boat["Left"][2]);
                 SendBoat(c, c.A);
             };
             r["seaway/updateboats"] = c =>
@@ -136,6 +153,23 @@ namespace GameServer
                 Account a = c.S.FindPid(c.Long("pid")) ?? c.A;
                 c.Send(Ack.ACK_SEAWAY_BOAT_PVP, new JObject { ["Boat"] = BoatOf(c, a), ["PVP"] = PvpOf(c, a) });
             };
+            // A robbery (won, as every fight here): the robber takes 15% (the client's ROB_BOAT_PER) of the sea coin left on
+            // the boat, which counts the robbery and its robber; the robber's robberies (of the day and in all) count and its
+            // cool-down starts.
+            r["seaway/robboatstart"] = c =>
+            {
+                c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, PvpBody(c));
+                JObject boat = BoatOf(c, c.S.FindPid(c.Long("pid")));
+                int taken = (int)((int)boat["Left"][2] * 0.15);
+                boat["Left"][2] = (int)boat["Left"][2] - taken;
+                Bump(boat, "RobTimes");
+                ((JArray)boat["RobbedBy"]).Add(c.A.Pid);
+                SeaCoin(c, taken);
+                Bump(c.P["Seaway"], "RobBoatTimes");
+                Bump(c.P["Seaway"], "TotalRobBoatTimes");
+                c.P["Seaway"]["RobBoatCD"] = Ctx.Now;
+                SendCdTimes(c);
+            };
             r["seaway/getboatembattle"] = c => c.Send(Ack.ACK_EMBATTLE, new JObject { ["Embattle"] = c.P["Embattle"], ["Fp"] = 0 });
             r["seaway/selfguard"] = c =>
             {
@@ -144,9 +178,14 @@ namespace GameServer
                 c.P["Seaway"]["GuardInfo"]["Target"] = c.Str("heros") ?? "";
                 SendBoat(c, c.A);
             };
+            // An invited guildmate guards the boat: its guard record shows it busy with the inviter's boat and counts the day's guard.
             r["seaway/inviteguard"] = c =>
             {
                 BoatOf(c, c.A)["GuardPID"] = c.Long("pid");
+                JToken guard = c.S.FindPid(c.Long("pid")).Player["Seaway"]["GuardInfo"];
+                guard["State"] = 1;
+                guard["Target"] = c.P["User"]["Nick"];
+                Bump(guard, "DailyGuard");
                 SendBoat(c, c.A);
             };
             r["seaway/labourguards"] = c =>
@@ -154,7 +193,10 @@ namespace GameServer
                 JArray guards = new JArray();
                 foreach (Account a in c.S.Accounts)
                     if (a != c.A && (int)a.Player["Labour"]["Id"] != 0 && (int)a.Player["Labour"]["Id"] == (int)c.P["Labour"]["Id"])
+                    {
+                        a.Player["Seaway"]["GuardInfo"]["HeadPort"] = a.Player["User"]["HeadPort"];
                         guards.Add(a.Player["Seaway"]["GuardInfo"]);
+                    }
                 c.Send(Ack.ACK_SEAWAY_LABOUR_GUARDS, new JObject { ["Guards"] = guards });
             };
             r["seaway/openislandmap"] = c =>
@@ -184,22 +226,29 @@ namespace GameServer
                 if (island != null) island["Embattle"] = e;
                 c.Send(Ack.ACK_EMBATTLE, new JObject { ["Embattle"] = e, ["Fp"] = 0 });
             };
-            // Taking an island: a won attack makes the attacker its holder.
+            // An attack on an island (won, as every fight here) meets its holder's line-up: a capture (force 0) makes the
+            // attacker its holder for 21600 seconds (the client's ISLAND_HAVE_TIME), a robbery (force 2) counts among the
+            // day's robberies and leaves it to its holder; the island produces nothing here, so nothing is taken.
             r["seaway/attackislandstart"] = c =>
             {
-                c.Send(Ack.ACK_SEAWAY_ATTACK_ISLAND_START, PvpBody(c));
-                JObject island = Island(c, c.Int("id"));
-                JObject p = c.P;
-                island["PID"] = c.A.Pid;
-                island["Nick"] = p["User"]["Nick"];
-                island["HeadPort"] = p["User"]["HeadPort"];
-                island["TeamLevel"] = p["TeamLevel"];
-                island["Labour"] = p["Labour"]["Name"];
-                island["LabourID"] = p["Labour"]["Id"];
-                island["TakeTime"] = Ctx.Now;
-                island["PVP"] = PvpOf(c, c.A);
-                Bump(p["Seaway"], "RobIslandTimes");
-                c.Send(Ack.ACK_SEAWAY_CAPTURE_ISLAND, new JObject { ["Content"] = new JArray(), ["Island"] = island });
+                JObject island = Island(c, c.Int("id")), p = c.P;
+                Account holder = c.S.FindPid((long)island["PID"]);
+                c.Send(Ack.ACK_SEAWAY_ATTACK_ISLAND_START, holder == null ? PvpBody(c) : PvpBody(c, holder.Player));
+                if (c.Int("force") == 0)
+                {
+                    island["PID"] = c.A.Pid;
+                    island["Nick"] = p["User"]["Nick"];
+                    island["HeadPort"] = p["User"]["HeadPort"];
+                    island["TeamLevel"] = p["TeamLevel"];
+                    island["Labour"] = p["Labour"]["Name"];
+                    island["LabourID"] = p["Labour"]["Id"];
+                    island["TakeTime"] = Ctx.Now;
+                    island["LeaveTime"] = Ctx.Now + 21600;
+                    island["PVP"] = PvpOf(c, c.A);
+                }
+                else Bump(p["Seaway"], "RobIslandTimes");
+                c.Send(Ack.ACK_SEAWAY_CAPTURE_ISLAND, new JObject { ["Content"] = new JArray(0, 0, 0, 0), ["Island"] = island });
+                SendCdTimes(c);
             };
             // What the client asks on a notice that the islands changed (176): the news of its own island (lost, ACK 159/160),
             // none here. Answering 176 again would have the client ask once more after each sea reply, dropping its callbacks.
