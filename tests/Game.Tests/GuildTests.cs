@@ -72,7 +72,10 @@ namespace Tests
             for (int i = 0; i < 4; i++) Run("click ShuaXinButton", "wait 2");
             Run("click ShuaXinButton");
             Assert.Equal("The ship is already at the best quality.", Label("UiPromopt(Clone)/Sprite/TipsLabel"));
-            Run("click StartButton", "wait 1", "click SelectWay/Zhong", "click ZiJiButton", "wait 1", "click OneNum",
+            Run("click StartButton", "wait 1");
+            // out of the double-reward hours the booking tip comes first
+            if (Player.Program.Find("ShiJian/Time2/Button") != null) Run("click ShiJian/Time2/Button", "wait 1");
+            Run("click SelectWay/Zhong", "click ZiJiButton", "wait 1", "click OneNum",
                 "click UIGrid(Clone)/StartBattle", "wait 1", "click UiCheckTeam1(Clone)/StartBattle", "wait 2");
             Assert.Equal("Sailing", Label("UiSeawayMain(Clone)/YunSongButton/Label"));
         }
