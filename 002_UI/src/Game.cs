@@ -393,6 +393,7 @@ public class Game : MonoBehaviour
                     if (panelId == PanelID.QianCengTaPanel) {
                         //这个要特殊处理
                         switchPanel = SwitchPanelType.SwitchSceneAndPanel;
+                        sceneName = UI.UiActivityMainScene.TowerSceneName;
                     }
                     GameData.m_panelId = panelId;
                     m_sceneName = sceneName;

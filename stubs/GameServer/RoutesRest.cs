@@ -169,12 +169,14 @@ namespace GameServer
                 Tower(c)["BuffCancel"] = true;
                 c.Send(Ack.ACK_TOWER_BUFFCANCEL, new JObject { ["Status"] = true });
             };
-            // The tower's ranking: each account's best floor and stars (the client sorts them).
+            // The tower's ranking: each account's best floor and stars (the client sorts them). Its row draws the head as a
+            // card: the default head (1000, no card) is sent as the line-up's first hero.
             r["tower/topdata"] = c => c.Send(Ack.ACK_TOWER_TOPDATA, new JObject
             {
                 ["Data"] = All(c, a => new JObject
                 {
-                    ["Pid"] = a.Pid, ["Nick"] = a.Player["User"]["Nick"], ["Level"] = a.Player["TeamLevel"], ["Head"] = a.Player["User"]["HeadPort"],
+                    ["Pid"] = a.Pid, ["Nick"] = a.Player["User"]["Nick"], ["Level"] = a.Player["TeamLevel"],
+                    ["Head"] = c.T.Row("Card", (int)a.Player["User"]["HeadPort"]) != null ? a.Player["User"]["HeadPort"] : a.Player["Embattle"]["Heros"][0],
                     ["Frame"] = a.Player["User"]["Frame"], ["FP"] = Power(a), ["LabourName"] = a.Player["Labour"]["Name"],
                     ["Progress"] = a.Player["Tower"]["HistoryProgress"] ?? 0, ["Star"] = a.Player["Tower"]["HistoryStar"] ?? 0
                 })

@@ -147,7 +147,7 @@ namespace Tests
 
         /// <summary>The tower's first three floors, each won on its easy rival for a star, open the buff shop: the second
         /// buff needs 15 stars and is refused; the first (3 stars) gives the team attack +5%. The step rewards of the floors
-        /// reached are claimed.</summary>
+        /// reached are claimed. Floors 4 and the boss floor 5 won, the tower (in its scene) opens floor 5's box.</summary>
         [Fact]
         public void TheTowersThirdFloorSellsABuffForItsStars()
         {
@@ -181,7 +181,19 @@ namespace Tests
                         break;
                     }
             Assert.Equal(diamond + 30, Singleton<Client.Data.UserData>.me.player.Diamond);
-            Run("click UiQianCengTaRankMain(Clone)/CloseButton", "wait 1", "click UiQianCengTaMain(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
+            Run("click UiQianCengTaRankMain(Clone)/CloseButton", "wait 1");
+
+            // the boss floor 5 won, Next goes back to the tower, where its box opens to its reward
+            for (int floor = 4; floor <= 5; floor++)
+            {
+                Run("click UiQianCengTaMain(Clone)/Enemy", "wait 1");
+                Fight("UIQianCengTaList(Clone)/" + (floor == 5 ? "Boss/KunNan" : "Easy/JianDan") + "/XiaYiBu", PanelID.BattleWinPanel);
+                Run("click UiWin(Clone)/ButtonNext", "wait 9");
+            }
+            Run("click UiQianCengTaMain(Clone)/Enemy", "wait 2");
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.QianCengTaGetReward), Player.Program.Show());
+            Assert.True(Singleton<Client.Data.UserData>.me.player.Tower.FreeBox);
+            Run("click UiQianCengTaMain(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
             MainScreen();
         }
     }
