@@ -81,6 +81,9 @@ public class iTween : MonoBehaviour
             if (delay > 0)
                 return;
             begun = true;
+            // as iTween's conflict check: a tween that starts stops a running one of its kind on the object (value tweens excepted)
+            foreach (iTween other in GetComponents<iTween>())
+                if (other != this && other.begun && other.kind == kind && kind != Kind.Value) { other.enabled = false; Destroy(other); }
             Begin();
         }
         elapsed += Time.deltaTime;
