@@ -142,10 +142,13 @@ namespace GameServer
                 SeaCoin(c, (int)boat["Left"][2]);
                 SendBoat(c, c.A);
             };
+            // The boats of the listed slots, in their order (the client matches them by position), none for an empty slot (0).
             r["seaway/updateboats"] = c =>
             {
-                HashSet<long> pids = new HashSet<long>(c.Longs("pids"));
-                c.Send(Ack.ACK_SEAWAY_BOATS, new JObject { ["Boats"] = Boats(c, a => pids.Contains(a.Pid)) });
+                JArray boats = new JArray();
+                foreach (long pid in c.Longs("pids"))
+                    boats.Add(c.S.FindPid(pid) == null ? JValue.CreateNull() : BoatOf(c, c.S.FindPid(pid)));
+                c.Send(Ack.ACK_SEAWAY_BOATS, new JObject { ["Boats"] = boats });
             };
             r["seaway/rollboats"] = c => c.Send(Ack.ACK_SEAWAY_BOATS, new JObject { ["Boats"] = Boats(c, a => a != c.A && a.Boat != null && (int)a.Boat["State"] == 1) });
             r["seaway/getboatpvp"] = c =>

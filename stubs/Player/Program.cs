@@ -99,6 +99,8 @@ namespace Player
                 typeof(Net.HttpMgr).GetField("publickey", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(http, publicKey);
             }
             go.AddComponent<DataMgr.DataManager>();
+            // the game's clock: the server time ticks, a clock request (idle) each minute, vigour and skill points come back
+            go.AddComponent<CoroutineAidedFile>();
             GameObject transponder = new GameObject("MessageTransponder");
             transponder.transform.parent = go.transform;
             transponder.AddComponent<MessageTransponder>();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Client.Data;
 using UI;
 using Xunit;
@@ -54,13 +55,58 @@ namespace Tests
             AtMain();
         }
 
-        /// <summary>A free island tapped in the scene is occupied for six hours; holding it, another free island is refused.</summary>
+        /// <summary>
+        /// Another player's ship, sailing at quality 1 (1000 sea coin), is robbed of 15% (150); robbing it again at once is
+        /// refused while the robbery cools down.
+        /// </summary>
+        [Fact]
+        public void RivalShipIsRobbedThenCoolsDown()
+        {
+            GameServer.Server server = ScreensTests.Start();
+            AtSea();
+            server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "sailor" });
+            server.Store.Handle("seaway/selectseaway", new Dictionary<string, string> { ["sid"] = server.Store.Find("sailor").Sid, ["id"] = "1" });
+            Run("click HuanYiPiButton", "wait 2", "click UiSeawayInfo(Clone)#1", "wait 1", "click UiSeawayBoatDetails(Clone)/QiangDuoButton", "wait 1");
+            // the three heroes into the line-up (the robbery's line-up is kept from the last one)
+            foreach (int hero in new[] { 10001, 10002, 10003 })
+                if (System.Array.IndexOf(GameData.Ins.m_gridTempArr, hero) < 0) Run("click UiGridItem_" + hero);
+            ClickShown("StartBattle");
+            Run("wait 1", "click UiCheckTeam1(Clone)/StartBattle");
+            for (int i = 0; i < 20 && Player.Program.Find("UiWinSeaway(Clone)/ButtonNext") == null; i++) Run("wait 5");
+            Assert.Equal("150", Label("UiWinSeaway(Clone)/Atrribute/HangHaiBi/Label"));
+            Run("click UiWinSeaway(Clone)/ButtonNext", "wait 5", "click UiSeawayInfo(Clone)#1", "wait 1", "click UiSeawayBoatDetails(Clone)/QiangDuoButton");
+            Assert.Equal("Robbing is cooling down.", Tip());
+            AtMain();
+        }
+
+        /// <summary>
+        /// A boat 900 seconds at sea has arrived: the server's clock reply tells so and the main screen's seaway button shows;
+        /// on the route the escort button collects it, and the finish screen's button gives the sea coin left on it.
+        /// </summary>
+        [Fact]
+        public void ArrivedBoatIsCollected()
+        {
+            GameServer.Server server = ScreensTests.Start();
+            AtMain();
+            server.Store.Handle("seaway/selectseaway", new Dictionary<string, string> { ["sid"] = server.Store.Find("screens").Sid, ["id"] = "1" });
+            Newtonsoft.Json.Linq.JObject boat = server.Store.Find("screens").Boat;
+            boat["SailTime"] = GameServer.Ctx.Now - 900;
+            // the game's minute clock request (idle) goes out at once
+            GameData.Ins.PreTime = UnityEngine.Time.unscaledTime - 60;
+            Run("wait 1", "click UiMain2(Clone)/AnchorBottomLeft/WeiDaHangLu", "wait 5", "click YunSongButton", "wait 1");
+            long coin = Singleton<UserData>.me.player.Seaway.Coin;
+            Run("click UiSeawayFinish(Clone)/Button", "wait 2");
+            Assert.Equal(coin + (int)boat["Left"][2], Singleton<UserData>.me.player.Seaway.Coin);
+            AtMain();
+        }
+
+        /// <summary>A free island tapped in the scene is occupied for six hours (its clock running); holding it, another free island is refused.</summary>
         [Fact]
         public void IslandIsOccupiedOnce()
         {
             AtSea();
             Run("click daoyu1/HD002_dahanghai_daoyu_3", "wait 1", "click UiDiamondToVigour(Clone)/Button1", "wait 12");
-            Assert.StartsWith("6:00:", Label("UiSeawayIsland(Clone)/ZhanDaoShiJian"));
+            Assert.StartsWith("5:59:", Label("UiSeawayIsland(Clone)/ZhanDaoShiJian"));
             Run("click UiSeawayIsland(Clone)/AnchorTopLeft/ButtonBack", "wait 2", "click daoyu1/HD002_dahanghai_daoyu_5", "wait 0.2");
             Assert.Equal("You already hold an island.", Tip());
             AtMain();
