@@ -334,8 +334,7 @@ namespace GameServer
                 tower["FreeBox"] = false;
                 if (cleared % 3 == 0)
                 {
-                    JObject buffs = new JObject();
-                    foreach (Dictionary<string, string> row in c.T.Rows("TowerBuff")) buffs[Get(row, "Id")] = false;
+                    JObject buffs = TowerBuffs(c);
                     tower["Buff"] = buffs;
                     tower["BuffCancel"] = false;
                     c.Send(Ack.ACK_TOWER_BUFFINFO, new JObject { ["Ids"] = buffs, ["Index"] = 0 });

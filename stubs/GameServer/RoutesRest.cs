@@ -46,6 +46,30 @@ namespace GameServer
 
         static JObject Tower(Ctx c) { return (JObject)c.P["Tower"]; }
 
+        /// <summary>The buffs offered (TowerBuff rows by id), none bought.</summary>
+        static JObject TowerBuffs(Ctx c)
+        {
+            JObject buffs = new JObject();
+            foreach (Dictionary<string, string> row in c.T.Rows("TowerBuff")) buffs[Get(row, "Id")] = false;
+            return buffs;
+        }
+
+        /// <summary>A day turned since the account's last request (or login): its tower starts again from floor 1 with no stars
+        /// or buffs, its best floors kept, and the sweep to the best floor is offered again. True when it turned.</summary>
+        public static bool NewDay(Account a)
+        {
+            if (a.Day >= DateTime.UtcNow.Date) return false;
+            a.Day = DateTime.UtcNow.Date;
+            JObject t = (JObject)a.Player["Tower"];
+            foreach (JProperty p in new JObject
+            {
+                ["OneceProgress"] = 1, ["OneceGetStar"] = 0, ["ConsumStar"] = 0, ["CommonProp"] = new JArray(), ["SpecifyProp"] = new JObject(),
+                ["CardsInfo"] = new JObject(), ["FreeBox"] = false, ["SweepDone"] = false, ["SweepBuffDone"] = false, ["SweepBoxDone"] = false,
+                ["SweepDiamondBox"] = new JObject()
+            }.Properties()) t[p.Name] = p.Value;
+            return true;
+        }
+
         /// <summary>The player's mine and the caves (MineCaveConfig) with the mines held in each, shared by the accounts.</summary>
         static void SendMines(Ctx c)
         {
@@ -124,24 +148,52 @@ namespace GameServer
                 Tower(c)["FreeBox"] = true;
                 c.Send(Ack.ACK_TOWER_BOX, new JObject { ["DiamondBox"] = 0, ["FreeBox"] = true });
             };
+            // The sweep clears the floors up to the best (HardProgress), each at its hardest rival's three stars; it offers
+            // a round of buffs for each third floor (the first now) and a box for each fifth, opened up to ten times.
             r["tower/sweep"] = c =>
             {
                 JObject t = Tower(c);
-                t["OneceProgress"] = t["HistoryProgress"] ?? 0;
+                int best = (int)(t["HardProgress"] ?? 0);
+                t["OneceProgress"] = best + 1;
+                t["OneceGetStar"] = 3 * best;
                 t["SweepDone"] = true;
+                t["SweepBuffMax"] = best / 3;
+                t["SweepBuffIndex"] = Math.Min(1, best / 3);
+                t["Buff"] = TowerBuffs(c);
+                t["MaxBoxNum"] = 10;
                 towerReward(c, 1);
-                c.Send(Ack.ACK_TOWER_SWEEPDONE, new JObject { ["Status"] = true, ["MaxBox"] = t["SweepBoxMax"] ?? 0, ["MaxBuff"] = t["SweepBuffMax"] ?? 0 });
+                c.Send(Ack.ACK_TOWER_INFO, new JObject { ["Tower"] = t });
+                c.Send(Ack.ACK_TOWER_SWEEPDONE, new JObject { ["Status"] = true, ["MaxBox"] = best / 5, ["MaxBuff"] = t["SweepBuffMax"] });
             };
+            // Each box is opened num times more (mode 1) for the diamonds of SystemRefreshCost 22 by its opens, each open giving
+            // the box's reward; mode 2 leaves the boxes.
             r["tower/sweepbox"] = c =>
             {
-                JObject t = Tower(c);
-                t["SweepBoxDone"] = true;
-                towerReward(c, c.Int("num", 1));
-                c.Send(Ack.ACK_TOWER_SWEEPBOXDONE, new JObject { ["Status"] = true, ["Num"] = t["SweepDiamondBox"] });
+                JObject t = Tower(c), opened = (JObject)t["SweepDiamondBox"];
+                int[] price = Ints(Get(c.T.Row("SystemRefreshCost", 22), "NeedMoney"));
+                for (int box = 1; c.Int("mode") == 1 && box <= (int)(t["HardProgress"] ?? 0) / 5; box++)
+                    for (int n = 0; n < c.Int("num"); n++)
+                    {
+                        int times = (int)(opened[box.ToString()] ?? 0);
+                        c.Diamond(-price[Math.Min(times, price.Length - 1)]);
+                        opened[box.ToString()] = times + 1;
+                        towerReward(c, 1);
+                    }
+                t["SweepBoxDone"] = c.Int("mode") == 2;
+                c.Send(Ack.ACK_TOWER_SWEEPBOXDONE, new JObject { ["Status"] = t["SweepBoxDone"], ["Num"] = opened });
             };
+            // Mode 0 offers the next round of buffs, mode 1 ends the buffs.
             r["tower/sweepbuff"] = c =>
             {
-                Tower(c)["SweepBuffDone"] = true;
+                JObject t = Tower(c);
+                if (c.Int("mode") == 0)
+                {
+                    t["SweepBuffIndex"] = (int)(t["SweepBuffIndex"] ?? 0) + 1;
+                    t["Buff"] = TowerBuffs(c);
+                    c.Send(Ack.ACK_TOWER_BUFFINFO, new JObject { ["Ids"] = t["Buff"], ["Index"] = t["SweepBuffIndex"] });
+                    return;
+                }
+                t["SweepBuffDone"] = true;
                 c.Send(Ack.ACK_TOWER_SWEEPBUFFDONE, new JObject { ["Status"] = true });
             };
             // A buff bought adds its property (TowerBuff Property and Value, ValueType 1 a percent) to the team's (cardid 0)

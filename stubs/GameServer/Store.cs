@@ -36,6 +36,8 @@ namespace GameServer
         /// <summary>The activity tasks claimed ("activity/task"), and the orders asked for before paying (never paid).</summary>
         public JObject ActvClaimed = new JObject();
         public JArray Orders = new JArray();
+        /// <summary>The day (UTC) of the account's last request; a later one starts the tower's day again (Routes.NewDay).</summary>
+        public DateTime Day = DateTime.UtcNow.Date;
     }
 
     public class Store
@@ -124,6 +126,7 @@ namespace GameServer
                 return c.Text();
             }
             c.A = a;
+            if (Routes.NewDay(a)) c.Send(Ack.ACK_TOWER_INFO, new JObject { ["Tower"] = a.Player["Tower"] });
             Action<Ctx> route;
             if (routes.TryGetValue(path, out route)) route(c);
             else Console.Error.WriteLine("GameServer: no route for " + path);
@@ -160,6 +163,7 @@ namespace GameServer
             p["ServerTime"] = Ctx.Now;
             p["LastLoginTime"] = Ctx.Now;
             Routes.Arrived(a);
+            Routes.NewDay(a);
             if (c.Str("version") != null) p["Version"] = c.Str("version");
             c.Send(Ack.ACK_LOGIN, p);
         }

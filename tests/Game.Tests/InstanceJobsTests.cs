@@ -196,5 +196,45 @@ namespace Tests
             Run("click UiQianCengTaMain(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
             MainScreen();
         }
+    
+
+        /// <summary>The tower's sweep, on floor 1 of a new day once five floors were passed: the client's clock request
+        /// carries the day's tower, the sweep to floor 5 gives its stars (three a floor) and TowerReward 1; of its buffs
+        /// the first (3 stars) is bought, the second (15) refused for the stars left; floor 5's box opened twice takes
+        /// 20 and 40 diamonds; the tower goes on from floor 6. The tower is left as the test found it.</summary>
+        [Fact]
+        public void TheTowersSweepOnANewDayClearsTheBestFloors()
+        {
+            MainScreen();
+            GameServer.Account account = ScreensTests.Start().Store.Find("screens");
+            Newtonsoft.Json.Linq.JToken stored = account.Player["Tower"].DeepClone();
+            Net.Data.Tower client = Singleton<Client.Data.UserData>.me.player.Tower;
+            // five floors passed on an earlier day, and the day turned since
+            account.Player["Tower"]["HardProgress"] = 5;
+            account.Day = account.Day.AddDays(-1);
+            GameData.Ins.PreTime = Time.unscaledTime - 60;
+            Run("wait 1", "click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item7",
+                "click UiActivityMain4(Clone)/GoTo", "wait 3");
+            Assert.Equal("Your best is floor 5. Sweep up to it?", Text("UiDiamondToVigour(Clone)/ShowLbl"));
+            Run("click UiDiamondToVigour(Clone)/Button1", "wait 2");
+            const string sweep = "UiQianCengTaWanCheng(Clone)/Container/";
+            Assert.Equal("1000", Text(sweep + "JiangLi/grid/itemObj(Clone)/Num"));
+            Run("click " + sweep + "JiangLi/nextBtn", "wait 2");
+            Assert.Equal("15", Text(sweep + "Buff/leftStars"));
+            Run("click " + sweep + "Buff/Button1", "wait 2", "click " + sweep + "Buff/Button2");
+            Assert.Equal("Not enough stars.", Text("UiPromopt(Clone)/Sprite/TipsLabel"));
+            Assert.Equal("12", Text(sweep + "Buff/leftStars"));
+            long diamond = Singleton<Client.Data.UserData>.me.player.Diamond;
+            Run("click " + sweep + "Buff/btn", "wait 2", "click " + sweep + "BaoXiangTip/openTwo", "wait 2");
+            Assert.Equal("2000", Text("UI Root/UiMailReward(Clone)#1/gridPos/Scroll View/Grid/UiBagItem(Clone)/Num"));
+            Assert.Equal(diamond - 60, Singleton<Client.Data.UserData>.me.player.Diamond);
+            Run("click UI Root/UiMailReward(Clone)#1/bgClick", "wait 1", "click " + sweep + "BaoXiangTip/overObj", "wait 6");
+            Assert.Equal("Floor 5 cleared, 15 stars won, 12 stars left", Text("UiQianCengTaMain(Clone)/JinDu/Sprite/Label"));
+
+            account.Player["Tower"] = stored;
+            Singleton<Client.Data.UserData>.me.player.Tower = client;
+            Run("click UiQianCengTaMain(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
+            MainScreen();
+        }
     }
 }
