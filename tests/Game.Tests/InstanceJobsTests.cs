@@ -236,5 +236,27 @@ namespace Tests
             Run("click UiQianCengTaMain(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
             MainScreen();
         }
+    
+
+        /// <summary>The tower's shop, opened from the tower as a player does: two goods bought, each into the bag and sold
+        /// out (its prices none: ItemValue has no column of tower coins); a click on a good sold out opens nothing.</summary>
+        [Fact]
+        public void TheTowersShopSellsItsGoods()
+        {
+            MainScreen();
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item7",
+                "click UiActivityMain4(Clone)/GoTo", "wait 3", "click UiQianCengTaMain(Clone)/AnNiuQu/Shop", "wait 2");
+            Assert.Equal("Tower shop", Text("UiShopClass(Clone)/ShopName"));
+            const string good = "UiShopClass(Clone)/ScrollView/Grid/UiShopItem3(Clone)";
+            int potions = Singleton<Client.Data.UiBagData>.me.GetDrugCountById(303), vigour = Singleton<Client.Data.UiBagData>.me.GetDrugCountById(304);
+            Run("click " + good, "wait 1", "click UiShopBuy(Clone)/Button", "wait 1", "click " + good + "#2", "wait 1", "click UiShopBuy(Clone)/Button", "wait 1");
+            Assert.Equal(potions + 1, Singleton<Client.Data.UiBagData>.me.GetDrugCountById(303));
+            Assert.Equal(vigour + 1, Singleton<Client.Data.UiBagData>.me.GetDrugCountById(304));
+            Assert.Equal("0", Text(good + "#2/lblNum"));
+            Run("click " + good, "wait 1");
+            Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.NewShopBuyPanel));
+            Run("click UiShopClass(Clone)/AnchorTopLeft/Button_Back", "wait 2");
+            MainScreen();
+        }
     }
 }
