@@ -64,7 +64,7 @@ namespace Tests
 
         /// <summary>
         /// With the day's three attacks made, an attack offers to buy one (1 of 1 left at VIP 0); bought, it goes on to
-        /// the fight with the rival who holds the mine, and the mine becomes the player's.
+        /// the fight with the rival who holds the mine (its defence one hero against the player's three), and the mine becomes the player's.
         /// </summary>
         [Fact]
         public void NoAttacksLeftOffersABuyThenARivalsMineIsTaken()
@@ -74,6 +74,7 @@ namespace Tests
             if (server.Store.Find("rival") == null) server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "rival" });
             As(server, "rival", "minecave/start", "100102");
             As(server, "rival", "minecave/finish", "1");
+            server.Store.Find("rival").Player["playMine"]["DefenseEmbattle"]["Heros"][0] = 10001;
             for (int i = 0; i < 3; i++) As(server, "screens", "minecave/start", "100103");
             InCave();
             DataManager.getMineData().SendGetMineData();
