@@ -196,7 +196,6 @@ namespace Tests
             Run("click UiQianCengTaMain(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
             MainScreen();
         }
-    
 
         /// <summary>The tower's sweep, on floor 1 of a new day once five floors were passed: the client's clock request
         /// carries the day's tower, the sweep to floor 5 gives its stars (three a floor) and TowerReward 1; of its buffs
@@ -206,6 +205,9 @@ namespace Tests
         public void TheTowersSweepOnANewDayClearsTheBestFloors()
         {
             MainScreen();
+            // as the day's first session finds the client: the main screen in its scene, the tower's state not yet worked out
+            Game.Ins.RestPanel();
+            DataMgr.DataManager.getQCTdata().IsFromActivity = false;
             GameServer.Account account = ScreensTests.Start().Store.Find("screens");
             Newtonsoft.Json.Linq.JToken stored = account.Player["Tower"].DeepClone();
             Net.Data.Tower client = Singleton<Client.Data.UserData>.me.player.Tower;
@@ -236,7 +238,6 @@ namespace Tests
             Run("click UiQianCengTaMain(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
             MainScreen();
         }
-    
 
         /// <summary>The tower's shop, opened from the tower as a player does: two goods bought, each into the bag and sold
         /// out (its prices none: ItemValue has no column of tower coins); a click on a good sold out opens nothing.</summary>
