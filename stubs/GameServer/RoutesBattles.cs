@@ -173,6 +173,14 @@ namespace GameServer
             };
         }
 
+        /// <summary>An arena's fight start, kept for its records' replay.</summary>
+        static JObject ArenaStart(Ctx c)
+        {
+            JObject body = PvpBody(c);
+            c.A.ArenaFight = body["PvpStruct"];
+            return body;
+        }
+
         static JArray Results(JArray cards)
         {
             JArray list = new JArray();
@@ -265,13 +273,13 @@ namespace GameServer
                 c.Send(Ack.ACK_STAR_PRIZE, new JObject { ["Id"] = c.Int("cid"), ["Value"] = prize[k], ["Changed"] = 0 });
             };
 
-            r["arena/start"] = c => c.Send(Ack.ACK_ARENA_START, PvpBody(c));
+            r["arena/start"] = c => c.Send(Ack.ACK_ARENA_START, ArenaStart(c));
             // the online arena's start also sends the tries used with this one (its finish counts it), as the client reads them
             r["cross/start"] = c =>
             {
                 JObject arena = (JObject)c.P["CrossArena"];
                 c.Send(Ack.ACK_CROSS_ARENA_VALUE, new JObject { ["DailyTimes"] = (int)arena["DailyTimes"] + 1, ["Value"] = arena["Value"], ["Glory"] = c.P["GloryCoin"], ["AddType"] = 0 });
-                c.Send(Ack.ACK_CROSS_ARENA_START, PvpBody(c));
+                c.Send(Ack.ACK_CROSS_ARENA_START, ArenaStart(c));
             };
             r["expd/start"] = c => c.Send(Ack.ACK_EXPD_START, PvpBody(c));
             // The tower: the rival chosen (mode 0-2 of the floor's three) is fought; a won floor gives mode + 1 stars,

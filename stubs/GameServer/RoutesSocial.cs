@@ -43,9 +43,11 @@ namespace GameServer
             return list;
         }
 
-        /// <summary>A won challenge of a higher-ranked rival (pid) swaps the two ranks; the rival gets a mail of it.</summary>
+        /// <summary>A won challenge of a higher-ranked rival (pid) swaps the two ranks; the rival gets a mail of it. The finish
+        /// closes the fight its start opened: a record's replay, which sends one too, opened none and changes nothing.</summary>
         static void Challenge(Ctx c, string arena, Ack id)
         {
+            if (c.A.ArenaFight == null) return;
             Account target = c.S.FindPid(c.Long("pid"));
             JObject a = (JObject)c.P[arena];
             int before = c.A.ArenaPos;
@@ -60,16 +62,17 @@ namespace GameServer
                 if (diff > 0)
                     c.Send(arena == "Arena" ? Ack.ACK_ARENA_HISTORY_TOP : Ack.ACK_CROSS_ARENA_HISTORY_TOP, new JObject { ["CurPos"] = Rank(c.A), ["Diff"] = diff, ["Diamond"] = 0 });
             }
-            // the attacker won (IsWin is the attacker's side); DiffPos the places the log's owner rose (less than 0) or fell
+            // the attacker won (IsWin is the attacker's side); DiffPos the places the log's owner rose (less than 0) or fell; PvpCache the fight's start, its replay
             Func<JObject, JObject, bool, int, JObject> log = (me, them, attacker, diff) => new JObject
             {
                 ["Time"] = Ctx.Now, ["IsWin"] = true, ["SelfNick"] = me["User"]["Nick"], ["SelfHead"] = me["User"]["HeadPort"], ["SelfSex"] = me["User"]["Sex"],
                 ["SelfLevel"] = me["TeamLevel"], ["TargetNick"] = them["User"]["Nick"], ["TargetHead"] = them["User"]["HeadPort"], ["TargetSex"] = them["User"]["Sex"],
-                ["TargetLevel"] = them["TeamLevel"], ["DiffPos"] = diff, ["IsAttacker"] = attacker, ["IsRead"] = false
+                ["TargetLevel"] = them["TeamLevel"], ["DiffPos"] = diff, ["IsAttacker"] = attacker, ["IsRead"] = false, ["PvpCache"] = c.A.ArenaFight
             };
             JObject other = (target ?? c.A).Player;
             (arena == "Arena" ? c.A.ArenaLogs : c.A.CrossLogs).Add(log(c.P, other, true, c.A.ArenaPos - before));
             if (target != null && target != c.A) (arena == "Arena" ? target.ArenaLogs : target.CrossLogs).Add(log(other, c.P, false, before - c.A.ArenaPos));
+            c.A.ArenaFight = null;
             a["TopData"]["Position"] = Rank(c.A);
             a["TopData"]["HistoryTop"] = Math.Min((int)a["TopData"]["HistoryTop"], Rank(c.A));
             a["DailyTimes"] = (int)a["DailyTimes"] + 1;

@@ -27,6 +27,8 @@ namespace GameServer
         public int CastItems, CastPlays;
         /// <summary>The mine the account is fighting for (minecave/start's id), taken at its finish.</summary>
         public int MineFight;
+        /// <summary>The line-ups and seed of the account's last arena fight started (PvpStruct), kept in its records for their replay (PvpCache).</summary>
+        public JToken ArenaFight;
         /// <summary>How many messages of the world chat and of the legion's chat the account has been sent.</summary>
         public int WorldChatSent, LabourChatSent;
         /// <summary>The arena rank, 1 the top: accounts join at the bottom, a won challenge swaps upward.</summary>

@@ -89,9 +89,11 @@ namespace Tests
         }
 
         /// <summary>An arena win's next button goes back to the arena (the result screen, shown alone, closes to the
-        /// screen before the fight) with a try used; its record names the rival's level; a rank reward is claimed once.</summary>
+        /// screen before the fight) with a try used; its record names the rival's level, and its replay ends on the
+        /// result the fight computes, whose next button goes back to the record with no try used; a rank
+        /// reward is claimed once.</summary>
         [Fact]
-        public void TheArenaReturnsFromAWinToItsRecordAndRewards()
+        public void TheArenaReturnsFromAWinToItsRecordReplayAndRewards()
         {
             ScreensTests.Screens();
             Rivals("arena1", "arena2", "arena3");
@@ -100,7 +102,16 @@ namespace Tests
             Fight();
             Assert.Equal("4/5", Text(PanelID.ArenaPanel, "DuiZhanXinXi/TiaoZhanCiShu/CiShu"));
             Run("click UiArenaMain(Clone)/PaiMingTiao/DuiZhanJiLu", "wait 2");
-            Assert.Equal("50", Text(PanelID.ArenaRecordPanel, "ScrollViewBody/ScrollView/Grid/UiArenaRecordItem(Clone)/DengJi/DengJi"));
+            string record = "ScrollViewBody/ScrollView/Grid/UiArenaRecordItem(Clone)";
+            Assert.Equal("50", Text(PanelID.ArenaRecordPanel, record + "/DengJi/DengJi"));
+            Run("click UiArenaRecord(Clone)/" + record + "/Bofang");
+            for (int i = 0; i < 40 && !PanelManage.me.IsVisiblePanelById(PanelID.ArenaWinPanel) && !PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel); i++)
+                Run("wait 1");
+            bool won = Singleton<BattleClient.BattleClient>.me.GetHostBattleResult().winlose;
+            Assert.True(PanelManage.me.IsVisiblePanelById(won ? PanelID.ArenaWinPanel : PanelID.BattleFailPanel));
+            Run("click " + (won ? "UiArenaWin" : "UiBattleFail") + "(Clone)/ButtonNext", "wait 2");
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.ArenaRecordPanel));
+            Assert.Equal("4/5", Text(PanelID.ArenaPanel, "DuiZhanXinXi/TiaoZhanCiShu/CiShu"));
             string reward = "UiArenaRankAward(Clone)/ScrollViewList/Grid/ArenaRewardTaskItem(Clone)#3/";
             Run("click UiArenaRecord(Clone)/ButtonClose", "click UiArenaMain(Clone)/PaiMingTiao/PaiMingJiangLi", "wait 2", "click " + reward + "ButtonLingQu", "wait 2");
             Assert.NotNull(Player.Program.Find(reward + "YiLingQu"));
