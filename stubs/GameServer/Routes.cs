@@ -122,12 +122,13 @@ namespace GameServer
             foreach (KeyValuePair<int, int> kv in values) GiveValue(c, kv.Key, kv.Value);
         }
 
-        /// <summary>Value rewards by kind: 1 coin, 2 diamond, 3 vigour.</summary>
+        /// <summary>Value rewards by kind: 1 coin, 2 diamond, 3 vigour, 9 soul coin (CurrencyType.SoulCoin).</summary>
         static void GiveValue(Ctx c, int kind, int n)
         {
             if (kind == 1) c.Coin(n);
             else if (kind == 2) c.Diamond(n);
             else if (kind == 3) AddVigour(c, n);
+            else if (kind == 9) c.Counter("SoulCoin", Ack.ACK_SOUL_COIN, n);
         }
 
         public static void AddVigour(Ctx c, int n)

@@ -189,7 +189,7 @@ namespace GameServer
             }
             r["labour/ifight"] = c => PveStart(c, false);
             r["worldboss/start"] = c => PveStart(c, false, (int)WorldBoss(c)["BossID"]);
-            // The world boss: instance 40201, open for an hour from the account's start; buying adds a
+            // The world boss: instance 40201, open for Store.WorldBossSeconds (an hour) from the account's start; buying adds a
             // fight, an appointment keeps the line-up to fight with, each answered with the boss's state.
             r["worldboss/open"] = c => SendWorldBoss(c);
             r["worldboss/buytimes"] = c =>
@@ -369,6 +369,27 @@ namespace GameServer
         static void SendWorldBoss(Ctx c)
         {
             c.Send(Ack.ACK_WORLD_BOSS_INFO, new JObject { ["WorldBoss"] = WorldBoss(c) });
+        }
+
+        /// <summary>
+        /// A boss whose hours have ended pays each ranked account, once, the WorldBossReward row of its rank by mail (the
+        /// row's Item/ItemCount, its SoulCoin as a value of CurrencyType.SoulCoin, 9); its RefTime then passes its close,
+        /// after which the client asks for it no more (UiWorldBossData.SendWorldBossOpen).
+        /// </summary>
+        public static void CloseWorldBosses(Store s)
+        {
+            foreach (Account a in s.Accounts)
+            {
+                JObject boss = a.WorldBoss;
+                if (boss == null || Ctx.Now < (long)boss["CloseTime"] || (long)boss["RefTime"] > (long)boss["CloseTime"]) continue;
+                boss["RefTime"] = Math.Max(Ctx.Now, (long)boss["CloseTime"] + 1);
+                int rank = (int)boss["SelfDamage"]["Rank"];
+                Dictionary<string, string> row = s.Tables.Rows("WorldBossReward").FirstOrDefault(r => int.Parse(r["LevelTop"]) <= rank && rank <= int.Parse(r["LevelBottom"]));
+                if (rank == 0 || row == null) continue;
+                int[] ids = Ints(Get(row, "Item")), counts = Ints(Get(row, "ItemCount"));
+                s.SendMail(a.Uid, "World boss", "The world boss has gone. Your rank: " + rank + ".", ids.Zip(counts, (id, n) => new { id, n }).ToDictionary(x => x.id, x => x.n),
+                    new Dictionary<int, int> { [9] = int.Parse(row["SoulCoin"]) });
+            }
         }
 
         /// <summary>Counts n fights of the day of a stage under its key and sends the new count.</summary>

@@ -90,7 +90,7 @@ namespace GameServer
             };
         }
 
-        public static JObject NewPlayer(Tables t, string uid, string nick, long pid, int sex, int arenaPos, bool guide = false)
+        public static JObject NewPlayer(Tables t, string uid, string nick, long pid, int sex, int arenaPos, bool guide = false, long worldBossSeconds = 3600)
         {
             long now = Ctx.Now;
             // A new player starts at the top team level of the level table, with enough of each currency
@@ -210,7 +210,7 @@ namespace GameServer
                 ["Ext"] = new JObject
                 {
                     ["ExtTimes"] = new JObject(), ["LabourTreasure"] = false, ["LabourChapter"] = 0, ["WorldBossOpenTime"] = now,
-                    ["WorldBossCloseTime"] = now + 3600, ["SeawayArrived"] = false,
+                    ["WorldBossCloseTime"] = now + worldBossSeconds, ["SeawayArrived"] = false,
                     ["Consts"] = new JObject { ["MaxPeakLevel"] = t.Rows("PeakLevel").Count, ["MaxTeamLevel"] = Math.Max(1, t.Rows("Level").Count) }
                 },
                 ["OpenTime"] = (int)now,

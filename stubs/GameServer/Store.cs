@@ -55,6 +55,8 @@ namespace GameServer
 
         /// <summary>New players start as the guide's new account (level 1, the first hero): the Player's --guide.</summary>
         public bool GuideAccounts;
+        /// <summary>How long a new account's world boss stays open, in seconds (the stand-alone server's --boss-seconds).</summary>
+        public long WorldBossSeconds = 3600;
 
         public Store(Tables tables)
         {
@@ -81,12 +83,12 @@ namespace GameServer
         /// Puts a mail in the box of the account of uid (as the game's staff would), items by item id;
         /// the client sees it at its next mail/get. False when the account has not logged in yet.
         /// </summary>
-        public bool SendMail(string uid, string title, string content, Dictionary<int, int> items)
+        public bool SendMail(string uid, string title, string content, Dictionary<int, int> items, Dictionary<int, int> values = null)
         {
-            lock (gate) return Mail(uid, title, content, items);
+            lock (gate) return Mail(uid, title, content, items, values);
         }
 
-        bool Mail(string uid, string title, string content, Dictionary<int, int> items)
+        bool Mail(string uid, string title, string content, Dictionary<int, int> items, Dictionary<int, int> values = null)
         {
             Account a = Find(uid);
             if (a == null) return false;
@@ -97,7 +99,7 @@ namespace GameServer
             a.Player["Mail"]["Mails"][id.ToString()] = new JObject
             {
                 ["Id"] = id, ["Title"] = title, ["Content"] = content, ["IsRead"] = 0, ["FromPid"] = 0, ["FromName"] = "",
-                ["SendTime"] = Ctx.Now, ["IsHaveAdd"] = attached.Count > 0, ["Items"] = attached, ["Values"] = new JObject()
+                ["SendTime"] = Ctx.Now, ["IsHaveAdd"] = attached.Count > 0 || values != null, ["Items"] = attached, ["Values"] = JObject.FromObject(values ?? new Dictionary<int, int>())
             };
             return true;
         }
@@ -110,6 +112,7 @@ namespace GameServer
 
         string Answer(string path, Dictionary<string, string> form)
         {
+            Routes.CloseWorldBosses(this);
             Ctx c = new Ctx(this, path, form);
             if (path == "login")
             {
@@ -146,7 +149,7 @@ namespace GameServer
             if (a == null)
             {
                 a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1, ArenaPos = byUid.Count + 1 };
-                a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos - 1, GuideAccounts);
+                a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos - 1, GuideAccounts, WorldBossSeconds);
                 a.NextId += ((JObject)a.Player["Bag"]["Equip"]).Count + ((JObject)a.Player["Bag"]["Gem"]).Count + ((JObject)a.Player["Bag"]["Artifact"]).Count;
                 byUid[uid] = a;
                 Mail(uid, "Welcome", "Welcome to the game! A gift to start with.", new Dictionary<int, int> { [303] = 5, [304] = 2 });

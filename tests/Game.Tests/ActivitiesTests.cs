@@ -208,7 +208,7 @@ namespace Tests
         {
             Hall(9);
             Assert.Equal("Bandit Chief", Text(PanelID.WorldBossMain, "Title/Label_Name"));
-            Assert.Equal("Rank 1-10", Text(PanelID.WorldBossMain, "PaiMing/JiangLi/ScrollViewBody/Scroll View/UiWorldBossItem(Clone)/MingCi"));
+            Assert.Equal("Rank 1", Text(PanelID.WorldBossMain, "PaiMing/JiangLi/ScrollViewBody/Scroll View/UiWorldBossItem(Clone)/MingCi"));
         }
 
         /// <summary>The instances' elite tab opens the elite chapter; its stage counts its three tries a day.</summary>

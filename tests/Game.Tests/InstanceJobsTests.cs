@@ -100,9 +100,11 @@ namespace Tests
         }
 
         /// <summary>The world boss: a fight takes the day's one try and ranks the player by its damage; with no try left
-        /// the start is refused; a bought try fights again and the rank shows the two fights' damage.</summary>
+        /// the start is refused; a bought try fights again and the rank shows the two fights' damage. Its hours ended
+        /// (backdated on the server stand-in), a start is refused and rank 1's reward (WorldBossReward 1: two EXP potions,
+        /// a vigour potion, 100 soul coin) comes by mail.</summary>
         [Fact]
-        public void TheWorldBossRanksTheDamageOfEachTry()
+        public void TheWorldBossRanksTheDamageOfEachTryAndPaysTheRankByMail()
         {
             MainScreen();
             Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item9",
@@ -120,6 +122,18 @@ namespace Tests
             Fight("UiWorldBossMain(Clone)/KaiShiTiaoZhan", PanelID.WorldBossFinishPanel);
             Run("click UiWorldBossWin(Clone)/ButtonNext", "wait 4");
             Assert.Equal((first + DataMgr.DataManager.getWordBossData().curdamage).ToString(), Text("UiWorldBossMain(Clone)/PaiMing/Bottom/ShuChuLabel"));
+
+            var boss = ScreensTests.Start().Store.Find("screens").WorldBoss;
+            boss["CloseTime"] = GameServer.Ctx.Now - 1;
+            MainScreen();
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item9",
+                "click UiActivityMain4(Clone)/GoTo", "wait 3", "click UiWorldBossMain(Clone)/KaiShiTiaoZhan", "wait 0.2");
+            Assert.Equal("The world boss is not open now.", Text("UiPromopt(Clone)/Sprite/TipsLabel"));
+            int soul = Singleton<Client.Data.UserData>.me.player.SoulCoin;
+            MainScreen();
+            Run("click UiMain2(Clone)/AnchorTopRight/ButtonEmail", "wait 1", "click UiEmailMain(Clone)/ScrollViewBody/ScrollView/Grid/UiEmailMainItem(Clone)/LingQu", "wait 1");
+            Assert.Equal("2", Text("UI Root/UiMailReward(Clone)#1/gridPos/Scroll View/Grid/UiBagItem(Clone)/Num"));
+            Assert.Equal(soul + 100, Singleton<Client.Data.UserData>.me.player.SoulCoin);
             MainScreen();
         }
 
