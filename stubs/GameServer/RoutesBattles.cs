@@ -385,7 +385,7 @@ namespace GameServer
                 boss["RefTime"] = Math.Max(Ctx.Now, (long)boss["CloseTime"] + 1);
                 int rank = (int)boss["SelfDamage"]["Rank"];
                 Dictionary<string, string> row = s.Tables.Rows("WorldBossReward").FirstOrDefault(r => int.Parse(r["LevelTop"]) <= rank && rank <= int.Parse(r["LevelBottom"]));
-                if (rank == 0 || row == null) continue;
+                if (row == null) continue;
                 int[] ids = Ints(Get(row, "Item")), counts = Ints(Get(row, "ItemCount"));
                 s.SendMail(a.Uid, "World boss", "The world boss has gone. Your rank: " + rank + ".", ids.Zip(counts, (id, n) => new { id, n }).ToDictionary(x => x.id, x => x.n),
                     new Dictionary<int, int> { [9] = int.Parse(row["SoulCoin"]) });
