@@ -101,7 +101,7 @@ namespace Tests
 
         /// <summary>The world boss: a fight takes the day's one try and ranks the player by its damage; with no try left
         /// the start is refused; a bought try fights again and the rank shows the two fights' damage. Its hours ended
-        /// (its close set back on the server stand-in), a start is refused and rank 1's reward (WorldBossReward 1: two EXP potions,
+        /// (set back on the server stand-in), a start is refused and rank 1's reward (WorldBossReward 1: two EXP potions,
         /// a vigour potion, 100 soul coin) comes by mail.</summary>
         [Fact]
         public void TheWorldBossRanksTheDamageOfEachTryAndPaysTheRankByMail()
@@ -124,8 +124,9 @@ namespace Tests
             Assert.Equal((first + DataMgr.DataManager.getWordBossData().curdamage).ToString(), Text("UiWorldBossMain(Clone)/PaiMing/Bottom/ShuChuLabel"));
 
             var boss = ScreensTests.Start().Store.Find("screens").WorldBoss;
-            // its close set back to its opening (the client's clock runs on the frames, not the server's)
-            boss["CloseTime"] = boss["OpenTime"];
+            // its hour set back to the hour before the account was made (the client keeps a clock of its own from its login)
+            boss["CloseTime"] = (long)boss["OpenTime"] - 1;
+            boss["OpenTime"] = (long)boss["OpenTime"] - 3601;
             MainScreen();
             Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item9",
                 "click UiActivityMain4(Clone)/GoTo", "wait 3", "click UiWorldBossMain(Clone)/KaiShiTiaoZhan", "wait 0.2");
