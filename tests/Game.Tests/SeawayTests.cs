@@ -56,7 +56,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Another player's ship, sailing at quality 1 (1000 sea coin), is robbed of 15% (150); robbing it again at once is
+        /// Another player's ship, sailing at quality 1 (1000 sea coin, one hero aboard), is robbed of 15% (150); robbing it again at once is
         /// refused while the robbery cools down.
         /// </summary>
         [Fact]
@@ -65,6 +65,8 @@ namespace Tests
             GameServer.Server server = ScreensTests.Start();
             AtSea();
             server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "sailor" });
+            // its ship is guarded by one hero against the player's three, so the seeded fight (its seed is the clock's) is won
+            server.Store.Find("sailor").Player["Embattle"]["Heros"] = new Newtonsoft.Json.Linq.JArray(10001, 0, 0, 0, 0, 0);
             server.Store.Handle("seaway/selectseaway", new Dictionary<string, string> { ["sid"] = server.Store.Find("sailor").Sid, ["id"] = "1" });
             Run("click HuanYiPiButton", "wait 2", "click UiSeawayInfo(Clone)#1", "wait 1", "click UiSeawayBoatDetails(Clone)/QiangDuoButton", "wait 1");
             // the three heroes into the line-up (the robbery's line-up is kept from the last one)
@@ -73,6 +75,7 @@ namespace Tests
             ClickShown("StartBattle");
             Run("wait 1", "click UiCheckTeam1(Clone)/StartBattle");
             for (int i = 0; i < 20 && Player.Program.Find("UiWinSeaway(Clone)/ButtonNext") == null; i++) Run("wait 5");
+            Run("wait 2"); // the sea coin rolls up to its amount in two seconds
             Assert.Equal("150", Label("UiWinSeaway(Clone)/Atrribute/HangHaiBi/Label"));
             Run("click UiWinSeaway(Clone)/ButtonNext", "wait 5", "click UiSeawayInfo(Clone)#1", "wait 1", "click UiSeawayBoatDetails(Clone)/QiangDuoButton");
             Assert.Equal("Robbing is cooling down.", Tip());
