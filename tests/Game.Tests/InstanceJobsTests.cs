@@ -31,6 +31,13 @@ namespace Tests
             Run("wait 1");
         }
 
+        /// <summary>The activity hall's item N opened from the main screen, its screen given three seconds.</summary>
+        static void Hall(int item)
+        {
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item" + item,
+                "click UiActivityMain4(Clone)/GoTo", "wait 3");
+        }
+
         /// <summary>A fight from its stage's start button: the three heroes put in an empty line-up (of the line-up screen
         /// shown: each kind of fight has its own), the team check, then the fight on auto, frame by frame, until the result
         /// screen opens.</summary>
@@ -80,8 +87,8 @@ namespace Tests
         public void TheTrainingWinsOnItsBossAndSweepsItsTries()
         {
             MainScreen();
-            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item4",
-                "click UiActivityMain4(Clone)/GoTo", "wait 3", "click UiXiuXingZhiDi(Clone)/HaiZeiBaoZang/YiJi/Tu", "wait 1");
+            Hall(4);
+            Run("click UiXiuXingZhiDi(Clone)/HaiZeiBaoZang/YiJi/Tu", "wait 1");
             const string stage = "UiXiuXingZhiDi(Clone)/HaiZeiBaoZang/ErJi/ScrollViewBody/ScrollView/Grid/NanDu1";
             Run("click " + stage, "wait 2");
             Fight("UiInstanceDesc(Clone)/StartBattle", PanelID.TrainWinPanel);
@@ -107,8 +114,7 @@ namespace Tests
         public void TheWorldBossRanksTheDamageOfEachTryAndPaysTheRankByMail()
         {
             MainScreen();
-            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item9",
-                "click UiActivityMain4(Clone)/GoTo", "wait 3");
+            Hall(9);
             Fight("UiWorldBossMain(Clone)/KaiShiTiaoZhan", PanelID.WorldBossFinishPanel);
             long first = DataMgr.DataManager.getWordBossData().curdamage;
             Assert.Equal("Damage:" + first, Text("UiWorldBossWin(Clone)/Damage/Label"));
@@ -128,8 +134,8 @@ namespace Tests
             boss["CloseTime"] = (long)boss["OpenTime"] - 1;
             boss["OpenTime"] = (long)boss["OpenTime"] - 3601;
             MainScreen();
-            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item9",
-                "click UiActivityMain4(Clone)/GoTo", "wait 3", "click UiWorldBossMain(Clone)/KaiShiTiaoZhan", "wait 0.2");
+            Hall(9);
+            Run("click UiWorldBossMain(Clone)/KaiShiTiaoZhan", "wait 0.2");
             Assert.Equal("The world boss is not open now.", Text("UiPromopt(Clone)/Sprite/TipsLabel"));
             int soul = Singleton<Client.Data.UserData>.me.player.SoulCoin;
             MainScreen();
@@ -146,8 +152,8 @@ namespace Tests
         {
             MainScreen();
             int score = Singleton<Client.Data.UserData>.me.player.ExpdScore;
-            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item1",
-                "click UiActivityMain4(Clone)/GoTo", "wait 12");
+            Hall(1);
+            Run("wait 9");
             foreach (string coin in new[] { "1000", "1200" })
             {
                 Fight("UICrusadeList(Clone)/XiaYiBu", PanelID.CrusadeWinPanel);
@@ -168,8 +174,7 @@ namespace Tests
         public void TheTowersThirdFloorSellsABuffForItsStars()
         {
             MainScreen();
-            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item7",
-                "click UiActivityMain4(Clone)/GoTo", "wait 3");
+            Hall(7);
             for (int floor = 1; floor <= 3; floor++)
             {
                 Run("click UiQianCengTaMain(Clone)/Enemy", "wait 1");
@@ -231,8 +236,8 @@ namespace Tests
             account.Player["Tower"]["HardProgress"] = 5;
             account.Day = account.Day.AddDays(-1);
             GameData.Ins.PreTime = Time.unscaledTime - 60;
-            Run("wait 1", "click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item7",
-                "click UiActivityMain4(Clone)/GoTo", "wait 3");
+            Run("wait 1");
+            Hall(7);
             Assert.Equal("Your best is floor 5. Sweep up to it?", Text("UiDiamondToVigour(Clone)/ShowLbl"));
             Run("click UiDiamondToVigour(Clone)/Button1", "wait 2");
             const string sweep = "UiQianCengTaWanCheng(Clone)/Container/";
@@ -261,8 +266,8 @@ namespace Tests
         public void TheTowersShopSellsItsGoods()
         {
             MainScreen();
-            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item7",
-                "click UiActivityMain4(Clone)/GoTo", "wait 3", "click UiQianCengTaMain(Clone)/AnNiuQu/Shop", "wait 2");
+            Hall(7);
+            Run("click UiQianCengTaMain(Clone)/AnNiuQu/Shop", "wait 2");
             Assert.Equal("Tower shop", Text("UiShopClass(Clone)/ShopName"));
             const string good = "UiShopClass(Clone)/ScrollView/Grid/UiShopItem3(Clone)";
             int potions = Singleton<Client.Data.UiBagData>.me.GetDrugCountById(303), vigour = Singleton<Client.Data.UiBagData>.me.GetDrugCountById(304);
