@@ -2,6 +2,7 @@
 // the tower, the mines and the remaining small paths.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -146,8 +147,8 @@ namespace GameServer
             r["seaway/updateboats"] = c =>
             {
                 JArray boats = new JArray();
-                foreach (long pid in c.Longs("pids"))
-                    boats.Add(c.S.FindPid(pid) == null ? JValue.CreateNull() : BoatOf(c, c.S.FindPid(pid)));
+                foreach (Account a in c.Longs("pids").Select(c.S.FindPid))
+                    boats.Add(a == null ? JValue.CreateNull() : BoatOf(c, a));
                 c.Send(Ack.ACK_SEAWAY_BOATS, new JObject { ["Boats"] = boats });
             };
             r["seaway/rollboats"] = c => c.Send(Ack.ACK_SEAWAY_BOATS, new JObject { ["Boats"] = Boats(c, a => a != c.A && a.Boat != null && (int)a.Boat["State"] == 1) });
