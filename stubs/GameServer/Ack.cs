@@ -169,6 +169,7 @@ namespace GameServer
         ACK_SHOP_SOUL = 269,
         ACK_KOF_SHOP = 273,
         ACK_TOWER_SHOP = 274,
+        ACK_KOF_COIN = 275,
         ACK_EVENT_IDS = 277,
         ACK_RANK_LEVEL = 278,
         ACK_RANK_CARDGRID = 279,

@@ -1,7 +1,7 @@
 // Stand-in for the game server's battles: a fight's start hands the client the line-ups (the player's
 // cards from the card table, the monster groups of the instance table) and the seed; the client fights
-// it; the finish records the result and gives the instance's coin and exp. A fight against another
-// player is reported won by the challenger (no odds are drawn here).
+// it; the finish records the result it sends and gives the instance's coin, exp and drop. A fight against another
+// player that the server decides (the client plays the start's Result) is won by the stronger line-up (no odds are drawn here).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -133,13 +133,26 @@ namespace GameServer
             int coin = c.T.Int("Instance", id, "Coin", 0), exp = c.T.Int("Instance", id, "Exp", 0);
             if (coin != 0) c.Coin(coin);
             if (exp != 0) TeamExp(c, exp);
+            Dictionary<int, int> items = StageDrops(c, id);
             if (first)
             {
                 int[] drop = Ints(Get(c.T.Row("Instance", id), "FirstDrop")), counts = Ints(Get(c.T.Row("Instance", id), "FirstDropCount"));
-                Dictionary<int, int> items = new Dictionary<int, int>();
-                for (int i = 0; i < drop.Length; i++) items[drop[i]] = i < counts.Length ? counts[i] : 1;
-                c.Give(items);
+                for (int i = 0; i < drop.Length; i++) items[drop[i]] = items.GetValueOrDefault(drop[i]) + (i < counts.Length ? counts[i] : 1);
             }
+            c.Give(items);
+        }
+
+        /// <summary>A stage's drop: the items of the DropItem rows its Drop1-Drop5 name, each its Count.</summary>
+        static Dictionary<int, int> StageDrops(Ctx c, int id)
+        {
+            Dictionary<int, int> items = new Dictionary<int, int>();
+            for (int d = 1; d <= 5; d++)
+            {
+                int row = c.T.Int("Instance", id, "Drop" + d, 0);
+                int[] ids = c.T.Ints("DropItem", row, "Items"), counts = c.T.Ints("DropItem", row, "Count");
+                for (int i = 0; row != 0 && i < ids.Length; i++) items[ids[i]] = items.GetValueOrDefault(ids[i]) + (i < counts.Length ? counts[i] : 1);
+            }
+            return items;
         }
 
         /// <summary>The opponent: another account's player when pid names one, else the player's own line-up.</summary>
@@ -166,11 +179,23 @@ namespace GameServer
                 ["PvpStruct"] = new JObject { ["Self"] = self, ["Target"] = target, ["Seed"] = BattleSeed(c), ["BattleType"] = c.Int("battletype") },
                 ["Result"] = new JObject
                 {
-                    ["ErrorCode"] = 0, ["Self"] = Results(self), ["Target"] = new JArray(), ["WinBattle"] = true, ["TotalSteps"] = 0, ["Star"] = 3,
+                    ["ErrorCode"] = 0, ["Self"] = Results(self), ["Target"] = new JArray(), ["WinBattle"] = Strength(self) >= Strength(target), ["TotalSteps"] = 0, ["Star"] = 3,
                     ["TotalRounds"] = 0, ["Statistics"] = new JObject { ["StatsHpList"] = new JArray() }
                 },
                 ["HardMode"] = 0
             };
+        }
+
+        /// <summary>A line-up's strength: its cards' health and attack, as a card's power (Fp) counts them.</summary>
+        static long Strength(JArray cards)
+        {
+            return cards.Sum(card => (long)card["MaxHp"] + (long)card["Ap"]);
+        }
+
+        /// <summary>Whether the fight the client reports (hp, a PVPBattleResultData) was won.</summary>
+        static bool Won(Ctx c)
+        {
+            return (bool?)JObject.Parse(c.Str("hp") ?? "{}")["WinBattle"] ?? false;
         }
 
         /// <summary>An arena's fight start, kept for its records' replay.</summary>
@@ -221,11 +246,13 @@ namespace GameServer
                 SendWorldBoss(c);
             };
             // The boss fight's result carries the damage the client reports (as the first role's); the fight takes a
-            // try, its damage adds to the player's total, and the boss's fighters (the accounts) are ranked by their totals.
+            // try and gives the boss instance's coin, its damage adds to the player's total, and the boss's fighters (the
+            // accounts) are ranked by their totals.
             r["worldboss/finish"] = c =>
             {
                 JObject boss = WorldBoss(c), self = (JObject)boss["SelfDamage"];
                 boss["LeftTimes"] = (int)boss["LeftTimes"] - 1;
+                c.Coin(c.T.Int("Instance", (int)boss["BossID"], "Coin", 0));
                 self["Damage"] = (long)self["Damage"] + c.Long("damage");
                 List<JObject> fighters = c.S.Accounts.Where(a => a.WorldBoss != null && (long)a.WorldBoss["SelfDamage"]["Damage"] > 0)
                     .Select(a => (JObject)a.WorldBoss["SelfDamage"]).OrderByDescending(d => (long)d["Damage"]).ToList();
@@ -312,10 +339,16 @@ namespace GameServer
             };
             r["arena/finish"] = c => Challenge(c, "Arena", Ack.ACK_ARENA_FINISH);
             r["cross/finish"] = c => Challenge(c, "CrossArena", Ack.ACK_CROSS_ARENA_FINISH);
-            // A crusade stage won gives its Expd row (mode * 100 + stage, as the crusade screen reads it): coin, score, drops.
+            // A crusade stage won gives its Expd row (mode * 100 + stage, as the crusade screen reads it): coin, score, drops;
+            // a lost one changes nothing.
             r["expd/finish"] = c =>
             {
                 JObject expd = (JObject)c.P["Expd"];
+                if (!Won(c))
+                {
+                    c.Send(Ack.ACK_EXPD_STOP, new JObject { ["Winbattle"] = false, ["Progress"] = expd["Progress"] });
+                    return;
+                }
                 int stage = ((bool)expd["HardMode"] ? 200 : 100) + (int)expd["Progress"] + 1;
                 if (c.T.Row("Expd", stage) != null)
                 {
@@ -332,6 +365,15 @@ namespace GameServer
             r["tower/finishfight"] = c =>
             {
                 JObject tower = (JObject)c.P["Tower"];
+                if (!Won(c))
+                {
+                    c.Send(Ack.ACK_TOWER_STOP, new JObject
+                    {
+                        ["Win"] = false, ["Progress"] = tower["OneceProgress"], ["Star"] = tower["OneceGetStar"], ["CardsInfo"] = tower["CardsInfo"], ["HardMode"] = 0,
+                        ["ECardsInfo"] = new JObject(), ["FightStar"] = 0, ["Reset"] = false
+                    });
+                    return;
+                }
                 int cleared = (int)(tower["OneceProgress"] ?? 1), star = (int)(tower["Mode"] ?? 0) + 1;
                 tower["OneceProgress"] = cleared + 1;
                 tower["OneceGetStar"] = (int)(tower["OneceGetStar"] ?? 0) + star;
@@ -408,15 +450,26 @@ namespace GameServer
             c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = TimesKey(c, id), ["Value"] = daily[k] });
         }
 
-        /// <summary>Sweeping gives the instance's coin and exp n times and reports each run; it opens the VIP shop.</summary>
+        /// <summary>Sweeping gives the instance's coin, exp and drop n times and reports each run; it opens the VIP shop. A stage
+        /// with a day's count (DailyTimes) is not swept past it.</summary>
         static void Sweep(Ctx c, int id, int n)
         {
+            int limit = c.T.Int("Instance", id, "DailyTimes", 0);
+            if (limit > 0 && (int)(c.P["Instance"]["DailyInstanceTimes"][TimesKey(c, id).ToString()] ?? 0) + n > limit)
+            {
+                c.Error("No attempts left today.");
+                return;
+            }
             JObject result = new JObject();
+            Dictionary<int, int> drops = StageDrops(c, id);
             for (int i = 0; i < n; i++)
+            {
                 result[i.ToString()] = new JObject
                 {
-                    ["coin"] = c.T.Int("Instance", id, "Coin", 0), ["exp"] = c.T.Int("Instance", id, "Exp", 0), ["item"] = new JObject(), ["equip"] = new JArray()
+                    ["coin"] = c.T.Int("Instance", id, "Coin", 0), ["exp"] = c.T.Int("Instance", id, "Exp", 0), ["item"] = JObject.FromObject(drops), ["equip"] = new JArray()
                 };
+                c.Give(drops);
+            }
             int coin = c.T.Int("Instance", id, "Coin", 0), exp = c.T.Int("Instance", id, "Exp", 0);
             if (coin != 0) c.Coin((long)coin * n);
             if (exp != 0) TeamExp(c, exp * n);

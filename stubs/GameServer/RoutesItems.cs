@@ -2,6 +2,7 @@
 // equipment and artifacts in the bag.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -47,14 +48,19 @@ namespace GameServer
                     }
                 c.Coin(coin);
             };
-            // Exchanges by type: 1 coin (the Diamond2Coin row of the day's count), 2 vigour (a full
-            // bar), 3 skill points (a full ten).
+            // Exchanges by type: 1 coin (the Diamond2Coin row of the day's count, as many a day as the VIP level's
+            // GoldHand), 2 vigour (a full bar), 3 skill points (a full ten).
             r["item/exchange"] = c =>
             {
                 JObject times = (JObject)c.P["DailyTimes"];
                 switch (c.Int("type"))
                 {
                     case 1:
+                        if ((int)times["Diamond2Coin"] >= int.Parse(c.T.Rows("vip").First(v => v["Level"] == c.P["Vip"].ToString())["GoldHand"]))
+                        {
+                            c.Error("No coin exchanges left today.");
+                            break;
+                        }
                         times["Diamond2Coin"] = (int)times["Diamond2Coin"] + 1;
                         c.Coin(c.T.Int("Diamond2Coin", (int)times["Diamond2Coin"], "Coin", 0));
                         c.Send(Ack.ACK_DIAMOND_COIN, new JObject { ["Id"] = times["Diamond2Coin"], ["Value"] = 0, ["Changed"] = 0 });

@@ -11,19 +11,31 @@ namespace GameServer
     {
         static JObject TopOf(Account a)
         {
+            return TopOf(a, "Arena");
+        }
+
+        static JObject TopOf(Account a, string arena)
+        {
             JObject p = a.Player;
             return new JObject
             {
                 ["Pid"] = a.Pid, ["Nick"] = p["User"]["Nick"], ["Level"] = p["TeamLevel"], ["Head"] = p["User"]["HeadPort"], ["Frame"] = p["User"]["Frame"],
-                ["Sex"] = p["User"]["Sex"], ["WinTimes"] = 0, ["HistoryTop"] = Rank(a), ["LastTop"] = Rank(a), ["Position"] = Rank(a), ["Fp"] = Power(a),
+                ["Sex"] = p["User"]["Sex"], ["WinTimes"] = 0, ["HistoryTop"] = Rank(a, arena), ["LastTop"] = Rank(a, arena), ["Position"] = Rank(a, arena), ["Fp"] = Power(a),
                 ["ServerId"] = 1, ["Vip"] = p["Vip"]
             };
         }
 
-        /// <summary>The arena place as the client reads it (Position, HistoryTop): 0 the top.</summary>
-        static int Rank(Account a)
+        /// <summary>The account's place (1 the top) in the arena ("Arena") or, its own, in the online arena ("CrossArena").</summary>
+        static ref int Place(Account a, string arena)
         {
-            return a.ArenaPos - 1;
+            if (arena == "Arena") return ref a.ArenaPos;
+            return ref a.CrossPos;
+        }
+
+        /// <summary>The arena place as the client reads it (Position, HistoryTop): 0 the top.</summary>
+        static int Rank(Account a, string arena = "Arena")
+        {
+            return Place(a, arena) - 1;
         }
 
         /// <summary>The power of the account's line-up: its heroes' Fp, as the client adds it up (CardUtils.GetSelfEmbattleFp).</summary>
@@ -36,45 +48,47 @@ namespace GameServer
         }
 
         /// <summary>The accounts from the arena's top place down.</summary>
-        static JArray Ranked(Ctx c, Func<Account, JToken> f)
+        static JArray Ranked(Ctx c, Func<Account, JToken> f, string arena = "Arena")
         {
             JArray list = new JArray();
-            foreach (Account a in c.S.Accounts.OrderBy(a => a.ArenaPos)) list.Add(f(a));
+            foreach (Account a in c.S.Accounts.OrderBy(a => Place(a, arena))) list.Add(f(a));
             return list;
         }
 
-        /// <summary>A won challenge of a higher-ranked rival (pid) swaps the two ranks; the rival gets a mail of it. The finish
-        /// closes the fight its start opened: a record's replay, which sends one too, opened none and changes nothing.</summary>
+        /// <summary>A won challenge (the result the client sends back, hp) of a higher-ranked rival (pid) swaps the two ranks;
+        /// the rival gets a mail of it; a lost one keeps them. The finish closes the fight its start opened: a record's replay,
+        /// which sends one too, opened none and changes nothing.</summary>
         static void Challenge(Ctx c, string arena, Ack id)
         {
             if (c.A.ArenaFight == null) return;
             Account target = c.S.FindPid(c.Long("pid"));
             JObject a = (JObject)c.P[arena];
-            int before = c.A.ArenaPos;
-            if (target != null && target.ArenaPos < c.A.ArenaPos)
+            bool won = Won(c);
+            int before = Place(c.A, arena);
+            if (won && target != null && Place(target, arena) < before)
             {
-                int pos = target.ArenaPos, diff = (int)a["TopData"]["HistoryTop"] - Rank(target);
-                target.ArenaPos = c.A.ArenaPos;
-                c.A.ArenaPos = pos;
-                target.Player[arena]["TopData"]["Position"] = Rank(target);
-                c.S.SendMail(target.Uid, "Arena", c.P["User"]["Nick"] + " beat you in the arena; your rank is now " + target.ArenaPos + ".", null);
-                // a place above the best reached so far
+                int pos = Place(target, arena), diff = (int)a["TopData"]["HistoryTop"] - Rank(target, arena);
+                Place(target, arena) = before;
+                Place(c.A, arena) = pos;
+                target.Player[arena]["TopData"]["Position"] = Rank(target, arena);
+                c.S.SendMail(target.Uid, "Arena", c.P["User"]["Nick"] + " beat you in the arena; your rank is now " + before + ".", null);
+                // a place above the best reached so far, shown as it is (1 the top)
                 if (diff > 0)
-                    c.Send(arena == "Arena" ? Ack.ACK_ARENA_HISTORY_TOP : Ack.ACK_CROSS_ARENA_HISTORY_TOP, new JObject { ["CurPos"] = Rank(c.A), ["Diff"] = diff, ["Diamond"] = 0 });
+                    c.Send(arena == "Arena" ? Ack.ACK_ARENA_HISTORY_TOP : Ack.ACK_CROSS_ARENA_HISTORY_TOP, new JObject { ["CurPos"] = pos, ["Diff"] = diff, ["Diamond"] = 0 });
             }
             // the attacker won (IsWin is the attacker's side); DiffPos the places the log's owner rose (less than 0) or fell; PvpCache the fight's start, its replay
             Func<JObject, JObject, bool, int, JObject> log = (me, them, attacker, diff) => new JObject
             {
-                ["Time"] = Ctx.Now, ["IsWin"] = true, ["SelfNick"] = me["User"]["Nick"], ["SelfHead"] = me["User"]["HeadPort"], ["SelfSex"] = me["User"]["Sex"],
+                ["Time"] = Ctx.Now, ["IsWin"] = won, ["SelfNick"] = me["User"]["Nick"], ["SelfHead"] = me["User"]["HeadPort"], ["SelfSex"] = me["User"]["Sex"],
                 ["SelfLevel"] = me["TeamLevel"], ["TargetNick"] = them["User"]["Nick"], ["TargetHead"] = them["User"]["HeadPort"], ["TargetSex"] = them["User"]["Sex"],
                 ["TargetLevel"] = them["TeamLevel"], ["DiffPos"] = diff, ["IsAttacker"] = attacker, ["IsRead"] = false, ["PvpCache"] = c.A.ArenaFight
             };
             JObject other = (target ?? c.A).Player;
-            (arena == "Arena" ? c.A.ArenaLogs : c.A.CrossLogs).Add(log(c.P, other, true, c.A.ArenaPos - before));
-            if (target != null && target != c.A) (arena == "Arena" ? target.ArenaLogs : target.CrossLogs).Add(log(other, c.P, false, before - c.A.ArenaPos));
+            (arena == "Arena" ? c.A.ArenaLogs : c.A.CrossLogs).Add(log(c.P, other, true, Place(c.A, arena) - before));
+            if (target != null && target != c.A) (arena == "Arena" ? target.ArenaLogs : target.CrossLogs).Add(log(other, c.P, false, before - Place(c.A, arena)));
             c.A.ArenaFight = null;
-            a["TopData"]["Position"] = Rank(c.A);
-            a["TopData"]["HistoryTop"] = Math.Min((int)a["TopData"]["HistoryTop"], Rank(c.A));
+            a["TopData"]["Position"] = Rank(c.A, arena);
+            a["TopData"]["HistoryTop"] = Math.Min((int)a["TopData"]["HistoryTop"], Rank(c.A, arena));
             a["DailyTimes"] = (int)a["DailyTimes"] + 1;
             // the arena's tries and places as the client refreshes them (ArenaUpdate)
             if (arena == "Arena")
@@ -84,11 +98,15 @@ namespace GameServer
                     ["HistoryTop"] = a["TopData"]["HistoryTop"], ["LastTop"] = a["TopData"]["LastTop"], ["Position"] = a["TopData"]["Position"], ["WinTimes"] = 0
                 });
             // the places after the fight as the client reads them: TargetPos the player's, SelfPos the rival's
-            c.Send(id, new JObject { ["BattleWin"] = true, ["SelfPos"] = Rank(target ?? c.A), ["TargetPos"] = Rank(c.A) });
+            c.Send(id, new JObject { ["BattleWin"] = won, ["SelfPos"] = Rank(target ?? c.A, arena), ["TargetPos"] = Rank(c.A, arena) });
         }
 
         /// <summary>The soul stone of the three-round arena's weekly reward: the first hero's (item 110001).</summary>
         const int KofRewardCard = 110001;
+
+        /// <summary>The three-round arena's fights a day (kept as tries left, TodayTimes, as the client reads them), and a
+        /// won fight's points and KOF coin.</summary>
+        public const int KofTries = 5, KofWinPoints = 10, KofWinCoin = 10;
 
         /// <summary>
         /// The account's three-round arena standing (Net.Data.KofTop, kept as Kof.Top): made on first use
@@ -264,13 +282,13 @@ namespace GameServer
 
             r["cross/rand"] = c => c.Send(Ack.ACK_CROSS_ARENA_RAND, new JObject
             {
-                ["HasNewLog"] = false, ["Players"] = Others(c, TopOf), ["PvpData"] = Others(c, a => PvpOf(c, a))
+                ["HasNewLog"] = false, ["Players"] = Others(c, a => TopOf(a, "CrossArena")), ["PvpData"] = Others(c, a => PvpOf(c, a))
             });
-            r["cross/rank"] = c => c.Send(Ack.ACK_CROSS_ARENA_RANK, new JObject { ["Players"] = Ranked(c, TopOf), ["MyRank"] = c.A.ArenaPos });
+            r["cross/rank"] = c => c.Send(Ack.ACK_CROSS_ARENA_RANK, new JObject { ["Players"] = Ranked(c, a => TopOf(a, "CrossArena"), "CrossArena"), ["MyRank"] = c.A.CrossPos });
             r["cross/info"] = c =>
             {
                 Account a = Target(c);
-                c.Send(Ack.ACK_CROSS_ARENA_PVP, new JObject { ["Pvp"] = PvpOf(c, a), ["Position"] = Rank(a), ["WinTimes"] = 0, ["Fb"] = 0 });
+                c.Send(Ack.ACK_CROSS_ARENA_PVP, new JObject { ["Pvp"] = PvpOf(c, a), ["Position"] = Rank(a, "CrossArena"), ["WinTimes"] = 0, ["Fb"] = 0 });
             };
             r["cross/logs"] = c => c.Send(Ack.ACK_CROSS_ARENA_LOGS, new JObject { ["Logs"] = c.A.CrossLogs });
             r["cross/buytimes"] = c =>
@@ -304,8 +322,9 @@ namespace GameServer
                 }
             };
 
-            // Three-round arena: each account's standing, a rival drawn from the accounts, a fight reported
-            // won counted in the standing.
+            // Three-round arena: each account's standing, a rival drawn from the accounts, a fight won by the stronger
+            // line-up (the client plays the server's result) counted in the standing: a win gives points and KOF coin, the
+            // grade (DPos) is the KofReward row whose points hold the score.
             r["kof/self"] = c =>
             {
                 c.Send(Ack.ACK_KOF_SELF_TOP, new JObject { ["Top"] = KofTop(c, c.A), ["RewardCardId"] = KofRewardCard });
@@ -328,7 +347,7 @@ namespace GameServer
                 Account a = c.A.KofRival ?? c.A;
                 JObject kof = (JObject)c.P["Kof"];
                 kof["Ready"] = true;
-                kof["TodayTimes"] = (int)kof["TodayTimes"] + 1;
+                kof["TodayTimes"] = (int)kof["TodayTimes"] - 1;
                 c.Send(Ack.ACK_KOF_READY, new JObject
                 {
                     ["PvpCache"] = new JObject { ["Self"] = LineUp(c, c.P), ["Target"] = LineUp(c, a.Player), ["Seed"] = BattleSeed(c), ["BattleType"] = 0 },
@@ -342,26 +361,33 @@ namespace GameServer
             };
             r["kof/fight"] = c =>
             {
-                JObject body = PvpBody(c);
+                JObject body = PvpBody(c, (c.A.KofRival ?? c.A).Player);
+                bool won = (bool)body["Result"]["WinBattle"];
                 c.Send(Ack.ACK_KOF_FIGHT, new JObject { ["PvpStruct"] = body["PvpStruct"], ["Result"] = body["Result"] });
                 JObject top = KofStanding(c, c.A);
                 top["PlayTimes"] = (int)top["PlayTimes"] + 1;
-                top["WinTimes"] = (int)top["WinTimes"] + 1;
-                top["ComboWinTimes"] = (int)top["ComboWinTimes"] + 1;
-                top["ComboLoseTimes"] = 0;
+                top["WinTimes"] = (int)top["WinTimes"] + (won ? 1 : 0);
+                top["ComboWinTimes"] = won ? (int)top["ComboWinTimes"] + 1 : 0;
+                top["ComboLoseTimes"] = won ? 0 : (int)top["ComboLoseTimes"] + 1;
+                top["CurScore"] = won ? KofWinPoints : 0;
+                top["Score"] = (int)top["Score"] + (int)top["CurScore"];
+                Dictionary<string, string> grade = c.T.Rows("KofReward").LastOrDefault(g => int.Parse(g["PointBottom"]) <= (int)top["Score"]);
+                if (grade != null) top["DPos"] = int.Parse(grade["Grade"]);
+                top["HistoryTopDPos"] = Math.Max((int)top["HistoryTopDPos"], (int)top["DPos"]);
+                if (won) c.Counter("KofCoin", Ack.ACK_KOF_COIN, KofWinCoin);
                 top = KofTop(c, c.A);
                 c.Send(Ack.ACK_KOF_RESULT, new JObject
                 {
                     ["Changed"] = top["CurScore"], ["Score"] = top["Score"], ["DPos"] = top["DPos"], ["HistoryTopDPos"] = top["HistoryTopDPos"], ["Pos"] = top["Pos"],
-                    ["WinTimes"] = top["WinTimes"], ["PlayTimes"] = top["PlayTimes"], ["ComboWinTimes"] = top["ComboWinTimes"], ["ComboLoseTimes"] = 0, ["Bon"] = top["Bon"]
+                    ["WinTimes"] = top["WinTimes"], ["PlayTimes"] = top["PlayTimes"], ["ComboWinTimes"] = top["ComboWinTimes"], ["ComboLoseTimes"] = top["ComboLoseTimes"], ["Bon"] = top["Bon"]
                 });
             };
             r["kof/buy"] = c =>
             {
                 JObject kof = (JObject)c.P["Kof"];
                 kof["BuyTimes"] = (int)kof["BuyTimes"] + 1;
-                kof["TodayTimes"] = 0;
-                c.Send(Ack.ACK_KOF_BUY_TIMES, new JObject { ["BuyTimes"] = kof["BuyTimes"], ["TodayTimes"] = 0 });
+                kof["TodayTimes"] = (int)kof["TodayTimes"] + KofTries;
+                c.Send(Ack.ACK_KOF_BUY_TIMES, new JObject { ["BuyTimes"] = kof["BuyTimes"], ["TodayTimes"] = kof["TodayTimes"] });
             };
 
             // Rankings: the accounts by team level; a line-up by its player.
@@ -380,7 +406,8 @@ namespace GameServer
                     ["RankData"] = All(c, a => new JObject
                     {
                         ["Pid"] = a.Pid, ["Level"] = a.Player["TeamLevel"], ["Nick"] = a.Player["User"]["Nick"], ["Head"] = a.Player["User"]["HeadPort"],
-                        ["Frame"] = a.Player["User"]["Frame"], ["Fp"] = Power(a)
+                        ["Frame"] = a.Player["User"]["Frame"], ["Fp"] = Power(a), ["MineLv"] = a.Player["playMine"]["MineLevel"],
+                        ["Card"] = ((JObject)a.Player["Cards"]).Properties().Select(p => p.Value).Where(card => (int)card["Type"] == 1).OrderByDescending(card => (int)card["Fp"]).FirstOrDefault()
                     })
                 });
             };

@@ -56,8 +56,24 @@ namespace GameServer
             return list;
         }
 
-        /// <summary>The islands of the sea, made on first use; an island is held by the account that took it.</summary>
+        /// <summary>The islands of the sea, made on first use; an island is held by the account that took it. A held island
+        /// produces, in ten-minute steps (the client's ISLAND_PRODUCT_TIME), the hourly output the client shows for it
+        /// (SeawayData.ProductDiomand): a diamond island (ID - 1 in its islandType) 15 diamonds (20 the fifth), a coin island
+        /// its holder's TeamLevel * 100 + 5000 coin; what robberies took (Robbed) is gone from it.</summary>
         static JObject Island(Ctx c, int id)
+        {
+            JObject island = NewIsland(c, id);
+            if ((long)island["PID"] != 0)
+            {
+                long steps = (Math.Min(Ctx.Now, (long)island["LeaveTime"]) - (long)island["TakeTime"]) / 600;
+                bool diamond = new[] { 2, 4, 5, 6, 8 }.Contains(id);
+                long rate = diamond ? (id == 5 ? 20 : 15) : (int)island["TeamLevel"] * 100 + 5000;
+                island[diamond ? "ProduceDiamond" : "ProduceCoin"] = rate * steps / 6 - (long)(island["Robbed"] ?? 0);
+            }
+            return island;
+        }
+
+        static JObject NewIsland(Ctx c, int id)
         {
             JObject island;
             if (!c.S.Islands.TryGetValue(id, out island))
@@ -230,16 +246,21 @@ namespace GameServer
                 if (island != null) island["Embattle"] = e;
                 c.Send(Ack.ACK_EMBATTLE, new JObject { ["Embattle"] = e, ["Fp"] = 0 });
             };
-            // An attack on an island (won, as every fight here) meets its holder's line-up: a capture (force 0) makes the
+            // An attack on an island meets its holder's line-up (won as its start decides): a won capture (force 0) makes the
             // attacker its holder for 21600 seconds (the client's ISLAND_HAVE_TIME), a robbery (force 2) counts among the
-            // day's robberies and leaves it to its holder; the island produces nothing here, so nothing is taken.
+            // day's robberies and, won, takes the robbery's share (the client's ROB_BOAT_PER, 15%) of what the island holds
+            // (Content: exp, coin, sea coin, diamonds) and leaves it to its holder.
             r["seaway/attackislandstart"] = c =>
             {
                 JObject island = Island(c, c.Int("id")), p = c.P;
                 Account holder = c.S.FindPid((long)island["PID"]);
-                c.Send(Ack.ACK_SEAWAY_ATTACK_ISLAND_START, holder == null ? PvpBody(c) : PvpBody(c, holder.Player));
-                if (c.Int("force") == 0)
+                JObject body = holder == null ? PvpBody(c) : PvpBody(c, holder.Player);
+                bool won = (bool)body["Result"]["WinBattle"];
+                JArray content = new JArray(0, 0, 0, 0);
+                c.Send(Ack.ACK_SEAWAY_ATTACK_ISLAND_START, body);
+                if (c.Int("force") == 0 && won)
                 {
+                    island["Robbed"] = 0;
                     island["PID"] = c.A.Pid;
                     island["Nick"] = p["User"]["Nick"];
                     island["HeadPort"] = p["User"]["HeadPort"];
@@ -250,8 +271,18 @@ namespace GameServer
                     island["LeaveTime"] = Ctx.Now + 21600;
                     island["PVP"] = PvpOf(c, c.A);
                 }
-                else Bump(p["Seaway"], "RobIslandTimes");
-                c.Send(Ack.ACK_SEAWAY_CAPTURE_ISLAND, new JObject { ["Content"] = new JArray(0, 0, 0, 0), ["Island"] = island });
+                else if (c.Int("force") != 0)
+                {
+                    Bump(p["Seaway"], "RobIslandTimes");
+                    bool diamond = (long)island["ProduceDiamond"] > 0;
+                    long take = won ? (long)island[diamond ? "ProduceDiamond" : "ProduceCoin"] * 15 / 100 : 0;
+                    island["Robbed"] = (long)(island["Robbed"] ?? 0) + take;
+                    content[diamond ? 3 : 1] = take;
+                    if (diamond) c.Diamond((int)take);
+                    else c.Coin(take);
+                    island = Island(c, c.Int("id"));
+                }
+                c.Send(Ack.ACK_SEAWAY_CAPTURE_ISLAND, new JObject { ["Content"] = content, ["Island"] = island });
                 SendCdTimes(c);
             };
             // What the client asks on a notice that the islands changed (176): the news of its own island (lost, ACK 159/160),

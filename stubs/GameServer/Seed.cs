@@ -195,7 +195,7 @@ namespace GameServer
                 ["OneTime"] = new JObject(),
                 ["Product"] = new JObject(),
                 ["Battle"] = new JObject { ["ComboLog"] = BitSet(512) },
-                ["Kof"] = new JObject { ["BuyTimes"] = 0, ["TodayTimes"] = 0, ["VipTimes"] = 0, ["Ready"] = false, ["ReadyCards"] = Zeros(3) },
+                ["Kof"] = new JObject { ["BuyTimes"] = 0, ["TodayTimes"] = Routes.KofTries, ["VipTimes"] = 0, ["Ready"] = false, ["ReadyCards"] = Zeros(3) },
                 ["Achievements"] = new JObject { ["Frames"] = new JObject { ["0"] = 0 }, ["UsedFrames"] = BitSet(512) },
                 ["Seaway"] = new JObject
                 {

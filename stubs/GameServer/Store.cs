@@ -31,8 +31,8 @@ namespace GameServer
         public JToken ArenaFight;
         /// <summary>How many messages of the world chat and of the legion's chat the account has been sent.</summary>
         public int WorldChatSent, LabourChatSent;
-        /// <summary>The arena rank, 1 the top: accounts join at the bottom, a won challenge swaps upward.</summary>
-        public int ArenaPos;
+        /// <summary>The arena rank and the online arena's, 1 the top: accounts join at the bottom, a won challenge swaps upward.</summary>
+        public int ArenaPos, CrossPos;
         /// <summary>The account's fights in the arena and in the cross-server arena (Net.Data.ArenaLogItem).</summary>
         public JArray ArenaLogs = new JArray(), CrossLogs = new JArray();
         /// <summary>The activity tasks claimed ("activity/task"), and the orders asked for before paying (never paid).</summary>
@@ -153,7 +153,7 @@ namespace GameServer
             Account a = Find(uid);
             if (a == null)
             {
-                a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1, ArenaPos = byUid.Count + 1 };
+                a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1, ArenaPos = byUid.Count + 1, CrossPos = byUid.Count + 1 };
                 a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos - 1, GuideAccounts, WorldBossSeconds);
                 a.NextId += ((JObject)a.Player["Bag"]["Equip"]).Count + ((JObject)a.Player["Bag"]["Gem"]).Count + ((JObject)a.Player["Bag"]["Artifact"]).Count;
                 byUid[uid] = a;
