@@ -75,7 +75,8 @@ namespace GameServer
             };
             r["minecave/info"] = SendMines;
 
-            // Mail: the box, reading one (marked read, its attachments given), reading all, deleting the read ones.
+            // Mail: the box, reading one (marked read, its attachments given), reading all, deleting those with nothing
+            // left to claim (read, or sent with nothing: such a mail is never read).
             r["mail/get"] = c => c.Send(Ack.ACK_MAILS, new JObject { ["Mails"] = c.P["Mail"]["Mails"] });
             r["mail/read"] = c =>
             {
@@ -104,7 +105,7 @@ namespace GameServer
                 JObject mails = (JObject)c.P["Mail"]["Mails"];
                 JArray ids = new JArray();
                 foreach (JProperty p in new List<JProperty>(mails.Properties()))
-                    if ((int)p.Value["IsRead"] == 1)
+                    if ((int)p.Value["IsRead"] == 1 || !(bool)p.Value["IsHaveAdd"])
                     {
                         mails.Remove(p.Name);
                         ids.Add(int.Parse(p.Name));

@@ -2,6 +2,7 @@
 // recruiting, each applied to the card and sent back as the card.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -155,8 +156,8 @@ namespace GameServer
                 levels[k] = (levels[k] == null ? 0 : (int)levels[k]) + 1;
                 c.Send(Ack.ACK_PEAK_SKILL_LEVEL, new JObject { ["Id"] = c.Int("type"), ["Value"] = levels[k], ["Changed"] = 1 });
             };
-            // A talent roll gives each slot but the locked one (lock 1 or 2) a PursuitSkill row of the card, the
-            // rows in turn by the day's roll count.
+            // A talent roll gives each slot but the locked one (lock 1 or 2) a PursuitSkill row of the card other than
+            // the locked talent, the rows in turn by the day's roll count, which it sends (ACK_DAILY_TIMES).
             r["card/rollpursuit"] = c =>
             {
                 JObject card = CardOf(c);
@@ -168,9 +169,12 @@ namespace GameServer
                 int roll = (int)times["RollPursuitSkillsTimes"];
                 times["RollPursuitSkillsTimes"] = roll + 1;
                 JArray skills = (JArray)card["PursuitSkills"];
+                int locked = c.Int("lock");
+                rows.RemoveAll(id => locked > 0 && id == (int)skills[locked - 1]);
                 for (int i = 0; i < skills.Count && rows.Count > 0; i++)
-                    if (c.Int("lock") != i + 1) skills[i] = rows[(roll + i) % rows.Count];
+                    if (locked != i + 1) skills[i] = rows[(roll + i) % rows.Count];
                 c.Send(Ack.ACK_PURSUIT_SKILLS, new JObject { ["Id"] = card["Id"], ["Values"] = skills });
+                c.Send(Ack.ACK_DAILY_TIMES, new JObject { ["CD"] = c.P["DailyCDS"], ["Times"] = times });
             };
             // Training rolls a change of each attribute (TempValue, as the client shows it: +1 a time), which
             // fosterapply adds to the values.
@@ -230,27 +234,33 @@ namespace GameServer
                 });
             };
             // Recruiting: card/buy takes the card its fragments make; a roll (the guide's too, whose id
-            // names its roll, not a card) gives, a call at a time, the heroes of the card table (type 1) in
-            // turn: one the player does not hold as a card, one held as its souls (CardStarLevel's
-            // NeedItemId, the first GainSoul count). Each call takes a ticket of its kind while the player
-            // holds one (201 coin calls, type 1; 202 diamond calls, type 2).
+            // names its roll, not a card) gives, a call at a time, a hero of the card table (type 1) that the
+            // player does not hold while there is one, else the heroes in turn from call to call as their souls
+            // (Ctx.Hero). A single coin call is a free one while one is left (RollCard: a new player's five, one
+            // each 300 seconds: RollCardCD); any other call takes a ticket of its kind while the player holds one
+            // (201 coin calls, type 1; 202 diamond calls, type 2).
             r["card/buy"] = c => c.NewCard(c.Int("id"));
             r["card/roll"] = c =>
             {
-                int ticket = c.Int("type") == 1 ? 201 : c.Int("type") == 2 ? 202 : 0;
-                if (c.ItemCount(ticket) > 0) c.Item(ticket, -Math.Min(c.ItemCount(ticket), Math.Max(1, c.Int("times", 1))));
+                int ticket = c.Int("type") == 1 ? 201 : c.Int("type") == 2 ? 202 : 0, times = Math.Max(1, c.Int("times", 1));
+                JObject daily = (JObject)c.P["DailyTimes"], cds = (JObject)c.P["DailyCDS"];
+                if (ticket == 201 && times == 1 && (int)daily["RollCard"] > 0 && Ctx.Now - (long)cds["RollCardCD"] >= 300)
+                {
+                    daily["RollCard"] = (int)daily["RollCard"] - 1;
+                    cds["RollCardCD"] = Ctx.Now;
+                    c.Send(Ack.ACK_ROLL_CARD_STATE, new JObject { ["CDTime"] = cds["RollCardCD"], ["Times"] = daily["RollCard"] });
+                }
+                else if (c.ItemCount(ticket) > 0) c.Item(ticket, -Math.Min(c.ItemCount(ticket), times));
                 List<int> heroes = new List<int>();
                 foreach (Dictionary<string, string> row in c.T.Rows("Card"))
                 {
                     int id;
                     if (int.TryParse(Get(row, "Id"), out id) && Get(row, "Type") == "1") heroes.Add(id);
                 }
-                for (int i = 0; i < Math.Max(1, c.Int("times", 1)) && heroes.Count > 0; i++)
+                for (int i = 0; i < times && heroes.Count > 0; i++)
                 {
-                    int id = heroes[i % heroes.Count];
-                    int[] souls = c.T.Ints("CardStarLevel", id, "GainSoul");
-                    if (c.Card(id) == null) c.NewCard(id);
-                    else c.Item(c.T.Int("CardStarLevel", id, "NeedItemId", 0), souls.Length > 0 ? souls[0] : 1);
+                    int fresh = heroes.FirstOrDefault(id => c.Card(id) == null);
+                    c.Hero(fresh != 0 ? fresh : heroes[c.A.Rolls++ % heroes.Count]);
                 }
             };
             r["card/guideroll"] = r["card/roll"];

@@ -194,6 +194,7 @@ namespace GameServer
                 JObject legion = LegionOf(c);
                 if (legion != null) SendLegion(c, legion);
                 else SendList(c, c.S.Labours.Values, c.Int("page"));
+                if (legion != null) r["labour/openworship"](c);
             };
             r["labour/search"] = c =>
             {
@@ -319,7 +320,8 @@ namespace GameServer
                 c.Send(Ack.ACK_LABOUR_DEL, new JObject { ["State"] = 0 });
             });
 
-            // Worship: each worship of a member raises the day's count; the income is taken as coin.
+            // Worship: each worship of a member raises the day's count; the income is taken as coin. The
+            // worshipped member learns the income from the legion's opening (labour/open) too.
             r["labour/openworship"] = c => c.Send(Ack.ACK_LABOUR_WORSHIP, new JObject
             {
                 ["DailyWorship"] = c.P["Labour"]["DailyWorship"], ["WorshipIncome"] = c.P["Labour"]["WorshipIncome"]

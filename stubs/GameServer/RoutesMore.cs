@@ -165,10 +165,12 @@ namespace GameServer
                     list.Add(a);
                 }
                 bool claimed = c.A.ActvClaimed[id + "/" + Get(row, "TaskId")] != null;
+                // the progress as the client reads it: "current|target|fraction" of a numeric condition (days logged in; a recharge's 0)
+                int target, done = Get(row, "CondType1") == "recharge" ? 0 : (int)c.P["Other"]["LoginDays"];
                 ((JArray)a["Tasks"]).Add(new JObject
                 {
                     ["Id"] = Get(row, "TaskId"), ["Kind"] = Get(row, "TaskKind"), ["Claimable"] = !claimed && Met(c, row), ["Claimed"] = claimed,
-                    ["Progress"] = c.P["Other"]["LoginDays"].ToString()
+                    ["Progress"] = int.TryParse(Get(row, "CondValue1"), out target) && target > 0 ? done + "|" + target + "|" + Math.Min(1f, (float)done / target) : done.ToString()
                 });
             }
             return list;

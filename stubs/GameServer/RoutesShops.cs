@@ -19,7 +19,8 @@ namespace GameServer
             public Ack Id;
             /// <summary>The shop's own goods table (ItemId), else the ItemValue rows priced in Column.</summary>
             public string Table;
-            /// <summary>The ItemValue column of the shop's price (null: none) and the client's CurrencyType of it.</summary>
+            /// <summary>The ItemValue column of the shop's price (ItemValue has none of the three-round arena's or the tower's coin:
+            /// their goods take the arena points' price) and the client's CurrencyType of it.</summary>
             public string Column;
             public int Currency;
         }
@@ -34,16 +35,15 @@ namespace GameServer
             new ShopDef { Open = "arena/openshop", Ref = "arena/refshop", Buy = "arena/buyitem", Owner = p => p["Arena"], Field = "Shop", Id = Ack.ACK_ARENA_SHOP, Column = "ArenaCoin", Currency = 3 },
             new ShopDef { Open = "labour/openshop", Ref = "labour/refshop", Buy = "labour/buyitem", Owner = p => p["Labour"], Field = "Shop", Id = Ack.ACK_LABOUR_SHOP, Table = "ShopLabour", Column = "LabourCoin", Currency = 5 },
             new ShopDef { Open = "seaway/openshop", Ref = "seaway/refshop", Buy = "seaway/buyitem", Owner = p => p["Seaway"], Field = "Shop", Id = Ack.ACK_SEAWAY_SHOP, Column = "SeaCoin", Currency = 6 },
-            new ShopDef { Open = "kof/shopopen", Ref = "kof/shoprefresh", Buy = "kof/shopbuy", Owner = p => p, Field = "KofShop", Id = Ack.ACK_KOF_SHOP, Currency = 12 },
-            new ShopDef { Open = "tower/shopopen", Ref = "tower/shoprefresh", Buy = "tower/shopbuy", Owner = p => p, Field = "TowerShop", Id = Ack.ACK_TOWER_SHOP, Currency = 13 },
+            new ShopDef { Open = "kof/shopopen", Ref = "kof/shoprefresh", Buy = "kof/shopbuy", Owner = p => p, Field = "KofShop", Id = Ack.ACK_KOF_SHOP, Column = "ArenaCoin", Currency = 12 },
+            new ShopDef { Open = "tower/shopopen", Ref = "tower/shoprefresh", Buy = "tower/shopbuy", Owner = p => p, Field = "TowerShop", Id = Ack.ACK_TOWER_SHOP, Column = "ArenaCoin", Currency = 13 },
             new ShopDef { Open = "gem/shopopen", Buy = "gem/shopbuy", Owner = p => p, Field = "GemShop", Id = Ack.ACK_GEM_SHOE, Column = "GemCoin", Currency = 20 },
             new ShopDef { Open = "glory/open", Ref = "glory/refresh", Buy = "glory/buy", Owner = p => p, Field = "GloryShop", Id = Ack.ACK_CROSS_GLORYSHOP, Column = "GloryCoin", Currency = 14 },
         };
 
         /// <summary>
         /// Stocks a shop with up to ShopSize goods, one of each: the rows of its table, else the ItemValue
-        /// rows with a price in its currency (every row, at no price, for a currency ItemValue has no column
-        /// of: the three-round arena's and the tower's), starting further on at each refresh.
+        /// rows with a price in its column, starting further on at each refresh.
         /// </summary>
         static void Stock(Ctx c, JObject shop, ShopDef s)
         {
@@ -51,13 +51,13 @@ namespace GameServer
             foreach (Dictionary<string, string> row in c.T.Rows(s.Table ?? "ItemValue"))
             {
                 int id;
-                if (int.TryParse(Get(row, s.Table == null ? "Id" : "ItemId"), out id) && (s.Table != null || s.Column == null || c.T.Int("ItemValue", id, s.Column, 0) > 0)) goods.Add(id);
+                if (int.TryParse(Get(row, s.Table == null ? "Id" : "ItemId"), out id) && (s.Table != null || c.T.Int("ItemValue", id, s.Column, 0) > 0)) goods.Add(id);
             }
             JArray items = new JArray();
             for (int i = 0; i < ShopSize && i < goods.Count; i++)
             {
                 int id = goods[((int)shop["RefNum"] * ShopSize + i) % goods.Count];
-                items.Add(new JObject { ["Id"] = id, ["Num"] = 1, ["Currency"] = s.Currency, ["Money"] = s.Column == null ? 0 : c.T.Int("ItemValue", id, s.Column, 0), ["Specials"] = 0 });
+                items.Add(new JObject { ["Id"] = id, ["Num"] = 1, ["Currency"] = s.Currency, ["Money"] = c.T.Int("ItemValue", id, s.Column, 0), ["Specials"] = 0 });
             }
             shop["Items"] = items;
         }
@@ -69,15 +69,33 @@ namespace GameServer
             c.Send(Ack.ACK_VIP_SHOP_TRIGGER, new JObject { ["Id"] = c.P["DailyCDS"]["VIPShopTriggerCD"] });
         }
 
-        /// <summary>Takes a price from the player's currency of the client's CurrencyType (coin, diamond, soul, smelt or sea coin, expedition score).</summary>
-        static void Pay(Ctx c, int currency, int price)
+        /// <summary>The purse of each CurrencyType a shop prices in: its section of the player (null: the player), its field,
+        /// the message the client keeps it by, and its name in the refusal.</summary>
+        static readonly Dictionary<int, Tuple<string, string, Ack, string>> Purses = new Dictionary<int, Tuple<string, string, Ack, string>>
         {
-            if (currency == 1) c.Coin(-price);
-            else if (currency == 2) c.Diamond(-price);
-            else if (currency == 9) c.Counter("SoulCoin", Ack.ACK_SOUL_COIN, -price);
-            else if (currency == 7) c.Counter("SmeltCoin", Ack.ACK_SMELT_COIN, -price);
-            else if (currency == 4) c.Counter("ExpdScore", Ack.ACK_EXPD_SCORE, -price);
-            else if (currency == 6) SeaCoin(c, -price);
+            [1] = Tuple.Create((string)null, "Coin", Ack.ACK_COIN, "coins"), [2] = Tuple.Create((string)null, "Diamond", Ack.ACK_DIAMOND, "diamonds"),
+            [3] = Tuple.Create("Arena", "Value", Ack.ACK_ARENA_SCORE, "arena points"), [4] = Tuple.Create((string)null, "ExpdScore", Ack.ACK_EXPD_SCORE, "expedition points"),
+            [5] = Tuple.Create("Labour", "Coin", Ack.ACK_LABOUR_COIN, "guild coins"), [6] = Tuple.Create("Seaway", "Coin", Ack.ACK_SEAWAY_COIN, "sailing coins"),
+            [7] = Tuple.Create((string)null, "SmeltCoin", Ack.ACK_SMELT_COIN, "smelt coins"), [9] = Tuple.Create((string)null, "SoulCoin", Ack.ACK_SOUL_COIN, "soul coins"),
+            [12] = Tuple.Create((string)null, "KofCoin", Ack.ACK_KOF_COIN, "division coins"), [13] = Tuple.Create((string)null, "TowerCoin", Ack.ACK_TOWER_COIN, "tower coins"),
+            [14] = Tuple.Create((string)null, "GloryCoin", Ack.ACK_GLORY_COIN, "glory coins"), [20] = Tuple.Create((string)null, "GemCoin", Ack.ACK_GEMCOIN, "gem coins")
+        };
+
+        /// <summary>Takes a price from the player's purse of the client's CurrencyType; a price past what is held is refused (false).</summary>
+        static bool Pay(Ctx c, int currency, int price)
+        {
+            Tuple<string, string, Ack, string> p;
+            if (!Purses.TryGetValue(currency, out p)) return true;
+            JObject owner = p.Item1 == null ? c.P : (JObject)c.P[p.Item1];
+            long held = (long)owner[p.Item2];
+            if (held < price)
+            {
+                c.Error("Not enough " + p.Item4 + ".");
+                return false;
+            }
+            owner[p.Item2] = held - price;
+            c.Send(p.Item3, new JObject { ["Id"] = 0, ["Value"] = held - price, ["Changed"] = -price, ["AddValue"] = owner["AddValue"] ?? 0 });
+            return true;
         }
 
         static void RegisterShops(Dictionary<string, Action<Ctx>> r)
@@ -112,7 +130,7 @@ namespace GameServer
                     }
                     JObject slot = (JObject)items[addr];
                     int count = Math.Max(1, c.Int("count", 1));
-                    Pay(c, (int)slot["Currency"], (int)slot["Money"] * count);
+                    if (!Pay(c, (int)slot["Currency"], (int)slot["Money"] * count)) return;
                     c.Give(new Dictionary<int, int> { [(int)slot["Id"]] = (int)slot["Num"] * count });
                     slot["Num"] = 0;
                     c.Send(s.Id, new JObject { ["Shop"] = shop });

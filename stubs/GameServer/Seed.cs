@@ -127,7 +127,7 @@ namespace GameServer
                 ["Cards"] = new JObject(),
                 ["DailyTimes"] = new JObject
                 {
-                    ["Diamond2Coin"] = 0, ["RollCard"] = 0, ["DiamondRollCard"] = 0, ["WorldChat"] = 0, ["EnchantRoll"] = 0,
+                    ["Diamond2Coin"] = 0, ["RollCard"] = 5, ["DiamondRollCard"] = 0, ["WorldChat"] = 0, ["EnchantRoll"] = 0,
                     ["ArtifactRoll"] = 0, ["LabourJoinTimes"] = 0, ["LuckDraw"] = 0, ["RollPursuitSkillsTimes"] = 0, ["UpStarTime"] = 0
                 },
                 ["DailyCDS"] = new JObject { ["RollCardCD"] = 0, ["RollCardByDiamondCD"] = 0, ["WorldChatCD"] = 0, ["VIPShopTriggerCD"] = 0 },
@@ -163,9 +163,10 @@ namespace GameServer
                     ["Progress"] = 0, ["CardsInfo"] = new JObject(), ["EnemyCards"] = new JArray(), ["EnemyCardsInfo"] = new JArray(),
                     ["Embattle"] = Embattle(), ["HardMode"] = false, ["Sign"] = 0, ["WinCount"] = 0
                 },
+                // the arena's points (Value): 20, the arena shop's first good and short of its second (nothing pays arena points)
                 ["Arena"] = new JObject
                 {
-                    ["AddValue"] = 0, ["DefenseEmbattle"] = Embattle(), ["DailyTimes"] = 0, ["BuyTimes"] = 0, ["FailCD"] = 0, ["Value"] = 0,
+                    ["AddValue"] = 0, ["DefenseEmbattle"] = Embattle(), ["DailyTimes"] = 0, ["BuyTimes"] = 0, ["FailCD"] = 0, ["Value"] = 20,
                     ["TopData"] = TopData(pid, nick, level, arenaPos), ["Shop"] = Shop(), ["Reward"] = new JObject { ["CoinCount"] = 0, ["DiamondCount"] = 0, ["Bit"] = 0 }
                 },
                 ["CrossArena"] = new JObject
@@ -199,8 +200,8 @@ namespace GameServer
                 ["Achievements"] = new JObject { ["Frames"] = new JObject { ["0"] = 0 }, ["UsedFrames"] = BitSet(512) },
                 ["Seaway"] = new JObject
                 {
-                    // the sea shop is stocked when first opened (the client asks for a shop that holds no goods list)
-                    ["Coin"] = plenty, ["Shop"] = new JObject { ["Items"] = null, ["LastRefTime"] = now, ["RefNum"] = 0, ["PagerRefNum"] = 0 }, ["GuardInfo"] = new JObject { ["PID"] = pid, ["Nick"] = nick, ["TeamLevel"] = level }
+                    // the sea shop is stocked when first opened (the client asks for it at each opening; its "where to get it" check reads the goods list)
+                    ["Coin"] = plenty, ["Shop"] = Shop(), ["GuardInfo"] = new JObject { ["PID"] = pid, ["Nick"] = nick, ["TeamLevel"] = level }
                 },
                 ["playMine"] = new JObject
                 {

@@ -25,6 +25,8 @@ namespace GameServer
         /// <summary>The account's world boss (Net.Data.TWorldBossInfo), made on first use.</summary>
         public JObject WorldBoss;
         public int CastItems, CastPlays;
+        /// <summary>The summon's calls so far: the heroes come in turn from one call to the next.</summary>
+        public int Rolls;
         /// <summary>The mine the account is fighting for (minecave/start's id), taken at its finish.</summary>
         public int MineFight;
         /// <summary>The line-ups and seed of the account's last arena fight started (PvpStruct), kept in its records for their replay (PvpCache).</summary>
@@ -286,15 +288,23 @@ namespace GameServer
             Send(Ack.ACK_ITEM, new JObject { ["Id"] = id, ["Value"] = v, ["Changed"] = delta });
         }
 
-        /// <summary>Gives a reward map (item id to count); a card id that has a card row gives a card.</summary>
+        /// <summary>Gives a reward map (item id to count); a card id that has a card row gives a card (Hero).</summary>
         public void Give(Dictionary<int, int> items)
         {
             foreach (KeyValuePair<int, int> kv in items)
             {
                 if (kv.Value == 0 || kv.Key == 0) continue;
-                if (T.Row("Card", kv.Key) != null) NewCard(kv.Key);
+                if (T.Row("Card", kv.Key) != null) Hero(kv.Key);
                 else Item(kv.Key, kv.Value);
             }
+        }
+
+        /// <summary>A hero won or bought: a new card, or one held as its souls (CardStarLevel's NeedItemId, the first GainSoul count).</summary>
+        public void Hero(int id)
+        {
+            int[] souls = T.Ints("CardStarLevel", id, "GainSoul");
+            if (Card(id) == null) NewCard(id);
+            else Item(T.Int("CardStarLevel", id, "NeedItemId", 0), souls.Length > 0 ? souls[0] : 1);
         }
 
         public JObject Card(int id)
