@@ -1,5 +1,5 @@
 // Replacement for NGUI's UIDragScrollView (see NGUITools.cs): hands the presses and drags its object
-// gets to the scroll view above it.
+// gets to the scroll view above it (the nearest one held by it or a parent, as GetComponentInParent finds it).
 using UnityEngine;
 
 public class UIDragScrollView : MonoBehaviour
@@ -8,7 +8,7 @@ public class UIDragScrollView : MonoBehaviour
 
     void Start()
     {
-        if (scrollView == null) scrollView = NGUITools.FindInParents<UIScrollView>(gameObject);
+        if (scrollView == null) scrollView = GetComponentInParent<UIScrollView>();
     }
 
     void OnPress(bool pressed)

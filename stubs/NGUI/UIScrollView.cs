@@ -112,9 +112,10 @@ public class UIScrollView : MonoBehaviour
         if (sp != null) sp.enabled = false;
     }
 
-    /// <summary>A press on the view (true) or its release (false).</summary>
+    /// <summary>A press on the view (true) or its release (false); a view turned off takes none.</summary>
     public void Press(bool pressed)
     {
+        if (!enabled) return;
         if (pressed)
         {
             DisableSpring();
@@ -122,14 +123,15 @@ public class UIScrollView : MonoBehaviour
             currentMomentum = Vector3.zero;
             return;
         }
-        if (restrictWithinPanel) RestrictWithinBounds(false);
+        if (restrictWithinPanel && panel.hasClipping) RestrictWithinBounds(false);
         if (mDragStarted && onDragFinished != null) onDragFinished();
         mDragStarted = false;
     }
 
-    /// <summary>A drag by delta (local units) while pressed.</summary>
+    /// <summary>A drag by delta (local units) while pressed; a view turned off takes none.</summary>
     public void Drag(Vector2 delta)
     {
+        if (!enabled) return;
         if (!mDragStarted)
         {
             mDragStarted = true;

@@ -127,8 +127,10 @@ namespace Player
         /// the settings screen's toggles in their on layout (the "Guan" marker of each hidden, the knob right of
         /// the middle, whose side UISystemSet flips and reads as a push topic's state), as UISystemSet shows them
         /// unless a setting is off, and the guide's figure with an action besides idle, one of which
-        /// UiGuideModel.randomPlay plays, and the cave's mine screen with its five mine slots (Kuang/1 to 5, the anchors
-        /// of its model).</summary>
+        /// UiGuideModel.randomPlay plays, the cave's mine screen with its five mine slots (Kuang/1 to 5, the anchors
+        /// of its model), and the bag's list as OptimizeScroll reads it (a clip of four lines of four cells, the 16 items UIBag
+        /// shows unscrolled; the grid holds its UIGrid and OptimizeScroll, the clipping panel and scroll view are its
+        /// parent's), whose rows (UiBagItem) hand their drags to the list above them.</summary>
         static void Prefabs()
         {
             GameObject card = Resources.Load<GameObject>("UIPrefab/UiCard/UiCard2");
@@ -156,6 +158,20 @@ namespace Player
             figure.GetClip("attack");
             Transform mineSlots = Resources.Load<GameObject>("UIPrefab/UiMine/UiMineMain1").transform;
             for (int i = 1; i <= 5; i++) mineSlots.Find("Kuang/" + i);
+            // the bag's list: a clip of four lines of four 100-unit cells (UIBag scrolls above 16 items); its grid holds no more
+            // than its UIGrid and OptimizeScroll, which finds the panel and scroll view above it; a row's drag finds the list when it starts
+            Transform bagList = Resources.Load<GameObject>("UIPrefab/UIBag").transform.Find("ScrollViewList");
+            UIPanel bagClip = bagList.GetComponent<UIPanel>();
+            bagClip.clipping = UIDrawCall.Clipping.SoftClip;
+            bagClip.baseClipRegion = new Vector4(150f, -150f, 400f, 400f);
+            bagList.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+            UIGrid bagGrid = bagList.Find("grid").gameObject.AddComponent<OptimizeScroll>().GetComponent<UIGrid>();
+            bagGrid.maxPerLine = 4;
+            bagGrid.cellWidth = bagGrid.cellHeight = 100f;
+            bagGrid.gameObject.m_placeholder = false;
+            UIDragScrollView rowDrag = Resources.Load<GameObject>("UIPrefab/UiBagItem").AddComponent<UIDragScrollView>();
+            GameObject.DestroyImmediate(rowDrag.scrollView.gameObject);
+            rowDrag.scrollView = null;
         }
 
         /// <summary>What the scenes the game loads (not on disk) hold that it finds by name, each a blank placeholder

@@ -81,6 +81,19 @@ namespace Tests
             Assert.Equal(potions + 2, UiBagData.me.GetDrugCountById(303));
         }
 
+        /// <summary>Bag: the Refining Stone, held from the start past the bag's ninth item, is listed and three of it sold.</summary>
+        [Fact]
+        public void TheRefiningStoneIsListedAndSold()
+        {
+            Start("click UiMain2(Clone)/AnchorBottomLeft/ButtonBag", "wait 2", "click UiBagMain(Clone)/Scroll View/Grid/UiBagMainItem", "wait 2");
+            long stones = UiBagData.me.GetDrugCountById(300101), coin = UserData.me.player.Coin;
+            Run("click " + Row("UIBag(Clone)/ScrollViewList/grid", "Icon", "Item300101"), "wait 1", "click UIBag(Clone)/DetailPanel/GetBtn", "wait 1",
+                "click UIBagSellPanel(Clone)/IncreaseBtn", "click UIBagSellPanel(Clone)/IncreaseBtn", "click UIBagSellPanel(Clone)/SaleBtn", "wait 2");
+
+            Assert.Equal(stones - 3, UiBagData.me.GetDrugCountById(300101));
+            Assert.Equal(coin + 60, UserData.me.player.Coin);
+        }
+
         /// <summary>Equipment: the sword put on the hero's first slot, then strengthened a level.</summary>
         [Fact]
         public void SwordPutOnAndStrengthened()
