@@ -153,7 +153,7 @@ public class UiCardSkill : UiCommon
         SystemUnlockData t = Singleton<Table<SystemUnlockData>>.me.GetById(19);
         if (Singleton<UiCardData>.me.card.card.Level < t.NeedLevel)
         {
-            PanelManage.me.ShowCommonTips(Singleton<StringManager>.me.GetById(StringIndex.Name248) + t.NeedLevel, ErrorID.Def);
+            PanelManage.me.ShowCommonTips(string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name248), t.NeedLevel), ErrorID.Def);
         }
         else
         {
