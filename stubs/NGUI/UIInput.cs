@@ -1,6 +1,7 @@
 // Replacement for NGUI's UIInput (see NGUITools.cs): a text field. Typed text comes in through Insert,
 // which passes each character through onValidate and the characterLimit, then sets value; setting
-// value shows it in the label and runs onChange. An OnSubmit message runs onSubmit.
+// value shows it in the label (an emptied value, the label's text at Start) and runs onChange. An
+// OnSubmit message runs onSubmit.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -17,9 +18,12 @@ public class UIInput : MonoBehaviour
     public OnValidate onValidate;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
-    string mValue = "";
+    string mValue = "", mDefaultText = "";
 
     void Awake() { if (label == null) label = GetComponentInChildren<UILabel>(); }
+
+    // as NGUI's Init: the label's text when the input starts is its default text
+    void Start() { if (label != null) mDefaultText = label.text; }
 
     public string value
     {
@@ -29,9 +33,10 @@ public class UIInput : MonoBehaviour
             if (value == null) value = "";
             bool changed = value != mValue;
             mValue = value;
-            // the label shows what was typed even when the value stays (a label set by code in between)
+            // the label shows what was typed even when the value stays (a label set by code in between);
+            // an emptied value, the default text
             if (label == null) label = GetComponentInChildren<UILabel>();
-            if (label != null) label.text = value;
+            if (label != null) label.text = changed && value == "" ? mDefaultText : value;
             if (changed) Run(onChange);
         }
     }
@@ -46,7 +51,7 @@ public class UIInput : MonoBehaviour
             char ch = onValidate != null ? onValidate(result, result.Length, c) : c;
             if (ch != 0) result += ch;
         }
-        value = result;
+        if (result != mValue) value = result;
     }
 
     void OnSubmit() { Run(onSubmit); }

@@ -599,7 +599,7 @@ Debug.Log("OnPVPBattleClientStartBack:"+listData.Count);
                 {
                     case BattleType.BattleType_None:
                         PanelManage.me.BackPrevPanelDel(1);
-                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.BattlePanelClient);
+                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel);
                         break;
                     //科技馆
                     case BattleType.BattleType_Arena:
@@ -622,35 +622,35 @@ Debug.Log("OnPVPBattleClientStartBack:"+listData.Count);
                         break;
                     case BattleType.BattleType_Trial:
                         PanelManage.me.BackPrevPanelDel(1);
-                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.BattlePanelClient);
+                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel);
                         break;
                     case BattleType.BattleType_Trian:
                         PanelManage.me.BackPrevPanelDel(1);
-                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.BattlePanelClient);
+                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel);
                         break;
                     case BattleType.BattleType_GodAnimal:
                         PanelManage.me.BackPrevPanelDel(1);
-                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.BattlePanelClient);
+                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel);
                         break;
                     case BattleType.BattleType_Exped:
                         PanelManage.me.BackPrevPanelDel(1);
                         Singleton<ExpedBeforeBattle>.me.ReturnExpedBefore();
                         break;
                     case BattleType.BattleType_LabourIns:
-                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.BattlePanelClient);
+                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel);
                         break;
                     case BattleType.BattleType_HeroTrain:
-                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.BattlePanelClient);
+                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel);
                         break;
                     case BattleType.BattleType_WorldBoss:
-                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.BattlePanelClient);
+                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel);
                         break;
                     case BattleType.BattleType_ThousandLayersTower:
-                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.BattlePanelClient);
+                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel);
                         break;
                     case BattleType.BattleType_Jiewel_Occupy:
                     case BattleType.BattleType_Jiewel_Capture:
-                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.BattlePanelClient);
+                        Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel);
                         break;
                 }
             }

@@ -240,8 +240,8 @@ namespace UI
             // Set before switching so the main scene treats this as a successful battle while it
             // reloads.
             GameData.Ins.battleIsSuccess = true;
-            Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.MainPanel, GameData.MainSceneName);
             Hide();
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.MainPanel, GameData.MainSceneName);
         }
 
          void OnDamagePaiHangBtnClick(GameObject go)
@@ -342,7 +342,7 @@ namespace UI
         {
             base.onHide();
             // Stops every coroutine on the shared Game instance, not only this panel's star, exp
-            // and unlock coroutines.
+            // and unlock coroutines, so the replay hides this panel before it loads the main scene.
             Game.Ins.StopAllCoroutines();
         }
 

@@ -215,7 +215,6 @@ namespace Client.Data
             }
             switch (id)
             {
-                case FirstChargeID:
                 case MonthCardID:
                 case LifeTimeCardID:
                 case OneDayRechargeID:

@@ -721,9 +721,9 @@ namespace Client.Data
             switch (goId)
             {
                 case 1://前往副本
-                    // A nonzero instance id needs its previous instance in the player's cleared
+                    // A nonzero instance id with a previous instance needs it in the player's cleared
                     // instances; otherwise a tip is shown and nothing opens. Zero opens view 1.
-                    if (goArgs != 0 && !Singleton<UserData>.me.player.Instance.Instances.ContainsKey(DataManager.getInstaceDescData().GetPreInsId(goArgs)))
+                    if (goArgs != 0 && DataManager.getInstaceDescData().GetPreInsId(goArgs) != 0 && !Singleton<UserData>.me.player.Instance.Instances.ContainsKey(DataManager.getInstaceDescData().GetPreInsId(goArgs)))
                     {
                         PanelManage.me.ShowCommonTips(Singleton<StringManager>.me.GetById(StringIndex.Name817), ErrorID.Def);
                         return;
