@@ -48,7 +48,7 @@ namespace Tests
             Assert.Equal(0, UserData.me.player.Cards[id].Step);
         }
 
-        /// <summary>Summon: two coin ten-calls spend the twenty tickets, ten results each; a third opens the ticket's sources.</summary>
+        /// <summary>Summon: two coin ten-calls spend the twenty tickets, ten results each; a third opens the ticket's sources, the coin summon.</summary>
         [Fact]
         public void CoinTenCallsSpendTicketsAndThenShowWhereToGetThem()
         {
@@ -63,6 +63,7 @@ namespace Tests
 
             Assert.Equal(0, UiBagData.me.GetDrugCountById(201));
             Assert.Equal(201, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
+            Assert.Equal(StringManager.me.GetById(StringIndex.Name148), Player.Program.Find("UiGain(Clone)/UiItemGain/ScrollViewBody/ScrollView/Grid/coinroll/ZhangJie").GetComponent<UILabel>().text);
         }
 
         /// <summary>Bag: the random box opens into its drop row's items, two boxes at once.</summary>
@@ -140,8 +141,8 @@ namespace Tests
             Assert.Equal((skill % 1000 + 1).ToString(), Player.Program.Find("UiCardSkill/UiCardSkillItem0/Sprite/SkillLv").GetComponent<UILabel>().text);
         }
 
-        /// <summary>Talents: at card level 20 a roll fills both talents; with the first locked a second lock is refused and
-        /// the next roll keeps the first.</summary>
+        /// <summary>Talents: at card level 20 a roll fills both talents and counts down the day's rerolls; with the first locked a
+        /// second lock is refused and the next roll keeps the first, alone.</summary>
         [Fact]
         public void ARollKeepsTheLockedTalent()
         {
@@ -150,13 +151,14 @@ namespace Tests
             while (UiCardData.me.card.card.Level < 20) Run("click UiCardLevelUpMain(Clone)/DaJinYanYao/Button", "wait 1");
             Run("click UiCardLevelUpMain(Clone)/CloseButton", "wait 1", "click UiCardSkill/TianFuButton", "wait 2", Talents + "XiLianButton", "wait 2");
             int[] talents = (int[])UiCardData.me.card.card.PursuitSkills.Clone();
+            Assert.Equal(StringManager.me.GetById(StringIndex.Name802) + "2/3", Player.Program.Find("UiTalentConcise(Clone)/MianFeiCiShu").GetComponent<UILabel>().text);
             Run(Talents + "DangQianNew/Skill1/TuBiao/Button1", "wait 3", Talents + "DangQianNew/Skill2/TuBiao/Button2");
             Assert.Equal(StringManager.me.GetById(StringIndex.Name900), Tip());
             Run("wait 2", Talents + "XiLianButton", "wait 2");
 
             Assert.Equal(UiCardData.me.card.card.Id * 10 + 1, talents[0]);
             Assert.Equal(talents[0], UserData.me.player.Cards[UiCardData.me.card.card.Id].PursuitSkills[0]);
-            Assert.NotEqual(talents[1], UserData.me.player.Cards[UiCardData.me.card.card.Id].PursuitSkills[1]);
+            Assert.NotEqual(talents[0], UserData.me.player.Cards[UiCardData.me.card.card.Id].PursuitSkills[1]);
         }
 
         /// <summary>Foster: five trainings at once need VIP 2; a training's change, kept, raises each attribute.</summary>

@@ -46,8 +46,8 @@ namespace Tests
 
         /// <summary>
         /// An account that holds the first hero alone (a new account under --guide: the server stand-in's GuideAccounts)
-        /// makes a diamond ten-call: the first hero comes as its souls, the other two as new heroes, each revealed on the
-        /// summon stage, whose clip event brings the hero's talk screen; after each the result screen goes on to its end.
+        /// makes a diamond ten-call: the other two heroes come first as new heroes, each revealed on the summon stage, whose
+        /// clip event brings the hero's talk screen, then the heroes as their souls; the result screen goes on to its end.
         /// </summary>
         [Fact]
         public void SummonRevealsEachNewHeroThenEndsOnItsResult()
