@@ -62,6 +62,17 @@ namespace GameServer
             shop["Items"] = items;
         }
 
+        /// <summary>Stocks each shop that holds no goods, at login: the client opens a shop from the goods it holds until the
+        /// day's first refresh hour (SystemRefreshTime).</summary>
+        public static void StockShops(Ctx c)
+        {
+            foreach (ShopDef s in Shops)
+            {
+                JObject shop = (JObject)s.Owner(c.P)[s.Field];
+                if (!(shop["Items"] is JArray) || ((JArray)shop["Items"]).Count == 0) Stock(c, shop, s);
+            }
+        }
+
         /// <summary>Opens the VIP shop for an hour (DailyCDS.VIPShopTriggerCD, the time it closes).</summary>
         static void OpenVipShop(Ctx c)
         {

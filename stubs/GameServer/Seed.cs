@@ -200,7 +200,7 @@ namespace GameServer
                 ["Achievements"] = new JObject { ["Frames"] = new JObject { ["0"] = 0 }, ["UsedFrames"] = BitSet(512) },
                 ["Seaway"] = new JObject
                 {
-                    // the sea shop is stocked when first opened (the client asks for it at each opening; its "where to get it" check reads the goods list)
+                    // the sea shop is stocked at login, as the others (its "where to get it" check reads the goods list)
                     ["Coin"] = plenty, ["Shop"] = Shop(), ["GuardInfo"] = new JObject { ["PID"] = pid, ["Nick"] = nick, ["TeamLevel"] = level }
                 },
                 ["playMine"] = new JObject

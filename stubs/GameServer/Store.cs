@@ -171,6 +171,7 @@ namespace GameServer
             p["LastLoginTime"] = Ctx.Now;
             Routes.Arrived(a);
             Routes.NewDay(a);
+            Routes.StockShops(c);
             if (c.Str("version") != null) p["Version"] = c.Str("version");
             c.Send(Ack.ACK_LOGIN, p);
         }
