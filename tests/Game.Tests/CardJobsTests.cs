@@ -48,7 +48,7 @@ namespace Tests
             Assert.Equal(0, UserData.me.player.Cards[id].Step);
         }
 
-        /// <summary>Summon: two coin ten-calls spend the twenty tickets, ten results each; a third opens the ticket's sources, the coin summon.</summary>
+        /// <summary>Summon: two coin ten-calls spend the twenty tickets, ten results each; a third opens the ticket's sources (the events: no other source holds it).</summary>
         [Fact]
         public void CoinTenCallsSpendTicketsAndThenShowWhereToGetThem()
         {
@@ -63,7 +63,7 @@ namespace Tests
 
             Assert.Equal(0, UiBagData.me.GetDrugCountById(201));
             Assert.Equal(201, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
-            Assert.Equal(StringManager.me.GetById(StringIndex.Name148), Player.Program.Find("UiGain(Clone)/UiItemGain/ScrollViewBody/ScrollView/Grid/coinroll/ZhangJie").GetComponent<UILabel>().text);
+            Assert.Equal(StringManager.me.GetById(StringIndex.Name1312), Player.Program.Find("UiGain(Clone)/UiItemGain/ScrollViewBody/ScrollView/Grid/xyunying/ZhangJie").GetComponent<UILabel>().text);
         }
 
         /// <summary>Bag: the random box opens into its drop row's items, two boxes at once.</summary>
