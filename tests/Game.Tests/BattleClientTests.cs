@@ -11,23 +11,46 @@ namespace Tests
     /// </summary>
     public class BattleClientTests
     {
-        [Fact]
-        public void AnInstanceFightStartedThroughItsScreensEndsOnItsWinScreen()
+        /// <summary>From the main screen to stage 10101's fight: the chapter map, the stage, the heroes into the line-up (kept
+        /// from an earlier fight), the team check; then the stage's dialogue, a tap a line.</summary>
+        static void StartStage()
         {
-            ScreensTests.Screens();
-            long coin = Singleton<Client.Data.UserData>.me.player.Coin;
-            foreach (string command in new[] { "click ButtonJuQing", "wait 2", "click Mission1", "wait 2", "click StartBattle", "wait 2",
-                "click UiGridItem_10001", "click UiGridItem_10002", "click UiGridItem_10003", "wait 1", "click UIGrid(Clone)/StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 6" })
-            {
+            foreach (string command in new[] { "click ButtonJuQing", "wait 2", "click Mission1", "wait 2", "click StartBattle", "wait 2" })
                 Player.Program.Run(command);
-            }
-            // the stage's dialogue, a tap a line, then the fight
+            foreach (int hero in new[] { 10001, 10002, 10003 })
+                if (System.Array.IndexOf(GameData.Ins.m_gridTempArr, hero) < 0) Player.Program.Run("click UiGridItem_" + hero);
+            foreach (string command in new[] { "wait 1", "click UIGrid(Clone)/StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 6" })
+                Player.Program.Run(command);
             while (Player.Program.Find("UiDialogCommon(Clone)") != null)
             {
                 Player.Program.Run("press UiDialogCommon(Clone)");
                 Player.Program.Run("release UiDialogCommon(Clone)");
                 Player.Program.Run("wait 1");
             }
+        }
+
+        /// <summary>A fight quit from its pause menu goes back to the chapter map it was started from.</summary>
+        [Fact]
+        public void AFightQuitFromItsPauseMenuGoesBackToTheChapterMap()
+        {
+            ScreensTests.Screens();
+            PanelManage.me.HideAll();
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.MainPanel, GameData.MainSceneName);
+            Player.Program.Run("wait 3");
+            StartStage();
+            foreach (string command in new[] { "click ZhanTing", "wait 1", "click UiBattlePause/TuiChuButton", "wait 3" })
+                Player.Program.Run(command);
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.InstancePanel));
+            Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.BattlePanelClient));
+            Player.Program.Run("click UIInstance(Clone)/AnchorTopLeft/Button_Back");
+        }
+
+        [Fact]
+        public void AnInstanceFightStartedThroughItsScreensEndsOnItsWinScreen()
+        {
+            ScreensTests.Screens();
+            long coin = Singleton<Client.Data.UserData>.me.player.Coin;
+            StartStage();
             Player.Program.Run("click ButtonAuto");
             for (int frame = 0; frame < 30 * 300 && !PanelManage.me.IsVisiblePanelById(PanelID.BattleWinPanel); frame++)
             {

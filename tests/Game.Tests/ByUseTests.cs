@@ -172,14 +172,18 @@ namespace Tests
             Assert.Equal("VIP shop", Find("UiShopClass(Clone)/ShopName").GetComponent<UILabel>().text);
         }
 
-        /// <summary>The first charge shows its gifts; a VIP gift above the VIP level and the growth fund below VIP 2 are refused.</summary>
+        /// <summary>The first charge shows its gifts, and its activity's screen its charge button too (no charge made); a VIP gift
+        /// above the VIP level and the growth fund below VIP 2 are refused.</summary>
         [Fact]
         public void FirstChargeGiftsShowAndVipGiftAndFundNeedTheirVip()
         {
             AtMain();
             Run("click UiMain2(Clone)/AnchorTopLeft/FirstRerchargeButton", "wait 1");
             Assert.Equal("100", Find("UiFirstRechargeReward(Clone)/ScrollViewBody/UiBagItem(Clone)/Num").GetComponent<UILabel>().text);
-            Run("click UiFirstRechargeReward(Clone)/CloseButton", "click UiMain2(Clone)/AnchorTopLeft/HeadCover/Vip", "wait 1",
+            Run("click UiFirstRechargeReward(Clone)/CloseButton", "click UiMain2(Clone)/AnchorTopRight/FirstPayButton", "wait 1");
+            Assert.Equal("100", Find("FirstCharge(Clone)/ScrollViewBody/UiBagItem(Clone)/Num").GetComponent<UILabel>().text);
+            Assert.NotNull(Find("FirstCharge(Clone)/chargeBtn"));
+            Run("click FirstCharge(Clone)/closeBtn", "click UiMain2(Clone)/AnchorTopLeft/HeadCover/Vip", "wait 1",
                 "click UiVipMain(Clone)/Detail/XiaYiGe", "click UiVipMain(Clone)/Detail/LiBao/BuyButton", "wait 1");
             Assert.Equal(0u, Me.Event.VipGift);
             Run("click UiVipMain(Clone)/Close", "click UiMain2(Clone)/AnchorTopRight/ButtonGrowth", "wait 1", "click UiGrowthFund(Clone)/BuyButton", "wait 1");
