@@ -97,6 +97,41 @@ namespace Tests
             Assert.Null(Table<CardTableData>.me.GetById(99999));
         }
 
+        /// <summary>
+        /// The rows the jobs look up by the keys their code builds, to the furthest a new player can take them: the
+        /// equipment's star bonuses and costs (quality * 100 + star), the held gems' breaks, the skills to the slot's
+        /// top level, the heroes' strengthen blocks, the trial's rewards and previews, training branch 2, each crusade
+        /// stage, chapter 2, the shops' refresh times, the guild's reward tab and the starting head.
+        /// </summary>
+        [Fact]
+        public void EachJobFindsItsRowsByTheKeysItsCodeBuilds()
+        {
+            LoadTables();
+
+            EquipmentData sword = Table<EquipmentData>.me.GetById(200101);
+            int maxStar = new Client.Data.UiEquipStrengthData().getMaxUpStarNum(sword.Quality);
+            Assert.True(sword.AddadAttr1Value.Length > maxStar && sword.AddadAttr2Value.Length > maxStar && sword.StarAttr2 != 0);
+            for (int star = 0; star <= maxStar * 10; star++) Assert.NotNull(Table<EquipStarLevelData>.me.GetById(sword.Quality * 100 + star));
+            foreach (int gem in new[] { 31001, 32001 }) Assert.NotNull(Table<GemStoneBreak>.me.GetById(gem * 100));
+            foreach (int hero in new[] { 10001, 10002, 10003 })
+            {
+                for (int slot = 1; slot <= 3; slot++) Assert.NotNull(Table<SkillTableData>.me.GetById((hero * 10 + slot) * 1000 + 80));
+                Client.Data.StrengthenData.getProValue(hero, Table<CardEnhanceLevelData>.me.datas.Length, 1);
+            }
+            foreach (InstanceData stage in Table<InstanceData>.me.datas)
+                if (stage.MapType == 6) Assert.True(stage.Exp > 0 && stage.Coin > 0 && Table<ItemData>.me.GetById(stage.FirstDrop[0]) != null, stage.Name);
+            foreach (int item in new[] { 10012, 10013, 10014, 9001, 9002, 9003 }) Assert.NotNull(Table<ItemData>.me.GetById(item));
+            for (int stage = 1; stage <= 6; stage++) Assert.NotNull(Table<InstanceData>.me.GetById(70200 + stage));
+            for (int stage = 1; stage <= 10; stage++) Assert.True(Table<ExpdData>.me.GetById(100 + stage) != null && Table<ExpdData>.me.GetById(200 + stage) != null);
+            InstanceChapterData chapter2 = Table<InstanceChapterData>.me.GetById(102);
+            Assert.Equal(Table<InstanceData>.me.GetById(10104).NextId, chapter2.Start);
+            Assert.NotNull(Table<InstanceData>.me.GetById(chapter2.End));
+            Assert.NotNull(Table<StarPrizeData>.me.GetById(102));
+            foreach (int shop in new[] { 1, 2, 3, 4, 5, 6, 8, 9, 10, 11, 12 }) Assert.NotEmpty(Table<SystemRefreshTime>.me.GetById(shop).Time);
+            Assert.NotEmpty(Table<LabourReardData>.me.datas);
+            Assert.Equal("Figure1000", Utils.GetHeadName(1000));
+        }
+
         [Fact]
         public void StringManagerGivesTheLoginPromptFromTheStringTable()
         {
