@@ -25,14 +25,16 @@ namespace GameServer
         /// <summary>The account's world boss (Net.Data.TWorldBossInfo), made on first use.</summary>
         public JObject WorldBoss;
         public int CastItems, CastPlays;
+        /// <summary>The summon's calls so far: the heroes come in turn from one call to the next.</summary>
+        public int Rolls;
         /// <summary>The mine the account is fighting for (minecave/start's id), taken at its finish.</summary>
         public int MineFight;
         /// <summary>The line-ups and seed of the account's last arena fight started (PvpStruct), kept in its records for their replay (PvpCache).</summary>
         public JToken ArenaFight;
         /// <summary>How many messages of the world chat and of the legion's chat the account has been sent.</summary>
         public int WorldChatSent, LabourChatSent;
-        /// <summary>The arena rank, 1 the top: accounts join at the bottom, a won challenge swaps upward.</summary>
-        public int ArenaPos;
+        /// <summary>The arena rank and the online arena's, 1 the top: accounts join at the bottom, a won challenge swaps upward.</summary>
+        public int ArenaPos, CrossPos;
         /// <summary>The account's fights in the arena and in the cross-server arena (Net.Data.ArenaLogItem).</summary>
         public JArray ArenaLogs = new JArray(), CrossLogs = new JArray();
         /// <summary>The activity tasks claimed ("activity/task"), and the orders asked for before paying (never paid).</summary>
@@ -153,7 +155,7 @@ namespace GameServer
             Account a = Find(uid);
             if (a == null)
             {
-                a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1, ArenaPos = byUid.Count + 1 };
+                a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1, ArenaPos = byUid.Count + 1, CrossPos = byUid.Count + 1 };
                 a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos - 1, GuideAccounts, WorldBossSeconds);
                 a.NextId += ((JObject)a.Player["Bag"]["Equip"]).Count + ((JObject)a.Player["Bag"]["Gem"]).Count + ((JObject)a.Player["Bag"]["Artifact"]).Count;
                 byUid[uid] = a;
@@ -169,6 +171,7 @@ namespace GameServer
             p["LastLoginTime"] = Ctx.Now;
             Routes.Arrived(a);
             Routes.NewDay(a);
+            Routes.StockShops(c);
             if (c.Str("version") != null) p["Version"] = c.Str("version");
             c.Send(Ack.ACK_LOGIN, p);
         }
@@ -286,15 +289,23 @@ namespace GameServer
             Send(Ack.ACK_ITEM, new JObject { ["Id"] = id, ["Value"] = v, ["Changed"] = delta });
         }
 
-        /// <summary>Gives a reward map (item id to count); a card id that has a card row gives a card.</summary>
+        /// <summary>Gives a reward map (item id to count); a card id that has a card row gives a card (Hero).</summary>
         public void Give(Dictionary<int, int> items)
         {
             foreach (KeyValuePair<int, int> kv in items)
             {
                 if (kv.Value == 0 || kv.Key == 0) continue;
-                if (T.Row("Card", kv.Key) != null) NewCard(kv.Key);
+                if (T.Row("Card", kv.Key) != null) Hero(kv.Key);
                 else Item(kv.Key, kv.Value);
             }
+        }
+
+        /// <summary>A hero won or bought: a new card, or one held as its souls (CardStarLevel's NeedItemId, the first GainSoul count).</summary>
+        public void Hero(int id)
+        {
+            int[] souls = T.Ints("CardStarLevel", id, "GainSoul");
+            if (Card(id) == null) NewCard(id);
+            else Item(T.Int("CardStarLevel", id, "NeedItemId", 0), souls.Length > 0 ? souls[0] : 1);
         }
 
         public JObject Card(int id)
