@@ -58,6 +58,16 @@ namespace Tests
             Run("wait 60", "click UiArenaWin(Clone)/ButtonNext", "wait 5");
         }
 
+        /// <summary>The shown line-up screen holds these heroes alone (a hero's click puts it in or takes it out).</summary>
+        static void LineUp(params string[] heroes)
+        {
+            foreach (string hero in new[] { "10001", "10002", "10003" })
+            {
+                string item = "UI Root/UIGrid(Clone)#1/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_" + hero;
+                if (Player.Program.Find(item).GetComponent<UIGrid1Item>().IsBattle != System.Array.IndexOf(heroes, hero) >= 0) Run("click " + item);
+            }
+        }
+
         /// <summary>Other accounts of the server stand-in, made by their own logins (they join the arena below the player).</summary>
         static void Rivals(params string[] uids)
         {
@@ -98,9 +108,12 @@ namespace Tests
             ScreensTests.Screens();
             Rivals("arena1", "arena2", "arena3");
             Hall(3);
+            int used = Client.Data.UserData.me.player.Arena.DailyTimes;
             Run("click UiArenaMain(Clone)/DuiZhanXinXi/WanJiaXinXi/WanJiaXinXi1/TiaoZhan", "wait 2");
+            LineUp("10001", "10002", "10003");
             Fight();
-            Assert.Equal("4/5", Text(PanelID.ArenaPanel, "DuiZhanXinXi/TiaoZhanCiShu/CiShu"));
+            string tries = 4 - used + "/5";
+            Assert.Equal(tries, Text(PanelID.ArenaPanel, "DuiZhanXinXi/TiaoZhanCiShu/CiShu"));
             Run("click UiArenaMain(Clone)/PaiMingTiao/DuiZhanJiLu", "wait 2");
             string record = "ScrollViewBody/ScrollView/Grid/UiArenaRecordItem(Clone)";
             Assert.Equal("50", Text(PanelID.ArenaRecordPanel, record + "/DengJi/DengJi"));
@@ -111,11 +124,32 @@ namespace Tests
             Assert.True(PanelManage.me.IsVisiblePanelById(won ? PanelID.ArenaWinPanel : PanelID.BattleFailPanel));
             Run("click " + (won ? "UiArenaWin" : "UiBattleFail") + "(Clone)/ButtonNext", "wait 2");
             Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.ArenaRecordPanel));
-            Assert.Equal("4/5", Text(PanelID.ArenaPanel, "DuiZhanXinXi/TiaoZhanCiShu/CiShu"));
+            Assert.Equal(tries, Text(PanelID.ArenaPanel, "DuiZhanXinXi/TiaoZhanCiShu/CiShu"));
             string reward = "UiArenaRankAward(Clone)/ScrollViewList/Grid/ArenaRewardTaskItem(Clone)#3/";
             Run("click UiArenaRecord(Clone)/ButtonClose", "click UiArenaMain(Clone)/PaiMingTiao/PaiMingJiangLi", "wait 2", "click " + reward + "ButtonLingQu", "wait 2");
             Assert.NotNull(Player.Program.Find(reward + "YiLingQu"));
             Assert.Null(Player.Program.Find(reward + "ButtonLingQu"));
+            Home();
+        }
+
+        /// <summary>An arena fight with one hero against a rival's three is lost (the server stand-in decides it for the
+        /// stronger line-up, as the client plays it): the fail screen, a try used, both places kept.</summary>
+        [Fact]
+        public void TheArenaKeepsBothPlacesOnALostFight()
+        {
+            ScreensTests.Screens();
+            Rivals("arena1", "arena2", "arena3");
+            Hall(3);
+            string rival = "DuiZhanXinXi/WanJiaXinXi/WanJiaXinXi1/PaiMing", place = Text(PanelID.ArenaPanel, rival);
+            int position = Client.Data.UserData.me.player.Arena.TopData.Position, used = Client.Data.UserData.me.player.Arena.DailyTimes;
+            Run("click UiArenaMain(Clone)/DuiZhanXinXi/WanJiaXinXi/WanJiaXinXi1/TiaoZhan", "wait 2");
+            LineUp("10001");
+            Run("click UI Root/UIGrid(Clone)#1/StartBattle", "wait 2", "click UiDiamondToVigour(Clone)/Button1", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 65");
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel));
+            Run("click UiBattleFail(Clone)/ButtonNext", "wait 3");
+            Assert.Equal(place, Text(PanelID.ArenaPanel, rival));
+            Assert.Equal(position, Client.Data.UserData.me.player.Arena.TopData.Position);
+            Assert.Equal(used + 1, Client.Data.UserData.me.player.Arena.DailyTimes);
             Home();
         }
 
@@ -152,6 +186,27 @@ namespace Tests
             Assert.Equal("Bronzedaily reward", Text(PanelID.KOFRewardPanel, "JinRiJiangLi"));
             Run("click UiKOFReward(Clone)/HeiDi", "click UiKOFMian(Clone)/Shop", "wait 2");
             Assert.Equal("Division shop", Player.Program.Find("UiShopClass(Clone)/ShopName").GetComponent<UILabel>().text);
+            Home();
+        }
+
+        /// <summary>A won three-round fight gives its points and KOF coin (KofWinPoints, KofWinCoin); each fight takes one of
+        /// the day's tries, which the screen counts down.</summary>
+        [Fact]
+        public void TheKofWinGivesItsPointsAndTheTriesCountDown()
+        {
+            ScreensTests.Screens();
+            Rivals("kof1");
+            Hall(6);
+            int points = int.Parse(Text(PanelID.KOFMainPanel, "DangQianJiFen/JiFen")), tries = int.Parse(Text(PanelID.KOFMainPanel, "TiaoZhanCiShu/CiShu"));
+            Run("click UiKOFMian(Clone)/PiPeiButton", "wait 2");
+            if (PanelManage.me.IsVisiblePanelById(PanelID.GridKofGrid))
+                Run("click UiGridItem_10001", "click UiGridItem_10002", "click UiGridItem_10003", "click UiKOFZhenRong(Clone)/QueDingButton", "wait 2",
+                    "click UiKOFMian(Clone)/PiPeiButton");
+            Run("wait 10", "click UiKOFMatch(Clone)/ZhaoDaoDuiShou/JiuWeiButton", "wait 3", "click UiKOFReady(Clone)/KaiShiButton", "wait 150");
+            Assert.Equal(GameServer.Routes.KofWinCoin.ToString(), Player.Program.Find("UiKOFWin(Clone)/Gold/Label").GetComponent<UILabel>().text);
+            Run("click UiKOFWin(Clone)/ButtonNext", "wait 3");
+            Assert.Equal((points + GameServer.Routes.KofWinPoints).ToString(), Text(PanelID.KOFMainPanel, "DangQianJiFen/JiFen"));
+            Assert.Equal((tries - 1).ToString(), Text(PanelID.KOFMainPanel, "TiaoZhanCiShu/CiShu"));
             Home();
         }
 

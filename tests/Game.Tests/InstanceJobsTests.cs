@@ -72,7 +72,8 @@ namespace Tests
 
             Run("click UIInstance(Clone)/Items/InstanceItem201(Clone)/Mission2", "wait 1");
             Fight("UiInstanceDesc(Clone)/StartBattle", PanelID.BattleWinPanel);
-            Assert.Equal("Swordsman Soul", Text("UiWin(Clone)/Rewards/bagitem0/MyNameLabel"));
+            Assert.Equal("Small EXP Potion", Text("UiWin(Clone)/Rewards/bagitem0/MyNameLabel"));
+            Assert.Equal("Swordsman Soul", Text("UiWin(Clone)/Rewards/bagitem1/MyNameLabel"));
             long diamond = Singleton<Client.Data.UserData>.me.player.Diamond;
             Run("click UiWin(Clone)/ButtonNext", "wait 3", "click " + chests + "Yin/Open", "wait 2");
             Assert.Equal("2000", Text("UI Root/UiMailReward(Clone)#1/gridPos/Scroll View/Grid/UiBagItem(Clone)/Num"));
@@ -145,12 +146,17 @@ namespace Tests
             MainScreen();
         }
 
-        /// <summary>The crusade's first two stages: each won stage's chest holds its Expd row (101: 1000 coin and 10 points;
-        /// 102: 1200 coin and 12 points).</summary>
+        /// <summary>The crusade's first two stages, its rivals (the other accounts) defending with one hero against the
+        /// player's three: each won stage's chest holds its Expd row (101: 1000 coin and 10 points; 102: 1200 coin and 12 points).</summary>
         [Fact]
         public void TheCrusadeGivesEachStagesReward()
         {
             MainScreen();
+            GameServer.Server server = ScreensTests.Start();
+            if (server.Store.Find("crusader") == null) server.Store.Handle("login", new System.Collections.Generic.Dictionary<string, string> { ["uid"] = "crusader" });
+            foreach (GameServer.Account a in server.Store.Accounts)
+                if (a.Uid != "screens") a.Player["Embattle"]["Heros"] = new Newtonsoft.Json.Linq.JArray(10001, 0, 0, 0, 0, 0);
+            server.Store.Find("screens").Player["Expd"]["EnemyCards"] = new Newtonsoft.Json.Linq.JArray();
             int score = Singleton<Client.Data.UserData>.me.player.ExpdScore;
             Hall(1);
             Run("wait 9");
