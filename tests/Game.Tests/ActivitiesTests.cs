@@ -115,7 +115,7 @@ namespace Tests
             string tries = 4 - used + "/5";
             Assert.Equal(tries, Text(PanelID.ArenaPanel, "DuiZhanXinXi/TiaoZhanCiShu/CiShu"));
             Run("click UiArenaMain(Clone)/PaiMingTiao/DuiZhanJiLu", "wait 2");
-            string record = "ScrollViewBody/ScrollView/Grid/UiArenaRecordItem(Clone)";
+            string record = "ScrollViewBody/ScrollView/Grid/UiArenaRecordItem(Clone)#" + DataMgr.DataManager.getArenaData().mArenaLog.Logs.Count;
             Assert.Equal("50", Text(PanelID.ArenaRecordPanel, record + "/DengJi/DengJi"));
             Run("click UiArenaRecord(Clone)/" + record + "/Bofang");
             for (int i = 0; i < 40 && !PanelManage.me.IsVisiblePanelById(PanelID.ArenaWinPanel) && !PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel); i++)
@@ -145,7 +145,7 @@ namespace Tests
             Run("click UiArenaMain(Clone)/DuiZhanXinXi/WanJiaXinXi/WanJiaXinXi1/TiaoZhan", "wait 2");
             LineUp("10001");
             Run("click UI Root/UIGrid(Clone)#1/StartBattle", "wait 2", "click UiDiamondToVigour(Clone)/Button1", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 65");
-            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel));
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel), Player.Program.Show());
             Run("click UiBattleFail(Clone)/ButtonNext", "wait 3");
             Assert.Equal(place, Text(PanelID.ArenaPanel, rival));
             Assert.Equal(position, Client.Data.UserData.me.player.Arena.TopData.Position);
@@ -223,8 +223,8 @@ namespace Tests
             Assert.Equal("Set your defence line-up first.", Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
             Run("click UiGloryPeakMain(Clone)/FangShou", "wait 2", "click UiGridItem_10001", "wait 1", "click UI Root/UIGrid(Clone)#1/StartBattle", "wait 2",
                 "click UiDiamondToVigour(Clone)/Button1", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 3");
-            Run("click " + rival, "wait 4", "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn", "click UiGridItem_10001", "click UiGridItem_10002",
-                "click UiGridItem_10003", "wait 1");
+            Run("click " + rival, "wait 4", "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn");
+            LineUp("10001", "10002", "10003");
             Fight();
             Assert.Equal("8/9", Text(PanelID.ArenaOnline, "Times/Label"));
             Run("click UiGloryPeakMain(Clone)/PaiHang", "wait 2");
