@@ -41,11 +41,11 @@ namespace GameServer
             };
         }
 
-        /// <summary>The cards of a line-up: the form's heros (and the battle animal), else the player's own line-up.</summary>
+        /// <summary>The cards of a line-up: the form's heros (and the battle animal), else (none or all empty) the player's own line-up.</summary>
         static JArray LineUp(Ctx c, JObject player)
         {
             List<int> ids = new List<int>();
-            if (player == c.P && c.Has("heros")) ids.AddRange(c.Ints("heros"));
+            if (player == c.P && c.Ints("heros").Any(id => id != 0)) ids.AddRange(c.Ints("heros"));
             else foreach (JToken t in (JArray)player["Embattle"]["Heros"]) ids.Add((int)t);
             int ba = player == c.P && c.Has("ba") ? c.Int("ba") : (int)player["Embattle"]["BattleAnimal"];
             if (ba != 0) ids.Add(ba);
@@ -308,7 +308,8 @@ namespace GameServer
                 c.Send(Ack.ACK_CROSS_ARENA_VALUE, new JObject { ["DailyTimes"] = (int)arena["DailyTimes"] + 1, ["Value"] = arena["Value"], ["Glory"] = c.P["GloryCoin"], ["AddType"] = 0 });
                 c.Send(Ack.ACK_CROSS_ARENA_START, ArenaStart(c));
             };
-            r["expd/start"] = c => c.Send(Ack.ACK_EXPD_START, PvpBody(c));
+            // a crusade stage (id, its index) is fought against the rival its expedition drew for it
+            r["expd/start"] = c => c.Send(Ack.ACK_EXPD_START, PvpBody(c, c.S.FindPid((long)(c.P["Expd"]["EnemyCards"].ElementAtOrDefault(c.Int("id"))?["Pid"] ?? 0))?.Player ?? c.P));
             // The tower: the rival chosen (mode 0-2 of the floor's three) is fought; a won floor gives mode + 1 stars,
             // moves on a floor, keeps the best floor and stars, offers the TowerBuff rows every third floor.
             r["tower/startfight"] = c =>

@@ -63,8 +63,8 @@ namespace Tests
         {
             foreach (string hero in new[] { "10001", "10002", "10003" })
             {
-                string item = "UI Root/UIGrid(Clone)#1/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_" + hero;
-                if (Player.Program.Find(item).GetComponent<UIGrid1Item>().IsBattle != System.Array.IndexOf(heroes, hero) >= 0) Run("click " + item);
+                if (System.Array.IndexOf(GameData.Ins.m_gridTempArr, int.Parse(hero)) >= 0 != System.Array.IndexOf(heroes, hero) >= 0)
+                    Run("click UiGridItem_" + hero);
             }
         }
 
@@ -223,7 +223,7 @@ namespace Tests
             Assert.Equal("Set your defence line-up first.", Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
             Run("click UiGloryPeakMain(Clone)/FangShou", "wait 2", "click UiGridItem_10001", "wait 1", "click UI Root/UIGrid(Clone)#1/StartBattle", "wait 2",
                 "click UiDiamondToVigour(Clone)/Button1", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 3");
-            Run("click " + rival, "wait 4", "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn");
+            Run("click " + rival, "wait 4", "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn", "wait 3");
             LineUp("10001", "10002", "10003");
             Fight();
             Assert.Equal("8/9", Text(PanelID.ArenaOnline, "Times/Label"));
