@@ -116,7 +116,7 @@ namespace Tests
             Assert.Equal(tries, Text(PanelID.ArenaPanel, "DuiZhanXinXi/TiaoZhanCiShu/CiShu"));
             Run("click UiArenaMain(Clone)/PaiMingTiao/DuiZhanJiLu", "wait 2");
             string record = "ScrollViewBody/ScrollView/Grid/UiArenaRecordItem(Clone)#" + DataMgr.DataManager.getArenaData().mArenaLog.Logs.Count;
-            Assert.Equal("50", Text(PanelID.ArenaRecordPanel, record + "/DengJi/DengJi"));
+            Assert.Equal("50", Player.Program.Find("UiArenaRecord(Clone)/" + record + "/DengJi/DengJi").GetComponent<UILabel>().text);
             Run("click UiArenaRecord(Clone)/" + record + "/Bofang");
             for (int i = 0; i < 40 && !PanelManage.me.IsVisiblePanelById(PanelID.ArenaWinPanel) && !PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel); i++)
                 Run("wait 1");
