@@ -130,7 +130,8 @@ namespace Player
         /// UiGuideModel.randomPlay plays, the cave's mine screen with its five mine slots (Kuang/1 to 5, the anchors
         /// of its model), and the bag's list as OptimizeScroll reads it (a clip of four lines of four cells, the 16 items UIBag
         /// shows unscrolled; the grid holds its UIGrid and OptimizeScroll, the clipping panel and scroll view are its
-        /// parent's), whose rows (UiBagItem) hand their drags to the list above them.</summary>
+        /// parent's), whose rows (UiBagItem) hand their drags to the list above them, and its item details' property lines
+        /// (ShuXingLab0-7) under EquipProperty, which the details hide for a plain item.</summary>
         static void Prefabs()
         {
             GameObject card = Resources.Load<GameObject>("UIPrefab/UiCard/UiCard2");
@@ -161,6 +162,9 @@ namespace Player
             // the bag's list: a clip of four lines of four 100-unit cells (UIBag scrolls above 16 items); its grid holds no more
             // than its UIGrid and OptimizeScroll, which finds the panel and scroll view above it; a row's drag finds the list when it starts
             Transform bagList = Resources.Load<GameObject>("UIPrefab/UIBag").transform.Find("ScrollViewList");
+            // the item details' property lines are the equipment's (EquipProperty's), shown and hidden with it
+            UIBagDetails details = bagList.parent.Find("DetailPanel").GetComponent<UIBagDetails>();
+            foreach (UILabel line in details.ShuXingLab) line.transform.parent = details.EquipProperty.transform;
             UIPanel bagClip = bagList.GetComponent<UIPanel>();
             bagClip.clipping = UIDrawCall.Clipping.SoftClip;
             bagClip.baseClipRegion = new Vector4(150f, -150f, 400f, 400f);

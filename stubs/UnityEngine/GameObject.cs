@@ -335,20 +335,50 @@ namespace UnityEngine
             addedWhereMissing.ExceptWith(usedUnchecked);
             s_addedWhereMissing.UnionWith(addedWhereMissing);
         }
-        /// <summary>Whether the value a call left (the IL from at) is compared with null: kept in a local and loaded
-        /// again, then an engine object's ==, != or bool, or a branch on it.</summary>
+        /// <summary>Whether the value a call left (the IL from at) is compared with null: at once, or kept in a local
+        /// and compared where the local is first loaded again; an engine object's ==, != or bool, or a branch on it.</summary>
         static bool NullChecked(byte[] il, int at, System.Reflection.Module module)
         {
-            if (at < il.Length && il[at] >= 0x0A && il[at] <= 0x0D) at++;             // stloc.0-3
-            else if (at + 1 < il.Length && il[at] == 0x13) at += 2;                   // stloc.s
-            if (at < il.Length && il[at] >= 0x06 && il[at] <= 0x09) at++;             // ldloc.0-3
-            else if (at + 1 < il.Length && il[at] == 0x11) at += 2;                   // ldloc.s
+            int local = -1;
+            if (at < il.Length && il[at] >= 0x0A && il[at] <= 0x0D) local = il[at++] - 0x0A;     // stloc.0-3
+            else if (at + 1 < il.Length && il[at] == 0x13) { local = il[at + 1]; at += 2; }       // stloc.s
+            for (; local >= 0 && at < il.Length; at = NextInstruction(il, at))
+                if (local < 4 ? il[at] == 0x06 + local : il[at] == 0x11 && il[at + 1] == local) { at += local < 4 ? 1 : 2; break; }  // ldloc.0-3, ldloc.s
             if (at < il.Length && il[at] == 0x14) at++;                               // ldnull
             if (at >= il.Length) return false;
             if (il[at] == 0x2C || il[at] == 0x2D || il[at] == 0x39 || il[at] == 0x3A) return true;  // brfalse, brtrue
             if (il[at] != 0x28 || at + 4 >= il.Length) return false;
             try { return module.ResolveMethod(BitConverter.ToInt32(il, at + 1)).DeclaringType == typeof(Object); }
             catch (ArgumentException) { return false; }
+        }
+
+        static Dictionary<short, System.Reflection.Emit.OpCode> s_opCodes;
+        /// <summary>Where the IL's instruction after the one at at starts (past its operand).</summary>
+        static int NextInstruction(byte[] il, int at)
+        {
+            if (s_opCodes == null)
+            {
+                s_opCodes = new Dictionary<short, System.Reflection.Emit.OpCode>();
+                foreach (var f in typeof(System.Reflection.Emit.OpCodes).GetFields())
+                {
+                    var code = (System.Reflection.Emit.OpCode)f.GetValue(null);
+                    s_opCodes[code.Value] = code;
+                }
+            }
+            var op = s_opCodes[il[at] == 0xFE ? (short)(0xFE00 | il[at + 1]) : il[at]];
+            at += op.Size;
+            switch (op.OperandType)
+            {
+                case System.Reflection.Emit.OperandType.InlineNone: return at;
+                case System.Reflection.Emit.OperandType.ShortInlineBrTarget:
+                case System.Reflection.Emit.OperandType.ShortInlineI:
+                case System.Reflection.Emit.OperandType.ShortInlineVar: return at + 1;
+                case System.Reflection.Emit.OperandType.InlineVar: return at + 2;
+                case System.Reflection.Emit.OperandType.InlineI8:
+                case System.Reflection.Emit.OperandType.InlineR: return at + 8;
+                case System.Reflection.Emit.OperandType.InlineSwitch: return at + 4 + 4 * BitConverter.ToInt32(il, at);
+                default: return at + 4;
+            }
         }
 
         static readonly Dictionary<Type, Type> s_concrete = new Dictionary<Type, Type>();

@@ -242,6 +242,7 @@ namespace UI
             GameData.Ins.battleIsSuccess = true;
             Hide();
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.MainPanel, GameData.MainSceneName);
+            PanelManage.ReleaseSingle(PanelID.BattleWinPanel, Root);
         }
 
          void OnDamagePaiHangBtnClick(GameObject go)
