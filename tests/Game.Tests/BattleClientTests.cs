@@ -29,14 +29,48 @@ namespace Tests
             }
         }
 
-        /// <summary>A fight quit from its pause menu goes back to the chapter map it was started from.</summary>
-        [Fact]
-        public void AFightQuitFromItsPauseMenuGoesBackToTheChapterMap()
+        /// <summary>The login shared by the class, then the main screen alone, loaded as a fight's end loads it.</summary>
+        static void MainScreen()
         {
             ScreensTests.Screens();
             PanelManage.me.HideAll();
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.MainPanel, GameData.MainSceneName);
             Player.Program.Run("wait 3");
+        }
+
+        /// <summary>The fight on auto until its win screen, which shows its exp, coin and drops a moment after it opens.</summary>
+        static void Win()
+        {
+            Player.Program.Run("click ButtonAuto");
+            for (int frame = 0; frame < 30 * 300 && !PanelManage.me.IsVisiblePanelById(PanelID.BattleWinPanel); frame++)
+            {
+                FrameLoop.Step();
+            }
+            Player.Program.Run("wait 5");
+        }
+
+        /// <summary>The win screen after a replay is made anew: it shows its own three stars, not the last one's too.</summary>
+        [Fact]
+        public void TheWinScreenAfterAReplayShowsItsOwnStars()
+        {
+            MainScreen();
+            int stars = 0;
+            for (int fight = 0; fight < 2; fight++)
+            {
+                StartStage();
+                Win();
+                stars = Player.Program.Find("UiWin(Clone)/Sprite_title/Star").transform.childCount;
+                Player.Program.Run("click UiWin(Clone)/ButtonRePlay");
+                Player.Program.Run("wait 5");
+            }
+            Assert.Equal(3, stars);
+        }
+
+        /// <summary>A fight quit from its pause menu goes back to the chapter map it was started from.</summary>
+        [Fact]
+        public void AFightQuitFromItsPauseMenuGoesBackToTheChapterMap()
+        {
+            MainScreen();
             StartStage();
             foreach (string command in new[] { "click ZhanTing", "wait 1", "click UiBattlePause/TuiChuButton", "wait 3" })
                 Player.Program.Run(command);
@@ -51,13 +85,7 @@ namespace Tests
             ScreensTests.Screens();
             long coin = Singleton<Client.Data.UserData>.me.player.Coin;
             StartStage();
-            Player.Program.Run("click ButtonAuto");
-            for (int frame = 0; frame < 30 * 300 && !PanelManage.me.IsVisiblePanelById(PanelID.BattleWinPanel); frame++)
-            {
-                FrameLoop.Step();
-            }
-            // the win screen shows its exp, coin and drops a moment after it opens
-            Player.Program.Run("wait 5");
+            Win();
 
             // Instance 10101's row: 30 exp and 200 coin, won with three stars.
             UiWin win = PanelManage.me.GetPanel<UiWin>(PanelID.BattleWinPanel);

@@ -95,6 +95,19 @@ namespace Tests
             Assert.Equal(coin + 60, UserData.me.player.Coin);
         }
 
+        /// <summary>Bag: a plain item's details, after the sword's, keep none of the sword's property lines.</summary>
+        [Fact]
+        public void APlainItemsDetailsKeepNoneOfTheSwordsLines()
+        {
+            const string Grid = "UIBag(Clone)/ScrollViewList/grid";
+            Start("click UiMain2(Clone)/AnchorBottomLeft/ButtonBag", "wait 2", "click UiBagMain(Clone)/Scroll View/Grid/UiBagMainItem", "wait 2");
+            Run("click " + Row(Grid, "Icon", "Item200101"), "wait 1");
+            Assert.Contains(Player.Program.Find("UIBag(Clone)/DetailPanel").GetComponentsInChildren<UILabel>(), l => l.text.Contains("Attack"));
+            Run("click " + Row(Grid, "Icon", "Item2003"), "wait 1");
+
+            Assert.DoesNotContain(Player.Program.Find("UIBag(Clone)/DetailPanel").GetComponentsInChildren<UILabel>(), l => l.text.Contains("Attack"));
+        }
+
         /// <summary>Equipment: the sword put on the hero's first slot, then strengthened a level.</summary>
         [Fact]
         public void SwordPutOnAndStrengthened()

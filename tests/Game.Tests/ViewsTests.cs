@@ -47,7 +47,8 @@ namespace Tests
         /// <summary>
         /// An account that holds the first hero alone (a new account under --guide: the server stand-in's GuideAccounts)
         /// makes a diamond ten-call: the other two heroes come first as new heroes, each revealed on the summon stage, whose
-        /// clip event brings the hero's talk screen, then the heroes as their souls; the result screen goes on to its end.
+        /// clip event brings the hero's talk screen, then the heroes as their souls; a tap on the result's first item shows its
+        /// tips; the result screen goes on to its end.
         /// </summary>
         [Fact]
         public void SummonRevealsEachNewHeroThenEndsOnItsResult()
@@ -65,6 +66,8 @@ namespace Tests
                 Run("click UiAcquireTalk(Clone)/Button", "wait 10");
                 Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.CallRewardPanel));
                 Assert.Equal(3, Singleton<CardList>.me.cards.Count);
+                Run("click UiCallReward(Clone)/Items/UiBagItem(Clone)", "wait 1");
+                Assert.Equal(Table<CardTableData>.me.GetById(10002).CardName, Player.Program.Find("UiItemTips(Clone)/MingCheng").GetComponent<UILabel>().text);
                 Run("click UiCallReward(Clone)/Acbuttons/QueDing", "wait 3");
             }
             finally
