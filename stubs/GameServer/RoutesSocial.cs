@@ -101,8 +101,8 @@ namespace GameServer
             c.Send(id, new JObject { ["BattleWin"] = won, ["SelfPos"] = Rank(target ?? c.A, arena), ["TargetPos"] = Rank(c.A, arena) });
         }
 
-        /// <summary>The soul stone of the three-round arena's weekly reward: the first hero's (item 110001).</summary>
-        const int KofRewardCard = 110001;
+        /// <summary>The soul stone of the three-round arena's weekly reward: the first hero's (item 10001).</summary>
+        const int KofRewardCard = 10001;
 
         /// <summary>The three-round arena's fights a day (kept as tries left, TodayTimes, as the client reads them), and a
         /// won fight's points and KOF coin.</summary>

@@ -289,13 +289,14 @@ namespace GameServer
             Send(Ack.ACK_ITEM, new JObject { ["Id"] = id, ["Value"] = v, ["Changed"] = delta });
         }
 
-        /// <summary>Gives a reward map (item id to count); a card id that has a card row gives a card (Hero).</summary>
+        /// <summary>Gives a reward map (item id to count); a card id that has a card row gives the card when not held,
+        /// else that many of its souls (the item of the card's id, ItemType 1).</summary>
         public void Give(Dictionary<int, int> items)
         {
             foreach (KeyValuePair<int, int> kv in items)
             {
                 if (kv.Value == 0 || kv.Key == 0) continue;
-                if (T.Row("Card", kv.Key) != null) Hero(kv.Key);
+                if (T.Row("Card", kv.Key) != null && Card(kv.Key) == null) NewCard(kv.Key);
                 else Item(kv.Key, kv.Value);
             }
         }
