@@ -47,8 +47,8 @@ namespace Tests
         /// <summary>
         /// An account that holds the first hero alone (a new account under --guide: the server stand-in's GuideAccounts)
         /// makes a diamond ten-call: the other two heroes come first as new heroes, each revealed on the summon stage, whose
-        /// clip event brings the hero's talk screen, then the heroes as their souls; a tap on the result's first item shows its
-        /// tips; the result screen goes on to its end.
+        /// clip event brings the hero's talk screen, then the heroes as their souls (items of the cards' ids, ItemType 1); a tap on the result's first item or
+        /// (its tips hidden by a release) on a soul shows its hero's tips; the result screen goes on to its end.
         /// </summary>
         [Fact]
         public void SummonRevealsEachNewHeroThenEndsOnItsResult()
@@ -67,7 +67,10 @@ namespace Tests
                 Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.CallRewardPanel));
                 Assert.Equal(3, Singleton<CardList>.me.cards.Count);
                 Run("click UiCallReward(Clone)/Items/UiBagItem(Clone)", "wait 1");
-                Assert.Equal(Table<CardTableData>.me.GetById(10002).CardName, Player.Program.Find("UiItemTips(Clone)/MingCheng").GetComponent<UILabel>().text);
+                Assert.Equal(Table<CardTableData>.me.GetById(10002).CardName, Player.Program.Find("UiHeadTips(Clone)/MingZi").GetComponent<UILabel>().text);
+                Run("release UiCallReward(Clone)/Items/UiBagItem(Clone)", "click UiCallReward(Clone)/Items/UiBagItem(Clone)#3", "wait 1");
+                ItemData soul = Player.Program.Find("UiCallReward(Clone)/Items/UiBagItem(Clone)#3").GetComponent<BagItem>().ItemData.item;
+                Assert.Equal(Table<CardTableData>.me.GetById(soul.Id).CardName, Player.Program.Find("UiHeadTips(Clone)/MingZi").GetComponent<UILabel>().text);
                 Run("click UiCallReward(Clone)/Acbuttons/QueDing", "wait 3");
             }
             finally
