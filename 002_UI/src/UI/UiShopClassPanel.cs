@@ -62,6 +62,7 @@ namespace UI
         protected override void onShow()
         {
             base.onShow();
+            Singleton<SingletonShopItem>.me.Init();
             UpdateAll();
         }
 
