@@ -23,22 +23,24 @@ namespace GameServer
             /// their goods take the arena points' price) and the client's CurrencyType of it.</summary>
             public string Column;
             public int Currency;
+            /// <summary>The SystemRefreshCost row of the refresh's price (the client's getCurrencyType, UiEquipRongLianShop's 23).</summary>
+            public int RefCost;
         }
 
         static readonly ShopDef[] Shops =
         {
-            new ShopDef { Open = "shop/open", Ref = "shop/ref", Buy = "shop/buy", Owner = p => p, Field = "Shop", Id = Ack.ACK_SHOP_STATE, Column = "Diamond", Currency = 2 },
-            new ShopDef { Open = "soulshop/open", Ref = "soulshop/ref", Buy = "soulshop/buy", Owner = p => p, Field = "SoulShop", Id = Ack.ACK_SHOP_SOUL, Column = "SoulCoin", Currency = 9 },
-            new ShopDef { Open = "vshop/open", Ref = "vshop/ref", Buy = "vshop/buy", Owner = p => p, Field = "VIPShop", Id = Ack.ACK_VIP_SHOP, Column = "Diamond", Currency = 2 },
-            new ShopDef { Ref = "smeltshop/ref", Owner = p => p, Field = "SmeltShop", Id = Ack.ACK_SMELT_SHOP, Table = "ShopSmelt", Column = "SmeltCoin", Currency = 7 },
-            new ShopDef { Open = "expd/openshop", Ref = "expd/refshop", Buy = "expd/buyitem", Owner = p => p, Field = "ExpdShop", Id = Ack.ACK_EXPD_SHOP, Column = "ExpdScore", Currency = 4 },
-            new ShopDef { Open = "arena/openshop", Ref = "arena/refshop", Buy = "arena/buyitem", Owner = p => p["Arena"], Field = "Shop", Id = Ack.ACK_ARENA_SHOP, Column = "ArenaCoin", Currency = 3 },
-            new ShopDef { Open = "labour/openshop", Ref = "labour/refshop", Buy = "labour/buyitem", Owner = p => p["Labour"], Field = "Shop", Id = Ack.ACK_LABOUR_SHOP, Table = "ShopLabour", Column = "LabourCoin", Currency = 5 },
-            new ShopDef { Open = "seaway/openshop", Ref = "seaway/refshop", Buy = "seaway/buyitem", Owner = p => p["Seaway"], Field = "Shop", Id = Ack.ACK_SEAWAY_SHOP, Column = "SeaCoin", Currency = 6 },
-            new ShopDef { Open = "kof/shopopen", Ref = "kof/shoprefresh", Buy = "kof/shopbuy", Owner = p => p, Field = "KofShop", Id = Ack.ACK_KOF_SHOP, Column = "ArenaCoin", Currency = 12 },
-            new ShopDef { Open = "tower/shopopen", Ref = "tower/shoprefresh", Buy = "tower/shopbuy", Owner = p => p, Field = "TowerShop", Id = Ack.ACK_TOWER_SHOP, Column = "ArenaCoin", Currency = 13 },
+            new ShopDef { Open = "shop/open", Ref = "shop/ref", Buy = "shop/buy", Owner = p => p, Field = "Shop", Id = Ack.ACK_SHOP_STATE, Column = "Diamond", Currency = 2, RefCost = 15 },
+            new ShopDef { Open = "soulshop/open", Ref = "soulshop/ref", Buy = "soulshop/buy", Owner = p => p, Field = "SoulShop", Id = Ack.ACK_SHOP_SOUL, Column = "SoulCoin", Currency = 9, RefCost = 32 },
+            new ShopDef { Open = "vshop/open", Ref = "vshop/ref", Buy = "vshop/buy", Owner = p => p, Field = "VIPShop", Id = Ack.ACK_VIP_SHOP, Column = "Diamond", Currency = 2, RefCost = 18 },
+            new ShopDef { Ref = "smeltshop/ref", Owner = p => p, Field = "SmeltShop", Id = Ack.ACK_SMELT_SHOP, Table = "ShopSmelt", Column = "SmeltCoin", Currency = 7, RefCost = 23 },
+            new ShopDef { Open = "expd/openshop", Ref = "expd/refshop", Buy = "expd/buyitem", Owner = p => p, Field = "ExpdShop", Id = Ack.ACK_EXPD_SHOP, Column = "ExpdScore", Currency = 4, RefCost = 16 },
+            new ShopDef { Open = "arena/openshop", Ref = "arena/refshop", Buy = "arena/buyitem", Owner = p => p["Arena"], Field = "Shop", Id = Ack.ACK_ARENA_SHOP, Column = "ArenaCoin", Currency = 3, RefCost = 11 },
+            new ShopDef { Open = "labour/openshop", Ref = "labour/refshop", Buy = "labour/buyitem", Owner = p => p["Labour"], Field = "Shop", Id = Ack.ACK_LABOUR_SHOP, Table = "ShopLabour", Column = "LabourCoin", Currency = 5, RefCost = 17 },
+            new ShopDef { Open = "seaway/openshop", Ref = "seaway/refshop", Buy = "seaway/buyitem", Owner = p => p["Seaway"], Field = "Shop", Id = Ack.ACK_SEAWAY_SHOP, Column = "SeaCoin", Currency = 6, RefCost = 13 },
+            new ShopDef { Open = "kof/shopopen", Ref = "kof/shoprefresh", Buy = "kof/shopbuy", Owner = p => p, Field = "KofShop", Id = Ack.ACK_KOF_SHOP, Column = "ArenaCoin", Currency = 12, RefCost = 33 },
+            new ShopDef { Open = "tower/shopopen", Ref = "tower/shoprefresh", Buy = "tower/shopbuy", Owner = p => p, Field = "TowerShop", Id = Ack.ACK_TOWER_SHOP, Column = "ArenaCoin", Currency = 13, RefCost = 34 },
             new ShopDef { Open = "gem/shopopen", Buy = "gem/shopbuy", Owner = p => p, Field = "GemShop", Id = Ack.ACK_GEM_SHOE, Column = "GemCoin", Currency = 20 },
-            new ShopDef { Open = "glory/open", Ref = "glory/refresh", Buy = "glory/buy", Owner = p => p, Field = "GloryShop", Id = Ack.ACK_CROSS_GLORYSHOP, Column = "GloryCoin", Currency = 14 },
+            new ShopDef { Open = "glory/open", Ref = "glory/refresh", Buy = "glory/buy", Owner = p => p, Field = "GloryShop", Id = Ack.ACK_CROSS_GLORYSHOP, Column = "GloryCoin", Currency = 14, RefCost = 35 },
         };
 
         /// <summary>
@@ -124,6 +126,9 @@ namespace GameServer
                 if (s.Ref != null) r[s.Ref] = c =>
                 {
                     JObject shop = shopOf(c);
+                    // The price the client shows: NeedMoney[RefNum - PagerRefNum], the last repeating.
+                    int[] price = c.T.Ints("SystemRefreshCost", s.RefCost, "NeedMoney");
+                    if (price.Length > 0 && !Pay(c, c.T.Int("SystemRefreshCost", s.RefCost, "MoneyType", 0), price[Math.Min((int)shop["RefNum"] - (int)shop["PagerRefNum"], price.Length - 1)])) return;
                     shop["RefNum"] = (int)shop["RefNum"] + 1;
                     shop["LastRefTime"] = Ctx.Now;
                     Stock(c, shop, s);
@@ -151,19 +156,20 @@ namespace GameServer
             r["smeltshop/buy"] = c => BuyRow(c, "ShopSmelt", "ItemId", c.Int("addr"), Math.Max(1, c.Int("count", 1)));
             r["enchantshop/buy"] = c => BuyRow(c, "ShopEnchant", "ItemId", c.Int("addr"), Math.Max(1, c.Int("count", 1)));
             r["vmall/buy"] = c => BuyRow(c, "ShopPoint", "CommodityId", c.Int("addr"), Math.Max(1, c.Int("count", 1)));
-            // Reward counters beside the currency shops: the reward row (its table) is given and its bit
-            // sent under the counter's message.
+            // Reward counters beside the currency shops: the reward row (its table) is given for its price (its column, in the
+            // client's CurrencyType) and its bit sent under the counter's message.
             foreach (var d in new[]
             {
-                Tuple.Create("expd/expdreward", "ExpdReward", Ack.ACK_REWARD_EXPD), Tuple.Create("glory/reward", "GloryReward", Ack.ACK_CROSS_SHOP_REWARD),
-                Tuple.Create("labour/labreward", "LabourReward", Ack.ACK_REWARD_LABOUR), Tuple.Create("seaway/seareward", "SeaReward", Ack.ACK_REWARD_SEAWAY),
-                Tuple.Create("gem/gemreward", "GemStepReward", Ack.ACK_GEMREWARD)
+                Tuple.Create("expd/expdreward", "ExpdReward", Ack.ACK_REWARD_EXPD, "ExpdScore", 4), Tuple.Create("glory/reward", "GloryReward", Ack.ACK_CROSS_SHOP_REWARD, "GloryCoin", 14),
+                Tuple.Create("labour/labreward", "LabourReward", Ack.ACK_REWARD_LABOUR, "LabourCoin", 5), Tuple.Create("seaway/seareward", "SeaReward", Ack.ACK_REWARD_SEAWAY, "SeaCoin", 6),
+                Tuple.Create("gem/gemreward", "GemStepReward", Ack.ACK_GEMREWARD, "GemCoin", 20)
             })
             {
                 var def = d;
                 r[def.Item1] = c =>
                 {
                     int id = c.Has("itemid") ? c.Int("itemid") : c.Int("itemId");
+                    if (!Pay(c, def.Item5, c.T.Int(def.Item2, id, def.Item4, 0))) return;
                     GiveRow(c, c.T.Row(def.Item2, id));
                     c.Send(def.Item3, new JObject { ["Bit"] = id });
                 };

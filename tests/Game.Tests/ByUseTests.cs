@@ -41,7 +41,8 @@ namespace Tests
             Run("wait 1");
         }
 
-        /// <summary>The hero shop sells the heroes priced in soul coins; a bought slot is sold out and ignores clicks, a refresh restocks it.</summary>
+        /// <summary>The hero shop sells the heroes priced in soul coins; a bought slot is sold out and ignores clicks; its refresh screen
+        /// shows the price of the refresh count (SystemRefreshCost 32), its Button restocks for that price, its Button1 closes.</summary>
         [Fact]
         public void HeroShopBuysForSoulCoinsAndRefreshRestocks()
         {
@@ -56,7 +57,45 @@ namespace Tests
             Run("click UiShopClass(Clone)/ScrollView/Grid/UiShopItem3(Clone)", "wait 1");
             Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.NewShopBuyPanel));
             Run("click UiShopClass(Clone)/ShuaXin/Button", "wait 1");
+            Assert.Equal("20", Find("UiShopRefresh(Clone)/diamondCount").GetComponent<UILabel>().text);
+            Run("click UiShopRefresh(Clone)/Button", "wait 1");
             Assert.Equal(1, Me.SoulShop.Items[0].Num);
+            Assert.Equal(soul - first.Money - 20, Me.SoulCoin);
+            Run("click UiShopClass(Clone)/ScrollView/Grid/UiShopItem3(Clone)", "wait 1", "click UiShopBuy(Clone)/Button", "wait 1",
+                "click UiShopClass(Clone)/ShuaXin/Button", "wait 1");
+            Assert.Equal("50", Find("UiShopRefresh(Clone)/diamondCount").GetComponent<UILabel>().text);
+            Run("click UiShopRefresh(Clone)/Button1", "wait 1");
+            Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.NewShopRefPanel));
+            Assert.Equal(0, Me.SoulShop.Items[0].Num);
+        }
+
+        /// <summary>The gem shop, after the tower shop, shows no refresh row; the tower shop before it shows one.</summary>
+        [Fact]
+        public void GemShopHasNoRefreshRow()
+        {
+            AtMain();
+            Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonShop", "wait 1");
+            string item = "UiShopMain2(Clone)/ScrollView/Grid/UiShopMain2Item(Clone)#";
+            int n = 1;
+            while (Find(item + n + "/Title/Label").GetComponent<UILabel>().text != "Tower shop") n++;
+            Run("click " + item + n, "wait 1", "click UiShopClass(Clone)/Right", "wait 1");
+            Assert.Null(Find("UiShopClass(Clone)/ShuaXin"));
+            Run("click UiShopClass(Clone)/Left", "wait 1");
+            Assert.NotNull(Find("UiShopClass(Clone)/ShuaXin"));
+        }
+
+        /// <summary>A guild's contribution reward takes its price in guild coins; one claimed tips "Sold out.".</summary>
+        [Fact]
+        public void GuildRewardTakesItsPrice()
+        {
+            AtMain();
+            Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonGongHui", "wait 1", "click ChuangJian", "type ChuangJianGongNengQu/MingCheng/ShuRuKuang/Input Owls",
+                "click ChuangJianGongNengQu/CreateGonghuiBtn", "wait 1", "click GongHuiShop", "wait 2");
+            long coin = Me.Labour.Coin;
+            Run("click UiShopClass(Clone)/ScrollView/Grid/UiShopItem4(Clone)", "wait 1", "click UiShopBuy(Clone)/Button", "wait 1");
+            Assert.Equal(coin - 10, Me.Labour.Coin);
+            Run("click UiShopClass(Clone)/ScrollView/Grid/UiShopItem4(Clone)", "wait 0.2");
+            Assert.Equal("Sold out.", Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
         }
 
         /// <summary>A quest not yet done only tips; a won instance counts for quest 1001, which is then claimed and followed by 1002; three wins finish the daily tasks.</summary>

@@ -130,7 +130,7 @@ namespace Tests
                 "click UiShopBuy(Clone)/Button", "wait 1", "click UiShopClass(Clone)/ScrollView/Grid/UiShopItem3(Clone)#2", "wait 1",
                 "click UiShopBuy(Clone)/Button", "wait 1");
             Assert.Equal(coin - 30, Singleton<UserData>.me.player.Seaway.Coin);
-            Run("click UiShopClass(Clone)/ShuaXin/Button", "wait 1");
+            Run("click UiShopClass(Clone)/ShuaXin/Button", "wait 1", "click UiShopRefresh(Clone)/Button", "wait 1");
             Assert.Equal("1", Label("UiShopClass(Clone)/ScrollView/Grid/UiShopItem3(Clone)#2/lblNum"));
             AtMain();
         }

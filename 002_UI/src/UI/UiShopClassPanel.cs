@@ -8,7 +8,7 @@ namespace UI
     /// <summary>
     /// The shop screen (prefab UiShop/UiShopClass): the shop ShopDataManager shows, with its
     /// name, description, currency and goods (or its achievement rewards), buttons to the
-    /// previous and next open shop and, for the shops refreshed by hand, the refresh button
+    /// previous and next open shop and, for the shops refreshed by hand, the refresh button (its screen UiShopRefPanel)
     /// and the time of the next free refresh.
     /// </summary>
     public class UiShopClassPanel : PanelBase
@@ -51,7 +51,7 @@ namespace UI
             m_cjToggle = PanelTools.FindChild<UIToggle>(Root, "ChengJiu");
             UIEventListener.Get(m_preBtn).onClick = delegate (GameObject go) { Shops.OpenPreShop(); };
             UIEventListener.Get(m_nextBtn).onClick = delegate (GameObject go) { Shops.OpenNextShop(); };
-            UIEventListener.Get(PanelTools.FindChild(m_refObj, "Button")).onClick = delegate (GameObject go) { Shops.RefShopItemDatas(); };
+            UIEventListener.Get(PanelTools.FindChild(m_refObj, "Button")).onClick = delegate (GameObject go) { Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.NewShopRefPanel, null, true); };
             UIEventListener.Get(m_cjToggle.gameObject).onClick = OnAchievementClick;
             Shops.AddRefItemBackAction(UpdateAll);
             Shops.AddBuyItemBackAction(UpdateAll);
@@ -125,7 +125,7 @@ namespace UI
             m_grid.GetComponent<UIGrid>().Reposition();
         }
 
-        /// <summary>The shown shop's name, description and icons, and whether it has achievements.</summary>
+        /// <summary>The shown shop's name, description and icons, whether it has achievements and its refresh row.</summary>
         public void UpdateInfoShow()
         {
             ShopDataBase shop = Shops.GetNowShowShopDataBase();
@@ -134,6 +134,7 @@ namespace UI
             PanelTools.FindChild<UISprite>(Root, "ShopIcon").spriteName = shop.shopIcon;
             m_cjToggle.gameObject.SetActive(Shops.achievements.ContainsKey(shop.shopType));
             m_cjToggle.value = shop.achievement;
+            m_refObj.SetActive(shop.mShopMode == ShopMode.OriginalMode);
         }
 
         /// <summary>The player's amount of the shown shop's currency.</summary>
@@ -145,10 +146,7 @@ namespace UI
         /// <summary>For the shops refreshed by hand: the next free refresh and the refresh tickets held.</summary>
         public void UpdateRefInfo()
         {
-            ShopDataBase shop = Shops.GetNowShowShopDataBase();
-            bool original = shop.mShopMode == ShopMode.OriginalMode;
-            m_refObj.SetActive(original);
-            if (!original)
+            if (Shops.GetNowShowShopDataBase().mShopMode != ShopMode.OriginalMode)
             {
                 return;
             }
