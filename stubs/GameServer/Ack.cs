@@ -86,6 +86,7 @@ namespace GameServer
         ACK_LABOUR_SKILL = 132,
         ACK_COMBO = 134,
         ACK_CARD_QUALITY = 135,
+        ACK_CARD_FP = 136,
         ACK_EQUIP_AGG_LEVELS = 137,
         ACK_SOULBOX = 140,
         ACK_KOF_TOP = 142,

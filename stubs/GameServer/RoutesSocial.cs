@@ -390,8 +390,8 @@ namespace GameServer
                 c.Send(Ack.ACK_KOF_BUY_TIMES, new JObject { ["BuyTimes"] = kof["BuyTimes"], ["TodayTimes"] = kof["TodayTimes"] });
             };
 
-            // Rankings: the accounts by team level; a line-up by its player.
-            // type 1 team level, 2 heroes, 3 arena, 4 best card, 5 mine, each under its own message.
+            // Rankings: the accounts by the tab's value, highest first (the arena's by place, the top first); a line-up by its player.
+            // type 1 team level, 2 heroes (the line-up's power), 3 arena, 4 best card (its power), 5 mine level, each under its own message.
             r["rank/data"] = c =>
             {
                 int type = c.Int("type", 1);
@@ -401,14 +401,15 @@ namespace GameServer
                     return;
                 }
                 Ack id = type == 2 ? Ack.ACK_RANK_CARDGRID : type == 4 ? Ack.ACK_RANK_BESTCARD : type == 5 ? Ack.ACK_RANK_MINE : Ack.ACK_RANK_LEVEL;
+                string value = type == 2 ? "Fp" : type == 4 ? "Card.Fp" : type == 5 ? "MineLv" : "Level";
                 c.Send(id, new JObject
                 {
-                    ["RankData"] = All(c, a => new JObject
+                    ["RankData"] = new JArray(All(c, a => new JObject
                     {
                         ["Pid"] = a.Pid, ["Level"] = a.Player["TeamLevel"], ["Nick"] = a.Player["User"]["Nick"], ["Head"] = a.Player["User"]["HeadPort"],
                         ["Frame"] = a.Player["User"]["Frame"], ["Fp"] = Power(a), ["MineLv"] = a.Player["playMine"]["MineLevel"],
                         ["Card"] = ((JObject)a.Player["Cards"]).Properties().Select(p => p.Value).Where(card => (int)card["Type"] == 1).OrderByDescending(card => (int)card["Fp"]).FirstOrDefault()
-                    })
+                    }).OrderByDescending(row => (int?)row.SelectToken(value) ?? 0))
                 });
             };
             r["rank/embattle"] = c =>

@@ -290,14 +290,28 @@ namespace GameServer
             return rivals;
         }
 
-        /// <summary>A card as the client holds it (Net.Data.Card), its skills, star and quality from CardTableData; its power (Fp) its row's hp plus attack.</summary>
+        // The client's PropertyFormula (BattleHostHelperImpl): a level's growth counts 0.4 plus these parts of the star and quality (the first at 1).
+        static readonly float[] StarPara = { 0.0f, 0.25f, 0.5f, 0.75f, 1.0f, 1.3f, 1.6f, 1.9f, 2.2f, 2.5f, 2.9f, 3.3f, 3.7f, 4.1f, 4.5f };
+        static readonly float[] QualityPara = { 0.0f, 0.1f, 0.14f, 0.24f, 0.29f, 0.34f, 0.44f, 0.5f, 0.56f, 0.62f, 0.72f, 0.79f, 0.86f, 0.93f };
+
+        /// <summary>A card's power (Fp): its hp (CardHp, HealthGrowth) plus its attack (Ap, ApGrowth) at its level, star and
+        /// quality, each worked out as the client's PropertyFormula does.</summary>
+        public static int Fp(Tables t, JToken card)
+        {
+            int id = (int)card["Id"], level = (int)card["Level"];
+            float part = 0.4f + StarPara[Math.Clamp((int)card["Star"] - 1, 0, StarPara.Length - 1)] + QualityPara[Math.Clamp((int)card["Quality"] - 1, 0, QualityPara.Length - 1)];
+            return (int)(t.Int("Card", id, "CardHp", 0) + t.Float("Card", id, "HealthGrowth") * (level - 1) * part)
+                + (int)(t.Int("Card", id, "Ap", 0) + t.Float("Card", id, "ApGrowth") * (level - 1) * part);
+        }
+
+        /// <summary>A card as the client holds it (Net.Data.Card), its skills, star and quality from CardTableData; its power (Fp) as Fp works it out.</summary>
         public static JObject NewCard(Tables t, int id)
         {
             string table = "Card";
             JArray talent = new JArray();
             // A divine beast (type 2) starts with no talent learned: a 0 for each slot of its TalentTree row.
             foreach (int v in t.Int(table, id, "Type", 1) == 2 ? new int[t.Ints("TalentTree", id, "TIdArr").Length] : t.Ints(table, id, "Talent")) talent.Add(v);
-            return new JObject
+            JObject card = new JObject
             {
                 ["Id"] = id, ["Value"] = 0, ["Changed"] = 0,
                 ["Type"] = t.Int(table, id, "Type", 1),
@@ -309,12 +323,14 @@ namespace GameServer
                 ["Relations"] = new JArray(),
                 ["Star"] = t.Int(table, id, "Star", 1),
                 ["Level"] = Math.Max(1, t.Int(table, id, "Level", 1)),
-                ["Talent"] = talent, ["Exp"] = 0, ["Lp"] = 0, ["LpLevel"] = 0, ["Mettle"] = 0, ["Cultivation"] = 0, ["Knowledge"] = 0, ["Fp"] = t.Int(table, id, "CardHp", 0) + t.Int(table, id, "Ap", 0),
+                ["Talent"] = talent, ["Exp"] = 0, ["Lp"] = 0, ["LpLevel"] = 0, ["Mettle"] = 0, ["Cultivation"] = 0, ["Knowledge"] = 0, ["Fp"] = 0,
                 ["CreateTime"] = Ctx.Now, ["Step"] = 0, ["ExpStar"] = 0, ["UpStarTime"] = 0,
                 ["Foster"] = new JObject { ["BreakStep"] = 0, ["Level"] = 1, ["Value"] = Zeros(4), ["TempValue"] = Zeros(4), ["Times"] = Zeros(5) },
                 ["StepEnhanceLevel"] = Zeros(6), ["StepEnchantLevel"] = Zeros(6), ["AptitudesId"] = 0, ["AptitudesStep"] = 0,
                 ["Gem"] = Zeros(4), ["GemSuit"] = new JArray(), ["Fight"] = new JObject { ["Props"] = new JArray() }
             };
+            card["Fp"] = Fp(t, card);
+            return card;
         }
     }
 }

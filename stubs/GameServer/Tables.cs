@@ -2,6 +2,7 @@
 // (Assets/Resources/Table/NAME.txt, tab-separated, first line the property names).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 namespace GameServer
@@ -68,6 +69,14 @@ namespace GameServer
             string v;
             int n;
             return row != null && row.TryGetValue(column, out v) && int.TryParse(v, out n) ? n : fallback;
+        }
+
+        public float Float(string name, int id, string column)
+        {
+            Dictionary<string, string> row = Row(name, id);
+            string v;
+            float f;
+            return row != null && row.TryGetValue(column, out v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : 0;
         }
 
         /// <summary>A column holding a list (e.g. "1,2,3" or "1|2|3") as ints.</summary>

@@ -268,6 +268,19 @@ namespace Tests
             Expect("screens", PanelID.RankingPanel, "List/Scroll View/Grid/000/MySelf/Name", "click UiMainRankingClassItem(Clone)#4/Toggle", "wait 2");
         }
 
+        /// <summary>The rankings' power tab lists the accounts by their line-up's power, highest first: an account made after the
+        /// player tops it once its first hero is a level up.</summary>
+        [Fact]
+        public void ThePowerRankingListsTheStrongestFirst()
+        {
+            ScreensTests.Screens();
+            Rivals("strong");
+            GameServer.Store store = ScreensTests.Start().Store;
+            store.Handle("card/uplevel", new Dictionary<string, string> { ["sid"] = store.Find("strong").Sid, ["id"] = "10001" });
+            FromMain("click UiMain2(Clone)/AnchorTopRight/ButtonRank", "wait 2", "click UiMainRankingClassItem(Clone)#2/Toggle", "wait 2");
+            Assert.Equal("strong", Text(PanelID.RankingPanel, "List/Scroll View/Grid/000/MySelf/Name"));
+        }
+
         /// <summary>The world boss screen lists its reward bands (WorldBossReward).</summary>
         [Fact]
         public void TheWorldBossScreenListsItsRewards()

@@ -31,6 +31,18 @@ namespace Tests
             Assert.Equal(star + 1, Lit(success.transform.GetChild(2).gameObject));
         }
 
+        /// <summary>Power: a level-up raises the hero's power on the card screen (the server stand-in works it out and sends it).</summary>
+        [Fact]
+        public void ALevelUpRaisesTheHerosPower()
+        {
+            Start(Card, "wait 2", FirstHero, "wait 2");
+            UILabel power = Player.Program.Find("UiCardProfile/lbBattle").GetComponent<UILabel>();
+            int before = int.Parse(power.text);
+            Run("click UiCardMain/btnUpgradLevel", "wait 1");
+
+            Assert.True(int.Parse(power.text) > before, power.text);
+        }
+
         /// <summary>Step and quality: the four steps, then the quality, which starts with no step done.</summary>
         [Fact]
         public void FourStepsThenTheQualityRaiseTheHero()
