@@ -191,7 +191,7 @@ namespace Tests
                 (PanelID.UIUpSuccess, () => { CardChosen(); DataManager.getUiCardAdvancedData().m_showCard = Singleton<UiCardData>.me.card; DataManager.getUiCardAdvancedData().getEnchantData().SendNetMsg(); Frames(100); }, "Swordsman"),
                 // the shops: the shop list's tag, then an item of the shop
                 (PanelID.NewShopPanel, () => { Open(PanelID.ShopMain2, "OnClick"); Frames(100); }, null),
-                (PanelID.NewShopBuyPanel, () => Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick"), "Sorceress"),
+                (PanelID.NewShopBuyPanel, () => Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick"), "Sorceress Soul"),
                 // the gem shop opens on its achievements; its toggle shows the goods
                 (PanelID.GemModeShopBuy, () => { DataManager.getShopDataManager().OpenShop(NewShopType.NGem); Frames(100); Click(PanelID.NewShopPanel, "ChengJiu"); Call(Part<UiShopItem3>(PanelID.NewShopPanel), "OnItemClick"); }, "Small EXP Potion"),
                 (PanelID.ArtifactBuyTip, () => { Shown(PanelID.SelectChest); Click(PanelID.SelectChest, "ArtifactChest"); Call(Shown(PanelID.UIEnchantPanel), "ExchangeHandle"); Call(Shown(PanelID.EnchantShop), "OnItemClick"); Click(PanelID.ChestBuyPanel, "WuPinTu/TuPian"); }, "Sky Blade Piece"),
