@@ -1,4 +1,4 @@
-// Stand-in for the game server's battles: a fight's start hands the client the line-ups (the player's
+// Stand-in for the game server's battles: a fight's start takes the stage's vigour and hands the client the line-ups (the player's
 // cards from the card table, the monster groups of the instance table) and the seed; the client fights
 // it; the finish records the result it sends and gives the instance's coin, exp and drop. A fight against another
 // player that the server decides (the client plays the start's Result) is won by the stronger line-up (no odds are drawn here).
@@ -217,7 +217,7 @@ namespace GameServer
         {
             foreach (string kind in new[] { "instance", "activity", "trial", "animal", "break" })
             {
-                r[kind + "/start"] = PveStart;
+                r[kind + "/start"] = c => { if (TakeVigour(c, InstanceId(c), 1)) PveStart(c); };
                 r[kind + "/finish"] = PveFinish;
             }
             r["labour/ifight"] = c => PveStart(c, false);
@@ -451,8 +451,24 @@ namespace GameServer
             c.Send(Ack.ACK_REFTIME_CHANGE, new JObject { ["RefId"] = TimesKey(c, id), ["Value"] = daily[k] });
         }
 
+        /// <summary>Takes a stage's ConsumeVigour n times, or refuses (false) when vigour is short; spent from full, its
+        /// recovery starts now.</summary>
+        static bool TakeVigour(Ctx c, int id, int n)
+        {
+            JObject v = (JObject)c.P["Vigour"];
+            int need = c.T.Int("Instance", id, "ConsumeVigour", 0) * n;
+            if ((int)v["Value"] < need)
+            {
+                c.Error("Not enough vigour.");
+                return false;
+            }
+            if ((int)v["Value"] >= (int)v["MaxValue"]) v["LastReTime"] = Ctx.Now;
+            AddVigour(c, -need);
+            return true;
+        }
+
         /// <summary>Sweeping gives the instance's coin, exp and drop n times and reports each run; it opens the VIP shop. A stage
-        /// with a day's count (DailyTimes) is not swept past it.</summary>
+        /// with a day's count (DailyTimes) is not swept past it, nor one whose vigour is short.</summary>
         static void Sweep(Ctx c, int id, int n)
         {
             int limit = c.T.Int("Instance", id, "DailyTimes", 0);
@@ -461,6 +477,7 @@ namespace GameServer
                 c.Error("No attempts left today.");
                 return;
             }
+            if (!TakeVigour(c, id, n)) return;
             JObject result = new JObject();
             Dictionary<int, int> drops = StageDrops(c, id);
             for (int i = 0; i < n; i++)

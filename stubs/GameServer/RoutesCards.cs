@@ -83,12 +83,22 @@ namespace GameServer
                 if (card == null) return;
                 LevelUp(c, card, 1);
             };
+            // A level spends a skill point (refused when too few are held); spent from full, their recovery starts now.
             r["card/upskill"] = c =>
             {
-                JObject card = CardOf(c);
+                JObject card = CardOf(c), points = (JObject)c.P["SkillPoint"];
+                int n = Math.Max(1, c.Int("times", 1));
                 if (card == null) return;
-                Inc(card[c.Int("pass") == 1 ? "PassSkills" : "Skills"], c.Int("type"), Math.Max(1, c.Int("times", 1)));
+                if ((int)points["Value"] < n)
+                {
+                    c.Error("No skill points left.");
+                    return;
+                }
+                if ((int)points["Value"] >= ((int)c.P["Vip"] >= 4 ? 20 : 10)) points["LastReTime"] = Ctx.Now;
+                points["Value"] = (int)points["Value"] - n;
+                Inc(card[c.Int("pass") == 1 ? "PassSkills" : "Skills"], c.Int("type"), n);
                 c.CardChanged(card);
+                c.Send(Ack.ACK_SKILLPOINT, new JObject { ["SkillPoint"] = points });
             };
             r["card/onekeyupskill"] = c =>
             {

@@ -322,7 +322,7 @@ namespace GameServer
                 }
             };
 
-            // Three-round arena: each account's standing, a rival drawn from the accounts, a fight won by the stronger
+            // Three-round arena: each account's standing, a rival drawn from the accounts, a try of the day's taken (refused at 0), a fight won by the stronger
             // line-up (the client plays the server's result) counted in the standing: a win gives points and KOF coin, the
             // grade (DPos) is the KofReward row whose points hold the score.
             r["kof/self"] = c =>
@@ -346,6 +346,11 @@ namespace GameServer
             {
                 Account a = c.A.KofRival ?? c.A;
                 JObject kof = (JObject)c.P["Kof"];
+                if ((int)kof["TodayTimes"] <= 0)
+                {
+                    c.Error("No attempts left today.");
+                    return;
+                }
                 kof["Ready"] = true;
                 kof["TodayTimes"] = (int)kof["TodayTimes"] - 1;
                 c.Send(Ack.ACK_KOF_READY, new JObject
