@@ -198,16 +198,42 @@ namespace Tests
             Rivals("kof1");
             Hall(6);
             int points = int.Parse(Text(PanelID.KOFMainPanel, "DangQianJiFen/JiFen")), tries = int.Parse(Text(PanelID.KOFMainPanel, "TiaoZhanCiShu/CiShu"));
-            Run("click UiKOFMian(Clone)/PiPeiButton", "wait 2");
-            if (PanelManage.me.IsVisiblePanelById(PanelID.GridKofGrid))
-                Run("click UiGridItem_10001", "click UiGridItem_10002", "click UiGridItem_10003", "click UiKOFZhenRong(Clone)/QueDingButton", "wait 2",
-                    "click UiKOFMian(Clone)/PiPeiButton");
-            Run("wait 10", "click UiKOFMatch(Clone)/ZhaoDaoDuiShou/JiuWeiButton", "wait 3", "click UiKOFReady(Clone)/KaiShiButton", "wait 150");
+            KofReady();
+            Run("wait 3", "click UiKOFReady(Clone)/KaiShiButton", "wait 150");
             Assert.Equal(GameServer.Routes.KofWinCoin.ToString(), Player.Program.Find("UiKOFWin(Clone)/Gold/Label").GetComponent<UILabel>().text);
             Run("click UiKOFWin(Clone)/ButtonNext", "wait 3");
             Assert.Equal((points + GameServer.Routes.KofWinPoints).ToString(), Text(PanelID.KOFMainPanel, "DangQianJiFen/JiFen"));
             Assert.Equal((tries - 1).ToString(), Text(PanelID.KOFMainPanel, "TiaoZhanCiShu/CiShu"));
             Home();
+        }
+
+        /// <summary>With none of the day's tries left (spent, as set on the server stand-in), a three-round match's ready is
+        /// refused: its tip shows and the ready screen stays shut.</summary>
+        [Fact]
+        public void TheKofReadyIsRefusedWithNoTriesLeft()
+        {
+            ScreensTests.Screens();
+            Rivals("kof1");
+            Newtonsoft.Json.Linq.JToken kof = ScreensTests.Start().Store.Find("screens").Player["Kof"], tries = kof["TodayTimes"];
+            kof["TodayTimes"] = 0;
+            Hall(6);
+            KofReady();
+            Run("wait 0.3");
+            kof["TodayTimes"] = tries;
+
+            Assert.Equal("No attempts left today.", CardJobsTests.Tip());
+            Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.KOFReadyPanel));
+            Home();
+        }
+
+        /// <summary>The three-round arena's match (the line-up put in first while it is empty), then its ready button.</summary>
+        static void KofReady()
+        {
+            Run("click UiKOFMian(Clone)/PiPeiButton", "wait 2");
+            if (PanelManage.me.IsVisiblePanelById(PanelID.GridKofGrid))
+                Run("click UiGridItem_10001", "click UiGridItem_10002", "click UiGridItem_10003", "click UiKOFZhenRong(Clone)/QueDingButton", "wait 2",
+                    "click UiKOFMian(Clone)/PiPeiButton");
+            Run("wait 10", "click UiKOFMatch(Clone)/ZhaoDaoDuiShou/JiuWeiButton");
         }
 
         /// <summary>The online arena: a challenge without a defence line-up is refused; with one saved, a won challenge

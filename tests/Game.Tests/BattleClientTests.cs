@@ -12,7 +12,7 @@ namespace Tests
     public class BattleClientTests
     {
         /// <summary>From the main screen to stage 10101's fight: the chapter map, the stage, the heroes into the line-up (kept
-        /// from an earlier fight), the team check; then the stage's dialogue, a tap a line.</summary>
+        /// from an earlier fight), the team check; then the stage's dialogue.</summary>
         static void StartStage()
         {
             foreach (string command in new[] { "click ButtonJuQing", "wait 2", "click Mission1", "wait 2", "click StartBattle", "wait 2" })
@@ -21,6 +21,12 @@ namespace Tests
                 if (System.Array.IndexOf(GameData.Ins.m_gridTempArr, hero) < 0) Player.Program.Run("click UiGridItem_" + hero);
             foreach (string command in new[] { "wait 1", "click UIGrid(Clone)/StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 6" })
                 Player.Program.Run(command);
+            Dialogue();
+        }
+
+        /// <summary>The stage's dialogue shown, a tap a line.</summary>
+        internal static void Dialogue()
+        {
             while (Player.Program.Find("UiDialogCommon(Clone)") != null)
             {
                 Player.Program.Run("press UiDialogCommon(Clone)");

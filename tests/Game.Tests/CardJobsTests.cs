@@ -154,6 +154,25 @@ namespace Tests
             Assert.Equal((skill % 1000 + 1).ToString(), Player.Program.Find("UiCardSkill/UiCardSkillItem0/Sprite/SkillLv").GetComponent<UILabel>().text);
         }
 
+        /// <summary>Skill points: a level-up spends one; at none a level-up is refused and the buy button's screen gives ten.</summary>
+        [Fact]
+        public void SkillPointsAreSpentAndBoughtAtNone()
+        {
+            const string Skill = "UiCard2(Clone)/UiCardSkill/";
+            Start(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#2", "wait 1");
+            int points = UserData.me.player.SkillPoint.Value;
+            Run("click " + Skill + "UiCardSkillItem1/ShengJiButton", "wait 1");
+            Assert.StartsWith("Skill points:" + (points - 1) + ",", Player.Program.Find(Skill + "SkillPoint/CiShu").GetComponent<UILabel>().text);
+            for (int i = 0; i < 20 && UserData.me.player.SkillPoint.Value > 0; i++) Run("click " + Skill + "UiCardSkillItem1/ShengJiButton", "wait 1");
+            string level = Player.Program.Find(Skill + "UiCardSkillItem1/Sprite/SkillLv").GetComponent<UILabel>().text;
+            Run("click " + Skill + "UiCardSkillItem1/ShengJiButton", "wait 0.3");
+
+            Assert.Equal("No skill points left.", Tip());
+            Assert.Equal(level, Player.Program.Find(Skill + "UiCardSkillItem1/Sprite/SkillLv").GetComponent<UILabel>().text);
+            Run("wait 1", "click " + Skill + "SkillPoint/Button", "wait 1", "click UiDiamondToSkillPoint(Clone)/Button1", "wait 2");
+            Assert.Equal(10, UserData.me.player.SkillPoint.Value);
+        }
+
         /// <summary>Talents: at card level 20 a roll fills both talents and counts down the day's rerolls; with the first locked a
         /// second lock is refused and the next roll keeps the first, alone.</summary>
         [Fact]

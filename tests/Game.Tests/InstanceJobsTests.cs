@@ -39,8 +39,8 @@ namespace Tests
         }
 
         /// <summary>A fight from its stage's start button: the three heroes put in an empty line-up (of the line-up screen
-        /// shown: each kind of fight has its own), the team check, then the fight on auto, frame by frame, until the result
-        /// screen opens.</summary>
+        /// shown: each kind of fight has its own), the team check, the stage's dialogue, then the fight on auto, frame by
+        /// frame, until the result screen opens.</summary>
         static void Fight(string start, PanelID result)
         {
             const string grid = "UI Root/UIGrid(Clone)#1/";
@@ -48,7 +48,9 @@ namespace Tests
             if (Player.Program.Find(grid + "ContentList/herocard0/Sprite") == null)
                 foreach (string hero in new[] { "10001", "10002", "10003" })
                     Run("click " + grid + "ContentList/ScrollViewList/Scroll View/grid/UiGridItem_" + hero);
-            Run("wait 1", "click " + grid + "StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 6", "click ButtonAuto");
+            Run("wait 1", "click " + grid + "StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 6");
+            BattleClientTests.Dialogue();
+            Run("click ButtonAuto");
             for (int frame = 0; frame < 30 * 300 && !PanelManage.me.IsVisiblePanelById(result); frame++) FrameLoop.Step();
             Assert.True(PanelManage.me.IsVisiblePanelById(result), Player.Program.Show());
             // the result screen shows its rewards a moment after it opens
@@ -104,6 +106,25 @@ namespace Tests
             Run("click UiInstanceSweep(Clone)/ButtonClose", "wait 1", "click " + stage + "/Button", "wait 1");
             Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.InstanceSweepPanel));
             Assert.Equal(5, Singleton<Client.Data.UserData>.me.GetRelationRefTimes(70100));
+            MainScreen();
+        }
+
+        /// <summary>Vigour: 10101's fight takes its ConsumeVigour (6), and so does its sweep.</summary>
+        [Fact]
+        public void AFightAndASweepTakeTheStagesVigour()
+        {
+            System.Func<int> vigour = () => Singleton<Client.Data.UserData>.me.player.Vigour.Value;
+            MainScreen();
+            int held = vigour();
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2", "click UIInstance(Clone)/BtnGroup/Button_Normal", "wait 1", "click Mission1", "wait 1");
+            Fight("UiInstanceDesc(Clone)/StartBattle", PanelID.BattleWinPanel);
+            // a point may come back during the fight (one each 360 s below the bar's top)
+            Assert.InRange(vigour(), held - 6, held - 5);
+            Run("click UiWin(Clone)/ButtonNext", "wait 3", "click Mission1", "wait 1");
+            held = vigour();
+            Run("click UiInstanceDesc(Clone)/SaoDang/ButtonSaoDang", "wait 2");
+
+            Assert.Equal(held - 6, vigour());
             MainScreen();
         }
 
