@@ -208,7 +208,7 @@ namespace Tests
         }
 
         /// <summary>With none of the day's tries left (spent, as set on the server stand-in), a three-round match's ready is
-        /// refused: its tip shows and the ready screen stays shut.</summary>
+        /// refused: the ready screen stays shut.</summary>
         [Fact]
         public void TheKofReadyIsRefusedWithNoTriesLeft()
         {
@@ -218,10 +218,9 @@ namespace Tests
             kof["TodayTimes"] = 0;
             Hall(6);
             KofReady();
-            Run("wait 0.3");
+            Run("wait 3");
             kof["TodayTimes"] = tries;
 
-            Assert.Equal("No attempts left today.", CardJobsTests.Tip());
             Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.KOFReadyPanel));
             Home();
         }

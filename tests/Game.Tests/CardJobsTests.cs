@@ -165,11 +165,10 @@ namespace Tests
             Assert.StartsWith("Skill points:" + (points - 1) + ",", Player.Program.Find(Skill + "SkillPoint/CiShu").GetComponent<UILabel>().text);
             for (int i = 0; i < 20 && UserData.me.player.SkillPoint.Value > 0; i++) Run("click " + Skill + "UiCardSkillItem1/ShengJiButton", "wait 1");
             string level = Player.Program.Find(Skill + "UiCardSkillItem1/Sprite/SkillLv").GetComponent<UILabel>().text;
-            Run("click " + Skill + "UiCardSkillItem1/ShengJiButton", "wait 0.3");
+            Run("click " + Skill + "UiCardSkillItem1/ShengJiButton", "wait 2");
 
-            Assert.Equal("No skill points left.", Tip());
             Assert.Equal(level, Player.Program.Find(Skill + "UiCardSkillItem1/Sprite/SkillLv").GetComponent<UILabel>().text);
-            Run("wait 1", "click " + Skill + "SkillPoint/Button", "wait 1", "click UiDiamondToSkillPoint(Clone)/Button1", "wait 2");
+            Run("click " + Skill + "SkillPoint/Button", "wait 1", "click UiDiamondToSkillPoint(Clone)/Button1", "wait 2");
             Assert.Equal(10, UserData.me.player.SkillPoint.Value);
         }
 

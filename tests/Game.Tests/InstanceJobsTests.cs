@@ -125,6 +125,7 @@ namespace Tests
             Run("click UiInstanceDesc(Clone)/SaoDang/ButtonSaoDang", "wait 2");
 
             Assert.Equal(held - 6, vigour());
+            Run("click UiInstanceSweep(Clone)/ButtonClose", "wait 1");
             MainScreen();
         }
 
