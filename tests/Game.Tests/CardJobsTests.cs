@@ -31,6 +31,18 @@ namespace Tests
             Assert.Equal(star + 1, Lit(success.transform.GetChild(2).gameObject));
         }
 
+        /// <summary>Power: a level-up raises the hero's power on the card screen (the server stand-in works it out and sends it).</summary>
+        [Fact]
+        public void ALevelUpRaisesTheHerosPower()
+        {
+            Start(Card, "wait 2", FirstHero, "wait 2");
+            UILabel power = Player.Program.Find("UiCardProfile/lbBattle").GetComponent<UILabel>();
+            int before = int.Parse(power.text);
+            Run("click UiCardMain/btnUpgradLevel", "wait 1");
+
+            Assert.True(int.Parse(power.text) > before, power.text);
+        }
+
         /// <summary>Step and quality: the four steps, then the quality, which starts with no step done.</summary>
         [Fact]
         public void FourStepsThenTheQualityRaiseTheHero()
@@ -93,6 +105,19 @@ namespace Tests
 
             Assert.Equal(stones - 3, UiBagData.me.GetDrugCountById(300101));
             Assert.Equal(coin + 60, UserData.me.player.Coin);
+        }
+
+        /// <summary>Bag: a plain item's details, after the sword's, keep none of the sword's property lines.</summary>
+        [Fact]
+        public void APlainItemsDetailsKeepNoneOfTheSwordsLines()
+        {
+            const string Grid = "UIBag(Clone)/ScrollViewList/grid";
+            Start("click UiMain2(Clone)/AnchorBottomLeft/ButtonBag", "wait 2", "click UiBagMain(Clone)/Scroll View/Grid/UiBagMainItem", "wait 2");
+            Run("click " + Row(Grid, "Icon", "Item200101"), "wait 1");
+            Assert.Contains(Player.Program.Find("UIBag(Clone)/DetailPanel").GetComponentsInChildren<UILabel>(), l => l.text.Contains("Attack"));
+            Run("click " + Row(Grid, "Icon", "Item2003"), "wait 1");
+
+            Assert.DoesNotContain(Player.Program.Find("UIBag(Clone)/DetailPanel").GetComponentsInChildren<UILabel>(), l => l.text.Contains("Attack"));
         }
 
         /// <summary>Equipment: the sword put on the hero's first slot, then strengthened a level.</summary>
