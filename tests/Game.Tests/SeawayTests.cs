@@ -116,6 +116,31 @@ namespace Tests
         }
 
         /// <summary>
+        /// Another account's coin island, robbed for the day's second free rob (the first counted before), opens on the third
+        /// rob's price (SystemRefreshCost 26's NeedMoney[2]: 5000 coin).
+        /// </summary>
+        [Fact]
+        public void AnIslandOpensOnItsPriceAfterTheDaysFreeRobs()
+        {
+            GameServer.Server server = ScreensTests.Start();
+            server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "islander" });
+            server.Store.Handle("seaway/attackislandstart", new Dictionary<string, string> { ["sid"] = server.Store.Find("islander").Sid, ["id"] = "7", ["force"] = "0" });
+            AtSea();
+            server.Store.Find("screens").Player["Seaway"]["RobIslandTimes"] = 1;
+            Run("click daoyu1/HD002_dahanghai_daoyu_7", "wait 2");
+            Assert.Equal("2 robs left today", Label("UiSeawayIslandDetails(Clone)/NeedCoin/Label"));
+            Run("click UiSeawayIslandDetails(Clone)/QiangDuoButton", "wait 2");
+            foreach (int hero in new[] { 10001, 10002, 10003 })
+                if (System.Array.IndexOf(GameData.Ins.m_gridTempArr, hero) < 0) Run("click UiGridItem_" + hero);
+            ClickShown("StartBattle");
+            Run("wait 1", "click UiCheckTeam1(Clone)/StartBattle");
+            for (int i = 0; i < 20 && Player.Program.Find("UiWinSeaway(Clone)/ButtonNext") == null; i++) Run("wait 5");
+            Run("click UiWinSeaway(Clone)/ButtonNext", "wait 6", "click daoyu1/HD002_dahanghai_daoyu_7", "wait 2");
+            Assert.Equal("5000", Label("UiSeawayIslandDetails(Clone)/NeedCoin/Label"));
+            AtMain();
+        }
+
+        /// <summary>
         /// The sea shop opens on its robbery rewards (two robberies are not yet done); its goods cost sea coin (10 and 20),
         /// a refresh restocks the sold slots.
         /// </summary>

@@ -101,7 +101,8 @@ namespace Tests
         /// The rows the jobs look up by the keys their code builds, to the furthest a new player can take them: the
         /// equipment's star bonuses and costs (quality * 100 + star), the held gems' breaks, the skills to the slot's
         /// top level, the heroes' strengthen blocks, the trial's rewards and previews, training branch 2, each crusade
-        /// stage, chapter 2, the shops' refresh times, the guild's reward tab and the starting head.
+        /// stage, chapter 2, the shops' refresh times, the guild's, gem and glory shops' reward tabs, the starting head, the prices
+        /// of the equipment's star materials (read when short) and of the guild shop's goods, and of each of the day's six island robs.
         /// </summary>
         [Fact]
         public void EachJobFindsItsRowsByTheKeysItsCodeBuilds()
@@ -129,6 +130,12 @@ namespace Tests
             Assert.NotNull(Table<StarPrizeData>.me.GetById(102));
             foreach (int shop in new[] { 1, 2, 3, 4, 5, 6, 8, 9, 10, 11, 12 }) Assert.NotEmpty(Table<SystemRefreshTime>.me.GetById(shop).Time);
             Assert.NotEmpty(Table<LabourReardData>.me.datas);
+            Assert.NotEmpty(Table<GemRewardData>.me.datas);
+            Assert.NotEmpty(Table<GloryRewardData>.me.datas);
+            foreach (EquipmentData equip in Table<EquipmentData>.me.datas)
+                Assert.True(Table<ItemValueData>.me.GetById(equip.BaseItem) != null && Table<ItemValueData>.me.GetById(equip.SpecialItem) != null, equip.Name);
+            foreach (ShopLabourData goods in Table<ShopLabourData>.me.datas) Assert.NotEqual(0, Table<ItemValueData>.me.GetById(goods.ItemId).LabourCoin);
+            foreach (int rob in new[] { 26, 27 }) Assert.Equal(6, Table<SystemRefreshCostData>.me.GetById(rob).NeedMoney.Length);
             Assert.Equal("Figure1000", Utils.GetHeadName(1000));
         }
 
