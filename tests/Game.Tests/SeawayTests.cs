@@ -116,18 +116,18 @@ namespace Tests
         }
 
         /// <summary>
-        /// Another account's coin island, robbed for the day's second free rob (the first counted before), opens on the third
-        /// rob's price (SystemRefreshCost 26's NeedMoney[2]: 5000 coin).
+        /// Another account's diamond island, robbed for the day's second free rob (the first counted before), opens on the third
+        /// rob's price (SystemRefreshCost 27's NeedMoney[2]: 50 diamonds).
         /// </summary>
         [Fact]
         public void AnIslandOpensOnItsPriceAfterTheDaysFreeRobs()
         {
             GameServer.Server server = ScreensTests.Start();
             server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "islander" });
-            server.Store.Handle("seaway/attackislandstart", new Dictionary<string, string> { ["sid"] = server.Store.Find("islander").Sid, ["id"] = "7", ["force"] = "0" });
+            server.Store.Handle("seaway/attackislandstart", new Dictionary<string, string> { ["sid"] = server.Store.Find("islander").Sid, ["id"] = "4", ["force"] = "0" });
             AtSea();
             server.Store.Find("screens").Player["Seaway"]["RobIslandTimes"] = 1;
-            Run("click daoyu1/HD002_dahanghai_daoyu_7", "wait 2");
+            Run("click daoyu1/HD002_dahanghai_daoyu_4", "wait 2");
             Assert.Equal("2 robs left today", Label("UiSeawayIslandDetails(Clone)/NeedCoin/Label"));
             Run("click UiSeawayIslandDetails(Clone)/QiangDuoButton", "wait 2");
             foreach (int hero in new[] { 10001, 10002, 10003 })
@@ -135,8 +135,8 @@ namespace Tests
             ClickShown("StartBattle");
             Run("wait 1", "click UiCheckTeam1(Clone)/StartBattle");
             for (int i = 0; i < 20 && Player.Program.Find("UiWinSeaway(Clone)/ButtonNext") == null; i++) Run("wait 5");
-            Run("click UiWinSeaway(Clone)/ButtonNext", "wait 6", "click daoyu1/HD002_dahanghai_daoyu_7", "wait 2");
-            Assert.Equal("5000", Label("UiSeawayIslandDetails(Clone)/NeedCoin/Label"));
+            Run("click UiWinSeaway(Clone)/ButtonNext", "wait 6", "click daoyu1/HD002_dahanghai_daoyu_4", "wait 2");
+            Assert.Equal("50", Label("UiSeawayIslandDetails(Clone)/NeedCoin/Label"));
             AtMain();
         }
 
