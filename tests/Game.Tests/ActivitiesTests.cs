@@ -198,16 +198,41 @@ namespace Tests
             Rivals("kof1");
             Hall(6);
             int points = int.Parse(Text(PanelID.KOFMainPanel, "DangQianJiFen/JiFen")), tries = int.Parse(Text(PanelID.KOFMainPanel, "TiaoZhanCiShu/CiShu"));
-            Run("click UiKOFMian(Clone)/PiPeiButton", "wait 2");
-            if (PanelManage.me.IsVisiblePanelById(PanelID.GridKofGrid))
-                Run("click UiGridItem_10001", "click UiGridItem_10002", "click UiGridItem_10003", "click UiKOFZhenRong(Clone)/QueDingButton", "wait 2",
-                    "click UiKOFMian(Clone)/PiPeiButton");
-            Run("wait 10", "click UiKOFMatch(Clone)/ZhaoDaoDuiShou/JiuWeiButton", "wait 3", "click UiKOFReady(Clone)/KaiShiButton", "wait 150");
+            KofReady();
+            Run("wait 3", "click UiKOFReady(Clone)/KaiShiButton", "wait 150");
             Assert.Equal(GameServer.Routes.KofWinCoin.ToString(), Player.Program.Find("UiKOFWin(Clone)/Gold/Label").GetComponent<UILabel>().text);
             Run("click UiKOFWin(Clone)/ButtonNext", "wait 3");
             Assert.Equal((points + GameServer.Routes.KofWinPoints).ToString(), Text(PanelID.KOFMainPanel, "DangQianJiFen/JiFen"));
             Assert.Equal((tries - 1).ToString(), Text(PanelID.KOFMainPanel, "TiaoZhanCiShu/CiShu"));
             Home();
+        }
+
+        /// <summary>With none of the day's tries left (spent, as set on the server stand-in), a three-round match's ready is
+        /// refused: the ready screen stays shut.</summary>
+        [Fact]
+        public void TheKofReadyIsRefusedWithNoTriesLeft()
+        {
+            ScreensTests.Screens();
+            Rivals("kof1");
+            Newtonsoft.Json.Linq.JToken kof = ScreensTests.Start().Store.Find("screens").Player["Kof"], tries = kof["TodayTimes"];
+            kof["TodayTimes"] = 0;
+            Hall(6);
+            KofReady();
+            Run("wait 3");
+            kof["TodayTimes"] = tries;
+
+            Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.KOFReadyPanel));
+            Home();
+        }
+
+        /// <summary>The three-round arena's match (the line-up put in first while it is empty), then its ready button.</summary>
+        static void KofReady()
+        {
+            Run("click UiKOFMian(Clone)/PiPeiButton", "wait 2");
+            if (PanelManage.me.IsVisiblePanelById(PanelID.GridKofGrid))
+                Run("click UiGridItem_10001", "click UiGridItem_10002", "click UiGridItem_10003", "click UiKOFZhenRong(Clone)/QueDingButton", "wait 2",
+                    "click UiKOFMian(Clone)/PiPeiButton");
+            Run("wait 10", "click UiKOFMatch(Clone)/ZhaoDaoDuiShou/JiuWeiButton");
         }
 
         /// <summary>The online arena: a challenge without a defence line-up is refused; with one saved, a won challenge
@@ -266,6 +291,19 @@ namespace Tests
             FromMain("click UiMain2(Clone)/AnchorTopRight/ButtonRank", "wait 2");
             Expect("1", PanelID.RankingPanel, "List/Scroll View/Grid/000/MySelf/Rank");
             Expect("screens", PanelID.RankingPanel, "List/Scroll View/Grid/000/MySelf/Name", "click UiMainRankingClassItem(Clone)#4/Toggle", "wait 2");
+        }
+
+        /// <summary>The rankings' power tab lists the accounts by their line-up's power, highest first: an account made after the
+        /// player tops it once its first hero is a level up.</summary>
+        [Fact]
+        public void ThePowerRankingListsTheStrongestFirst()
+        {
+            ScreensTests.Screens();
+            Rivals("strong");
+            GameServer.Store store = ScreensTests.Start().Store;
+            store.Handle("card/uplevel", new Dictionary<string, string> { ["sid"] = store.Find("strong").Sid, ["id"] = "10001" });
+            FromMain("click UiMain2(Clone)/AnchorTopRight/ButtonRank", "wait 2", "click UiMainRankingClassItem(Clone)#2/Toggle", "wait 2");
+            Assert.Equal("strong", Text(PanelID.RankingPanel, "List/Scroll View/Grid/000/MySelf/Name"));
         }
 
         /// <summary>The world boss screen lists its reward bands (WorldBossReward).</summary>

@@ -31,6 +31,18 @@ namespace Tests
             Assert.Equal(star + 1, Lit(success.transform.GetChild(2).gameObject));
         }
 
+        /// <summary>Power: a level-up raises the hero's power on the card screen (the server stand-in works it out and sends it).</summary>
+        [Fact]
+        public void ALevelUpRaisesTheHerosPower()
+        {
+            Start(Card, "wait 2", FirstHero, "wait 2");
+            UILabel power = Player.Program.Find("UiCardProfile/lbBattle").GetComponent<UILabel>();
+            int before = int.Parse(power.text);
+            Run("click UiCardMain/btnUpgradLevel", "wait 1");
+
+            Assert.True(int.Parse(power.text) > before, power.text);
+        }
+
         /// <summary>Step and quality: the four steps, then the quality, which starts with no step done.</summary>
         [Fact]
         public void FourStepsThenTheQualityRaiseTheHero()
@@ -95,6 +107,19 @@ namespace Tests
             Assert.Equal(coin + 60, UserData.me.player.Coin);
         }
 
+        /// <summary>Bag: a plain item's details, after the sword's, keep none of the sword's property lines.</summary>
+        [Fact]
+        public void APlainItemsDetailsKeepNoneOfTheSwordsLines()
+        {
+            const string Grid = "UIBag(Clone)/ScrollViewList/grid";
+            Start("click UiMain2(Clone)/AnchorBottomLeft/ButtonBag", "wait 2", "click UiBagMain(Clone)/Scroll View/Grid/UiBagMainItem", "wait 2");
+            Run("click " + Row(Grid, "Icon", "Item200101"), "wait 1");
+            Assert.Contains(Player.Program.Find("UIBag(Clone)/DetailPanel").GetComponentsInChildren<UILabel>(), l => l.text.Contains("Attack"));
+            Run("click " + Row(Grid, "Icon", "Item2003"), "wait 1");
+
+            Assert.DoesNotContain(Player.Program.Find("UIBag(Clone)/DetailPanel").GetComponentsInChildren<UILabel>(), l => l.text.Contains("Attack"));
+        }
+
         /// <summary>Equipment: the sword put on the hero's first slot, then strengthened a level.</summary>
         [Fact]
         public void SwordPutOnAndStrengthened()
@@ -152,6 +177,24 @@ namespace Tests
 
             Assert.Equal(skill + 1, UserData.me.player.Cards[hero.Id].Skills[2]);
             Assert.Equal((skill % 1000 + 1).ToString(), Player.Program.Find("UiCardSkill/UiCardSkillItem0/Sprite/SkillLv").GetComponent<UILabel>().text);
+        }
+
+        /// <summary>Skill points: a level-up spends one; at none a level-up is refused and the buy button's screen gives ten.</summary>
+        [Fact]
+        public void SkillPointsAreSpentAndBoughtAtNone()
+        {
+            const string Skill = "UiCard2(Clone)/UiCardSkill/";
+            Start(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#2", "wait 1");
+            int points = UserData.me.player.SkillPoint.Value;
+            Run("click " + Skill + "UiCardSkillItem1/ShengJiButton", "wait 1");
+            Assert.StartsWith("Skill points:" + (points - 1) + ",", Player.Program.Find(Skill + "SkillPoint/CiShu").GetComponent<UILabel>().text);
+            for (int i = 0; i < 20 && UserData.me.player.SkillPoint.Value > 0; i++) Run("click " + Skill + "UiCardSkillItem1/ShengJiButton", "wait 1");
+            string level = Player.Program.Find(Skill + "UiCardSkillItem1/Sprite/SkillLv").GetComponent<UILabel>().text;
+            Run("click " + Skill + "UiCardSkillItem1/ShengJiButton", "wait 2");
+
+            Assert.Equal(level, Player.Program.Find(Skill + "UiCardSkillItem1/Sprite/SkillLv").GetComponent<UILabel>().text);
+            Run("click " + Skill + "SkillPoint/Button", "wait 1", "click UiDiamondToSkillPoint(Clone)/Button1", "wait 2");
+            Assert.Equal(10, UserData.me.player.SkillPoint.Value);
         }
 
         /// <summary>Talents: at card level 20 a roll fills both talents and counts down the day's rerolls; with the first locked a
