@@ -198,10 +198,10 @@ namespace GameServer
             return (bool?)JObject.Parse(c.Str("hp") ?? "{}")["WinBattle"] ?? false;
         }
 
-        /// <summary>An arena's fight start, kept for its records' replay.</summary>
+        /// <summary>An arena's fight start against its rival (an account or one the stand-in makes), kept for its records' replay.</summary>
         static JObject ArenaStart(Ctx c)
         {
-            JObject body = PvpBody(c);
+            JObject body = PvpBody(c, ArenaRival(c, c.Long("pid"))?.Player ?? c.P);
             c.A.ArenaFight = body["PvpStruct"];
             return body;
         }

@@ -61,7 +61,7 @@ namespace GameServer
         static void Challenge(Ctx c, string arena, Ack id)
         {
             if (c.A.ArenaFight == null) return;
-            Account target = c.S.FindPid(c.Long("pid"));
+            Account target = ArenaRival(c, c.Long("pid"));
             JObject a = (JObject)c.P[arena];
             bool won = Won(c);
             int before = Place(c.A, arena);
@@ -89,6 +89,8 @@ namespace GameServer
             c.A.ArenaFight = null;
             a["TopData"]["Position"] = Rank(c.A, arena);
             a["TopData"]["HistoryTop"] = Math.Min((int)a["TopData"]["HistoryTop"], Rank(c.A, arena));
+            // the online arena's best place (1 the top) where the glory shop's reward rows read it
+            if (arena == "CrossArena") a["HistoryTop"] = (int)a["TopData"]["HistoryTop"] + 1;
             a["DailyTimes"] = (int)a["DailyTimes"] + 1;
             // the arena's tries and places as the client refreshes them (ArenaUpdate)
             if (arena == "Arena")
@@ -156,6 +158,14 @@ namespace GameServer
                 ["TeamLevel"] = p["TeamLevel"], ["Labour"] = p["Labour"]["Name"], ["Cards"] = cards, ["Animals"] = new JArray(), ["Helpers"] = new JArray(),
                 ["FP"] = Power(a), ["TotalFP"] = Power(a), ["VipLevel"] = p["Vip"]
             };
+        }
+
+        /// <summary>The arena's rival of pid: an account, else (pid 1-3) the rival the stand-in makes, placed that many after the accounts.</summary>
+        static Account ArenaRival(Ctx c, long pid)
+        {
+            Account a = c.S.FindPid(pid);
+            if (a != null || pid < 1 || pid > 3) return a;
+            return new Account { Pid = pid, ArenaPos = c.S.Accounts.Count() + (int)pid, Player = Seed.ArenaRival(c.T) };
         }
 
         static JArray Others(Ctx c, Func<Account, JToken> f)
@@ -234,7 +244,8 @@ namespace GameServer
                 labour(c, false);
             };
 
-            // Arena: the other accounts are the rivals, ranked by when they were made. The arena asks for them as it opens
+            // Arena: the other accounts are the rivals, ranked by when they were made, and where they are fewer than the three
+            // the arena reads, rivals the stand-in makes (ArenaRival), placed after the accounts. The arena asks for them as it opens
             // from the activity hall, which marks its feature as visited (bit 4, its SystemUnlock id, of the guide's
             // ClickFunc, which UiMain reads before it prompts for the arena).
             r["arena/rand"] = c =>
@@ -242,9 +253,11 @@ namespace GameServer
                 JObject g = (JObject)c.P["Guide"];
                 g["ClickFunc"] = (long)g["ClickFunc"] | 1L << 4;
                 c.Send(Ack.ACK_GUIDE, new JObject { ["Guide"] = g });
+                List<Account> rivals = c.S.Accounts.Where(a => a != c.A).ToList();
+                for (int pid = 1; rivals.Count < 3; pid++) rivals.Add(ArenaRival(c, pid));
                 c.Send(Ack.ACK_ARENA_RAND, new JObject
                 {
-                    ["HasNewLog"] = c.A.ArenaLogs.Any(l => !(bool)l["IsRead"]), ["Players"] = Others(c, TopOf), ["PvpData"] = Others(c, a => PvpOf(c, a))
+                    ["HasNewLog"] = c.A.ArenaLogs.Any(l => !(bool)l["IsRead"]), ["Players"] = new JArray(rivals.Select(TopOf)), ["PvpData"] = new JArray(rivals.Select(a => PvpOf(c, a)))
                 });
             };
             r["arena/top"] = c => c.Send(Ack.ACK_ARENA_TOP50, new JObject { ["Top"] = Ranked(c, TopOf), ["FPs"] = Ranked(c, a => Power(a)) });

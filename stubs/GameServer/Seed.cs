@@ -290,6 +290,25 @@ namespace GameServer
             return rivals;
         }
 
+        /// <summary>An arena rival the stand-in makes where the other accounts are fewer than three: a player as the arena's routes
+        /// read it, its line-up a tower rival's monsters.</summary>
+        public static JObject ArenaRival(Tables t)
+        {
+            JObject rival = (JObject)TowerRivals(t)[0], cards = new JObject();
+            JArray heros = Zeros(6);
+            foreach (JToken card in (JArray)rival["Cards"])
+                if (card.Type == JTokenType.Object)
+                {
+                    heros[cards.Count] = card["Id"];
+                    cards[card["Id"].ToString()] = card;
+                }
+            return new JObject
+            {
+                ["User"] = new JObject { ["Nick"] = rival["Nick"], ["HeadPort"] = 1000, ["Frame"] = 0, ["Sex"] = 0 }, ["TeamLevel"] = rival["TeamLevel"], ["Vip"] = 0,
+                ["Labour"] = new JObject { ["Name"] = "" }, ["Embattle"] = new JObject { ["Heros"] = heros, ["BattleAnimal"] = 0 }, ["Cards"] = cards
+            };
+        }
+
         // The client's PropertyFormula (BattleHostHelperImpl): a level's growth counts 0.4 plus these parts of the star and quality (the first at 1).
         static readonly float[] StarPara = { 0.0f, 0.25f, 0.5f, 0.75f, 1.0f, 1.3f, 1.6f, 1.9f, 2.2f, 2.5f, 2.9f, 3.3f, 3.7f, 4.1f, 4.5f };
         static readonly float[] QualityPara = { 0.0f, 0.1f, 0.14f, 0.24f, 0.29f, 0.34f, 0.44f, 0.5f, 0.56f, 0.62f, 0.72f, 0.79f, 0.86f, 0.93f };

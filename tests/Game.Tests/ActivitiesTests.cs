@@ -236,7 +236,8 @@ namespace Tests
         }
 
         /// <summary>The online arena: a challenge without a defence line-up is refused; with one saved, a won challenge
-        /// goes back to the online arena with a try used, and its ranking puts the player where its list does.</summary>
+        /// goes back to the online arena with a try used, and its ranking puts the player where its list does; logged in
+        /// again, the best place reached claims the glory shop's reward row of place 100.</summary>
         [Fact]
         public void TheOnlineArenaChallengeNeedsADefenceAndRanks()
         {
@@ -255,6 +256,13 @@ namespace Tests
             Run("click UiGloryPeakMain(Clone)/PaiHang", "wait 2");
             Assert.Equal(Text(PanelID.ArenaOnlineRanking, "MyRank/Label"), PanelTools.Find<UILabel>(PanelManage.me.getPanelById(PanelID.ArenaOnlineRanking).Root,
                 "ScrollView/Grid/UiGloryPeakRankingItem(Clone)/PaiMing").text);
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.LoginPanel, null, true);
+            Run("type Login Input screens", "click loginBtn", "wait 5", "click UiMain2(Clone)/AnchorBottomLeft/ButtonShop", "wait 1");
+            string shop = "UiShopMain2(Clone)/ScrollView/Grid/UiShopMain2Item(Clone)#", row = "UiShopClass(Clone)/ScrollView/Grid/UiShopItem4(Clone)";
+            int n = 1;
+            while (Player.Program.Find(shop + n + "/Title/Label").GetComponent<UILabel>().text != "Glory shop") n++;
+            Run("click " + shop + n, "wait 2", "click " + row, "wait 1", "click UiShopBuy(Clone)/Button", "wait 1");
+            Assert.NotNull(Player.Program.Find(row + "/SellTag"));
             Home();
         }
 

@@ -41,6 +41,23 @@ namespace Tests
             Run("wait 1");
         }
 
+        /// <summary>The arena of the player alone on the server: its three rivals are the ones the server stand-in makes, placed
+        /// after the player; one beaten keeps its place and is the fight's record.</summary>
+        [Fact]
+        public void ArenaAloneOffersThreeRivalsToBeat()
+        {
+            AtMain();
+            string rival = "UiArenaMain(Clone)/DuiZhanXinXi/WanJiaXinXi/WanJiaXinXi";
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item3", "click UiActivityMain4(Clone)/GoTo", "wait 3");
+            for (int i = 1; i <= 3; i++) Assert.Equal((i + 1).ToString(), Find(rival + i + "/PaiMing").GetComponent<UILabel>().text);
+            Run("click " + rival + "1/TiaoZhan", "wait 2", "click UiGridItem_10001", "click UiGridItem_10002", "click UiGridItem_10003", "click UI Root/UIGrid(Clone)#1/StartBattle",
+                "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 5", "click ButtonAuto", "wait 60", "click UiArenaWin(Clone)/ButtonNext", "wait 5");
+            Assert.Equal("2", Find(rival + "1/PaiMing").GetComponent<UILabel>().text);
+            Run("click UiArenaMain(Clone)/PaiMingTiao/DuiZhanJiLu", "wait 2");
+            Assert.Equal(Find(rival + "1/WanJiaMingZi").GetComponent<UILabel>().text,
+                Find("UiArenaRecord(Clone)/ScrollViewBody/ScrollView/Grid/UiArenaRecordItem(Clone)/DengJi/MingZi").GetComponent<UILabel>().text);
+        }
+
         /// <summary>The hero shop sells the heroes priced in soul coins; a bought slot is sold out and ignores clicks; its refresh screen
         /// shows the price of the refresh count (SystemRefreshCost 32), its Button restocks for that price, its Button1 closes.</summary>
         [Fact]
