@@ -220,7 +220,7 @@ namespace GameServer
                 r[kind + "/start"] = c => { if (TakeVigour(c, InstanceId(c), 1)) PveStart(c); };
                 r[kind + "/finish"] = PveFinish;
             }
-            r["labour/ifight"] = c => PveStart(c, false);
+            r["labour/ifight"] = c => { if (HasTries(c)) PveStart(c, false); };
             r["worldboss/start"] = c => PveStart(c, false, (int)WorldBoss(c)["BossID"]);
             // The world boss: instance 40201, open for Store.WorldBossSeconds (an hour) from the account's start; buying adds a
             // fight, an appointment keeps the line-up to fight with, each answered with the boss's state.

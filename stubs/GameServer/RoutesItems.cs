@@ -173,6 +173,24 @@ namespace GameServer
                     c.Error("no such equip");
                     return;
                 }
+                // The step (EquipStarLevel quality*100 + star) takes its counts of the Equipment row's BaseItem and SpecialItem;
+                // an item short is named (ACK_EQUIP_UPSTAR_NEED_DIAMOND) unless buy=1 buys the shortfall at its ItemValue diamonds.
+                int equip = (int)e["EquipId"], step = c.T.Int("Equipment", equip, "Quality", 0) * 100 + (int)e["Star"], diamonds = 0;
+                int[] items = { c.T.Int("Equipment", equip, "BaseItem", 0), c.T.Int("Equipment", equip, "SpecialItem", 0) };
+                int[] counts = { c.T.Int("EquipStarLevel", step, "BaseItemCount", 0), c.T.Int("EquipStarLevel", step, "SpecialItemCount", 0) };
+                for (int i = 0; i < 2; i++)
+                {
+                    int lack = Math.Max(0, counts[i] - c.ItemCount(items[i]));
+                    if (lack > 0 && c.Int("buy") == 0)
+                    {
+                        c.Send(Ack.ACK_EQUIP_UPSTAR_NEED_DIAMOND, new JObject { ["Id"] = items[i] });
+                        return;
+                    }
+                    diamonds += lack * c.T.Int("ItemValue", items[i], "Diamond", 0);
+                }
+                if (diamonds > 0 && !Pay(c, 2, diamonds)) return;
+                for (int i = 0; i < 2; i++)
+                    if (counts[i] > 0) c.Item(items[i], -Math.Min(counts[i], c.ItemCount(items[i])));
                 e["Star"] = (int)e["Star"] + 1;
                 c.Send(Ack.ACK_EQUIP_UPSTAR, new JObject { ["Success"] = true, ["Equip"] = e });
             };

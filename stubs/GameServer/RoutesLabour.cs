@@ -131,6 +131,16 @@ namespace GameServer
             return (JObject)legion["Instance"];
         }
 
+        /// <summary>The chapter's tries left today as the chapter screen counts them (two and the bought ones less the fights);
+        /// at none a boss fight is refused.</summary>
+        static bool HasTries(Ctx c)
+        {
+            string cid = c.Int("cid").ToString();
+            if (2 + ((int?)c.P["Ext"]["ExtTimes"]["3"] ?? 0) - ((int?)c.P["Labour"]["InstanceData"]["DailyTimes"][cid] ?? 0) > 0) return true;
+            c.Error("No attempts left today.");
+            return false;
+        }
+
         /// <summary>A chapter's fight data (Net.Data.LabourInstanceFight), with its loot applications and handouts.</summary>
         static JObject Chapter(JObject legion, int cid)
         {
@@ -502,7 +512,10 @@ namespace GameServer
                 c.Send(Ack.ACK_LABOUR_INSTANCE_LOOTS_LOG, new JObject { ["LootsLog"] = legion["LootsLog"] });
             });
             r["labour/ilootslog"] = InLegion((c, legion) => c.Send(Ack.ACK_LABOUR_INSTANCE_LOOTS_LOG, new JObject { ["LootsLog"] = legion["LootsLog"] }));
-            r["labour/iembattle"] = c => c.Send(Ack.ACK_LABOUR_INSTANCE_EMBATTLE, new JObject { ["Embattle"] = c.P["Embattle"], ["Fp"] = 0 });
+            r["labour/iembattle"] = c =>
+            {
+                if (HasTries(c)) c.Send(Ack.ACK_LABOUR_INSTANCE_EMBATTLE, new JObject { ["Embattle"] = c.P["Embattle"], ["Fp"] = 0 });
+            };
             r["labour/iabort"] = InLegion((c, legion) => c.Send(Ack.ACK_LABOUR_INSTANCE, new JObject { ["LabourInstance"] = Dungeon(legion) }));
         }
     }

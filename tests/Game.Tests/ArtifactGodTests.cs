@@ -46,6 +46,30 @@ namespace Tests
             Assert.Equal(4001020, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
         }
 
+        /// <summary>Equipment star: with the Refining Stones all sold the sword's star names the stone short; OK raises the star,
+        /// the stone bought for its 10 diamonds, and takes a Refining Powder held.</summary>
+        [Fact]
+        public void EquipStarShortOfItsStoneBuysIt()
+        {
+            CardJobsTests.Start("click UiMain2(Clone)/AnchorBottomLeft/ButtonBag", "wait 2", "click UiBagMain(Clone)/Scroll View/Grid/UiBagMainItem", "wait 2");
+            CardJobsTests.Run("click " + CardJobsTests.Row("UIBag(Clone)/ScrollViewList/grid", "Icon", "Item300101"), "wait 1", "click UIBag(Clone)/DetailPanel/GetBtn",
+                "wait 1", "click UIBagSellPanel(Clone)/MaxBtn", "click UIBagSellPanel(Clone)/SaleBtn", "wait 2");
+            CardJobsTests.Start("click UiMain2(Clone)/AnchorBottomLeft/ButtonCard", "wait 2", "click UiListHero(Clone)/List/ScrollView/Grid/HeroCard(Clone)",
+                "wait 2", EquipTab, "wait 2", "click UiCardMain/UiCardEquipGroup/pEquipsBg__0", "wait 2", "press UiCardEquipMain/ScrollViewBody/ScrollView/Grid/000",
+                "release UiCardEquipMain/ScrollViewBody/ScrollView/Grid/000", "wait 2", "click UiCardEquip2/XieXiaButton", "wait 2",
+                "click UiCardEquip2/ScrollViewBody/ScrollView/Grid/QiangHua/QiangHuaButton", "wait 2", "click UiEquipUpStar(Clone)/Tab3", "wait 2",
+                "click UpStar/ShowPanel/ShengXingButton", "wait 1");
+            Net.Data.Equip sword = UserData.me.player.Bag.Equip[UserData.me.player.Cards[UiCardData.me.card.card.Id].Equips[0]];
+            long diamond = UserData.me.player.Diamond, powder = UiBagData.me.GetDrugCountById(308);
+            Assert.Equal("Not enough of item 300101. Star up anyway?", Player.Program.Find("UiDiamondToVigour(Clone)/ShowLbl").GetComponent<UILabel>().text);
+            Assert.Equal(0, sword.Star);
+            CardJobsTests.Run("click UiDiamondToVigour(Clone)/Button1", "wait 2");
+
+            Assert.Equal(1, UserData.me.player.Bag.Equip[sword.Id].Star);
+            Assert.Equal(diamond - 10, UserData.me.player.Diamond);
+            Assert.Equal(powder - 1, UiBagData.me.GetDrugCountById(308));
+        }
+
         /// <summary>Beast level: the Fox Spirit a level up by the button, then fed two small draughts (100 EXP, short of the
         /// next level).</summary>
         [Fact]

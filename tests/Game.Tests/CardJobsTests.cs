@@ -359,7 +359,7 @@ namespace Tests
         }
 
         /// <summary>The path (NAME#N) of the first row under grid whose part shows the sprite.</summary>
-        static string Row(string grid, string part, string sprite)
+        internal static string Row(string grid, string part, string sprite)
         {
             Dictionary<string, int> seen = new Dictionary<string, int>();
             foreach (Transform row in Player.Program.Find(grid).transform)

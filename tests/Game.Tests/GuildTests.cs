@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Client.Data;
 using UI;
 using Xunit;
@@ -49,6 +50,23 @@ namespace Tests
             Run("click ScrollViewBody/ScrollView/Grid/301/TiaoZhanButton", "wait 1", "click UiLabourInstanceMain(Clone)/1", "wait 1",
                 "click ZhuLiButton", "wait 1", "click ZhuLiYiCi/Button", "click UiDiamondToVigour(Clone)/Button1", "wait 1");
             Assert.Equal("Assist bonus:1%", Label("UiLabourInstanceSupport(Clone)/DangQianZhuli"));
+        }
+
+        /// <summary>After the chapter's two fights of the day (their finish as the fight sends it) the chapter shows no tries left
+        /// and a boss's fight is refused.</summary>
+        [Fact]
+        public void DungeonRefusesABossFightAtNoTriesLeft()
+        {
+            InGuild();
+            GameServer.Server server = ScreensTests.Start();
+            for (int i = 0; i < 2; i++)
+                server.Store.Handle("labour/ifinish", new Dictionary<string, string> { ["sid"] = server.Store.Find("screens").Sid, ["cid"] = "1", ["index"] = "1", ["damage"] = "1" });
+            Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonGongHui", "wait 1", "click InstanceButton", "wait 1", "click ScrollViewBody/ScrollView/Grid/301/TiaoZhanButton",
+                "wait 1");
+            Assert.Equal("Tries left:0", Label("UiLabourInstanceMain(Clone)/TiaoZhanCiShu"));
+            Run("click UiLabourInstanceMain(Clone)/1", "wait 0.3");
+            Assert.Equal("No attempts left today.", Label("UiPromopt(Clone)/Sprite/TipsLabel"));
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.LabourInsChapter));
         }
 
         /// <summary>The activity hall's mines show the cave of MineCaveConfig and its rules the mines of Meta 250.</summary>
