@@ -131,7 +131,7 @@ namespace Player
         /// of its model), and the bag's list as OptimizeScroll reads it (a clip of four lines of four cells, the 16 items UIBag
         /// shows unscrolled; the grid holds its UIGrid and OptimizeScroll, the clipping panel and scroll view are its
         /// parent's), whose rows (UiBagItem) hand their drags to the list above them, and its item details' property lines
-        /// (ShuXingLab0-7) under EquipProperty, which the details hide for a plain item.</summary>
+        /// (ShuXingLab0-7) under EquipProperty, which the details hide for a plain item; the rankings' tab toggles one group.</summary>
         static void Prefabs()
         {
             GameObject card = Resources.Load<GameObject>("UIPrefab/UiCard/UiCard2");
@@ -157,6 +157,8 @@ namespace Player
             Animation figure = Resources.Load<GameObject>("Actor/xinshouzhidaoyuan").GetComponent<Animation>();
             figure.GetClip("idle");
             figure.GetClip("attack");
+            // the rankings' tabs: their toggles are one group, so a tab picked switches the one on before off
+            Resources.Load<GameObject>("UIPrefab/Ranking/UiMainRankingClassItem").transform.Find("Toggle").GetComponent<UIToggle>().group = 2;
             Transform mineSlots = Resources.Load<GameObject>("UIPrefab/UiMine/UiMineMain1").transform;
             for (int i = 1; i <= 5; i++) mineSlots.Find("Kuang/" + i);
             // the bag's list: a clip of four lines of four 100-unit cells (UIBag scrolls above 16 items); its grid holds no more

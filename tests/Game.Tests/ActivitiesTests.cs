@@ -172,6 +172,23 @@ namespace Tests
             Home();
         }
 
+        /// <summary>The arena shop's refresh takes its price (SystemRefreshCost 11) in arena points, the shop's currency: the first
+        /// 20 of the 20 held, the diamonds kept; the next, 50, is refused.</summary>
+        [Fact]
+        public void TheArenaShopRefreshTakesArenaPoints()
+        {
+            ScreensTests.Screens();
+            ScreensTests.Start().Store.Find("screens").Player["Arena"]["Value"] = 20;
+            Hall(3);
+            long diamond = Client.Data.UserData.me.player.Diamond;
+            Run("click UiArenaMain(Clone)/PaiMingTiao/DuiHuanJiangLi", "wait 2", "click UiShopClass(Clone)/ShuaXin/Button", "wait 1", "click UiShopRefresh(Clone)/Button", "wait 1");
+            Assert.Equal("0", Player.Program.Find("UiShopClass(Clone)/Coin/Label").GetComponent<UILabel>().text);
+            Assert.Equal(diamond, Client.Data.UserData.me.player.Diamond);
+            Run("click UiShopClass(Clone)/ShuaXin/Button", "wait 1", "click UiShopRefresh(Clone)/Button", "wait 0.3");
+            Assert.Equal("Not enough arena points.", Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
+            Home();
+        }
+
         /// <summary>The three-round arena starts the player at the first grade of KofReward; its ranking lists the
         /// accounts with their grades; its rewards are the grade's; its shop opens.</summary>
         [Fact]
@@ -183,7 +200,7 @@ namespace Tests
             Run("click UiKOFMian(Clone)/PaiHangButton", "wait 1");
             Assert.Equal(Text(PanelID.KOFMainPanel, "DuanWei"), Text(PanelID.KOFRankPanel, "ScrollViewBody/ScrollView/Grid/000/DuanWei"));
             Run("click UiKOFRank(Clone)/AnchorTopLeft/ButtonBack", "click UiKOFMian(Clone)/JiangLiButton", "wait 1");
-            Assert.Equal("Bronzedaily reward", Text(PanelID.KOFRewardPanel, "JinRiJiangLi"));
+            Assert.Equal("Bronze\u00a0daily reward", Text(PanelID.KOFRewardPanel, "JinRiJiangLi"));
             Run("click UiKOFReward(Clone)/HeiDi", "click UiKOFMian(Clone)/Shop", "wait 2");
             Assert.Equal("Division shop", Player.Program.Find("UiShopClass(Clone)/ShopName").GetComponent<UILabel>().text);
             Home();
@@ -222,6 +239,21 @@ namespace Tests
             kof["TodayTimes"] = tries;
 
             Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.KOFReadyPanel));
+            Home();
+        }
+
+        /// <summary>With none of the day's tries left (spent, as set on the server stand-in and the player), the three-round arena's buy
+        /// button asks to spend SystemRefreshCost 8's first price for more tries.</summary>
+        [Fact]
+        public void TheKofTriesBuySaysWhatItsPriceBuys()
+        {
+            ScreensTests.Screens();
+            Newtonsoft.Json.Linq.JToken kof = ScreensTests.Start().Store.Find("screens").Player["Kof"], tries = kof["TodayTimes"];
+            kof["TodayTimes"] = Client.Data.UserData.me.player.Kof.TodayTimes = 0;
+            Hall(6);
+            Run("click UiKOFMian(Clone)/TiaoZhanCiShu/BuyButton", "wait 1");
+            kof["TodayTimes"] = Client.Data.UserData.me.player.Kof.TodayTimes = (int)tries;
+            Assert.Equal("Spend\u00a050\u00a0diamonds to buy more tries?", Text(PanelID.PromptPanel3, "ShowLbl"));
             Home();
         }
 
@@ -291,6 +323,16 @@ namespace Tests
             FromMain("click UiMain2(Clone)/AnchorTopRight/ButtonRank", "wait 2");
             Expect("1", PanelID.RankingPanel, "List/Scroll View/Grid/000/MySelf/Rank");
             Expect("screens", PanelID.RankingPanel, "List/Scroll View/Grid/000/MySelf/Name", "click UiMainRankingClassItem(Clone)#4/Toggle", "wait 2");
+        }
+
+        /// <summary>The rankings' tabs switch each other off: picked in turn (power, mine, then team level again, on at the start), each
+        /// shows its list.</summary>
+        [Fact]
+        public void TheRankingTabsShowEachListInTurn()
+        {
+            FromMain("click UiMain2(Clone)/AnchorTopRight/ButtonRank", "wait 2");
+            foreach (string[] tab in new[] { new[] { "2", "Power" }, new[] { "5", "Mine level" }, new[] { "1", "Team level" } })
+                Expect(tab[1], PanelID.RankingPanel, "HengTiao/Class/ZhanDouLi", "click UiMainRankingClassItem(Clone)#" + tab[0] + "/Toggle", "wait 2");
         }
 
         /// <summary>The rankings' power tab lists the accounts by their line-up's power, highest first: an account made after the

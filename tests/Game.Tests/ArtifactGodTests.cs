@@ -40,7 +40,7 @@ namespace Tests
             Assert.Equal(1, UserData.me.player.Bag.Artifact[shield.Id].Star);
             Assert.Equal(0, UiBagData.me.GetDrugCountById(4001020));
             CardJobsTests.Run("click UiUpSuccess(Clone)/ButtonBack", "wait 1");
-            Assert.Equal("[Skill 1]Iron Wall：Raises defence by 10%.", Player.Program.Find("UiArtifactMain(Clone)/ShengXing/Skill/SkillShuoMing1").GetComponent<UILabel>().text);
+            Assert.Equal("[Skill 1]\u00a0Iron Wall：Raises defence by 10%.", Player.Program.Find("UiArtifactMain(Clone)/ShengXing/Skill/SkillShuoMing1").GetComponent<UILabel>().text);
             CardJobsTests.Run("click UiArtifactMain(Clone)/ShengXing/ShengXingButton");
             Assert.Equal("Not enough materials.", CardJobsTests.Tip());
             Assert.Equal(4001020, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
@@ -116,7 +116,7 @@ namespace Tests
             Assert.Equal(3, UserData.me.player.Instance.Instances[80101]);
             Assert.Equal(stones + 2, UiBagData.me.GetDrugCountById(5001));
             CardJobsTests.Run("click UiWin(Clone)/ButtonNext", "wait 3");
-            Assert.Equal("Attempts left:2", Player.Program.Find("UiShenYuanLaoLong(Clone)/CiShu").GetComponent<UILabel>().text);
+            Assert.Equal("Attempts left:\u00a02", Player.Program.Find("UiShenYuanLaoLong(Clone)/CiShu").GetComponent<UILabel>().text);
             CardJobsTests.Run(Beast + "YiJiJieMian/Tu", "wait 1", Stage + "/Button");
             Assert.Equal("Reach VIP 5 to sweep.", CardJobsTests.Tip());
             CardJobsTests.Run("click UiShenYuanLaoLong(Clone)/AnchorTopLeft/ButtonBack", "wait 3");

@@ -187,7 +187,7 @@ namespace Tests
             Start(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#2", "wait 1");
             int points = UserData.me.player.SkillPoint.Value;
             Run("click " + Skill + "UiCardSkillItem1/ShengJiButton", "wait 1");
-            Assert.StartsWith("Skill points:" + (points - 1) + ",", Player.Program.Find(Skill + "SkillPoint/CiShu").GetComponent<UILabel>().text);
+            Assert.StartsWith("Skill points:\u00a0" + (points - 1) + ",", Player.Program.Find(Skill + "SkillPoint/CiShu").GetComponent<UILabel>().text);
             for (int i = 0; i < 20 && UserData.me.player.SkillPoint.Value > 0; i++) Run("click " + Skill + "UiCardSkillItem1/ShengJiButton", "wait 1");
             string level = Player.Program.Find(Skill + "UiCardSkillItem1/Sprite/SkillLv").GetComponent<UILabel>().text;
             Run("click " + Skill + "UiCardSkillItem1/ShengJiButton", "wait 2");

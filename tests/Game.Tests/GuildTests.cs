@@ -48,7 +48,7 @@ namespace Tests
             Assert.NotNull(Player.Program.Find("UiLabourInstanceChapter(Clone)/ScrollViewBody/ScrollView/Grid/302/WeiKaiQiButton"));
             Run("click ScrollViewBody/ScrollView/Grid/301/TiaoZhanButton", "wait 1", "click UiLabourInstanceMain(Clone)/1", "wait 1",
                 "click ZhuLiButton", "wait 1", "click ZhuLiYiCi/Button", "click UiDiamondToVigour(Clone)/Button1", "wait 1");
-            Assert.Equal("Assist bonus:1%", Label("UiLabourInstanceSupport(Clone)/DangQianZhuli"));
+            Assert.Equal("Assist bonus:\u00a01%", Label("UiLabourInstanceSupport(Clone)/DangQianZhuli"));
         }
 
         /// <summary>The activity hall's mines show the cave of MineCaveConfig and its rules the mines of Meta 250.</summary>

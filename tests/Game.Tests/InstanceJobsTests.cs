@@ -102,7 +102,7 @@ namespace Tests
             Assert.Equal("500", Text("UiInstanceSweep(Clone)/ScrollViewBody/ScrollView/Grid/UiInstanceSweepItem(Clone)/JinBiShu"));
             Run("click UiInstanceSweep(Clone)/ReSweepBtn", "wait 2", "click UiInstanceSweep(Clone)/ReSweepBtn", "wait 2",
                 "click UiInstanceSweep(Clone)/ReSweepBtn", "wait 2");
-            Assert.Equal("Attempts left:0", Text("UiXiuXingZhiDi(Clone)/HaiZeiBaoZang/XinXi/CiShu"));
+            Assert.Equal("Attempts left:\u00a00", Text("UiXiuXingZhiDi(Clone)/HaiZeiBaoZang/XinXi/CiShu"));
             Run("click UiInstanceSweep(Clone)/ButtonClose", "wait 1", "click " + stage + "/Button", "wait 1");
             Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.InstanceSweepPanel));
             Assert.Equal(5, Singleton<Client.Data.UserData>.me.GetRelationRefTimes(70100));
@@ -140,9 +140,9 @@ namespace Tests
             Hall(9);
             Fight("UiWorldBossMain(Clone)/KaiShiTiaoZhan", PanelID.WorldBossFinishPanel);
             long first = DataMgr.DataManager.getWordBossData().curdamage;
-            Assert.Equal("Damage:" + first, Text("UiWorldBossWin(Clone)/Damage/Label"));
+            Assert.Equal("Damage:\u00a0" + first, Text("UiWorldBossWin(Clone)/Damage/Label"));
             Run("click UiWorldBossWin(Clone)/ButtonNext", "wait 4");
-            Assert.Equal("Tries left:0", Text("UiWorldBossMain(Clone)/ShengYuCiShu"));
+            Assert.Equal("Tries left:\u00a00", Text("UiWorldBossMain(Clone)/ShengYuCiShu"));
             Assert.Equal("1", Text("UiWorldBossMain(Clone)/PaiMing/Bottom/PaiMingLabel"));
 
             Run("click UiWorldBossMain(Clone)/KaiShiTiaoZhan", "wait 1");

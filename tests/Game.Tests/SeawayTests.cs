@@ -37,9 +37,9 @@ namespace Tests
             AtSea();
             Run("click YunSongButton", "wait 1", "click ShuaXinButton", "wait 2", "click QiFu/Button", "wait 1");
             Assert.Equal("2000", Label("UiSeawayCarry(Clone)/JiangLi/Grid/UiBagItem(Clone)/Num"));
-            Assert.Equal("Attack bonus:10%", Label("UiSeawayCarry(Clone)/QiFu/XiaoGuo"));
+            Assert.Equal("Attack bonus:\u00a010%", Label("UiSeawayCarry(Clone)/QiFu/XiaoGuo"));
             Run("click QiFu/Button", "wait 1");
-            Assert.Equal("Defence bonus:10%", Label("UiSeawayCarry(Clone)/QiFu/XiaoGuo"));
+            Assert.Equal("Defence bonus:\u00a010%", Label("UiSeawayCarry(Clone)/QiFu/XiaoGuo"));
             Run("click StartButton", "wait 1");
             // out of the double-reward hours the booking tip comes first
             if (Player.Program.Find("ShiJian/Time2/Button") != null) Run("click ShiJian/Time2/Button", "wait 1");

@@ -27,29 +27,29 @@ namespace Tests
             UiDiamondToCoin coin = PanelManage.me.GetPanel<UiDiamondToCoin>(PanelID.ChangeToCoin);
             ScreensTests.Login(10, "{\"Vip\":1,\"DailyTimes\":{\"Diamond2Coin\":1}}");
             coin.SetVisible(true);
-            Assert.Equal("Exchanges left today:3times", Text(coin, "ShowTimes"));
+            Assert.Equal("Exchanges left today:\u00a03\u00a0times", Text(coin, "ShowTimes"));
             Assert.Equal("20", Text(coin, "Body/DiamondIcon/Label"));
             Assert.Equal("12000", Text(coin, "Body/CoinIcon/Label"));
 
             ScreensTests.Login(10, "{\"Vip\":1,\"DailyTimes\":{\"Diamond2Coin\":4}}");
             coin.SetVisible(true);
-            Assert.Equal("Exchanges left today:0times", Text(coin, "ShowTimes"));
+            Assert.Equal("Exchanges left today:\u00a00\u00a0times", Text(coin, "ShowTimes"));
             Assert.Equal("40", Text(coin, "Body/DiamondIcon/Label"));
             Assert.Equal("16000", Text(coin, "Body/CoinIcon/Label"));
 
             UiDiamondToVigour vigour = PanelManage.me.GetPanel<UiDiamondToVigour>(PanelID.ChangeToVigour);
             ScreensTests.Login(10, "{\"Vip\":1,\"Vigour\":{\"BuyTimes\":1}}");
             vigour.SetVisible(true);
-            Assert.Equal("Spend[FFF024]100diamonds for vigour. Bought today:1/3.", Text(vigour, "ShowLbl"));
+            Assert.Equal("Spend\u00a0[FFF024]100\u00a0diamonds for vigour. Bought today:\u00a01/3.", Text(vigour, "ShowLbl"));
 
             // Skill points cost 20 more with each buy; VIP 4 doubles the ten buys a day.
             UiDiamondToSkillPoint skill = PanelManage.me.GetPanel<UiDiamondToSkillPoint>(PanelID.ChangeToSkillPoint);
             ScreensTests.Login(10, "{\"Vip\":3,\"SkillPoint\":{\"BuyTimes\":0}}");
             skill.SetVisible(true);
-            Assert.Equal("Spend20diamonds for skill points (10 buys a day). Bought today:0.", Text(skill, "ShowLbl"));
+            Assert.Equal("Spend\u00a020\u00a0diamonds for skill points (10 buys a day). Bought today:\u00a00.", Text(skill, "ShowLbl"));
             ScreensTests.Login(10, "{\"Vip\":4,\"SkillPoint\":{\"BuyTimes\":2}}");
             skill.SetVisible(true);
-            Assert.Equal("Spend60diamonds for skill points (20 buys a day). Bought today:2.", Text(skill, "ShowLbl"));
+            Assert.Equal("Spend\u00a060\u00a0diamonds for skill points (20 buys a day). Bought today:\u00a02.", Text(skill, "ShowLbl"));
         }
 
         /// <summary>
@@ -187,7 +187,7 @@ namespace Tests
                 desc.UpdateDataCount();
                 desc.UpdateReset();
                 Assert.Equal(vigourRuns[1], desc.count);
-                Assert.Equal("Sweep" + vigourRuns[1] + "times", Text(desc, "SaoDang/ButtonDuoCiSaoDang/Label"));
+                Assert.Equal("Sweep\u00a0" + vigourRuns[1] + "\u00a0times", Text(desc, "SaoDang/ButtonDuoCiSaoDang/Label"));
             }
         }
 
@@ -208,7 +208,7 @@ namespace Tests
                 Assert.Equal(refreshesCost[1].ToString(), Text(prompt, "diamondCount"));
                 Assert.Equal(refreshesCost[1], DataMgr.DataManager.getCrusadeData().ShopRefJiFen);
             }
-            Assert.Equal("common20", PanelTools.Find<UISprite>(prompt.Root, "Bg/TuBiao").spriteName);
+            Assert.Equal("common19", PanelTools.Find<UISprite>(prompt.Root, "Bg/TuBiao").spriteName);
         }
 
         /// <summary>
