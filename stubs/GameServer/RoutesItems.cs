@@ -12,7 +12,7 @@ namespace GameServer
         static void RegisterItems(Dictionary<string, Action<Ctx>> r)
         {
             // Using an item takes it from the bag and gives its Value: as exp to the card named by cardid,
-            // else as vigour (item type 7), else (a box, item type 20) the items of the DropItem row it names.
+            // else as vigour (the vigour goods, item type 31: EnergyItem), else (a box, item type 20) the items of the DropItem row it names.
             r["item/use"] = c =>
             {
                 int id = c.Int("id"), count = Math.Max(1, c.Int("count", 1));
@@ -20,7 +20,7 @@ namespace GameServer
                 c.Item(id, -count);
                 JObject card = c.Card(c.Int("cardid"));
                 if (card != null) CardExp(c, card, value);
-                else if (c.T.Int("Item", id, "ItemType", 0) == 7) AddVigour(c, value);
+                else if (c.T.Int("Item", id, "ItemType", 0) == 31) AddVigour(c, value);
                 else if (c.T.Int("Item", id, "ItemType", 0) == 20)
                 {
                     int box = c.T.Int("Item", id, "Value", 0);

@@ -44,12 +44,13 @@ namespace GameServer
         static JObject Reward() { return new JObject { ["Count"] = 0, ["Bit"] = 0 }; }
 
         /// <summary>What a new player holds to reach each job of the bag: summon tickets, EXP draughts, the choice
-        /// chest and the random box, equipment pieces, stones, refining powder, gem essence, pieces of the two artifacts, a divine beast's draughts, training stones and souls.</summary>
+        /// chest and the random box, equipment pieces, stones, refining powder, gem essence, pieces of the two artifacts, a divine beast's draughts, training stones and souls, the vigour goods.</summary>
         static readonly int[][] StartItems =
         {
             new[] { 201, 20 }, new[] { 202, 10 }, new[] { 305, 2 }, new[] { 307, 2 }, new[] { 2001, 50 }, new[] { 2002, 20 },
             new[] { 2003, 10 }, new[] { 210101, 40 }, new[] { 300101, 20 }, new[] { 308, 20 }, new[] { 309, 25 },
-            new[] { 4001010, 20 }, new[] { 4001020, 10 }, new[] { 2101, 5 }, new[] { 5001, 5 }, new[] { 5099, 3 }
+            new[] { 4001010, 20 }, new[] { 4001020, 10 }, new[] { 2101, 5 }, new[] { 5001, 5 }, new[] { 5099, 3 },
+            new[] { 6001, 3 }, new[] { 6002, 2 }, new[] { 6003, 1 }
         };
         static readonly int[] StartEquips = { 200101, 200201 };
         static readonly int[] StartGems = { 31001, 32001 };

@@ -159,7 +159,7 @@ namespace GameServer
                 a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos - 1, GuideAccounts, WorldBossSeconds);
                 a.NextId += ((JObject)a.Player["Bag"]["Equip"]).Count + ((JObject)a.Player["Bag"]["Gem"]).Count + ((JObject)a.Player["Bag"]["Artifact"]).Count;
                 byUid[uid] = a;
-                Mail(uid, "Welcome", "Welcome to the game! A gift to start with.", new Dictionary<int, int> { [303] = 5, [304] = 2 });
+                Mail(uid, "Welcome", "Welcome to the game! A gift to start with.", new Dictionary<int, int> { [303] = 5, [6001] = 2 });
             }
             if (a.Sid != null) bySid.Remove(a.Sid);
             a.Sid = Guid.NewGuid().ToString("N");

@@ -120,7 +120,8 @@ namespace Tests
             Assert.DoesNotContain(Player.Program.Find("UIBag(Clone)/DetailPanel").GetComponentsInChildren<UILabel>(), l => l.text.Contains("Attack"));
         }
 
-        /// <summary>Equipment: the sword put on the hero's first slot, then strengthened a level.</summary>
+        /// <summary>Equipment: the sword put on the hero's first slot, then strengthened a level; the strengthen prices are
+        /// EquipCoin's (100 coin a level): the next level's, and the levels' up to the team level (50) together.</summary>
         [Fact]
         public void SwordPutOnAndStrengthened()
         {
@@ -128,11 +129,28 @@ namespace Tests
                 "wait 2", "press UiCardEquipMain/ScrollViewBody/ScrollView/Grid/000", "release UiCardEquipMain/ScrollViewBody/ScrollView/Grid/000",
                 "wait 2", "click UiCardEquip2/XieXiaButton", "wait 2");
             Net.Data.Equip sword = UserData.me.player.Bag.Equip[UserData.me.player.Cards[UiCardData.me.card.card.Id].Equips[0]];
-            Run("click UiCardEquip2/ScrollViewBody/ScrollView/Grid/QiangHua/QiangHuaButton", "wait 2", "click UiEquipUpStar(Clone)/Strength/QiangHuaButton",
-                "wait 2");
+            Run("click UiCardEquip2/ScrollViewBody/ScrollView/Grid/QiangHua/QiangHuaButton", "wait 2");
+            Assert.Equal("200", Player.Program.Find("UiEquipUpStar(Clone)/Strength/JinBi1/Label").GetComponent<UILabel>().text);
+            Assert.Equal("127400", Player.Program.Find("UiEquipUpStar(Clone)/Strength/JinBi/Label").GetComponent<UILabel>().text);
+            Run("click UiEquipUpStar(Clone)/Strength/QiangHuaButton", "wait 2");
 
             Assert.Equal(200101, sword.EquipId);
             Assert.Equal(2, UserData.me.player.Bag.Equip[sword.Id].Level);
+            Assert.Equal("300", Player.Program.Find("UiEquipUpStar(Clone)/Strength/JinBi1/Label").GetComponent<UILabel>().text);
+        }
+
+        /// <summary>Bag: a Greater Vigour Potion (6002, held from the start), used from its details on its use screen, gives its 60 vigour.</summary>
+        [Fact]
+        public void AVigourPotionUsedFromTheBagGivesItsVigour()
+        {
+            Start("click UiMain2(Clone)/AnchorBottomLeft/ButtonBag", "wait 2", "click UiBagMain(Clone)/Scroll View/Grid/UiBagMainItem", "wait 2");
+            int vigour = UserData.me.player.Vigour.Value;
+            Run("click " + Row("UIBag(Clone)/ScrollViewList/grid", "Icon", "Item6002"), "wait 1", "click UIBag(Clone)/DetailPanel/SellBtn", "wait 1",
+                "click UiVigourGoodsUse(Clone)/ShiYongBtn", "wait 2");
+
+            Assert.Equal(1, UiBagData.me.GetDrugCountById(6002));
+            // a point may come back meanwhile (one each 360 s below the bar's top)
+            Assert.InRange(UserData.me.player.Vigour.Value, vigour + 60, vigour + 61);
         }
 
         /// <summary>Gems: the second slot is locked below card level 34; the Ruby set in the first, enhanced once (five at

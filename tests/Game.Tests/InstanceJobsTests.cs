@@ -129,6 +129,29 @@ namespace Tests
             MainScreen();
         }
 
+        /// <summary>Vigour goods: with vigour spent below 10101's 6 and potions held, its start opens the vigour goods screen
+        /// with the counts held; its use with none picked shows its tip; the Grand Vigour Potion picked and used gives its
+        /// 120 vigour, and the start opens the line-up.</summary>
+        [Fact]
+        public void AStageShortOfVigourOffersThePotionsHeld()
+        {
+            MainScreen();
+            ScreensTests.Start().Store.Find("screens").Player["Vigour"]["Value"] = 4;
+            Singleton<Client.Data.UserData>.me.player.Vigour.Value = 4;
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2", "click UIInstance(Clone)/BtnGroup/Button_Normal", "wait 1", "click Mission1", "wait 1",
+                "click UiInstanceDesc(Clone)/StartBattle", "wait 1");
+            Assert.Equal("1", Text("UiVigourGoodsBuy(Clone)/6003/Label"));
+            Assert.Equal("2", Text("UiVigourGoodsBuy(Clone)/6002/Label"));
+            Run("click UiVigourGoodsBuy(Clone)/ShiYongButton");
+            Assert.Equal(Singleton<StringManager>.me.GetById(StringIndex.Name710), CardJobsTests.Tip());
+            Run("wait 2", "click UiVigourGoodsBuy(Clone)/6003", "click UiVigourGoodsBuy(Clone)/ShiYongButton", "wait 1", "click UiVigourGoodsUse(Clone)/ShiYongBtn", "wait 2");
+            Assert.InRange(Singleton<Client.Data.UserData>.me.player.Vigour.Value, 124, 125);
+
+            Run("click UiInstanceDesc(Clone)/StartBattle", "wait 2");
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.GridInstancePanel), Player.Program.Show());
+            MainScreen();
+        }
+
         /// <summary>The world boss: a fight takes the day's one try and ranks the player by its damage; with no try left
         /// the start is refused; a bought try fights again and the rank shows the two fights' damage. Its hours ended
         /// (set back on the server stand-in), a start is refused and rank 1's reward (WorldBossReward 1: two EXP potions,
@@ -298,10 +321,10 @@ namespace Tests
             Run("click UiQianCengTaMain(Clone)/AnNiuQu/Shop", "wait 2");
             Assert.Equal("Tower shop", Text("UiShopClass(Clone)/ShopName"));
             const string good = "UiShopClass(Clone)/ScrollView/Grid/UiShopItem3(Clone)";
-            int potions = Singleton<Client.Data.UiBagData>.me.GetDrugCountById(303), vigour = Singleton<Client.Data.UiBagData>.me.GetDrugCountById(304);
+            int potions = Singleton<Client.Data.UiBagData>.me.GetDrugCountById(303), vigour = Singleton<Client.Data.UiBagData>.me.GetDrugCountById(6001);
             Run("click " + good, "wait 1", "click UiShopBuy(Clone)/Button", "wait 1", "click " + good + "#2", "wait 1", "click UiShopBuy(Clone)/Button", "wait 1");
             Assert.Equal(potions + 1, Singleton<Client.Data.UiBagData>.me.GetDrugCountById(303));
-            Assert.Equal(vigour + 1, Singleton<Client.Data.UiBagData>.me.GetDrugCountById(304));
+            Assert.Equal(vigour + 1, Singleton<Client.Data.UiBagData>.me.GetDrugCountById(6001));
             Assert.Equal("0", Text(good + "#2/lblNum"));
             Run("click " + good, "wait 1");
             Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.NewShopBuyPanel));
