@@ -63,7 +63,7 @@ namespace Tests
                 server.Store.Handle("labour/ifinish", new Dictionary<string, string> { ["sid"] = server.Store.Find("screens").Sid, ["cid"] = "1", ["index"] = "1", ["damage"] = "1" });
             Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonGongHui", "wait 1", "click InstanceButton", "wait 1", "click ScrollViewBody/ScrollView/Grid/301/TiaoZhanButton",
                 "wait 1");
-            Assert.Equal("Tries left:0", Label("UiLabourInstanceMain(Clone)/TiaoZhanCiShu"));
+            Assert.Equal("Tries left:\u00a00", Label("UiLabourInstanceMain(Clone)/TiaoZhanCiShu"));
             Run("click UiLabourInstanceMain(Clone)/1", "wait 0.3");
             Assert.Equal("No attempts left today.", Label("UiPromopt(Clone)/Sprite/TipsLabel"));
             Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.LabourInsChapter));
