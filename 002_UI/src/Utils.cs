@@ -420,6 +420,8 @@ public static partial class Utils
                 return "ZuanShi01";
             case CurrencyType.ArenaCoin:
                 return "JingJiChangJiFen01";
+            case CurrencyType.YiJiCoin:
+                return "ZhanZhengJiFen01";
             case CurrencyType.LabourCoin:
                 return "GongHuiBi01";
             case CurrencyType.SeawayCoin:

@@ -154,7 +154,8 @@ namespace Tests
         }
 
         /// <summary>The arena shop's good bought is sold out (a click on it opens nothing); the expedition shop opens on
-        /// its win rewards, one not won yet refused, and its good costs expedition points.</summary>
+        /// its win rewards, one not won yet refused, and its good costs expedition points, whose sprite its buy and
+        /// refresh screens show.</summary>
         [Fact]
         public void TheArenaAndExpeditionShopsSell()
         {
@@ -167,8 +168,11 @@ namespace Tests
             Run("wait 5", "click UiCursadeMain2(Clone)/AnNiuQu/DuiHuanJiangLi", "wait 4", "click UiShopClass(Clone)/ScrollView/Grid/UiShopItem4(Clone)");
             Assert.Equal("You cannot get this yet.", Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
             long points = Client.Data.UserData.me.player.ExpdScore;
-            Run("click UiShopClass(Clone)/ChengJiu", "wait 1", "click " + good, "wait 1", "click UiShopBuy(Clone)/Button", "wait 1");
+            Run("click UiShopClass(Clone)/ChengJiu", "wait 1", "click " + good, "wait 1");
+            Assert.Equal("ZhanZhengJiFen01", Player.Program.Find("UiShopBuy(Clone)/WuPinTu/JiaGe/JinQianBiao").GetComponent<UISprite>().spriteName);
+            Run("click UiShopBuy(Clone)/Button", "wait 1", "click UiShopClass(Clone)/ShuaXin/Button", "wait 1");
             Assert.Equal(points - 10, Client.Data.UserData.me.player.ExpdScore);
+            Assert.Equal("ZhanZhengJiFen01", Player.Program.Find("UiShopRefresh(Clone)/Bg/TuBiao").GetComponent<UISprite>().spriteName);
             Home();
         }
 
@@ -269,7 +273,7 @@ namespace Tests
 
         /// <summary>The online arena: a challenge without a defence line-up is refused; with one saved, a won challenge
         /// goes back to the online arena with a try used, and its ranking puts the player where its list does; logged in
-        /// again, the best place reached claims the glory shop's reward row of place 100.</summary>
+        /// again, the best place reached claims the glory shop's reward row of place 100, priced in glory coin.</summary>
         [Fact]
         public void TheOnlineArenaChallengeNeedsADefenceAndRanks()
         {
@@ -293,8 +297,20 @@ namespace Tests
             string shop = "UiShopMain2(Clone)/ScrollView/Grid/UiShopMain2Item(Clone)#", row = "UiShopClass(Clone)/ScrollView/Grid/UiShopItem4(Clone)";
             int n = 1;
             while (Player.Program.Find(shop + n + "/Title/Label").GetComponent<UILabel>().text != "Glory shop") n++;
-            Run("click " + shop + n, "wait 2", "click " + row, "wait 1", "click UiShopBuy(Clone)/Button", "wait 1");
+            Run("click " + shop + n, "wait 2", "click " + row, "wait 1");
+            Assert.Equal("RongYaoBi01", Player.Program.Find("UiShopBuy(Clone)/WuPinTu/JiaGe/JinQianBiao").GetComponent<UISprite>().spriteName);
+            Run("click UiShopBuy(Clone)/Button", "wait 1");
             Assert.NotNull(Player.Program.Find(row + "/SellTag"));
+            Home();
+        }
+
+        /// <summary>A free island tapped at sea asks to be occupied at its price.</summary>
+        [Fact]
+        public void TheSeaAsksToOccupyAFreeIsland()
+        {
+            Hall(0);
+            Run("wait 2", "click daoyu1/HD002_dahanghai_daoyu_5", "wait 0.3");
+            Assert.Equal("Occupy this island\u00a0(costs coins)?", Text(PanelID.PromptPanel3, "ShowLbl"));
             Home();
         }
 

@@ -39,7 +39,8 @@ namespace Tests
             Assert.Equal("9/20", Label("UiLabourSkill(Clone)/ScrollViewBody/ScrollView/Grid/UiSkillItem(Clone)/labelValue"));
         }
 
-        /// <summary>At guild level 2 the dungeon lists its first chapter open and the second locked; an assist adds a point.</summary>
+        /// <summary>At guild level 2 the dungeon lists its first chapter open and the second locked; an assist adds a point, which
+        /// the boss screen shows too.</summary>
         [Fact]
         public void DungeonOpensItsFirstChapterAndTakesAnAssist()
         {
@@ -50,6 +51,7 @@ namespace Tests
             Run("click ScrollViewBody/ScrollView/Grid/301/TiaoZhanButton", "wait 1", "click UiLabourInstanceMain(Clone)/1", "wait 1",
                 "click ZhuLiButton", "wait 1", "click ZhuLiYiCi/Button", "click UiDiamondToVigour(Clone)/Button1", "wait 1");
             Assert.Equal("Assist bonus:\u00a01%", Label("UiLabourInstanceSupport(Clone)/DangQianZhuli"));
+            Assert.Equal("Assist bonus:\u00a01%", Label("UiLabourInstanceDesc(Clone)/GongJiJiaCheng"));
         }
 
         /// <summary>After the chapter's two fights of the day (their finish as the fight sends it) the chapter shows no tries left

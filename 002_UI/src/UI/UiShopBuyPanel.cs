@@ -51,6 +51,7 @@ namespace UI
                 data = cj.item.item;
                 price = cj.needCoin.ToString();
                 stock = cj.item.count.ToString();
+                PanelTools.Find<UISprite>(Root, "WuPinTu/JiaGe/JinQianBiao").spriteName = Utils.getCurrencyIconName((int)DataManager.getShopDataManager().GetNowShowShopDataBase().currencyType);
             }
             else
             {
