@@ -142,13 +142,19 @@ namespace GameServer
                 c.CardChanged(card);
             };
             // Strengthening: type 1 one level, type 2 level by level up to the team level; each step's
-            // gain (1, no critical) is listed in ACK_EQUIP_AGG_LEVELS.
+            // gain (1, no critical) is listed in ACK_EQUIP_AGG_LEVELS; at the team level it is refused (the client checks
+            // only gear not worn).
             r["equip/agg"] = c =>
             {
                 JObject e = c.Equip(c.Long("id"));
                 if (e == null)
                 {
                     c.Error("no such equip");
+                    return;
+                }
+                if ((int)e["Level"] >= (int)c.P["TeamLevel"])
+                {
+                    c.Error("Equipment level cannot pass the team level.");
                     return;
                 }
                 int steps = c.Int("type") == 2 ? Math.Max(1, (int)c.P["TeamLevel"] - (int)e["Level"]) : 1;

@@ -70,15 +70,17 @@ namespace Tests
             Assert.Equal(powder - 1, UiBagData.me.GetDrugCountById(308));
         }
 
-        /// <summary>Beast level: the Fox Spirit a level up by the button, then fed two small draughts (100 EXP, short of the
-        /// next level).</summary>
+        /// <summary>Beast level: the Fox Spirit a level up by the button, its power stepping (1350 to 1357), then fed two small
+        /// draughts (100 EXP, short of the next level).</summary>
         [Fact]
         public void BeastLevelsByTheButtonAndByDraughts()
         {
             CardJobsTests.Start(God, "wait 2");
             int level = UserData.me.player.Cards[100001].Level;
+            Assert.Equal("1350", Player.Program.Find("UiGodAnimalMain(Clone)/UpLevelAndStar/mGodFp").GetComponent<UILabel>().text);
             CardJobsTests.Run(Main + "UpLevelAndStar/ShengJi/Button", "wait 2");
             Assert.Equal(level + 1, UserData.me.player.Cards[100001].Level);
+            Assert.Equal("1357", Player.Program.Find("UiGodAnimalMain(Clone)/UpLevelAndStar/mGodFp").GetComponent<UILabel>().text);
             CardJobsTests.Run(Main + "UpLevelAndStar/ShengJi/JiaButton", "wait 2", "click UiCardLevelUpMain(Clone)/XiaoJinYanYao/Button", "wait 2",
                 "click UiCardLevelUpMain(Clone)/XiaoJinYanYao/Button", "wait 2", "click UiCardLevelUpMain(Clone)/CloseButton");
 

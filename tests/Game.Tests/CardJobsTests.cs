@@ -121,7 +121,8 @@ namespace Tests
         }
 
         /// <summary>Equipment: the sword put on the hero's first slot, then strengthened a level; the strengthen prices are
-        /// EquipCoin's (100 coin a level): the next level's, and the levels' up to the team level (50) together.</summary>
+        /// EquipCoin's (100 coin a level): the next level's, and the levels' up to the team level (50) together; strengthened
+        /// to 50 (auto), the worn sword's next level is refused.</summary>
         [Fact]
         public void SwordPutOnAndStrengthened()
         {
@@ -137,6 +138,9 @@ namespace Tests
             Assert.Equal(200101, sword.EquipId);
             Assert.Equal(2, UserData.me.player.Bag.Equip[sword.Id].Level);
             Assert.Equal("300", Player.Program.Find("UiEquipUpStar(Clone)/Strength/JinBi1/Label").GetComponent<UILabel>().text);
+            Run("click UiEquipUpStar(Clone)/Strength/ZiDongQiangHuaButton", "wait 82", "click UiEquipUpStar(Clone)/Strength/QiangHuaButton", "wait 1");
+            Assert.Equal(StringManager.me.GetById(StringIndex.Name814), Tip());
+            Assert.Equal("Level:\u00a050/50", Player.Program.Find("UiEquipUpStar(Clone)/Strength/XinXi/ChuanDaiDengJi").GetComponent<UILabel>().text);
         }
 
         /// <summary>Bag: a Greater Vigour Potion (6002, held from the start), used from its details on its use screen, gives its 60 vigour.</summary>
