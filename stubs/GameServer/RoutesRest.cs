@@ -127,8 +127,17 @@ namespace GameServer
                 if (((JArray)c.P["Expd"]["EnemyCards"]).Count == 0) NewExpedition(c, false);
                 SendExpedition(c);
             };
+            // A reset counts under 50000, refused when the day's tries (ExtTimes 5 and the VIP level's Expd, as the crusade
+            // screen counts them) are used.
             r["expd/reset"] = c =>
             {
+                int tries = ((int?)c.P["Ext"]["ExtTimes"]["5"] ?? 0) + int.Parse(c.T.Rows("vip").First(v => v["Level"] == c.P["Vip"].ToString())["Expd"]);
+                if ((int)(c.P["Instance"]["DailyInstanceTimes"]["50000"] ?? 0) >= tries)
+                {
+                    c.Error("No attempts left today.");
+                    return;
+                }
+                CountTimes(c, 50000, 1);
                 NewExpedition(c, c.Int("hard") == 1);
                 SendExpedition(c);
             };
@@ -142,11 +151,14 @@ namespace GameServer
                     if (int.TryParse(Get(row, "LevelBottom"), out bottom) && int.TryParse(Get(row, "LevelTop"), out top) && top <= floor && floor <= bottom)
                         GiveRow(c, row, Math.Max(1, times));
             };
+            // A box reached is free (FreeBox false); each opened after it is a diamond box, counted (DiamondBox).
             r["tower/box"] = c =>
             {
+                JObject t = Tower(c);
                 towerReward(c, c.Int("times", 1));
-                Tower(c)["FreeBox"] = true;
-                c.Send(Ack.ACK_TOWER_BOX, new JObject { ["DiamondBox"] = 0, ["FreeBox"] = true });
+                t["DiamondBox"] = (bool)(t["FreeBox"] ?? false) ? (int)(t["DiamondBox"] ?? 0) + 1 : 0;
+                t["FreeBox"] = true;
+                c.Send(Ack.ACK_TOWER_BOX, new JObject { ["DiamondBox"] = t["DiamondBox"], ["FreeBox"] = true });
             };
             // The sweep clears the floors up to the best (HardProgress), each at its hardest rival's three stars; it offers
             // a round of buffs for each third floor (the first now) and a box for each fifth, opened up to ten times.
@@ -160,7 +172,6 @@ namespace GameServer
                 t["SweepBuffMax"] = best / 3;
                 t["SweepBuffIndex"] = Math.Min(1, best / 3);
                 t["Buff"] = TowerBuffs(c);
-                t["MaxBoxNum"] = 10;
                 towerReward(c, 1);
                 c.Send(Ack.ACK_TOWER_INFO, new JObject { ["Tower"] = t });
                 c.Send(Ack.ACK_TOWER_SWEEPDONE, new JObject { ["Status"] = true, ["MaxBox"] = best / 5, ["MaxBuff"] = t["SweepBuffMax"] });

@@ -192,7 +192,7 @@ namespace Tests
         }
 
         /// <summary>The crusade's first two stages, its rivals (the other accounts) defending with one hero against the
-        /// player's three: each won stage's chest holds its Expd row (101: 1000 coin and 10 points; 102: 1200 coin and 12 points).</summary>
+        /// player's three: each won stage's chest holds its Expd row (101: 1000 coin and 10 points; 102: 1200 coin and 12 points); a reset counts the day's try.</summary>
         [Fact]
         public void TheCrusadeGivesEachStagesReward()
         {
@@ -214,13 +214,22 @@ namespace Tests
             }
             Assert.Equal("3/10", Text("UICrusadeList(Clone)/GuanKaJinDu/GuanKa"));
             Assert.Equal(score + 22, Singleton<Client.Data.UserData>.me.player.ExpdScore);
+            // the day's one reset starts the crusade again and counts; a second is refused
+            const string tries = "UiCursadeMain2(Clone)/AnNiuQu/ShenYuCiShu", reset = "click UiCursadeMain2(Clone)/AnNiuQu/ChongXinKaiShi";
+            Assert.Equal("Times left today:\u00a01", Text(tries));
+            Run(reset, "wait 1", "click UiPromopt2(Clone)/Sprite/ButtonConfirm", "wait 12");
+            Assert.Equal("Times left today:\u00a00", Text(tries));
+            Assert.Equal("1/10", Text("UICrusadeList(Clone)/GuanKaJinDu/GuanKa"));
+            Run(reset, "wait 1", "click UiPromopt2(Clone)/Sprite/ButtonConfirm", "wait 0.3");
+            Assert.Equal("No attempts left today.", Text("UiPromopt(Clone)/Sprite/TipsLabel"));
+            Assert.Equal("Times left today:\u00a00", Text(tries));
             Run("click UiCursadeMain2(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
             MainScreen();
         }
 
         /// <summary>The tower's first three floors, each won on its easy rival for a star, open the buff shop: the second
         /// buff needs 15 stars and is refused; the first (3 stars) gives the team attack +5%. The step rewards of the floors
-        /// reached are claimed. Floors 4 and the boss floor 5 won, the tower (in its scene) opens floor 5's box.</summary>
+        /// reached are claimed. Floors 4 and the boss floor 5 won, the tower (in its scene) opens floor 5's box, then boxes for diamonds.</summary>
         [Fact]
         public void TheTowersThirdFloorSellsABuffForItsStars()
         {
@@ -265,6 +274,13 @@ namespace Tests
             Run("click UiQianCengTaMain(Clone)/Enemy", "wait 2");
             Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.QianCengTaGetReward), Player.Program.Show());
             Assert.True(Singleton<Client.Data.UserData>.me.player.Tower.FreeBox);
+            // the free box closed, the next are bought: each counted against ten, priced by SystemRefreshCost 22 (20, 40 ...)
+            foreach (string opened in new[] { "0/10 20", "1/10 40" })
+            {
+                Run("click UI Root/UiMailReward(Clone)#1/bgClick", "wait 2");
+                Assert.Equal(opened, Text("UiBaoXiang(Clone)/OpenCount/OpenCount") + " " + Text("UiBaoXiang(Clone)/Diamond/JiaGe"));
+                Run("click UiBaoXiang(Clone)/KaiQi", "wait 2");
+            }
             Run("click UiQianCengTaMain(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
             MainScreen();
         }
