@@ -1,4 +1,4 @@
-// Stand-in for the game server's sea routes (one boat per account, islands shared by the accounts),
+// Stand-in for the game server's sea routes (one boat per account and sail, islands shared by the accounts),
 // the tower, the mines and the remaining small paths.
 using System;
 using System.Collections.Generic;
@@ -11,6 +11,7 @@ namespace GameServer
     {
         const int IslandCount = 12;
 
+        /// <summary>The account's boat, made anew once the last one's reward is taken; it carries the account's line-up and its power.</summary>
         static JObject BoatOf(Ctx c, Account a)
         {
             if (a.Boat != null) return a.Boat;
@@ -20,7 +21,7 @@ namespace GameServer
                 ["PID"] = a.Pid, ["Nick"] = p["User"]["Nick"], ["HeadPort"] = p["User"]["HeadPort"], ["Frame"] = p["User"]["Frame"],
                 ["TeamLevel"] = p["TeamLevel"], ["LabourID"] = p["Labour"]["Id"], ["Labour"] = p["Labour"]["Name"], ["RollTimes"] = 0, ["SailTime"] = 0,
                 ["Quality"] = 1, ["Buff"] = new JObject(), ["Seaway"] = 0, ["GuardPID"] = 0, ["State"] = 0, ["Content"] = Cargo(1), ["Left"] = Cargo(1),
-                ["Position"] = 0, ["Log"] = new JArray(), ["RobTimes"] = 0, ["PVP"] = PvpOf(c, a), ["FP"] = 0, ["RobbedBy"] = new JArray(), ["IsAppointment"] = false
+                ["Position"] = 0, ["Log"] = new JArray(), ["RobTimes"] = 0, ["PVP"] = PvpOf(c, a), ["FP"] = Power(a), ["RobbedBy"] = new JArray(), ["IsAppointment"] = false
             };
             return a.Boat;
         }
@@ -39,8 +40,39 @@ namespace GameServer
         {
             if (a.Boat == null || (int)a.Boat["State"] != 1 || Ctx.Now - (long)a.Boat["SailTime"] < 900) return false;
             a.Boat["State"] = 2;
+            BoatLog(a.Boat, 2);
             a.Player["Ext"]["SeawayArrived"] = true;
             return true;
+        }
+
+        /// <summary>A line of the boat's log (Net.Data.BoatLog) as the arrival screen reads it: LogType 1 sailed, 2 arrived, 3-4 robbed
+        /// by the robber (target), which the boat won or lost.</summary>
+        static void BoatLog(JObject boat, int type, JObject target = null)
+        {
+            ((JArray)boat["Log"]).Add(new JObject
+            {
+                ["BattlePlace"] = 0, ["LogType"] = type, ["TargetLevel"] = target?["TeamLevel"] ?? 0, ["TargetNick"] = target?["User"]["Nick"] ?? "",
+                ["TargetLabour"] = target?["Labour"]["Name"] ?? ""
+            });
+        }
+
+        /// <summary>A sea fight kept in both sides' logs (Net.Data.SeawayLog) as the record screen reads them: BattlePlace 2 an island's
+        /// robbery, 3 its capture, 4 a boat's robbery; the attacker's won as the fight's start decides, the other side's (none for a free
+        /// island) turned; Content what the robbery took.</summary>
+        static void SeaLog(Ctx c, int place, Account target, bool won, JArray content)
+        {
+            c.A.SeaLogs.Add(SeaLogOf(place, c.P, target?.Player, true, won, content));
+            if (target != null) target.SeaLogs.Add(SeaLogOf(place, target.Player, c.P, false, !won, content));
+        }
+
+        static JObject SeaLogOf(int place, JObject self, JObject target, bool attacker, bool won, JArray content)
+        {
+            return new JObject
+            {
+                ["BattlePlace"] = place, ["Content"] = content, ["Time"] = Ctx.Now, ["SelfNick"] = self["User"]["Nick"], ["SelfHead"] = self["User"]["HeadPort"],
+                ["SelfLevel"] = self["TeamLevel"], ["TargetNick"] = target?["User"]["Nick"] ?? "", ["TargetHead"] = target?["User"]["HeadPort"] ?? 0,
+                ["TargetLevel"] = target?["TeamLevel"] ?? 0, ["TargetLabour"] = target?["Labour"]["Name"] ?? "", ["IsAttacker"] = attacker, ["IsWin"] = won
+            };
         }
 
         static void SendBoat(Ctx c, Account a)
@@ -147,6 +179,7 @@ namespace GameServer
                 boat["Seaway"] = c.Int("id");
                 boat["State"] = 1;
                 boat["SailTime"] = Ctx.Now;
+                BoatLog(boat, 1);
                 Bump(c.P["Seaway"], "SailTimes");
                 SendBoat(c, c.A);
                 SendCdTimes(c);
@@ -157,14 +190,16 @@ namespace GameServer
                 boat["State"] = 0;
                 c.P["Ext"]["SeawayArrived"] = false;
                 SeaCoin(c, (int)boat["Left"][2]);
+                c.A.Boat = null;
                 SendBoat(c, c.A);
             };
-            // The boats of the listed slots, in their order (the client matches them by position), none for an empty slot (0).
+            // The boats of the listed slots, in their order (the client matches them by position), none for an empty slot (0)
+            // or a boat in port (its reward taken, a new one not yet sailing).
             r["seaway/updateboats"] = c =>
             {
                 JArray boats = new JArray();
                 foreach (Account a in c.Longs("pids").Select(c.S.FindPid))
-                    boats.Add(a == null ? JValue.CreateNull() : BoatOf(c, a));
+                    boats.Add(a == null || (int)BoatOf(c, a)["State"] == 0 ? JValue.CreateNull() : BoatOf(c, a));
                 c.Send(Ack.ACK_SEAWAY_BOATS, new JObject { ["Boats"] = boats });
             };
             r["seaway/rollboats"] = c => c.Send(Ack.ACK_SEAWAY_BOATS, new JObject { ["Boats"] = Boats(c, a => a != c.A && a.Boat != null && (int)a.Boat["State"] == 1) });
@@ -173,15 +208,20 @@ namespace GameServer
                 Account a = c.S.FindPid(c.Long("pid")) ?? c.A;
                 c.Send(Ack.ACK_SEAWAY_BOAT_PVP, new JObject { ["Boat"] = BoatOf(c, a), ["PVP"] = PvpOf(c, a) });
             };
-            // A robbery (won, as every fight here): the robber takes 15% (the client's ROB_BOAT_PER) of the sea coin left on
-            // the boat, which counts the robbery and its robber; the robber's robberies (of the day and in all) count and its
-            // cool-down starts.
+            // A robbery: the robber takes 15% (the client's ROB_BOAT_PER) of the sea coin left on the boat, which counts the
+            // robbery and its robber; the robber's robberies (of the day and in all) count and its cool-down starts. The boat's
+            // log and both players' tell it, won or lost as its start decides.
             r["seaway/robboatstart"] = c =>
             {
-                c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, PvpBody(c));
-                JObject boat = BoatOf(c, c.S.FindPid(c.Long("pid")));
+                JObject body = PvpBody(c);
+                c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, body);
+                Account owner = c.S.FindPid(c.Long("pid"));
+                JObject boat = BoatOf(c, owner);
+                bool won = (bool)body["Result"]["WinBattle"];
                 int taken = (int)((int)boat["Left"][2] * 0.15);
                 boat["Left"][2] = (int)boat["Left"][2] - taken;
+                BoatLog(boat, won ? 4 : 3, c.P);
+                SeaLog(c, 4, owner, won, new JArray(0, 0, taken, 0));
                 Bump(boat, "RobTimes");
                 ((JArray)boat["RobbedBy"]).Add(c.A.Pid);
                 SeaCoin(c, taken);
@@ -215,6 +255,7 @@ namespace GameServer
                     if (a != c.A && (int)a.Player["Labour"]["Id"] != 0 && (int)a.Player["Labour"]["Id"] == (int)c.P["Labour"]["Id"])
                     {
                         a.Player["Seaway"]["GuardInfo"]["HeadPort"] = a.Player["User"]["HeadPort"];
+                        a.Player["Seaway"]["GuardInfo"]["FP"] = Power(a);
                         guards.Add(a.Player["Seaway"]["GuardInfo"]);
                     }
                 c.Send(Ack.ACK_SEAWAY_LABOUR_GUARDS, new JObject { ["Guards"] = guards });
@@ -249,7 +290,7 @@ namespace GameServer
             // An attack on an island meets its holder's line-up (won as its start decides): a won capture (force 0) makes the
             // attacker its holder for 21600 seconds (the client's ISLAND_HAVE_TIME), a robbery (force 2) counts among the
             // day's robberies and, won, takes the robbery's share (the client's ROB_BOAT_PER, 15%) of what the island holds
-            // (Content: exp, coin, sea coin, diamonds) and leaves it to its holder.
+            // (Content: exp, coin, sea coin, diamonds) and leaves it to its holder; both players' logs tell it.
             r["seaway/attackislandstart"] = c =>
             {
                 JObject island = Island(c, c.Int("id")), p = c.P;
@@ -282,14 +323,17 @@ namespace GameServer
                     else c.Coin(take);
                     island = Island(c, c.Int("id"));
                 }
+                SeaLog(c, c.Int("force") == 0 ? 3 : 2, holder, won, content);
                 c.Send(Ack.ACK_SEAWAY_CAPTURE_ISLAND, new JObject { ["Content"] = content, ["Island"] = island });
                 SendCdTimes(c);
             };
             // What the client asks on a notice that the islands changed (176): the news of its own island (lost, ACK 159/160),
             // none here. Answering 176 again would have the client ask once more after each sea reply, dropping its callbacks.
             r["seaway/getislandreward"] = c => { };
-            foreach (string path in new[] { "seaway/islandroblog", "seaway/islanddefendlog", "seaway/battlelog" })
-                r[path] = c => c.Send(Ack.ACK_SEAWAY_LOG, new JObject { ["Log"] = new JArray() });
+            // The sea's record: all the account's fights; an island's robberies; the attacks on the account's island.
+            r["seaway/battlelog"] = c => c.Send(Ack.ACK_SEAWAY_LOG, new JObject { ["Log"] = c.A.SeaLogs });
+            r["seaway/islandroblog"] = c => c.Send(Ack.ACK_SEAWAY_LOG, new JObject { ["Log"] = new JArray(c.A.SeaLogs.Where(l => (int)l["BattlePlace"] == 2)) });
+            r["seaway/islanddefendlog"] = c => c.Send(Ack.ACK_SEAWAY_LOG, new JObject { ["Log"] = new JArray(c.A.SeaLogs.Where(l => (int)l["BattlePlace"] != 4 && !(bool)l["IsAttacker"])) });
             r["seaway/resetrobcd"] = c =>
             {
                 c.P["Seaway"]["RobBoatCD"] = 0;

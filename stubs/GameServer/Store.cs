@@ -37,6 +37,8 @@ namespace GameServer
         public int ArenaPos, CrossPos;
         /// <summary>The account's fights in the arena and in the cross-server arena (Net.Data.ArenaLogItem).</summary>
         public JArray ArenaLogs = new JArray(), CrossLogs = new JArray();
+        /// <summary>The account's fights on the sea (Net.Data.SeawayLog): its boat's and island's robberies, its island's captures.</summary>
+        public JArray SeaLogs = new JArray();
         /// <summary>The activity tasks claimed ("activity/task"), and the orders asked for before paying (never paid).</summary>
         public JObject ActvClaimed = new JObject();
         public JArray Orders = new JArray();

@@ -57,7 +57,7 @@ namespace Tests
 
         /// <summary>
         /// Another player's ship, sailing at quality 1 (1000 sea coin, one hero aboard), is robbed of 15% (150); robbing it again at once is
-        /// refused while the robbery cools down.
+        /// refused while the robbery cools down; the sea's record tells the robbery.
         /// </summary>
         [Fact]
         public void RivalShipIsRobbedThenCoolsDown()
@@ -79,27 +79,51 @@ namespace Tests
             Assert.Equal("150", Label("UiWinSeaway(Clone)/Atrribute/HangHaiBi/Label"));
             Run("click UiWinSeaway(Clone)/ButtonNext", "wait 5", "click UiSeawayInfo(Clone)#1", "wait 1", "click UiSeawayBoatDetails(Clone)/QiangDuoButton");
             Assert.Equal("Robbing is cooling down.", Tip());
+            Run("click UiSeawayBoatDetails(Clone)/GuanBiButton", "wait 1", "click JiLuButton", "wait 1");
+            Assert.Equal("You robbed level 50 sailor's boat.", Label("UiSeawayRecord(Clone)/ScrollViewBody/ScrollView/Grid/000/xinxi"));
             AtMain();
         }
 
         /// <summary>
         /// A boat 900 seconds at sea has arrived: the server's clock reply tells so and the main screen's seaway button shows;
-        /// on the route the escort button collects it, and the finish screen's button gives the sea coin left on it.
+        /// on the route the escort button collects it, its finish screen tells its sailing, robbery and arrival, and its button gives
+        /// the sea coin left on it; the next boat is a new one (the prayer on the last is gone), and its guild escort lists a guildmate
+        /// as a guard with the power of its line-up.
         /// </summary>
         [Fact]
         public void ArrivedBoatIsCollected()
         {
             GameServer.Server server = ScreensTests.Start();
             AtMain();
+            if (Singleton<UserData>.me.player.Labour.Id == 0)
+                Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonGongHui", "wait 1", "click ChuangJian",
+                    "type ChuangJianGongNengQu/MingCheng/ShuRuKuang/Input Sailors", "click ChuangJianGongNengQu/CreateGonghuiBtn", "wait 1");
+            server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "mate" });
+            server.Store.Handle("labour/apply", new Dictionary<string, string> { ["sid"] = server.Store.Find("mate").Sid, ["id"] = Singleton<UserData>.me.player.Labour.Id.ToString() });
+            AtMain();
             server.Store.Handle("seaway/selectseaway", new Dictionary<string, string> { ["sid"] = server.Store.Find("screens").Sid, ["id"] = "1" });
+            server.Store.Handle("seaway/boatpray", new Dictionary<string, string> { ["sid"] = server.Store.Find("screens").Sid });
+            server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "rover" });
+            server.Store.Handle("seaway/robboatstart", new Dictionary<string, string> { ["sid"] = server.Store.Find("rover").Sid, ["pid"] = server.Store.Find("screens").Pid.ToString() });
             Newtonsoft.Json.Linq.JObject boat = server.Store.Find("screens").Boat;
             boat["SailTime"] = GameServer.Ctx.Now - 900;
             // the game's minute clock request (idle) goes out at once
             GameData.Ins.PreTime = UnityEngine.Time.unscaledTime - 60;
             Run("wait 1", "click UiMain2(Clone)/AnchorBottomLeft/WeiDaHangLu", "wait 5", "click YunSongButton", "wait 1");
+            // (a boat left sailing by another test has sailed once more)
+            Assert.EndsWith("Your ship set sail.\nRobbed by Lv.50rover, you lost.\nYour ship arrived.\n", Label("UiSeawayFinish(Clone)/XinXi/XinXi1"));
             long coin = Singleton<UserData>.me.player.Seaway.Coin;
             Run("click UiSeawayFinish(Clone)/Button", "wait 2");
             Assert.Equal(coin + (int)boat["Left"][2], Singleton<UserData>.me.player.Seaway.Coin);
+            Run("click YunSongButton", "wait 1");
+            Assert.Equal("No buff", Label("UiSeawayCarry(Clone)/QiFu/XiaoGuo"));
+            Run("click StartButton", "wait 1");
+            if (Player.Program.Find("ShiJian/Time2/Button") != null) Run("click ShiJian/Time2/Button", "wait 1");
+            Run("click SelectWay/Zhong", "wait 1", "click GongHuiButton", "wait 2");
+            Newtonsoft.Json.Linq.JObject mate = server.Store.Find("mate").Player;
+            int fp = 0;
+            foreach (Newtonsoft.Json.Linq.JToken id in mate["Embattle"]["Heros"]) fp += (int?)mate["Cards"][id.ToString()]?["Fp"] ?? 0;
+            Assert.Equal("Power:\u00a0" + UserData.getPowerStr(fp), Label("UiSeawayLabourConvoy(Clone)/ScrollViewBody/ScrollView/Grid/000/fpLab"));
             AtMain();
         }
 
