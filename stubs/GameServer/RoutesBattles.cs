@@ -23,19 +23,20 @@ namespace GameServer
             return c.T.Int("Card", card, column, 0) + (int)(g * (level - 1));
         }
 
-        /// <summary>A card as a battle takes it (BattleClient.BattleServerCard), its stats from the card table.</summary>
+        /// <summary>A card as a battle takes it (BattleClient.BattleServerCard), its stats from the card table at its level, star and
+        /// quality (Seed.Prop, as its Fight.Props: a hero not hurt is at its FinalHp).</summary>
         static JObject BattleCard(Ctx c, JObject card)
         {
             int id = (int)card["Id"], level = (int)card["Level"];
-            int hp = Stat(c, id, "CardHp", "HealthGrowth", level);
+            int hp = Seed.Prop(c.T, card, "CardHp", "HealthGrowth");
             return new JObject
             {
                 ["Id"] = id, ["Type"] = card["Type"], ["Skills"] = card["Skills"], ["PassSkills"] = card["PassSkills"], ["ArtifactSkills"] = new JArray(0, 0),
                 ["PursuitSkills"] = card["PursuitSkills"], ["Quality"] = card["Quality"], ["Star"] = card["Star"], ["Level"] = level,
-                ["MaxHp"] = hp, ["Hp"] = hp, ["Lp"] = card["Lp"], ["Ap"] = Stat(c, id, "Ap", "ApGrowth", level), ["Vp"] = 0,
-                ["Dpp"] = Stat(c, id, "Dpp", "DppGrowth", level), ["Dmp"] = Stat(c, id, "Dmp", "DmpGrowth", level),
+                ["MaxHp"] = hp, ["Hp"] = hp, ["Lp"] = card["Lp"], ["Ap"] = Seed.Prop(c.T, card, "Ap", "ApGrowth"), ["Vp"] = 0,
+                ["Dpp"] = Seed.Prop(c.T, card, "Dpp", "DppGrowth"), ["Dmp"] = Seed.Prop(c.T, card, "Dmp", "DmpGrowth"),
                 ["Sp"] = c.T.Int("Card", id, "Sp", 0), ["Cp"] = c.T.Int("Card", id, "Cp", 0), ["Dcp"] = c.T.Int("Card", id, "Dcp", 0),
-                ["Tp"] = Stat(c, id, "Tp", "TpGrowth", level), ["Dtp"] = Stat(c, id, "Dtp", "DtpGrowth", level), ["Op"] = 0,
+                ["Tp"] = Seed.Prop(c.T, card, "Tp", "TpGrowth"), ["Dtp"] = Seed.Prop(c.T, card, "Dtp", "DtpGrowth"), ["Op"] = 0,
                 ["Mp"] = c.T.Int("Card", id, "MP", 0), ["Talent"] = card["Talent"], ["Rhp"] = c.T.Int("Card", id, "Rhp", 0),
                 ["Rep"] = c.T.Int("Card", id, "Rep", 0), ["Break"] = false
             };

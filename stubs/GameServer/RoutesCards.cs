@@ -69,13 +69,15 @@ namespace GameServer
                 c.Send(Ack.ACK_CARD_STAR, new JObject { ["Id"] = card["Id"], ["Value"] = card["Star"] });
             };
             // A divine beast's star: its star exp (ExpStar, from practice and training) counts on toward the next star's
-            // TalentStar NeedExp; the star alone is sent (ACK_CARD_STAR raises the card the beast screen holds).
+            // TalentStar NeedExp; the star first (ACK_CARD_STAR raises the card the beast screen holds, which its success
+            // screen and stars read), then the card with its power worked out again (the screen reads it when it takes the card again).
             r["card/upanimalstar"] = c =>
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
                 card["Star"] = (int)card["Star"] + 1;
                 c.Send(Ack.ACK_CARD_STAR, new JObject { ["Id"] = card["Id"], ["Value"] = card["Star"] });
+                c.CardChanged(card);
             };
             r["card/uplevel"] = c =>
             {

@@ -314,17 +314,32 @@ namespace GameServer
         static readonly float[] StarPara = { 0.0f, 0.25f, 0.5f, 0.75f, 1.0f, 1.3f, 1.6f, 1.9f, 2.2f, 2.5f, 2.9f, 3.3f, 3.7f, 4.1f, 4.5f };
         static readonly float[] QualityPara = { 0.0f, 0.1f, 0.14f, 0.24f, 0.29f, 0.34f, 0.44f, 0.5f, 0.56f, 0.62f, 0.72f, 0.79f, 0.86f, 0.93f };
 
-        /// <summary>A card's power (Fp): its hp (CardHp, HealthGrowth) plus its attack (Ap, ApGrowth) at its level, star and
-        /// quality, each worked out as the client's PropertyFormula does.</summary>
-        public static int Fp(Tables t, JToken card)
+        /// <summary>A card's property (its Card column and growth) at its level, star and quality, as the client's PropertyFormula works it out.</summary>
+        public static int Prop(Tables t, JToken card, string column, string growth)
         {
             int id = (int)card["Id"], level = (int)card["Level"];
             float part = 0.4f + StarPara[Math.Clamp((int)card["Star"] - 1, 0, StarPara.Length - 1)] + QualityPara[Math.Clamp((int)card["Quality"] - 1, 0, QualityPara.Length - 1)];
-            return (int)(t.Int("Card", id, "CardHp", 0) + t.Float("Card", id, "HealthGrowth") * (level - 1) * part)
-                + (int)(t.Int("Card", id, "Ap", 0) + t.Float("Card", id, "ApGrowth") * (level - 1) * part);
+            return (int)(t.Int("Card", id, column, 0) + t.Float("Card", id, growth) * (level - 1) * part);
         }
 
-        /// <summary>A card as the client holds it (Net.Data.Card), its skills, star and quality from CardTableData; its power (Fp) as Fp works it out.</summary>
+        /// <summary>A card's power (Fp): its hp (CardHp, HealthGrowth) plus its attack (Ap, ApGrowth), each as Prop works it out.</summary>
+        public static int Fp(Tables t, JToken card)
+        {
+            return Prop(t, card, "CardHp", "HealthGrowth") + Prop(t, card, "Ap", "ApGrowth");
+        }
+
+        /// <summary>A card's Fight.Props, whose sums the client shows as its Final* values: row 0 the base, a column per
+        /// BattleClient.Formula.PropertyType (Ap, Dpp, Dmp, Hp, Tp, Dtp as Prop works them out, so hp and attack sum to the Fp;
+        /// the others the Card row's, crit in percent), row 1 what the rest adds (nothing here).</summary>
+        public static JArray Props(Tables t, JToken card)
+        {
+            int id = (int)card["Id"];
+            return new JArray(new JArray(0, Prop(t, card, "Ap", "ApGrowth"), Prop(t, card, "Dpp", "DppGrowth"), Prop(t, card, "Dmp", "DmpGrowth"),
+                Prop(t, card, "CardHp", "HealthGrowth"), t.Int("Card", id, "Sp", 0), t.Int("Card", id, "Cp", 0) / 100, t.Int("Card", id, "Dcp", 0) / 100,
+                Prop(t, card, "Tp", "TpGrowth"), Prop(t, card, "Dtp", "DtpGrowth"), t.Int("Card", id, "MP", 0), t.Int("Card", id, "FinalBloodRecover", 0), t.Int("Card", id, "FinalEnergyRecover", 0), 0), Zeros(14));
+        }
+
+        /// <summary>A card as the client holds it (Net.Data.Card), its skills, star and quality from CardTableData; its power (Fp) and Fight.Props as Fp and Props work them out.</summary>
         public static JObject NewCard(Tables t, int id)
         {
             string table = "Card";
@@ -347,9 +362,10 @@ namespace GameServer
                 ["CreateTime"] = Ctx.Now, ["Step"] = 0, ["ExpStar"] = 0, ["UpStarTime"] = 0,
                 ["Foster"] = new JObject { ["BreakStep"] = 0, ["Level"] = 1, ["Value"] = Zeros(4), ["TempValue"] = Zeros(4), ["Times"] = Zeros(5) },
                 ["StepEnhanceLevel"] = Zeros(6), ["StepEnchantLevel"] = Zeros(6), ["AptitudesId"] = 0, ["AptitudesStep"] = 0,
-                ["Gem"] = Zeros(4), ["GemSuit"] = new JArray(), ["Fight"] = new JObject { ["Props"] = new JArray() }
+                ["Gem"] = Zeros(4), ["GemSuit"] = new JArray(), ["Fight"] = new JObject()
             };
             card["Fp"] = Fp(t, card);
+            card["Fight"]["Props"] = Props(t, card);
             return card;
         }
     }

@@ -316,12 +316,13 @@ namespace GameServer
             return P["Cards"][id.ToString()] as JObject;
         }
 
-        /// <summary>Sends the card again after a change (ACK_CARD replaces the client's copy) with its power (Fp) worked out
+        /// <summary>Sends the card again after a change (ACK_CARD replaces the client's copy) with its power (Fp) and Fight.Props worked out
         /// again from its level, star and quality; a hero's also as ACK_CARD_FP (the client's card list holds the heroes).</summary>
         public void CardChanged(JObject card)
         {
             bool hero = (int)card["Type"] == 1;
             card["Fp"] = Seed.Fp(T, card);
+            card["Fight"]["Props"] = Seed.Props(T, card);
             Send(Ack.ACK_CARD, new JObject { ["Card"] = card });
             if (hero) Send(Ack.ACK_CARD_FP, new JObject { ["Id"] = card["Id"], ["Value"] = card["Fp"] });
         }

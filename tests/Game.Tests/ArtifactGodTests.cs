@@ -70,8 +70,8 @@ namespace Tests
             Assert.Equal(powder - 1, UiBagData.me.GetDrugCountById(308));
         }
 
-        /// <summary>Beast level: the Fox Spirit a level up by the button, its power stepping (1350 to 1357), then fed two small
-        /// draughts (100 EXP, short of the next level).</summary>
+        /// <summary>Beast level: the Fox Spirit a level up by the button, its power stepping (1350 to 1357, its hp and attack
+        /// with it), then fed two small draughts (100 EXP, short of the next level).</summary>
         [Fact]
         public void BeastLevelsByTheButtonAndByDraughts()
         {
@@ -81,6 +81,9 @@ namespace Tests
             CardJobsTests.Run(Main + "UpLevelAndStar/ShengJi/Button", "wait 2");
             Assert.Equal(level + 1, UserData.me.player.Cards[100001].Level);
             Assert.Equal("1357", Player.Program.Find("UiGodAnimalMain(Clone)/UpLevelAndStar/mGodFp").GetComponent<UILabel>().text);
+            const string Shown = "UiGodAnimalMain(Clone)/UiAnchorLeft/ShuXing/ShuXingXianShi/";
+            Assert.Equal("HP:\u00a01206, Attack:\u00a0151", Player.Program.Find(Shown + "ShengMing").GetComponent<UILabel>().text + ", "
+                + Player.Program.Find(Shown + "GongJi").GetComponent<UILabel>().text);
             CardJobsTests.Run(Main + "UpLevelAndStar/ShengJi/JiaButton", "wait 2", "click UiCardLevelUpMain(Clone)/XiaoJinYanYao/Button", "wait 2",
                 "click UiCardLevelUpMain(Clone)/XiaoJinYanYao/Button", "wait 2", "click UiCardLevelUpMain(Clone)/CloseButton");
 
@@ -88,13 +91,13 @@ namespace Tests
             Assert.Equal(100, UserData.me.player.Cards[100001].Exp);
         }
 
-        /// <summary>Beast star and break: two practices fill the Fox Spirit's star bar (100 of 100), its star rises; ten
-        /// practices lack stones and show where to get them.</summary>
+        /// <summary>Beast star and break: two practices fill the Fox Spirit's star bar (100 of 100), its star rises, and its power
+        /// with it; ten practices lack stones and show where to get them.</summary>
         [Fact]
         public void BeastPractisesToItsNextStar()
         {
             CardJobsTests.Start(God, "wait 2", Main + "BottomButtin/ShengXingButton", "wait 1", Main + "UpLevelAndStar/ShengJi/TuPoButton", "wait 2");
-            int stones = UiBagData.me.GetDrugCountById(5001);
+            int stones = UiBagData.me.GetDrugCountById(5001), fp = UserData.me.player.Cards[100001].Fp;
             CardJobsTests.Run("click UiTuPo(Clone)/JinBiButton", "wait 2", "click UiTuPo(Clone)/JinBiButton", "wait 2");
             Assert.Equal("100/100", Player.Program.Find("UiTuPo(Clone)/ShengJi/JinYan/Shu").GetComponent<UILabel>().text);
             CardJobsTests.Run("click UiTuPo(Clone)/LiJiShengXing", "wait 2");
@@ -103,6 +106,10 @@ namespace Tests
             Assert.Equal(stones - 2, UiBagData.me.GetDrugCountById(5001));
             CardJobsTests.Run("click UiUpSuccess(Clone)/ButtonBack", "wait 1", "click UiTuPo(Clone)/ZuanShiButton", "wait 1");
             Assert.Equal(5001, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
+            // the power at the new star (level 2: BeastLevelsByTheButtonAndByDraughts runs first), shown when the screen takes the beast again
+            CardJobsTests.Run(Main + "AnchorTopLeft/ScrollView/ScrollView/TouXiang(Clone)#2", "wait 1", Main + "AnchorTopLeft/ScrollView/ScrollView/TouXiang(Clone)#1", "wait 1");
+            Assert.True(UserData.me.player.Cards[100001].Fp > fp);
+            Assert.Equal(UserData.me.player.Cards[100001].Fp.ToString(), Player.Program.Find("UiGodAnimalMain(Clone)/UpLevelAndStar/mGodFp").GetComponent<UILabel>().text);
         }
 
         /// <summary>Beast talents: the Azure Dragon's Bite cannot pass the beast's level 1; a level up, and Bite rises a level

@@ -31,16 +31,19 @@ namespace Tests
             Assert.Equal(star + 1, Lit(success.transform.GetChild(2).gameObject));
         }
 
-        /// <summary>Power: a level-up raises the hero's power on the card screen (the server stand-in works it out and sends it).</summary>
+        /// <summary>Power: a level-up raises the hero's power on the card screen (the server stand-in works it out and sends it),
+        /// and its attribute tab's hp and attack (the card's Fight.Props) with it, summing to the power.</summary>
         [Fact]
         public void ALevelUpRaisesTheHerosPower()
         {
-            Start(Card, "wait 2", FirstHero, "wait 2");
-            UILabel power = Player.Program.Find("UiCardProfile/lbBattle").GetComponent<UILabel>();
-            int before = int.Parse(power.text);
+            Start(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#6", "wait 1");
+            int Shown(string path) => int.Parse(Player.Program.Find(path).GetComponent<UILabel>().text);
+            int before = Shown("UiCardProfile/lbBattle"), hp = Shown("UiCardShuXing/hp");
             Run("click UiCardMain/btnUpgradLevel", "wait 1");
 
-            Assert.True(int.Parse(power.text) > before, power.text);
+            Assert.True(Shown("UiCardProfile/lbBattle") > before);
+            Assert.True(Shown("UiCardShuXing/hp") > hp);
+            Assert.Equal(Shown("UiCardProfile/lbBattle"), Shown("UiCardShuXing/hp") + Shown("UiCardShuXing/attack"));
         }
 
         /// <summary>Step and quality: the four steps, then the quality, which starts with no step done.</summary>
