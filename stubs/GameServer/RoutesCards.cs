@@ -70,7 +70,7 @@ namespace GameServer
             };
             // A divine beast's star: its star exp (ExpStar, from practice and training) counts on toward the next star's
             // TalentStar NeedExp; the star first (ACK_CARD_STAR raises the card the beast screen holds, which its success
-            // screen and stars read), then the card with its power worked out again (the screen reads it when it takes the card again).
+            // screen and stars read), then the card with its power worked out again, which the star-up handler takes again and shows.
             r["card/upanimalstar"] = c =>
             {
                 JObject card = CardOf(c);

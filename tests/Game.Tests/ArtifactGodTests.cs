@@ -106,8 +106,6 @@ namespace Tests
             Assert.Equal(stones - 2, UiBagData.me.GetDrugCountById(5001));
             CardJobsTests.Run("click UiUpSuccess(Clone)/ButtonBack", "wait 1", "click UiTuPo(Clone)/ZuanShiButton", "wait 1");
             Assert.Equal(5001, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
-            // the power at the new star (level 2: BeastLevelsByTheButtonAndByDraughts runs first), shown when the screen takes the beast again
-            CardJobsTests.Run(Main + "AnchorTopLeft/ScrollView/ScrollView/TouXiang(Clone)#2", "wait 1", Main + "AnchorTopLeft/ScrollView/ScrollView/TouXiang(Clone)#1", "wait 1");
             Assert.True(UserData.me.player.Cards[100001].Fp > fp);
             Assert.Equal(UserData.me.player.Cards[100001].Fp.ToString(), Player.Program.Find("UiGodAnimalMain(Clone)/UpLevelAndStar/mGodFp").GetComponent<UILabel>().text);
         }

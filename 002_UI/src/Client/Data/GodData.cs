@@ -227,6 +227,7 @@ namespace Client.Data
             PanelManage.me.GetPanel<UIUpSuccessPanel>(PanelID.UIUpSuccess).SetShow(UpType.god, mCardData, null, 0, MasterGrowthType.EquipUpStar, 0, null);
 			AudioManager.me.Play("Audios/ui/U_0009");
 
+            SetMCardData(mCardData.card.Id);
             PanelManage.me.GetPanel<UiNewGodPanel>(PanelID.GodPanel).updateGodProperty();
 			if (m_upstarCallback!=null)
 			{
