@@ -71,7 +71,8 @@ namespace Tests
         }
 
         /// <summary>Beast level: the Fox Spirit a level up by the button, its power stepping (1350 to 1357), then fed two small
-        /// draughts (100 EXP, short of the next level).</summary>
+        /// draughts (100 EXP, short of the next level); put at level 10 (and 49), the button raises it past 10 (11, 12) and
+        /// to the team level 50, where it is refused.</summary>
         [Fact]
         public void BeastLevelsByTheButtonAndByDraughts()
         {
@@ -86,6 +87,21 @@ namespace Tests
 
             Assert.Equal(level + 1, UserData.me.player.Cards[100001].Level);
             Assert.Equal(100, UserData.me.player.Cards[100001].Exp);
+
+            Newtonsoft.Json.Linq.JToken fox = ScreensTests.Start().Store.Find("screens").Player["Cards"]["100001"];
+            foreach (int from in new[] { 10, 11, 49 })
+            {
+                fox["Level"] = from;
+                CardJobsTests.Run(Main + "UpLevelAndStar/ShengJi/Button", "wait 1");
+                Assert.Equal((from + 1) + " 0/" + (from + 1) * 100, Text("mGodLevel") + " " + Text("mGodProgram"));
+            }
+            CardJobsTests.Run(Main + "UpLevelAndStar/ShengJi/Button");
+            Assert.Equal("The beast's level cannot pass the team level.", CardJobsTests.Tip());
+        }
+
+        static string Text(string label)
+        {
+            return Player.Program.Find("UiGodAnimalMain(Clone)/UpLevelAndStar/" + label).GetComponent<UILabel>().text;
         }
 
         /// <summary>Beast star and break: two practices fill the Fox Spirit's star bar (100 of 100), its star rises; ten
