@@ -151,11 +151,17 @@ namespace GameServer
                     if (int.TryParse(Get(row, "LevelBottom"), out bottom) && int.TryParse(Get(row, "LevelTop"), out top) && top <= floor && floor <= bottom)
                         GiveRow(c, row, Math.Max(1, times));
             };
-            // A box reached is free (FreeBox false); each opened after it is a diamond box, counted (DiamondBox).
+            // A box reached is free (FreeBox false); each opened after it is a diamond box, counted (DiamondBox), refused
+            // past MaxBoxNum. Each gives the reward once (the client's "times" counts the boxes before).
             r["tower/box"] = c =>
             {
                 JObject t = Tower(c);
-                towerReward(c, c.Int("times", 1));
+                if ((bool)(t["FreeBox"] ?? false) && (int)(t["DiamondBox"] ?? 0) >= (int)t["MaxBoxNum"])
+                {
+                    c.Error("No attempts left today.");
+                    return;
+                }
+                towerReward(c, 1);
                 t["DiamondBox"] = (bool)(t["FreeBox"] ?? false) ? (int)(t["DiamondBox"] ?? 0) + 1 : 0;
                 t["FreeBox"] = true;
                 c.Send(Ack.ACK_TOWER_BOX, new JObject { ["DiamondBox"] = t["DiamondBox"], ["FreeBox"] = true });

@@ -229,7 +229,8 @@ namespace Tests
 
         /// <summary>The tower's first three floors, each won on its easy rival for a star, open the buff shop: the second
         /// buff needs 15 stars and is refused; the first (3 stars) gives the team attack +5%. The step rewards of the floors
-        /// reached are claimed. Floors 4 and the boss floor 5 won, the tower (in its scene) opens floor 5's box, then boxes for diamonds.</summary>
+        /// reached are claimed. Floors 4 and the boss floor 5 won, the tower (in its scene) opens floor 5's box, then boxes for diamonds,
+        /// each giving its reward once, up to ten.</summary>
         [Fact]
         public void TheTowersThirdFloorSellsABuffForItsStars()
         {
@@ -271,16 +272,23 @@ namespace Tests
                 Fight("UIQianCengTaList(Clone)/" + (floor == 5 ? "Boss/KunNan" : "Easy/JianDan") + "/XiaYiBu", PanelID.BattleWinPanel);
                 Run("click UiWin(Clone)/ButtonNext", "wait 9");
             }
+            Net.Data.Player player = Singleton<Client.Data.UserData>.me.player;
+            long coin = player.Coin;
             Run("click UiQianCengTaMain(Clone)/Enemy", "wait 2");
             Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.QianCengTaGetReward), Player.Program.Show());
-            Assert.True(Singleton<Client.Data.UserData>.me.player.Tower.FreeBox);
-            // the free box closed, the next are bought: each counted against ten, priced by SystemRefreshCost 22 (20, 40 ...)
-            foreach (string opened in new[] { "0/10 20", "1/10 40" })
+            Assert.True(player.Tower.FreeBox);
+            // the free box closed, the next are bought: each counted against ten, priced by SystemRefreshCost 22 (20, 40 ...),
+            // each giving TowerReward 1's 1000 coin once; past the ten (nine counted by the server) a box is refused
+            foreach (string opened in new[] { "0/10 20", "1/10 40", "2/10 80", "10/10 80" })
             {
+                Assert.Equal(coin += 1000, player.Coin);
+                if (opened == "2/10 80") ScreensTests.Start().Store.Find("screens").Player["Tower"]["DiamondBox"] = 9;
                 Run("click UI Root/UiMailReward(Clone)#1/bgClick", "wait 2");
                 Assert.Equal(opened, Text("UiBaoXiang(Clone)/OpenCount/OpenCount") + " " + Text("UiBaoXiang(Clone)/Diamond/JiaGe"));
-                Run("click UiBaoXiang(Clone)/KaiQi", "wait 2");
+                Run("click UiBaoXiang(Clone)/KaiQi", opened == "10/10 80" ? "wait 0.3" : "wait 2");
             }
+            Assert.Equal("No attempts left today.", Text("UiPromopt(Clone)/Sprite/TipsLabel"));
+            Assert.Equal(coin, player.Coin);
             Run("click UiQianCengTaMain(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
             MainScreen();
         }
