@@ -144,12 +144,12 @@ namespace GameServer
 
             // Tower: boxes and sweeps give the TowerReward row whose band (LevelTop to LevelBottom, as the client
             // reads it) holds the best floor reached; buffs are kept by id.
-            Action<Ctx, int> towerReward = (c, times) =>
+            Action<Ctx> towerReward = c =>
             {
                 int floor = Math.Max(1, (int)(Tower(c)["HistoryProgress"] ?? 0)), bottom, top;
                 foreach (Dictionary<string, string> row in c.T.Rows("TowerReward"))
                     if (int.TryParse(Get(row, "LevelBottom"), out bottom) && int.TryParse(Get(row, "LevelTop"), out top) && top <= floor && floor <= bottom)
-                        GiveRow(c, row, Math.Max(1, times));
+                        GiveRow(c, row, 1);
             };
             // A box reached is free (FreeBox false); each opened after it is a diamond box, counted (DiamondBox), refused
             // past MaxBoxNum. Each gives the reward once (the client's "times" counts the boxes before).
@@ -161,7 +161,7 @@ namespace GameServer
                     c.Error("No attempts left today.");
                     return;
                 }
-                towerReward(c, 1);
+                towerReward(c);
                 t["DiamondBox"] = (bool)(t["FreeBox"] ?? false) ? (int)(t["DiamondBox"] ?? 0) + 1 : 0;
                 t["FreeBox"] = true;
                 c.Send(Ack.ACK_TOWER_BOX, new JObject { ["DiamondBox"] = t["DiamondBox"], ["FreeBox"] = true });
@@ -178,7 +178,7 @@ namespace GameServer
                 t["SweepBuffMax"] = best / 3;
                 t["SweepBuffIndex"] = Math.Min(1, best / 3);
                 t["Buff"] = TowerBuffs(c);
-                towerReward(c, 1);
+                towerReward(c);
                 c.Send(Ack.ACK_TOWER_INFO, new JObject { ["Tower"] = t });
                 c.Send(Ack.ACK_TOWER_SWEEPDONE, new JObject { ["Status"] = true, ["MaxBox"] = best / 5, ["MaxBuff"] = t["SweepBuffMax"] });
             };
@@ -194,7 +194,7 @@ namespace GameServer
                         int times = (int)(opened[box.ToString()] ?? 0);
                         c.Diamond(-price[Math.Min(times, price.Length - 1)]);
                         opened[box.ToString()] = times + 1;
-                        towerReward(c, 1);
+                        towerReward(c);
                     }
                 t["SweepBoxDone"] = c.Int("mode") == 2;
                 c.Send(Ack.ACK_TOWER_SWEEPBOXDONE, new JObject { ["Status"] = t["SweepBoxDone"], ["Num"] = opened });
