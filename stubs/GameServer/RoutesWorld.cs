@@ -208,7 +208,7 @@ namespace GameServer
                 Account a = c.S.FindPid(c.Long("pid")) ?? c.A;
                 c.Send(Ack.ACK_SEAWAY_BOAT_PVP, new JObject { ["Boat"] = BoatOf(c, a), ["PVP"] = PvpOf(c, a) });
             };
-            // A robbery: the robber takes 15% (the client's ROB_BOAT_PER) of the sea coin left on the boat, which counts the
+            // A robbery: the robber, won, takes 15% (the client's ROB_BOAT_PER) of the sea coin left on the boat, which counts the
             // robbery and its robber; the robber's robberies (of the day and in all) count and its cool-down starts. The boat's
             // log and both players' tell it, won or lost as its start decides.
             r["seaway/robboatstart"] = c =>
@@ -218,7 +218,7 @@ namespace GameServer
                 Account owner = c.S.FindPid(c.Long("pid"));
                 JObject boat = BoatOf(c, owner);
                 bool won = (bool)body["Result"]["WinBattle"];
-                int taken = (int)((int)boat["Left"][2] * 0.15);
+                int taken = won ? (int)((int)boat["Left"][2] * 0.15) : 0;
                 boat["Left"][2] = (int)boat["Left"][2] - taken;
                 BoatLog(boat, won ? 4 : 3, c.P);
                 SeaLog(c, 4, owner, won, new JArray(0, 0, taken, 0));
@@ -288,7 +288,7 @@ namespace GameServer
                 c.Send(Ack.ACK_EMBATTLE, new JObject { ["Embattle"] = e, ["Fp"] = 0 });
             };
             // An attack on an island meets its holder's line-up (won as its start decides): a won capture (force 0) makes the
-            // attacker its holder for 21600 seconds (the client's ISLAND_HAVE_TIME), a robbery (force 2) counts among the
+            // attacker its holder for 21600 seconds (the client's ISLAND_HAVE_TIME), its power the attacker's line-up's, a robbery (force 2) counts among the
             // day's robberies and, won, takes the robbery's share (the client's ROB_BOAT_PER, 15%) of what the island holds
             // (Content: exp, coin, sea coin, diamonds) and leaves it to its holder; both players' logs tell it.
             r["seaway/attackislandstart"] = c =>
@@ -311,6 +311,7 @@ namespace GameServer
                     island["TakeTime"] = Ctx.Now;
                     island["LeaveTime"] = Ctx.Now + 21600;
                     island["PVP"] = PvpOf(c, c.A);
+                    island["FP"] = Power(c.A);
                 }
                 else if (c.Int("force") != 0)
                 {

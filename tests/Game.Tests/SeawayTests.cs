@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Client.Data;
 using UI;
 using Xunit;
@@ -57,7 +58,7 @@ namespace Tests
 
         /// <summary>
         /// Another player's ship, sailing at quality 1 (1000 sea coin, one hero aboard), is robbed of 15% (150); robbing it again at once is
-        /// refused while the robbery cools down; the sea's record tells the robbery.
+        /// refused while the robbery cools down; the sea's record tells the robbery, and the robbery and the beaten-back one of the player's own boat.
         /// </summary>
         [Fact]
         public void RivalShipIsRobbedThenCoolsDown()
@@ -68,6 +69,10 @@ namespace Tests
             // its ship is guarded by one hero against the player's three, so the seeded fight (its seed is the clock's) is won
             server.Store.Find("sailor").Player["Embattle"]["Heros"] = new Newtonsoft.Json.Linq.JArray(10001, 0, 0, 0, 0, 0);
             server.Store.Handle("seaway/selectseaway", new Dictionary<string, string> { ["sid"] = server.Store.Find("sailor").Sid, ["id"] = "1" });
+            // the player's own boat is robbed (a raider's three heroes against its three) and beaten back (the sailor's one)
+            server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "raider" });
+            foreach (string robber in new[] { "raider", "sailor" })
+                server.Store.Handle("seaway/robboatstart", new Dictionary<string, string> { ["sid"] = server.Store.Find(robber).Sid, ["pid"] = server.Store.Find("screens").Pid.ToString() });
             Run("click HuanYiPiButton", "wait 2", "click UiSeawayInfo(Clone)#1", "wait 1", "click UiSeawayBoatDetails(Clone)/QiangDuoButton", "wait 1");
             // the three heroes into the line-up (the robbery's line-up is kept from the last one)
             foreach (int hero in new[] { 10001, 10002, 10003 })
@@ -81,6 +86,11 @@ namespace Tests
             Assert.Equal("Robbing is cooling down.", Tip());
             Run("click UiSeawayBoatDetails(Clone)/GuanBiButton", "wait 1", "click JiLuButton", "wait 1");
             Assert.Equal("You robbed level 50 sailor's boat.", Label("UiSeawayRecord(Clone)/ScrollViewBody/ScrollView/Grid/000/xinxi"));
+            List<string> rows = new List<string>();
+            foreach (UiSeawayRecordItem row in Player.Program.Find("UiSeawayRecord(Clone)").GetComponentsInChildren<UiSeawayRecordItem>())
+                rows.Add(row.xinxi.text + (row.WinOrLose[0].activeSelf ? " Won" : " Lost") + (row.ShouYi.activeSelf ? " " + row.shouyiLab.text : ""));
+            Assert.Contains("Level 50 raider robbed your boat. Lost Loot lost", rows);
+            Assert.Contains("Level 50 sailor failed to rob you. Won", rows);
             AtMain();
         }
 
@@ -127,13 +137,15 @@ namespace Tests
             AtMain();
         }
 
-        /// <summary>A free island tapped in the scene is occupied for six hours (its clock running); holding it, another free island is refused.</summary>
+        /// <summary>A free island tapped in the scene is occupied for six hours (its clock running), its power the line-up's; holding it, another free island is refused.</summary>
         [Fact]
         public void IslandIsOccupiedOnce()
         {
             AtSea();
             Run("click daoyu1/HD002_dahanghai_daoyu_3", "wait 1", "click UiDiamondToVigour(Clone)/Button1", "wait 12");
             Assert.StartsWith("5:59:", Label("UiSeawayIsland(Clone)/ZhanDaoShiJian"));
+            Newtonsoft.Json.Linq.JToken p = ScreensTests.Start().Store.Find("screens").Player;
+            Assert.Equal(UserData.getPowerStr(p["Embattle"]["Heros"].Sum(id => (int?)p["Cards"][id.ToString()]?["Fp"] ?? 0)), Label("UiSeawayIsland(Clone)/ZhenRong/ZhanLi"));
             Run("click UiSeawayIsland(Clone)/AnchorTopLeft/ButtonBack", "wait 2", "click daoyu1/HD002_dahanghai_daoyu_5", "wait 0.2");
             Assert.Equal("You already hold an island.", Tip());
             AtMain();
