@@ -88,9 +88,9 @@ namespace Tests
             Assert.Equal("You robbed level 50 sailor's boat.", Label("UiSeawayRecord(Clone)/ScrollViewBody/ScrollView/Grid/000/xinxi"));
             List<string> rows = new List<string>();
             foreach (UiSeawayRecordItem row in Player.Program.Find("UiSeawayRecord(Clone)").GetComponentsInChildren<UiSeawayRecordItem>())
-                rows.Add(row.xinxi.text + (row.WinOrLose[0].activeSelf ? " Won" : " Lost") + (row.ShouYi.activeSelf ? " " + row.shouyiLab.text : ""));
-            Assert.Contains("Level 50 raider robbed your boat. Lost Loot lost", rows);
-            Assert.Contains("Level 50 sailor failed to rob you. Won", rows);
+                rows.Add(row.xinxi.text + (row.WinOrLose[0].activeSelf ? " Won, " : " Lost, ") + row.shouyiLab.text + (row.ShouYi.activeSelf ? " shown" : ""));
+            Assert.Contains("Level 50 raider robbed your boat. Lost, Loot lost shown", rows);
+            Assert.Contains("Level 50 sailor failed to rob you. Won, Nothing lost", rows);
             AtMain();
         }
 
