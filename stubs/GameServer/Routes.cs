@@ -30,7 +30,7 @@ namespace GameServer
             r["idle"] = c =>
             {
                 c.Send(Ack.ACK_IDLE_TIME, new JObject { ["Id"] = Ctx.Now });
-                if (Arrived(c.A)) c.Send(Ack.ACK_SEAWAY_BOAT_ARRIVED, new JObject { ["Boat"] = c.A.Boat });
+                if (Arrived(c)) c.Send(Ack.ACK_SEAWAY_BOAT_ARRIVED, new JObject { ["Boat"] = c.A.Boat });
             };
             // Vigour and skill points come back one step each while below their maximum.
             r["card/rv"] = c =>

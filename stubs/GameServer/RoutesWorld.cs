@@ -34,19 +34,33 @@ namespace GameServer
 
         /// <summary>
         /// A voyage takes 900 seconds, as the client counts it down: a boat past it has arrived (State 2, the
-        /// player's Ext.SeawayArrived), which is true once and then told with ACK_SEAWAY_BOAT_ARRIVED.
+        /// player's Ext.SeawayArrived; its guildmate guard is free again), which is true once and then told with ACK_SEAWAY_BOAT_ARRIVED.
         /// </summary>
-        public static bool Arrived(Account a)
+        public static bool Arrived(Ctx c)
         {
+            Account a = c.A;
             if (a.Boat == null || (int)a.Boat["State"] != 1 || Ctx.Now - (long)a.Boat["SailTime"] < 900) return false;
             a.Boat["State"] = 2;
             BoatLog(a.Boat, 2);
             a.Player["Ext"]["SeawayArrived"] = true;
+            Account guard = c.S.FindPid((long)a.Boat["GuardPID"]);
+            if (guard != null && guard != a) guard.Player["Seaway"]["GuardInfo"]["State"] = 0;
             return true;
         }
 
+        /// <summary>The account's boat sets sail on its route, counted in the day's sails.</summary>
+        static JObject Sail(Ctx c)
+        {
+            JObject boat = BoatOf(c, c.A);
+            boat["State"] = 1;
+            boat["SailTime"] = Ctx.Now;
+            BoatLog(boat, 1);
+            Bump(c.P["Seaway"], "SailTimes");
+            return boat;
+        }
+
         /// <summary>A line of the boat's log (Net.Data.BoatLog) as the arrival screen reads it: LogType 1 sailed, 2 arrived, 3-4 robbed
-        /// by the robber (target), which the boat won or lost.</summary>
+        /// by the robber (target), which the boat won or lost, 6 escorted by the guildmate (target).</summary>
         static void BoatLog(JObject boat, int type, JObject target = null)
         {
             ((JArray)boat["Log"]).Add(new JObject
@@ -173,16 +187,11 @@ namespace GameServer
                 SendBoat(c, c.A);
                 SendCdTimes(c);
             };
+            // The route is chosen; the boat sails when its escort is set (selfguard, inviteguard), whose replies the client reads on the route screen.
             r["seaway/selectseaway"] = c =>
             {
-                JObject boat = BoatOf(c, c.A);
-                boat["Seaway"] = c.Int("id");
-                boat["State"] = 1;
-                boat["SailTime"] = Ctx.Now;
-                BoatLog(boat, 1);
-                Bump(c.P["Seaway"], "SailTimes");
+                BoatOf(c, c.A)["Seaway"] = c.Int("id");
                 SendBoat(c, c.A);
-                SendCdTimes(c);
             };
             r["seaway/getboatreward"] = c =>
             {
@@ -199,7 +208,7 @@ namespace GameServer
             {
                 JArray boats = new JArray();
                 foreach (Account a in c.Longs("pids").Select(c.S.FindPid))
-                    boats.Add(a == null || (int)BoatOf(c, a)["State"] == 0 ? JValue.CreateNull() : BoatOf(c, a));
+                    boats.Add(a == null || a.Boat == null || (int)a.Boat["State"] == 0 ? JValue.CreateNull() : a.Boat);
                 c.Send(Ack.ACK_SEAWAY_BOATS, new JObject { ["Boats"] = boats });
             };
             r["seaway/rollboats"] = c => c.Send(Ack.ACK_SEAWAY_BOATS, new JObject { ["Boats"] = Boats(c, a => a != c.A && a.Boat != null && (int)a.Boat["State"] == 1) });
@@ -233,20 +242,25 @@ namespace GameServer
             r["seaway/getboatembattle"] = c => c.Send(Ack.ACK_EMBATTLE, new JObject { ["Embattle"] = c.P["Embattle"], ["Fp"] = 0 });
             r["seaway/selfguard"] = c =>
             {
-                JObject boat = BoatOf(c, c.A);
+                JObject boat = Sail(c);
                 boat["GuardPID"] = c.A.Pid;
                 c.P["Seaway"]["GuardInfo"]["Target"] = c.Str("heros") ?? "";
                 SendBoat(c, c.A);
+                SendCdTimes(c);
             };
-            // An invited guildmate guards the boat: its guard record shows it busy with the inviter's boat and counts the day's guard.
+            // An invited guildmate guards the boat (its log's escort line): its guard record shows it busy with the inviter's boat
+            // until that arrives and counts the day's guard.
             r["seaway/inviteguard"] = c =>
             {
-                BoatOf(c, c.A)["GuardPID"] = c.Long("pid");
-                JToken guard = c.S.FindPid(c.Long("pid")).Player["Seaway"]["GuardInfo"];
+                JObject boat = Sail(c), mate = c.S.FindPid(c.Long("pid")).Player;
+                boat["GuardPID"] = c.Long("pid");
+                BoatLog(boat, 6, mate);
+                JToken guard = mate["Seaway"]["GuardInfo"];
                 guard["State"] = 1;
                 guard["Target"] = c.P["User"]["Nick"];
                 Bump(guard, "DailyGuard");
                 SendBoat(c, c.A);
+                SendCdTimes(c);
             };
             r["seaway/labourguards"] = c =>
             {

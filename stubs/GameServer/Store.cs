@@ -171,7 +171,7 @@ namespace GameServer
             p["Sid"] = a.Sid;
             p["ServerTime"] = Ctx.Now;
             p["LastLoginTime"] = Ctx.Now;
-            Routes.Arrived(a);
+            Routes.Arrived(c);
             Routes.NewDay(a);
             Routes.StockShops(c);
             if (c.Str("version") != null) p["Version"] = c.Str("version");

@@ -68,6 +68,7 @@ namespace Tests
             // its ship is guarded by one hero against the player's three, so the seeded fight (its seed is the clock's) is won
             server.Store.Find("sailor").Player["Embattle"]["Heros"] = new Newtonsoft.Json.Linq.JArray(10001, 0, 0, 0, 0, 0);
             server.Store.Handle("seaway/selectseaway", new Dictionary<string, string> { ["sid"] = server.Store.Find("sailor").Sid, ["id"] = "1" });
+            server.Store.Handle("seaway/selfguard", new Dictionary<string, string> { ["sid"] = server.Store.Find("sailor").Sid });
             Run("click HuanYiPiButton", "wait 2", "click UiSeawayInfo(Clone)#1", "wait 1", "click UiSeawayBoatDetails(Clone)/QiangDuoButton", "wait 1");
             // the three heroes into the line-up (the robbery's line-up is kept from the last one)
             foreach (int hero in new[] { 10001, 10002, 10003 })
@@ -85,10 +86,10 @@ namespace Tests
         }
 
         /// <summary>
-        /// A boat 900 seconds at sea has arrived: the server's clock reply tells so and the main screen's seaway button shows;
-        /// on the route the escort button collects it, its finish screen tells its sailing, robbery and arrival, and its button gives
-        /// the sea coin left on it; the next boat is a new one (the prayer on the last is gone), and its guild escort lists a guildmate
-        /// as a guard with the power of its line-up.
+        /// A boat guarded by a guildmate and shown on the route is 900 seconds at sea: the server's clock reply tells so and the main screen's
+        /// seaway button shows; on the route the escort button collects it, its finish screen tells its escort, sailing, robbery and arrival,
+        /// and its button gives the sea coin left on it; the next boat is a new one (the prayer on the last is gone), and its guild escort lists
+        /// the guildmate, free again, as a guard with the power of its line-up; invited, it guards the second sail, which arrives and is collected.
         /// </summary>
         [Fact]
         public void ArrivedBoatIsCollected()
@@ -100,17 +101,18 @@ namespace Tests
                     "type ChuangJianGongNengQu/MingCheng/ShuRuKuang/Input Sailors", "click ChuangJianGongNengQu/CreateGonghuiBtn", "wait 1");
             server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "mate" });
             server.Store.Handle("labour/apply", new Dictionary<string, string> { ["sid"] = server.Store.Find("mate").Sid, ["id"] = Singleton<UserData>.me.player.Labour.Id.ToString() });
-            AtMain();
-            server.Store.Handle("seaway/selectseaway", new Dictionary<string, string> { ["sid"] = server.Store.Find("screens").Sid, ["id"] = "1" });
-            server.Store.Handle("seaway/boatpray", new Dictionary<string, string> { ["sid"] = server.Store.Find("screens").Sid });
+            string sid = server.Store.Find("screens").Sid;
+            server.Store.Handle("seaway/selectseaway", new Dictionary<string, string> { ["sid"] = sid, ["id"] = "1" });
+            server.Store.Handle("seaway/inviteguard", new Dictionary<string, string> { ["sid"] = sid, ["pid"] = server.Store.Find("mate").Pid.ToString() });
+            server.Store.Handle("seaway/boatpray", new Dictionary<string, string> { ["sid"] = sid });
             server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "rover" });
             server.Store.Handle("seaway/robboatstart", new Dictionary<string, string> { ["sid"] = server.Store.Find("rover").Sid, ["pid"] = server.Store.Find("screens").Pid.ToString() });
+            AtSea();
+            Run("click HuanYiPiButton", "wait 2");
             Newtonsoft.Json.Linq.JObject boat = server.Store.Find("screens").Boat;
-            boat["SailTime"] = GameServer.Ctx.Now - 900;
-            // the game's minute clock request (idle) goes out at once
-            GameData.Ins.PreTime = UnityEngine.Time.unscaledTime - 60;
-            Run("wait 1", "click UiMain2(Clone)/AnchorBottomLeft/WeiDaHangLu", "wait 5", "click YunSongButton", "wait 1");
+            Arrive(boat);
             // (a boat left sailing by another test has sailed once more)
+            Assert.StartsWith("Escorted by Lv.50mate, in the guild escort.\nYour ship set sail.\n", Label("UiSeawayFinish(Clone)/XinXi/XinXi1"));
             Assert.EndsWith("Your ship set sail.\nRobbed by Lv.50rover, you lost.\nYour ship arrived.\n", Label("UiSeawayFinish(Clone)/XinXi/XinXi1"));
             long coin = Singleton<UserData>.me.player.Seaway.Coin;
             Run("click UiSeawayFinish(Clone)/Button", "wait 2");
@@ -124,7 +126,20 @@ namespace Tests
             int fp = 0;
             foreach (Newtonsoft.Json.Linq.JToken id in mate["Embattle"]["Heros"]) fp += (int?)mate["Cards"][id.ToString()]?["Fp"] ?? 0;
             Assert.Equal("Power:\u00a0" + UserData.getPowerStr(fp), Label("UiSeawayLabourConvoy(Clone)/ScrollViewBody/ScrollView/Grid/000/fpLab"));
+            Assert.Equal("Waiting for help", Label("UiSeawayLabourConvoy(Clone)/ScrollViewBody/ScrollView/Grid/000/stateLab"));
+            Run("click UiSeawayLabourConvoy(Clone)/ScrollViewBody/ScrollView/Grid/000/ShenQingBtn", "wait 2");
+            Arrive(server.Store.Find("screens").Boat);
+            Assert.Equal("Escorted by Lv.50mate, in the guild escort.\nYour ship set sail.\nYour ship arrived.\n", Label("UiSeawayFinish(Clone)/XinXi/XinXi1"));
             AtMain();
+        }
+
+        /// <summary>The boat 900 seconds at sea (the game's minute clock request, idle, goes out at once), then the route from the main screen's seaway button, and its escort button.</summary>
+        static void Arrive(Newtonsoft.Json.Linq.JObject boat)
+        {
+            AtMain();
+            boat["SailTime"] = GameServer.Ctx.Now - 900;
+            GameData.Ins.PreTime = UnityEngine.Time.unscaledTime - 60;
+            Run("wait 1", "click UiMain2(Clone)/AnchorBottomLeft/WeiDaHangLu", "wait 5", "click YunSongButton", "wait 1");
         }
 
         /// <summary>A free island tapped in the scene is occupied for six hours (its clock running); holding it, another free island is refused.</summary>
