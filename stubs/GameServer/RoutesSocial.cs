@@ -39,7 +39,7 @@ namespace GameServer
         }
 
         /// <summary>The power of the account's line-up: its heroes' Fp, as the client adds it up (CardUtils.GetSelfEmbattleFp).</summary>
-        static int Power(Account a)
+        public static int Power(Account a)
         {
             int fp = 0;
             foreach (JToken id in (JArray)a.Player["Embattle"]["Heros"])

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using Client.Data;
 using UI;
 using Xunit;
@@ -132,10 +131,7 @@ namespace Tests
             Run("click StartButton", "wait 1");
             if (Player.Program.Find("ShiJian/Time2/Button") != null) Run("click ShiJian/Time2/Button", "wait 1");
             Run("click SelectWay/Zhong", "wait 1", "click GongHuiButton", "wait 2");
-            Newtonsoft.Json.Linq.JObject mate = server.Store.Find("mate").Player;
-            int fp = 0;
-            foreach (Newtonsoft.Json.Linq.JToken id in mate["Embattle"]["Heros"]) fp += (int?)mate["Cards"][id.ToString()]?["Fp"] ?? 0;
-            Assert.Equal("Power:\u00a0" + UserData.getPowerStr(fp), Label("UiSeawayLabourConvoy(Clone)/ScrollViewBody/ScrollView/Grid/000/fpLab"));
+            Assert.Equal("Power:\u00a0" + UserData.getPowerStr(GameServer.Routes.Power(server.Store.Find("mate"))), Label("UiSeawayLabourConvoy(Clone)/ScrollViewBody/ScrollView/Grid/000/fpLab"));
             Assert.Equal("Waiting for help", Label("UiSeawayLabourConvoy(Clone)/ScrollViewBody/ScrollView/Grid/000/stateLab"));
             Run("click UiSeawayLabourConvoy(Clone)/ScrollViewBody/ScrollView/Grid/000/ShenQingBtn", "wait 2");
             Arrive(server.Store.Find("screens").Boat);
@@ -159,8 +155,7 @@ namespace Tests
             AtSea();
             Run("click daoyu1/HD002_dahanghai_daoyu_3", "wait 1", "click UiDiamondToVigour(Clone)/Button1", "wait 12");
             Assert.StartsWith("5:59:", Label("UiSeawayIsland(Clone)/ZhanDaoShiJian"));
-            Newtonsoft.Json.Linq.JToken p = ScreensTests.Start().Store.Find("screens").Player;
-            Assert.Equal(UserData.getPowerStr(p["Embattle"]["Heros"].Sum(id => (int?)p["Cards"][id.ToString()]?["Fp"] ?? 0)), Label("UiSeawayIsland(Clone)/ZhenRong/ZhanLi"));
+            Assert.Equal(UserData.getPowerStr(GameServer.Routes.Power(ScreensTests.Start().Store.Find("screens"))), Label("UiSeawayIsland(Clone)/ZhenRong/ZhanLi"));
             Run("click UiSeawayIsland(Clone)/AnchorTopLeft/ButtonBack", "wait 2", "click daoyu1/HD002_dahanghai_daoyu_5", "wait 0.2");
             Assert.Equal("You already hold an island.", Tip());
             AtMain();
