@@ -461,7 +461,7 @@ namespace Player
             input.Insert(text);
         }
 
-        /// <summary>The active screens under the UI root as a tree, with label texts, sprite names and input values.</summary>
+        /// <summary>The active screens under the UI root as a tree, with label texts, sprite names, input values and the bars' values.</summary>
         public static string Show()
         {
             StringBuilder sb = new StringBuilder();
@@ -480,9 +480,11 @@ namespace Player
             UIInput input = (UIInput)t.gameObject.GetComponentNoCreate(typeof(UIInput));
             UILabel label = (UILabel)t.gameObject.GetComponentNoCreate(typeof(UILabel));
             UISprite sprite = (UISprite)t.gameObject.GetComponentNoCreate(typeof(UISprite));
+            UIProgressBar bar = (UIProgressBar)t.gameObject.GetComponentNoCreate(typeof(UIProgressBar));
             if (input != null) sb.Append(" [input: \"").Append(input.value).Append("\"]");
             else if (label != null && !string.IsNullOrEmpty(label.text)) sb.Append(" [label: \"").Append(label.text).Append("\"]");
             if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" [sprite: ").Append(sprite.spriteName).Append("]");
+            if (bar != null) sb.Append(" [value: ").Append(bar.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture)).Append("]");
             sb.AppendLine();
             foreach (Transform child in t) Show(child, indent + "  ", sb);
         }
