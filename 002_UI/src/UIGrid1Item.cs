@@ -151,7 +151,9 @@ public class UIGrid1Item : MonoBehaviour
         Net.Data.ExpdCardsInfo info;
         if (infos != null && infos.TryGetValue(card.data.Id, out info))
         {
-            SetHpMp(info.MaxHp > 0 ? (float)info.Hp / info.MaxHp : 0f, info.Mp / 1000f);
+            // the player's own record holds no MaxHp (the client keeps only Hp and Mp): its hero's full hp is its FinalHp
+            int maxHp = isEnemy ? info.MaxHp : card.data.FinalHp;
+            SetHpMp(maxHp > 0 ? (float)info.Hp / maxHp : 0f, info.Mp / 1000f);
         }
         else
         {

@@ -193,6 +193,22 @@ namespace GameServer
             return cards.Sum(card => (long)card["MaxHp"] + (long)card["Ap"]);
         }
 
+        /// <summary>A crusade's fighting cards at the hp and energy kept for them (infos by card id); a fallen one is left out (null).</summary>
+        static void ExpdKept(JArray cards, JObject infos)
+        {
+            for (int i = 0; i < cards.Count; i++)
+            {
+                JToken info = infos?[cards[i]["Id"].ToString()];
+                if (info == null) continue;
+                if ((int)info["Hp"] == 0) cards[i] = JValue.CreateNull();
+                else
+                {
+                    cards[i]["Hp"] = info["Hp"];
+                    cards[i]["Mp"] = info["Mp"];
+                }
+            }
+        }
+
         /// <summary>Whether the fight the client reports (hp, a PVPBattleResultData) was won.</summary>
         static bool Won(Ctx c)
         {
@@ -309,8 +325,15 @@ namespace GameServer
                 c.Send(Ack.ACK_CROSS_ARENA_VALUE, new JObject { ["DailyTimes"] = (int)arena["DailyTimes"] + 1, ["Value"] = arena["Value"], ["Glory"] = c.P["GloryCoin"], ["AddType"] = 0 });
                 c.Send(Ack.ACK_CROSS_ARENA_START, ArenaStart(c));
             };
-            // a crusade stage (id, its index) is fought against the rival its expedition drew for it
-            r["expd/start"] = c => c.Send(Ack.ACK_EXPD_START, PvpBody(c, c.S.FindPid((long)(c.P["Expd"]["EnemyCards"].ElementAtOrDefault(c.Int("id"))?["Pid"] ?? 0))?.Player ?? c.P));
+            // a crusade stage (id, its index) is fought against the rival its expedition drew for it, each side's cards at the hp
+            // and energy kept from the stages before (Expd.CardsInfo, the stage's EnemyCardsInfo), a fallen one left out
+            r["expd/start"] = c =>
+            {
+                JObject expd = (JObject)c.P["Expd"], body = PvpBody(c, c.S.FindPid((long)(expd["EnemyCards"].ElementAtOrDefault(c.Int("id"))?["Pid"] ?? 0))?.Player ?? c.P);
+                ExpdKept((JArray)body["PvpStruct"]["Self"], (JObject)expd["CardsInfo"]);
+                ExpdKept((JArray)body["PvpStruct"]["Target"], expd["EnemyCardsInfo"].ElementAtOrDefault(c.Int("id")) as JObject);
+                c.Send(Ack.ACK_EXPD_START, body);
+            };
             // The tower: the rival chosen (mode 0-2 of the floor's three) is fought; a won floor gives mode + 1 stars,
             // moves on a floor, keeps the best floor and stars, offers the TowerBuff rows every third floor.
             r["tower/startfight"] = c =>
@@ -342,10 +365,21 @@ namespace GameServer
             r["arena/finish"] = c => Challenge(c, "Arena", Ack.ACK_ARENA_FINISH);
             r["cross/finish"] = c => Challenge(c, "CrossArena", Ack.ACK_CROSS_ARENA_FINISH);
             // A crusade stage won gives its Expd row (mode * 100 + stage, as the crusade screen reads it): coin, score, drops;
-            // a lost one changes nothing.
+            // won or lost, the hp and energy the result leaves are kept: the player's heroes (not the spirits, as the client
+            // records them) in CardsInfo with their full hp, the rival's in the stage's EnemyCardsInfo.
             r["expd/finish"] = c =>
             {
-                JObject expd = (JObject)c.P["Expd"];
+                JObject expd = (JObject)c.P["Expd"], result = JObject.Parse(c.Str("hp") ?? "{}");
+                foreach (JObject card in result["Self"] ?? new JArray())
+                    if (c.P["Cards"][card["Id"].ToString()] is JObject own && (int)own["Type"] == 1)
+                        expd["CardsInfo"][card["Id"].ToString()] = new JObject { ["Hp"] = card["Hp"], ["Mp"] = card["Mp"], ["MaxHp"] = BattleCard(c, own)["MaxHp"] };
+                JObject infos = expd["EnemyCardsInfo"].ElementAtOrDefault((int)expd["Progress"]) as JObject;
+                foreach (JObject card in result["Target"] ?? new JArray())
+                    if (infos?[card["Id"].ToString()] is JObject info)
+                    {
+                        info["Hp"] = card["Hp"];
+                        info["Mp"] = (int)card["Hp"] == 0 ? 0 : (int)card["Mp"];
+                    }
                 if (!Won(c))
                 {
                     c.Send(Ack.ACK_EXPD_STOP, new JObject { ["Winbattle"] = false, ["Progress"] = expd["Progress"] });

@@ -192,7 +192,8 @@ namespace Tests
         }
 
         /// <summary>The crusade's first two stages, its rivals (the other accounts) defending with one hero against the
-        /// player's three: each won stage's chest holds its Expd row (101: 1000 coin and 10 points; 102: 1200 coin and 12 points); a reset counts the day's try.</summary>
+        /// player's three: each won stage's chest holds its Expd row (101: 1000 coin and 10 points; 102: 1200 coin and 12 points); the heroes' hp
+        /// and energy are kept from stage to stage; a reset counts the day's try and starts them whole.</summary>
         [Fact]
         public void TheCrusadeGivesEachStagesReward()
         {
@@ -214,12 +215,24 @@ namespace Tests
             }
             Assert.Equal("3/10", Text("UICrusadeList(Clone)/GuanKaJinDu/GuanKa"));
             Assert.Equal(score + 22, Singleton<Client.Data.UserData>.me.player.ExpdScore);
+            // each hero's hp and energy are kept from stage to stage (the stand-in's record, with its full hp): the line-up shows them
+            Newtonsoft.Json.Linq.JObject kept = (Newtonsoft.Json.Linq.JObject)server.Store.Find("screens").Player["Expd"]["CardsInfo"];
+            Run("click UICrusadeList(Clone)/XiaYiBu", "wait 2");
+            foreach (string hero in new[] { "10001", "10002", "10003" })
+            {
+                string item = "UI Root/UIGrid(Clone)#1/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_" + hero;
+                Assert.Equal((float)kept[hero]["Hp"] / (int)kept[hero]["MaxHp"], Player.Program.Find(item + "/Hp").GetComponent<UISlider>().value, 3);
+                Assert.Equal((int)kept[hero]["Mp"] / 1000f, Player.Program.Find(item + "/Mp").GetComponent<UISlider>().value, 3);
+            }
+            Assert.Contains(kept.Properties(), hero => (int)hero.Value["Mp"] > 0);
+            Run("click UI Root/UIGrid(Clone)#1/AnchorTopLeft/Button_Back", "wait 12");
             // the day's one reset starts the crusade again and counts; a second is refused
             const string tries = "UiCursadeMain2(Clone)/AnNiuQu/ShenYuCiShu", reset = "click UiCursadeMain2(Clone)/AnNiuQu/ChongXinKaiShi";
             Assert.Equal("Times left today:\u00a01", Text(tries));
             Run(reset, "wait 1", "click UiPromopt2(Clone)/Sprite/ButtonConfirm", "wait 12");
             Assert.Equal("Times left today:\u00a00", Text(tries));
             Assert.Equal("1/10", Text("UICrusadeList(Clone)/GuanKaJinDu/GuanKa"));
+            Assert.Empty(Singleton<Client.Data.UserData>.me.player.Expd.CardsInfo);
             Run(reset, "wait 1", "click UiPromopt2(Clone)/Sprite/ButtonConfirm", "wait 0.3");
             Assert.Equal("No attempts left today.", Text("UiPromopt(Clone)/Sprite/TipsLabel"));
             Assert.Equal("Times left today:\u00a00", Text(tries));
