@@ -311,12 +311,19 @@ namespace GameServer
             };
             // a crusade stage (id, its index) is fought against the rival its expedition drew for it
             r["expd/start"] = c => c.Send(Ack.ACK_EXPD_START, PvpBody(c, c.S.FindPid((long)(c.P["Expd"]["EnemyCards"].ElementAtOrDefault(c.Int("id"))?["Pid"] ?? 0))?.Player ?? c.P));
-            // The tower: the rival chosen (mode 0-2 of the floor's three) is fought; a won floor gives mode + 1 stars,
-            // moves on a floor, keeps the best floor and stars, offers the TowerBuff rows every third floor.
+            // The tower: the rival chosen (mode 0-2 of the floor's three) is fought, the heroes at the hp and energy the run
+            // left them (CardsInfo); a won floor gives mode + 1 stars, moves on a floor, keeps the best floor and stars,
+            // offers the TowerBuff rows every third floor.
             r["tower/startfight"] = c =>
             {
                 JObject body = PvpBody(c), tower = (JObject)c.P["Tower"];
                 tower["Mode"] = c.Int("mode");
+                foreach (JObject card in (JArray)body["PvpStruct"]["Self"])
+                    if (tower["CardsInfo"][card["Id"].ToString()] is JObject info)
+                    {
+                        card["Hp"] = info["Hp"];
+                        card["Mp"] = info["Mp"];
+                    }
                 JArray target = new JArray();
                 foreach (JToken card in (JArray)tower["EnemyCards"][c.Int("mode")]["Cards"])
                     if (card.Type == JTokenType.Object) target.Add(BattleCard(c, (JObject)card));
@@ -367,6 +374,8 @@ namespace GameServer
             r["tower/finishfight"] = c =>
             {
                 JObject tower = (JObject)c.P["Tower"];
+                foreach (JToken card in JObject.Parse(c.Str("hp") ?? "{}")["Self"] ?? new JArray())
+                    tower["CardsInfo"][card["Id"].ToString()] = new JObject { ["Hp"] = card["Hp"], ["Mp"] = card["Mp"] };
                 if (!Won(c))
                 {
                     c.Send(Ack.ACK_TOWER_STOP, new JObject

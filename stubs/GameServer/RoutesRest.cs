@@ -214,7 +214,7 @@ namespace GameServer
                 c.Send(Ack.ACK_TOWER_SWEEPBUFFDONE, new JObject { ["Status"] = true });
             };
             // A buff bought adds its property (TowerBuff Property and Value, ValueType 1 a percent) to the team's (cardid 0)
-            // or to the hero's.
+            // or to the hero's, whose hp and energy in the run (CardInfo, BuffMp) come back with it.
             r["tower/bugbuff"] = c =>
             {
                 JObject t = Tower(c), prop = new JObject
@@ -231,7 +231,11 @@ namespace GameServer
                 }
                 t["Buff"][c.Int("id").ToString()] = true;
                 t["ConsumStar"] = (int)(t["ConsumStar"] ?? 0) + c.T.Int("TowerBuff", c.Int("id"), "NeedStar", 0);
-                c.Send(Ack.ACK_TOWER_BUFF, new JObject { ["CommonProp"] = t["CommonProp"], ["IdStatus"] = t["Buff"], ["Consume"] = t["ConsumStar"] ?? 0 });
+                c.Send(Ack.ACK_TOWER_BUFF, new JObject
+                {
+                    ["CommonProp"] = t["CommonProp"], ["IdStatus"] = t["Buff"], ["Consume"] = t["ConsumStar"] ?? 0, ["CardInfo"] = t["CardsInfo"][card],
+                    ["BuffMp"] = t["CardsBuffMp"][card] ?? 0
+                });
             };
             r["tower/buffcancel"] = c =>
             {

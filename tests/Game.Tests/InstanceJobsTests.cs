@@ -1,3 +1,4 @@
+using System.Linq;
 using UI;
 using UnityEngine;
 using Xunit;
@@ -227,8 +228,9 @@ namespace Tests
             MainScreen();
         }
 
-        /// <summary>The tower's first three floors, each won on its easy rival for a star, open the buff shop: the second
-        /// buff needs 15 stars and is refused; the first (3 stars) gives the team attack +5%. The step rewards of the floors
+        /// <summary>The tower's first three floors, each won on its easy rival for a star (30 more given by the stand-in), the
+        /// heroes' hp kept from floor to floor, open the buff shop: the third buff (30 stars) goes to a hero the fights hurt, its
+        /// hp kept; the second buff needs 15 stars and is refused; the first (3 stars) gives the team attack +5%. The step rewards of the floors
         /// reached are claimed. Floors 4 and the boss floor 5 won, the tower (in its scene) opens floor 5's box, then boxes for diamonds,
         /// each giving its reward once, up to ten.</summary>
         [Fact]
@@ -236,12 +238,25 @@ namespace Tests
         {
             MainScreen();
             Hall(7);
+            ScreensTests.Start().Store.Find("screens").Player["Tower"]["OneceGetStar"] = 30;
             for (int floor = 1; floor <= 3; floor++)
             {
                 Run("click UiQianCengTaMain(Clone)/Enemy", "wait 1");
                 Fight("UIQianCengTaList(Clone)/Easy/JianDan/XiaYiBu", PanelID.BattleWinPanel);
                 Run("click UiWin(Clone)/ButtonNext", "wait 9");
             }
+            // the hero list shows each hero's hp left; a hurt one takes the buff, its hp kept
+            Run("click UiQianCengTaBuff(Clone)/Button3", "wait 1");
+            Transform hurt = null;
+            foreach (Transform row in Player.Program.Find("SelectHero(Clone)/ScrollView/Grid").transform)
+                if (row.Find("UiHeadItemGird/Hp").GetComponent<UISlider>().value < 0.98f) hurt = row;
+            Assert.True(hurt != null, Player.Program.Show());
+            Net.Data.Tower tower = Singleton<Client.Data.UserData>.me.player.Tower;
+            int hp = tower.CardsInfo.Values.Min(info => info.Hp);
+            Player.Program.Click(hurt.Find("XuanZeiButton").gameObject);
+            Run("wait 2");
+            Assert.True(tower.Buff[3]);
+            Assert.Equal(hp, tower.CardsInfo.Values.Min(info => info.Hp));
             Run("click UiQianCengTaBuff(Clone)/Button2", "wait 1");
             Assert.Null(Player.Program.Find("UiQianCengTaBuff(Clone)/Button2/Item/SellTag"));
             Run("click UiQianCengTaBuff(Clone)/Button1", "wait 2");
@@ -265,9 +280,12 @@ namespace Tests
             Assert.Equal(diamond + 30, Singleton<Client.Data.UserData>.me.player.Diamond);
             Run("click UiQianCengTaRankMain(Clone)/CloseButton", "wait 1");
 
-            // the boss floor 5 won, Next goes back to the tower, where its box opens to its reward
+            // the boss floor 5 won, Next goes back to the tower, where its box opens to its reward; the heroes fight these
+            // floors whole
             for (int floor = 4; floor <= 5; floor++)
             {
+                ScreensTests.Start().Store.Find("screens").Player["Tower"]["CardsInfo"] = new Newtonsoft.Json.Linq.JObject();
+                Singleton<Client.Data.UserData>.me.player.Tower.CardsInfo.Clear();
                 Run("click UiQianCengTaMain(Clone)/Enemy", "wait 1");
                 Fight("UIQianCengTaList(Clone)/" + (floor == 5 ? "Boss/KunNan" : "Easy/JianDan") + "/XiaYiBu", PanelID.BattleWinPanel);
                 Run("click UiWin(Clone)/ButtonNext", "wait 9");
