@@ -334,12 +334,19 @@ namespace GameServer
                 ExpdKept((JArray)body["PvpStruct"]["Target"], expd["EnemyCardsInfo"].ElementAtOrDefault(c.Int("id")) as JObject);
                 c.Send(Ack.ACK_EXPD_START, body);
             };
-            // The tower: the rival chosen (mode 0-2 of the floor's three) is fought; a won floor gives mode + 1 stars,
-            // moves on a floor, keeps the best floor and stars, offers the TowerBuff rows every third floor.
+            // The tower: the rival chosen (mode 0-2 of the floor's three) is fought, the heroes at the hp and energy the run
+            // left them (CardsInfo); a won floor gives mode + 1 stars, moves on a floor, keeps the best floor and stars,
+            // offers the TowerBuff rows every third floor.
             r["tower/startfight"] = c =>
             {
                 JObject body = PvpBody(c), tower = (JObject)c.P["Tower"];
                 tower["Mode"] = c.Int("mode");
+                foreach (JObject card in (JArray)body["PvpStruct"]["Self"])
+                    if (tower["CardsInfo"][card["Id"].ToString()] is JObject info)
+                    {
+                        card["Hp"] = info["Hp"];
+                        card["Mp"] = info["Mp"];
+                    }
                 JArray target = new JArray();
                 foreach (JToken card in (JArray)tower["EnemyCards"][c.Int("mode")]["Cards"])
                     if (card.Type == JTokenType.Object) target.Add(BattleCard(c, (JObject)card));
@@ -401,6 +408,8 @@ namespace GameServer
             r["tower/finishfight"] = c =>
             {
                 JObject tower = (JObject)c.P["Tower"];
+                foreach (JToken card in JObject.Parse(c.Str("hp") ?? "{}")["Self"] ?? new JArray())
+                    tower["CardsInfo"][card["Id"].ToString()] = new JObject { ["Hp"] = card["Hp"], ["Mp"] = card["Mp"] };
                 if (!Won(c))
                 {
                     c.Send(Ack.ACK_TOWER_STOP, new JObject
