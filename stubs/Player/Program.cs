@@ -131,7 +131,8 @@ namespace Player
         /// of its model), and the bag's list as OptimizeScroll reads it (a clip of four lines of four cells, the 16 items UIBag
         /// shows unscrolled; the grid holds its UIGrid and OptimizeScroll, the clipping panel and scroll view are its
         /// parent's), whose rows (UiBagItem) hand their drags to the list above them, and its item details' property lines
-        /// (ShuXingLab0-7) under EquipProperty, which the details hide for a plain item; the rankings' tab toggles one group.</summary>
+        /// (ShuXingLab0-7) under EquipProperty, which the details hide for a plain item; the rankings' tab toggles one group, and the
+        /// beasts' practice tiers' toggles (XiuLianClass/PuTing/Toggle ...) another, each calling PracticToggle.IsActive.</summary>
         static void Prefabs()
         {
             GameObject card = Resources.Load<GameObject>("UIPrefab/UiCard/UiCard2");
@@ -159,6 +160,14 @@ namespace Player
             figure.GetClip("attack");
             // the rankings' tabs: their toggles are one group, so a tab picked switches the one on before off
             Resources.Load<GameObject>("UIPrefab/Ranking/UiMainRankingClassItem").transform.Find("Toggle").GetComponent<UIToggle>().group = 2;
+            // the beasts' practice tiers: each tier's toggle (its parent names the tier) one group, wired to XiuLianClass's PracticToggle.IsActive
+            Transform tiers = Resources.Load<GameObject>("UIPrefab/UiGodAnimal/UiTuPo").transform.Find("XiuLianClass");
+            foreach (string tier in new[] { "PuTing", "GaoJi", "HaoHua" })
+            {
+                Transform toggle = tiers.Find(tier + "/Toggle");
+                toggle.GetComponent<UIToggle>().group = 3;
+                toggle.gameObject.AddComponent<PracticTierToggle>().practic = tiers.GetComponent<PracticToggle>();
+            }
             Transform mineSlots = Resources.Load<GameObject>("UIPrefab/UiMine/UiMineMain1").transform;
             for (int i = 1; i <= 5; i++) mineSlots.Find("Kuang/" + i);
             // the bag's list: a clip of four lines of four 100-unit cells (UIBag scrolls above 16 items); its grid holds no more
@@ -488,5 +497,14 @@ namespace Player
             sb.AppendLine();
             foreach (Transform child in t) Show(child, indent + "  ", sb);
         }
+    }
+
+    /// <summary>A practice tier's toggle as the beasts' practice screen's prefab wires it: its onChange calls the screen's
+    /// PracticToggle.IsActive (a reference that a copy of the screen points at its own copy).</summary>
+    public class PracticTierToggle : MonoBehaviour
+    {
+        public PracticToggle practic;
+
+        void Awake() { EventDelegate.Add(GetComponent<UIToggle>().onChange, practic.IsActive); }
     }
 }

@@ -107,19 +107,21 @@ namespace Tests
             return Player.Program.Find("UiGodAnimalMain(Clone)/UpLevelAndStar/" + label).GetComponent<UILabel>().text;
         }
 
-        /// <summary>Beast star and break: two practices fill the Fox Spirit's star bar (100 of 100), its star rises, and its power
-        /// with it; ten practices lack stones and show where to get them.</summary>
+        /// <summary>Beast star and break: a common practice and a better one (its toggle picked: 2 stones, 100 coin) fill the Fox
+        /// Spirit's star bar (170 of 100), its star rises, and its power with it; ten practices lack stones and show where to get them.</summary>
         [Fact]
         public void BeastPractisesToItsNextStar()
         {
             CardJobsTests.Start(God, "wait 2", Main + "BottomButtin/ShengXingButton", "wait 1", Main + "UpLevelAndStar/ShengJi/TuPoButton", "wait 2");
             int stones = UiBagData.me.GetDrugCountById(5001), fp = UserData.me.player.Cards[100001].Fp;
-            CardJobsTests.Run("click UiTuPo(Clone)/JinBiButton", "wait 2", "click UiTuPo(Clone)/JinBiButton", "wait 2");
-            Assert.Equal("100/100", Player.Program.Find("UiTuPo(Clone)/ShengJi/JinYan/Shu").GetComponent<UILabel>().text);
+            long coin = UserData.me.player.Coin;
+            CardJobsTests.Run("click UiTuPo(Clone)/JinBiButton", "wait 2", "click UiTuPo(Clone)/XiuLianClass/GaoJi/Toggle", "click UiTuPo(Clone)/JinBiButton", "wait 2");
+            Assert.Equal("170/100", Player.Program.Find("UiTuPo(Clone)/ShengJi/JinYan/Shu").GetComponent<UILabel>().text);
+            Assert.Equal(coin - 100, UserData.me.player.Coin);
             CardJobsTests.Run("click UiTuPo(Clone)/LiJiShengXing", "wait 2");
 
             Assert.Equal(2, UserData.me.player.Cards[100001].Star);
-            Assert.Equal(stones - 2, UiBagData.me.GetDrugCountById(5001));
+            Assert.Equal(stones - 3, UiBagData.me.GetDrugCountById(5001));
             CardJobsTests.Run("click UiUpSuccess(Clone)/ButtonBack", "wait 1", "click UiTuPo(Clone)/ZuanShiButton", "wait 1");
             Assert.Equal(5001, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
             Assert.True(UserData.me.player.Cards[100001].Fp > fp);
