@@ -12,10 +12,16 @@ namespace GameServer
         static void RegisterItems(Dictionary<string, Action<Ctx>> r)
         {
             // Using an item takes it from the bag and gives its Value: as exp to the card named by cardid,
-            // else as vigour (the vigour goods, item type 31: EnergyItem), else (a box, item type 20) the items of the DropItem row it names.
+            // else as vigour (the vigour goods, item type 31: EnergyItem), else (a box, item type 20) the items of the DropItem row it names;
+            // more than is held is refused ("Not enough NAME.", the client's Name1192).
             r["item/use"] = c =>
             {
                 int id = c.Int("id"), count = Math.Max(1, c.Int("count", 1));
+                if (c.ItemCount(id) < count)
+                {
+                    c.Error("Not enough " + c.T.Row("Item", id)["Name"] + ".");
+                    return;
+                }
                 int value = c.T.Int("Item", id, "Value", 0) * count;
                 c.Item(id, -count);
                 JObject card = c.Card(c.Int("cardid"));

@@ -71,7 +71,7 @@ namespace Tests
         }
 
         /// <summary>Beast level: the Fox Spirit a level up by the button, its power stepping (1350 to 1357, its hp and attack
-        /// with it), then fed two small draughts (100 EXP, short of the next level); put at level 10 (and 49), the button raises
+        /// with it), then fed two small draughts (100 EXP, short of the next level), a draught not held refused; put at level 10 (and 49), the button raises
         /// it past 10 (11, 12) and to the team level 50, where it is refused.</summary>
         [Fact]
         public void BeastLevelsByTheButtonAndByDraughts()
@@ -86,7 +86,9 @@ namespace Tests
             Assert.Equal("HP:\u00a01206, Attack:\u00a0151", Player.Program.Find(Shown + "ShengMing").GetComponent<UILabel>().text + ", "
                 + Player.Program.Find(Shown + "GongJi").GetComponent<UILabel>().text);
             CardJobsTests.Run(Main + "UpLevelAndStar/ShengJi/JiaButton", "wait 2", "click UiCardLevelUpMain(Clone)/XiaoJinYanYao/Button", "wait 2",
-                "click UiCardLevelUpMain(Clone)/XiaoJinYanYao/Button", "wait 2", "click UiCardLevelUpMain(Clone)/CloseButton");
+                "click UiCardLevelUpMain(Clone)/XiaoJinYanYao/Button", "wait 2", "click UiCardLevelUpMain(Clone)/ZhongJinYanYao/Button", "wait 0.3");
+            Assert.Equal("Not enough Beast Draught.", CardJobsTests.Tip());
+            CardJobsTests.Run("click UiCardLevelUpMain(Clone)/CloseButton");
 
             Assert.Equal(level + 1, UserData.me.player.Cards[100001].Level);
             Assert.Equal(100, UserData.me.player.Cards[100001].Exp);
