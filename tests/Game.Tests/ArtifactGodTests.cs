@@ -71,7 +71,7 @@ namespace Tests
         }
 
         /// <summary>Beast level: the Fox Spirit a level up by the button, its power stepping (1350 to 1357, its hp and attack
-        /// with it), then fed two small draughts (100 EXP, short of the next level); put at level 10 (and 49), the button raises
+        /// with it), then fed two small draughts (100 EXP, short of the next level), a draught not held refused; put at level 10 (and 49), the button raises
         /// it past 10 (11, 12) and to the team level 50, where it is refused.</summary>
         [Fact]
         public void BeastLevelsByTheButtonAndByDraughts()
@@ -86,7 +86,9 @@ namespace Tests
             Assert.Equal("HP:\u00a01206, Attack:\u00a0151", Player.Program.Find(Shown + "ShengMing").GetComponent<UILabel>().text + ", "
                 + Player.Program.Find(Shown + "GongJi").GetComponent<UILabel>().text);
             CardJobsTests.Run(Main + "UpLevelAndStar/ShengJi/JiaButton", "wait 2", "click UiCardLevelUpMain(Clone)/XiaoJinYanYao/Button", "wait 2",
-                "click UiCardLevelUpMain(Clone)/XiaoJinYanYao/Button", "wait 2", "click UiCardLevelUpMain(Clone)/CloseButton");
+                "click UiCardLevelUpMain(Clone)/XiaoJinYanYao/Button", "wait 2", "click UiCardLevelUpMain(Clone)/ZhongJinYanYao/Button", "wait 0.3");
+            Assert.Equal("Not enough Beast Draught.", CardJobsTests.Tip());
+            CardJobsTests.Run("click UiCardLevelUpMain(Clone)/CloseButton");
 
             Assert.Equal(level + 1, UserData.me.player.Cards[100001].Level);
             Assert.Equal(100, UserData.me.player.Cards[100001].Exp);
@@ -107,19 +109,21 @@ namespace Tests
             return Player.Program.Find("UiGodAnimalMain(Clone)/UpLevelAndStar/" + label).GetComponent<UILabel>().text;
         }
 
-        /// <summary>Beast star and break: two practices fill the Fox Spirit's star bar (100 of 100), its star rises, and its power
-        /// with it; ten practices lack stones and show where to get them.</summary>
+        /// <summary>Beast star and break: a common practice and a better one (its toggle picked: 2 stones, 100 coin) fill the Fox
+        /// Spirit's star bar (170 of 100), its star rises, and its power with it; ten practices lack stones and show where to get them.</summary>
         [Fact]
         public void BeastPractisesToItsNextStar()
         {
             CardJobsTests.Start(God, "wait 2", Main + "BottomButtin/ShengXingButton", "wait 1", Main + "UpLevelAndStar/ShengJi/TuPoButton", "wait 2");
             int stones = UiBagData.me.GetDrugCountById(5001), fp = UserData.me.player.Cards[100001].Fp;
-            CardJobsTests.Run("click UiTuPo(Clone)/JinBiButton", "wait 2", "click UiTuPo(Clone)/JinBiButton", "wait 2");
-            Assert.Equal("100/100", Player.Program.Find("UiTuPo(Clone)/ShengJi/JinYan/Shu").GetComponent<UILabel>().text);
+            long coin = UserData.me.player.Coin;
+            CardJobsTests.Run("click UiTuPo(Clone)/JinBiButton", "wait 2", "click UiTuPo(Clone)/XiuLianClass/GaoJi/Toggle", "click UiTuPo(Clone)/JinBiButton", "wait 2");
+            Assert.Equal("170/100", Player.Program.Find("UiTuPo(Clone)/ShengJi/JinYan/Shu").GetComponent<UILabel>().text);
+            Assert.Equal(coin - 100, UserData.me.player.Coin);
             CardJobsTests.Run("click UiTuPo(Clone)/LiJiShengXing", "wait 2");
 
             Assert.Equal(2, UserData.me.player.Cards[100001].Star);
-            Assert.Equal(stones - 2, UiBagData.me.GetDrugCountById(5001));
+            Assert.Equal(stones - 3, UiBagData.me.GetDrugCountById(5001));
             CardJobsTests.Run("click UiUpSuccess(Clone)/ButtonBack", "wait 1", "click UiTuPo(Clone)/ZuanShiButton", "wait 1");
             Assert.Equal(5001, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
             Assert.True(UserData.me.player.Cards[100001].Fp > fp);
