@@ -219,13 +219,14 @@ namespace GameServer
             };
             // A robbery: the robber, won, takes 15% (the client's ROB_BOAT_PER) of the sea coin left on the boat, which counts the
             // robbery and its robber; the robber's robberies (of the day and in all) count and its cool-down starts. The boat's
-            // log and both players' tell it, won or lost as its start decides.
+            // log and both players' tell it, won or lost as its start decides. The robber meets the line-up the boat sailed with (its
+            // escort's: the owner's chosen at selfguard, an invited guard's).
             r["seaway/robboatstart"] = c =>
             {
-                JObject body = PvpBody(c);
-                c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, body);
                 Account owner = c.S.FindPid(c.Long("pid"));
-                JObject boat = BoatOf(c, owner);
+                JObject boat = BoatOf(c, owner), guard = (c.S.FindPid((long)boat["GuardPID"]) ?? owner).Player;
+                JObject body = PvpBody(c, new JObject { ["Cards"] = guard["Cards"], ["Embattle"] = boat["Embattle"] ?? guard["Embattle"] });
+                c.Send(Ack.ACK_SEAWAY_ROB_BOAT_START, body);
                 bool won = (bool)body["Result"]["WinBattle"];
                 int taken = won ? (int)((int)boat["Left"][2] * 0.15) : 0;
                 boat["Left"][2] = (int)boat["Left"][2] - taken;
@@ -239,12 +240,13 @@ namespace GameServer
                 c.P["Seaway"]["RobBoatCD"] = Ctx.Now;
                 SendCdTimes(c);
             };
-            r["seaway/getboatembattle"] = c => c.Send(Ack.ACK_EMBATTLE, new JObject { ["Embattle"] = c.P["Embattle"], ["Fp"] = 0 });
+            // The boat's defence line-up: the escort line-up it sailed with (the main line-up before it sails).
+            r["seaway/getboatembattle"] = c => c.Send(Ack.ACK_EMBATTLE, new JObject { ["Embattle"] = BoatOf(c, c.A)["Embattle"] ?? c.P["Embattle"], ["Fp"] = 0 });
             r["seaway/selfguard"] = c =>
             {
                 JObject boat = Sail(c);
                 boat["GuardPID"] = c.A.Pid;
-                c.P["Seaway"]["GuardInfo"]["Target"] = c.Str("heros") ?? "";
+                boat["Embattle"] = ParseEmbattle(c);
                 SendBoat(c, c.A);
                 SendCdTimes(c);
             };
@@ -254,6 +256,7 @@ namespace GameServer
             {
                 JObject boat = Sail(c), mate = c.S.FindPid(c.Long("pid")).Player;
                 boat["GuardPID"] = c.Long("pid");
+                boat["Embattle"] = mate["Embattle"];
                 BoatLog(boat, 6, mate);
                 JToken guard = mate["Seaway"]["GuardInfo"];
                 guard["State"] = 1;

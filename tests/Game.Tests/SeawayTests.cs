@@ -29,11 +29,13 @@ namespace Tests
 
         /// <summary>
         /// A ship refreshed to quality 2 carries 2000 sea coin; two prayers give the attack, then the defence buff; the guild
-        /// escort is refused without a guild; escorted alone it sails, and the escort button then only tells so.
+        /// escort is refused without a guild; escorted alone it sails, and the escort button then only tells so; its escort line-up (the fill's
+        /// heroes and beast) is its defence line-up and beats back a robber of the three heroes.
         /// </summary>
         [Fact]
         public void ShipPraysAndSailsAlone()
         {
+            GameServer.Server server = ScreensTests.Start();
             AtSea();
             Run("click YunSongButton", "wait 1", "click ShuaXinButton", "wait 2", "click QiFu/Button", "wait 1");
             Assert.Equal("2000", Label("UiSeawayCarry(Clone)/JiangLi/Grid/UiBagItem(Clone)/Num"));
@@ -52,6 +54,10 @@ namespace Tests
             Assert.Equal("Sailing", Label("UiSeawayMain(Clone)/YunSongButton/Label"));
             Run("click YunSongButton");
             Assert.Equal("Your ship is sailing.", Tip());
+            Assert.Contains("\"BattleAnimal\":100001", server.Store.Handle("seaway/getboatembattle", new Dictionary<string, string> { ["sid"] = server.Store.Find("screens").Sid }));
+            server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "pirate" });
+            server.Store.Handle("seaway/robboatstart", new Dictionary<string, string> { ["sid"] = server.Store.Find("pirate").Sid, ["pid"] = server.Store.Find("screens").Pid.ToString() });
+            Assert.Equal(3, (int)server.Store.Find("screens").Boat["Log"].Last["LogType"]);
             AtMain();
         }
 
@@ -68,9 +74,11 @@ namespace Tests
             // its ship is guarded by one hero against the player's three, so the seeded fight (its seed is the clock's) is won
             server.Store.Find("sailor").Player["Embattle"]["Heros"] = new Newtonsoft.Json.Linq.JArray(10001, 0, 0, 0, 0, 0);
             server.Store.Handle("seaway/selectseaway", new Dictionary<string, string> { ["sid"] = server.Store.Find("sailor").Sid, ["id"] = "1" });
-            server.Store.Handle("seaway/selfguard", new Dictionary<string, string> { ["sid"] = server.Store.Find("sailor").Sid });
-            // the player's own boat is robbed (a raider's three heroes against its three) and beaten back (the sailor's one)
+            server.Store.Handle("seaway/selfguard", new Dictionary<string, string> { ["sid"] = server.Store.Find("sailor").Sid, ["heros"] = "10001" });
+            // the player's own boat is robbed (a raider's three heroes and beast against its three, or the escort's heroes and beast) and
+            // beaten back (the sailor's one)
             server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "raider" });
+            server.Store.Find("raider").Player["Embattle"]["BattleAnimal"] = 100001;
             foreach (string robber in new[] { "raider", "sailor" })
                 server.Store.Handle("seaway/robboatstart", new Dictionary<string, string> { ["sid"] = server.Store.Find(robber).Sid, ["pid"] = server.Store.Find("screens").Pid.ToString() });
             Run("click HuanYiPiButton", "wait 2", "click UiSeawayInfo(Clone)#1", "wait 1", "click UiSeawayBoatDetails(Clone)/QiangDuoButton", "wait 1");
