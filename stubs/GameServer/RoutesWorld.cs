@@ -140,6 +140,15 @@ namespace GameServer
             return null;
         }
 
+        /// <summary>The island's holder as an attack on it meets it: with the island's line-up (its Embattle), its own line-up while that is empty.</summary>
+        static Account Defender(Account holder, JObject island)
+        {
+            if (!island["Embattle"]["Heros"].Any(id => (int)id != 0)) return holder;
+            JObject player = (JObject)holder.Player.DeepClone();
+            player["Embattle"] = island["Embattle"].DeepClone();
+            return new Account { Pid = holder.Pid, Player = player };
+        }
+
         static void SendCdTimes(Ctx c)
         {
             JObject s = (JObject)c.P["Seaway"];
@@ -294,22 +303,36 @@ namespace GameServer
                 if (island != null) island["Filter"] = c.Int("quality");
                 c.Send(Ack.ACK_SEAWAY_ISLAND, new JObject { ["Island"] = island });
             };
+            // The island's defence line-up: its power and cards (FP, PVP) follow it, and an attack meets it.
             r["seaway/setislandembattle"] = c =>
             {
                 JObject island = MyIsland(c);
                 JObject e = ParseEmbattle(c);
-                if (island != null) island["Embattle"] = e;
-                c.Send(Ack.ACK_EMBATTLE, new JObject { ["Embattle"] = e, ["Fp"] = 0 });
+                if (island != null)
+                {
+                    island["Embattle"] = e;
+                    Account defender = Defender(c.A, island);
+                    island["PVP"] = PvpOf(c, defender);
+                    island["FP"] = Power(defender);
+                }
+                c.Send(Ack.ACK_EMBATTLE, new JObject { ["Embattle"] = e, ["Fp"] = island?["FP"] ?? 0 });
+                c.Send(Ack.ACK_SEAWAY_ISLAND, new JObject { ["Island"] = island });
             };
-            // An attack on an island meets its holder's line-up (won as its start decides): a won capture (force 0) makes the
+            // An attack on an island meets its holder's defence line-up (won as its start decides): a won capture (force 0) makes the
             // attacker its holder for 21600 seconds (the client's ISLAND_HAVE_TIME), its power the attacker's line-up's, a robbery (force 2) counts among the
             // day's robberies and, won, takes the robbery's share (the client's ROB_BOAT_PER, 15%) of what the island holds
-            // (Content: exp, coin, sea coin, diamonds) and leaves it to its holder; both players' logs tell it.
+            // (Content: exp, coin, sea coin, diamonds) and leaves it to its holder; both players' logs tell it. An occupy (the route's
+            // request without a line-up, for an island its map shows free) of an island held is refused.
             r["seaway/attackislandstart"] = c =>
             {
                 JObject island = Island(c, c.Int("id")), p = c.P;
+                if (!c.Has("heros") && (long)island["PID"] != 0)
+                {
+                    c.Error("This island is already occupied.");
+                    return;
+                }
                 Account holder = c.S.FindPid((long)island["PID"]);
-                JObject body = holder == null ? PvpBody(c) : PvpBody(c, holder.Player);
+                JObject body = holder == null ? PvpBody(c) : PvpBody(c, Defender(holder, island).Player);
                 bool won = (bool)body["Result"]["WinBattle"];
                 JArray content = new JArray(0, 0, 0, 0);
                 c.Send(Ack.ACK_SEAWAY_ATTACK_ISLAND_START, body);
@@ -324,6 +347,7 @@ namespace GameServer
                     island["LabourID"] = p["Labour"]["Id"];
                     island["TakeTime"] = Ctx.Now;
                     island["LeaveTime"] = Ctx.Now + 21600;
+                    island["Embattle"] = Seed.Embattle();
                     island["PVP"] = PvpOf(c, c.A);
                     island["FP"] = Power(c.A);
                 }

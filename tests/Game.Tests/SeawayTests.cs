@@ -148,14 +148,29 @@ namespace Tests
             Run("wait 1", "click UiMain2(Clone)/AnchorBottomLeft/WeiDaHangLu", "wait 5", "click YunSongButton", "wait 1");
         }
 
-        /// <summary>A free island tapped in the scene is occupied for six hours (its clock running), its power the line-up's; holding it, another free island is refused.</summary>
+        /// <summary>
+        /// An island another account took since the map was drawn is refused to an occupy, and the sea goes on; a free island
+        /// tapped in the scene is occupied for six hours (its clock running), its power the line-up's; a defence line-up of one
+        /// hero set for it is its power and what an attack meets; holding it, another free island is refused.
+        /// </summary>
         [Fact]
         public void IslandIsOccupiedOnce()
         {
+            GameServer.Server server = ScreensTests.Start();
             AtSea();
-            Run("click daoyu1/HD002_dahanghai_daoyu_3", "wait 1", "click UiDiamondToVigour(Clone)/Button1", "wait 12");
+            server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "occupier" });
+            server.Store.Handle("seaway/attackislandstart", new Dictionary<string, string> { ["sid"] = server.Store.Find("occupier").Sid, ["id"] = "6", ["force"] = "0" });
+            Run("click daoyu1/HD002_dahanghai_daoyu_6", "wait 1", "click UiDiamondToVigour(Clone)/Button1", "wait 0.2");
+            Assert.Equal("This island is already occupied.", Tip());
+            Run("wait 3", "click daoyu1/HD002_dahanghai_daoyu_3", "wait 1", "click UiDiamondToVigour(Clone)/Button1", "wait 12");
             Assert.StartsWith("5:59:", Label("UiSeawayIsland(Clone)/ZhanDaoShiJian"));
-            Assert.Equal(UserData.getPowerStr(GameServer.Routes.Power(ScreensTests.Start().Store.Find("screens"))), Label("UiSeawayIsland(Clone)/ZhenRong/ZhanLi"));
+            Assert.Equal(UserData.getPowerStr(GameServer.Routes.Power(server.Store.Find("screens"))), Label("UiSeawayIsland(Clone)/ZhenRong/ZhanLi"));
+            Run("click ZhenRong/TiaoZhengButton", "wait 1", "click UiGridItem_10002", "click UIGrid(Clone)/StartBattle", "wait 1",
+                "click UiDiamondToVigour(Clone)/Button1", "wait 1", "click UiCheckTeam1(Clone)/StartBattle", "wait 2");
+            Assert.Equal(UserData.getPowerStr((int)server.Store.Find("screens").Player["Cards"]["10002"]["Fp"]), Label("UiSeawayIsland(Clone)/ZhenRong/ZhanLi"));
+            // 10001 alone is stronger than 10002 alone, weaker than the three
+            Assert.Contains("\"WinBattle\":true", server.Store.Handle("seaway/attackislandstart", new Dictionary<string, string>
+                { ["sid"] = server.Store.Find("occupier").Sid, ["id"] = "3", ["force"] = "2", ["heros"] = "10001" }));
             Run("click UiSeawayIsland(Clone)/AnchorTopLeft/ButtonBack", "wait 2", "click daoyu1/HD002_dahanghai_daoyu_5", "wait 0.2");
             Assert.Equal("You already hold an island.", Tip());
             AtMain();
