@@ -16,13 +16,6 @@ namespace GameServer
             return Math.Max(1, c.Int("type", 1)) * 10000 + c.Int("cid") * 100 + c.Int("index");
         }
 
-        static int Stat(Ctx c, int card, string column, string growth, int level)
-        {
-            double g;
-            double.TryParse(Get(c.T.Row("Card", card), growth) ?? "0", System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out g);
-            return c.T.Int("Card", card, column, 0) + (int)(g * (level - 1));
-        }
-
         /// <summary>A card as a battle takes it (BattleClient.BattleServerCard), its stats from the card table at its level, star and
         /// quality (Seed.Prop, as its Fight.Props: a hero not hurt is at its FinalHp).</summary>
         static JObject BattleCard(Ctx c, JObject card)
@@ -85,14 +78,14 @@ namespace GameServer
                 int g = c.T.Int("Instance", id, "Step" + i, 0);
                 if (g != 0) groups.Add(g);
             }
-            // The legion's boss keeps its hp between fights, so the client takes each monster's hp from the
-            // start (Monsters, by role slot: the monsters of group j at 9 * (j + 1) on): here they start whole.
+            // The legion's boss (its fight of type 3) keeps its hp between fights, so the client takes each monster's hp from the
+            // start (Monsters, by role slot: the monsters of group j at 9 * (j + 1) on): its share of what the dungeon keeps.
             JArray monsters = new JArray();
-            for (int slot = 0; !instance && slot < 9 * (groups.Count + 1); slot++)
+            JObject legion = !instance && c.Int("type") == 3 ? LegionOf(c) : null;
+            for (int slot = 0; legion != null && slot < 9 * (groups.Count + 1); slot++)
             {
-                int m = slot < 9 ? 0 : c.T.Int("MonsterGroup", (int)groups[slot / 9 - 1], "M" + (slot % 9 + 1), 0);
-                int hp = m == 0 ? 0 : Stat(c, m, "CardHp", "HealthGrowth", c.T.Int("MonsterGroup", (int)groups[slot / 9 - 1], "Level", 1));
-                monsters.Add(new JObject { ["Id"] = m, ["Hp"] = hp, ["Mp"] = 0 });
+                int group = slot < 9 ? 0 : (int)groups[slot / 9 - 1], m = c.T.Int("MonsterGroup", group, "M" + (slot % 9 + 1), 0);
+                monsters.Add(new JObject { ["Id"] = m, ["Hp"] = MonsterHp(c, legion, group, slot % 9), ["Mp"] = 0 });
             }
             c.Send(Ack.ACK_START_INSTANCE, new JObject
             {

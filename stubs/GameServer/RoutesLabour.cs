@@ -177,6 +177,21 @@ namespace GameServer
             return whole;
         }
 
+        /// <summary>The hp the monster at k (0-5: M1-M6) of a boss starts its fight at: its FinalHp's share of the boss's hp
+        /// (the shares up to it less those before it, so that they add up to the boss's hp).</summary>
+        static long MonsterHp(Ctx c, JObject legion, int boss, int k)
+        {
+            long whole = 0, before = 0, upTo = 0;
+            for (int m = 1; m <= 6; m++)
+            {
+                int hp = c.T.Int("Card", c.T.Int("MonsterGroup", boss, "M" + m, 0), "FinalHp", 0);
+                whole += hp;
+                if (m <= k) before += hp;
+                if (m <= k + 1) upTo += hp;
+            }
+            return whole == 0 ? 0 : upTo * BossHp(c, legion, boss) / whole - before * BossHp(c, legion, boss) / whole;
+        }
+
         /// <summary>A chapter as the client reads it (ACK_LABOUR_INSTANCE_CHAPTER): the loot left of each drop, who asked for it.</summary>
         static void SendChapter(Ctx c, JObject legion)
         {

@@ -55,14 +55,26 @@ namespace Tests
         }
 
         /// <summary>After the chapter's two fights of the day (their finish as the fight sends it) the chapter shows no tries left
-        /// and a boss's fight is refused.</summary>
+        /// and a boss's fight is refused; between them the boss's fight starts its monsters at the hp the dungeon keeps (left
+        /// unfinished, as a fight quit, it takes no try).</summary>
         [Fact]
         public void DungeonRefusesABossFightAtNoTriesLeft()
         {
             InGuild();
             GameServer.Server server = ScreensTests.Start();
-            for (int i = 0; i < 2; i++)
-                server.Store.Handle("labour/ifinish", new Dictionary<string, string> { ["sid"] = server.Store.Find("screens").Sid, ["cid"] = "1", ["index"] = "1", ["damage"] = "1" });
+            Dictionary<string, string> finish = new Dictionary<string, string> { ["sid"] = server.Store.Find("screens").Sid, ["cid"] = "1", ["index"] = "1", ["damage"] = "1000" };
+            server.Store.Handle("labour/ifinish", finish);
+            Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonGongHui", "wait 1", "click InstanceButton", "wait 1", "click ScrollViewBody/ScrollView/Grid/301/TiaoZhanButton",
+                "wait 1", "click UiLabourInstanceMain(Clone)/1", "wait 1", "click ZhanDouButton", "wait 2", "click UiGridItem_10001", "click UIGrid(Clone)/StartBattle", "wait 1",
+                "click UiDiamondToVigour(Clone)/Button1", "wait 1", "click UiCheckTeam1(Clone)/StartBattle", "wait 1");
+            long hp = 0;
+            foreach (BattleInterface.RoleData monster in BattleClient.BattleManageController.Instance.currentBattleData.monsterDatas[0].mosnterCardsData)
+                hp += monster == null ? 0 : monster.Hp;
+            Assert.Equal(Singleton<UserData>.me.player.Labour.Instance.BossesHp[30101], hp);
+            Run("wait 3");
+            BattleClient.BattleManageController.Instance.EndBattle(BattleClient.BattleResultType.BattleBreak);
+            InGuild();
+            server.Store.Handle("labour/ifinish", finish);
             Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonGongHui", "wait 1", "click InstanceButton", "wait 1", "click ScrollViewBody/ScrollView/Grid/301/TiaoZhanButton",
                 "wait 1");
             Assert.Equal("Tries left:\u00a00", Label("UiLabourInstanceMain(Clone)/TiaoZhanCiShu"));
