@@ -71,6 +71,7 @@ namespace Tests
             foreach (BattleInterface.RoleData monster in BattleClient.BattleManageController.Instance.currentBattleData.monsterDatas[0].mosnterCardsData)
                 hp += monster == null ? 0 : monster.Hp;
             Assert.Equal(Singleton<UserData>.me.player.Labour.Instance.BossesHp[30101], hp);
+            Assert.Equal(600 + 900 + 600 - 1000, hp);
             Run("wait 3");
             BattleClient.BattleManageController.Instance.EndBattle(BattleClient.BattleResultType.BattleBreak);
             InGuild();
