@@ -182,14 +182,20 @@ namespace GameServer
                 c.Send(Ack.ACK_TOWER_INFO, new JObject { ["Tower"] = t });
                 c.Send(Ack.ACK_TOWER_SWEEPDONE, new JObject { ["Status"] = true, ["MaxBox"] = best / 5, ["MaxBuff"] = t["SweepBuffMax"] });
             };
-            // Each box is opened num times more (mode 1) for the diamonds of SystemRefreshCost 22 by its opens, each open giving
-            // the box's reward; mode 2 leaves the boxes.
+            // Each box is opened num times more (mode 1), up to MaxBoxNum, for the diamonds of SystemRefreshCost 22 by its opens,
+            // each open giving the box's reward; refused when each box is opened MaxBoxNum times; mode 2 leaves the boxes.
             r["tower/sweepbox"] = c =>
             {
                 JObject t = Tower(c), opened = (JObject)t["SweepDiamondBox"];
                 int[] price = Ints(Get(c.T.Row("SystemRefreshCost", 22), "NeedMoney"));
-                for (int box = 1; c.Int("mode") == 1 && box <= (int)(t["HardProgress"] ?? 0) / 5; box++)
-                    for (int n = 0; n < c.Int("num"); n++)
+                int boxes = (int)(t["HardProgress"] ?? 0) / 5, max = (int)t["MaxBoxNum"];
+                if (c.Int("mode") == 1 && Enumerable.Range(1, boxes).All(box => (int)(opened[box.ToString()] ?? 0) >= max))
+                {
+                    c.Error("No attempts left today.");
+                    return;
+                }
+                for (int box = 1; c.Int("mode") == 1 && box <= boxes; box++)
+                    for (int n = 0; n < c.Int("num") && (int)(opened[box.ToString()] ?? 0) < max; n++)
                     {
                         int times = (int)(opened[box.ToString()] ?? 0);
                         c.Diamond(-price[Math.Min(times, price.Length - 1)]);
@@ -263,8 +269,17 @@ namespace GameServer
                 t["OneceProgress"] = t["HistoryProgress"] ?? 0;
                 c.Send(Ack.ACK_TOWER_INFO, new JObject { ["Tower"] = t });
             };
+            // A step's reward is claimed once: its bit (the id) set in StepReward, a second claim refused.
             r["tower/stepreward"] = c =>
             {
+                JObject t = Tower(c);
+                string claimed = SetBitSet((string)t["StepReward"], c.Int("id"));
+                if (claimed == (string)t["StepReward"])
+                {
+                    c.Error("Already claimed.");
+                    return;
+                }
+                t["StepReward"] = claimed;
                 GiveRow(c, c.T.Row("TowerStepReward", c.Int("id")));
                 c.Send(Ack.ACK_TOWER_STEPREWARD, new JObject { ["Bit"] = c.Int("id") });
             };

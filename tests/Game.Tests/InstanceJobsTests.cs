@@ -230,7 +230,7 @@ namespace Tests
         /// <summary>The tower's first three floors, each won on its easy rival for a star, open the buff shop: the second
         /// buff needs 15 stars and is refused; the first (3 stars) gives the team attack +5%. The step rewards of the floors
         /// reached are claimed. Floors 4 and the boss floor 5 won, the tower (in its scene) opens floor 5's box, then boxes for diamonds,
-        /// each giving its reward once, up to ten.</summary>
+        /// each giving its reward once, up to ten; step 1 stays claimed, a second claim refused.</summary>
         [Fact]
         public void TheTowersThirdFloorSellsABuffForItsStars()
         {
@@ -289,14 +289,31 @@ namespace Tests
             }
             Assert.Equal("No attempts left today.", Text("UiPromopt(Clone)/Sprite/TipsLabel"));
             Assert.Equal(coin, player.Coin);
-            Run("click UiQianCengTaMain(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
+
+            // the tower's news of floors 4 and 5 keeps step 1 claimed; claimed again (a session that still offers it) it is refused
+            Transform stepOne()
+            {
+                foreach (Transform row in Player.Program.Find("UiQianCengTaRankMain(Clone)/ScrollViewList/Grid").transform)
+                    if (row.Find("Bg/Label").GetComponent<UILabel>().text == "1") return row;
+                return null;
+            }
+            Run("click UiQianCengTaMain(Clone)/AnNiuQu/ChengJiuJiangLi", "wait 2");
+            Assert.True(stepOne().Find("YiLingQu").gameObject.activeSelf && !stepOne().Find("ButtonLingQu").gameObject.activeSelf);
+            player.Tower.stepLog = new Bit.BitSet(512);
+            Run("click UiQianCengTaRankMain(Clone)/CloseButton", "wait 1", "click UiQianCengTaMain(Clone)/AnNiuQu/ChengJiuJiangLi", "wait 2");
+            diamond = player.Diamond;
+            Player.Program.Click(stepOne().Find("ButtonLingQu").gameObject);
+            Run("wait 0.3");
+            Assert.Equal("Already claimed.", Text("UiPromopt(Clone)/Sprite/TipsLabel"));
+            Assert.Equal(diamond, player.Diamond);
+            Run("click UiQianCengTaRankMain(Clone)/CloseButton", "wait 1", "click UiQianCengTaMain(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
             MainScreen();
         }
 
         /// <summary>The tower's sweep, on floor 1 of a new day once five floors were passed: the client's clock request
         /// carries the day's tower, the sweep to floor 5 gives its stars (three a floor) and TowerReward 1; of its buffs
         /// the first (3 stars) is bought, the second (15) refused for the stars left; floor 5's box opened twice takes
-        /// 20 and 40 diamonds; the tower goes on from floor 6. The tower is left as the test found it.</summary>
+        /// 20 and 40 diamonds, then the eight left of its ten the 640 shown, one more refused; the tower goes on from floor 6. The tower is left as the test found it.</summary>
         [Fact]
         public void TheTowersSweepOnANewDayClearsTheBestFloors()
         {
@@ -326,7 +343,15 @@ namespace Tests
             Run("click " + sweep + "Buff/btn", "wait 2", "click " + sweep + "BaoXiangTip/openTwo", "wait 2");
             Assert.Equal("2000", Text("UI Root/UiMailReward(Clone)#1/gridPos/Scroll View/Grid/UiBagItem(Clone)/Num"));
             Assert.Equal(diamond - 60, Singleton<Client.Data.UserData>.me.player.Diamond);
-            Run("click UI Root/UiMailReward(Clone)#1/bgClick", "wait 1", "click " + sweep + "BaoXiangTip/overObj", "wait 6");
+            // at 2/10 "open ten" opens the eight left, for the 640 it shows; past the ten an open is refused
+            Assert.Equal("640", Text(sweep + "BaoXiangTip/tenLabel"));
+            Run("click UI Root/UiMailReward(Clone)#1/bgClick", "wait 1", "click " + sweep + "BaoXiangTip/openTen", "wait 2");
+            Assert.Equal(diamond - 700, Singleton<Client.Data.UserData>.me.player.Diamond);
+            Assert.Equal("10/10", Text(sweep + "BaoXiangTip/grid/itemObj(Clone)/Item/WuPinTu/HuiFu/JiaGe"));
+            Run("click UI Root/UiMailReward(Clone)#1/bgClick", "wait 1", "click " + sweep + "BaoXiangTip/openOne", "wait 1");
+            Assert.Equal("No attempts left today.", Text("UiPromopt(Clone)/Sprite/TipsLabel"));
+            Assert.Equal(diamond - 700, Singleton<Client.Data.UserData>.me.player.Diamond);
+            Run("click " + sweep + "BaoXiangTip/overObj", "wait 6");
             Assert.Equal("Floor 5 cleared, 15 stars won, 12 stars left", Text("UiQianCengTaMain(Clone)/JinDu/Sprite/Label"));
 
             account.Player["Tower"] = stored;
