@@ -79,10 +79,11 @@ namespace GameServer
                 if (g != 0) groups.Add(g);
             }
             // The legion's boss (its fight of type 3) keeps its hp between fights, so the client takes each monster's hp from the
-            // start (Monsters, by role slot: the monsters of group j at 9 * (j + 1) on): its share of what the dungeon keeps.
+            // start (Monsters, by role slot: the monsters of group j at 9 * (j + 1) on): its share of what the dungeon keeps
+            // (whole for the world boss, or with no dungeon).
             JArray monsters = new JArray();
             JObject legion = !instance && c.Int("type") == 3 ? LegionOf(c) : null;
-            for (int slot = 0; legion != null && slot < 9 * (groups.Count + 1); slot++)
+            for (int slot = 0; !instance && slot < 9 * (groups.Count + 1); slot++)
             {
                 int group = slot < 9 ? 0 : (int)groups[slot / 9 - 1], m = c.T.Int("MonsterGroup", group, "M" + (slot % 9 + 1), 0);
                 monsters.Add(new JObject { ["Id"] = m, ["Hp"] = MonsterHp(c, legion, group, slot % 9), ["Mp"] = 0 });

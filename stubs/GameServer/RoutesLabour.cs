@@ -170,7 +170,7 @@ namespace GameServer
 
         static long BossHp(Ctx c, JObject legion, int boss)
         {
-            JToken hp = Dungeon(legion)["BossesHp"][boss.ToString()];
+            JToken hp = legion == null ? null : Dungeon(legion)["BossesHp"][boss.ToString()];
             if (hp != null) return (long)hp;
             long whole = 0;
             for (int m = 1; m <= 6; m++) whole += c.T.Int("Card", c.T.Int("MonsterGroup", boss, "M" + m, 0), "FinalHp", 0);
