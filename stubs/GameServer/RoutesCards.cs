@@ -212,7 +212,8 @@ namespace GameServer
                 c.CardChanged(card);
             };
             // A divine beast's practice for its next star: each time takes the TalentStarCost row's grow (type 0 normal,
-            // 1 better, 2 best: [1] the item, [2] its count, [5] the coin or diamond price) and gives its exp.
+            // 1 better, 2 best: [1] the item, [2] its count, [5] the coin or diamond price) and gives its exp; past the
+            // stones held it is refused as item/use is ("Not enough NAME.").
             r["card/break"] = c =>
             {
                 JObject card = CardOf(c);
@@ -220,6 +221,11 @@ namespace GameServer
                 int row = (int)card["Id"] * 100 + (int)card["Star"], type = c.Int("type"), times = Math.Max(1, c.Int("times", 1));
                 string kind = type == 1 ? "Better" : type == 2 ? "Best" : "Normal";
                 int[] grow = c.T.Ints("TalentStarCost", row, kind + "Grow");
+                if (grow.Length > 2 && c.ItemCount(grow[1]) < grow[2] * times)
+                {
+                    c.Error("Not enough " + c.T.Row("Item", grow[1])["Name"] + ".");
+                    return;
+                }
                 if (grow.Length > 2) c.Item(grow[1], -grow[2] * times);
                 if (grow.Length > 5 && type == 1) c.Coin(-grow[5] * times);
                 if (grow.Length > 5 && type == 2) c.Diamond(-grow[5] * times);
