@@ -9,7 +9,7 @@ namespace GameServer
 {
     public static partial class Routes
     {
-        const int IslandCount = 12;
+        const int IslandCount = 15;
 
         /// <summary>The account's boat, made anew once the last one's reward is taken; it carries the account's line-up and its power.</summary>
         static JObject BoatOf(Ctx c, Account a)

@@ -184,6 +184,19 @@ namespace Tests
             AtMain();
         }
 
+        /// <summary>The sea's fifteen islands: island 13, taken by another account, opens on its holder.</summary>
+        [Fact]
+        public void IslandThirteenIsHeld()
+        {
+            GameServer.Server server = ScreensTests.Start();
+            server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "thirteen" });
+            server.Store.Handle("seaway/attackislandstart", new Dictionary<string, string> { ["sid"] = server.Store.Find("thirteen").Sid, ["id"] = "13", ["force"] = "0" });
+            AtSea();
+            Run("click daoyu1/HD002_dahanghai_daoyu_13", "wait 2");
+            Assert.Equal((string)server.Store.Find("thirteen").Player["User"]["Nick"], Label("UiSeawayIslandDetails(Clone)/Name"));
+            AtMain();
+        }
+
         /// <summary>
         /// Another account's diamond island, robbed for the day's second free rob (the first counted before), opens on the third
         /// rob's price (SystemRefreshCost 27's NeedMoney[2]: 50 diamonds).
