@@ -154,6 +154,9 @@ public class UIGrid1Item : MonoBehaviour
             // the player's own record holds no MaxHp (the client keeps only Hp and Mp): its hero's full hp is its FinalHp
             int maxHp = isEnemy ? info.MaxHp : card.data.FinalHp;
             SetHpMp(maxHp > 0 ? (float)info.Hp / maxHp : 0f, info.Mp / 1000f);
+            // a fallen hero shows neither bar, only its fallen mark
+            SetActiveChild("Hp", !m_isDead);
+            SetActiveChild("Mp", !m_isDead);
         }
         else
         {

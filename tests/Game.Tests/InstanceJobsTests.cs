@@ -241,6 +241,26 @@ namespace Tests
             MainScreen();
         }
 
+        /// <summary>A crusade hero fallen in a stage before (hp 0, some energy left) shows its fallen mark in the crusade's line-up,
+        /// and neither its hp nor its energy bar.</summary>
+        [Fact]
+        public void AFallenCrusadeHeroShowsNoBars()
+        {
+            MainScreen();
+            GameServer.Server server = ScreensTests.Start();
+            GameServer.Account me = server.Store.Find("screens");
+            server.Store.Handle("expd/open", new System.Collections.Generic.Dictionary<string, string> { ["sid"] = me.Sid });
+            me.Player["Expd"]["CardsInfo"]["10001"] = new Newtonsoft.Json.Linq.JObject { ["Hp"] = 0, ["Mp"] = 620 };
+            Hall(1);
+            Run("wait 9", "click UICrusadeList(Clone)/XiaYiBu", "wait 2");
+            Transform item = Player.Program.Find("UI Root/UIGrid(Clone)#1/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_10001").transform;
+            Assert.True(item.Find("ZhenWang").gameObject.activeSelf);
+            Assert.False(item.Find("Hp").gameObject.activeSelf);
+            Assert.False(item.Find("Mp").gameObject.activeSelf);
+            Run("click UI Root/UIGrid(Clone)#1/AnchorTopLeft/Button_Back", "wait 12", "click UiCursadeMain2(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
+            MainScreen();
+        }
+
         /// <summary>The tower's first three floors, each won on its easy rival for a star (30 more given by the stand-in), the
         /// heroes' hp kept from floor to floor, open the buff shop: the third buff (30 stars) goes to a hero the fights hurt, its
         /// hp kept; the second buff needs 15 stars and is refused; the first (3 stars) gives the team attack +5%. The step rewards of the floors

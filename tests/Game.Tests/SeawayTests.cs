@@ -210,6 +210,31 @@ namespace Tests
         }
 
         /// <summary>
+        /// The rob screen seen twice: an island held with one hero is robbed; its holder's line-up then grows to two, and the island
+        /// tapped again shows both heads.
+        /// </summary>
+        [Fact]
+        public void TheRobScreenShowsTheHoldersGrownLineUp()
+        {
+            GameServer.Server server = ScreensTests.Start();
+            server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "keeper" });
+            string sid = server.Store.Find("keeper").Sid;
+            server.Store.Handle("seaway/attackislandstart", new Dictionary<string, string> { ["sid"] = sid, ["id"] = "7", ["force"] = "0" });
+            server.Store.Handle("seaway/setislandembattle", new Dictionary<string, string> { ["sid"] = sid, ["heros"] = "10001" });
+            AtSea();
+            Run("click daoyu1/HD002_dahanghai_daoyu_7", "wait 2", "click UiSeawayIslandDetails(Clone)/QiangDuoButton", "wait 2");
+            foreach (int hero in new[] { 10001, 10002, 10003 })
+                if (System.Array.IndexOf(GameData.Ins.m_gridTempArr, hero) < 0) Run("click UiGridItem_" + hero);
+            ClickShown("StartBattle");
+            Run("wait 1", "click UiCheckTeam1(Clone)/StartBattle");
+            for (int i = 0; i < 20 && Player.Program.Find("UiWinSeaway(Clone)/ButtonNext") == null; i++) Run("wait 5");
+            server.Store.Handle("seaway/setislandembattle", new Dictionary<string, string> { ["sid"] = sid, ["heros"] = "10001-10002" });
+            Run("click UiWinSeaway(Clone)/ButtonNext", "wait 6", "click daoyu1/HD002_dahanghai_daoyu_7", "wait 2");
+            Assert.Equal("Figure10002", Player.Program.Find("UiSeawayIslandDetails(Clone)/ZhenRong/Grid/10002|1/TouXiang").GetComponent<UISprite>().spriteName);
+            AtMain();
+        }
+
+        /// <summary>
         /// The sea shop opens on its robbery rewards (two robberies are not yet done); its goods cost sea coin (10 and 20),
         /// a refresh restocks the sold slots.
         /// </summary>

@@ -118,10 +118,11 @@ namespace UI
             mIsland.OnIslandInfoChanged += ChangedLabour;
             mIsland.OnIslandInfoChanged += ChangedRobContent;
             mIsland.OnIslandInfoChanged += ChangeType;
-            // Head items are built once and kept in the shared cards list until the close button
-            // clears it.
-            if (DataManager.getSeawayData().cards.Count < 1)
+            // Head items are kept in the shared cards list and made again when the island's cards
+            // no longer match them in number (the close button clears the list).
+            if (DataManager.getSeawayData().cards.Count != DataManager.getSeawayData().Cards.Count)
             {
+                DataManager.getSeawayData().cards.Clear();
                 CreatPvpHeadInfo();
             }
             UpdateInfo();
