@@ -104,7 +104,7 @@ namespace GameServer
 
         /// <summary>The islands of the sea, made on first use; an island is held by the account that took it. A held island
         /// produces, in ten-minute steps (the client's ISLAND_PRODUCT_TIME), the hourly output the client shows for it
-        /// (SeawayData.ProductDiomand): a diamond island (ID - 1 in its islandType) 15 diamonds (20 the fifth), a coin island
+        /// (SeawayData.ProductDiomand): a diamond island (ID - 1 in its islandType; Type 3, LayerDioIsland, a coin island's 2, as the rob screen names them) 15 diamonds (20 the fifth), a coin island
         /// its holder's TeamLevel * 100 + 5000 coin; what robberies took (Robbed) is gone from it.</summary>
         static JObject Island(Ctx c, int id)
         {
@@ -112,7 +112,7 @@ namespace GameServer
             if ((long)island["PID"] != 0)
             {
                 long steps = (Math.Min(Ctx.Now, (long)island["LeaveTime"]) - (long)island["TakeTime"]) / 600;
-                bool diamond = new[] { 2, 4, 5, 6, 8 }.Contains(id);
+                bool diamond = (int)island["Type"] == 3;
                 long rate = diamond ? (id == 5 ? 20 : 15) : (int)island["TeamLevel"] * 100 + 5000;
                 island[diamond ? "ProduceDiamond" : "ProduceCoin"] = rate * steps / 6 - (long)(island["Robbed"] ?? 0);
             }
@@ -125,7 +125,7 @@ namespace GameServer
             if (!c.S.Islands.TryGetValue(id, out island))
                 c.S.Islands[id] = island = new JObject
                 {
-                    ["ID"] = id, ["Type"] = 1 + (id - 1) % 3, ["PID"] = 0, ["HeadPort"] = 0, ["Frame"] = 0, ["TeamLevel"] = 0, ["Nick"] = "", ["Labour"] = "",
+                    ["ID"] = id, ["Type"] = new[] { 2, 4, 5, 6, 8 }.Contains(id) ? 3 : 2, ["PID"] = 0, ["HeadPort"] = 0, ["Frame"] = 0, ["TeamLevel"] = 0, ["Nick"] = "", ["Labour"] = "",
                     ["RobReward"] = new JArray(), ["LabourID"] = 0, ["Filter"] = 0, ["TakeTime"] = 0, ["LeaveTime"] = 0, ["RobBoatTimes"] = 0,
                     ["TimePassed"] = 0, ["RobLog"] = new JArray(), ["DefendLog"] = new JArray(), ["RobContent"] = new JArray(), ["ProduceCoin"] = 0,
                     ["ProduceDiamond"] = 0, ["FP"] = 0, ["NextBoatID"] = 0, ["GuardCoin"] = 0, ["GuardDiamond"] = 0, ["Embattle"] = Seed.Embattle()

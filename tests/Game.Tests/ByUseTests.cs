@@ -215,14 +215,17 @@ namespace Tests
             Assert.Equal("This day is not open yet.", Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
         }
 
-        /// <summary>A sweep of a stage won with three stars opens the VIP shop for a while, and its tip goes to the VIP shop.</summary>
+        /// <summary>A sweep of several runs is refused at VIP 0; a sweep of a stage won with three stars opens the VIP shop for a while,
+        /// and its tip goes to the VIP shop.</summary>
         [Fact]
         public void SweepOpensTheVipShop()
         {
             AtMain();
             WonFight();
             Run("click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2", "click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission1", "wait 1",
-                "click UiInstanceDesc(Clone)/SaoDang/ButtonSaoDang", "wait 5");
+                "click UiInstanceDesc(Clone)/SaoDang/ButtonDuoCiSaoDang", "wait 1");
+            Assert.Equal("Your VIP level is too low for this sweep.", Find("UiVipTiShi(Clone)/ShowLbl").GetComponent<UILabel>().text);
+            Run("click UiVipTiShi(Clone)/CloseButton", "click UiInstanceDesc(Clone)/SaoDang/ButtonSaoDang", "wait 5");
             Assert.True(Me.DailyCDS.VIPShopTriggerCD > Singleton<ServerTime>.me.serverTime);
             Run("click UiHighShop(Clone)/Button", "wait 1");
             Assert.Equal("VIP shop", Find("UiShopClass(Clone)/ShopName").GetComponent<UILabel>().text);

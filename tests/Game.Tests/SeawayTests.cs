@@ -185,7 +185,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Another account's diamond island, robbed for the day's second free rob (the first counted before), opens on the third
+        /// Another account's diamond island (so named), robbed for the day's second free rob (the first counted before), opens on the third
         /// rob's price (SystemRefreshCost 27's NeedMoney[2]: 50 diamonds).
         /// </summary>
         [Fact]
@@ -197,6 +197,7 @@ namespace Tests
             AtSea();
             server.Store.Find("screens").Player["Seaway"]["RobIslandTimes"] = 1;
             Run("click daoyu1/HD002_dahanghai_daoyu_4", "wait 2");
+            Assert.Equal("Diamond island", Label("UiSeawayIslandDetails(Clone)/IslandType"));
             Assert.Equal("2 robs left today", Label("UiSeawayIslandDetails(Clone)/NeedCoin/Label"));
             Run("click UiSeawayIslandDetails(Clone)/QiangDuoButton", "wait 2");
             foreach (int hero in new[] { 10001, 10002, 10003 })
