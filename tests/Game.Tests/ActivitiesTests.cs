@@ -304,13 +304,13 @@ namespace Tests
             Home();
         }
 
-        /// <summary>A free island tapped at sea (island 5, a diamond island) asks to be occupied, with what it yields.</summary>
+        /// <summary>A free island tapped at sea (island 5, a diamond island) asks to be occupied, with what it costs.</summary>
         [Fact]
         public void TheSeaAsksToOccupyAFreeIsland()
         {
             Hall(0);
             Run("wait 2", "click daoyu1/HD002_dahanghai_daoyu_5", "wait 0.3");
-            Assert.Equal("Occupy this island\u00a0(yields diamonds)?", Text(PanelID.PromptPanel3, "ShowLbl"));
+            Assert.Equal("Occupy this island\u00a0(costs diamonds)?", Text(PanelID.PromptPanel3, "ShowLbl"));
             Home();
         }
 
