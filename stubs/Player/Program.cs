@@ -132,7 +132,8 @@ namespace Player
         /// shows unscrolled; the grid holds its UIGrid and OptimizeScroll, the clipping panel and scroll view are its
         /// parent's), whose rows (UiBagItem) hand their drags to the list above them, and its item details' property lines
         /// (ShuXingLab0-7) under EquipProperty, which the details hide for a plain item; the rankings' tab toggles one group, and the
-        /// beasts' practice tiers' toggles (XiuLianClass/PuTing/Toggle ...) another, each calling PracticToggle.IsActive.</summary>
+        /// beasts' practice tiers' toggles (XiuLianClass/PuTing/Toggle ...) another, each calling PracticToggle.IsActive; the beast
+        /// screen's five star sprites (UpLevelAndStar's Stars, a tier's as CardStarView shows them).</summary>
         static void Prefabs()
         {
             GameObject card = Resources.Load<GameObject>("UIPrefab/UiCard/UiCard2");
@@ -168,6 +169,9 @@ namespace Player
                 toggle.GetComponent<UIToggle>().group = 3;
                 toggle.gameObject.AddComponent<PracticTierToggle>().practic = tiers.GetComponent<PracticToggle>();
             }
+            // the beast screen's star sprites, one a star of a tier as CardStarView shows them (five)
+            UiGodUpLevelAndStarPanel beastStars = Resources.Load<GameObject>("UIPrefab/UiGodAnimal/UiGodAnimalMain").transform.Find("UpLevelAndStar").GetComponent<UiGodUpLevelAndStarPanel>();
+            for (int i = beastStars.Stars.Count; i < 5; i++) beastStars.Stars.Add(beastStars.transform.Find("Stars" + i).gameObject);
             Transform mineSlots = Resources.Load<GameObject>("UIPrefab/UiMine/UiMineMain1").transform;
             for (int i = 1; i <= 5; i++) mineSlots.Find("Kuang/" + i);
             // the bag's list: a clip of four lines of four 100-unit cells (UIBag scrolls above 16 items); its grid holds no more
@@ -228,7 +232,9 @@ namespace Player
         /// id of the route.
         /// The anchor stands where the game's view of the route (SceneTouch: the camera at (-301.45, 65.2, 15) under it,
         /// turned (41.1, 180, 0), then moved 129.5 to its left) looks at the scene's origin, where the boats the game makes
-        /// stand; the islands stand in a row across it.</summary>
+        /// stand; the islands stand in a row across it, none at the origin itself, where the ray would meet the activity hall's
+        /// GoTo (still active under the route screen) first, their colliders wide enough (4) that a tap meets them though the
+        /// view springs back a little as it is pressed.</summary>
         static void SeawayScene()
         {
             GameObject anchor = SceneObject("CameraAnchor");
@@ -240,8 +246,8 @@ namespace Player
             for (int id = 1; id <= (int)GREATSEAWAY_ISLAND_ID.GREATSEAWAY_ISLAND_ID_MAX; id++)
             {
                 Transform island = islands.Find("HD002_dahanghai_daoyu_" + id);
-                island.position = new Vector3((id - 8) * 6f, 0f, 0f);
-                island.gameObject.AddComponent<BoxCollider>();
+                island.position = new Vector3((id - 8.5f) * 6f, 0f, 0f);
+                island.gameObject.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 4f);
             }
         }
 

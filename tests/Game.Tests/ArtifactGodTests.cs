@@ -130,6 +130,21 @@ namespace Tests
             Assert.Equal(UserData.me.player.Cards[100001].Fp.ToString(), Player.Program.Find("UiGodAnimalMain(Clone)/UpLevelAndStar/mGodFp").GetComponent<UILabel>().text);
         }
 
+        /// <summary>Beast's third star: the Azure Dragon, 250 star exp given and a common practice (300), rises to star 2 and on to
+        /// star 3, whose stars and bar its screen shows.</summary>
+        [Fact]
+        public void BeastRisesToItsThirdStar()
+        {
+            CardJobsTests.Start();
+            ScreensTests.Start().Store.Find("screens").Player["Cards"]["100002"]["ExpStar"] = 250;
+            CardJobsTests.Run(God, "wait 2", Main + "AnchorTopLeft/ScrollView/ScrollView/TouXiang(Clone)#2", "wait 1", Main + "BottomButtin/ShengXingButton",
+                "wait 1", Main + "UpLevelAndStar/ShengJi/TuPoButton", "wait 2", "click UiTuPo(Clone)/JinBiButton", "wait 2", "click UiTuPo(Clone)/LiJiShengXing",
+                "wait 2", "click UiUpSuccess(Clone)/ButtonBack", "wait 1", "click UiTuPo(Clone)/LiJiShengXing", "wait 2");
+
+            Assert.Equal(3, UserData.me.player.Cards[100002].Star);
+            Assert.Equal("300/300", Text("mGodProgram"));
+        }
+
         /// <summary>Beast talents: the Azure Dragon's Bite cannot pass the beast's level 1; a level up, and Bite rises a level
         /// for one soul.</summary>
         [Fact]

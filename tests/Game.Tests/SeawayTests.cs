@@ -210,6 +210,21 @@ namespace Tests
         }
 
         /// <summary>
+        /// Island 8, another account's, tapped in the scene opens its details on its holder as the other islands do.
+        /// </summary>
+        [Fact]
+        public void IslandEightAnswersATap()
+        {
+            GameServer.Server server = ScreensTests.Start();
+            server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "eighth" });
+            server.Store.Handle("seaway/attackislandstart", new Dictionary<string, string> { ["sid"] = server.Store.Find("eighth").Sid, ["id"] = "8", ["force"] = "0" });
+            AtSea();
+            Run("click daoyu1/HD002_dahanghai_daoyu_8", "wait 2");
+            Assert.Equal((string)server.Store.Find("eighth").Player["User"]["Nick"], Label("UiSeawayIslandDetails(Clone)/Name"));
+            AtMain();
+        }
+
+        /// <summary>
         /// The sea shop opens on its robbery rewards (two robberies are not yet done); its goods cost sea coin (10 and 20),
         /// a refresh restocks the sold slots.
         /// </summary>
