@@ -184,14 +184,22 @@ namespace Tests
             AtMain();
         }
 
-        /// <summary>The sea's fifteen islands: island 13, taken by another account, opens on its holder.</summary>
+        /// <summary>
+        /// Islands 8 (at the scene's middle) and 13 (past the twelfth), each another account's, tapped in the scene open their
+        /// details on their holders as the other islands do.
+        /// </summary>
         [Fact]
-        public void IslandThirteenIsHeld()
+        public void IslandsEightAndThirteenAnswerATap()
         {
             GameServer.Server server = ScreensTests.Start();
-            server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = "thirteen" });
-            server.Store.Handle("seaway/attackislandstart", new Dictionary<string, string> { ["sid"] = server.Store.Find("thirteen").Sid, ["id"] = "13", ["force"] = "0" });
+            foreach (string holder in new[] { "eighth", "thirteen" })
+            {
+                server.Store.Handle("login", new Dictionary<string, string> { ["uid"] = holder });
+                server.Store.Handle("seaway/attackislandstart", new Dictionary<string, string> { ["sid"] = server.Store.Find(holder).Sid, ["id"] = holder == "eighth" ? "8" : "13", ["force"] = "0" });
+            }
             AtSea();
+            Run("click daoyu1/HD002_dahanghai_daoyu_8", "wait 2");
+            Assert.Equal((string)server.Store.Find("eighth").Player["User"]["Nick"], Label("UiSeawayIslandDetails(Clone)/Name"));
             Run("click daoyu1/HD002_dahanghai_daoyu_13", "wait 2");
             Assert.Equal((string)server.Store.Find("thirteen").Player["User"]["Nick"], Label("UiSeawayIslandDetails(Clone)/Name"));
             AtMain();
