@@ -320,10 +320,13 @@ namespace GameServer
                 c.Send(Ack.ACK_CROSS_ARENA_START, ArenaStart(c));
             };
             // a crusade stage (id, its index) is fought against the rival its expedition drew for it, each side's cards at the hp
-            // and energy kept from the stages before (Expd.CardsInfo, the stage's EnemyCardsInfo), a fallen one left out
+            // and energy kept from the stages before (Expd.CardsInfo, the stage's EnemyCardsInfo), a fallen one left out; the rival
+            // fights with its own line-up (a lone player's rival is itself: not the one sent), the one sent is kept as the crusade's (Expd.Embattle)
             r["expd/start"] = c =>
             {
-                JObject expd = (JObject)c.P["Expd"], body = PvpBody(c, c.S.FindPid((long)(expd["EnemyCards"].ElementAtOrDefault(c.Int("id"))?["Pid"] ?? 0))?.Player ?? c.P);
+                JObject expd = (JObject)c.P["Expd"], rival = c.S.FindPid((long)(expd["EnemyCards"].ElementAtOrDefault(c.Int("id"))?["Pid"] ?? 0))?.Player ?? c.P;
+                JObject body = PvpBody(c, rival == c.P ? new JObject { ["Embattle"] = c.P["Embattle"], ["Cards"] = c.P["Cards"] } : rival);
+                expd["Embattle"] = ParseEmbattle(c);
                 ExpdKept((JArray)body["PvpStruct"]["Self"], (JObject)expd["CardsInfo"]);
                 ExpdKept((JArray)body["PvpStruct"]["Target"], expd["EnemyCardsInfo"].ElementAtOrDefault(c.Int("id")) as JObject);
                 c.Send(Ack.ACK_EXPD_START, body);

@@ -193,8 +193,8 @@ namespace Tests
         }
 
         /// <summary>The crusade's first two stages, its rivals (the other accounts) defending with one hero against the
-        /// player's three: each won stage's chest holds its Expd row (101: 1000 coin and 10 points; 102: 1200 coin and 12 points); the heroes' hp
-        /// and energy are kept from stage to stage; a reset counts the day's try and starts them whole.</summary>
+        /// player's three: each won stage's chest holds its Expd row (101: 1000 coin and 10 points; 102: 1200 coin and 12 points); the line-up
+        /// and the heroes' hp and energy are kept from stage to stage; a reset counts the day's try and starts them whole.</summary>
         [Fact]
         public void TheCrusadeGivesEachStagesReward()
         {
@@ -204,6 +204,7 @@ namespace Tests
             foreach (GameServer.Account a in server.Store.Accounts)
                 if (a.Uid != "screens") a.Player["Embattle"]["Heros"] = new Newtonsoft.Json.Linq.JArray(10001, 0, 0, 0, 0, 0);
             server.Store.Find("screens").Player["Expd"]["EnemyCards"] = new Newtonsoft.Json.Linq.JArray();
+            server.Store.Find("screens").Player["Expd"]["Embattle"]["Heros"] = new Newtonsoft.Json.Linq.JArray(0, 0, 0, 0, 0, 0);
             int score = Singleton<Client.Data.UserData>.me.player.ExpdScore;
             Hall(1);
             Run("wait 9");
@@ -216,12 +217,14 @@ namespace Tests
             }
             Assert.Equal("3/10", Text("UICrusadeList(Clone)/GuanKaJinDu/GuanKa"));
             Assert.Equal(score + 22, Singleton<Client.Data.UserData>.me.player.ExpdScore);
-            // each hero's hp and energy are kept from stage to stage (the stand-in's record, with its full hp): the line-up shows them
+            // the line-up and each hero's hp and energy are kept from stage to stage (the stand-in's record, with its full hp): the line-up shows them
             Newtonsoft.Json.Linq.JObject kept = (Newtonsoft.Json.Linq.JObject)server.Store.Find("screens").Player["Expd"]["CardsInfo"];
             Run("click UICrusadeList(Clone)/XiaYiBu", "wait 2");
             foreach (string hero in new[] { "10001", "10002", "10003" })
             {
                 string item = "UI Root/UIGrid(Clone)#1/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_" + hero;
+                string head = "UI Root/UIGrid(Clone)#1/ContentList/herocard" + (int.Parse(hero) - 10001) + "/ItemHead";
+                Assert.Equal("Figure" + hero, Player.Program.Find(head)?.GetComponent<UISprite>().spriteName);
                 Assert.Equal((float)kept[hero]["Hp"] / (int)kept[hero]["MaxHp"], Player.Program.Find(item + "/Hp").GetComponent<UISlider>().value, 3);
                 Assert.Equal((int)kept[hero]["Mp"] / 1000f, Player.Program.Find(item + "/Mp").GetComponent<UISlider>().value, 3);
             }
@@ -239,6 +242,38 @@ namespace Tests
             Assert.Equal("Times left today:\u00a00", Text(tries));
             Run("click UiCursadeMain2(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
             MainScreen();
+        }
+
+        /// <summary>A lone player's crusade rival is itself: 10002 alone meets its own line-up (the three heroes, as the rival list
+        /// shows them), three rival hp bars, and loses.</summary>
+        [Fact]
+        public void ALonePlayersCrusadeRivalFightsWithItsOwnLineUp()
+        {
+            MainScene();
+            GameServer.Account me = ScreensTests.Start().Store.Find("screens");
+            me.Player["Expd"]["EnemyCards"] = new Newtonsoft.Json.Linq.JArray();
+            me.Player["Expd"]["Embattle"]["Heros"] = new Newtonsoft.Json.Linq.JArray(10002, 0, 0, 0, 0, 0);
+            Hall(1);
+            Run("wait 9");
+            // the first stage's rival is the player itself, as with no other account
+            me.Player["Expd"]["EnemyCards"][0]["Pid"] = me.Pid;
+            Run("click UICrusadeList(Clone)/XiaYiBu", "wait 2", "click UI Root/UIGrid(Clone)#1/StartBattle", "wait 2",
+                "click UiDiamondToVigour(Clone)/Button1", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 6");
+            Assert.Equal(3, Player.Program.Find("UIBattleDynamicPanel(Clone)").GetComponentsInChildren<UISprite>()
+                .Count(bar => bar.name == "spriteBg" && bar.spriteName == "Battle0032"));
+            for (int frame = 0; frame < 30 * 300 && !PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel); frame++) FrameLoop.Step();
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel), Player.Program.Show());
+            Run("wait 5", "click UiBattleFail(Clone)/ButtonNext", "wait 12", "click UiCursadeMain2(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
+            MainScene();
+        }
+
+        /// <summary>The main screen with the main scene loaded, as a fight's end loads it: the crusade entered again from the hall
+        /// while its scene is still the one loaded finds its camera hidden by its own close (Game.SetMainSceneShow) and shows nothing.</summary>
+        static void MainScene()
+        {
+            MainScreen();
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.MainPanel, GameData.MainSceneName);
+            Run("wait 3");
         }
 
         /// <summary>The tower's first three floors, each won on its easy rival for a star (30 more given by the stand-in), the
