@@ -328,13 +328,14 @@ namespace GameServer
                 ExpdKept((JArray)body["PvpStruct"]["Target"], expd["EnemyCardsInfo"].ElementAtOrDefault(c.Int("id")) as JObject);
                 c.Send(Ack.ACK_EXPD_START, body);
             };
-            // The tower: the rival chosen (mode 0-2 of the floor's three) is fought, the heroes at the hp and energy the run
-            // left them (CardsInfo); a won floor gives mode + 1 stars, moves on a floor, keeps the best floor and stars,
-            // offers the TowerBuff rows every third floor.
+            // The tower: the rival chosen (mode 0-2 of the floor's three, all open: HardMode 3 in each answer) is fought, the heroes
+            // at the hp and energy the run left them (CardsInfo); a won floor gives mode + 1 stars, moves on a floor, keeps the best
+            // floor and stars, offers the TowerBuff rows every third floor.
             r["tower/startfight"] = c =>
             {
                 JObject body = PvpBody(c), tower = (JObject)c.P["Tower"];
                 tower["Mode"] = c.Int("mode");
+                body["HardMode"] = tower["HardMode"];
                 foreach (JObject card in (JArray)body["PvpStruct"]["Self"])
                     if (tower["CardsInfo"][card["Id"].ToString()] is JObject info)
                     {
@@ -408,7 +409,7 @@ namespace GameServer
                 {
                     c.Send(Ack.ACK_TOWER_STOP, new JObject
                     {
-                        ["Win"] = false, ["Progress"] = tower["OneceProgress"], ["Star"] = tower["OneceGetStar"], ["CardsInfo"] = tower["CardsInfo"], ["HardMode"] = 0,
+                        ["Win"] = false, ["Progress"] = tower["OneceProgress"], ["Star"] = tower["OneceGetStar"], ["CardsInfo"] = tower["CardsInfo"], ["HardMode"] = tower["HardMode"],
                         ["ECardsInfo"] = new JObject(), ["FightStar"] = 0, ["Reset"] = false
                     });
                     return;
@@ -430,7 +431,7 @@ namespace GameServer
                 }
                 c.Send(Ack.ACK_TOWER_STOP, new JObject
                 {
-                    ["Win"] = true, ["Progress"] = tower["OneceProgress"], ["Star"] = tower["OneceGetStar"], ["CardsInfo"] = tower["CardsInfo"], ["HardMode"] = 0,
+                    ["Win"] = true, ["Progress"] = tower["OneceProgress"], ["Star"] = tower["OneceGetStar"], ["CardsInfo"] = tower["CardsInfo"], ["HardMode"] = tower["HardMode"],
                     ["ECardsInfo"] = new JObject(), ["FightStar"] = star, ["Reset"] = false
                 });
                 c.Send(Ack.ACK_TOWER_INFO, new JObject { ["Tower"] = tower });

@@ -182,27 +182,29 @@ namespace GameServer
                 c.Send(Ack.ACK_TOWER_INFO, new JObject { ["Tower"] = t });
                 c.Send(Ack.ACK_TOWER_SWEEPDONE, new JObject { ["Status"] = true, ["MaxBox"] = best / 5, ["MaxBuff"] = t["SweepBuffMax"] });
             };
-            // Each box is opened num times more (mode 1), up to MaxBoxNum, for the diamonds of SystemRefreshCost 22 by its opens,
-            // each open giving the box's reward; refused when each box is opened MaxBoxNum times; mode 2 leaves the boxes.
+            // Each box is opened num times more (mode 1), or box num once (mode 0), up to MaxBoxNum, for the diamonds of
+            // SystemRefreshCost 22 by its opens, each open giving the box's reward; refused when each box (mode 0: that box) is
+            // opened MaxBoxNum times; mode 2 leaves the boxes.
             r["tower/sweepbox"] = c =>
             {
                 JObject t = Tower(c), opened = (JObject)t["SweepDiamondBox"];
                 int[] price = Ints(Get(c.T.Row("SystemRefreshCost", 22), "NeedMoney"));
-                int boxes = (int)(t["HardProgress"] ?? 0) / 5, max = (int)t["MaxBoxNum"];
-                if (c.Int("mode") == 1 && Enumerable.Range(1, boxes).All(box => (int)(opened[box.ToString()] ?? 0) >= max))
+                int mode = c.Int("mode"), max = (int)t["MaxBoxNum"], first = mode == 0 ? c.Int("num") : 1;
+                int last = mode == 0 ? first : mode == 1 ? (int)(t["HardProgress"] ?? 0) / 5 : 0, each = mode == 0 ? 1 : c.Int("num");
+                if (mode != 2 && Enumerable.Range(first, last - first + 1).All(box => (int)(opened[box.ToString()] ?? 0) >= max))
                 {
                     c.Error("No attempts left today.");
                     return;
                 }
-                for (int box = 1; c.Int("mode") == 1 && box <= boxes; box++)
-                    for (int n = 0; n < c.Int("num") && (int)(opened[box.ToString()] ?? 0) < max; n++)
+                for (int box = first; box <= last; box++)
+                    for (int n = 0; n < each && (int)(opened[box.ToString()] ?? 0) < max; n++)
                     {
                         int times = (int)(opened[box.ToString()] ?? 0);
                         c.Diamond(-price[Math.Min(times, price.Length - 1)]);
                         opened[box.ToString()] = times + 1;
                         towerReward(c);
                     }
-                t["SweepBoxDone"] = c.Int("mode") == 2;
+                t["SweepBoxDone"] = mode == 2;
                 c.Send(Ack.ACK_TOWER_SWEEPBOXDONE, new JObject { ["Status"] = t["SweepBoxDone"], ["Num"] = opened });
             };
             // Mode 0 offers the next round of buffs, mode 1 ends the buffs.

@@ -220,7 +220,7 @@ namespace GameServer
                 {
                     ["CardsInfo"] = new JObject(), ["Embattle"] = Embattle(),
                     ["Buff"] = new JObject(), ["CommonProp"] = new JArray(), ["SpecifyProp"] = new JObject(),
-                    ["CardsBuffMp"] = new JObject(), ["SweepDiamondBox"] = new JObject(), ["StepReward"] = BitSet(512), ["MaxBoxNum"] = 10,
+                    ["CardsBuffMp"] = new JObject(), ["SweepDiamondBox"] = new JObject(), ["StepReward"] = BitSet(512), ["MaxBoxNum"] = 10, ["HardMode"] = 3,
                     ["OneceProgress"] = 1, ["OnlyProf"] = new JArray(1, 2, 3, 4), ["EnemyCards"] = TowerRivals(t), ["EnemyCardsInfo"] = new JArray(new JObject(), new JObject(), new JObject())
                 },
                 ["SmeltCoin"] = (long)plenty, ["SmeltShop"] = Shop(),

@@ -391,6 +391,88 @@ namespace Tests
             MainScreen();
         }
 
+        /// <summary>The tower's three rivals are all open: floor 2 won on its hard rival gives three stars, and floor 3 opens
+        /// its medium and hard rivals too. The tower is left as the test found it.</summary>
+        [Fact]
+        public void TheTowersHardRivalGivesThreeStars()
+        {
+            MainScreen();
+            // as a fight's end leaves the client: the main screen in its scene, the tower's state worked out when its scene opens
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.MainPanel, GameData.MainSceneName);
+            Run("wait 3");
+            DataMgr.DataManager.getQCTdata().IsFromActivity = false;
+            GameServer.Account account = ScreensTests.Start().Store.Find("screens");
+            Newtonsoft.Json.Linq.JToken stored = account.Player["Tower"].DeepClone();
+            Net.Data.Tower client = Singleton<Client.Data.UserData>.me.player.Tower;
+            // floor 2 of the run, no stars, the heroes whole
+            Newtonsoft.Json.Linq.JObject tower = (Newtonsoft.Json.Linq.JObject)account.Player["Tower"];
+            tower["OneceProgress"] = 2;
+            tower["OneceGetStar"] = tower["ConsumStar"] = tower["HardProgress"] = 0;
+            tower["PreviousResult"] = false;
+            tower["CardsInfo"] = new Newtonsoft.Json.Linq.JObject();
+            Singleton<Client.Data.UserData>.me.player.Tower = Net.MsgJson.JsonDeserializeObject<Net.Data.Tower>(tower.ToString());
+            Singleton<Client.Data.UserData>.me.SerializationTowerToBytes();
+            Hall(7);
+            Run("click UiQianCengTaMain(Clone)/Enemy", "wait 1");
+            Fight("UIQianCengTaList(Clone)/Easy/KunNan/XiaYiBu", PanelID.BattleWinPanel);
+            Run("click UiWin(Clone)/ButtonNext", "wait 9");
+            Assert.Equal("Floor 2 cleared, 3 stars won, 3 stars left", Text("UiQianCengTaMain(Clone)/JinDu/Sprite/Label"));
+            Run("click UiQianCengTaMain(Clone)/Enemy", "wait 1");
+            GameObject list = PanelManage.me.getPanelById(PanelID.QianCengTaListPanel).Root;
+            Assert.False(PanelTools.Find(list, "Easy/ZhongDeng/Lock").activeSelf || PanelTools.Find(list, "Easy/KunNan/Lock").activeSelf);
+
+            account.Player["Tower"] = stored;
+            Singleton<Client.Data.UserData>.me.player.Tower = client;
+            Run("click UIQianCengTaList(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click UiQianCengTaMain(Clone)/AnchorTopLeft/ButtonBack", "wait 2");
+            MainScreen();
+        }
+
+        /// <summary>A box of the sweep opened alone (its row tapped): it takes the 20 diamonds its row shows and gives
+        /// TowerReward 1 once, counted "1/10"; past its ten it is refused. The tower is left as the test found it.</summary>
+        [Fact]
+        public void TheTowersSweepOpensABoxAlone()
+        {
+            MainScreen();
+            // the day's first session: the main screen in its scene, the tower's state worked out when its scene opens
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.MainPanel, GameData.MainSceneName);
+            Run("wait 3");
+            DataMgr.DataManager.getQCTdata().IsFromActivity = false;
+            GameServer.Account account = ScreensTests.Start().Store.Find("screens");
+            Newtonsoft.Json.Linq.JToken stored = account.Player["Tower"].DeepClone();
+            Net.Data.Tower client = Singleton<Client.Data.UserData>.me.player.Tower;
+            account.Player["Tower"]["HardProgress"] = 5;
+            account.Day = account.Day.AddDays(-1);
+            GameData.Ins.PreTime = Time.unscaledTime - 60;
+            Run("wait 1");
+            Hall(7);
+            const string sweep = "UiQianCengTaWanCheng(Clone)/Container/";
+            Run("click UiDiamondToVigour(Clone)/Button1", "wait 2", "click " + sweep + "JiangLi/nextBtn", "wait 2", "click " + sweep + "Buff/btn", "wait 2");
+            long diamond = Singleton<Client.Data.UserData>.me.player.Diamond;
+            Run("click " + sweep + "BaoXiangTip/grid/itemObj(Clone)", "wait 1");
+            // the box screen by its panel: the tower's own box screen (another of the same prefab) may be there too
+            GameObject box = PanelManage.me.getPanelById(PanelID.QCTSweepBuyBox).Root;
+            string shown() => PanelTools.Find<UILabel>(box, "OpenCount/OpenCount").text + " " + PanelTools.Find<UILabel>(box, "Diamond/JiaGe").text;
+            Assert.Equal("0/10 20", shown());
+            Player.Program.Click(PanelTools.Find(box, "KaiQi"));
+            Run("wait 2");
+            Assert.Equal("1000", Text("UI Root/UiMailReward(Clone)#1/gridPos/Scroll View/Grid/UiBagItem(Clone)/Num"));
+            Assert.Equal(diamond -= 20, Singleton<Client.Data.UserData>.me.player.Diamond);
+            Run("click UI Root/UiMailReward(Clone)#1/bgClick", "wait 1");
+            Assert.Equal("1/10 40", shown());
+            account.Player["Tower"]["SweepDiamondBox"]["1"] = 10;
+            Player.Program.Click(PanelTools.Find(box, "KaiQi"));
+            Run("wait 1");
+            Assert.Equal("No attempts left today.", Text("UiPromopt(Clone)/Sprite/TipsLabel"));
+            Assert.Equal(diamond, Singleton<Client.Data.UserData>.me.player.Diamond);
+            Player.Program.Click(PanelTools.Find(box, "QuXiao"));
+            Run("wait 1", "click " + sweep + "BaoXiangTip/overObj", "wait 6");
+
+            account.Player["Tower"] = stored;
+            Singleton<Client.Data.UserData>.me.player.Tower = client;
+            Run("click UiQianCengTaMain(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
+            MainScreen();
+        }
+
         /// <summary>The tower's shop, opened from the tower as a player does: two goods bought, each into the bag and sold
         /// out (its prices none: ItemValue has no column of tower coins); a click on a good sold out opens nothing.</summary>
         [Fact]
