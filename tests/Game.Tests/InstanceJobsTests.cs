@@ -451,10 +451,8 @@ namespace Tests
         [Fact]
         public void TheTowersHardRivalGivesThreeStars()
         {
-            MainScreen();
-            // as a fight's end leaves the client: the main screen in its scene, the tower's state worked out when its scene opens
-            Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.MainPanel, GameData.MainSceneName);
-            Run("wait 3");
+            // the main screen in its scene, the tower's state worked out when its scene opens
+            MainScene();
             DataMgr.DataManager.getQCTdata().IsFromActivity = false;
             GameServer.Account account = ScreensTests.Start().Store.Find("screens");
             Newtonsoft.Json.Linq.JToken stored = account.Player["Tower"].DeepClone();
@@ -487,10 +485,8 @@ namespace Tests
         [Fact]
         public void TheTowersSweepOpensABoxAlone()
         {
-            MainScreen();
-            // the day's first session: the main screen in its scene, the tower's state worked out when its scene opens
-            Game.Ins.SwitchPanel(SwitchPanelType.SwitchSceneAndPanel, PanelID.MainPanel, GameData.MainSceneName);
-            Run("wait 3");
+            // the main screen in its scene, the tower's state worked out when its scene opens
+            MainScene();
             DataMgr.DataManager.getQCTdata().IsFromActivity = false;
             GameServer.Account account = ScreensTests.Start().Store.Find("screens");
             Newtonsoft.Json.Linq.JToken stored = account.Player["Tower"].DeepClone();
