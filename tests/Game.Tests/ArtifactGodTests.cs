@@ -138,7 +138,7 @@ namespace Tests
         }
 
         /// <summary>Beast's third star: the Azure Dragon, 250 star exp given and a common practice (300), rises to star 2 and on to
-        /// star 3, whose stars and bar its screen shows.</summary>
+        /// star 3, whose stars and bar its screen shows; given star 5, it rises to star 6 (a moon), practises on, and its screen opens again.</summary>
         [Fact]
         public void BeastRisesToItsThirdStar()
         {
@@ -150,6 +150,12 @@ namespace Tests
 
             Assert.Equal(3, UserData.me.player.Cards[100002].Star);
             Assert.Equal("300/300", Text("mGodProgram"));
+            ScreensTests.Start().Store.Find("screens").Player["Cards"]["100002"]["Star"] = 5;
+            CardJobsTests.Run("click UiUpSuccess(Clone)/ButtonBack", "wait 1", "click UiTuPo(Clone)/LiJiShengXing", "wait 2", "click UiUpSuccess(Clone)/ButtonBack",
+                "wait 1", "click UiTuPo(Clone)/JinBiButton", "wait 2", Main + "AnchorTopLeft/ButtonBack", "wait 2", God, "wait 2",
+                Main + "AnchorTopLeft/ScrollView/ScrollView/TouXiang(Clone)#2", "wait 1", Main + "BottomButtin/ShengXingButton", "wait 1");
+            Assert.Equal("350/600 FuBen/Yue01", Text("mGodProgram") + " "
+                + Player.Program.Find("UiGodAnimalMain(Clone)/UpLevelAndStar/Stars0").GetComponent<UISprite>().spriteName);
         }
 
         /// <summary>Beast talents: the Azure Dragon's Bite cannot pass the beast's level 1; a level up, and Bite rises a level
