@@ -76,6 +76,14 @@ namespace Tests
                 Assert.True(task.IsVisible());
                 Assert.Equal(2, task.shown);
                 Assert.Equal(PanelID.TaskPanel, GameData.m_panelId);
+
+                // a screen switched to again from one it opened (the tower as its buff shop closes) goes back past its own entry
+                game.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.BagPanel);
+                game.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.TaskPanel);
+                game.BackJumpInitNull();
+                game.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.BagPanel);
+                bag.ClickClose();
+                Assert.True(task.IsVisible() && !bag.IsVisible());
             }
             finally
             {

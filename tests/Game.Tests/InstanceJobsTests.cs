@@ -300,7 +300,8 @@ namespace Tests
         /// heroes' hp kept from floor to floor, open the buff shop: the third buff (30 stars) goes to a hero the fights hurt, its
         /// hp kept; the second buff needs 15 stars and is refused; the first (3 stars) gives the team attack +5%. The step rewards of the floors
         /// reached are claimed. Floors 4 and the boss floor 5 won, the tower (in its scene) opens floor 5's box, then boxes for diamonds,
-        /// each giving its reward once, up to ten; step 1 stays claimed, a second claim refused.</summary>
+        /// each giving its reward once, up to ten; step 1 stays claimed, a second claim refused. The back button goes to the activity hall
+        /// in one press, the buff shop's visit past.</summary>
         [Fact]
         public void TheTowersThirdFloorSellsABuffForItsStars()
         {
@@ -393,6 +394,7 @@ namespace Tests
             Assert.Equal("Already claimed.", Text("UiPromopt(Clone)/Sprite/TipsLabel"));
             Assert.Equal(diamond, player.Diamond);
             Run("click UiQianCengTaRankMain(Clone)/CloseButton", "wait 1", "click UiQianCengTaMain(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.ActivityMainScenePanel), Player.Program.Show());
             MainScreen();
         }
 

@@ -140,6 +140,11 @@ namespace UI
             {
                 current.SetVisible(false);
             }
+            // Entries of the screen being left (the tower switched to again as its buff shop closes) would only show it again.
+            while (m_openPanels.Count > 0 && m_openPanels[m_openPanels.Count - 1].m_panelId == GameData.m_curPanelId)
+            {
+                m_openPanels.RemoveAt(m_openPanels.Count - 1);
+            }
             if (m_openPanels.Count == 0)
             {
                 return;
