@@ -150,6 +150,7 @@ namespace GameServer
         ACK_TOWER_INFO = 232,
         ACK_TOWER_START = 233,
         ACK_TOWER_STOP = 234,
+        ACK_TOWER_EMBATTLE = 235,
         ACK_TOWER_TOPDATA = 236,
         ACK_TOWER_BOX = 237,
         ACK_TOWER_BUFF = 238,

@@ -333,11 +333,14 @@ namespace GameServer
             };
             // The tower: the rival chosen (mode 0-2 of the floor's three, all open: HardMode 3 in each answer) is fought, the heroes
             // at the hp and energy the run left them (CardsInfo); a won floor gives mode + 1 stars, moves on a floor, keeps the best
-            // floor and stars, offers the TowerBuff rows every third floor.
+            // floor and stars, offers the TowerBuff rows every third floor. The line-up sent is kept as the tower's (Tower.Embattle)
+            // and sent back (ACK_TOWER_EMBATTLE): the next floor's line-up opens with it.
             r["tower/startfight"] = c =>
             {
                 JObject body = PvpBody(c), tower = (JObject)c.P["Tower"];
                 tower["Mode"] = c.Int("mode");
+                tower["Embattle"] = ParseEmbattle(c);
+                c.Send(Ack.ACK_TOWER_EMBATTLE, new JObject { ["Embattle"] = tower["Embattle"], ["Fp"] = 0 });
                 body["HardMode"] = tower["HardMode"];
                 foreach (JObject card in (JArray)body["PvpStruct"]["Self"])
                     if (tower["CardsInfo"][card["Id"].ToString()] is JObject info)

@@ -297,7 +297,7 @@ namespace Tests
         }
 
         /// <summary>The tower's first three floors, each won on its easy rival for a star (30 more given by the stand-in), the
-        /// heroes' hp kept from floor to floor, open the buff shop: the third buff (30 stars) goes to a hero the fights hurt, its
+        /// line-up and the heroes' hp kept from floor to floor, open the buff shop: the third buff (30 stars) goes to a hero the fights hurt, its
         /// hp kept; the second buff needs 15 stars and is refused; the first (3 stars) gives the team attack +5%. The step rewards of the floors
         /// reached are claimed. Floors 4 and the boss floor 5 won, the tower (in its scene) opens floor 5's box, then boxes for diamonds,
         /// each giving its reward once, up to ten; step 1 stays claimed, a second claim refused.</summary>
@@ -310,6 +310,13 @@ namespace Tests
             for (int floor = 1; floor <= 3; floor++)
             {
                 Run("click UiQianCengTaMain(Clone)/Enemy", "wait 1");
+                // the second floor's line-up opens with the heroes the first was won with
+                if (floor == 2)
+                {
+                    Run("click UIQianCengTaList(Clone)/Easy/JianDan/XiaYiBu", "wait 2");
+                    Assert.Equal("Figure10001", Player.Program.Find("UI Root/UIGrid(Clone)#1/ContentList/herocard0/ItemHead")?.GetComponent<UISprite>().spriteName);
+                    Run("click UI Root/UIGrid(Clone)#1/AnchorTopLeft/Button_Back", "wait 1");
+                }
                 Fight("UIQianCengTaList(Clone)/Easy/JianDan/XiaYiBu", PanelID.BattleWinPanel);
                 Run("click UiWin(Clone)/ButtonNext", "wait 9");
             }
