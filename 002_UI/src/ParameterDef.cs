@@ -221,10 +221,18 @@ public class ParameterDef
         return bone;
     }
 
-    /// <summary>The object named name in the scene, or null.</summary>
+    /// <summary>The object named name in the scene, hidden or not, or null.</summary>
     public static GameObject SceneFindGameObject(string name)
     {
-        return GameObject.Find(name);
+        foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
+        {
+            Transform found = GetAnchorNewBoneDummy(root.transform, name);
+            if (found.name == name)
+            {
+                return found.gameObject;
+            }
+        }
+        return null;
     }
 
     /// <summary>

@@ -249,7 +249,7 @@ namespace Tests
         [Fact]
         public void AFallenCrusadeHeroShowsNoBars()
         {
-            MainScene();
+            MainScreen();
             GameServer.Server server = ScreensTests.Start();
             GameServer.Account me = server.Store.Find("screens");
             server.Store.Handle("expd/open", new System.Collections.Generic.Dictionary<string, string> { ["sid"] = me.Sid });
@@ -261,7 +261,12 @@ namespace Tests
             Assert.False(item.Find("Hp").gameObject.activeSelf);
             Assert.False(item.Find("Mp").gameObject.activeSelf);
             Run("click UI Root/UIGrid(Clone)#1/AnchorTopLeft/Button_Back", "wait 12", "click UiCursadeMain2(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
-            MainScene();
+            // entered again from the hall, its scene still loaded, the crusade shows
+            Hall(1);
+            Run("wait 9");
+            Assert.EndsWith("/10", Text("UICrusadeList(Clone)/GuanKaJinDu/GuanKa"));
+            Run("click UiCursadeMain2(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
+            MainScreen();
         }
 
         /// <summary>A lone player's crusade rival is itself: 10002 alone meets its own line-up (the three heroes, as the rival list
@@ -269,7 +274,7 @@ namespace Tests
         [Fact]
         public void ALonePlayersCrusadeRivalFightsWithItsOwnLineUp()
         {
-            MainScene();
+            MainScreen();
             GameServer.Account me = ScreensTests.Start().Store.Find("screens");
             me.Player["Expd"]["EnemyCards"] = new Newtonsoft.Json.Linq.JArray();
             me.Player["Expd"]["Embattle"]["Heros"] = new Newtonsoft.Json.Linq.JArray(10002, 0, 0, 0, 0, 0);
@@ -284,11 +289,10 @@ namespace Tests
             for (int frame = 0; frame < 30 * 300 && !PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel); frame++) FrameLoop.Step();
             Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel), Player.Program.Show());
             Run("wait 5", "click UiBattleFail(Clone)/ButtonNext", "wait 12", "click UiCursadeMain2(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
-            MainScene();
+            MainScreen();
         }
 
-        /// <summary>The main screen with the main scene loaded, as a fight's end loads it: the crusade entered again from the hall
-        /// while its scene is still the one loaded finds its camera hidden by its own close (Game.SetMainSceneShow) and shows nothing.</summary>
+        /// <summary>The main screen with the main scene loaded, as a fight's end loads it.</summary>
         static void MainScene()
         {
             MainScreen();
