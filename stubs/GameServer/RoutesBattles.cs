@@ -35,13 +35,14 @@ namespace GameServer
             };
         }
 
-        /// <summary>The cards of a line-up: the form's heros (and the battle animal), else (none or all empty) the player's own line-up.</summary>
-        static JArray LineUp(Ctx c, JObject player)
+        /// <summary>The cards of a line-up: the requesting side's (self) the form's heros (and the battle animal) as sent, else (a start
+        /// that sends none) the player's own line-up; a rival's its own line-up.</summary>
+        static JArray LineUp(Ctx c, JObject player, bool self = false)
         {
             List<int> ids = new List<int>();
-            if (player == c.P && c.Ints("heros").Any(id => id != 0)) ids.AddRange(c.Ints("heros"));
+            if (self && c.Has("heros")) ids.AddRange(c.Ints("heros"));
             else foreach (JToken t in (JArray)player["Embattle"]["Heros"]) ids.Add((int)t);
-            int ba = player == c.P && c.Has("ba") ? c.Int("ba") : (int)player["Embattle"]["BattleAnimal"];
+            int ba = self && c.Has("ba") ? c.Int("ba") : (int)player["Embattle"]["BattleAnimal"];
             if (ba != 0) ids.Add(ba);
             JArray list = new JArray();
             foreach (int id in ids)
@@ -93,7 +94,7 @@ namespace GameServer
                 ["InstanceId"] = id,
                 ["PveStruct"] = new JObject
                 {
-                    ["Self"] = LineUp(c, c.P), ["MonsterGroup"] = groups, ["Monsters"] = monsters, ["CallAnimalStep"] = 0, ["StartGroup"] = 0,
+                    ["Self"] = LineUp(c, c.P, true), ["MonsterGroup"] = groups, ["Monsters"] = monsters, ["CallAnimalStep"] = 0, ["StartGroup"] = 0,
                     ["Seed"] = BattleSeed(c), ["BattleType"] = c.Int("battletype"), ["SelfFPBuff"] = 0, ["TargetFPBuff"] = 0, ["DefeatBuff"] = 0
                 },
                 ["DropPacks"] = new JObject { ["DropCoin"] = c.T.Int("Instance", id, "Coin", 0) }
@@ -168,7 +169,7 @@ namespace GameServer
 
         static JObject PvpBody(Ctx c, JObject opponent)
         {
-            JArray self = LineUp(c, c.P), target = LineUp(c, opponent);
+            JArray self = LineUp(c, c.P, true), target = LineUp(c, opponent);
             return new JObject
             {
                 ["PvpStruct"] = new JObject { ["Self"] = self, ["Target"] = target, ["Seed"] = BattleSeed(c), ["BattleType"] = c.Int("battletype") },
@@ -321,11 +322,11 @@ namespace GameServer
             };
             // a crusade stage (id, its index) is fought against the rival its expedition drew for it, each side's cards at the hp
             // and energy kept from the stages before (Expd.CardsInfo, the stage's EnemyCardsInfo), a fallen one left out; the rival
-            // fights with its own line-up (a lone player's rival is itself: not the one sent), the one sent is kept as the crusade's (Expd.Embattle)
+            // (a lone player's is itself) fights with its own line-up, the one sent is kept as the crusade's (Expd.Embattle)
             r["expd/start"] = c =>
             {
                 JObject expd = (JObject)c.P["Expd"], rival = c.S.FindPid((long)(expd["EnemyCards"].ElementAtOrDefault(c.Int("id"))?["Pid"] ?? 0))?.Player ?? c.P;
-                JObject body = PvpBody(c, rival == c.P ? new JObject { ["Embattle"] = c.P["Embattle"], ["Cards"] = c.P["Cards"] } : rival);
+                JObject body = PvpBody(c, rival);
                 expd["Embattle"] = ParseEmbattle(c);
                 ExpdKept((JArray)body["PvpStruct"]["Self"], (JObject)expd["CardsInfo"]);
                 ExpdKept((JArray)body["PvpStruct"]["Target"], expd["EnemyCardsInfo"].ElementAtOrDefault(c.Int("id")) as JObject);
@@ -412,7 +413,7 @@ namespace GameServer
                 {
                     c.Send(Ack.ACK_TOWER_STOP, new JObject
                     {
-                        ["Win"] = false, ["Progress"] = tower["OneceProgress"], ["Star"] = tower["OneceGetStar"], ["CardsInfo"] = tower["CardsInfo"], ["HardMode"] = tower["HardMode"],
+                        ["Win"] = false, ["Progress"] = tower["OneceProgress"], ["Star"] = tower["OneceGetStar"] ?? 0, ["CardsInfo"] = tower["CardsInfo"], ["HardMode"] = tower["HardMode"],
                         ["ECardsInfo"] = new JObject(), ["FightStar"] = 0, ["Reset"] = false
                     });
                     return;

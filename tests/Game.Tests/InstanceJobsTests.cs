@@ -264,15 +264,15 @@ namespace Tests
             MainScene();
         }
 
-        /// <summary>A lone player's crusade rival is itself: 10002 alone meets its own line-up (the three heroes, as the rival list
-        /// shows them), three rival hp bars, and loses.</summary>
+        /// <summary>A lone player's crusade rival is itself: an empty line-up (no card on its side) meets its own line-up (the three
+        /// heroes, as the rival list shows them), three rival hp bars, and loses.</summary>
         [Fact]
         public void ALonePlayersCrusadeRivalFightsWithItsOwnLineUp()
         {
             MainScene();
             GameServer.Account me = ScreensTests.Start().Store.Find("screens");
             me.Player["Expd"]["EnemyCards"] = new Newtonsoft.Json.Linq.JArray();
-            me.Player["Expd"]["Embattle"]["Heros"] = new Newtonsoft.Json.Linq.JArray(10002, 0, 0, 0, 0, 0);
+            me.Player["Expd"]["Embattle"]["Heros"] = new Newtonsoft.Json.Linq.JArray(0, 0, 0, 0, 0, 0);
             Hall(1);
             Run("wait 9");
             // the first stage's rival is the player itself, as with no other account
