@@ -265,7 +265,7 @@ namespace Tests
         }
 
         /// <summary>A lone player's crusade rival is itself: an empty line-up (no card on its side) meets its own line-up (the three
-        /// heroes, as the rival list shows them), three rival hp bars, and loses.</summary>
+        /// heroes, as the rival list shows them) and loses, the fight's result holding no card of its side and the rival's three.</summary>
         [Fact]
         public void ALonePlayersCrusadeRivalFightsWithItsOwnLineUp()
         {
@@ -279,10 +279,10 @@ namespace Tests
             me.Player["Expd"]["EnemyCards"][0]["Pid"] = me.Pid;
             Run("click UICrusadeList(Clone)/XiaYiBu", "wait 2", "click UI Root/UIGrid(Clone)#1/StartBattle", "wait 2",
                 "click UiDiamondToVigour(Clone)/Button1", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 6");
-            Assert.Equal(3, Player.Program.Find("UIBattleDynamicPanel(Clone)").GetComponentsInChildren<UISprite>()
-                .Count(bar => bar.name == "spriteBg" && bar.spriteName == "Battle0032"));
             for (int frame = 0; frame < 30 * 300 && !PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel); frame++) FrameLoop.Step();
             Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel), Player.Program.Show());
+            BattleClient.PVPBattleResultData fought = BattleClient.BattleManageController.Instance.GetPVPBattleResultData();
+            Assert.Equal((0, 3), (fought.Self.Count, fought.Target.Count));
             Run("wait 5", "click UiBattleFail(Clone)/ButtonNext", "wait 12", "click UiCursadeMain2(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
             MainScene();
         }
