@@ -272,8 +272,9 @@ namespace Tests
         }
 
         /// <summary>The online arena: a challenge without a defence line-up is refused; with one saved, a won challenge
-        /// goes back to the online arena with a try used, and its ranking puts the player where its list does; logged in
-        /// again, the best place reached claims the glory shop's reward row of place 100, priced in glory coin.</summary>
+        /// (its heroes put in on the heroes' tab, the aid hint having left the first aid tab open) goes back to the online
+        /// arena with a try used, and its ranking puts the player where its list does; logged in again, the best place
+        /// reached claims the glory shop's reward row of place 100, priced in glory coin.</summary>
         [Fact]
         public void TheOnlineArenaChallengeNeedsADefenceAndRanks()
         {
@@ -285,7 +286,8 @@ namespace Tests
             Assert.Equal("Set your defence line-up first.", Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
             Run("click UiGloryPeakMain(Clone)/FangShou", "wait 2", "click UiGridItem_10001", "wait 1", "click UI Root/UIGrid(Clone)#1/StartBattle", "wait 2",
                 "click UiDiamondToVigour(Clone)/Button1", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 3");
-            Run("click " + rival, "wait 4", "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn", "wait 3");
+            Run("click " + rival, "wait 4", "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn", "wait 3", "click GuidePanel(Clone)/bg",
+                "click UI Root/UIGrid(Clone)#1/Tab/YingXiong");
             LineUp("10001", "10002", "10003");
             Fight();
             Assert.Equal("8/9", Text(PanelID.ArenaOnline, "Times/Label"));
