@@ -269,25 +269,25 @@ namespace Tests
             MainScreen();
         }
 
-        /// <summary>A lone player's crusade rival is itself: 10002 alone meets its own line-up (the three heroes, as the rival list
-        /// shows them), three rival hp bars, and loses.</summary>
+        /// <summary>A lone player's crusade rival is itself: an empty line-up (no card on its side) meets its own line-up (the three
+        /// heroes, as the rival list shows them) and loses, the fight's result holding no card of its side and the rival's three.</summary>
         [Fact]
         public void ALonePlayersCrusadeRivalFightsWithItsOwnLineUp()
         {
             MainScreen();
             GameServer.Account me = ScreensTests.Start().Store.Find("screens");
             me.Player["Expd"]["EnemyCards"] = new Newtonsoft.Json.Linq.JArray();
-            me.Player["Expd"]["Embattle"]["Heros"] = new Newtonsoft.Json.Linq.JArray(10002, 0, 0, 0, 0, 0);
+            me.Player["Expd"]["Embattle"]["Heros"] = new Newtonsoft.Json.Linq.JArray(0, 0, 0, 0, 0, 0);
             Hall(1);
             Run("wait 9");
             // the first stage's rival is the player itself, as with no other account
             me.Player["Expd"]["EnemyCards"][0]["Pid"] = me.Pid;
             Run("click UICrusadeList(Clone)/XiaYiBu", "wait 2", "click UI Root/UIGrid(Clone)#1/StartBattle", "wait 2",
                 "click UiDiamondToVigour(Clone)/Button1", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 6");
-            Assert.Equal(3, Player.Program.Find("UIBattleDynamicPanel(Clone)").GetComponentsInChildren<UISprite>()
-                .Count(bar => bar.name == "spriteBg" && bar.spriteName == "Battle0032"));
             for (int frame = 0; frame < 30 * 300 && !PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel); frame++) FrameLoop.Step();
             Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel), Player.Program.Show());
+            BattleClient.PVPBattleResultData fought = BattleClient.BattleManageController.Instance.GetPVPBattleResultData();
+            Assert.Equal((0, 3), (fought.Self.Count, fought.Target.Count));
             Run("wait 5", "click UiBattleFail(Clone)/ButtonNext", "wait 12", "click UiCursadeMain2(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
             MainScreen();
         }
