@@ -270,7 +270,7 @@ namespace Tests
         }
 
         /// <summary>A lone player's crusade rival is itself: an empty line-up (no card on its side) meets its own line-up (the three
-        /// heroes, as the rival list shows them) and loses, the start holding no card of its side.</summary>
+        /// heroes, as the rival list shows them) and loses, the finish keeping no hero of its side.</summary>
         [Fact]
         public void ALonePlayersCrusadeRivalFightsWithItsOwnLineUp()
         {
@@ -286,9 +286,9 @@ namespace Tests
                 "click UiDiamondToVigour(Clone)/Button1", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 6");
             for (int frame = 0; frame < 30 * 300 && !PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel); frame++) FrameLoop.Step();
             Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel), Player.Program.Show());
-            // the start's own side, as the stand-in fought it: no card
-            Assert.Empty(BattleClient.BattleManageController.Instance.GetPVPServerResultData().Self);
             Run("wait 5", "click UiBattleFail(Clone)/ButtonNext", "wait 12", "click UiCursadeMain2(Clone)/AnNiuQu/AnchorTopLeft/ButtonBack", "wait 2");
+            // the finish kept no hero's hp: none fought on the player's side
+            Assert.Empty((Newtonsoft.Json.Linq.JObject)me.Player["Expd"]["CardsInfo"]);
             MainScreen();
         }
 
