@@ -298,7 +298,7 @@ namespace GameServer
                 c.Send(Ack.ACK_MINECAVE_OWNER, new JObject { ["Pvp"] = PvpOf(c, a), ["Fp"] = 0 });
             };
             r["minecave/log"] = c => c.Send(Ack.ACK_BATTLE_LOGS, new JObject { ["Logs"] = new JArray() });
-            r["minecave/arealog"] = c => c.Send(Ack.ACK_BATTLE_LOGS, new JObject { ["Logs"] = new JArray() });
+            r["minecave/arealog"] = c => c.Send(Ack.ACK_BATTLE_LOGS, new JObject { ["BattleType"] = 901, ["Logs"] = new JArray() });
             r["minecave/buytimes"] = c =>
             {
                 JObject m = (JObject)c.P["playMine"];
