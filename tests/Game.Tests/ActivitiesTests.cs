@@ -316,13 +316,16 @@ namespace Tests
             Home();
         }
 
-        /// <summary>The tower opens in its scene at floor 1; its enemy opens the floor's three rivals; its ranking lists
-        /// the accounts.</summary>
+        /// <summary>The tower opens in its scene at floor 1; its rules, no floor cleared, show the player unranked with the
+        /// last band's reward; its enemy opens the floor's three rivals; its ranking lists the accounts.</summary>
         [Fact]
         public void TheTowerClimbsFromItsFirstFloor()
         {
             Hall(7);
             Assert.Equal("Floor 1", Text(PanelID.QianCengTaPanel, "JinDu/Label1"));
+            Run("click AnNiuQu/ChaKanGuiZe", "wait 1");
+            Assert.Equal("Not ranked.", Text(PanelID.QCTRule, "PaiMingJiangLi"));
+            Assert.Equal("X200", Text(PanelID.QCTRule, "Item1/Num"));
             Run("click UiQianCengTaMain(Clone)/Enemy", "wait 1");
             Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.QianCengTaListPanel));
             Assert.Equal("Figure50001", PanelTools.Find<UISprite>(PanelManage.me.getPanelById(PanelID.QianCengTaListPanel).Root,

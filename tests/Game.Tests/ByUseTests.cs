@@ -249,6 +249,16 @@ namespace Tests
             Assert.Equal(0u, Me.Event.GrowthFund);
         }
 
+        /// <summary>The VIP points shop names its goods; a tile opens its buy screen as an item.</summary>
+        [Fact]
+        public void VipPointsShopNamesItsGoods()
+        {
+            AtMain();
+            Run("click UiMain2(Clone)/AnchorTopLeft/HeadCover/Vip", "wait 1", "click UiVipMain(Clone)/JiFenShangCheng", "wait 1", "click UiShopJiFenItem(Clone)", "wait 1");
+            Assert.Equal("Refining Stone", Find("UiShopJiFen(Clone)/ScrollViewBody/ScrollView/Grid/UiShopJiFenItem(Clone)/WuPinTu/MingCheng").GetComponent<UILabel>().text);
+            Assert.Equal("【Item】", Find("UiShopJiFenBuy(Clone)/WuPinTu/EquipPos").GetComponent<UILabel>().text);
+        }
+
         /// <summary>The timed login's windows: the one the clock is in is claimed (its potion given), one outside it takes no click.</summary>
         [Fact]
         public void TimedLoginClaimsTheWindowTheClockIsIn()

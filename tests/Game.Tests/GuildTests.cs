@@ -40,7 +40,7 @@ namespace Tests
         }
 
         /// <summary>At guild level 2 the dungeon lists its first chapter open and the second locked; an assist adds a point, which
-        /// the boss screen shows too.</summary>
+        /// the boss screen shows too, with the chapter's loot among its drops.</summary>
         [Fact]
         public void DungeonOpensItsFirstChapterAndTakesAnAssist()
         {
@@ -52,6 +52,7 @@ namespace Tests
                 "click ZhuLiButton", "wait 1", "click ZhuLiYiCi/Button", "click UiDiamondToVigour(Clone)/Button1", "wait 1");
             Assert.Equal("Assist bonus:\u00a01%", Label("UiLabourInstanceSupport(Clone)/DangQianZhuli"));
             Assert.Equal("Assist bonus:\u00a01%", Label("UiLabourInstanceDesc(Clone)/GongJiJiaCheng"));
+            Assert.Equal("Item303", Player.Program.Find("UiLabourInstanceDesc(Clone)/DiaoLuo/ScrollView/Grid/UiBagItem(Clone)/Icon").GetComponent<UISprite>().spriteName);
         }
 
         /// <summary>After the chapter's two fights of the day (their finish as the fight sends it) the chapter shows no tries left

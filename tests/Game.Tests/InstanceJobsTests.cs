@@ -85,7 +85,7 @@ namespace Tests
             MainScreen();
         }
 
-        /// <summary>The training's first stage: its stars are the share of the boss's health taken (TrianBattleController);
+        /// <summary>The training's first stage, its coin among its rewards: its stars are the share of the boss's health taken (TrianBattleController);
         /// the chief falls, so 100% and three stars, which sweep; the day's five tries spent, the stage's sweep is refused.</summary>
         [Fact]
         public void TheTrainingWinsOnItsBossAndSweepsItsTries()
@@ -95,6 +95,7 @@ namespace Tests
             Run("click UiXiuXingZhiDi(Clone)/HaiZeiBaoZang/YiJi/Tu", "wait 1");
             const string stage = "UiXiuXingZhiDi(Clone)/HaiZeiBaoZang/ErJi/ScrollViewBody/ScrollView/Grid/NanDu1";
             Run("click " + stage, "wait 2");
+            Assert.Equal("JinBi01", Player.Program.Find("UiInstanceDesc(Clone)/UiRewards/grid/UiBagItem(Clone)/Icon").GetComponent<UISprite>().spriteName);
             Fight("UiInstanceDesc(Clone)/StartBattle", PanelID.TrainWinPanel);
             Assert.Equal("100%", Text("UiTrianWin(Clone)/Atrribute/WanChengJinDu/Label"));
             Assert.Equal(3, Singleton<Client.Data.UserData>.me.player.Instance.Instances[70101]);

@@ -87,7 +87,9 @@ namespace Tests
             ToMain();
         }
 
-        /// <summary>Two heroes put in the mine's defence line-up are saved; the line-up opens again holding them.</summary>
+        /// <summary>Two heroes put in the mine's defence line-up are saved; the line-up opens again holding them. The cave's
+        /// next arrow goes on to the next cave; the mines' normal tab lists the normal region's caves, and the rewards' area
+        /// tab opens on the area log.</summary>
         [Fact]
         public void TheDefenceLineUpKeepsTwoHeroes()
         {
@@ -97,7 +99,13 @@ namespace Tests
                 "wait 3", "click FangShouZhenRong/TiaoZheng", "wait 2");
             Assert.Equal("Figure10002", Player.Program.Find("UIGrid(Clone)/ContentList/herocard1/ItemHead").GetComponent<UISprite>().spriteName);
             Assert.Equal(new[] { 10001, 10002, 0, 0, 0, 0 }, DataManager.getMineData().GetDefendGrid().Heros);
-            Run("click UIGrid(Clone)/AnchorTopLeft/Button_Back", "wait 2");
+            Run("click UIGrid(Clone)/AnchorTopLeft/Button_Back", "wait 2", "click UiMineMain1(Clone)/HuaDong/You", "wait 1");
+            Assert.Equal("Copper Cave 2", Label("UiMineMain1(Clone)/MineName/Name"));
+            Run("click UiMineMain1(Clone)/BackButton", "wait 1", "click BottonLeft/PuTong", "wait 1", "click ButtonRegion/ChapterReset", "wait 1",
+                "click Button/KuangQu", "wait 1");
+            Assert.Equal("Stone Cave 1  (0/5)", Label("UiMineMain(Clone)/Kuang/Scroll View/UiMineItem(Clone)/CaveName"));
+            Assert.NotNull(Player.Program.Find("UiMineReward(Clone)/Button/KuangQu/1"));
+            Run("click UiMineReward(Clone)/ButtonClose", "click BottonLeft/GaoJi", "wait 1", "click UiMineItem(Clone)", "wait 2");
             ToMain();
         }
 
