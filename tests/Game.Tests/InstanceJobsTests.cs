@@ -163,6 +163,8 @@ namespace Tests
             MainScreen();
             Hall(9);
             Fight("UiWorldBossMain(Clone)/KaiShiTiaoZhan", PanelID.WorldBossFinishPanel);
+            // the fight's boss bar read the boss's station (the group's Boss1, M1), not the player's first slot
+            Assert.Equal((int)BattleInterface.Stations.MonsterIndex0, Singleton<BattleClient.BattleClient>.me.WorldBossIndex);
             long first = DataMgr.DataManager.getWordBossData().curdamage;
             Assert.Equal("Damage:\u00a0" + first, Text("UiWorldBossWin(Clone)/Damage/Label"));
             Run("click UiWorldBossWin(Clone)/ButtonNext", "wait 4");

@@ -316,6 +316,14 @@ namespace BattleClient
             {
                 _InitOppositeRoles(battleData.oppositeRoles);
             }
+            if (battleData.battleType == BattleInterface.BattleType.BattleType_WorldBoss)
+            {
+                // The boss bar's icon (UIBelvaVexClient.ShowBossHpBarWorld) reads the boss's station.
+                for (int i = (int)Stations.MonsterIndex0; i <= (int)Stations.MonsterIndex5; i++)
+                {
+                    if (roles[i] != null && roles[i].data.IsBoss) WorldBossIndex = i;
+                }
+            }
             Debuger.Log("Initializing Battle Roles.");
         }
 
