@@ -89,12 +89,14 @@ namespace GameServer
                 int group = slot < 9 ? 0 : (int)groups[slot / 9 - 1], m = c.T.Int("MonsterGroup", group, "M" + (slot % 9 + 1), 0);
                 monsters.Add(new JObject { ["Id"] = m, ["Hp"] = MonsterHp(c, legion, group, slot % 9), ["Mp"] = 0 });
             }
+            JArray self = LineUp(c, c.P, true);
+            c.A.Fought = self.Select(card => (int)card["Id"]).ToArray();
             c.Send(Ack.ACK_START_INSTANCE, new JObject
             {
                 ["InstanceId"] = id,
                 ["PveStruct"] = new JObject
                 {
-                    ["Self"] = LineUp(c, c.P, true), ["MonsterGroup"] = groups, ["Monsters"] = monsters, ["CallAnimalStep"] = 0, ["StartGroup"] = 0,
+                    ["Self"] = self, ["MonsterGroup"] = groups, ["Monsters"] = monsters, ["CallAnimalStep"] = 0, ["StartGroup"] = 0,
                     ["Seed"] = BattleSeed(c), ["BattleType"] = c.Int("battletype"), ["SelfFPBuff"] = 0, ["TargetFPBuff"] = 0, ["DefeatBuff"] = 0
                 },
                 ["DropPacks"] = new JObject { ["DropCoin"] = c.T.Int("Instance", id, "Coin", 0) }
@@ -109,7 +111,8 @@ namespace GameServer
             return map == 6 ? 60000 : map == 7 ? id / 100 * 100 : map == 8 ? 80000 : id;
         }
 
-        /// <summary>A won fight (star above 0) is recorded with its best star and gives the instance's coin and exp. A
+        /// <summary>A won fight (star above 0) is recorded with its best star and gives the instance's coin and exp (the team's and
+        /// each hero's of the fight's start). A
         /// training fight sends the share of its boss's health taken, in percent: a star for each third begun.</summary>
         static void PveFinish(Ctx c)
         {
@@ -129,6 +132,10 @@ namespace GameServer
             int coin = c.T.Int("Instance", id, "Coin", 0), exp = c.T.Int("Instance", id, "Exp", 0);
             if (coin != 0) c.Coin(coin);
             if (exp != 0) TeamExp(c, exp);
+            // each hero that fought gains the exp too (ACK_LEVEL_AND_EXP: the win screen's heads)
+            if (exp != 0)
+                foreach (int hero in c.A.Fought ?? new int[0])
+                    if (c.Card(hero) != null && (int)c.Card(hero)["Type"] == 1) CardExp(c, c.Card(hero), exp);
             Dictionary<int, int> items = StageDrops(c, id);
             if (first)
             {
@@ -312,7 +319,14 @@ namespace GameServer
                 c.Send(Ack.ACK_STAR_PRIZE, new JObject { ["Id"] = c.Int("cid"), ["Value"] = prize[k], ["Changed"] = 0 });
             };
 
-            r["arena/start"] = c => c.Send(Ack.ACK_ARENA_START, ArenaStart(c));
+            // the arena's start also sends the arena points its fight gives (the finish adds them) as the result screens read
+            // them, from the start's messages (ACK_ARENA_FIGHT_SCORE, Id 1: arena points)
+            r["arena/start"] = c =>
+            {
+                JObject body = ArenaStart(c);
+                c.Send(Ack.ACK_ARENA_FIGHT_SCORE, new JObject { ["Id"] = 1, ["Value"] = (bool)body["Result"]["WinBattle"] ? ArenaWinPoints : ArenaLostPoints });
+                c.Send(Ack.ACK_ARENA_START, body);
+            };
             // the online arena's start also sends the tries used with this one (its finish counts it), as the client reads them
             r["cross/start"] = c =>
             {

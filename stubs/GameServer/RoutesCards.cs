@@ -261,6 +261,14 @@ namespace GameServer
             r["card/roll"] = c =>
             {
                 int ticket = c.Int("type") == 1 ? 201 : c.Int("type") == 2 ? 202 : 0, times = Math.Max(1, c.Int("times", 1));
+                // The summon screen's chests (type 3 enchant, 4 artifact) give, a call at a time, the items their previews
+                // list (EnchantChestData, ArtifectChesetData.getJilvIds) in turn from call to call.
+                int[] chest = c.Int("type") == 3 ? new[] { 1000001, 2102, 302, 324 } : c.Int("type") == 4 ? new[] { 4910, 2399, 2303, 2302 } : null;
+                if (chest != null)
+                {
+                    for (int i = 0; i < times; i++) c.Item(chest[c.A.Rolls++ % chest.Length], 1);
+                    return;
+                }
                 JObject daily = (JObject)c.P["DailyTimes"], cds = (JObject)c.P["DailyCDS"];
                 if (ticket == 201 && times == 1 && (int)daily["RollCard"] > 0 && Ctx.Now - (long)cds["RollCardCD"] >= 300)
                 {

@@ -56,7 +56,7 @@ namespace GameServer
         }
 
         /// <summary>A won challenge (the result the client sends back, hp) of a higher-ranked rival (pid) swaps the two ranks;
-        /// the rival gets a mail of it; a lost one keeps them. The finish closes the fight its start opened: a record's replay,
+        /// the rival gets a mail of it; a lost one keeps them; an arena challenge gives arena points. The finish closes the fight its start opened: a record's replay,
         /// which sends one too, opened none and changes nothing.</summary>
         static void Challenge(Ctx c, string arena, Ack id)
         {
@@ -92,6 +92,13 @@ namespace GameServer
             // the online arena's best place (1 the top) where the glory shop's reward rows read it
             if (arena == "CrossArena") a["HistoryTop"] = (int)a["TopData"]["HistoryTop"] + 1;
             a["DailyTimes"] = (int)a["DailyTimes"] + 1;
+            // the challenge's arena points (a won one's more; arena/start sends them as the result screen's row)
+            if (arena == "Arena")
+            {
+                int points = won ? ArenaWinPoints : ArenaLostPoints;
+                a["Value"] = (long)a["Value"] + points;
+                c.Send(Ack.ACK_ARENA_SCORE, new JObject { ["Id"] = 0, ["Value"] = a["Value"], ["Changed"] = points, ["AddValue"] = a["AddValue"] });
+            }
             // the arena's tries and places as the client refreshes them (ArenaUpdate)
             if (arena == "Arena")
                 c.Send(Ack.ACK_ARENA_UPDATE, new JObject
@@ -102,6 +109,9 @@ namespace GameServer
             // the places after the fight as the client reads them: TargetPos the player's, SelfPos the rival's
             c.Send(id, new JObject { ["BattleWin"] = won, ["SelfPos"] = Rank(target ?? c.A, arena), ["TargetPos"] = Rank(c.A, arena) });
         }
+
+        /// <summary>The arena points of an arena challenge won and of one lost.</summary>
+        public const int ArenaWinPoints = 20, ArenaLostPoints = 10;
 
         /// <summary>The soul stone of the three-round arena's weekly reward: the first hero's (item 10001).</summary>
         const int KofRewardCard = 10001;

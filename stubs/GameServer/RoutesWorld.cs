@@ -126,7 +126,7 @@ namespace GameServer
                 c.S.Islands[id] = island = new JObject
                 {
                     ["ID"] = id, ["Type"] = new[] { 2, 4, 5, 6, 8 }.Contains(id) ? 3 : 2, ["PID"] = 0, ["HeadPort"] = 0, ["Frame"] = 0, ["TeamLevel"] = 0, ["Nick"] = "", ["Labour"] = "",
-                    ["RobReward"] = new JArray(), ["LabourID"] = 0, ["Filter"] = 0, ["TakeTime"] = 0, ["LeaveTime"] = 0, ["RobBoatTimes"] = 0,
+                    ["RobReward"] = new JArray(), ["LabourID"] = 0, ["Filter"] = 1, ["TakeTime"] = 0, ["LeaveTime"] = 0, ["RobBoatTimes"] = 0,
                     ["TimePassed"] = 0, ["RobLog"] = new JArray(), ["DefendLog"] = new JArray(), ["RobContent"] = new JArray(), ["ProduceCoin"] = 0,
                     ["ProduceDiamond"] = 0, ["FP"] = 0, ["NextBoatID"] = 0, ["GuardCoin"] = 0, ["GuardDiamond"] = 0, ["Embattle"] = Seed.Embattle()
                 };

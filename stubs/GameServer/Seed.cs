@@ -52,7 +52,7 @@ namespace GameServer
             new[] { 4001010, 20 }, new[] { 4001020, 10 }, new[] { 2101, 5 }, new[] { 5001, 5 }, new[] { 5099, 3 },
             new[] { 6001, 3 }, new[] { 6002, 2 }, new[] { 6003, 1 }
         };
-        static readonly int[] StartEquips = { 200101, 200201 };
+        static readonly int[] StartEquips = { 200101, 200201, 200301, 200401 };
         static readonly int[] StartGems = { 31001, 32001 };
         static readonly int[] StartArtifacts = { 400101, 400102 };
 

@@ -25,10 +25,12 @@ namespace GameServer
         /// <summary>The account's world boss (Net.Data.TWorldBossInfo), made on first use.</summary>
         public JObject WorldBoss;
         public int CastItems, CastPlays;
-        /// <summary>The summon's calls so far: the heroes come in turn from one call to the next.</summary>
+        /// <summary>The summon's calls so far: the heroes (and the chests' items) come in turn from one call to the next.</summary>
         public int Rolls;
         /// <summary>The mine the account is fighting for (minecave/start's id), taken at its finish.</summary>
         public int MineFight;
+        /// <summary>The cards of the account's last fight started (PveStart's line-up), given the stage's exp at its finish.</summary>
+        public int[] Fought;
         /// <summary>The line-ups and seed of the account's last arena fight started (PvpStruct), kept in its records for their replay (PvpCache).</summary>
         public JToken ArenaFight;
         /// <summary>How many messages of the world chat and of the legion's chat the account has been sent.</summary>

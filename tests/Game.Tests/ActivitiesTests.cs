@@ -133,7 +133,7 @@ namespace Tests
         }
 
         /// <summary>An arena fight with one hero against a rival's three is lost (the server stand-in decides it for the
-        /// stronger line-up, as the client plays it): the fail screen, a try used, both places kept.</summary>
+        /// stronger line-up, as the client plays it): the fail screen with the lost fight's 10 arena points, a try used, both places kept.</summary>
         [Fact]
         public void TheArenaKeepsBothPlacesOnALostFight()
         {
@@ -142,11 +142,14 @@ namespace Tests
             Hall(3);
             string rival = "DuiZhanXinXi/WanJiaXinXi/WanJiaXinXi1/PaiMing", place = Text(PanelID.ArenaPanel, rival);
             int position = Client.Data.UserData.me.player.Arena.TopData.Position, used = Client.Data.UserData.me.player.Arena.DailyTimes;
+            int points = Client.Data.UserData.me.player.Arena.Value;
             Run("click UiArenaMain(Clone)/DuiZhanXinXi/WanJiaXinXi/WanJiaXinXi1/TiaoZhan", "wait 2");
             LineUp("10001");
             Run("click UI Root/UIGrid(Clone)#1/StartBattle", "wait 2", "click UiDiamondToVigour(Clone)/Button1", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 65");
             Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel), Player.Program.Show());
+            Assert.Equal("10", Player.Program.Find("UiBattleFail(Clone)/GetJiFen/shuliang").GetComponent<UILabel>().text);
             Run("click UiBattleFail(Clone)/ButtonNext", "wait 3");
+            Assert.Equal(points + 10, Client.Data.UserData.me.player.Arena.Value);
             Assert.Equal(place, Text(PanelID.ArenaPanel, rival));
             Assert.Equal(position, Client.Data.UserData.me.player.Arena.TopData.Position);
             Assert.Equal(used + 1, Client.Data.UserData.me.player.Arena.DailyTimes);

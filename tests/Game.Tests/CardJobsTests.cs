@@ -81,6 +81,20 @@ namespace Tests
             Assert.Equal(StringManager.me.GetById(StringIndex.Name1312), Player.Program.Find("UiGain(Clone)/UiItemGain/ScrollViewBody/ScrollView/Grid/xyunying/ZhangJie").GetComponent<UILabel>().text);
         }
 
+        /// <summary>Summon: the artifact chest's preview names its items (Item 4910, 2399, 2303, 2302), and a draw gives one of them.</summary>
+        [Fact]
+        public void TheArtifactChestDrawsAnItemOfItsPreview()
+        {
+            const string Preview = "UiEnchantChest(Clone)/YuLan/ScrollViewList/grid/UiBagItem(Clone)#";
+            Start("click UiMain2(Clone)/AnchorBottomRight/ButtonZhaoHuan", "wait 3", "click EnchantDraw/Button", "wait 2", "click ArtifactChest", "wait 3");
+            List<string> listed = new List<string>();
+            for (int i = 1; i <= 4; i++) listed.Add(Player.Program.Find(Preview + i + "/MyNameLabel").GetComponent<UILabel>().text);
+            Assert.Equal(new[] { "Relic Crystal", "Relic Dust", "Large Relic Stone", "Relic Stone" }, listed);
+            Run("click UiEnchantChest(Clone)/DaKaiYiCi/Button", "wait 10");
+            Assert.Contains(Player.Program.Find("UiCallReward(Clone)/Items/UiBagItem(Clone)/MyNameLabel").GetComponent<UILabel>().text, listed);
+            Run("click UiCallReward(Clone)/Acbuttons/QueDing", "wait 3");
+        }
+
         /// <summary>Bag: the random box opens into its drop row's items, two boxes at once.</summary>
         [Fact]
         public void RandomBoxGivesItsDropRow()
@@ -296,7 +310,7 @@ namespace Tests
         }
 
         /// <summary>Team info: two heads taken in turn, each shown on the main screen; the frame list shows a frame not held
-        /// with how it is won and no button to wear it.</summary>
+        /// with how it is won and no button to wear it, each frame its bonuses and the held ones their total.</summary>
         [Fact]
         public void TeamInfoTakesTwoHeadsAndShowsAFrameNotHeld()
         {
@@ -311,6 +325,9 @@ namespace Tests
             Assert.Equal("Won in the arena." + StringManager.me.GetById(StringIndex.Name828),
                 Player.Program.Find("UiTeamFrameItem(Clone)#2/JieSuo").GetComponent<UILabel>().text);
             Assert.Null(Player.Program.Find("UiTeamFrameItem(Clone)#2/Button"));
+            // each frame's bonuses (TitleFrame), the held ones' total above
+            Assert.Equal("Physical defence+30", Player.Program.Find("UiTeamFrameItem(Clone)#2/ShuXing/ShuXing2").GetComponent<UILabel>().text);
+            Assert.Equal("   HP +100", Player.Program.Find("UiTeamFrameMain(Clone)/ShuXing/GongJi").GetComponent<UILabel>().text);
             Run("click UiTeamFrameMain(Clone)/ButtonClose", "click UiTeamInfo(Clone)/TeamInfoButtons/ButtonBack");
         }
 
@@ -337,7 +354,7 @@ namespace Tests
         }
 
         /// <summary>Equipment suits: on the third hero a sword of the Iron Set alone leaves the set's effects inactive; the
-        /// set's armour put on too makes its first effect active.</summary>
+        /// set's armour put on too makes its first effect active, its helm (a new player's) the second.</summary>
         [Fact]
         public void TheIronSetsFirstEffectNeedsTwoPieces()
         {
@@ -351,6 +368,9 @@ namespace Tests
             PutOn("Item200201");
 
             Assert.Equal("[1AE020FF]Attack +20", Player.Program.Find(Effect).GetComponent<UILabel>().text);
+            Run("click UiCardEquip2/FanHuiButton", "wait 2");
+            PutOn("Item200301");
+            Assert.Equal("[1AE020FF]HP +200", Player.Program.Find(Effect.Replace("XiaoGuo1", "XiaoGuo2")).GetComponent<UILabel>().text);
         }
 
         /// <summary>The login, then the commands from the main screen.</summary>

@@ -59,7 +59,8 @@ namespace Tests
         }
 
         /// <summary>The elite chapter's second stage after its first: a chest not yet earned only shows what it holds
-        /// while pressed; the two stages' six stars open the second chest (StarPrize 201: 2000 coin, 30 diamonds).</summary>
+        /// while pressed; the two stages' six stars open the second chest (StarPrize 201: 2000 coin, 30 diamonds). The win
+        /// screen shows the heroes that fought with the stage's exp.</summary>
         [Fact]
         public void TheSecondEliteStageOpensTheSecondStarChest()
         {
@@ -68,6 +69,8 @@ namespace Tests
             const string chests = "UIInstance(Clone)/AnchorBottomRight/StarReward/";
             Run("click UIInstance(Clone)/Items/InstanceItem201(Clone)/Mission1", "wait 1");
             Fight("UiInstanceDesc(Clone)/StartBattle", PanelID.BattleWinPanel);
+            // a hero that fought, with the stage's exp (Instance 20101: 30)
+            Assert.Equal("30", Text("UiWin(Clone)/Sprite_IC/cardHead0/EXP"));
             Run("click UiWin(Clone)/ButtonNext", "wait 3", "press " + chests + "Yin/Close", "wait 1");
             Assert.Null(Player.Program.Find(chests + "Yin/Open"));
             Assert.Equal("2000", Text("InstanceBaoXiangTips(Clone)/Grid/UiBagItem(Clone)/Num"));

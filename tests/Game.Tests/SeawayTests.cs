@@ -158,7 +158,7 @@ namespace Tests
 
         /// <summary>
         /// An island another account took since the map was drawn is refused to an occupy, and the sea goes on; a free island
-        /// tapped in the scene is occupied for six hours (its clock running), its power the line-up's; a defence line-up of one
+        /// tapped in the scene is occupied for six hours (its clock running, its rob filter the first, White), its power the line-up's; a defence line-up of one
         /// hero set for it is its power and what an attack meets; holding it, another free island is refused.
         /// </summary>
         [Fact]
@@ -172,6 +172,7 @@ namespace Tests
             Assert.Equal("This island is already occupied.", Tip());
             Run("wait 3", "click daoyu1/HD002_dahanghai_daoyu_3", "wait 1", "click UiDiamondToVigour(Clone)/Button1", "wait 12");
             Assert.StartsWith("5:59:", Label("UiSeawayIsland(Clone)/ZhanDaoShiJian"));
+            Assert.Equal("White", Label("UiSeawayIsland(Clone)/QiangDuo/NeiRong/PinZhi"));
             Assert.Equal(UserData.getPowerStr(GameServer.Routes.Power(server.Store.Find("screens"))), Label("UiSeawayIsland(Clone)/ZhenRong/ZhanLi"));
             Run("click ZhenRong/TiaoZhengButton", "wait 1", "click UiGridItem_10002", "click UIGrid(Clone)/StartBattle", "wait 1",
                 "click UiDiamondToVigour(Clone)/Button1", "wait 1", "click UiCheckTeam1(Clone)/StartBattle", "wait 2");
