@@ -313,12 +313,13 @@ namespace GameServer
             };
 
             r["arena/start"] = c => c.Send(Ack.ACK_ARENA_START, ArenaStart(c));
-            // the online arena's start also sends the tries used with this one (its finish counts it), as the client reads them
+            // the online arena's start also sends the tries used with this one (its finish counts it), the day's points and the
+            // glory its result (the start's) gives, as the client reads them
             r["cross/start"] = c =>
             {
-                JObject arena = (JObject)c.P["CrossArena"];
-                c.Send(Ack.ACK_CROSS_ARENA_VALUE, new JObject { ["DailyTimes"] = (int)arena["DailyTimes"] + 1, ["Value"] = arena["Value"], ["Glory"] = c.P["GloryCoin"], ["AddType"] = 0 });
-                c.Send(Ack.ACK_CROSS_ARENA_START, ArenaStart(c));
+                JObject body = ArenaStart(c);
+                CrossValue(c, (bool)body["Result"]["WinBattle"], (int)c.P["CrossArena"]["DailyTimes"] + 1);
+                c.Send(Ack.ACK_CROSS_ARENA_START, body);
             };
             // a crusade stage (id, its index) is fought against the rival its expedition drew for it, each side's cards at the hp
             // and energy kept from the stages before (Expd.CardsInfo, the stage's EnemyCardsInfo), a fallen one left out; the rival

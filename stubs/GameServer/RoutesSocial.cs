@@ -160,20 +160,26 @@ namespace GameServer
             };
         }
 
-        /// <summary>The arena's rival of pid: an account, else (pid 1-3) the rival the stand-in makes, placed that many after the accounts.</summary>
+        /// <summary>The arena's rival of pid: an account, else (pid 1-3) the rival the stand-in makes, placed that many after the accounts (in both arenas).</summary>
         static Account ArenaRival(Ctx c, long pid)
         {
             Account a = c.S.FindPid(pid);
             if (a != null || pid < 1 || pid > 3) return a;
-            return new Account { Pid = pid, ArenaPos = c.S.Accounts.Count() + (int)pid, Player = Seed.ArenaRival(c.T) };
+            return new Account { Pid = pid, ArenaPos = c.S.Accounts.Count() + (int)pid, CrossPos = c.S.Accounts.Count() + (int)pid, Player = Seed.ArenaRival(c.T) };
         }
 
-        static JArray Others(Ctx c, Func<Account, JToken> f)
+        /// <summary>The online arena's points for a fight, won (a sweep counts as won) or lost.</summary>
+        const int CrossWinPoints = 10, CrossLosePoints = 5;
+
+        /// <summary>An online arena fight adds its points to the day's (Value); a won one also gives the WinGloryCoin of the
+        /// GloryInt row holding the player's place as glory (GloryCoin); sent with the day's tries as the client reads them.</summary>
+        static void CrossValue(Ctx c, bool won, int tries)
         {
-            JArray list = new JArray();
-            foreach (Account a in c.S.Accounts)
-                if (a != c.A) list.Add(f(a));
-            return list;
+            JObject arena = (JObject)c.P["CrossArena"];
+            arena["Value"] = (int)arena["Value"] + (won ? CrossWinPoints : CrossLosePoints);
+            Dictionary<string, string> row = c.T.Rows("GloryInt").FirstOrDefault(g => int.Parse(Get(g, "LevelTop")) <= c.A.CrossPos && c.A.CrossPos <= int.Parse(Get(g, "LevelBottom")));
+            if (won && row != null) c.P["GloryCoin"] = (int)c.P["GloryCoin"] + int.Parse(Get(row, "WinGloryCoin"));
+            c.Send(Ack.ACK_CROSS_ARENA_VALUE, new JObject { ["DailyTimes"] = tries, ["Value"] = arena["Value"], ["Glory"] = c.P["GloryCoin"], ["AddType"] = 0 });
         }
 
         static JArray All(Ctx c, Func<Account, JToken> f)
@@ -293,10 +299,16 @@ namespace GameServer
                 c.Send(Ack.ACK_ARENA_POS, reward);
             };
 
-            r["cross/rand"] = c => c.Send(Ack.ACK_CROSS_ARENA_RAND, new JObject
+            // the online arena's rivals: the other accounts, made up to three as the arena's (ArenaRival)
+            r["cross/rand"] = c =>
             {
-                ["HasNewLog"] = false, ["Players"] = Others(c, a => TopOf(a, "CrossArena")), ["PvpData"] = Others(c, a => PvpOf(c, a))
-            });
+                List<Account> rivals = c.S.Accounts.Where(a => a != c.A).ToList();
+                for (int pid = 1; rivals.Count < 3; pid++) rivals.Add(ArenaRival(c, pid));
+                c.Send(Ack.ACK_CROSS_ARENA_RAND, new JObject
+                {
+                    ["HasNewLog"] = false, ["Players"] = new JArray(rivals.Select(a => TopOf(a, "CrossArena"))), ["PvpData"] = new JArray(rivals.Select(a => PvpOf(c, a)))
+                });
+            };
             r["cross/rank"] = c => c.Send(Ack.ACK_CROSS_ARENA_RANK, new JObject { ["Players"] = Ranked(c, a => TopOf(a, "CrossArena"), "CrossArena"), ["MyRank"] = c.A.CrossPos });
             r["cross/info"] = c =>
             {
@@ -315,23 +327,35 @@ namespace GameServer
             {
                 JObject arena = (JObject)c.P["CrossArena"];
                 arena["DailyTimes"] = (int)arena["DailyTimes"] + 1;
-                c.Send(Ack.ACK_CROSS_ARENA_VALUE, new JObject
-                {
-                    ["DailyTimes"] = arena["DailyTimes"], ["Value"] = arena["Value"], ["Glory"] = c.P["GloryCoin"], ["AddType"] = 0
-                });
+                CrossValue(c, true, (int)arena["DailyTimes"]);
+            };
+            // The day's points rewards (GloryPoint): a row is claimed once (its bit in DailyReward), refused while the day's
+            // points are short of its NeedPoint; the claim-all takes each row reached and not yet claimed.
+            Func<Ctx, int, string> crossRefusal = (c, id) =>
+            {
+                string bits = (string)c.P["CrossArena"]["DailyReward"];
+                if ((int)c.P["CrossArena"]["Value"] < c.T.Int("GloryPoint", id, "NeedPoint", 0)) return "Not enough points.";
+                return SetBitSet(bits, id) == bits ? "Already claimed." : null;
             };
             Action<Ctx, int> crossReward = (c, id) =>
             {
+                c.P["CrossArena"]["DailyReward"] = SetBitSet((string)c.P["CrossArena"]["DailyReward"], id);
                 c.Send(Ack.ACK_CROSS_BITSETUPDATE, new JObject { ["Bit"] = id });
-                GiveRow(c, c.T.Row("GloryReward", id));
+                GiveRow(c, c.T.Row("GloryPoint", id));
+                c.Counter("GloryCoin", Ack.ACK_COIN_GLORYCOIN, c.T.Int("GloryPoint", id, "GloryCoin", 0));
             };
-            r["cross/reward"] = c => crossReward(c, c.Int("id"));
+            r["cross/reward"] = c =>
+            {
+                string refusal = crossRefusal(c, c.Int("id"));
+                if (refusal != null) c.Error(refusal);
+                else crossReward(c, c.Int("id"));
+            };
             r["cross/rewardall"] = c =>
             {
-                foreach (Dictionary<string, string> row in c.T.Rows("GloryReward"))
+                foreach (Dictionary<string, string> row in c.T.Rows("GloryPoint"))
                 {
                     int id;
-                    if (int.TryParse(Get(row, "Id"), out id)) crossReward(c, id);
+                    if (int.TryParse(Get(row, "Id"), out id) && crossRefusal(c, id) == null) crossReward(c, id);
                 }
             };
 

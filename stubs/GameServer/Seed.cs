@@ -174,7 +174,7 @@ namespace GameServer
                 {
                     ["AddValue"] = 0, ["DefenseEmbattle"] = Embattle(), ["DailyTimes"] = 0, ["BuyTimes"] = 0, ["FailCD"] = 0, ["Value"] = 0,
                     ["TopData"] = TopData(pid, nick, level, arenaPos), ["Shop"] = Shop(), ["Reward"] = new JObject { ["CoinCount"] = 0, ["DiamondCount"] = 0, ["Bit"] = 0 },
-                    ["RefreshTimes"] = 0, ["HistoryTop"] = 0
+                    ["RefreshTimes"] = 0, ["HistoryTop"] = 0, ["DailyReward"] = BitSet(512)
                 },
                 ["GloryShop"] = Shop(), ["ExpdShop"] = Shop(), ["ExpdScore"] = plenty,
                 ["Privilege"] = new JObject { ["MonthCard"] = new JObject() },
