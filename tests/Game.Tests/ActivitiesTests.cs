@@ -274,7 +274,9 @@ namespace Tests
         /// <summary>The online arena: a challenge without a defence line-up is refused; with one saved, a won challenge
         /// (its heroes put in on the heroes' tab, the aid hint having left the first aid tab open) goes back to the online
         /// arena with a try used, and its ranking puts the player where its list does; logged in again, the best place
-        /// reached claims the glory shop's reward row of place 100, priced in glory coin.</summary>
+        /// reached claims the glory shop's reward row of place 100, priced in glory coin. The won challenge gives the glory of
+        /// the player's place (GloryInt: place 1, 30) and 10 points, which claim the first points reward (its 10 glory coins); the
+        /// rules list the places' week rewards (GloryInt: place 1's 100000 coin first).</summary>
         [Fact]
         public void TheOnlineArenaChallengeNeedsADefenceAndRanks()
         {
@@ -291,9 +293,16 @@ namespace Tests
             LineUp("10001", "10002", "10003");
             Fight();
             Assert.Equal("8/9", Text(PanelID.ArenaOnline, "Times/Label"));
+            Assert.Equal(30, DataMgr.DataManager.getArenaOnlineData().gloryChanged);
+            Run("click UiGloryPeakMain(Clone)/JiFen", "wait 2", "click UiGloryPeakIntegral(Clone)/ScrollView/Grid/UiGloryPeakIntegralItem(Clone)/LingQu", "wait 2");
+            Assert.Equal("10", Text(PanelID.ArenaOnlineJifen, "JiFen/Label"));
+            Assert.Equal("10", Player.Program.Find("UiMailReward(Clone)/gridPos/Scroll View/Grid/UiBagItem(Clone)#3/Num").GetComponent<UILabel>().text);
+            Run("click UiMailReward(Clone)/bgClick", "click UiGloryPeakIntegral(Clone)/ButtonClose", "wait 1");
             Run("click UiGloryPeakMain(Clone)/PaiHang", "wait 2");
             Assert.Equal(Text(PanelID.ArenaOnlineRanking, "MyRank/Label"), PanelTools.Find<UILabel>(PanelManage.me.getPanelById(PanelID.ArenaOnlineRanking).Root,
                 "ScrollView/Grid/UiGloryPeakRankingItem(Clone)/PaiMing").text);
+            Run("click UiGloryPeakMain(Clone)/GuiZe", "wait 2");
+            Assert.Equal("100000", Player.Program.Find("UiGloryPeakRule(Clone)/ScrollViewBody/ScrollView/QuanQu/Rankings(Clone)/Item1/Num").GetComponent<UILabel>().text);
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.LoginPanel, null, true);
             Run("type Login Input screens", "click loginBtn", "wait 5", "click UiMain2(Clone)/AnchorBottomLeft/ButtonShop", "wait 1");
             string shop = "UiShopMain2(Clone)/ScrollView/Grid/UiShopMain2Item(Clone)#", row = "UiShopClass(Clone)/ScrollView/Grid/UiShopItem4(Clone)";

@@ -58,6 +58,17 @@ namespace Tests
                 Find("UiArenaRecord(Clone)/ScrollViewBody/ScrollView/Grid/UiArenaRecordItem(Clone)/DengJi/MingZi").GetComponent<UILabel>().text);
         }
 
+        /// <summary>The online arena of the player alone on the server: its three rivals are the ones the server stand-in makes,
+        /// placed after the player.</summary>
+        [Fact]
+        public void OnlineArenaAloneOffersThreeRivals()
+        {
+            AtMain();
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item8", "click UiActivityMain4(Clone)/GoTo", "wait 3");
+            for (int i = 1; i <= 3; i++)
+                Assert.Equal((i + 1).ToString(), Find("UiGloryPeakMain(Clone)/Grid/UiGloryPeakMainItem(Clone)#" + i + "/PaiMing").GetComponent<UILabel>().text);
+        }
+
         /// <summary>The hero shop sells the heroes priced in soul coins; a bought slot is sold out and ignores clicks; its refresh screen
         /// shows the price of the refresh count (SystemRefreshCost 32), its Button restocks for that price, its Button1 closes.</summary>
         [Fact]
