@@ -84,6 +84,7 @@ namespace GameServer
         ACK_LABOUR_EXP = 130,
         ACK_LABOUR_SKILL_UP = 131,
         ACK_LABOUR_SKILL = 132,
+        ACK_RELATION = 133,
         ACK_COMBO = 134,
         ACK_CARD_QUALITY = 135,
         ACK_CARD_FP = 136,

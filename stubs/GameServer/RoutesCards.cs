@@ -308,6 +308,7 @@ namespace GameServer
             card["Quality"] = (int)card["Quality"] + 1;
             card["Step"] = 0;
             c.Send(Ack.ACK_CARD_QUALITY, new JObject { ["Id"] = card["Id"], ["Value"] = card["Quality"], ["Value2"] = 0 });
+            c.Bonds((int)card["Id"]);
             c.CardChanged(card);
         }
 

@@ -265,6 +265,7 @@ namespace GameServer
                 p["Embattle"]["Heros"][heroes] = id;
                 if (++heroes == (guide ? 1 : 3)) break;
             }
+            foreach (JProperty card in ((JObject)p["Cards"]).Properties()) card.Value["Relations"] = Relations(t, int.Parse(card.Name), (JObject)p["Cards"]);
             // The divine beasts of the card table (type 2), outside the line-up; the guide's new account has none.
             foreach (System.Collections.Generic.Dictionary<string, string> row in guide ? new List<Dictionary<string, string>>() : t.Rows("Card"))
                 if (row.ContainsKey("Type") && row["Type"] == "2") p["Cards"][row["Id"]] = NewCard(t, int.Parse(row["Id"]));
@@ -337,6 +338,30 @@ namespace GameServer
             return new JArray(new JArray(0, Prop(t, card, "Ap", "ApGrowth"), Prop(t, card, "Dpp", "DppGrowth"), Prop(t, card, "Dmp", "DmpGrowth"),
                 Prop(t, card, "CardHp", "HealthGrowth"), t.Int("Card", id, "Sp", 0), t.Int("Card", id, "Cp", 0) / 100, t.Int("Card", id, "Dcp", 0) / 100,
                 Prop(t, card, "Tp", "TpGrowth"), Prop(t, card, "Dtp", "DtpGrowth"), t.Int("Card", id, "MP", 0), t.Int("Card", id, "FinalBloodRecover", 0), t.Int("Card", id, "FinalEnergyRecover", 0), 0), Zeros(14));
+        }
+
+        /// <summary>A card's bonds (Net.Data.Card.Relations) with the cards held: for each group of its Friendship row, its open partners
+        /// held, each with the goal's Type and the value of the partner's quality (TargetValues, quality 1 first).</summary>
+        public static JArray Relations(Tables t, int id, JObject cards)
+        {
+            JArray groups = new JArray();
+            for (int g = 1; g <= 2 && t.Row("Friendship", id) != null; g++)
+            {
+                JObject group = new JObject();
+                for (int k = 1; k <= 3; k++)
+                {
+                    string goal = "Target" + g + "_" + k;
+                    JToken partner = cards[t.Int("Friendship", id, goal + "Id", 0).ToString()];
+                    int[] values = t.Ints("Friendship", id, goal + "Values");
+                    if (partner == null || t.Int("Friendship", id, goal + "Open", 0) == 0) continue;
+                    group[(string)partner["Id"]] = new JObject
+                    {
+                        ["Type"] = t.Int("Friendship", id, goal + "Type", 0), ["Value"] = values[Math.Min((int)partner["Quality"], values.Length) - 1]
+                    };
+                }
+                groups.Add(group);
+            }
+            return groups;
         }
 
         /// <summary>A card as the client holds it (Net.Data.Card), its skills, star and quality from CardTableData; its power (Fp) and Fight.Props as Fp and Props work them out.</summary>

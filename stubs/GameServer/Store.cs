@@ -338,8 +338,24 @@ namespace GameServer
             }
             card = Seed.NewCard(T, id);
             P["Cards"][id.ToString()] = card;
+            Bonds(id);
             Send(Ack.ACK_NEW_CARD, new JObject { ["Card"] = card });
             return card;
+        }
+
+        /// <summary>Works each held card's bonds out again (Seed.Relations) after the card id joined or changed its quality, and sends
+        /// the other cards' bonds with it (ACK_RELATION).</summary>
+        public void Bonds(int id)
+        {
+            JObject cards = (JObject)P["Cards"];
+            foreach (JProperty held in cards.Properties())
+            {
+                JArray groups = Seed.Relations(T, int.Parse(held.Name), cards);
+                held.Value["Relations"] = groups;
+                for (int g = 0; g < groups.Count; g++)
+                    if (groups[g][id.ToString()] != null)
+                        Send(Ack.ACK_RELATION, new JObject { ["CardId"] = int.Parse(held.Name), ["GroupIndex"] = g, ["TargetId"] = id, ["Relation"] = groups[g][id.ToString()] });
+            }
         }
 
         public JObject Equip(long id)
