@@ -204,6 +204,25 @@ namespace Tests
             Assert.Equal((skill % 1000 + 1).ToString(), Player.Program.Find("UiCardSkill/UiCardSkillItem0/Sprite/SkillLv").GetComponent<UILabel>().text);
         }
 
+        /// <summary>Growth masters, bonds, combos and the gallery (issue 75): the card screen's master shows the next level's bonuses, its
+        /// bond tab the hero's partners; the hero list's combo screen lists the combos, and a hero's head opens its gallery with its passives.</summary>
+        [Fact]
+        public void TheMasterBondsCombosAndGalleryShowTheirRows()
+        {
+            string Text(string path) => Player.Program.Find(path).GetComponent<UILabel>().text;
+            Start(Card, "wait 2", FirstHero, "wait 2", "click ChengZhangDaShi/RuKou", "wait 2");
+            int id = UiCardData.me.card.card.Id;
+            Assert.Equal("HP", Text("UiGrowing(Clone)/Growing/Bong2/ShuHou/ShuXing0/SX1"));
+            Run("click UiGrowing(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click UiCardTab/mBtnPrefab(Clone)#5", "wait 1");
+            Assert.Equal(Table<CardTableData>.me.GetById(Table<BattleClient.FriendshipData>.me.GetById(id).Target1_1Id).CardName,
+                Text("UiCardFeature/itemNew0/JiBanItem1/Name"));
+            Run("click UiCard2(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click UiListHero(Clone)/ButtonGroup/ComboButton", "wait 1");
+            Assert.Equal(Table<ComboData>.me.GetById(3).Name, Text("UiCombo(Clone)/ScrollViewBody/ScrollView/Grid/002/SkName"));
+            Run("click UiCombo(Clone)/CloseButton", "wait 1", FirstHero + "/UiHeadItemGird", "wait 2");
+            int shown = DataMgr.DataManager.getHeroTuJianData().showCard.data.Id;
+            Assert.Equal("Skill" + (shown * 10 + 5), Player.Program.Find("UiPokedex(Clone)/ScrollViewBody/ScrollView/Grid/XinXi/JiNeng/Skill4/Icon").GetComponent<UISprite>().spriteName);
+        }
+
         /// <summary>Skill points: a level-up spends one; at none a level-up is refused and the buy button's screen gives ten.</summary>
         [Fact]
         public void SkillPointsAreSpentAndBoughtAtNone()
