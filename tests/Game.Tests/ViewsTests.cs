@@ -61,11 +61,14 @@ namespace Tests
                 LogIn("views");
                 Run("click ButtonZhaoHuan", "wait 3", "click DiamondDraw/ZuanShiShiLianZhao", "wait 10");
                 Assert.Equal(Table<CardTableData>.me.GetById(10002).CardName, Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label").GetComponent<UILabel>().text);
-                Run("click UiAcquireTalk(Clone)/Button", "wait 10");
+                Run("click UiAcquireTalk(Clone)/Button", "wait 1");
+                Bonds();
                 Assert.Equal(Table<CardTableData>.me.GetById(10003).CardName, Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label").GetComponent<UILabel>().text);
-                Run("click UiAcquireTalk(Clone)/Button", "wait 10");
+                Run("click UiAcquireTalk(Clone)/Button", "wait 1");
+                Bonds();
                 Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.CallRewardPanel));
                 Assert.Equal(3, Singleton<CardList>.me.cards.Count);
+                Assert.True(Singleton<UserData>.me.player.Cards[10001].Relations[0].ContainsKey(10003));
                 Run("click UiCallReward(Clone)/Items/UiBagItem(Clone)", "wait 1");
                 Assert.Equal(Table<CardTableData>.me.GetById(10002).CardName, Player.Program.Find("UiHeadTips(Clone)/MingZi").GetComponent<UILabel>().text);
                 Run("release UiCallReward(Clone)/Items/UiBagItem(Clone)", "click UiCallReward(Clone)/Items/UiBagItem(Clone)#3", "wait 1");
@@ -78,6 +81,13 @@ namespace Tests
                 server.Store.GuideAccounts = false;
                 LogIn("screens");
             }
+        }
+
+        /// <summary>The bonds a new hero activates (Friendship rows of the heroes held, partners among them), one screen each, tapped away.</summary>
+        static void Bonds()
+        {
+            while (Player.Program.Find("UiBindingActivation(Clone)/Di") != null) Run("click UiBindingActivation(Clone)/Di", "wait 1");
+            Run("wait 10");
         }
 
         /// <summary>Back to the login screen as the game goes back to it on a login error (UiPrompt2), and a login.</summary>
