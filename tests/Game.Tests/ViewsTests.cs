@@ -47,7 +47,7 @@ namespace Tests
         /// <summary>
         /// An account that holds the first hero alone (a new account under --guide: the server stand-in's GuideAccounts)
         /// makes a diamond ten-call: the other two heroes come first as new heroes, each revealed on the summon stage, whose
-        /// clip event brings the hero's talk screen, then the heroes as their souls (items of the cards' ids, ItemType 1); a tap on the result's first item or
+        /// clip event brings the hero's talk screen (then the bonds it activates, each its screen), then the heroes as their souls (items of the cards' ids, ItemType 1); a tap on the result's first item or
         /// (its tips hidden by a release) on a soul shows its hero's tips; the result screen goes on to its end.
         /// </summary>
         [Fact]
