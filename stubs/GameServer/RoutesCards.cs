@@ -302,9 +302,15 @@ namespace GameServer
             return (int)card["ExpStar"] + (since == 0 ? 0 : (int)((Ctx.Now - since) / 60) * 10);
         }
 
-        /// <summary>The next quality, whose four steps (Step bits 1-4) start with none done.</summary>
+        /// <summary>The next quality, whose four steps (Step bits 1-4) start with none done; refused past the last quality
+        /// of CardQualityLevel (card*1000 + quality*10 + step).</summary>
         static void UpQuality(Ctx c, JObject card)
         {
+            if (c.T.Row("CardQualityLevel", (int)card["Id"] * 1000 + ((int)card["Quality"] + 1) * 10 + 1) == null)
+            {
+                c.Error("The hero is at its highest quality.");
+                return;
+            }
             card["Quality"] = (int)card["Quality"] + 1;
             card["Step"] = 0;
             c.Send(Ack.ACK_CARD_QUALITY, new JObject { ["Id"] = card["Id"], ["Value"] = card["Quality"], ["Value2"] = 0 });

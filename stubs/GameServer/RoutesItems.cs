@@ -206,7 +206,7 @@ namespace GameServer
                 e["Star"] = (int)e["Star"] + 1;
                 c.Send(Ack.ACK_EQUIP_UPSTAR, new JObject { ["Success"] = true, ["Equip"] = e });
             };
-            // Strengthens every equip the card wears by one level.
+            // Strengthens every equip the card wears up to the team level (as the client's prompt prices it).
             r["equip/onekeyagg"] = c =>
             {
                 JObject card = CardOf(c);
@@ -215,23 +215,21 @@ namespace GameServer
                 {
                     JObject e = (long)slot == 0 ? null : c.Equip((long)slot);
                     if (e == null) continue;
-                    e["Level"] = (int)e["Level"] + 1;
+                    e["Level"] = Math.Max((int)e["Level"], (int)c.P["TeamLevel"]);
                     c.EquipChanged(e);
                 }
             };
-            // Merging takes the pieces (the piece item's Value of them) and makes the equipment whose
-            // BaseItem is the piece.
+            // Merging takes the pieces (the Count of the piece's ItemSynthesis row) and makes the row's
+            // ResultItemId, as the bag's compose does.
             r["equip/merge"] = c =>
             {
-                int piece = c.Int("id"), made = 0;
-                foreach (Dictionary<string, string> row in c.T.Rows("Equipment"))
-                    if (Get(row, "BaseItem") == piece.ToString() && int.TryParse(Get(row, "Id"), out made)) break;
-                if (made == 0)
+                int piece = c.Int("id"), made = c.T.Int("ItemSynthesis", piece, "ResultItemId", 0);
+                if (c.T.Row("Equipment", made) == null)
                 {
                     c.Error("nothing to make");
                     return;
                 }
-                c.Item(piece, -Math.Max(1, c.T.Int("Item", piece, "Value", 1)));
+                c.Item(piece, -c.T.Int("ItemSynthesis", piece, "Count", 1));
                 c.NewEquip(made);
             };
             r["equip/disenchant"] = c =>
@@ -264,7 +262,18 @@ namespace GameServer
             };
             r["gem/install"] = c => SetGem(c, true);
             r["gem/uninstall"] = c => SetGem(c, false);
-            r["gem/break"] = c => GemStep(c, "BreakLevel", 1);
+            // A break is refused past the gem's top GemstoneBreak row (gem*100 + level).
+            r["gem/break"] = c =>
+            {
+                JObject gem = HeldGem(c);
+                if (gem == null) return;
+                if (c.T.Row("GemstoneBreak", (int)gem["GemId"] * 100 + (int)gem["BreakLevel"] + 1) == null)
+                {
+                    c.Error("The gem is at its top break.");
+                    return;
+                }
+                GemStep(c, "BreakLevel", 1);
+            };
             r["gem/enhance"] = c => GemStep(c, "EnhanceLevel", Math.Max(1, c.Int("times", 1)));
 
             // Composing takes the pieces and makes the artifact of the same id in the artifact table, or

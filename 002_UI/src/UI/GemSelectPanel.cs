@@ -43,7 +43,9 @@ namespace UI
             m_type = type;
             GemData.SetSelectType(type);
             ClearRows();
-            List<GemStone> gems = type == GemSelectType.SelectGem ? GemData.GetChooseStoneList() : GemData.GetHaveGemed();
+            // An exchange (GemDetailCommon.ExchangeHandle) lists the gems of the types GetExchangeTypeList leaves.
+            List<GemStone> gems = type != GemSelectType.SelectGem ? GemData.GetHaveGemed()
+                : GemData.selectFrom == GemSelectFrom.ExchangePanelSelect ? GemData.GetExchangeChooseStoneList() : GemData.GetChooseStoneList();
             for (int i = 0; i < gems.Count; i++)
             {
                 GemStone gem = gems[i];

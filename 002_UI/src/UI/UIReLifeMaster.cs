@@ -188,6 +188,7 @@ namespace UI
                 if (Data._itemList.Exists(p => Data._fp5.Contains(p.item.Id)))
                 {
                     Data._sType = SusType.suipianA;
+                    PanelManage.me.GetPanel<TipRelife>(PanelID.UIRelifeTip).SetString(StringManager.me.GetById(StringIndex.Name1285));
                     Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.UIRelifeTip, null, true);
                     return;
                 }
@@ -202,6 +203,7 @@ namespace UI
                 return;
             }
             Data._sType = SusType.heroRelifFpG;
+            PanelManage.me.GetPanel<TipRelife>(PanelID.UIRelifeTip).SetString(StringManager.me.GetById(StringIndex.Name1286));
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.UIRelifeTip, null, true);
         }
 
