@@ -101,6 +101,23 @@ namespace Tests
             Assert.NotNull(Find("UiShopClass(Clone)/ShuaXin"));
         }
 
+        /// <summary>Smelting's gem breakdown: the Ruby picked previews its gem coins (ItemValue's GemCoin) and, broken down,
+        /// leaves the bag and gives them.</summary>
+        [Fact]
+        public void ARubyBrokenDownGivesItsGemCoins()
+        {
+            const string Resolve = "click UIReLifeMaster(Clone)/GemResolve/";
+            AtMain();
+            int coins = Me.GemCoin;
+            Run("click UiMain2(Clone)/AnchorTopRight/chongshengtianshi", "wait 2", "click UIReLifeMaster(Clone)/Tab/GemResolve", "wait 1", Resolve + "ButtonSelect", "wait 2",
+                "click " + CardJobsTests.Row("UiGemstoneChoose(Clone)/ScrollView/Grid", "Icon", "Item31001"), "wait 2", Resolve + "ButtonRelife", "wait 2");
+            Assert.Equal("10", Find("UIReLifeMaster(Clone)/GemResolve/Get/Scroll View/Grid/UiBagItem/Num").GetComponent<UILabel>().text);
+            Run(Resolve + "Get/QueDing", "wait 2", "click UiMailReward(Clone)/bgClick", "wait 1");
+
+            Assert.Equal(coins + 10, Me.GemCoin);
+            Assert.DoesNotContain(Me.Bag.Gem.Values, g => g.GemId == 31001);
+        }
+
         /// <summary>A guild's contribution reward takes its price in guild coins; one claimed tips "Sold out.".</summary>
         [Fact]
         public void GuildRewardTakesItsPrice()

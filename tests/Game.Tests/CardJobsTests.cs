@@ -46,7 +46,8 @@ namespace Tests
             Assert.Equal(Shown("UiCardProfile/lbBattle"), Shown("UiCardShuXing/hp") + Shown("UiCardShuXing/attack"));
         }
 
-        /// <summary>Step and quality: the four steps, then the quality, which starts with no step done.</summary>
+        /// <summary>Step and quality: the four steps, then the quality, which starts with no step done; raised on to the last
+        /// quality, the next is refused.</summary>
         [Fact]
         public void FourStepsThenTheQualityRaiseTheHero()
         {
@@ -61,6 +62,13 @@ namespace Tests
 
             Assert.Equal(quality + 1, UserData.me.player.Cards[id].Quality);
             Assert.Equal(0, UserData.me.player.Cards[id].Step);
+            // From the card screen up to the last quality CardQualityLevel holds (5); the next raise is refused, the growth tab opens.
+            Start(Card, "wait 2", FirstHero, "wait 2");
+            for (int i = 0; i < 5 && UserData.me.player.Cards[id].Quality < 5; i++) Run("click UiCardMain/btnUpgradUp", "wait 2");
+            Run("click UiCardMain/btnUpgradUp", "wait 1");
+            Assert.Equal("The hero is at its highest quality.", Tip());
+            Run("click UiCardTab/mBtnPrefab(Clone)#1", "wait 1");
+            Assert.Equal(5, UserData.me.player.Cards[id].Quality);
         }
 
         /// <summary>Summon: two coin ten-calls spend the twenty tickets, ten results each; a third opens the ticket's sources (the events: no other source holds it).</summary>
@@ -160,8 +168,9 @@ namespace Tests
             Assert.InRange(UserData.me.player.Vigour.Value, vigour + 60, vigour + 61);
         }
 
-        /// <summary>Gems: the second slot is locked below card level 34; the Ruby set in the first, enhanced once (five at
-        /// once lack essence and show where to get it) and broken through once, alone in no set.</summary>
+        /// <summary>Gems: the second slot is locked below card level 34; the Ruby set in the first (its exchange lists the
+        /// Sapphire held), enhanced to level 6 (five at once lack essence and show where to get it; the next five's cost read
+        /// to level 11) and broken through to its top (4), alone in no set.</summary>
         [Fact]
         public void RubySetEnhancedAndBroken()
         {
@@ -170,15 +179,21 @@ namespace Tests
                 "click UiCardMain/CardGemstone/GemItem2/BackGround");
             Assert.Equal("Opens at level 34", Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
             Run("click UiCardMain/CardGemstone/GemItem1/BackGround", "wait 2");
-            Run("click " + Row(Gems, "Icon", "Item31001"), "wait 3", "click UiCardMain/CardGemstone/GemItem1/GemItem/Icon", "wait 2", Gem + "GemstoneTab/QiangHua", "wait 2",
-                Gem + "QiangHua/QiangHua5/QiangHua5Button", "wait 1");
+            Run("click " + Row(Gems, "Icon", "Item31001"), "wait 3", "click UiCardMain/CardGemstone/GemItem1/GemItem/Icon", "wait 2", Gem + "XiangQing/Button2", "wait 2");
+            Assert.NotNull(Row(Gems, "Icon", "Item32001"));
+            Run("click UiGemstoneChoose(Clone)/ButtonClose", "wait 1", Gem + "GemstoneTab/QiangHua", "wait 2", Gem + "QiangHua/QiangHua5/QiangHua5Button", "wait 1");
             Assert.Equal(309, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
-            Run(Gem + "QiangHua/QiangHua1/QiangHua1Button", "wait 2", Gem + "GemstoneTab/TuPo", "wait 2", Gem + "GemstoneTuPo/BreakBtnObj/TuPoButton", "wait 3");
+            for (int i = 0; i < 6; i++) Run(Gem + "QiangHua/QiangHua1/QiangHua1Button", "wait 2");
+            Assert.Equal("50000", Player.Program.Find("GemstoneMain(Clone)/QiangHua/QiangHua5/Gold/Num").GetComponent<UILabel>().text);
+            Run(Gem + "GemstoneTab/TuPo", "wait 2");
+            for (int i = 0; i < 4; i++) Run(Gem + "GemstoneTuPo/BreakBtnObj/TuPoButton", "wait 3", "click UiUpSuccess(Clone)/ButtonBack", "wait 1");
+            Assert.NotNull(Player.Program.Find("GemstoneMain(Clone)/GemstoneTuPo/Max"));
+            Assert.Null(Player.Program.Find("GemstoneMain(Clone)/GemstoneTuPo/BreakBtnObj"));
 
             Net.Data.GemStone ruby = UserData.me.player.Bag.Gem[UserData.me.player.Cards[UiCardData.me.card.card.Id].Gem[0]];
             Assert.Equal(31001, ruby.GemId);
-            Assert.Equal(1, ruby.EnhanceLevel);
-            Assert.Equal(1, ruby.BreakLevel);
+            Assert.Equal(6, ruby.EnhanceLevel);
+            Assert.Equal(4, ruby.BreakLevel);
             Assert.Null(Player.Program.Find("GemSuitPanel(Clone)"));
 
             // Gem suits: at card level 34 the second slot opens; the Sapphire set beside the Ruby shows their set.
@@ -258,7 +273,7 @@ namespace Tests
         }
 
         /// <summary>Smelting: a sword made from pieces, picked in the smelting picker, is smelted into its smelt points;
-        /// picked twice it is put back.</summary>
+        /// picked twice it is put back. A hero's rebirth asks first with its text.</summary>
         [Fact]
         public void ASwordPickedIsSmeltedIntoItsPoints()
         {
@@ -277,6 +292,9 @@ namespace Tests
 
             Assert.False(UserData.me.player.Bag.Equip.ContainsKey(sword));
             Assert.Equal(points + 10, UserData.me.player.SmeltCoin);
+            Run(Rebirth + "Tab/HeroRelife", "wait 1", Rebirth + "HeroRelife/HeroList/ScrollView/Grid/HeroCard(Clone)", "wait 1", Rebirth + "HeroRelife/ButtonRelife", "wait 1");
+            Assert.Equal(StringManager.me.GetById(StringIndex.Name1286), Player.Program.Find("TipsRelife(Clone)/Label").GetComponent<UILabel>().text);
+            Run("click TipsRelife(Clone)/QuXiao", "wait 1");
         }
 
         /// <summary>Peak skills (the screen the main screen's DianFengDengJi opens, which it hides): two skills raised a
@@ -314,15 +332,20 @@ namespace Tests
             Run("click UiTeamFrameMain(Clone)/ButtonClose", "click UiTeamInfo(Clone)/TeamInfoButtons/ButtonBack");
         }
 
-        /// <summary>Equipment change: two swords made from pieces; on the second hero, with nothing worn its one-key
-        /// strengthen has nothing to strengthen; one sword put on, then the other put on in its place.</summary>
+        /// <summary>Equipment change: two swords made from pieces, one in the bag, one on the card's pieces tab; on the second
+        /// hero, with nothing worn its one-key strengthen has nothing to strengthen; one sword put on, then the other put on
+        /// in its place, which the one-key strengthen raises to the team level.</summary>
         [Fact]
         public void ASecondSwordPutOnInPlaceOfTheFirst()
         {
-            MakeSwords(2);
+            MakeSwords(1);
             Run(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#4", "wait 1", "click UiCard2(Clone)/ButtonRight", "wait 2",
                 "click UiCardEquipMain/YiJianQiangHuaButton");
             Assert.Equal(StringManager.me.GetById(StringIndex.Name446), Tip());
+            int pieces = UiBagData.me.GetDrugCountById(210101);
+            Run("wait 2", "click UiCardEquipMain/AnNiu/SuiPian", "wait 1", "click UiCardEquipMain/ScrollViewBody/ScrollView1/EquipPicecGrid/000/hechengBtn", "wait 2",
+                "click UiMailReward(Clone)/bgClick", "wait 1", "click UiCardEquipMain/AnNiu/ZhuangBei", "wait 1");
+            Assert.Equal(pieces - 10, UiBagData.me.GetDrugCountById(210101));
             Run("click UiCardMain/UiCardEquipGroup/pEquipsBg__0", "wait 2");
             PutOn("Item200101");
             Net.Data.Card hero = UserData.me.player.Cards[UiCardData.me.card.card.Id];
@@ -334,6 +357,8 @@ namespace Tests
             Assert.NotEqual(first, second);
             Assert.Equal(200101, UserData.me.player.Bag.Equip[second].EquipId);
             Assert.Equal(0, UserData.me.player.Bag.Equip[first].CardId);
+            Run("click UiCardEquip2/FanHuiButton", "wait 2", "click UiCardEquipMain/YiJianQiangHuaButton", "wait 1", "click UiPromopt2(Clone)/Sprite/ButtonConfirm", "wait 3");
+            Assert.Equal(UserData.me.player.TeamLevel, UserData.me.player.Bag.Equip[second].Level);
         }
 
         /// <summary>Equipment suits: on the third hero a sword of the Iron Set alone leaves the set's effects inactive; the

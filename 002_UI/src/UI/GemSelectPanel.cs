@@ -37,6 +37,14 @@ namespace UI
             UpdateType(GemData.selectType);
         }
 
+        /// <summary>Closed, the pick is no longer an exchange (a pick made resets it in GemWearHandle, a close did not, so the
+        /// next empty slot's pick listed the exchange's gems).</summary>
+        protected override void onHide()
+        {
+            base.onHide();
+            GemData.selectFrom = GemSelectFrom.MainPanelSelect;
+        }
+
         /// <summary>Shows the view of the given kind.</summary>
         public void UpdateType(GemSelectType type)
         {
