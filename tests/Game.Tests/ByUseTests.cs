@@ -109,8 +109,8 @@ namespace Tests
             const string Resolve = "click UIReLifeMaster(Clone)/GemResolve/";
             AtMain();
             int coins = Me.GemCoin;
-            Run("click UiMain2(Clone)/AnchorTopRight/chongshengtianshi", "wait 2", "click UIReLifeMaster(Clone)/Tab/GemResolve", "wait 1", Resolve + "ButtonSelect", "wait 2",
-                "click " + CardJobsTests.Row("UiGemstoneChoose(Clone)/ScrollView/Grid", "Icon", "Item31001"), "wait 2", Resolve + "ButtonRelife", "wait 2");
+            Run("click UiMain2(Clone)/AnchorTopRight/chongshengtianshi", "wait 2", "click UIReLifeMaster(Clone)/Tab/GemResolve", "wait 1", Resolve + "ButtonSelect", "wait 2");
+            Run("click " + CardJobsTests.Row("UiGemstoneChoose(Clone)/ScrollView/Grid", "Icon", "Item31001"), "wait 2", Resolve + "ButtonRelife", "wait 2");
             Assert.Equal("10", Find("UIReLifeMaster(Clone)/GemResolve/Get/Scroll View/Grid/UiBagItem/Num").GetComponent<UILabel>().text);
             Run(Resolve + "Get/QueDing", "wait 2", "click UiMailReward(Clone)/bgClick", "wait 1");
 
