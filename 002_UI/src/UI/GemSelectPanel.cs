@@ -37,13 +37,23 @@ namespace UI
             UpdateType(GemData.selectType);
         }
 
+        /// <summary>Closed, the pick is no longer an exchange (a pick made resets it in GemWearHandle, a close did not, so the
+        /// next empty slot's pick listed the exchange's gems).</summary>
+        protected override void onHide()
+        {
+            base.onHide();
+            GemData.selectFrom = GemSelectFrom.MainPanelSelect;
+        }
+
         /// <summary>Shows the view of the given kind.</summary>
         public void UpdateType(GemSelectType type)
         {
             m_type = type;
             GemData.SetSelectType(type);
             ClearRows();
-            List<GemStone> gems = type == GemSelectType.SelectGem ? GemData.GetChooseStoneList() : GemData.GetHaveGemed();
+            // An exchange (GemDetailCommon.ExchangeHandle) lists the gems of the types GetExchangeTypeList leaves.
+            List<GemStone> gems = type != GemSelectType.SelectGem ? GemData.GetHaveGemed()
+                : GemData.selectFrom == GemSelectFrom.ExchangePanelSelect ? GemData.GetExchangeChooseStoneList() : GemData.GetChooseStoneList();
             for (int i = 0; i < gems.Count; i++)
             {
                 GemStone gem = gems[i];
