@@ -35,12 +35,13 @@ namespace GameServer
             };
         }
 
-        /// <summary>The cards of a line-up: the requesting side's (self) the form's heros (and the battle animal) as sent, else (a start
-        /// that sends none) the player's own line-up; a rival's its own line-up.</summary>
+        /// <summary>The cards of a line-up: the requesting side's (self) the form's heros (and the battle animal) as sent, or KOF's
+        /// three picks (id1-id3) in their order, else (a start that sends neither) the player's own line-up; a rival's its own line-up.</summary>
         static JArray LineUp(Ctx c, JObject player, bool self = false)
         {
             List<int> ids = new List<int>();
             if (self && c.Has("heros")) ids.AddRange(c.Ints("heros"));
+            else if (self && c.Has("id1")) ids.AddRange(new[] { c.Int("id1"), c.Int("id2"), c.Int("id3") });
             else foreach (JToken t in (JArray)player["Embattle"]["Heros"]) ids.Add((int)t);
             int ba = self && c.Has("ba") ? c.Int("ba") : (int)player["Embattle"]["BattleAnimal"];
             if (ba != 0) ids.Add(ba);
@@ -210,10 +211,12 @@ namespace GameServer
             return (bool?)JObject.Parse(c.Str("hp") ?? "{}")["WinBattle"] ?? false;
         }
 
-        /// <summary>An arena's fight start against its rival (an account or one the stand-in makes), kept for its records' replay.</summary>
+        /// <summary>An arena's fight start against its rival (an account or one the stand-in makes) with its defence line-up there
+        /// (the online arena's on cross/start), kept for its records' replay.</summary>
         static JObject ArenaStart(Ctx c)
         {
-            JObject body = PvpBody(c, ArenaRival(c, c.Long("pid"))?.Player ?? c.P);
+            Account rival = ArenaRival(c, c.Long("pid"));
+            JObject body = PvpBody(c, rival == null ? c.P : ArenaDefender(rival, c.Path.StartsWith("cross") ? "CrossArena" : "Arena").Player);
             c.A.ArenaFight = body["PvpStruct"];
             return body;
         }
@@ -355,20 +358,15 @@ namespace GameServer
                 body["PvpStruct"]["Target"] = target;
                 c.Send(Ack.ACK_TOWER_START, body);
             };
-            // A mine that someone holds is fought against its holder's defence line-up (the holder's line-up while that is
-            // empty), a free one against its MineConfig instance; each fight counts one of the day's attacks.
+            // A mine that someone holds is fought against its holder's defence line-up (MineDefender), a free one against its
+            // MineConfig instance; each fight counts one of the day's attacks.
             r["minecave/start"] = c =>
             {
                 JObject mine;
                 c.A.MineFight = c.Int("id");
                 Bump(c.P["playMine"], "AtkTimes");
                 if (c.S.Mines.TryGetValue(c.A.MineFight, out mine))
-                {
-                    JObject holder = c.S.FindPid((long)mine["MineOwner"]["Pid"]).Player;
-                    JToken defence = holder["playMine"]["DefenseEmbattle"];
-                    if (defence["Heros"].Any(id => (int)id != 0)) holder = new JObject { ["Embattle"] = defence, ["Cards"] = holder["Cards"] };
-                    c.Send(Ack.ACK_ARENA_START, PvpBody(c, holder));
-                }
+                    c.Send(Ack.ACK_ARENA_START, PvpBody(c, MineDefender(c.S.FindPid((long)mine["MineOwner"]["Pid"])).Player));
                 else PveStart(c, true, c.T.Int("MineConfig", c.A.MineFight, "InstanceId", 0));
             };
             r["arena/finish"] = c => Challenge(c, "Arena", Ack.ACK_ARENA_FINISH);

@@ -80,7 +80,12 @@ namespace GameServer
                 foreach (int id in Ints(Get(row, "MineId")))
                 {
                     JObject mine;
-                    if (c.S.Mines.TryGetValue(id, out mine)) held[id.ToString()] = mine;
+                    if (c.S.Mines.TryGetValue(id, out mine))
+                    {
+                        // its holder's power as an attack meets it
+                        mine["MineOwner"]["Fp"] = Power(MineDefender(c.S.FindPid((long)mine["MineOwner"]["Pid"])));
+                        held[id.ToString()] = mine;
+                    }
                 }
                 caves[row["Id"]] = new JObject
                 {
@@ -90,6 +95,12 @@ namespace GameServer
                 };
             }
             c.Send(Ack.ACK_MINECAVE_INFO, new JObject { ["MineInfo"] = c.P["playMine"], ["MineCaveInfo"] = caves });
+        }
+
+        /// <summary>A mine's holder as an attack meets it: with its defence line-up (its line-up while that is empty).</summary>
+        static Account MineDefender(Account holder)
+        {
+            return Defender(holder, holder.Player["playMine"]["DefenseEmbattle"]);
         }
 
         /// <summary>How long a mine is held: 48 outputs of ten minutes (the eight hours the mine screen shows).</summary>
@@ -294,8 +305,8 @@ namespace GameServer
             Action<Ctx> mineInfo = SendMines;
             r["minecave/owner"] = c =>
             {
-                Account a = Target(c);
-                c.Send(Ack.ACK_MINECAVE_OWNER, new JObject { ["Pvp"] = PvpOf(c, a), ["Fp"] = 0 });
+                Account a = MineDefender(Target(c));
+                c.Send(Ack.ACK_MINECAVE_OWNER, new JObject { ["Pvp"] = PvpOf(c, a), ["Fp"] = Power(a) });
             };
             r["minecave/log"] = c => c.Send(Ack.ACK_BATTLE_LOGS, new JObject { ["Logs"] = new JArray() });
             r["minecave/arealog"] = c => c.Send(Ack.ACK_BATTLE_LOGS, new JObject { ["Logs"] = new JArray() });

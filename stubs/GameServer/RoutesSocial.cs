@@ -92,15 +92,20 @@ namespace GameServer
             // the online arena's best place (1 the top) where the glory shop's reward rows read it
             if (arena == "CrossArena") a["HistoryTop"] = (int)a["TopData"]["HistoryTop"] + 1;
             a["DailyTimes"] = (int)a["DailyTimes"] + 1;
-            // the arena's tries and places as the client refreshes them (ArenaUpdate)
-            if (arena == "Arena")
-                c.Send(Ack.ACK_ARENA_UPDATE, new JObject
-                {
-                    ["DailyTimes"] = a["DailyTimes"], ["Value"] = a["Value"], ["DefenseEmbattle"] = a["DefenseEmbattle"], ["FailCD"] = a["FailCD"], ["BuyTimes"] = a["BuyTimes"],
-                    ["HistoryTop"] = a["TopData"]["HistoryTop"], ["LastTop"] = a["TopData"]["LastTop"], ["Position"] = a["TopData"]["Position"], ["WinTimes"] = 0
-                });
+            if (arena == "Arena") SendArenaUpdate(c);
             // the places after the fight as the client reads them: TargetPos the player's, SelfPos the rival's
             c.Send(id, new JObject { ["BattleWin"] = won, ["SelfPos"] = Rank(target ?? c.A, arena), ["TargetPos"] = Rank(c.A, arena) });
+        }
+
+        /// <summary>The arena's tries and places as the client refreshes them (ArenaUpdate).</summary>
+        static void SendArenaUpdate(Ctx c)
+        {
+            JObject a = (JObject)c.P["Arena"];
+            c.Send(Ack.ACK_ARENA_UPDATE, new JObject
+            {
+                ["DailyTimes"] = a["DailyTimes"], ["Value"] = a["Value"], ["DefenseEmbattle"] = a["DefenseEmbattle"], ["FailCD"] = a["FailCD"], ["BuyTimes"] = a["BuyTimes"],
+                ["HistoryTop"] = a["TopData"]["HistoryTop"], ["LastTop"] = a["TopData"]["LastTop"], ["Position"] = a["TopData"]["Position"], ["WinTimes"] = 0
+            });
         }
 
         /// <summary>The soul stone of the three-round arena's weekly reward: the first hero's (item 10001).</summary>
@@ -166,6 +171,12 @@ namespace GameServer
             Account a = c.S.FindPid(pid);
             if (a != null || pid < 1 || pid > 3) return a;
             return new Account { Pid = pid, ArenaPos = c.S.Accounts.Count() + (int)pid, Player = Seed.ArenaRival(c.T) };
+        }
+
+        /// <summary>An arena's rival as it is listed and met: with its defence line-up there (arena's DefenseEmbattle) where it has set one.</summary>
+        static Account ArenaDefender(Account a, string arena)
+        {
+            return Defender(a, a.Player[arena]?["DefenseEmbattle"]);
         }
 
         static JArray Others(Ctx c, Func<Account, JToken> f)
@@ -247,7 +258,8 @@ namespace GameServer
             // Arena: the other accounts are the rivals, ranked by when they were made, and where they are fewer than the three
             // the arena reads, rivals the stand-in makes (ArenaRival), placed after the accounts. The arena asks for them as it opens
             // from the activity hall, which marks its feature as visited (bit 4, its SystemUnlock id, of the guide's
-            // ClickFunc, which UiMain reads before it prompts for the arena).
+            // ClickFunc, which UiMain reads before it prompts for the arena), and sends the player's own place first (ArenaUpdate),
+            // which another's won challenge may have changed; its rivals are listed with their defence line-ups.
             r["arena/rand"] = c =>
             {
                 JObject g = (JObject)c.P["Guide"];
@@ -255,9 +267,11 @@ namespace GameServer
                 c.Send(Ack.ACK_GUIDE, new JObject { ["Guide"] = g });
                 List<Account> rivals = c.S.Accounts.Where(a => a != c.A).ToList();
                 for (int pid = 1; rivals.Count < 3; pid++) rivals.Add(ArenaRival(c, pid));
+                SendArenaUpdate(c);
                 c.Send(Ack.ACK_ARENA_RAND, new JObject
                 {
-                    ["HasNewLog"] = c.A.ArenaLogs.Any(l => !(bool)l["IsRead"]), ["Players"] = new JArray(rivals.Select(TopOf)), ["PvpData"] = new JArray(rivals.Select(a => PvpOf(c, a)))
+                    ["HasNewLog"] = c.A.ArenaLogs.Any(l => !(bool)l["IsRead"]), ["Players"] = new JArray(rivals.Select(TopOf)),
+                    ["PvpData"] = new JArray(rivals.Select(a => PvpOf(c, ArenaDefender(a, "Arena"))))
                 });
             };
             r["arena/top"] = c => c.Send(Ack.ACK_ARENA_TOP50, new JObject { ["Top"] = Ranked(c, TopOf), ["FPs"] = Ranked(c, a => Power(a)) });
@@ -295,7 +309,7 @@ namespace GameServer
 
             r["cross/rand"] = c => c.Send(Ack.ACK_CROSS_ARENA_RAND, new JObject
             {
-                ["HasNewLog"] = false, ["Players"] = Others(c, a => TopOf(a, "CrossArena")), ["PvpData"] = Others(c, a => PvpOf(c, a))
+                ["HasNewLog"] = false, ["Players"] = Others(c, a => TopOf(a, "CrossArena")), ["PvpData"] = Others(c, a => PvpOf(c, ArenaDefender(a, "CrossArena")))
             });
             r["cross/rank"] = c => c.Send(Ack.ACK_CROSS_ARENA_RANK, new JObject { ["Players"] = Ranked(c, a => TopOf(a, "CrossArena"), "CrossArena"), ["MyRank"] = c.A.CrossPos });
             r["cross/info"] = c =>

@@ -140,12 +140,13 @@ namespace GameServer
             return null;
         }
 
-        /// <summary>The island's holder as an attack on it meets it: with the island's line-up (its Embattle), its own line-up while that is empty.</summary>
-        static Account Defender(Account holder, JObject island)
+        /// <summary>The holder as an attack meets it: with the defence line-up given (an island's Embattle, an arena's or a mine's
+        /// DefenseEmbattle), its own line-up while that is empty (or none, as for a rival the stand-in makes).</summary>
+        static Account Defender(Account holder, JToken embattle)
         {
-            if (!island["Embattle"]["Heros"].Any(id => (int)id != 0)) return holder;
+            if (embattle == null || !embattle["Heros"].Any(id => (int)id != 0)) return holder;
             JObject player = (JObject)holder.Player.DeepClone();
-            player["Embattle"] = island["Embattle"].DeepClone();
+            player["Embattle"] = embattle.DeepClone();
             return new Account { Pid = holder.Pid, Player = player };
         }
 
@@ -314,7 +315,7 @@ namespace GameServer
                 if (island != null)
                 {
                     island["Embattle"] = e;
-                    Account defender = Defender(c.A, island);
+                    Account defender = Defender(c.A, island["Embattle"]);
                     island["PVP"] = PvpOf(c, defender);
                     island["FP"] = Power(defender);
                 }
@@ -335,7 +336,7 @@ namespace GameServer
                     return;
                 }
                 Account holder = c.S.FindPid((long)island["PID"]);
-                JObject body = holder == null ? PvpBody(c) : PvpBody(c, Defender(holder, island).Player);
+                JObject body = holder == null ? PvpBody(c) : PvpBody(c, Defender(holder, island["Embattle"]).Player);
                 bool won = (bool)body["Result"]["WinBattle"];
                 JArray content = new JArray(0, 0, 0, 0);
                 c.Send(Ack.ACK_SEAWAY_ATTACK_ISLAND_START, body);
