@@ -77,13 +77,19 @@ namespace Tests
         }
 
         /// <summary>The hall asks for the arena's rivals: the three slots show the other accounts and their places (the
-        /// server's zero-based place plus one); the ranking lists the accounts from the top down.</summary>
+        /// server's zero-based place plus one), a rival's power its defence line-up's (10003 alone); the ranking lists the accounts
+        /// from the top down; a rival's won challenge of the player shows the player's new place as the arena opens again.</summary>
         [Fact]
         public void TheArenaShowsItsRivalsAndRanking()
         {
             ScreensTests.Screens();
             Rivals("arena1", "arena2", "arena3");
+            GameServer.Server server = ScreensTests.Start();
+            GameServer.Account me = server.Store.Find("screens"), rival = server.Store.Find("arena1");
+            rival.Player["Arena"]["DefenseEmbattle"]["Heros"][0] = 10003;
             Hall(3);
+            rival.Player["Arena"]["DefenseEmbattle"]["Heros"][0] = 0;
+            Assert.Equal((int)rival.Player["Cards"]["10003"]["Fp"], DataMgr.DataManager.getArenaData().GetFb((int)rival.Pid));
             string[] names = new string[3], places = new string[3];
             for (int i = 0; i < 3; i++)
             {
@@ -96,6 +102,22 @@ namespace Tests
             Run("click UiArenaMain(Clone)/PaiMingTiao/PaiHangBang", "wait 1");
             Assert.Equal(1, DataMgr.DataManager.getArenaData().mArenaTopData.Top[0].Position + 1);
             Assert.Equal("screens", DataMgr.DataManager.getArenaData().mArenaTopData.Top[0].Nick);
+
+            Newtonsoft.Json.Linq.JToken used = me.Player["Arena"]["DailyTimes"];
+            Challenge(server, rival, me);
+            Hall(3);
+            Assert.Equal(me.ArenaPos - 1, Client.Data.UserData.me.player.Arena.TopData.Position);
+            Assert.NotEqual(0, Client.Data.UserData.me.player.Arena.TopData.Position);
+            Challenge(server, me, rival);
+            me.Player["Arena"]["DailyTimes"] = used;
+            Home();
+        }
+
+        /// <summary>A won arena challenge of one account by another, as the server stand-in takes it.</summary>
+        static void Challenge(GameServer.Server server, GameServer.Account by, GameServer.Account of)
+        {
+            foreach (string path in new[] { "arena/start", "arena/finish" })
+                server.Store.Handle(path, new Dictionary<string, string> { ["sid"] = by.Sid, ["pid"] = of.Pid.ToString(), ["hp"] = "{\"WinBattle\":true}" });
         }
 
         /// <summary>An arena win's next button goes back to the arena (the result screen, shown alone, closes to the
@@ -220,7 +242,11 @@ namespace Tests
             Hall(6);
             int points = int.Parse(Text(PanelID.KOFMainPanel, "DangQianJiFen/JiFen")), tries = int.Parse(Text(PanelID.KOFMainPanel, "TiaoZhanCiShu/CiShu"));
             KofReady();
-            Run("wait 3", "click UiKOFReady(Clone)/KaiShiButton", "wait 150");
+            Run("wait 3", "click UiKOFReady(Clone)/KaiShiButton");
+            for (int i = 0; i < 30 && PanelManage.me.IsVisiblePanelById(PanelID.KOFReadyPanel); i++) Run("wait 1");
+            // the fight takes the picks in their order (KofReady's)
+            Assert.Equal(new[] { 10003, 10002, 10001 }, BattleClient.BattleManageController.Instance.GetPVPServerResultData().Self.ConvertAll(card => card.Id));
+            Run("wait 150");
             Assert.Equal(GameServer.Routes.KofWinCoin.ToString(), Player.Program.Find("UiKOFWin(Clone)/Gold/Label").GetComponent<UILabel>().text);
             Run("click UiKOFWin(Clone)/ButtonNext", "wait 3");
             Assert.Equal((points + GameServer.Routes.KofWinPoints).ToString(), Text(PanelID.KOFMainPanel, "DangQianJiFen/JiFen"));
@@ -266,7 +292,7 @@ namespace Tests
         {
             Run("click UiKOFMian(Clone)/PiPeiButton", "wait 2");
             if (PanelManage.me.IsVisiblePanelById(PanelID.GridKofGrid))
-                Run("click UiGridItem_10001", "click UiGridItem_10002", "click UiGridItem_10003", "click UiKOFZhenRong(Clone)/QueDingButton", "wait 2",
+                Run("click UiGridItem_10003", "click UiGridItem_10002", "click UiGridItem_10001", "click UiKOFZhenRong(Clone)/QueDingButton", "wait 2",
                     "click UiKOFMian(Clone)/PiPeiButton");
             Run("wait 10", "click UiKOFMatch(Clone)/ZhaoDaoDuiShou/JiuWeiButton");
         }
@@ -280,7 +306,11 @@ namespace Tests
         {
             ScreensTests.Screens();
             Rivals("arena1", "arena2", "arena3");
+            GameServer.Account other = ScreensTests.Start().Store.Find("arena1");
+            other.Player["CrossArena"]["DefenseEmbattle"]["Heros"][0] = 10003;
             Hall(8);
+            other.Player["CrossArena"]["DefenseEmbattle"]["Heros"][0] = 0;
+            Assert.Equal((int)other.Player["Cards"]["10003"]["Fp"], DataMgr.DataManager.getArenaOnlineData().GetFb((int)other.Pid));
             string rival = "UiGloryPeakMain(Clone)/Grid/UiGloryPeakMainItem(Clone)/TiaoZhan";
             Run("click " + rival);
             Assert.Equal("Set your defence line-up first.", Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);

@@ -64,7 +64,8 @@ namespace Tests
 
         /// <summary>
         /// With the day's three attacks made, an attack offers to buy one (1 of 1 left at VIP 0); bought, it goes on to
-        /// the fight with the rival who holds the mine (its defence one hero against the player's three), and the mine becomes the player's.
+        /// the fight with the rival who holds the mine (its defence one hero against the player's three, its power the list's and the
+        /// check screen's), and the mine becomes the player's.
         /// </summary>
         [Fact]
         public void NoAttacksLeftOffersABuyThenARivalsMineIsTaken()
@@ -78,11 +79,14 @@ namespace Tests
             for (int i = 0; i < 3; i++) As(server, "screens", "minecave/start", "100103");
             InCave();
             DataManager.getMineData().SendGetMineData();
-            Run("wait 1", "click " + Cave + "2/UiMineItem1(Clone)", "wait 1", "click Unoccupied/Button", "wait 1");
+            Run("wait 1");
+            Assert.Equal("Power: " + server.Store.Find("rival").Player["Cards"]["10001"]["Fp"], Label(Cave + "2/UiMineItem1(Clone)/Infor/ZhanLi/Num"));
+            Run("click " + Cave + "2/UiMineItem1(Clone)", "wait 1", "click Unoccupied/Button", "wait 1");
             Assert.Equal("Buys left: 1/1", Label("UiPromopt2(Clone)/Sprite/BuyTimesLabel"));
             Run("click UiPromopt2(Clone)/Sprite/ButtonConfirm", "wait 1", "click UiDiamondToVigour(Clone)/Button1",
                 "click UiDiamondToVigour(Clone)/Button1", "wait 2");
             Fight();
+            Assert.Equal(10001, Assert.Single(DataManager.getMineData().m_PvpEnemyData.Cards).Id);
             Assert.Equal(Nick, Label(Cave + "2/UiMineItem1(Clone)/Infor/PlayName"));
             ToMain();
         }
