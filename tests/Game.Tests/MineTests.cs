@@ -80,7 +80,7 @@ namespace Tests
             InCave();
             DataManager.getMineData().SendGetMineData();
             Run("wait 1");
-            Assert.Equal("Power: " + server.Store.Find("rival").Player["Cards"]["10001"]["Fp"], Label(Cave + "2/UiMineItem1(Clone)/Infor/ZhanLi/Num"));
+            Assert.Equal("Power:\u00a0" + server.Store.Find("rival").Player["Cards"]["10001"]["Fp"], Label(Cave + "2/UiMineItem1(Clone)/Infor/ZhanLi/Num"));
             Run("click " + Cave + "2/UiMineItem1(Clone)", "wait 1", "click Unoccupied/Button", "wait 1");
             Assert.Equal("Buys left: 1/1", Label("UiPromopt2(Clone)/Sprite/BuyTimesLabel"));
             Run("click UiPromopt2(Clone)/Sprite/ButtonConfirm", "wait 1", "click UiDiamondToVigour(Clone)/Button1",
