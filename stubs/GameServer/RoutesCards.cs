@@ -61,6 +61,12 @@ namespace GameServer
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
+                // 15: the client's top star (UiCardData.m_cardStarMax).
+                if ((int)card["Star"] >= 15)
+                {
+                    c.Error("Top star reached.");
+                    return;
+                }
                 card["Star"] = (int)card["Star"] + 1;
                 card["UpStarTime"] = Ctx.Now;
                 // The card first, then its star: the client's screens keep the card they showed, which
@@ -83,14 +89,25 @@ namespace GameServer
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
+                if ((int)card["Level"] >= (int)c.P["TeamLevel"])
+                {
+                    c.Error("Hero level cannot pass the team level.");
+                    return;
+                }
                 LevelUp(c, card, 1);
             };
-            // A level spends a skill point (refused when too few are held); spent from full, their recovery starts now.
+            // A level spends a skill point (refused when too few are held); spent from full, their recovery starts now. A skill
+            // (its id's level, id % 1000) does not pass the card's level.
             r["card/upskill"] = c =>
             {
                 JObject card = CardOf(c), points = (JObject)c.P["SkillPoint"];
                 int n = Math.Max(1, c.Int("times", 1));
                 if (card == null) return;
+                if ((int)card[c.Int("pass") == 1 ? "PassSkills" : "Skills"][c.Int("type")] % 1000 + n > (int)card["Level"])
+                {
+                    c.Error("Skill level cannot pass the hero level.");
+                    return;
+                }
                 if ((int)points["Value"] < n)
                 {
                     c.Error("No skill points left.");
@@ -129,10 +146,19 @@ namespace GameServer
                 JObject card = CardOf(c);
                 if (card != null) UpQuality(c, card);
             };
+            // A step's strengthening stops at the top its team level reaches (the last CardEnhanceLevel row of a NeedLevel not past it).
             r["card/enhance"] = c =>
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
+                int top = 0, level = (int)card["StepEnhanceLevel"][Math.Max(0, c.Int("step") - 1)];
+                foreach (Dictionary<string, string> row in c.T.Rows("CardEnhanceLevel"))
+                    if (int.Parse(Get(row, "NeedLevel")) <= (int)c.P["TeamLevel"]) top = Math.Max(top, int.Parse(Get(row, "Level")));
+                if (level + Math.Max(1, c.Int("times", 1)) > top)
+                {
+                    c.Error("Strengthening is at its top level.");
+                    return;
+                }
                 Inc(card["StepEnhanceLevel"], Math.Max(0, c.Int("step") - 1), Math.Max(1, c.Int("times", 1)));
                 c.CardChanged(card);
             };

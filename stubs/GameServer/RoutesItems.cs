@@ -86,7 +86,7 @@ namespace GameServer
             };
             // A gift code gives nothing: no codes are issued here.
             r["item/cdkey"] = c => c.Error("unknown code");
-            // Making by the ItemSynthesis row of the source item: Count of it make one ResultItemId.
+            // Making by the ItemSynthesis row of the source item: Count of it make one ResultItemId (equipment made as equipment).
             r["item/synthesis"] = c =>
             {
                 int id = c.Int("id"), n = Math.Max(1, c.Int("count", 1));
@@ -97,7 +97,8 @@ namespace GameServer
                     return;
                 }
                 c.Item(id, -c.T.Int("ItemSynthesis", id, "Count", 1) * n);
-                c.Give(new Dictionary<int, int> { [result] = n });
+                if (c.T.Row("Equipment", result) != null) for (int i = 0; i < n; i++) c.NewEquip(result);
+                else c.Give(new Dictionary<int, int> { [result] = n });
             };
             // A gift to choose from: the ItemChoose row the gift's Value names lists the choices (ItemGroup)
             // and their counts (NumGroup).
