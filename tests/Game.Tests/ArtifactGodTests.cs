@@ -30,7 +30,7 @@ namespace Tests
         }
 
         /// <summary>Artifact star: the Sky Shield's star takes its ten pieces and brings its next star's skills; the next
-        /// star lacks pieces and shows where to get them.</summary>
+        /// star lacks pieces and shows where to get them; the artifact shop (the summon's artifact chest) sells its piece.</summary>
         [Fact]
         public void ArtifactStarTakesItsPiecesThenLacksThem()
         {
@@ -44,6 +44,29 @@ namespace Tests
             CardJobsTests.Run("click UiArtifactMain(Clone)/ShengXing/ShengXingButton");
             Assert.Equal("Not enough materials.", CardJobsTests.Tip());
             Assert.Equal(4001020, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
+            CardJobsTests.Start("click UiMain2(Clone)/AnchorBottomRight/ButtonZhaoHuan", "wait 3", "click EnchantDraw/Button", "wait 2",
+                "click UiSelectChest(Clone)/ArtifactChest", "wait 2", "click UiEnchantChest(Clone)/JiFenDuiHuan/Button", "wait 2");
+            Assert.Equal("Sky Shield Piece", Player.Program.Find("UiEnchantShop(Clone)/Scroll View/grid/UiEnchantShopItem(Clone)#2/nameLabel").GetComponent<UILabel>().text);
+            CardJobsTests.Run("click UiEnchantShop(Clone)/Scroll View/grid/UiEnchantShopItem(Clone)#2", "wait 1", "click UiShopJiFenBuy(Clone)/Button", "wait 2");
+            Assert.Equal(1, UiBagData.me.GetDrugCountById(4001020));
+        }
+
+        /// <summary>Composing from the refine tab (the armour's, put on): the Iron Sword Pieces' most (four swords) made as equipment (the bag's
+        /// equipment, which the slots' lists read), not as items.</summary>
+        [Fact]
+        public void SwordsComposedFromTheRefineTabAreEquipment()
+        {
+            CardJobsTests.Start("click UiMain2(Clone)/AnchorBottomLeft/ButtonCard", "wait 2", "click UiListHero(Clone)/List/ScrollView/Grid/HeroCard(Clone)",
+                "wait 2", EquipTab, "wait 2", "click UiCardMain/UiCardEquipGroup/pEquipsBg__1", "wait 2", "press UiCardEquipMain/ScrollViewBody/ScrollView/Grid/000",
+                "release UiCardEquipMain/ScrollViewBody/ScrollView/Grid/000", "wait 2", "click UiCardEquip2/XieXiaButton", "wait 2",
+                "click UiCardEquip2/ScrollViewBody/ScrollView/Grid/QiangHua/QiangHuaButton", "wait 2", "click UiEquipUpStar(Clone)/Tab2", "wait 2",
+                "click JingLian/ShowPanel/ShengJi", "wait 2", "click UiEquipSelectDaoJu(Clone)/Down/ScrollView/Grid/UiEquipSelectDaoJuItem(Clone)/XuanZe", "wait 2");
+            int Swords() => System.Linq.Enumerable.Count(UserData.me.player.Bag.Equip.Values, e => e.EquipId == 200101);
+            int swords = Swords();
+            CardJobsTests.Run("click UiEquipHeCheng(Clone)/MaxBtn", "click UiEquipHeCheng(Clone)/ShiYongBtn", "wait 2");
+
+            Assert.Equal(swords + 4, Swords());
+            Assert.Equal(0, UiBagData.me.GetDrugCountById(200101));
         }
 
         /// <summary>Equipment star: with the Refining Stones all sold the sword's star names the stone short; OK raises the star,

@@ -16,7 +16,7 @@ namespace Tests
         const string FirstHero = "click UiListHero(Clone)/List/ScrollView/Grid/HeroCard(Clone)";
         const string Gems = "UiGemstoneChoose(Clone)/ScrollView/Grid", Equips = "UiCardEquipMain/ScrollViewBody/ScrollView/Grid";
 
-        /// <summary>Star up: the success screen shows the hero's old star before and the raised one after.</summary>
+        /// <summary>Star up: the success screen shows the hero's old star before and the raised one after; at the top star (15) it is refused.</summary>
         [Fact]
         public void StarUpShowsTheOldStarBeforeAndTheNewOneAfter()
         {
@@ -29,10 +29,14 @@ namespace Tests
             Assert.Equal(star + 1, UserData.me.player.Cards[hero.Id].Star);
             Assert.Equal(star, Lit(success.transform.GetChild(1).gameObject));
             Assert.Equal(star + 1, Lit(success.transform.GetChild(2).gameObject));
+            while (UserData.me.player.Cards[hero.Id].Star < 15) Run("click UiCardMain/btnUpgradStar", "wait 0.3", "click UiUpStarPreview(Clone)/Button", "wait 0.3");
+            Run("click UiCardMain/btnUpgradStar", "wait 0.3", "click UiUpStarPreview(Clone)/Button", "wait 0.3");
+            Assert.Equal("Top star reached.", Tip());
+            Assert.Equal(15, UserData.me.player.Cards[hero.Id].Star);
         }
 
         /// <summary>Power: a level-up raises the hero's power on the card screen (the server stand-in works it out and sends it),
-        /// and its attribute tab's hp and attack (the card's Fight.Props) with it, summing to the power.</summary>
+        /// and its attribute tab's hp and attack (the card's Fight.Props) with it, summing to the power; at the team level a level-up is refused.</summary>
         [Fact]
         public void ALevelUpRaisesTheHerosPower()
         {
@@ -44,6 +48,10 @@ namespace Tests
             Assert.True(Shown("UiCardProfile/lbBattle") > before);
             Assert.True(Shown("UiCardShuXing/hp") > hp);
             Assert.Equal(Shown("UiCardProfile/lbBattle"), Shown("UiCardShuXing/hp") + Shown("UiCardShuXing/attack"));
+            while (UiCardData.me.card.card.Level < UserData.me.player.TeamLevel) Run("click UiCardMain/btnUpgradLevel", "wait 0.6");
+            Run("click UiCardMain/btnUpgradLevel", "wait 0.6");
+            Assert.Equal("Hero level cannot pass the team level.", Tip());
+            Assert.Equal(UserData.me.player.TeamLevel, UserData.me.player.Cards[UiCardData.me.card.card.Id].Level);
         }
 
         /// <summary>Step and quality: the four steps, then the quality, which starts with no step done.</summary>
@@ -61,6 +69,22 @@ namespace Tests
 
             Assert.Equal(quality + 1, UserData.me.player.Cards[id].Quality);
             Assert.Equal(0, UserData.me.player.Cards[id].Step);
+        }
+
+        /// <summary>Step strengthening: five at a time to the team level's top (250/250), whose costs read the levels past it; one more is refused.</summary>
+        [Fact]
+        public void StepStrengtheningStopsAtItsTop()
+        {
+            const string Up = "click UiTalent(Clone)/QiangHua/";
+            Start(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#1", "wait 1");
+            Run("click UiCardProperty/Button", "wait 2", "click UiTalentTuPo(Clone)/Button", "wait 2", "click UiTalent(Clone)/TalentTab/QiangHua", "wait 1");
+            Net.Data.Card hero = UserData.me.player.Cards[UiCardData.me.card.card.Id];
+            while (UserData.me.player.Cards[hero.Id].StepEnhanceLevel[0] < 250) Run(Up + "QiangHua10/QiangHua10Button", "wait 0.3");
+            Assert.Equal("250/250", Player.Program.Find("UiTalent(Clone)/QiangHua/Talen/DengJi").GetComponent<UILabel>().text);
+            Run(Up + "QiangHua1/QiangHua1Button", "wait 0.3");
+
+            Assert.Equal("Strengthening is at its top level.", Tip());
+            Assert.Equal(250, UserData.me.player.Cards[hero.Id].StepEnhanceLevel[0]);
         }
 
         /// <summary>Summon: two coin ten-calls spend the twenty tickets, ten results each; a third opens the ticket's sources (the events: no other source holds it).</summary>
@@ -191,17 +215,22 @@ namespace Tests
             Run("click GemSuitPanel(Clone)/Bg");
         }
 
-        /// <summary>Skills: a skill's upgrade raises it a level; a second tap before the first is answered is ignored.</summary>
+        /// <summary>Skills: a skill's upgrade raises it a level; a second tap before the first is answered is ignored; a skill at its
+        /// hero's level (the next hero's, level 1) is not raised.</summary>
         [Fact]
         public void TwoQuickTapsRaiseASkillOneLevel()
         {
             Start(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#2", "wait 1");
+            while (UiCardData.me.card.card.Level < 2) Run("click UiCardMain/btnUpgradLevel", "wait 0.6");
             Net.Data.Card hero = UserData.me.player.Cards[UiCardData.me.card.card.Id];
             int skill = hero.Skills[2];
             Run("click UiCard2(Clone)/UiCardSkill/UiCardSkillItem0/ShengJiButton", "click UiCard2(Clone)/UiCardSkill/UiCardSkillItem0/ShengJiButton", "wait 2");
 
             Assert.Equal(skill + 1, UserData.me.player.Cards[hero.Id].Skills[2]);
             Assert.Equal((skill % 1000 + 1).ToString(), Player.Program.Find("UiCardSkill/UiCardSkillItem0/Sprite/SkillLv").GetComponent<UILabel>().text);
+            Run("click UiCard2(Clone)/ButtonRight", "wait 2", "click UiCard2(Clone)/UiCardSkill/UiCardSkillItem0/ShengJiButton", "wait 0.5");
+            Assert.Equal("Skill level cannot pass the hero level.", Tip());
+            Assert.Equal("1", Player.Program.Find("UiCardSkill/UiCardSkillItem0/Sprite/SkillLv").GetComponent<UILabel>().text);
         }
 
         /// <summary>Skill points: a level-up spends one; at none a level-up is refused and the buy button's screen gives ten.</summary>
@@ -210,6 +239,7 @@ namespace Tests
         {
             const string Skill = "UiCard2(Clone)/UiCardSkill/";
             Start(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#2", "wait 1");
+            while (UiCardData.me.card.card.Level < 12) Run("click UiCardMain/btnUpgradLevel", "wait 0.6");
             int points = UserData.me.player.SkillPoint.Value;
             Run("click " + Skill + "UiCardSkillItem1/ShengJiButton", "wait 1");
             Assert.StartsWith("Skill points:\u00a0" + (points - 1) + ",", Player.Program.Find(Skill + "SkillPoint/CiShu").GetComponent<UILabel>().text);
