@@ -93,6 +93,19 @@ namespace Tests
             Assert.Equal(powder - 1, UiBagData.me.GetDrugCountById(308));
         }
 
+        /// <summary>Hero level: the first hero levelled by the button to the team level, where it is refused, as the beasts'
+        /// (in a class of its own account: the card jobs' gem slots read the first hero below level 34).</summary>
+        [Fact]
+        public void HeroLevelsToTheTeamLevelAndNoFurther()
+        {
+            CardJobsTests.Start("click UiMain2(Clone)/AnchorBottomLeft/ButtonCard", "wait 2", "click UiListHero(Clone)/List/ScrollView/Grid/HeroCard(Clone)", "wait 2");
+            while (UiCardData.me.card.card.Level < UserData.me.player.TeamLevel) CardJobsTests.Run("click UiCardMain/btnUpgradLevel", "wait 0.6");
+            CardJobsTests.Run("click UiCardMain/btnUpgradLevel", "wait 0.6");
+
+            Assert.Equal("Hero level cannot pass the team level.", CardJobsTests.Tip());
+            Assert.Equal(UserData.me.player.TeamLevel, UserData.me.player.Cards[UiCardData.me.card.card.Id].Level);
+        }
+
         /// <summary>Beast level: the Fox Spirit a level up by the button, its power stepping (1350 to 1357, its hp and attack
         /// with it), then fed two small draughts (100 EXP, short of the next level), a draught not held refused; put at level 10 (and 49), the button raises
         /// it past 10 (11, 12) and to the team level 50, where it is refused.</summary>

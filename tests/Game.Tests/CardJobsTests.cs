@@ -36,7 +36,7 @@ namespace Tests
         }
 
         /// <summary>Power: a level-up raises the hero's power on the card screen (the server stand-in works it out and sends it),
-        /// and its attribute tab's hp and attack (the card's Fight.Props) with it, summing to the power; at the team level a level-up is refused.</summary>
+        /// and its attribute tab's hp and attack (the card's Fight.Props) with it, summing to the power.</summary>
         [Fact]
         public void ALevelUpRaisesTheHerosPower()
         {
@@ -48,10 +48,6 @@ namespace Tests
             Assert.True(Shown("UiCardProfile/lbBattle") > before);
             Assert.True(Shown("UiCardShuXing/hp") > hp);
             Assert.Equal(Shown("UiCardProfile/lbBattle"), Shown("UiCardShuXing/hp") + Shown("UiCardShuXing/attack"));
-            while (UiCardData.me.card.card.Level < UserData.me.player.TeamLevel) Run("click UiCardMain/btnUpgradLevel", "wait 0.6");
-            Run("click UiCardMain/btnUpgradLevel", "wait 0.6");
-            Assert.Equal("Hero level cannot pass the team level.", Tip());
-            Assert.Equal(UserData.me.player.TeamLevel, UserData.me.player.Cards[UiCardData.me.card.card.Id].Level);
         }
 
         /// <summary>Step and quality: the four steps, then the quality, which starts with no step done.</summary>
