@@ -81,6 +81,7 @@ namespace Tests
 
             Assert.Equal("Strengthening is at its top level.", Tip());
             Assert.Equal(250, UserData.me.player.Cards[hero.Id].StepEnhanceLevel[0]);
+            Run("click UiTalent(Clone)/TalentTab/TuPo", "wait 1");
         }
 
         /// <summary>Summon: two coin ten-calls spend the twenty tickets, ten results each; a third opens the ticket's sources (the events: no other source holds it).</summary>
