@@ -370,7 +370,7 @@ namespace GameServer
 
             // Research: the legion's skill of a type (its LabourSkill row id) takes the SkillStep of the
             // chosen LabourSkillOptions row and moves to the next level's row at the row's Exp; the member
-            // takes the option's LabourCoin and the legion its LabourExp.
+            // takes the option's LabourCoin and the legion its LabourExp. A skill with no next level's row is refused.
             r["labour/upskill"] = InLegion((c, legion) =>
             {
                 JObject skills = (JObject)legion["Skills"], exps = (JObject)legion["SkillsExp"], mine = (JObject)c.P["Labour"];
@@ -379,7 +379,12 @@ namespace GameServer
                 Dictionary<string, string> row = c.T.Row("LabourSkill", (int)skills[k]);
                 int exp = (int)exps[k] + c.T.Int("LabourSkillOptions", option, "SkillStep", 0);
                 Dictionary<string, string> next = SkillRow(c, k, (int.Parse(row["Level"]) + 1).ToString());
-                if (next != null && exp >= int.Parse(row["Exp"]))
+                if (next == null)
+                {
+                    c.Error("This skill is at its top level.");
+                    return;
+                }
+                if (exp >= int.Parse(row["Exp"]))
                 {
                     exp -= int.Parse(row["Exp"]);
                     row = next;

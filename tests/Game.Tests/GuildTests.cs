@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Client.Data;
+using Newtonsoft.Json.Linq;
 using UI;
 using Xunit;
 
@@ -37,6 +38,35 @@ namespace Tests
             Run("click UiLabourMain(Clone)/AnchorTopLeft/ButtonBack", "click GongHuiSkill", "wait 1");
             Assert.Equal("2", Label("UiLabourSkill(Clone)/GongHuiDengJiShu"));
             Assert.Equal("9/20", Label("UiLabourSkill(Clone)/ScrollViewBody/ScrollView/Grid/UiSkillItem(Clone)/labelValue"));
+        }
+
+        /// <summary>Research takes Health to its last LabourSkill row, level 10, which the screen shows at the top (no next
+        /// level, no bar); a research past it is refused. The guild and the skill are set near it in the server stand-in (the
+        /// day's researches new) and put back after.</summary>
+        [Fact]
+        public void ResearchStopsAtTheSkillsTopLevel()
+        {
+            InGuild();
+            GameServer.Server server = ScreensTests.Start();
+            JObject legion = server.Store.Labours[Singleton<UserData>.me.player.Labour.Id], kept = (JObject)legion.DeepClone();
+            legion["Exp"] = 550;
+            legion["Level"] = 12;
+            legion["Skills"]["2"] = 210;
+            legion["SkillsExp"]["2"] = 196;
+            JToken mine = server.Store.Find("screens").Player["Labour"], researched = mine["DailySkillDevTimes"];
+            mine["DailySkillDevTimes"] = Singleton<UserData>.me.player.Labour.DailySkillDevTimes = 0;
+            Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonGongHui", "wait 1", "click GongHuiSkill", "wait 1", "click UiSkillItem(Clone)#2/shengJiButton",
+                "wait 1", "click YanFa3/Button", "wait 1", "click YanFa3/Button", "wait 0.3");
+            Assert.Equal("This skill is at its top level.", Label("UiPromopt(Clone)/Sprite/TipsLabel"));
+            Assert.Equal(211, (int)legion["Skills"]["2"]);
+            Run("wait 2", "click UiLabourResearch(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click GongHuiSkill", "wait 1");
+            Assert.Equal("Lv.10", Label("UiSkillItem(Clone)#2/dengJi"));
+            Assert.Equal("Next level:\u00a0Max", Label("UiSkillItem(Clone)#2/nextLevel"));
+            Assert.Null(Player.Program.Find("UiSkillItem(Clone)#2/sliderValue"));
+            foreach (string k in new[] { "Exp", "Level", "Skills", "SkillsExp" }) legion[k] = kept[k];
+            mine["DailySkillDevTimes"] = Singleton<UserData>.me.player.Labour.DailySkillDevTimes = (int)researched;
+            InGuild();
+            Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonGongHui", "wait 1");
         }
 
         /// <summary>At guild level 2 the dungeon lists its first chapter open and the second locked; an assist adds a point, which
