@@ -316,7 +316,8 @@ namespace GameServer
             };
             // Collecting: the mine's CoinOutput is its coin per ten minutes held (the mine screen's TenMin), raised by the
             // player's mine level (MineCaveLevel CoinNum, hundredths of a percent), given for the whole ten minutes it was
-            // held; the mine is left.
+            // held; the mine is left. It gives 10 mine exp for each ten minutes held too (MineExp, all gathered), and the
+            // mine level rises to the last MineCaveLevel row whose CaveExp that reaches.
             r["minecave/settle"] = c =>
             {
                 JObject m = (JObject)c.P["playMine"];
@@ -327,6 +328,9 @@ namespace GameServer
                     int output = c.T.Int("MineConfig", id, "CoinOutput", 0);
                     c.Coin(held / 600 * (output + output * c.T.Int("MineCaveLevel", (int)m["MineLevel"], "CoinNum", 0) / 10000));
                     c.S.Mines.Remove(id);
+                    m["MineExp"] = (int)m["MineExp"] + (int)(held / 600) * 10;
+                    while (c.T.Row("MineCaveLevel", (int)m["MineLevel"] + 1) != null && (int)m["MineExp"] >= c.T.Int("MineCaveLevel", (int)m["MineLevel"] + 1, "CaveExp", 0))
+                        m["MineLevel"] = (int)m["MineLevel"] + 1;
                 }
                 m["MineId"] = 0;
                 mineInfo(c);

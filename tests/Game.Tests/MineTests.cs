@@ -102,7 +102,8 @@ namespace Tests
         }
 
         /// <summary>A mine held ten minutes gives its output of ten minutes raised by the mine level (3600 + 1%), as its
-        /// screen shows; collected, the mine is free again.</summary>
+        /// screen shows; collected, the mine is free again, and its ten minutes' 10 mine exp raise the mine level to 2
+        /// (MineCaveLevel 2's CaveExp), which the cave list shows.</summary>
         [Fact]
         public void CollectingGivesTheOutputOfTheTimeHeld()
         {
@@ -119,6 +120,9 @@ namespace Tests
             Run("click Occupied/Button/RewardSettle", "wait 1", "click UiDiamondToVigour(Clone)/Button1", "wait 2");
             Assert.Equal(coin + 3636, Singleton<UserData>.me.player.Coin);
             Assert.Equal("Copper Vein 5 guard", Label(Cave + "5/UiMineItem1(Clone)/UnInfor/PlayName"));
+            Run("click UiMineMain1(Clone)/BackButton", "wait 1");
+            Assert.Equal("Lv.2", Label("UiMineMain(Clone)/BattleGroundTips/Lv/Lv"));
+            Run("click UiMineItem(Clone)", "wait 2");
             ToMain();
         }
 
