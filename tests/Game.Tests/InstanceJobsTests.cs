@@ -110,6 +110,39 @@ namespace Tests
             MainScreen();
         }
 
+        /// <summary>Warlord Keep (10104), 10101-10103 cleared: its guard (six chiefs at level 70) beats the new player's three at
+        /// level 1 (the fail screen) and falls to them raised to the team level (50); won, the chapter map goes on to chapter 102,
+        /// its first stage (10201) open. The stages cleared and the heroes' levels are set in the server stand-in and put back after.</summary>
+        [Fact]
+        public void WarlordKeepFallsToTheThreeAtTheTeamLevel()
+        {
+            MainScreen();
+            GameServer.Account me = ScreensTests.Start().Store.Find("screens");
+            Client.Data.UserData user = Singleton<Client.Data.UserData>.me;
+            Newtonsoft.Json.Linq.JToken kept = me.Player["Instance"].DeepClone(), levels = me.Player["Cards"].DeepClone();
+            var instances = new System.Collections.Generic.Dictionary<int, int>(user.player.Instance.Instances);
+            int[] chapter = (int[])user.player.Instance.Chapter.Clone();
+            for (int stage = 10101; stage <= 10103; stage++) me.Player["Instance"]["Instances"][stage.ToString()] = user.player.Instance.Instances[stage] = 3;
+            // the speed button's guide gone through (it holds the fight until tapped)
+            Utils.setGuideValue(23);
+            const string keep = "click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission4";
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2", keep, "wait 1");
+            Fight("UiInstanceDesc(Clone)/StartBattle", PanelID.BattleFailPanel);
+            Run("click UiBattleFail(Clone)/ButtonNext", "wait 3");
+            foreach (string hero in new[] { "10001", "10002", "10003" }) me.Player["Cards"][hero]["Level"] = user.player.TeamLevel;
+            Run(keep, "wait 1");
+            Fight("UiInstanceDesc(Clone)/StartBattle", PanelID.BattleWinPanel);
+            Run("click UiWin(Clone)/ButtonNext", "wait 3");
+            Assert.NotNull(Player.Program.Find("UIInstance(Clone)/Items/InstanceItem102(Clone)/Mission1/UiHandTip(Clone)"));
+
+            foreach (string hero in new[] { "10001", "10002", "10003" }) me.Player["Cards"][hero]["Level"] = levels[hero]["Level"];
+            me.Player["Instance"]["Instances"] = kept["Instances"];
+            me.Player["Instance"]["Chapter"] = kept["Chapter"];
+            user.player.Instance.Instances = instances;
+            user.player.Instance.Chapter = chapter;
+            MainScreen();
+        }
+
         /// <summary>Vigour: 10101's fight takes its ConsumeVigour (6), and so does its sweep.</summary>
         [Fact]
         public void AFightAndASweepTakeTheStagesVigour()
