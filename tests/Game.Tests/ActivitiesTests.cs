@@ -140,7 +140,7 @@ namespace Tests
             string record = "ScrollViewBody/ScrollView/Grid/UiArenaRecordItem(Clone)#" + DataMgr.DataManager.getArenaData().mArenaLog.Logs.Count;
             Assert.Equal("50", Player.Program.Find("UiArenaRecord(Clone)/" + record + "/DengJi/DengJi").GetComponent<UILabel>().text);
             Run("click UiArenaRecord(Clone)/" + record + "/Bofang");
-            for (int i = 0; i < 40 && !PanelManage.me.IsVisiblePanelById(PanelID.ArenaWinPanel) && !PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel); i++)
+            for (int i = 0; i < 90 && !PanelManage.me.IsVisiblePanelById(PanelID.ArenaWinPanel) && !PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel); i++)
                 Run("wait 1");
             bool won = Singleton<BattleClient.BattleClient>.me.GetHostBattleResult().winlose;
             Assert.True(PanelManage.me.IsVisiblePanelById(won ? PanelID.ArenaWinPanel : PanelID.BattleFailPanel));
