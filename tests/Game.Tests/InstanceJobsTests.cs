@@ -127,15 +127,13 @@ namespace Tests
             var instances = new System.Collections.Generic.Dictionary<int, int>(user.player.Instance.Instances);
             int[] chapter = (int[])user.player.Instance.Chapter.Clone();
             for (int stage = 10101; stage <= 10103; stage++) me.Player["Instance"]["Instances"][stage.ToString()] = user.player.Instance.Instances[stage] = 3;
-            // the speed button's guide (it holds the fight until tapped) and the equipment guide (the helm and boots can be put on,
-            // it holds the chapter map's clicks) gone through, the main screen opened again without it
+            // the speed button's guide gone through (it holds the fight until tapped)
             Utils.setGuideValue(23);
-            Utils.setGuideValue(11);
-            MainScreen();
             const string keep = "click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission4";
-            // a new player's three at level 1 (the class's won stages before this one raise them)
+            // a new player's three at level 1 (the class's won stages before this one raise them); the map on the normal chapters
+            // (an elite stage's test leaves it on the elite ones)
             foreach (string hero in new[] { "10001", "10002", "10003" }) me.Player["Cards"][hero]["Level"] = 1;
-            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2", keep, "wait 1");
+            Run("click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2", "click UIInstance(Clone)/BtnGroup/Button_Normal", "wait 1", keep, "wait 1");
             Fight("UiInstanceDesc(Clone)/StartBattle", PanelID.BattleFailPanel);
             Run("click UiBattleFail(Clone)/ButtonNext", "wait 3");
             foreach (string hero in new[] { "10001", "10002", "10003" }) me.Player["Cards"][hero]["Level"] = user.player.TeamLevel;
