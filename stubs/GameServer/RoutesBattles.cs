@@ -132,11 +132,13 @@ namespace GameServer
             CountTimes(c, id, 1);
             int coin = c.T.Int("Instance", id, "Coin", 0), exp = c.T.Int("Instance", id, "Exp", 0);
             if (coin != 0) c.Coin(coin);
-            if (exp != 0) TeamExp(c, exp);
-            // each hero that fought gains the exp too (ACK_LEVEL_AND_EXP: the win screen's heads)
             if (exp != 0)
-                foreach (int hero in c.A.Fought ?? new int[0])
-                    if (c.Card(hero) != null && (int)c.Card(hero)["Type"] == 1) CardExp(c, c.Card(hero), exp);
+            {
+                TeamExp(c, exp);
+                // each hero that fought gains the exp too (ACK_LEVEL_AND_EXP: the win screen's heads)
+                foreach (JObject card in (c.A.Fought ?? new int[0]).Select(c.Card))
+                    if (card != null && (int)card["Type"] == 1) CardExp(c, card, exp);
+            }
             Dictionary<int, int> items = StageDrops(c, id);
             if (first)
             {

@@ -98,8 +98,8 @@ namespace GameServer
                 int points = won ? ArenaWinPoints : ArenaLostPoints;
                 a["Value"] = (long)a["Value"] + points;
                 c.Send(Ack.ACK_ARENA_SCORE, new JObject { ["Id"] = 0, ["Value"] = a["Value"], ["Changed"] = points, ["AddValue"] = a["AddValue"] });
+                SendArenaUpdate(c);
             }
-            if (arena == "Arena") SendArenaUpdate(c);
             // the places after the fight as the client reads them: TargetPos the player's, SelfPos the rival's
             c.Send(id, new JObject { ["BattleWin"] = won, ["SelfPos"] = Rank(target ?? c.A, arena), ["TargetPos"] = Rank(c.A, arena) });
         }
@@ -181,6 +181,14 @@ namespace GameServer
             Account a = c.S.FindPid(pid);
             if (a != null || pid < 1 || pid > 3) return a;
             return new Account { Pid = pid, ArenaPos = c.S.Accounts.Count() + (int)pid, CrossPos = c.S.Accounts.Count() + (int)pid, Player = Seed.ArenaRival(c.T) };
+        }
+
+        /// <summary>The arenas' rival list: the other accounts, made up to three with the rivals the stand-in makes.</summary>
+        static List<Account> ArenaRivals(Ctx c)
+        {
+            List<Account> rivals = c.S.Accounts.Where(a => a != c.A).ToList();
+            for (int pid = 1; rivals.Count < 3; pid++) rivals.Add(ArenaRival(c, pid));
+            return rivals;
         }
 
         /// <summary>An arena's rival as it is listed and met: with its defence line-up there (arena's DefenseEmbattle) where it has set one.</summary>
@@ -281,8 +289,7 @@ namespace GameServer
                 JObject g = (JObject)c.P["Guide"];
                 g["ClickFunc"] = (long)g["ClickFunc"] | 1L << 4;
                 c.Send(Ack.ACK_GUIDE, new JObject { ["Guide"] = g });
-                List<Account> rivals = c.S.Accounts.Where(a => a != c.A).ToList();
-                for (int pid = 1; rivals.Count < 3; pid++) rivals.Add(ArenaRival(c, pid));
+                List<Account> rivals = ArenaRivals(c);
                 SendArenaUpdate(c);
                 c.Send(Ack.ACK_ARENA_RAND, new JObject
                 {
@@ -326,8 +333,7 @@ namespace GameServer
             // the online arena's rivals: the other accounts, made up to three as the arena's (ArenaRival)
             r["cross/rand"] = c =>
             {
-                List<Account> rivals = c.S.Accounts.Where(a => a != c.A).ToList();
-                for (int pid = 1; rivals.Count < 3; pid++) rivals.Add(ArenaRival(c, pid));
+                List<Account> rivals = ArenaRivals(c);
                 c.Send(Ack.ACK_CROSS_ARENA_RAND, new JObject
                 {
                     ["HasNewLog"] = false, ["Players"] = new JArray(rivals.Select(a => TopOf(a, "CrossArena"))), ["PvpData"] = new JArray(rivals.Select(a => PvpOf(c, ArenaDefender(a, "CrossArena"))))
