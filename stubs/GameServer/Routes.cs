@@ -57,8 +57,14 @@ namespace GameServer
                 g["ClickFunc"] = c.Long("clickfunc");
                 c.Send(Ack.ACK_GUIDE, new JObject { ["Guide"] = g });
             };
+            // An empty name is refused with the client's own string for it (Name14).
             r["changenick"] = c =>
             {
+                if (string.IsNullOrEmpty(c.Str("nick")))
+                {
+                    c.Error("Please enter a name.");
+                    return;
+                }
                 c.P["User"]["Nick"] = c.Str("nick");
                 c.P["User"]["NickLastChangeTime"] = Ctx.Now;
                 c.Send(Ack.ACK_RAND_NICK, new JObject { ["Nick"] = c.Str("nick") });
