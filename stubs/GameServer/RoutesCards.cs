@@ -162,11 +162,18 @@ namespace GameServer
                 Inc(card["StepEnhanceLevel"], Math.Max(0, c.Int("step") - 1), Math.Max(1, c.Int("times", 1)));
                 c.CardChanged(card);
             };
+            // A step's enchant stops at its last CardEnchant row (card*1000 + step*100 + level).
             r["card/enchant"] = c =>
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
-                Inc(card["StepEnchantLevel"], Math.Max(0, c.Int("step") - 1), 1);
+                int step = Math.Max(1, c.Int("step"));
+                if (c.T.Row("CardEnchant", (int)card["Id"] * 1000 + step * 100 + (int)card["StepEnchantLevel"][step - 1] + 1) == null)
+                {
+                    c.Error("Enchanting is at its top level.");
+                    return;
+                }
+                Inc(card["StepEnchantLevel"], step - 1, 1);
                 c.CardChanged(card);
             };
             r["card/talentup"] = c =>
