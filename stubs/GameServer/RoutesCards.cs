@@ -232,16 +232,22 @@ namespace GameServer
                 card["Foster"]["TempValue"] = temp;
                 c.Send(Ack.ACK_CARD_FOSTER, new JObject { ["Id"] = card["Id"], ["Values"] = temp });
             };
+            // The growth master's training level (FosterSuitLevel) is the count of its CardSuit row's (card*10 + 1) NeedValues that
+            // the values' progress reaches, worked out as the client's UiChallengeData.getFp does.
             r["card/fosterapply"] = c =>
             {
                 JObject card = CardOf(c);
                 if (card == null) return;
                 JArray values = (JArray)card["Foster"]["Value"], temp = (JArray)card["Foster"]["TempValue"];
+                float[] weights = { 0.036f, 0.15f, 0.086f, 0.086f };
+                float total = 0;
                 for (int i = 0; i < values.Count && i < temp.Count; i++)
                 {
                     values[i] = (int)values[i] + (int)temp[i];
                     temp[i] = 0;
+                    if (i < weights.Length) total += (int)values[i] * weights[i];
                 }
+                card["Foster"]["FosterSuitLevel"] = c.T.Ints("CardSuit", (int)card["Id"] * 10 + 1, "NeedValue").Count(n => (int)total * 23 >= n);
                 c.CardChanged(card);
             };
             // A divine beast's practice for its next star: each time takes the TalentStarCost row's grow (type 0 normal,
