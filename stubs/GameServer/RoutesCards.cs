@@ -371,17 +371,19 @@ namespace GameServer
             return row != null && row.TryGetValue(k, out v) ? v : null;
         }
 
-        /// <summary>Adds exp to a card, raising its level by the Exp column of the CardLevel table (a divine beast's: AnimalLevel).</summary>
-        public static void CardExp(Ctx c, JObject card, int exp)
+        /// <summary>Adds exp to a card, raising its level by the Exp column of the CardLevel table (a divine beast's: AnimalLevel);
+        /// at the top level given the exp stops (at most that level's Exp).</summary>
+        public static void CardExp(Ctx c, JObject card, int exp, int top = int.MaxValue)
         {
             int level = (int)card["Level"], old = level;
             int total = (int)card["Exp"] + exp, need;
             string table = (int)card["Type"] == 2 ? "AnimalLevel" : "CardLevel";
-            while ((need = c.T.Int(table, level, "Exp", 0)) > 0 && total >= need && c.T.Row(table, level + 1) != null)
+            while ((need = c.T.Int(table, level, "Exp", 0)) > 0 && total >= need && c.T.Row(table, level + 1) != null && level < top)
             {
                 total -= need;
                 level++;
             }
+            if (level >= top) total = Math.Min(total, need);
             card["Level"] = level;
             card["Exp"] = total;
             c.Send(Ack.ACK_LEVEL_AND_EXP, new JObject

@@ -13,19 +13,26 @@ namespace GameServer
         {
             // Using an item takes it from the bag and gives its Value: as exp to the card named by cardid,
             // else as vigour (the vigour goods, item type 31: EnergyItem), else (a box, item type 20) the items of the DropItem row it names;
-            // more than is held is refused ("Not enough NAME.", the client's Name1192).
+            // more than is held is refused ("Not enough NAME.", the client's Name1192); a hero's exp stops at the team level, and a draught
+            // used on a hero at the team level is refused as card/uplevel is.
             r["item/use"] = c =>
             {
                 int id = c.Int("id"), count = Math.Max(1, c.Int("count", 1));
+                JObject card = c.Card(c.Int("cardid"));
+                int top = card != null && (int)card["Type"] == 1 ? (int)c.P["TeamLevel"] : int.MaxValue;
                 if (c.ItemCount(id) < count)
                 {
                     c.Error("Not enough " + c.T.Row("Item", id)["Name"] + ".");
                     return;
                 }
+                if (card != null && (int)card["Level"] >= top)
+                {
+                    c.Error("Hero level cannot pass the team level.");
+                    return;
+                }
                 int value = c.T.Int("Item", id, "Value", 0) * count;
                 c.Item(id, -count);
-                JObject card = c.Card(c.Int("cardid"));
-                if (card != null) CardExp(c, card, value);
+                if (card != null) CardExp(c, card, value, top);
                 else if (c.T.Int("Item", id, "ItemType", 0) == 31) AddVigour(c, value);
                 else if (c.T.Int("Item", id, "ItemType", 0) == 20)
                 {
