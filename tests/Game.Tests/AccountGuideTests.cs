@@ -32,8 +32,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// The account's own name is refused with its tip and nothing is sent; a random name, confirmed, becomes
-        /// the nick on the team info.
+        /// An empty name is refused by the server with the game's empty-name tip; the account's own name is refused with its tip
+        /// and nothing is sent; a random name, confirmed, becomes the nick on the team info.
         /// </summary>
         [Fact]
         public void RenameRefusesTheAccountNameAndTakesARandomName()
@@ -41,7 +41,10 @@ namespace Tests
             MainScreen();
             string account = UserData.me.player.Uid;
             Run("click HeadCover/HeadSprite", "wait 1", "click TeamInfoButtons/Button1", "wait 1",
-                "type UiModifyNick(Clone)/Input " + account, "click ModifyTeamBT/Button1", "click ButtonConfirm");
+                "type UiModifyNick(Clone)/Input ", "click ModifyTeamBT/Button1", "click ButtonConfirm", "wait 0.3");
+            Assert.Equal(StringManager.me.GetById(StringIndex.Name14), Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
+            Assert.NotEqual("", UserData.me.player.User.Nick);
+            Run("type UiModifyNick(Clone)/Input " + account, "click ModifyTeamBT/Button1", "click ButtonConfirm");
             Assert.Equal(StringManager.me.GetById(StringIndex.Name733), Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
             Run("wait 3", "click ModifyTeamBT/Button3");
             string random = PanelTools.Find<UIInput>(Player.Program.Find("UiModifyNick(Clone)"), "Input").label.text;
