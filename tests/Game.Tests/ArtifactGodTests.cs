@@ -94,7 +94,7 @@ namespace Tests
         }
 
         /// <summary>Hero level: the first hero levelled by the button to the team level, where it is refused, as the beasts'
-        /// (in a class of its own account: the card jobs' gem slots read the first hero below level 34).</summary>
+        /// (in a class of its own account: the card jobs' gem slots read the first hero below level 34), and so is a Large EXP Draught, kept.</summary>
         [Fact]
         public void HeroLevelsToTheTeamLevelAndNoFurther()
         {
@@ -103,6 +103,9 @@ namespace Tests
             CardJobsTests.Run("click UiCardMain/btnUpgradLevel", "wait 0.6");
 
             Assert.Equal("Hero level cannot pass the team level.", CardJobsTests.Tip());
+            int draughts = UiBagData.me.GetDrugCountById(2003);
+            CardJobsTests.Run("click UiCardMain/btnUpgradLevelPanel", "wait 2", "click UiCardLevelUpMain(Clone)/DaJinYanYao/Button", "wait 1", "click UiCardLevelUpMain(Clone)/CloseButton");
+            Assert.Equal(draughts, UiBagData.me.GetDrugCountById(2003));
             Assert.Equal(UserData.me.player.TeamLevel, UserData.me.player.Cards[UiCardData.me.card.card.Id].Level);
         }
 
