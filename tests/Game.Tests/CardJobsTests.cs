@@ -75,7 +75,8 @@ namespace Tests
             Assert.Equal(5, UserData.me.player.Cards[id].Quality);
         }
 
-        /// <summary>Step strengthening: five at a time to the team level's top (250/250), whose costs read the levels past it; one more is refused.</summary>
+        /// <summary>Step strengthening: five at a time to the team level's top (250/250), whose costs read the levels past it; one more is refused.
+        /// The step's enchant likewise to its last CardEnchant level (5); a sixth is refused.</summary>
         [Fact]
         public void StepStrengtheningStopsAtItsTop()
         {
@@ -89,6 +90,11 @@ namespace Tests
 
             Assert.Equal("Strengthening is at its top level.", Tip());
             Assert.Equal(250, UserData.me.player.Cards[hero.Id].StepEnhanceLevel[0]);
+            Run("click UiTalent(Clone)/TalentTab/FuMo", "wait 1");
+            for (int i = 0; i < 5; i++) Run("click UiTalent(Clone)/FuMo/FuMoButton", "wait 2", "click UiUpSuccess(Clone)/ButtonBack", "wait 1");
+            Run("click UiTalent(Clone)/FuMo/FuMoButton", "wait 0.3");
+            Assert.Equal("Enchanting is at its top level.", Tip());
+            Assert.Equal(5, UserData.me.player.Cards[hero.Id].StepEnchantLevel[0]);
             Run("click UiTalent(Clone)/TalentTab/TuPo", "wait 1");
         }
 
