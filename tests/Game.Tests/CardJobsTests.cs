@@ -323,7 +323,8 @@ namespace Tests
             Assert.NotEqual(talents[0], UserData.me.player.Cards[UiCardData.me.card.card.Id].PursuitSkills[1]);
         }
 
-        /// <summary>Foster: five trainings at once need VIP 2; a training's change, kept, raises each attribute.</summary>
+        /// <summary>Foster: five trainings at once need VIP 2; a training's change, kept, raises each attribute; two more raise the
+        /// training master to level 1 (progress 23 of CardSuit's NeedValue 20).</summary>
         [Fact]
         public void AFosterTrainingKeptRaisesEachAttribute()
         {
@@ -336,6 +337,9 @@ namespace Tests
 
             Assert.Equal(System.Array.ConvertAll(values, v => v + 1), UserData.me.player.Cards[UiCardData.me.card.card.Id].Foster.Value);
             Assert.Null(Player.Program.Find("UiPeiYang/TiHuanButton"));
+            Run(Foster + "TiaoZhanButton", "wait 2", Foster + "TiHuanButton", "wait 3", Foster + "TiaoZhanButton", "wait 2", Foster + "TiHuanButton", "wait 3");
+            Assert.Equal("LV:1", Player.Program.Find("UiPeiYang/Master/DengJi/Shu").GetComponent<UILabel>().text);
+            Run("click UiUpSuccess(Clone)/ButtonBack", "wait 1");
         }
 
         /// <summary>Smelting: a sword made from pieces, picked in the smelting picker, is smelted into its smelt points;
