@@ -175,6 +175,7 @@ namespace GameServer
         ACK_EVENT_DAILY_LOGIN_BIT = 263,
         ACK_SOUL_COIN = 268,
         ACK_SHOP_SOUL = 269,
+        ACK_ENCHANT_COIN = 271,
         ACK_KOF_SHOP = 273,
         ACK_TOWER_SHOP = 274,
         ACK_KOF_COIN = 275,

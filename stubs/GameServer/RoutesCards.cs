@@ -288,11 +288,21 @@ namespace GameServer
             {
                 int ticket = c.Int("type") == 1 ? 201 : c.Int("type") == 2 ? 202 : 0, times = Math.Max(1, c.Int("times", 1));
                 // The summon screen's chests (type 3 enchant, 4 artifact) give, a call at a time, the items their previews
-                // list (EnchantChestData, ArtifectChesetData.getJilvIds) in turn from call to call.
+                // list (EnchantChestData, ArtifectChesetData.getJilvIds) in turn from call to call, and 10 points a draw
+                // (enchant points, artifact points: GloryCoin); a single draw is the day's free one while none is counted
+                // (DailyTimes.EnchantRoll, ArtifactRoll).
                 int[] chest = c.Int("type") == 3 ? new[] { 1000001, 2102, 302, 324 } : c.Int("type") == 4 ? new[] { 4910, 2399, 2303, 2302 } : null;
                 if (chest != null)
                 {
+                    string free = c.Int("type") == 3 ? "EnchantRoll" : "ArtifactRoll";
+                    if (times == 1 && (int)c.P["DailyTimes"][free] == 0)
+                    {
+                        c.P["DailyTimes"][free] = 1;
+                        c.Send(Ack.ACK_DAILY_TIMES, new JObject { ["CD"] = c.P["DailyCDS"], ["Times"] = c.P["DailyTimes"] });
+                    }
                     for (int i = 0; i < times; i++) c.Item(chest[c.A.Rolls++ % chest.Length], 1);
+                    if (c.Int("type") == 3) c.Counter("EnchantCoin", Ack.ACK_ENCHANT_COIN, 10 * times);
+                    else c.Counter("GloryCoin", Ack.ACK_GLORY_COIN, 10 * times);
                     return;
                 }
                 JObject daily = (JObject)c.P["DailyTimes"], cds = (JObject)c.P["DailyCDS"];

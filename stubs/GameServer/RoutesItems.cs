@@ -296,7 +296,8 @@ namespace GameServer
                 c.Item(piece, -Math.Max(1, c.T.Int("Item", piece, "Value", 1)));
                 NewArtifact(c, piece);
             };
-            // The artifact shop: the row of ShopArtifact names the artifact (or an item, such as its pieces), count of them.
+            // The artifact shop: the row of ShopArtifact names the artifact (or an item, such as its pieces), count of them,
+            // for the item's ItemValue GloryCoin each in the row's Currency (refused past what is held).
             r["artifact/exchange"] = c =>
             {
                 int artifact = c.T.Int("ShopArtifact", c.Int("itemIndex"), "ItemId", 0);
@@ -305,6 +306,7 @@ namespace GameServer
                     c.Error("no such goods");
                     return;
                 }
+                if (!Pay(c, c.T.Int("ShopArtifact", c.Int("itemIndex"), "Currency", 0), c.T.Int("ItemValue", artifact, "GloryCoin", 0) * Math.Max(1, c.Int("count", 1)))) return;
                 if (c.T.Row("Artifact", artifact) == null) c.Item(artifact, Math.Max(1, c.Int("count", 1)));
                 else for (int i = Math.Max(1, c.Int("count", 1)); i > 0; i--) NewArtifact(c, artifact);
             };
@@ -377,6 +379,13 @@ namespace GameServer
             JArray slots = (JArray)card["Gem"];
             int pos = c.Int("pos");
             while (slots.Count <= pos) slots.Add(0);
+            // A gem taken out by an exchange (another set in its slot) is freed.
+            JObject was = on && (long)slots[pos] != (long)gem["Id"] ? c.P["Bag"]["Gem"][slots[pos].ToString()] as JObject : null;
+            if (was != null)
+            {
+                was["CardId"] = 0;
+                c.Send(Ack.ACK_GET_GEM_STATUS, new JObject { ["Status"] = 0, ["Gem"] = was });
+            }
             slots[pos] = on ? gem["Id"] : 0;
             gem["CardId"] = on ? card["Id"] : 0;
             card["GemSuit"] = GemSuits(c, slots);

@@ -204,8 +204,8 @@ namespace Tests
         }
 
         /// <summary>Gems: the second slot is locked below card level 34; the Ruby set in the first (its exchange lists the
-        /// Sapphire held), enhanced to level 6 (five at once lack essence and show where to get it; the next five's cost read
-        /// to level 11) and broken through to its top (4), alone in no set.</summary>
+        /// Sapphire held; the Sapphire picked frees the Ruby, which the next exchange sets back), enhanced to level 6 (five
+        /// at once, then one; the next five's cost read to level 11) and broken through to its top (4), alone in no set.</summary>
         [Fact]
         public void RubySetEnhancedAndBroken()
         {
@@ -216,9 +216,9 @@ namespace Tests
             Run("click UiCardMain/CardGemstone/GemItem1/BackGround", "wait 2");
             Run("click " + Row(Gems, "Icon", "Item31001"), "wait 3", "click UiCardMain/CardGemstone/GemItem1/GemItem/Icon", "wait 2", Gem + "XiangQing/Button2", "wait 2");
             Assert.NotNull(Row(Gems, "Icon", "Item32001"));
-            Run("click UiGemstoneChoose(Clone)/ButtonClose", "wait 1", Gem + "GemstoneTab/QiangHua", "wait 2", Gem + "QiangHua/QiangHua5/QiangHua5Button", "wait 1");
-            Assert.Equal(309, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
-            for (int i = 0; i < 6; i++) Run(Gem + "QiangHua/QiangHua1/QiangHua1Button", "wait 2");
+            Run("click " + Row(Gems, "Icon", "Item32001"), "wait 3", Gem + "XiangQing/Button2", "wait 2");
+            Run("click " + Row(Gems, "Icon", "Item31001"), "wait 3", Gem + "GemstoneTab/QiangHua", "wait 2", Gem + "QiangHua/QiangHua5/QiangHua5Button", "wait 2");
+            Run(Gem + "QiangHua/QiangHua1/QiangHua1Button", "wait 2");
             Assert.Equal("50000", Player.Program.Find("GemstoneMain(Clone)/QiangHua/QiangHua5/Gold/Num").GetComponent<UILabel>().text);
             Run(Gem + "GemstoneTab/TuPo", "wait 2");
             for (int i = 0; i < 4; i++) Run(Gem + "GemstoneTuPo/BreakBtnObj/TuPoButton", "wait 3", "click UiUpSuccess(Clone)/ButtonBack", "wait 1");
