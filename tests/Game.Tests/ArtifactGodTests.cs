@@ -30,7 +30,7 @@ namespace Tests
         }
 
         /// <summary>Artifact star: the Sky Shield's star takes its ten pieces and brings its next star's skills; the next
-        /// star lacks pieces and shows where to get them; the artifact shop (the summon's artifact chest) sells its piece.</summary>
+        /// star lacks pieces and shows where to get them; the artifact shop (the summon's artifact chest) sells its piece for its points.</summary>
         [Fact]
         public void ArtifactStarTakesItsPiecesThenLacksThem()
         {
@@ -47,8 +47,10 @@ namespace Tests
             CardJobsTests.Start("click UiMain2(Clone)/AnchorBottomRight/ButtonZhaoHuan", "wait 3", "click EnchantDraw/Button", "wait 2",
                 "click UiSelectChest(Clone)/ArtifactChest", "wait 2", "click UiEnchantChest(Clone)/JiFenDuiHuan/Button", "wait 2");
             Assert.Equal("Sky Shield Piece", Player.Program.Find("UiEnchantShop(Clone)/Scroll View/grid/UiEnchantShopItem(Clone)#2/nameLabel").GetComponent<UILabel>().text);
+            int points = UserData.me.player.GloryCoin;
             CardJobsTests.Run("click UiEnchantShop(Clone)/Scroll View/grid/UiEnchantShopItem(Clone)#2", "wait 1", "click UiShopJiFenBuy(Clone)/Button", "wait 2");
             Assert.Equal(1, UiBagData.me.GetDrugCountById(4001020));
+            Assert.Equal(points - 10, UserData.me.player.GloryCoin);
         }
 
         /// <summary>Composing from the refine tab (the armour's, put on): the Iron Sword Pieces' most (four swords) made as equipment (the bag's

@@ -110,7 +110,8 @@ namespace Tests
             Assert.Equal(StringManager.me.GetById(StringIndex.Name1312), Player.Program.Find("UiGain(Clone)/UiItemGain/ScrollViewBody/ScrollView/Grid/xyunying/ZhangJie").GetComponent<UILabel>().text);
         }
 
-        /// <summary>Summon: the artifact chest's preview names its items (Item 4910, 2399, 2303, 2302), and a draw gives one of them.</summary>
+        /// <summary>Summon: the artifact chest's preview names its items (Item 4910, 2399, 2303, 2302), and a draw gives one of them
+        /// and its artifact points; the day's free draw taken, the next is priced.</summary>
         [Fact]
         public void TheArtifactChestDrawsAnItemOfItsPreview()
         {
@@ -121,7 +122,22 @@ namespace Tests
             Assert.Equal(new[] { "Relic Crystal", "Relic Dust", "Large Relic Stone", "Relic Stone" }, listed);
             Run("click UiEnchantChest(Clone)/DaKaiYiCi/Button", "wait 10");
             Assert.Contains(Player.Program.Find("UiCallReward(Clone)/Items/UiBagItem(Clone)/MyNameLabel").GetComponent<UILabel>().text, listed);
-            Run("click UiCallReward(Clone)/Acbuttons/QueDing", "wait 3");
+            Run("click UiCallReward(Clone)/Acbuttons/QueDing", "wait 0.5");
+            Assert.Equal("You got 10 artifact points.", Tip());
+            Assert.Equal("100", Player.Program.Find("UiEnchantChest(Clone)/DaKaiYiCi/ZuanShi/Count").GetComponent<UILabel>().text);
+        }
+
+        /// <summary>Summon: the enchant chest's single draw is the day's free one ("Free", then its price), and its OK tells the
+        /// enchant points it gave.</summary>
+        [Fact]
+        public void TheEnchantChestsDrawTellsItsPoints()
+        {
+            const string Price = "UiEnchantChest(Clone)/DaKaiYiCi/ZuanShi/Count";
+            Start("click UiMain2(Clone)/AnchorBottomRight/ButtonZhaoHuan", "wait 3", "click EnchantDraw/Button", "wait 2", "click UiSelectChest(Clone)/EnchantChest", "wait 3");
+            Assert.Equal("Free", Player.Program.Find(Price).GetComponent<UILabel>().text);
+            Run("click UiEnchantChest(Clone)/DaKaiYiCi/Button", "wait 10", "click UiCallReward(Clone)/Acbuttons/QueDing", "wait 0.5");
+            Assert.Equal("You got 10 enchant points.", Tip());
+            Assert.Equal("80", Player.Program.Find(Price).GetComponent<UILabel>().text);
         }
 
         /// <summary>Bag: the random box opens into its drop row's items, two boxes at once.</summary>
