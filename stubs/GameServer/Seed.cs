@@ -44,7 +44,7 @@ namespace GameServer
         static JObject Reward() { return new JObject { ["Count"] = 0, ["Bit"] = 0 }; }
 
         /// <summary>What a new player holds to reach each job of the bag: summon tickets, EXP draughts, the choice
-        /// chest and the random box, equipment pieces, stones, refining powder, gem essence, pieces of the two artifacts, a divine beast's draughts, training stones and souls, the vigour goods.</summary>
+        /// chest and the random box, equipment pieces, stones, refining powder, gem essence (enough for a few five-level enhances), pieces of the two artifacts, a divine beast's draughts, training stones and souls, the vigour goods.</summary>
         static readonly int[][] StartItems =
         {
             new[] { 201, 20 }, new[] { 202, 10 }, new[] { 305, 2 }, new[] { 307, 2 }, new[] { 2001, 50 }, new[] { 2002, 20 },
