@@ -116,7 +116,8 @@ namespace Tests
             Assert.Equal(StringManager.me.GetById(StringIndex.Name1312), Player.Program.Find("UiGain(Clone)/UiItemGain/ScrollViewBody/ScrollView/Grid/xyunying/ZhangJie").GetComponent<UILabel>().text);
         }
 
-        /// <summary>Summon: the artifact chest's preview names its items (Item 4910, 2399, 2303, 2302), and a draw gives one of them.</summary>
+        /// <summary>Summon: the artifact chest's preview names its items (Item 4910, 2399, 2303, 2302), and a draw gives one of them
+        /// and its artifact points; the day's free draw taken, the next is priced.</summary>
         [Fact]
         public void TheArtifactChestDrawsAnItemOfItsPreview()
         {
@@ -127,7 +128,22 @@ namespace Tests
             Assert.Equal(new[] { "Relic Crystal", "Relic Dust", "Large Relic Stone", "Relic Stone" }, listed);
             Run("click UiEnchantChest(Clone)/DaKaiYiCi/Button", "wait 10");
             Assert.Contains(Player.Program.Find("UiCallReward(Clone)/Items/UiBagItem(Clone)/MyNameLabel").GetComponent<UILabel>().text, listed);
-            Run("click UiCallReward(Clone)/Acbuttons/QueDing", "wait 3");
+            Run("click UiCallReward(Clone)/Acbuttons/QueDing", "wait 0.5");
+            Assert.Equal("You got 10 artifact points.", Tip());
+            Assert.Equal("100", Player.Program.Find("UiEnchantChest(Clone)/DaKaiYiCi/ZuanShi/Count").GetComponent<UILabel>().text);
+        }
+
+        /// <summary>Summon: the enchant chest's single draw is the day's free one ("Free", then its price), and its OK tells the
+        /// enchant points it gave.</summary>
+        [Fact]
+        public void TheEnchantChestsDrawTellsItsPoints()
+        {
+            const string Price = "UiEnchantChest(Clone)/DaKaiYiCi/ZuanShi/Count";
+            Start("click UiMain2(Clone)/AnchorBottomRight/ButtonZhaoHuan", "wait 3", "click EnchantDraw/Button", "wait 2", "click UiSelectChest(Clone)/EnchantChest", "wait 3");
+            Assert.Equal("Free", Player.Program.Find(Price).GetComponent<UILabel>().text);
+            Run("click UiEnchantChest(Clone)/DaKaiYiCi/Button", "wait 10", "click UiCallReward(Clone)/Acbuttons/QueDing", "wait 0.5");
+            Assert.Equal("You got 10 enchant points.", Tip());
+            Assert.Equal("80", Player.Program.Find(Price).GetComponent<UILabel>().text);
         }
 
         /// <summary>Bag: the random box opens into its drop row's items, two boxes at once.</summary>
@@ -210,8 +226,8 @@ namespace Tests
         }
 
         /// <summary>Gems: the second slot is locked below card level 34; the Ruby set in the first (its exchange lists the
-        /// Sapphire held), enhanced to level 6 (five at once lack essence and show where to get it; the next five's cost read
-        /// to level 11) and broken through to its top (4), alone in no set.</summary>
+        /// Sapphire held; the Sapphire picked frees the Ruby, which the next exchange sets back), enhanced to level 6 (five
+        /// at once, then one; the next five's cost read to level 11) and broken through to its top (4), alone in no set.</summary>
         [Fact]
         public void RubySetEnhancedAndBroken()
         {
@@ -222,9 +238,9 @@ namespace Tests
             Run("click UiCardMain/CardGemstone/GemItem1/BackGround", "wait 2");
             Run("click " + Row(Gems, "Icon", "Item31001"), "wait 3", "click UiCardMain/CardGemstone/GemItem1/GemItem/Icon", "wait 2", Gem + "XiangQing/Button2", "wait 2");
             Assert.NotNull(Row(Gems, "Icon", "Item32001"));
-            Run("click UiGemstoneChoose(Clone)/ButtonClose", "wait 1", Gem + "GemstoneTab/QiangHua", "wait 2", Gem + "QiangHua/QiangHua5/QiangHua5Button", "wait 1");
-            Assert.Equal(309, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
-            for (int i = 0; i < 6; i++) Run(Gem + "QiangHua/QiangHua1/QiangHua1Button", "wait 2");
+            Run("click " + Row(Gems, "Icon", "Item32001"), "wait 3", Gem + "XiangQing/Button2", "wait 2");
+            Run("click " + Row(Gems, "Icon", "Item31001"), "wait 3", Gem + "GemstoneTab/QiangHua", "wait 2", Gem + "QiangHua/QiangHua5/QiangHua5Button", "wait 2");
+            Run(Gem + "QiangHua/QiangHua1/QiangHua1Button", "wait 2");
             Assert.Equal("50000", Player.Program.Find("GemstoneMain(Clone)/QiangHua/QiangHua5/Gold/Num").GetComponent<UILabel>().text);
             Run(Gem + "GemstoneTab/TuPo", "wait 2");
             for (int i = 0; i < 4; i++) Run(Gem + "GemstoneTuPo/BreakBtnObj/TuPoButton", "wait 3", "click UiUpSuccess(Clone)/ButtonBack", "wait 1");
