@@ -458,8 +458,18 @@ namespace GameServer
                 });
                 c.Send(Ack.ACK_TOWER_INFO, new JObject { ["Tower"] = tower });
             };
+            // A fight for a held mine is kept in the attacker's and the holder's logs and the area's.
             r["minecave/finish"] = c =>
             {
+                JObject mine;
+                if (c.S.Mines.TryGetValue(c.A.MineFight, out mine))
+                {
+                    Account holder = c.S.FindPid((long)mine["MineOwner"]["Pid"]), defender = MineDefender(holder);
+                    JObject log = MineLog(c.A.MineFight, c.Int("result") == 1, c.A, defender);
+                    c.A.MineLogs.Add(log);
+                    c.S.MineLogs.Add(log);
+                    holder.MineLogs.Add(MineLog(c.A.MineFight, c.Int("result") != 1, defender, c.A));
+                }
                 if (c.Int("result") == 1) Occupy(c, c.A.MineFight);
                 SendMines(c);
             };

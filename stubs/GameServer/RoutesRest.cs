@@ -103,6 +103,17 @@ namespace GameServer
             return Defender(holder, holder.Player["playMine"]["DefenseEmbattle"]);
         }
 
+        /// <summary>A mine fight as one side's log keeps it (Net.Data.PublicLogItem): its win, the other side as Target.</summary>
+        static JObject MineLog(int mine, bool won, Account self, Account target)
+        {
+            return new JObject
+            {
+                ["IsRead"] = false, ["IsWin"] = won, ["Time"] = DateTime.UtcNow, ["MineId"] = mine, ["DiffPos"] = 0, ["SelfNick"] = self.Player["User"]["Nick"],
+                ["SelfFp"] = Power(self), ["TargetNick"] = target.Player["User"]["Nick"], ["TargetLevel"] = target.Player["TeamLevel"],
+                ["TargetHead"] = target.Player["User"]["HeadPort"], ["TargetFrame"] = target.Player["User"]["Frame"], ["TargetFp"] = Power(target)
+            };
+        }
+
         /// <summary>How long a mine is held: 48 outputs of ten minutes (the eight hours the mine screen shows).</summary>
         const int HoldSeconds = 8 * 3600;
 
@@ -308,8 +319,9 @@ namespace GameServer
                 Account a = MineDefender(Target(c));
                 c.Send(Ack.ACK_MINECAVE_OWNER, new JObject { ["Pvp"] = PvpOf(c, a), ["Fp"] = Power(a) });
             };
-            r["minecave/log"] = c => c.Send(Ack.ACK_BATTLE_LOGS, new JObject { ["Logs"] = new JArray() });
-            r["minecave/arealog"] = c => c.Send(Ack.ACK_BATTLE_LOGS, new JObject { ["BattleType"] = 901, ["Logs"] = new JArray() });
+            // The mine fights: the player's own (attacker or holder, seen from its side), the area's (all, the attacker's side).
+            r["minecave/log"] = c => c.Send(Ack.ACK_BATTLE_LOGS, new JObject { ["Logs"] = c.A.MineLogs });
+            r["minecave/arealog"] = c => c.Send(Ack.ACK_BATTLE_LOGS, new JObject { ["BattleType"] = 901, ["Logs"] = new JArray(c.S.MineLogs) });
             r["minecave/buytimes"] = c =>
             {
                 JObject m = (JObject)c.P["playMine"];
@@ -327,7 +339,7 @@ namespace GameServer
             };
             // Collecting: the mine's CoinOutput is its coin per ten minutes held (the mine screen's TenMin), raised by the
             // player's mine level (MineCaveLevel CoinNum, hundredths of a percent), given for the whole ten minutes it was
-            // held; the mine is left. It gives 10 mine exp for each ten minutes held too (MineExp, all gathered), and the
+            // held; its CaveMoney, the cave coin (GemCoin) of ten minutes, likewise (MineCaveLevel CaveMoneyNum); the mine is left. It gives 10 mine exp for each ten minutes held too (MineExp, all gathered), and the
             // mine level rises to the last MineCaveLevel row whose CaveExp that reaches.
             r["minecave/settle"] = c =>
             {
@@ -338,6 +350,8 @@ namespace GameServer
                     long held = (long)(DateTime.UtcNow - (DateTime)m["MineStartTime"]).TotalSeconds;
                     int output = c.T.Int("MineConfig", id, "CoinOutput", 0);
                     c.Coin(held / 600 * (output + output * c.T.Int("MineCaveLevel", (int)m["MineLevel"], "CoinNum", 0) / 10000));
+                    int cave = c.T.Int("MineConfig", id, "CaveMoney", 0);
+                    c.Counter("GemCoin", Ack.ACK_GEMCOIN, (int)(held / 600) * (cave + cave * c.T.Int("MineCaveLevel", (int)m["MineLevel"], "CaveMoneyNum", 0) / 10000));
                     c.S.Mines.Remove(id);
                     m["MineExp"] = (int)m["MineExp"] + (int)(held / 600) * 10;
                     while (c.T.Row("MineCaveLevel", (int)m["MineLevel"] + 1) != null && (int)m["MineExp"] >= c.T.Int("MineCaveLevel", (int)m["MineLevel"] + 1, "CaveExp", 0))

@@ -91,7 +91,7 @@ namespace GameServer
             [5] = Tuple.Create("Labour", "Coin", Ack.ACK_LABOUR_COIN, "guild coins"), [6] = Tuple.Create("Seaway", "Coin", Ack.ACK_SEAWAY_COIN, "sailing coins"),
             [7] = Tuple.Create((string)null, "SmeltCoin", Ack.ACK_SMELT_COIN, "smelt coins"), [9] = Tuple.Create((string)null, "SoulCoin", Ack.ACK_SOUL_COIN, "soul coins"),
             [12] = Tuple.Create((string)null, "KofCoin", Ack.ACK_KOF_COIN, "division coins"), [13] = Tuple.Create((string)null, "TowerCoin", Ack.ACK_TOWER_COIN, "tower coins"),
-            [14] = Tuple.Create((string)null, "GloryCoin", Ack.ACK_GLORY_COIN, "glory coins"), [20] = Tuple.Create((string)null, "GemCoin", Ack.ACK_GEMCOIN, "gem coins")
+            [14] = Tuple.Create((string)null, "GloryCoin", Ack.ACK_COIN_GLORYCOIN, "glory coins"), [20] = Tuple.Create((string)null, "GemCoin", Ack.ACK_GEMCOIN, "gem coins")
         };
 
         /// <summary>Takes a price from the player's purse of the client's CurrencyType; a price past what is held is refused (false).</summary>

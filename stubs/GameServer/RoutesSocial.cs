@@ -161,6 +161,12 @@ namespace GameServer
             return top;
         }
 
+        /// <summary>A KOF rival as it is met: with its three picks in their order (Kof.ReadyCards), its line-up while it has not picked.</summary>
+        static Account KofDefender(Account a)
+        {
+            return Defender(a, new JObject { ["Heros"] = a.Player["Kof"]["ReadyCards"], ["BattleAnimal"] = a.Player["Embattle"]["BattleAnimal"] });
+        }
+
         static JObject PvpOf(Ctx c, Account a)
         {
             JObject p = a.Player;
@@ -330,10 +336,11 @@ namespace GameServer
                 c.Send(Ack.ACK_ARENA_POS, reward);
             };
 
-            // the online arena's rivals: the other accounts, made up to three as the arena's (ArenaRival)
+            // the online arena's rivals: the other accounts, made up to three as the arena's (ArenaRival); with the glory held, which its screen shows
             r["cross/rand"] = c =>
             {
                 List<Account> rivals = ArenaRivals(c);
+                c.Send(Ack.ACK_COIN_GLORYCOIN, new JObject { ["Value"] = c.P["GloryCoin"], ["Changed"] = 0 });
                 c.Send(Ack.ACK_CROSS_ARENA_RAND, new JObject
                 {
                     ["HasNewLog"] = false, ["Players"] = new JArray(rivals.Select(a => TopOf(a, "CrossArena"))), ["PvpData"] = new JArray(rivals.Select(a => PvpOf(c, ArenaDefender(a, "CrossArena"))))
@@ -422,7 +429,7 @@ namespace GameServer
                 kof["TodayTimes"] = (int)kof["TodayTimes"] - 1;
                 c.Send(Ack.ACK_KOF_READY, new JObject
                 {
-                    ["PvpCache"] = new JObject { ["Self"] = LineUp(c, c.P), ["Target"] = LineUp(c, a.Player), ["Seed"] = BattleSeed(c), ["BattleType"] = 0 },
+                    ["PvpCache"] = new JObject { ["Self"] = LineUp(c, c.P), ["Target"] = LineUp(c, KofDefender(a).Player), ["Seed"] = BattleSeed(c), ["BattleType"] = 0 },
                     ["Target"] = new JObject
                     {
                         ["Pid"] = a.Pid, ["Uid"] = a.Uid, ["Nick"] = a.Player["User"]["Nick"], ["Level"] = a.Player["TeamLevel"],
@@ -433,7 +440,7 @@ namespace GameServer
             };
             r["kof/fight"] = c =>
             {
-                JObject body = PvpBody(c, (c.A.KofRival ?? c.A).Player);
+                JObject body = PvpBody(c, KofDefender(c.A.KofRival ?? c.A).Player);
                 bool won = (bool)body["Result"]["WinBattle"];
                 c.Send(Ack.ACK_KOF_FIGHT, new JObject { ["PvpStruct"] = body["PvpStruct"], ["Result"] = body["Result"] });
                 JObject top = KofStanding(c, c.A);

@@ -41,6 +41,8 @@ namespace GameServer
         public JArray ArenaLogs = new JArray(), CrossLogs = new JArray();
         /// <summary>The account's fights on the sea (Net.Data.SeawayLog): its boat's and island's robberies, its island's captures.</summary>
         public JArray SeaLogs = new JArray();
+        /// <summary>The account's mine fights, as attacker or holder (Net.Data.PublicLogItem, its own side as Self).</summary>
+        public JArray MineLogs = new JArray();
         /// <summary>The activity tasks claimed ("activity/task"), and the orders asked for before paying (never paid).</summary>
         public JObject ActvClaimed = new JObject();
         public JArray Orders = new JArray();
@@ -62,6 +64,8 @@ namespace GameServer
         public readonly Dictionary<int, JObject> Islands = new Dictionary<int, JObject>();
         /// <summary>The mines held (Net.Data.Mine by MineConfig id), shared by the accounts.</summary>
         public readonly Dictionary<int, JObject> Mines = new Dictionary<int, JObject>();
+        /// <summary>The mine fights for held mines (the attacker's side), the mines' area log.</summary>
+        public readonly List<JObject> MineLogs = new List<JObject>();
 
         /// <summary>New players start as the guide's new account (level 1, the first hero): the Player's --guide.</summary>
         public bool GuideAccounts;
@@ -146,7 +150,7 @@ namespace GameServer
 
         /// <summary>
         /// login: the account of the uid (made from the tables on first login, with a welcome mail) gets a new sid; the reply
-        /// is the whole player, which the client reads as Net.Data.Player.
+        /// is the whole player, which the client reads as Net.Data.Player, and its glory (the online arena's screen shows it).
         /// </summary>
         void Login(Ctx c)
         {
@@ -178,6 +182,7 @@ namespace GameServer
             Routes.StockShops(c);
             if (c.Str("version") != null) p["Version"] = c.Str("version");
             c.Send(Ack.ACK_LOGIN, p);
+            c.Send(Ack.ACK_COIN_GLORYCOIN, new JObject { ["Value"] = p["GloryCoin"], ["Changed"] = 0 });
         }
     }
 
