@@ -339,8 +339,10 @@ namespace GameServer
             };
             // Collecting: the mine's CoinOutput is its coin per ten minutes held (the mine screen's TenMin), raised by the
             // player's mine level (MineCaveLevel CoinNum, hundredths of a percent), given for the whole ten minutes it was
-            // held; its CaveMoney, the cave coin (GemCoin) of ten minutes, likewise (MineCaveLevel CaveMoneyNum); the mine is left. It gives 10 mine exp for each ten minutes held too (MineExp, all gathered), and the
-            // mine level rises to the last MineCaveLevel row whose CaveExp that reaches.
+            // held; its CaveMoney, the cave coin (GemCoin) of ten minutes, for the whole ten minutes held, the sum raised likewise
+            // (MineCaveLevel CaveMoneyNum, as the mine screen's eight hours show it); the mine is left. It gives 10 mine exp for
+            // each ten minutes held too (MineExp, all gathered), and the mine level rises to the last MineCaveLevel row whose
+            // CaveExp that reaches.
             r["minecave/settle"] = c =>
             {
                 JObject m = (JObject)c.P["playMine"];
@@ -350,8 +352,8 @@ namespace GameServer
                     long held = (long)(DateTime.UtcNow - (DateTime)m["MineStartTime"]).TotalSeconds;
                     int output = c.T.Int("MineConfig", id, "CoinOutput", 0);
                     c.Coin(held / 600 * (output + output * c.T.Int("MineCaveLevel", (int)m["MineLevel"], "CoinNum", 0) / 10000));
-                    int cave = c.T.Int("MineConfig", id, "CaveMoney", 0);
-                    c.Counter("GemCoin", Ack.ACK_GEMCOIN, (int)(held / 600) * (cave + cave * c.T.Int("MineCaveLevel", (int)m["MineLevel"], "CaveMoneyNum", 0) / 10000));
+                    int cave = (int)(held / 600) * c.T.Int("MineConfig", id, "CaveMoney", 0);
+                    c.Counter("GemCoin", Ack.ACK_GEMCOIN, cave + cave * c.T.Int("MineCaveLevel", (int)m["MineLevel"], "CaveMoneyNum", 0) / 10000);
                     c.S.Mines.Remove(id);
                     m["MineExp"] = (int)m["MineExp"] + (int)(held / 600) * 10;
                     while (c.T.Row("MineCaveLevel", (int)m["MineLevel"] + 1) != null && (int)m["MineExp"] >= c.T.Int("MineCaveLevel", (int)m["MineLevel"] + 1, "CaveExp", 0))

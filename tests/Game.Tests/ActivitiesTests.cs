@@ -236,7 +236,7 @@ namespace Tests
         }
 
         /// <summary>A won three-round fight gives its points and KOF coin (KofWinPoints, KofWinCoin); each fight takes one of
-        /// the day's tries, which the screen counts down.</summary>
+        /// the day's tries, which the screen counts down. The rival is fought with its own picks in their order.</summary>
         [Fact]
         public void TheKofWinGivesItsPointsAndTheTriesCountDown()
         {
@@ -245,10 +245,16 @@ namespace Tests
             Hall(6);
             int points = int.Parse(Text(PanelID.KOFMainPanel, "DangQianJiFen/JiFen")), tries = int.Parse(Text(PanelID.KOFMainPanel, "TiaoZhanCiShu/CiShu"));
             KofReady();
+            GameServer.Account rival = ScreensTests.Start().Store.Find("screens").KofRival;
+            ScreensTests.Start().Store.Handle("kof/rand", new Dictionary<string, string> { ["sid"] = rival.Sid, ["id1"] = "10002", ["id2"] = "10001", ["id3"] = "10003" });
             Run("wait 3", "click UiKOFReady(Clone)/KaiShiButton");
             for (int i = 0; i < 30 && PanelManage.me.IsVisiblePanelById(PanelID.KOFReadyPanel); i++) Run("wait 1");
-            // the fight takes the picks in their order (KofReady's)
+            // the fight takes the picks in their order (KofReady's), the rival's its own
             Assert.Equal(new[] { 10003, 10002, 10001 }, BattleClient.BattleManageController.Instance.GetPVPServerResultData().Self.ConvertAll(card => card.Id));
+            string heads = "UiKOFBattle(Clone)/Content/AnchorTopRight/ShouFang/TouXiang/";
+            for (int i = 0; i < 10 && Player.Program.Find(heads + "1/Icon") == null; i++) Run("wait 1");
+            Assert.Equal(new[] { "Figure10002", "Figure10001", "Figure10003" },
+                System.Array.ConvertAll(new[] { 1, 2, 3 }, i => Player.Program.Find(heads + i + "/Icon").GetComponent<UISprite>().spriteName));
             Run("wait 150");
             Assert.Equal(GameServer.Routes.KofWinCoin.ToString(), Player.Program.Find("UiKOFWin(Clone)/Gold/Label").GetComponent<UILabel>().text);
             Run("click UiKOFWin(Clone)/ButtonNext", "wait 3");
@@ -305,7 +311,8 @@ namespace Tests
         /// arena with a try used, and its ranking puts the player where its list does; logged in again, the best place
         /// reached claims the glory shop's reward row of place 100, priced in glory coin. The won challenge gives the glory of
         /// the player's place (GloryInt: place 1, 30) and 10 points, which claim the first points reward (its 10 glory coins); the
-        /// rules list the places' week rewards (GloryInt: place 1's 100000 coin first).</summary>
+        /// rules list the places' week rewards (GloryInt: place 1's 100000 coin first). The glory label shows the glory held, on
+        /// opening and after the challenge.</summary>
         [Fact]
         public void TheOnlineArenaChallengeNeedsADefenceAndRanks()
         {
@@ -315,6 +322,8 @@ namespace Tests
             other.Player["CrossArena"]["DefenseEmbattle"]["Heros"][0] = 10003;
             Hall(8);
             other.Player["CrossArena"]["DefenseEmbattle"]["Heros"][0] = 0;
+            Newtonsoft.Json.Linq.JObject me = ScreensTests.Start().Store.Find("screens").Player;
+            Assert.Equal(me["GloryCoin"].ToString(), Text(PanelID.ArenaOnline, "Glory/Label"));
             Assert.Equal((int)other.Player["Cards"]["10003"]["Fp"], DataMgr.DataManager.getArenaOnlineData().GetFb((int)other.Pid));
             string rival = "UiGloryPeakMain(Clone)/Grid/UiGloryPeakMainItem(Clone)/TiaoZhan";
             Run("click " + rival);
@@ -327,6 +336,7 @@ namespace Tests
             Fight();
             Assert.Equal("8/9", Text(PanelID.ArenaOnline, "Times/Label"));
             Assert.Equal(30, DataMgr.DataManager.getArenaOnlineData().gloryChanged);
+            Assert.Equal(me["GloryCoin"].ToString(), Text(PanelID.ArenaOnline, "Glory/Label"));
             Run("click UiGloryPeakMain(Clone)/JiFen", "wait 2", "click UiGloryPeakIntegral(Clone)/ScrollView/Grid/UiGloryPeakIntegralItem(Clone)/LingQu", "wait 2");
             Assert.Equal("10", Text(PanelID.ArenaOnlineJifen, "JiFen/Label"));
             Assert.Equal("10", Player.Program.Find("UiMailReward(Clone)/gridPos/Scroll View/Grid/UiBagItem(Clone)#3/Num").GetComponent<UILabel>().text);

@@ -65,7 +65,7 @@ namespace Tests
         /// <summary>
         /// With the day's three attacks made, an attack offers to buy one (1 of 1 left at VIP 0); bought, it goes on to
         /// the fight with the rival who holds the mine (its defence one hero against the player's three, its power the list's and the
-        /// check screen's), and the mine becomes the player's.
+        /// check screen's), and the mine becomes the player's; the fight is listed in the area log and in the player's own.
         /// </summary>
         [Fact]
         public void NoAttacksLeftOffersABuyThenARivalsMineIsTaken()
@@ -88,6 +88,11 @@ namespace Tests
             Fight();
             Assert.Equal(10001, Assert.Single(DataManager.getMineData().m_PvpEnemyData.Cards).Id);
             Assert.Equal(Nick, Label(Cave + "2/UiMineItem1(Clone)/Infor/PlayName"));
+            Run("click UiMineMain1(Clone)/BackButton", "wait 1", "click ButtonRegion/ChapterReset", "wait 1", "click Button/KuangQu", "wait 1");
+            Assert.Matches(Nick + @" \(power \d+\) fought rival ", Label("UiMineReward(Clone)/Log/Scroll View/UiMineRewardItem2(Clone)/Label"));
+            Run("click UiMineReward(Clone)/Button/GeRen", "wait 1");
+            Assert.Equal("rival", Label("UiMineReward(Clone)/Log/Scroll View/UiMineRewardItem3(Clone)/DengJi/MingZi"));
+            Run("click UiMineReward(Clone)/ButtonClose", "click UiMineItem(Clone)", "wait 2");
             ToMain();
         }
 
@@ -115,7 +120,7 @@ namespace Tests
 
         /// <summary>A mine held ten minutes gives its output of ten minutes raised by the mine level (3600 + 1%), as its
         /// screen shows; collected, the mine is free again, and its ten minutes' 10 mine exp raise the mine level to 2
-        /// (MineCaveLevel 2's CaveExp), which the cave list shows.</summary>
+        /// (MineCaveLevel 2's CaveExp), which the cave list shows, and its CaveMoney (10) in cave coin.</summary>
         [Fact]
         public void CollectingGivesTheOutputOfTheTimeHeld()
         {
@@ -128,9 +133,10 @@ namespace Tests
             DataManager.getMineData().SendGetMineData();
             Run("wait 1", "click " + Cave + "5/UiMineItem1(Clone)", "wait 1");
             Assert.Equal("3636", Label("UiMineInfomation(Clone)/Info/Output/TenMin/Coin/Label"));
-            long coin = Singleton<UserData>.me.player.Coin;
+            long coin = Singleton<UserData>.me.player.Coin, caveCoin = Singleton<UserData>.me.player.GemCoin;
             Run("click Occupied/Button/RewardSettle", "wait 1", "click UiDiamondToVigour(Clone)/Button1", "wait 2");
             Assert.Equal(coin + 3636, Singleton<UserData>.me.player.Coin);
+            Assert.Equal(caveCoin + 10, Singleton<UserData>.me.player.GemCoin);
             Assert.Equal("Copper Vein 5 guard", Label(Cave + "5/UiMineItem1(Clone)/UnInfor/PlayName"));
             Run("click UiMineMain1(Clone)/BackButton", "wait 1");
             Assert.Equal("Lv.2", Label("UiMineMain(Clone)/BattleGroundTips/Lv/Lv"));
