@@ -52,7 +52,10 @@ namespace UI
         public void updateGuide()
         {
             GuideManager guide = Singleton<GuideManager>.me;
-            if (guide.StartGuide(GuideType.GridSelectCard2) || guide.StartGuide(GuideType.GridStartBattle))
+            if (guide.StartGuide(GuideType.GridSelectCard1) || guide.StartGuide(GuideType.GridSelectCard2) || guide.StartGuide(GuideType.GridStartBattle)
+                || guide.StartGuide(GuideType.GridStartBattle2) || guide.StartGuide(GuideType.GridStartBattle3) || guide.StartGuide(GuideType.GridStartBattle4Next)
+                || guide.StartGuide(GuideType.GridSelectCard3) || guide.StartGuide(GuideType.GridStartBattle5) || guide.StartGuide(GuideType.Instance6_76)
+                || guide.StartGuide(GuideType.GridInstanceSelectGodTab) || guide.StartGuide(GuideType.GridInstanceSelectGod))
             {
             }
         }
