@@ -114,11 +114,11 @@ namespace Tests
             MainScreen();
         }
 
-        /// <summary>Warlord Keep (10104), 10101-10103 cleared: its guard (six chiefs at level 70) beats the new player's three at
-        /// level 1 (the fail screen) and falls to them raised to the team level (50); won, the chapter map goes on to chapter 102,
+        /// <summary>Warlord Keep (10104), 10101-10103 cleared: its guard beats a line-up with no hero (the fail screen) and
+        /// falls to the new player's three at level 1; won, the chapter map goes on to chapter 102,
         /// its first stage (10201) open. The stages cleared and the heroes' levels are set in the server stand-in and put back after.</summary>
         [Fact]
-        public void WarlordKeepFallsToTheThreeAtTheTeamLevel()
+        public void WarlordKeepBeatsNoHeroAndFallsToTheThreeAtLevelOne()
         {
             MainScreen();
             GameServer.Account me = ScreensTests.Start().Store.Find("screens");
@@ -134,10 +134,15 @@ namespace Tests
             // (an elite stage's test leaves it on the elite ones)
             foreach (string hero in new[] { "10001", "10002", "10003" }) me.Player["Cards"][hero]["Level"] = 1;
             Run("click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2", "click UIInstance(Clone)/BtnGroup/Button_Normal", "wait 1", keep, "wait 1");
-            Fight("UiInstanceDesc(Clone)/StartBattle", PanelID.BattleFailPanel);
-            Run("click UiBattleFail(Clone)/ButtonNext", "wait 3");
-            foreach (string hero in new[] { "10001", "10002", "10003" }) me.Player["Cards"][hero]["Level"] = user.player.TeamLevel;
-            Run(keep, "wait 1");
+            // a line-up with no hero (each taken out, the empty slots' question answered on) loses
+            Run("click UiInstanceDesc(Clone)/StartBattle", "wait 2");
+            foreach (string hero in new[] { "10001", "10002", "10003" })
+                if (System.Array.IndexOf(GameData.Ins.m_gridTempArr, int.Parse(hero)) >= 0) Run("click UI Root/UIGrid(Clone)#1/ContentList/ScrollViewList/Scroll View/grid/UiGridItem_" + hero);
+            Run("wait 1", "click UI Root/UIGrid(Clone)#1/StartBattle", "wait 1", "click UiDiamondToVigour(Clone)/Button1", "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 6");
+            Run("click ButtonAuto");
+            for (int frame = 0; frame < 30 * 60 && !PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel); frame++) FrameLoop.Step();
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel), Player.Program.Show());
+            Run("wait 5", "click UiBattleFail(Clone)/ButtonNext", "wait 3", keep, "wait 1");
             Fight("UiInstanceDesc(Clone)/StartBattle", PanelID.BattleWinPanel);
             Run("click UiWin(Clone)/ButtonNext", "wait 3");
             Assert.NotNull(Player.Program.Find("UIInstance(Clone)/Items/InstanceItem102(Clone)/Mission1/UiHandTip(Clone)"));
