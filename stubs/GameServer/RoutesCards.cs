@@ -277,8 +277,8 @@ namespace GameServer
                     ["StopId"] = stop == null ? 0 : stop["Id"], ["StopCardExp"] = stop == null ? 0 : stop["ExpStar"], ["StopCardUpTime"] = 0
                 });
             };
-            // Recruiting: card/buy takes the card its fragments make; a roll (the guide's too, whose id
-            // names its roll, not a card) gives, a call at a time, a hero of the card table (type 1) that the
+            // Recruiting: card/buy takes the card its fragments make; a roll gives, a call at a time, a hero of the card
+            // table (type 1; the tutorial's alone for the guide's new account, else the others) that the
             // player does not hold while there is one, else the heroes in turn from call to call as their souls
             // (Ctx.Hero). A single coin call is a free one while one is left (RollCard: a new player's five, one
             // each 300 seconds: RollCardCD); any other call takes a ticket of its kind while the player holds one
@@ -303,11 +303,11 @@ namespace GameServer
                     c.Send(Ack.ACK_ROLL_CARD_STATE, new JObject { ["CDTime"] = cds["RollCardCD"], ["Times"] = daily["RollCard"] });
                 }
                 else if (c.ItemCount(ticket) > 0) c.Item(ticket, -Math.Min(c.ItemCount(ticket), times));
-                List<int> heroes = new List<int>();
-                foreach (Dictionary<string, string> row in c.T.Rows("Card"))
+                List<int> heroes = new List<int>(c.A.Guide ? Seed.GuideHeroes : new int[0]);
+                foreach (Dictionary<string, string> row in c.A.Guide ? new List<Dictionary<string, string>>() : c.T.Rows("Card"))
                 {
                     int id;
-                    if (int.TryParse(Get(row, "Id"), out id) && Get(row, "Type") == "1") heroes.Add(id);
+                    if (int.TryParse(Get(row, "Id"), out id) && Get(row, "Type") == "1" && !Seed.GuideHeroes.Contains(id)) heroes.Add(id);
                 }
                 for (int i = 0; i < times && heroes.Count > 0; i++)
                 {
@@ -315,7 +315,13 @@ namespace GameServer
                     c.Hero(fresh != 0 ? fresh : heroes[c.A.Rolls++ % heroes.Count]);
                 }
             };
-            r["card/guideroll"] = r["card/roll"];
+            // The guide's roll gives the hero its id names (the tutorial's, a card of type 1), once (OneTime.GuideSelectRollDone).
+            r["card/guideroll"] = c =>
+            {
+                if (Get(c.T.Row("Card", c.Int("id")), "Type") != "1") return;
+                c.Hero(c.Int("id"));
+                c.P["OneTime"]["GuideSelectRollDone"] = true;
+            };
             // The week's soul box: the first hero of the card table (type 1), the heroes as its souls.
             r["card/getsoulbox"] = c =>
             {

@@ -52,6 +52,8 @@ namespace GameServer
             new[] { 4001010, 20 }, new[] { 4001020, 10 }, new[] { 2101, 5 }, new[] { 5001, 5 }, new[] { 5099, 3 },
             new[] { 6001, 3 }, new[] { 6002, 2 }, new[] { 6003, 1 }
         };
+        /// <summary>The tutorial's heroes, as the guide names them: the guide's new account holds the first, its calls give the others.</summary>
+        public static readonly int[] GuideHeroes = { 1001, 1031, 1010, 1040 };
         static readonly int[] StartEquips = { 200101, 200201, 200301, 200401 };
         static readonly int[] StartGems = { 31001, 32001 };
         static readonly int[] StartArtifacts = { 400101, 400102 };
@@ -96,7 +98,7 @@ namespace GameServer
             long now = Ctx.Now;
             // A new player starts at the top team level of the level table, with enough of each currency
             // that the client checks before it sends a request; VIP stays 0 (only payment raises it).
-            // The guide's new account starts at level 1 with the first hero, as the guide tells its story.
+            // The guide's new account starts at level 1 with the tutorial's first hero, as the guide tells its story.
             int level = guide ? 1 : Math.Max(1, t.Rows("Level").Count);
             const int plenty = 10000000;
             int vigour = t.Int("Level", level, "Vigour_Max", 100);
@@ -255,12 +257,13 @@ namespace GameServer
             // Each peak skill at its first level: of each type, the PeakSkill row of level 0 (SkillLevels: type -> row id).
             foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("PeakSkill"))
                 if (row["Level"] == "0") p["Peak"]["SkillLevels"][row["Type"]] = int.Parse(row["Id"]);
-            // The first three heroes of the card table (type 1), in the line-up; the first is the card the guide first shows.
+            // The first three heroes of the card table (type 1), in the line-up; the guide's new account the tutorial's first hero.
             int heroes = 0;
             foreach (System.Collections.Generic.Dictionary<string, string> row in t.Rows("Card"))
             {
                 int id;
                 if (!row.ContainsKey("Type") || row["Type"] != "1" || !int.TryParse(row["Id"], out id)) continue;
+                if (guide) id = GuideHeroes[0];
                 p["Cards"][id.ToString()] = NewCard(t, id);
                 p["Embattle"]["Heros"][heroes] = id;
                 if (++heroes == (guide ? 1 : 3)) break;

@@ -27,6 +27,8 @@ namespace GameServer
         public int CastItems, CastPlays;
         /// <summary>The summon's calls so far: the heroes (and the chests' items) come in turn from one call to the next.</summary>
         public int Rolls;
+        /// <summary>Made as the guide's new account (Store.GuideAccounts): its calls give the tutorial's heroes (Seed.GuideHeroes).</summary>
+        public bool Guide;
         /// <summary>The mine the account is fighting for (minecave/start's id), taken at its finish.</summary>
         public int MineFight;
         /// <summary>The cards of the account's last fight started (PveStart's line-up), given the stage's exp at its finish.</summary>
@@ -63,7 +65,7 @@ namespace GameServer
         /// <summary>The mines held (Net.Data.Mine by MineConfig id), shared by the accounts.</summary>
         public readonly Dictionary<int, JObject> Mines = new Dictionary<int, JObject>();
 
-        /// <summary>New players start as the guide's new account (level 1, the first hero): the Player's --guide.</summary>
+        /// <summary>New players start as the guide's new account (level 1, the tutorial's first hero): the Player's --guide.</summary>
         public bool GuideAccounts;
         /// <summary>How long a new account's world boss stays open, in seconds (the stand-alone server's --boss-seconds).</summary>
         public long WorldBossSeconds = 3600;
@@ -159,7 +161,7 @@ namespace GameServer
             Account a = Find(uid);
             if (a == null)
             {
-                a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1, ArenaPos = byUid.Count + 1, CrossPos = byUid.Count + 1 };
+                a = new Account { Uid = uid, Pid = 10000 + byUid.Count + 1, ArenaPos = byUid.Count + 1, CrossPos = byUid.Count + 1, Guide = GuideAccounts };
                 a.Player = Seed.NewPlayer(Tables, uid, c.Str("nick") ?? uid, a.Pid, c.Int("sex"), a.ArenaPos - 1, GuideAccounts, WorldBossSeconds);
                 a.NextId += ((JObject)a.Player["Bag"]["Equip"]).Count + ((JObject)a.Player["Bag"]["Gem"]).Count + ((JObject)a.Player["Bag"]["Artifact"]).Count;
                 byUid[uid] = a;

@@ -45,8 +45,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// An account that holds the first hero alone (a new account under --guide: the server stand-in's GuideAccounts)
-        /// makes a diamond ten-call: the other two heroes come first as new heroes, each revealed on the summon stage, whose
+        /// An account that holds the tutorial's first hero alone (a new account under --guide: the server stand-in's GuideAccounts)
+        /// makes a diamond ten-call: the tutorial's other three heroes come first as new heroes, each revealed on the summon stage, whose
         /// clip event brings the hero's talk screen (then the bonds it activates, each its screen), then the heroes as their souls (items of the cards' ids, ItemType 1); a tap on the result's first item or
         /// (its tips hidden by a release) on a soul shows its hero's tips; the result screen goes on to its end.
         /// </summary>
@@ -60,17 +60,17 @@ namespace Tests
             {
                 LogIn("views");
                 Run("click ButtonZhaoHuan", "wait 3", "click DiamondDraw/ZuanShiShiLianZhao", "wait 10");
-                Assert.Equal(Table<CardTableData>.me.GetById(10002).CardName, Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label").GetComponent<UILabel>().text);
-                Run("click UiAcquireTalk(Clone)/Button", "wait 1");
-                Bonds();
-                Assert.Equal(Table<CardTableData>.me.GetById(10003).CardName, Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label").GetComponent<UILabel>().text);
-                Run("click UiAcquireTalk(Clone)/Button", "wait 1");
-                Bonds();
+                foreach (int hero in new[] { 1031, 1010, 1040 })
+                {
+                    Assert.Equal(Table<CardTableData>.me.GetById(hero).CardName, Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label").GetComponent<UILabel>().text);
+                    Run("click UiAcquireTalk(Clone)/Button", "wait 1");
+                    Bonds();
+                }
                 Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.CallRewardPanel));
-                Assert.Equal(3, Singleton<CardList>.me.cards.Count);
-                Assert.True(Singleton<UserData>.me.player.Cards[10001].Relations[0].ContainsKey(10003));
+                Assert.Equal(4, Singleton<CardList>.me.cards.Count);
+                Assert.True(Singleton<UserData>.me.player.Cards[1001].Relations[0].ContainsKey(1010));
                 Run("click UiCallReward(Clone)/Items/UiBagItem(Clone)", "wait 1");
-                Assert.Equal(Table<CardTableData>.me.GetById(10002).CardName, Player.Program.Find("UiHeadTips(Clone)/MingZi").GetComponent<UILabel>().text);
+                Assert.Equal(Table<CardTableData>.me.GetById(1031).CardName, Player.Program.Find("UiHeadTips(Clone)/MingZi").GetComponent<UILabel>().text);
                 Run("release UiCallReward(Clone)/Items/UiBagItem(Clone)", "click UiCallReward(Clone)/Items/UiBagItem(Clone)#3", "wait 1");
                 ItemData soul = Player.Program.Find("UiCallReward(Clone)/Items/UiBagItem(Clone)#3").GetComponent<BagItem>().ItemData.item;
                 Assert.Equal(Table<CardTableData>.me.GetById(soul.Id).CardName, Player.Program.Find("UiHeadTips(Clone)/MingZi").GetComponent<UILabel>().text);
