@@ -107,19 +107,58 @@ namespace Tests
                 Run("click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/bg");
                 Assert.False(PanelManage.me.GetPanel<UiCallHero>(PanelID.CallHeroPanel).IsVisible());
                 Until(() => Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label") != null, "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn");
-                Assert.Equal(Table<CardTableData>.me.GetById(10002).CardName, Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label").GetComponent<UILabel>().text);
+                Assert.Equal(Table<CardTableData>.me.GetById(1031).CardName, Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label").GetComponent<UILabel>().text);
                 string instanceStep = StringManager.me.GetById(StringIndex.Name374);
                 Until(() => PanelManage.me.GetPanel<UiMain>(PanelID.MainPanel).IsVisible() && Player.Program.Find("GuidePanel(Clone)/iconTalk/Label") != null
                     && Player.Program.Find("GuidePanel(Clone)/iconTalk/Label").GetComponent<UILabel>().text == instanceStep,
                     "click UiAcquireTalk(Clone)/Button", "click UiBindingActivation(Clone)/Di", "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn");
                 Assert.Equal(GuideType.MainInstance + 1, (GuideType)GuideManager.me.stepCount);
                 Assert.Equal(instanceStep, Player.Program.Find("GuidePanel(Clone)/iconTalk/Label").GetComponent<UILabel>().text);
+
+                // 10101: the line-up's steps place 1031 and 1001 (GridSelectCard1, 2) and start it; 10102 (its dialogue's drag), 10103
+                string[] hand = { "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn", "click UiGuideNewHero(Clone)/QueDing", "click UiTeamUpdate(Clone)/ButtonQueDing",
+                    "click UiUpSuccess(Clone)/ButtonBack", "click UiUnlock(Clone)/Bg" };
+                Until(() => GuideManager.me.stepCount >= (ulong)GuideType.WinBack, hand);
+                Assert.Contains(1031, GameData.Ins.m_gridTempArr);
+                Assert.Contains(1001, GameData.Ins.m_gridTempArr);
+                GuideFight();
+                Run("click UiWin(Clone)/ButtonNext", "wait 3");
+                Until(() => GuideManager.me.stepCount >= (ulong)GuideType.GridGuide5, hand);
+                Run("drag checkTeam0 checkTeam2", "wait 1");
+                Until(() => Player.Program.Find("UIBattleDynamicPanel(Clone)") != null, hand);
+                GuideFight();
+                Until(() => Player.Program.Find("UIBattleDynamicPanel(Clone)") != null, hand);
+                GuideFight();
+                // the heroes' steps: 1001's first advance (bit 2), then GuideStep48 asks the advance again (its prompt); from the main
+                // screen (ReGuideMain) the next two advance, up to GuideStep51, whose next step (52) no screen asks
+                Until(() => GuideManager.me.stepCount >= (ulong)GuideType.GuideStep49, hand);
+                Run("click UiUpSuccess(Clone)/ButtonBack", "wait 1", "click UiTalent(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click UiCard2(Clone)/AnchorTopLeft/ButtonBack",
+                    "wait 1", "click UiListHero(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click UIInstance(Clone)/AnchorTopLeft/Button_Back", "wait 2");
+                Until(() => GuideManager.me.stepCount >= (ulong)GuideType.GuideStep51, hand);
+                Assert.Equal(14, UserData.me.player.Cards[1001].Step);
+                // Warlord Keep (10104) falls to the tutorial's team
+                Run("click UiTalent(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click UiCard2(Clone)/AnchorTopLeft/ButtonBack", "wait 1",
+                    "click UiListHero(Clone)/AnchorTopLeft/ButtonBack", "wait 2", "click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2",
+                    "click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission4", "wait 1", "click UiInstanceDesc(Clone)/StartBattle", "wait 2",
+                    "click UIGrid(Clone)/StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle");
+                GuideFight();
             }
             finally
             {
                 Game.Ins.isSkipGuid = true;
                 ScreensTests.Start().Store.GuideAccounts = false;
             }
+        }
+
+        /// <summary>A guide's fight: its dialogue tapped through, auto and the speed button on, the hand's taps until the win screen.</summary>
+        static void GuideFight()
+        {
+            Run("wait 6");
+            Until(() => Player.Program.Find("UiDialogCommon(Clone)") == null, "key Mouse0");
+            Run("click ButtonAuto", "click ButtonAccelerate");
+            Until(() => PanelManage.me.IsVisiblePanelById(PanelID.BattleWinPanel) || PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel),
+                "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn", "key Mouse0");
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.BattleWinPanel));
         }
 
         /// <summary>Back to the SDK's login screen, the guide on (as --guide leaves it and makes new accounts), a sign-in
