@@ -115,8 +115,8 @@ namespace Tests
         }
 
         /// <summary>Warlord Keep (10104), 10101-10103 cleared: its guard (six chiefs at level 70) beats the new player's three at
-        /// level 1 (the fail screen) and falls to them raised to the team level (50); won, the chapter map goes on to chapter 102,
-        /// its first stage (10201) open. The stages cleared and the heroes' levels are set in the server stand-in and put back after.</summary>
+        /// level 1 (the fail screen) and falls to them raised to the team level (50); won, the chapter map goes on to its next
+        /// stage (10105) open. The stages cleared and the heroes' levels are set in the server stand-in and put back after.</summary>
         [Fact]
         public void WarlordKeepFallsToTheThreeAtTheTeamLevel()
         {
@@ -140,7 +140,7 @@ namespace Tests
             Run(keep, "wait 1");
             Fight("UiInstanceDesc(Clone)/StartBattle", PanelID.BattleWinPanel);
             Run("click UiWin(Clone)/ButtonNext", "wait 3");
-            Assert.NotNull(Player.Program.Find("UIInstance(Clone)/Items/InstanceItem102(Clone)/Mission1/UiHandTip(Clone)"));
+            Assert.NotNull(Player.Program.Find("UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission5/UiHandTip(Clone)"));
 
             foreach (string hero in new[] { "10001", "10002", "10003" }) me.Player["Cards"][hero]["Level"] = levels[hero]["Level"];
             me.Player["Instance"]["Instances"] = kept["Instances"];

@@ -125,7 +125,7 @@ namespace Tests
             for (int stage = 1; stage <= 6; stage++) Assert.NotNull(Table<InstanceData>.me.GetById(70200 + stage));
             for (int stage = 1; stage <= 10; stage++) Assert.True(Table<ExpdData>.me.GetById(100 + stage) != null && Table<ExpdData>.me.GetById(200 + stage) != null);
             InstanceChapterData chapter2 = Table<InstanceChapterData>.me.GetById(102);
-            Assert.Equal(Table<InstanceData>.me.GetById(10104).NextId, chapter2.Start);
+            Assert.Equal(Table<InstanceData>.me.GetById(Table<InstanceChapterData>.me.GetById(101).End).NextId, chapter2.Start);
             Assert.NotNull(Table<InstanceData>.me.GetById(chapter2.End));
             Assert.NotNull(Table<StarPrizeData>.me.GetById(102));
             foreach (int shop in new[] { 1, 2, 3, 4, 5, 6, 8, 9, 10, 11, 12 }) Assert.NotEmpty(Table<SystemRefreshTime>.me.GetById(shop).Time);
