@@ -71,6 +71,8 @@ namespace GameServer
             r["changeframe"] = c =>
             {
                 c.P["User"]["Frame"] = c.Int("id");
+                c.P["Achievements"]["UsedFrames"] = SetBitSet((string)c.P["Achievements"]["UsedFrames"], c.Int("id"));
+                c.Send(Ack.ACK_FRAME_USED, new JObject { ["Id"] = c.Int("id") });
                 c.Send(Ack.ACK_CHANGE_FRAME, new JObject { ["Id"] = c.Int("id"), ["Value"] = c.Int("id"), ["Changed"] = 0 });
             };
             r["minecave/info"] = SendMines;

@@ -415,7 +415,7 @@ namespace GameServer
         }
 
         /// <summary>Sets bit n in a bit set encoded as the client reads it (Int64 count, 64-bit words, base64).</summary>
-        static string SetBitSet(string encoded, int n)
+        internal static string SetBitSet(string encoded, int n)
         {
             byte[] data = System.Convert.FromBase64String(encoded);
             long bits = BitConverter.ToInt64(data, 0);

@@ -444,7 +444,14 @@ namespace GameServer
                 top["CurScore"] = won ? KofWinPoints : 0;
                 top["Score"] = (int)top["Score"] + (int)top["CurScore"];
                 Dictionary<string, string> grade = c.T.Rows("KofReward").LastOrDefault(g => int.Parse(g["PointBottom"]) <= (int)top["Score"]);
+                int dpos = (int)top["DPos"];
                 if (grade != null) top["DPos"] = int.Parse(grade["Grade"]);
+                JObject frames = (JObject)c.P["Achievements"]["Frames"];
+                if ((int)top["DPos"] > dpos && frames[top["DPos"].ToString()] == null)
+                {
+                    frames[top["DPos"].ToString()] = 0;
+                    c.Send(Ack.ACK_FRAME_NEW, new JObject { ["Id"] = top["DPos"], ["Value"] = 0 });
+                }
                 top["HistoryTopDPos"] = Math.Max((int)top["HistoryTopDPos"], (int)top["DPos"]);
                 if (won) c.Counter("KofCoin", Ack.ACK_KOF_COIN, KofWinCoin);
                 top = KofTop(c, c.A);
