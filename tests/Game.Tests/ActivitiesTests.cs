@@ -229,21 +229,24 @@ namespace Tests
             Run("click UiKOFMian(Clone)/PaiHangButton", "wait 1");
             Assert.Equal(Text(PanelID.KOFMainPanel, "DuanWei"), Text(PanelID.KOFRankPanel, "ScrollViewBody/ScrollView/Grid/000/DuanWei"));
             Run("click UiKOFRank(Clone)/AnchorTopLeft/ButtonBack", "click UiKOFMian(Clone)/JiangLiButton", "wait 1");
-            Assert.Equal("Bronze\u00a0daily reward", Text(PanelID.KOFRewardPanel, "JinRiJiangLi"));
+            Assert.Equal("Bronze III\u00a0daily reward", Text(PanelID.KOFRewardPanel, "JinRiJiangLi"));
             Run("click UiKOFReward(Clone)/HeiDi", "click UiKOFMian(Clone)/Shop", "wait 2");
             Assert.Equal("Division shop", Player.Program.Find("UiShopClass(Clone)/ShopName").GetComponent<UILabel>().text);
             Home();
         }
 
         /// <summary>A won three-round fight gives its points and KOF coin (KofWinPoints, KofWinCoin); each fight takes one of
-        /// the day's tries, which the screen counts down.</summary>
+        /// the day's tries, which the screen counts down. One win short of Bronze II (as set on the server stand-in and the
+        /// player), the win promotes with the grade's frame, which the frames screen wears on the head.</summary>
         [Fact]
         public void TheKofWinGivesItsPointsAndTheTriesCountDown()
         {
             ScreensTests.Screens();
             Rivals("kof1");
             Hall(6);
-            int points = int.Parse(Text(PanelID.KOFMainPanel, "DangQianJiFen/JiFen")), tries = int.Parse(Text(PanelID.KOFMainPanel, "TiaoZhanCiShu/CiShu"));
+            Newtonsoft.Json.Linq.JToken top = ScreensTests.Start().Store.Find("screens").Player["Kof"]["Top"], score = top["Score"];
+            int points = 100 - GameServer.Routes.KofWinPoints, tries = int.Parse(Text(PanelID.KOFMainPanel, "TiaoZhanCiShu/CiShu"));
+            top["Score"] = Client.Data.UserData.me.player.Kof.Top.Score = points;
             KofReady();
             Run("wait 3", "click UiKOFReady(Clone)/KaiShiButton");
             for (int i = 0; i < 30 && PanelManage.me.IsVisiblePanelById(PanelID.KOFReadyPanel); i++) Run("wait 1");
@@ -254,6 +257,18 @@ namespace Tests
             Run("click UiKOFWin(Clone)/ButtonNext", "wait 3");
             Assert.Equal((points + GameServer.Routes.KofWinPoints).ToString(), Text(PanelID.KOFMainPanel, "DangQianJiFen/JiFen"));
             Assert.Equal((tries - 1).ToString(), Text(PanelID.KOFMainPanel, "TiaoZhanCiShu/CiShu"));
+            Assert.Equal("You earned the frame\u00a0Bronze II.", Text(PanelID.KOFPromotionPanel, "ChengHao"));
+            UnityEngine.GameObject redPoint = PanelManage.me.getPanelById(PanelID.MainPanel).Root.transform.Find("AnchorTopLeft/HeadCover/RedPoint").gameObject;
+            FromMain();
+            Assert.True(redPoint.activeSelf);
+            Run("click UiMain2(Clone)/AnchorTopLeft/HeadCover/HeadSprite", "wait 2", "click UiTeamInfo(Clone)/TeamInfoButtons/Button3", "wait 2",
+                "click UiTeamFrameItem(Clone)#3/Button", "wait 2");
+            Assert.Equal("Team/Frame1001", Player.Program.Find("UiMain2(Clone)/AnchorTopLeft/HeadCover/Kuang").GetComponent<UISprite>().spriteName);
+            Home();
+            Assert.False(redPoint.activeSelf);
+            top["Score"] = score;
+            top["DPos"] = 1;
+            Client.Data.UserData.me.player.Kof.Top = null;
             Home();
         }
 

@@ -66,13 +66,14 @@ namespace Tests
 
             Assert.Equal(quality + 1, UserData.me.player.Cards[id].Quality);
             Assert.Equal(0, UserData.me.player.Cards[id].Step);
-            // From the card screen up to the last quality CardQualityLevel holds (5); the next raise is refused, the growth tab opens.
+            // From the card screen up to the last quality CardQualityLevel holds (7), which opens the second passive; the next raise is refused, the growth tab opens.
             Start(Card, "wait 2", FirstHero, "wait 2");
-            for (int i = 0; i < 5 && UserData.me.player.Cards[id].Quality < 5; i++) Run("click UiCardMain/btnUpgradUp", "wait 2");
+            for (int i = 0; i < 7 && UserData.me.player.Cards[id].Quality < 7; i++) Run("click UiCardMain/btnUpgradUp", "wait 2");
+            Assert.Equal("Battle Fury", Player.Program.Find("UiUpQualitySuccess(Clone)/Skill/nameLabel").GetComponent<UILabel>().text);
             Run("click UiCardMain/btnUpgradUp", "wait 1");
             Assert.Equal("The hero is at its highest quality.", Tip());
             Run("click UiCardTab/mBtnPrefab(Clone)#1", "wait 1");
-            Assert.Equal(5, UserData.me.player.Cards[id].Quality);
+            Assert.Equal(7, UserData.me.player.Cards[id].Quality);
         }
 
         /// <summary>Step strengthening: five at a time to the team level's top (250/250), whose costs read the levels past it; one more is refused.</summary>
@@ -386,7 +387,7 @@ namespace Tests
             Run("click " + Row(Heads, "TouXiang", "Figure10003"), "wait 2", "click UiTeamInfo(Clone)/TeamInfoButtons/Button3", "wait 2");
 
             Assert.Equal("Figure10003", Player.Program.Find("UiMain2(Clone)/AnchorTopLeft/HeadCover/HeadSprite").GetComponent<UISprite>().spriteName);
-            Assert.Equal("Won in the arena." + StringManager.me.GetById(StringIndex.Name828),
+            Assert.Equal("Reach Bronze III in the three-round arena." + StringManager.me.GetById(StringIndex.Name828),
                 Player.Program.Find("UiTeamFrameItem(Clone)#2/JieSuo").GetComponent<UILabel>().text);
             Assert.Null(Player.Program.Find("UiTeamFrameItem(Clone)#2/Button"));
             // each frame's bonuses (TitleFrame), the held ones' total above
