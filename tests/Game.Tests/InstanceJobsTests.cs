@@ -501,8 +501,8 @@ namespace Tests
             MainScreen();
         }
 
-        /// <summary>The tower's three rivals are all open: floor 2 won on its hard rival gives three stars, and floor 3 opens
-        /// its medium and hard rivals too. The tower is left as the test found it.</summary>
+        /// <summary>The tower's three rivals are all open: floor 2 won on its hard rival gives three stars (its rules then name the
+        /// player's rank), and floor 3 opens its medium and hard rivals too. The tower is left as the test found it.</summary>
         [Fact]
         public void TheTowersHardRivalGivesThreeStars()
         {
@@ -525,6 +525,11 @@ namespace Tests
             Fight("UIQianCengTaList(Clone)/Easy/KunNan/XiaYiBu", PanelID.BattleWinPanel);
             Run("click UiWin(Clone)/ButtonNext", "wait 9");
             Assert.Equal("Floor 2 cleared, 3 stars won, 3 stars left", Text("UiQianCengTaMain(Clone)/JinDu/Sprite/Label"));
+            // its rules name the player's place in the tower's ranking (no other account climbs)
+            Run("click UiQianCengTaMain(Clone)/AnNiuQu/ChaKanGuiZe", "wait 1");
+            GameObject rules = PanelManage.me.getPanelById(PanelID.QCTRule).Root;
+            Assert.Equal("Your rank: 1", PanelTools.Find<UILabel>(rules, "PaiMingJiangLi").text);
+            Player.Program.Click(PanelTools.Find(rules, "ButtonClose"));
             Run("click UiQianCengTaMain(Clone)/Enemy", "wait 1");
             GameObject list = PanelManage.me.getPanelById(PanelID.QianCengTaListPanel).Root;
             Assert.False(PanelTools.Find(list, "Easy/ZhongDeng/Lock").activeSelf || PanelTools.Find(list, "Easy/KunNan/Lock").activeSelf);

@@ -62,6 +62,8 @@ namespace Tests
                 Run("click ButtonZhaoHuan", "wait 3", "click DiamondDraw/ZuanShiShiLianZhao", "wait 10");
                 Assert.Equal(Table<CardTableData>.me.GetById(10002).CardName, Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label").GetComponent<UILabel>().text);
                 Run("click UiAcquireTalk(Clone)/Button", "wait 1");
+                // the first hero's bond, its partner just come, the other not yet
+                Assert.Equal("Held for the bond with Swordsman: Sorceress.", Player.Program.Find("UiBindingActivation(Clone)/Acquire/HuoDe").GetComponent<UILabel>().text);
                 Bonds();
                 Assert.Equal(Table<CardTableData>.me.GetById(10003).CardName, Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label").GetComponent<UILabel>().text);
                 Run("click UiAcquireTalk(Clone)/Button", "wait 1");
