@@ -108,6 +108,9 @@ namespace Tests
                 Assert.False(PanelManage.me.GetPanel<UiCallHero>(PanelID.CallHeroPanel).IsVisible());
                 Until(() => Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label") != null, "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn");
                 Assert.Equal(Table<CardTableData>.me.GetById(10002).CardName, Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label").GetComponent<UILabel>().text);
+                Run("click UiAcquireTalk(Clone)/Button", "wait 1");
+                // the first hero's bond, its partner just come, the other not yet
+                Assert.Equal("Held for the bond with Swordsman: Sorceress.", Player.Program.Find("UiBindingActivation(Clone)/Acquire/HuoDe").GetComponent<UILabel>().text);
                 string instanceStep = StringManager.me.GetById(StringIndex.Name374);
                 Until(() => PanelManage.me.GetPanel<UiMain>(PanelID.MainPanel).IsVisible() && Player.Program.Find("GuidePanel(Clone)/iconTalk/Label") != null
                     && Player.Program.Find("GuidePanel(Clone)/iconTalk/Label").GetComponent<UILabel>().text == instanceStep,
