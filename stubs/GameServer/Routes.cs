@@ -68,6 +68,7 @@ namespace GameServer
                 c.P["User"]["HeadPort"] = c.Int("id");
                 c.Send(Ack.ACK_CHANGE_HEADPORT, new JObject { ["State"] = c.Int("id") });
             };
+            // A frame worn is marked seen (its UsedFrames bit), which clears its red point.
             r["changeframe"] = c =>
             {
                 c.P["User"]["Frame"] = c.Int("id");

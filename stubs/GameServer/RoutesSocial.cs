@@ -391,7 +391,7 @@ namespace GameServer
 
             // Three-round arena: each account's standing, a rival drawn from the accounts, a try of the day's taken (refused at 0), a fight won by the stronger
             // line-up (the client plays the server's result) counted in the standing: a win gives points and KOF coin, the
-            // grade (DPos) is the KofReward row whose points hold the score.
+            // grade (DPos) is the KofReward row whose points hold the score; a grade risen to gives its frame (TitleFrame id DPos) once.
             r["kof/self"] = c =>
             {
                 c.Send(Ack.ACK_KOF_SELF_TOP, new JObject { ["Top"] = KofTop(c, c.A), ["RewardCardId"] = KofRewardCard });
