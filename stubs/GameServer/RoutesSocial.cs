@@ -398,7 +398,7 @@ namespace GameServer
 
             // Three-round arena: each account's standing, a rival drawn from the accounts, a try of the day's taken (refused at 0), a fight won by the stronger
             // line-up (the client plays the server's result) counted in the standing: a win gives points and KOF coin, the
-            // grade (DPos) is the KofReward row whose points hold the score.
+            // grade (DPos) is the KofReward row whose points hold the score; a grade risen to gives its frame (TitleFrame id DPos) once.
             r["kof/self"] = c =>
             {
                 c.Send(Ack.ACK_KOF_SELF_TOP, new JObject { ["Top"] = KofTop(c, c.A), ["RewardCardId"] = KofRewardCard });
@@ -451,7 +451,14 @@ namespace GameServer
                 top["CurScore"] = won ? KofWinPoints : 0;
                 top["Score"] = (int)top["Score"] + (int)top["CurScore"];
                 Dictionary<string, string> grade = c.T.Rows("KofReward").LastOrDefault(g => int.Parse(g["PointBottom"]) <= (int)top["Score"]);
+                int dpos = (int)top["DPos"];
                 if (grade != null) top["DPos"] = int.Parse(grade["Grade"]);
+                JObject frames = (JObject)c.P["Achievements"]["Frames"];
+                if ((int)top["DPos"] > dpos && frames[top["DPos"].ToString()] == null)
+                {
+                    frames[top["DPos"].ToString()] = 0;
+                    c.Send(Ack.ACK_FRAME_NEW, new JObject { ["Id"] = top["DPos"], ["Value"] = 0 });
+                }
                 top["HistoryTopDPos"] = Math.Max((int)top["HistoryTopDPos"], (int)top["DPos"]);
                 if (won) c.Counter("KofCoin", Ack.ACK_KOF_COIN, KofWinCoin);
                 top = KofTop(c, c.A);
