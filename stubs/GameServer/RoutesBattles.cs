@@ -145,6 +145,12 @@ namespace GameServer
                 int[] drop = Ints(Get(c.T.Row("Instance", id), "FirstDrop")), counts = Ints(Get(c.T.Row("Instance", id), "FirstDropCount"));
                 for (int i = 0; i < drop.Length; i++) items[drop[i]] = items.GetValueOrDefault(drop[i]) + (i < counts.Length ? counts[i] : 1);
             }
+            // a hero's id (card type 1) comes as its souls, held or not; a divine beast's as the beast
+            foreach (int hero in items.Keys.Where(item => c.T.Int("Card", item, "Type", 0) == 1).ToList())
+            {
+                c.Item(hero, items[hero]);
+                items.Remove(hero);
+            }
             c.Give(items);
         }
 
