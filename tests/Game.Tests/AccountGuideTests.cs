@@ -85,7 +85,7 @@ namespace Tests
         /// A new account's guide (the Player's --guide): the opening battle played to its second wave and end, the main
         /// screen's dialogue and the create-role screen, which refuses the account's name with its tip and takes a random
         /// name; a tap beside the hand's button leaves the main screen as it is, the hand's buttons make the coin's and the
-        /// diamond's summon (the first reveals a new hero, whose bond with the first hero opens its screen) and lead back to the main screen's next step, the instance. (The opening runs once in a
+        /// diamond's summon (the first reveals the tutorial's second hero, 1031, whose bond with the first, 1001, opens its screen) and lead back to the main screen's next step, the instance. (The opening runs once in a
         /// process, as in a player's session: its text screen keeps its step, its story table drops each line it plays.)
         /// </summary>
         [Fact]
@@ -107,7 +107,7 @@ namespace Tests
                 Run("click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/bg");
                 Assert.False(PanelManage.me.GetPanel<UiCallHero>(PanelID.CallHeroPanel).IsVisible());
                 Until(() => Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label") != null, "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn");
-                Assert.Equal(Table<CardTableData>.me.GetById(10002).CardName, Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label").GetComponent<UILabel>().text);
+                Assert.Equal(Table<CardTableData>.me.GetById(1031).CardName, Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label").GetComponent<UILabel>().text);
                 string instanceStep = StringManager.me.GetById(StringIndex.Name374);
                 Until(() => PanelManage.me.GetPanel<UiMain>(PanelID.MainPanel).IsVisible() && Player.Program.Find("GuidePanel(Clone)/iconTalk/Label") != null
                     && Player.Program.Find("GuidePanel(Clone)/iconTalk/Label").GetComponent<UILabel>().text == instanceStep,
