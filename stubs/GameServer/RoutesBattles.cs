@@ -145,13 +145,11 @@ namespace GameServer
                 int[] drop = Ints(Get(c.T.Row("Instance", id), "FirstDrop")), counts = Ints(Get(c.T.Row("Instance", id), "FirstDropCount"));
                 for (int i = 0; i < drop.Length; i++) items[drop[i]] = items.GetValueOrDefault(drop[i]) + (i < counts.Length ? counts[i] : 1);
             }
-            // a hero's id (card type 1) comes as its souls, held or not; a divine beast's as the beast
-            foreach (int hero in items.Keys.Where(item => c.T.Int("Card", item, "Type", 0) == 1).ToList())
-            {
-                c.Item(hero, items[hero]);
-                items.Remove(hero);
-            }
+            // a hero's id (card type 1) comes as its souls, held or not, after the other items; a divine beast's as the beast
+            var souls = items.Where(item => c.T.Int("Card", item.Key, "Type", 0) == 1).ToList();
+            foreach (var soul in souls) items.Remove(soul.Key);
             c.Give(items);
+            foreach (var soul in souls) c.Item(soul.Key, soul.Value);
         }
 
         /// <summary>A stage's drop: the items of the DropItem rows its Drop1-Drop5 name, each its Count.</summary>
