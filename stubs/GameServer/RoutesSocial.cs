@@ -340,7 +340,7 @@ namespace GameServer
             r["cross/rand"] = c =>
             {
                 List<Account> rivals = ArenaRivals(c);
-                c.Send(Ack.ACK_COIN_GLORYCOIN, new JObject { ["Value"] = c.P["GloryCoin"], ["Changed"] = 0 });
+                c.Counter("GloryCoin", Ack.ACK_COIN_GLORYCOIN, 0);
                 c.Send(Ack.ACK_CROSS_ARENA_RAND, new JObject
                 {
                     ["HasNewLog"] = false, ["Players"] = new JArray(rivals.Select(a => TopOf(a, "CrossArena"))), ["PvpData"] = new JArray(rivals.Select(a => PvpOf(c, ArenaDefender(a, "CrossArena"))))

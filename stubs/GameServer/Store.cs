@@ -184,7 +184,7 @@ namespace GameServer
             Routes.StockShops(c);
             if (c.Str("version") != null) p["Version"] = c.Str("version");
             c.Send(Ack.ACK_LOGIN, p);
-            c.Send(Ack.ACK_COIN_GLORYCOIN, new JObject { ["Value"] = p["GloryCoin"], ["Changed"] = 0 });
+            c.Counter("GloryCoin", Ack.ACK_COIN_GLORYCOIN, 0);
         }
     }
 
