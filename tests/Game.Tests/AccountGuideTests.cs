@@ -101,17 +101,17 @@ namespace Tests
                 Until(() => Singleton<BattleClient.BattleClient>.me.banch == 2, taps);
                 Assert.Equal(2, Singleton<BattleClient.BattleClient>.me.banch);
                 Until(() => Player.Program.Find("UiTeamName(Clone)") != null, taps);
-                Run("wait 2", "type UiTeamName(Clone)/Input guide", "click QueDingButton");
+                Walk("wait 2", "type UiTeamName(Clone)/Input guide", "click QueDingButton");
                 Assert.Equal(StringManager.me.GetById(StringIndex.Name733), Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
-                Run("wait 3", "click SuiJiButton");
+                Walk("wait 3", "click SuiJiButton");
                 string random = PanelTools.Find<UIInput>(Player.Program.Find("UiTeamName(Clone)"), "Input").label.text;
-                Run("click QueDingButton", "wait 3");
+                Walk("click QueDingButton", "wait 3");
                 Assert.Equal(random, UserData.me.player.User.Nick);
-                Run("click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/bg");
+                Walk("click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/bg");
                 Assert.False(PanelManage.me.GetPanel<UiCallHero>(PanelID.CallHeroPanel).IsVisible());
                 Until(() => Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label") != null, "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn");
                 Assert.Equal(Table<CardTableData>.me.GetById(1031).CardName, Player.Program.Find("UiAcquireTalk(Clone)/MingZi/Label").GetComponent<UILabel>().text);
-                Run("click UiAcquireTalk(Clone)/Button", "wait 1");
+                Walk("click UiAcquireTalk(Clone)/Button", "wait 1");
                 // the new hero's bond, its partner held, the other not yet
                 Assert.Equal("Held for the bond with Priestess: Knight.", Player.Program.Find("UiBindingActivation(Clone)/Acquire/HuoDe").GetComponent<UILabel>().text);
                 string instanceStep = StringManager.me.GetById(StringIndex.Name374);
@@ -128,9 +128,9 @@ namespace Tests
                 Assert.Contains(1031, GameData.Ins.m_gridTempArr);
                 Assert.Contains(1001, GameData.Ins.m_gridTempArr);
                 GuideFight();
-                Run("click UiWin(Clone)/ButtonNext", "wait 3");
+                Walk("click UiWin(Clone)/ButtonNext", "wait 3");
                 Until(() => GuideManager.me.stepCount >= (ulong)GuideType.GridGuide5, hand);
-                Run("drag checkTeam0 checkTeam2", "wait 1");
+                Walk("drag checkTeam0 checkTeam2", "wait 1");
                 Until(() => Player.Program.Find("UIBattleDynamicPanel(Clone)") != null, hand);
                 GuideFight();
                 Until(() => Player.Program.Find("UIBattleDynamicPanel(Clone)") != null, hand);
@@ -138,12 +138,12 @@ namespace Tests
                 // the heroes' steps: 1001's first advance (bit 2), then GuideStep48 asks the advance again (its prompt); from the main
                 // screen (ReGuideMain) the next two advance, up to GuideStep51, whose next step (52) no screen asks
                 Until(() => GuideManager.me.stepCount >= (ulong)GuideType.GuideStep49, hand);
-                Run("click UiUpSuccess(Clone)/ButtonBack", "wait 1", "click UiTalent(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click UiCard2(Clone)/AnchorTopLeft/ButtonBack",
+                Walk("click UiUpSuccess(Clone)/ButtonBack", "wait 1", "click UiTalent(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click UiCard2(Clone)/AnchorTopLeft/ButtonBack",
                     "wait 1", "click UiListHero(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click UIInstance(Clone)/AnchorTopLeft/Button_Back", "wait 2");
                 Until(() => GuideManager.me.stepCount >= (ulong)GuideType.GuideStep51, hand);
                 Assert.Equal(14, UserData.me.player.Cards[1001].Step);
                 // Warlord Keep (10104) falls to the tutorial's team
-                Run("click UiTalent(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click UiCard2(Clone)/AnchorTopLeft/ButtonBack", "wait 1",
+                Walk("click UiTalent(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click UiCard2(Clone)/AnchorTopLeft/ButtonBack", "wait 1",
                     "click UiListHero(Clone)/AnchorTopLeft/ButtonBack", "wait 2", "click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2",
                     "click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission4", "wait 1", "click UiInstanceDesc(Clone)/StartBattle", "wait 2",
                     "click UIGrid(Clone)/StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle");
@@ -159,9 +159,9 @@ namespace Tests
         /// <summary>A guide's fight: its dialogue tapped through, auto and the speed button on, the hand's taps until the win screen.</summary>
         static void GuideFight()
         {
-            Run("wait 6");
+            Walk("wait 6");
             Until(() => Player.Program.Find("UiDialogCommon(Clone)") == null, "key Mouse0");
-            Run("click ButtonAuto", "click ButtonAccelerate");
+            Walk("click ButtonAuto", "click ButtonAccelerate");
             Until(() => PanelManage.me.IsVisiblePanelById(PanelID.BattleWinPanel) || PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel),
                 "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn", "key Mouse0");
             Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.BattleWinPanel));
@@ -183,9 +183,17 @@ namespace Tests
         {
             for (int i = 0; i < 200 && !condition(); i++)
             {
-                Run(commands);
+                Walk(commands);
                 FrameLoop.Run(1f);
             }
+        }
+
+        /// <summary>The commands, a wait's frames run at once (the guide's walk needs no loading thread to keep up).</summary>
+        static void Walk(params string[] commands)
+        {
+            foreach (string command in commands)
+                if (command.StartsWith("wait ")) FrameLoop.Run(float.Parse(command.Substring(5), System.Globalization.CultureInfo.InvariantCulture));
+                else Player.Program.Run(command);
         }
 
         static void Run(params string[] commands)
