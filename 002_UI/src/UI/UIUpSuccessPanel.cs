@@ -92,6 +92,11 @@ namespace UI
             }
             new HeadItem(mHeadBefore, card, 0, 0, null, 1f, true, type == UpType.JinJie);
             new HeadItem(mHeadAfter, card, 1, 0, type == UpType.UpStar ? effectStar : null, 1f, true);
+            // a hero's star raised: the tutorial's word after its star-up (Talk4)
+            if (type == UpType.UpStar)
+            {
+                Singleton<GuideManager>.me.StartGuide(GuideType.Talk4);
+            }
         }
     }
 }
