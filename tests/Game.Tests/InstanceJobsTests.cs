@@ -146,6 +146,8 @@ namespace Tests
             Fight("UiInstanceDesc(Clone)/StartBattle", PanelID.BattleWinPanel);
             Run("click UiWin(Clone)/ButtonNext", "wait 3");
             Assert.NotNull(Player.Program.Find("UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission5/UiHandTip(Clone)"));
+            Run("click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission5", "wait 1");
+            Assert.Equal("Hunters Lodge", PanelTools.Find<UILabel>(Player.Program.Find("UiInstanceDesc(Clone)"), "Title").text);
 
             foreach (string hero in new[] { "10001", "10002", "10003" }) me.Player["Cards"][hero]["Level"] = levels[hero]["Level"];
             me.Player["Instance"]["Instances"] = kept["Instances"];
