@@ -918,39 +918,39 @@ public class GuideManager : Singleton<GuideManager> {
                     return false;
                 }
                 break;
-            case (int)GuideType.GuideStep81:
+            case (int)GuideType.Instance6_74:
                 guidePanel.SetVisible(true);
                 GoToInstancePassItem(string.Empty);
                 SendToSeverSave();
                 break;
-            case (int)GuideType.GuideStep82:
+            case (int)GuideType.GuideStep81:
                 guidePanel.SetVisible(true);
                 GoToQuickCardBtn(1010, Singleton<StringManager>.me.GetById(StringIndex.Name1303));
                 break;
 
-            case (int)GuideType.GuideStep83:
+            case (int)GuideType.GuideStep82:
                 guidePanel.SetVisible(true);
                 GoToListheroAppointHero(1010);
                 break;
 
-            case (int)GuideType.GuideStep84:
+            case (int)GuideType.GuideStep83:
                 guidePanel.SetVisible(true);
                 GoToCardAdvancePanel(0, null);
                 PanelManage.me.GetPanel<UiCard>(PanelID.CardPanel).m_cardQualityPanel.HideRedPoint();
                 break;
-            case (int)GuideType.GuideStep85:
+            case (int)GuideType.GuideStep84:
                 guidePanel.SetVisible(true);
                 ClickTianFuStrengthTag();
                 PanelManage.me.GetPanel<UiCardAdvancedPanel>(PanelID.UICardAdvancedPanel).HideRedPoint();
                 break;
 
-            case (int)GuideType.GuideStep86:
+            case (int)GuideType.GuideStep85:
                 guidePanel.SetVisible(true);
                 ClickTianFuStrength();
                 PanelManage.me.GetPanel<UiCardAdvancedPanel>(PanelID.UICardAdvancedPanel).HideRedPoint();
                 break;
 
-            case (int)GuideType.Instance6_74:
+            case (int)GuideType.GuideStep86:
                 guidePanel.SetVisible(true);
                 FromCardAdcancePanelBacktoInstance(2);
                 PanelManage.me.GetPanel<UiCardAdvancedPanel>(PanelID.UICardAdvancedPanel).HideRedPoint();
