@@ -135,18 +135,12 @@ namespace Tests
                 GuideFight();
                 Until(() => Player.Program.Find("UIBattleDynamicPanel(Clone)") != null, hand);
                 GuideFight();
-                // the heroes' steps: 1001's first advance (bit 2), then GuideStep48 asks the advance again (its prompt); from the main
-                // screen (ReGuideMain) the next two advance, up to GuideStep51, whose next step (52) no screen asks
-                Until(() => GuideManager.me.stepCount >= (ulong)GuideType.GuideStep49, hand);
-                Run("click UiUpSuccess(Clone)/ButtonBack", "wait 1", "click UiTalent(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click UiCard2(Clone)/AnchorTopLeft/ButtonBack",
-                    "wait 1", "click UiListHero(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click UIInstance(Clone)/AnchorTopLeft/Button_Back", "wait 2");
-                Until(() => GuideManager.me.stepCount >= (ulong)GuideType.GuideStep51, hand);
-                Assert.Equal(14, UserData.me.player.Cards[1001].Step);
+                // the heroes' steps: 1001's second to fourth advance (bits 2-4), its quality raised, back to the map (GuideStepInstance4)
+                Until(() => GuideManager.me.stepCount >= (ulong)GuideType.GuideStepInstance4, hand);
+                Assert.True(GuideManager.me.stepCount >= (ulong)GuideType.GuideStepInstance4);
+                Assert.Equal(3, UserData.me.player.Cards[1001].Quality);
                 // Warlord Keep (10104) falls to the tutorial's team
-                Run("click UiTalent(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click UiCard2(Clone)/AnchorTopLeft/ButtonBack", "wait 1",
-                    "click UiListHero(Clone)/AnchorTopLeft/ButtonBack", "wait 2", "click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2",
-                    "click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission4", "wait 1", "click UiInstanceDesc(Clone)/StartBattle", "wait 2",
-                    "click UIGrid(Clone)/StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle");
+                Until(() => Player.Program.Find("UIBattleDynamicPanel(Clone)") != null, hand);
                 GuideFight();
             }
             finally
