@@ -35,6 +35,13 @@ namespace UI
             updateGuide();
         }
 
+        /// <summary>A tab picked: the tutorial's next step on this screen (the spirit tab's: a divine beast) is asked.</summary>
+        public override void OnTabClick(GameObject go)
+        {
+            base.OnTabClick(go);
+            updateGuide();
+        }
+
         /// <summary>The card cell of the list that holds cardId (the guide points at it).</summary>
         public GameObject GetGuideItem(int cardId)
         {
