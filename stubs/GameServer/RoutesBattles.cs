@@ -11,9 +11,12 @@ namespace GameServer
 {
     public static partial class Routes
     {
+        /// <summary>The stage a fight names by its chapter and place in it: the chapter's (Chapter type * 100 + cid) first stage and those after it,
+        /// as the client's map counts them (UIInstance: Start + i).</summary>
         static int InstanceId(Ctx c)
         {
-            return Math.Max(1, c.Int("type", 1)) * 10000 + c.Int("cid") * 100 + c.Int("index");
+            int type = Math.Max(1, c.Int("type", 1));
+            return c.T.Int("Chapter", type * 100 + c.Int("cid"), "Start", type * 10000 + c.Int("cid") * 100 + 1) + c.Int("index") - 1;
         }
 
         /// <summary>A card as a battle takes it (BattleClient.BattleServerCard), its stats from the card table at its level, star and
