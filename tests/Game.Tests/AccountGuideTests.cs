@@ -85,14 +85,17 @@ namespace Tests
         }
 
         /// <summary>
-        /// A new account's guide (the Player's --guide): the opening battle played to its second wave and end, the main
-        /// screen's dialogue and the create-role screen, which refuses the account's name with its tip and takes a random
-        /// name; a tap beside the hand's button leaves the main screen as it is, the hand's buttons make the coin's and the
-        /// diamond's summon (the first reveals the tutorial's second hero, 1031, whose bond with the first, 1001, opens its screen) and lead back to the main screen's next step, the instance. (The opening runs once in a
-        /// process, as in a player's session: its text screen keeps its step, its story table drops each line it plays.)
+        /// A new account's guide (the Player's --guide) from the opening battle to its end: the opening played to its second
+        /// wave and end, the main screen's dialogue and the create-role screen, which refuses the account's name with its tip and
+        /// takes a random name; a tap beside the hand's button leaves the main screen as it is, the hand's buttons make the coin's
+        /// and the diamond's summon (the first reveals the tutorial's second hero, 1031, whose bond with the first, 1001, opens its
+        /// screen) and lead to the instance; then the hand's steps through 10101-10106, 1001's advances and quality, 1010's level
+        /// and talent, 1001's star-up after 10107-10108, the god tab's beast (100001, from 10210) in 10310 and the elite tab,
+        /// whose first stage won ends the tutorial (GuideType.Max). (The opening runs once in a process, as in a player's
+        /// session: its text screen keeps its step, its story table drops each line it plays.)
         /// </summary>
         [Fact]
-        public void GuidePlaysTheOpeningBattleTheCreateRoleScreenAndTheSummonsToTheMainScreen()
+        public void GuideRunsFromTheOpeningBattleToItsEnd()
         {
             NewAccountInGuide("guide");
             try
@@ -123,31 +126,57 @@ namespace Tests
 
                 // 10101: the line-up's steps place 1031 and 1001 (GridSelectCard1, 2) and start it; 10102 (its dialogue's drag), 10103
                 string[] hand = { "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn", "click UiGuideNewHero(Clone)/QueDing", "click UiTeamUpdate(Clone)/ButtonQueDing",
-                    "click UiUpSuccess(Clone)/ButtonBack", "click UiUnlock(Clone)/Bg" };
+                    "click UiUpSuccess(Clone)/ButtonBack", "click UiUnlock(Clone)/Bg", "click UiWin(Clone)/ButtonNext", "click UiAcquireTalk(Clone)/Button",
+                    "click UiBindingActivation(Clone)/Di", "click UiCallReward(Clone)/Acbuttons/QueDing" };
                 Until(() => GuideManager.me.stepCount >= (ulong)GuideType.WinBack, hand);
                 Assert.Contains(1031, GameData.Ins.m_gridTempArr);
                 Assert.Contains(1001, GameData.Ins.m_gridTempArr);
                 GuideFight();
-                Walk("click UiWin(Clone)/ButtonNext", "wait 3");
                 Until(() => GuideManager.me.stepCount >= (ulong)GuideType.GridGuide5, hand);
                 Walk("drag checkTeam0 checkTeam2", "wait 1");
                 Until(() => Player.Program.Find("UIBattleDynamicPanel(Clone)") != null, hand);
                 GuideFight();
                 Until(() => Player.Program.Find("UIBattleDynamicPanel(Clone)") != null, hand);
                 GuideFight();
-                // the heroes' steps: 1001's first advance (bit 2), then GuideStep48 asks the advance again (its prompt); from the main
-                // screen (ReGuideMain) the next two advance, up to GuideStep51, whose next step (52) no screen asks
-                Until(() => GuideManager.me.stepCount >= (ulong)GuideType.GuideStep49, hand);
-                Walk("click UiUpSuccess(Clone)/ButtonBack", "wait 1", "click UiTalent(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click UiCard2(Clone)/AnchorTopLeft/ButtonBack",
-                    "wait 1", "click UiListHero(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click UIInstance(Clone)/AnchorTopLeft/Button_Back", "wait 2");
-                Until(() => GuideManager.me.stepCount >= (ulong)GuideType.GuideStep51, hand);
-                Assert.Equal(14, UserData.me.player.Cards[1001].Step);
-                // Warlord Keep (10104) falls to the tutorial's team
-                Walk("click UiTalent(Clone)/AnchorTopLeft/ButtonBack", "wait 1", "click UiCard2(Clone)/AnchorTopLeft/ButtonBack", "wait 1",
-                    "click UiListHero(Clone)/AnchorTopLeft/ButtonBack", "wait 2", "click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2",
-                    "click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission4", "wait 1", "click UiInstanceDesc(Clone)/StartBattle", "wait 2",
-                    "click UIGrid(Clone)/StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle");
+                // 1001's advances (bits 2-4) and its quality raised, back to the map (GuideStepInstance4); 10104 falls to the tutorial's team
+                Until(() => GuideManager.me.stepCount >= (ulong)GuideType.GuideStepInstance4, hand);
+                Assert.Equal(3, UserData.me.player.Cards[1001].Quality);
+                Until(() => Player.Program.Find("UIBattleDynamicPanel(Clone)") != null, hand);
                 GuideFight();
+                // 1010's level (HeroLevel2), 10105 with 1010 placed (GridSelectCard3)
+                Until(() => Player.Program.Find("UIBattleDynamicPanel(Clone)") != null, hand);
+                Assert.True(UserData.me.player.Cards[1010].Level > 1);
+                Assert.Contains(1010, GameData.Ins.m_gridTempArr);
+                GuideFight();
+                // 1010's talent strengthened (GuideStep81-86), 10106 and its dialogue's drag (Instance6_76_77)
+                Until(() => GuideManager.me.stepCount >= (ulong)GuideType.Instance6_76_78, hand);
+                Walk("drag checkTeam0 checkTeam4", "wait 1");
+                Until(() => Player.Program.Find("UIBattleDynamicPanel(Clone)") != null, hand);
+                GuideFight();
+                // 10107 and 10108 without the hand; 1001's star-up with their souls (QuickMenuHeroList4 to Talk4)
+                string[] map = { "click UiWin(Clone)/ButtonNext", "click UiAcquireTalk(Clone)/Button", "click UiBindingActivation(Clone)/Di", "click UiTeamUpdate(Clone)/ButtonQueDing",
+                    "click UiUnlock(Clone)/Bg", "click GuidePanel(Clone)/bg" };
+                Stage(map, 101, 7);
+                Stage(map, 101, 8);
+                Until(() => GuideManager.me.stepCount >= (ulong)GuideType.InstanceBack6, hand);
+                Assert.Equal(2, UserData.me.player.Cards[1001].Star);
+                Walk("click UiUpSuccess(Clone)/ButtonBack", "wait 1", "click UiCard2(Clone)/AnchorTopLeft/ButtonBack", "wait 1",
+                    "click UiListHero(Clone)/AnchorTopLeft/ButtonBack", "wait 2", "click UiMain2(Clone)/AnchorBottomRight/ButtonJuQing", "wait 2");
+                // chapter 102 without the hand (10210 gives the divine beast 100001), then 10310 with it: the god tab, the beast (GridInstanceSelectGod)
+                for (int n = 1; n <= 10; n++) Stage(map, 102, n);
+                Assert.True(UserData.me.player.Cards.ContainsKey(100001));
+                Until(() => Player.Program.Find("UIInstance(Clone)/Items/InstanceItem103(Clone)/Mission1") != null && Player.Program.Find("UiWin(Clone)") == null, map);
+                Walk("click UIInstance(Clone)/Items/InstanceItem103(Clone)/Mission1", "wait 1", "click UiInstanceDesc(Clone)/StartBattle", "wait 2");
+                Until(() => Player.Program.Find("UiCheckTeam1(Clone)/StartBattle") != null, hand);
+                Assert.Contains(100001, GameData.Ins.m_gridTempArr);
+                Walk("click UiCheckTeam1(Clone)/StartBattle");
+                GuideFight();
+                // the elite tab (InstanceElite) and its first stage won: WinBackThird, the tutorial's end
+                Until(() => GuideManager.me.stepCount >= (ulong)GuideType.WinBackThird && Player.Program.Find("UiWin(Clone)") == null, hand);
+                Walk("click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn", "wait 1");
+                Assert.NotNull(Player.Program.Find("UIInstance(Clone)/Items/InstanceItem201(Clone)"));
+                Stage(map, 201, 1);
+                Assert.Equal(GuideType.Max, (GuideType)GuideManager.me.stepCount);
             }
             finally
             {
@@ -165,6 +194,15 @@ namespace Tests
             Until(() => PanelManage.me.IsVisiblePanelById(PanelID.BattleWinPanel) || PanelManage.me.IsVisiblePanelById(PanelID.BattleFailPanel),
                 "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn", "key Mouse0");
             Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.BattleWinPanel));
+        }
+
+        /// <summary>A stage the hand does not lead to: the map's taps until its stage shows, the stage started through its screens and won.</summary>
+        static void Stage(string[] map, int chapter, int n)
+        {
+            string mission = "UIInstance(Clone)/Items/InstanceItem" + chapter + "(Clone)/Mission" + n;
+            Until(() => Player.Program.Find(mission) != null && Player.Program.Find("UiWin(Clone)") == null, map);
+            Walk("click " + mission, "wait 1", "click UiInstanceDesc(Clone)/StartBattle", "wait 2", "click UIGrid(Clone)/StartBattle", "wait 2", "click UiCheckTeam1(Clone)/StartBattle");
+            GuideFight();
         }
 
         /// <summary>Back to the SDK's login screen, the guide on (as --guide leaves it and makes new accounts), a sign-in
