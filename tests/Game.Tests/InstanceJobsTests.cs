@@ -116,7 +116,7 @@ namespace Tests
 
         /// <summary>Warlord Keep (10104), 10101-10103 cleared: its guard beats a line-up with no hero (the fail screen) and
         /// falls to the new player's three at level 1; won, the chapter map goes on to its next
-        /// stage (10105) open. The stages cleared and the heroes' levels are set in the server stand-in and put back after.</summary>
+        /// stage (10105) open, its stage screen with its name and vigour. The stages cleared and the heroes' levels are set in the server stand-in and put back after.</summary>
         [Fact]
         public void WarlordKeepBeatsNoHeroAndFallsToTheThreeAtLevelOne()
         {
@@ -146,6 +146,11 @@ namespace Tests
             Fight("UiInstanceDesc(Clone)/StartBattle", PanelID.BattleWinPanel);
             Run("click UiWin(Clone)/ButtonNext", "wait 3");
             Assert.NotNull(Player.Program.Find("UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission5/UiHandTip(Clone)"));
+            // its stage screen: the name and the vigour it takes (its count of fights divides the vigour held by it)
+            Run("click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission5", "wait 1");
+            Assert.Equal(Table<BattleClient.InstanceData>.me.GetById(10105).Name + " 1", Text("UiInstanceDesc(Clone)/Title") + " " + Text("UiInstanceDesc(Clone)/VigourLbl"));
+            // 10104's again, the stage the class's later fights find last opened (its speed guide gone through)
+            Run("click UiInstanceDesc(Clone)/AnchorTopLeft/Button_Back", "wait 2", keep, "wait 1");
 
             foreach (string hero in new[] { "10001", "10002", "10003" }) me.Player["Cards"][hero]["Level"] = levels[hero]["Level"];
             me.Player["Instance"]["Instances"] = kept["Instances"];
