@@ -84,10 +84,12 @@ namespace GameServer
             c.P["TeamLevel"] = level;
             JObject v = (JObject)c.P["Vigour"];
             v["MaxValue"] = c.T.Int("Level", level, "Vigour_Max", (int)v["MaxValue"]);
-            AddVigour(c, 0);
+            // a level risen fills the vigour to the new level's top
+            int fill = Math.Max(0, (int)v["MaxValue"] - (int)v["Value"]);
+            AddVigour(c, fill);
             c.Send(Ack.ACK_TEAM_LEVEL_UP, new JObject
             {
-                ["OldTeamLevel"] = old, ["NewTeamLevel"] = level, ["AddVigour"] = 0, ["CurVigour"] = v["Value"]
+                ["OldTeamLevel"] = old, ["NewTeamLevel"] = level, ["AddVigour"] = fill, ["CurVigour"] = v["Value"]
             });
         }
 
