@@ -176,6 +176,7 @@ namespace Client.Data
             ap.UpdateCommon();
             ap.UpdateBaseInfo();
             ap.UpdateRedPoint();
+            ap.baseInfoCommon.updatexuanzhong();
 
             backDo = null;
 
