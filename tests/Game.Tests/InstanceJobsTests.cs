@@ -127,8 +127,9 @@ namespace Tests
             var instances = new System.Collections.Generic.Dictionary<int, int>(user.player.Instance.Instances);
             int[] chapter = (int[])user.player.Instance.Chapter.Clone();
             for (int stage = 10101; stage <= 10103; stage++) me.Player["Instance"]["Instances"][stage.ToString()] = user.player.Instance.Instances[stage] = 3;
-            // the speed button's guide gone through (it holds the fight until tapped)
+            // the speed button's guides gone through (each holds the fight until tapped; the second, the class's later fights once 10105 is opened)
             Utils.setGuideValue(23);
+            Utils.setGuideValue(24);
             const string keep = "click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission4";
             // a new player's three at level 1 (the class's won stages before this one raise them); the map on the normal chapters
             // (an elite stage's test leaves it on the elite ones)
