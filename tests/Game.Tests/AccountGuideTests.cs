@@ -150,6 +150,7 @@ namespace Tests
                 GuideFight();
                 // 1010's talent strengthened (GuideStep81-86), 10106 and its dialogue's drag (Instance6_76_77)
                 Until(() => GuideManager.me.stepCount >= (ulong)GuideType.Instance6_76_78, hand);
+                Assert.Equal(1, UserData.me.player.Cards[1010].StepEnhanceLevel[0]);
                 Walk("drag checkTeam0 checkTeam4", "wait 1");
                 Until(() => Player.Program.Find("UIBattleDynamicPanel(Clone)") != null, hand);
                 GuideFight();
@@ -182,41 +183,6 @@ namespace Tests
             {
                 Game.Ins.isSkipGuid = true;
                 ScreensTests.Start().Store.GuideAccounts = false;
-            }
-        }
-
-        /// <summary>
-        /// The guide after 10105's win (GuideStep81-86, Instance6_74-75), on a guide account the server stand-in holds at that step
-        /// (58; 10101-10105 won, 1031 and 1010 held): from the main screen the hand leads to 1010 in the hero list, its advance
-        /// panel, the strengthen tab and a strengthen (its first slot a level up), back to the map and 10106's stage screen.
-        /// </summary>
-        [Fact]
-        public void GuideAfterStageFiveStrengthensTheThirdHeroAndLeadsToStageSix()
-        {
-            MainScreen();
-            GameServer.Store store = ScreensTests.Start().Store;
-            store.GuideAccounts = true;
-            store.Handle("login", new System.Collections.Generic.Dictionary<string, string> { ["uid"] = "guidec" });
-            Newtonsoft.Json.Linq.JObject p = store.Find("guidec").Player;
-            p["Guide"]["Sequeue"] = (int)GuideType.GuideStep81;
-            p["TeamLevel"] = 2;
-            for (int stage = 10101; stage <= 10105; stage++) p["Instance"]["Instances"][stage.ToString()] = 3;
-            foreach (int hero in new[] { 1031, 1010 }) p["Cards"][hero.ToString()] = GameServer.Seed.NewCard(store.Tables, hero);
-            try
-            {
-                NewAccountInGuide("guidec");
-                Until(() => GuideManager.me.stepCount > (ulong)GuideType.Instance6_75, "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn", "click UiUnlock(Clone)/Bg");
-                Assert.Equal(GuideType.Instance6_76, (GuideType)GuideManager.me.stepCount);
-                Assert.Equal(1, UserData.me.player.Cards[1010].StepEnhanceLevel[0]);
-                Assert.Equal(10106, DataMgr.DataManager.getInstaceDescData().curretInstanceId);
-            }
-            finally
-            {
-                Game.Ins.isSkipGuid = true;
-                store.GuideAccounts = false;
-                // the hand on 10106's start taken away with the screens, back to the main screen, for the class's next guide
-                PanelManage.me.HideAll();
-                Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.MainPanel, null, true);
             }
         }
 
