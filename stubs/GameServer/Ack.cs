@@ -175,6 +175,7 @@ namespace GameServer
         ACK_CARD_ANIMALTRAINING = 259,
         ACK_PEAK_SKILL_LEVEL = 262,
         ACK_EVENT_DAILY_LOGIN_BIT = 263,
+        ACK_VIP_COIN = 264,
         ACK_SOUL_COIN = 268,
         ACK_SHOP_SOUL = 269,
         ACK_ENCHANT_COIN = 271,

@@ -89,7 +89,8 @@ namespace GameServer
             [1] = Tuple.Create((string)null, "Coin", Ack.ACK_COIN, "coins"), [2] = Tuple.Create((string)null, "Diamond", Ack.ACK_DIAMOND, "diamonds"),
             [3] = Tuple.Create("Arena", "Value", Ack.ACK_ARENA_SCORE, "arena points"), [4] = Tuple.Create((string)null, "ExpdScore", Ack.ACK_EXPD_SCORE, "expedition points"),
             [5] = Tuple.Create("Labour", "Coin", Ack.ACK_LABOUR_COIN, "guild coins"), [6] = Tuple.Create("Seaway", "Coin", Ack.ACK_SEAWAY_COIN, "sailing coins"),
-            [7] = Tuple.Create((string)null, "SmeltCoin", Ack.ACK_SMELT_COIN, "smelt coins"), [9] = Tuple.Create((string)null, "SoulCoin", Ack.ACK_SOUL_COIN, "soul coins"),
+            [7] = Tuple.Create((string)null, "SmeltCoin", Ack.ACK_SMELT_COIN, "smelt coins"), [8] = Tuple.Create((string)null, "VipCoin", Ack.ACK_VIP_COIN, "VIP points"),
+            [9] = Tuple.Create((string)null, "SoulCoin", Ack.ACK_SOUL_COIN, "soul coins"), [10] = Tuple.Create((string)null, "EnchantCoin", Ack.ACK_ENCHANT_COIN, "enchant points"),
             [12] = Tuple.Create((string)null, "KofCoin", Ack.ACK_KOF_COIN, "division coins"), [13] = Tuple.Create((string)null, "TowerCoin", Ack.ACK_TOWER_COIN, "tower coins"),
             [14] = Tuple.Create((string)null, "GloryCoin", Ack.ACK_COIN_GLORYCOIN, "glory coins"), [20] = Tuple.Create((string)null, "GemCoin", Ack.ACK_GEMCOIN, "gem coins")
         };
@@ -152,10 +153,11 @@ namespace GameServer
                     c.Send(s.Id, new JObject { ["Shop"] = shop });
                 };
             }
-            // Shops kept in a table of their own: the row names the item.
-            r["smeltshop/buy"] = c => BuyRow(c, "ShopSmelt", "ItemId", c.Int("addr"), Math.Max(1, c.Int("count", 1)));
-            r["enchantshop/buy"] = c => BuyRow(c, "ShopEnchant", "ItemId", c.Int("addr"), Math.Max(1, c.Int("count", 1)));
-            r["vmall/buy"] = c => BuyRow(c, "ShopPoint", "CommodityId", c.Int("addr"), Math.Max(1, c.Int("count", 1)));
+            // Shops kept in a table of their own: the row names the item, priced as its buy screen shows it (the row's VipCoin, else
+            // the item's ItemValue) in the shop's currency (the enchant shop's: the client's 10, UIEnchantShop's UiShopBuyData.type).
+            r["smeltshop/buy"] = c => BuyRow(c, "ShopSmelt", "ItemId", c.Int("addr"), Math.Max(1, c.Int("count", 1)), "SmeltCoin", 7);
+            r["enchantshop/buy"] = c => BuyRow(c, "ShopEnchant", "ItemId", c.Int("addr"), Math.Max(1, c.Int("count", 1)), "EnchantCoin", 10);
+            r["vmall/buy"] = c => BuyRow(c, "ShopPoint", "CommodityId", c.Int("addr"), Math.Max(1, c.Int("count", 1)), "VipCoin", 8);
             // Reward counters beside the currency shops: the reward row (its table) is given for its price (its column, in the
             // client's CurrencyType) and its bit sent under the counter's message.
             foreach (var d in new[]
@@ -176,7 +178,7 @@ namespace GameServer
             }
         }
 
-        static void BuyRow(Ctx c, string table, string column, int id, int count)
+        static void BuyRow(Ctx c, string table, string column, int id, int count, string price, int currency)
         {
             Dictionary<string, string> row = c.T.Row(table, id);
             int item;
@@ -185,6 +187,7 @@ namespace GameServer
                 c.Error("no such goods");
                 return;
             }
+            if (!Pay(c, currency, c.T.Int(table, id, price, c.T.Int("ItemValue", item, price, 0)) * count)) return;
             c.Give(new Dictionary<int, int> { [item] = count });
         }
     }

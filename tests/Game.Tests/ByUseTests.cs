@@ -277,14 +277,20 @@ namespace Tests
             Assert.Equal(0u, Me.Event.GrowthFund);
         }
 
-        /// <summary>The VIP points shop names its goods; a tile opens its buy screen as an item.</summary>
+        /// <summary>The VIP points shop names its goods; a tile opens its buy screen as an item, whose buy (with 80 points held)
+        /// takes its price, 30 points.</summary>
         [Fact]
         public void VipPointsShopNamesItsGoods()
         {
             AtMain();
+            Newtonsoft.Json.Linq.JObject me = ScreensTests.Start().Store.Find("screens").Player;
+            me["VipCoin"] = Me.VipCoin = 80;
             Run("click UiMain2(Clone)/AnchorTopLeft/HeadCover/Vip", "wait 1", "click UiVipMain(Clone)/JiFenShangCheng", "wait 1", "click UiShopJiFenItem(Clone)", "wait 1");
             Assert.Equal("Refining Stone", Find("UiShopJiFen(Clone)/ScrollViewBody/ScrollView/Grid/UiShopJiFenItem(Clone)/WuPinTu/MingCheng").GetComponent<UILabel>().text);
             Assert.Equal("【Item】", Find("UiShopJiFenBuy(Clone)/WuPinTu/EquipPos").GetComponent<UILabel>().text);
+            Run("click UiShopJiFenBuy(Clone)/Button", "wait 2", "click UiMailReward(Clone)/bgClick", "wait 0.5");
+            Assert.Equal(50, Me.VipCoin);
+            me["VipCoin"] = Me.VipCoin = 0;
         }
 
         /// <summary>The timed login's windows: the one the clock is in is claimed (its potion given), one outside it takes no click.</summary>

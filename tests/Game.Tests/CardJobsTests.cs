@@ -135,7 +135,7 @@ namespace Tests
         }
 
         /// <summary>Summon: the enchant chest's single draw is the day's free one ("Free", then its price), and its OK tells the
-        /// enchant points it gave.</summary>
+        /// enchant points it gave; its shop takes the buy screen's price (two Small EXP Potions, 10 each) and refuses one past the points held.</summary>
         [Fact]
         public void TheEnchantChestsDrawTellsItsPoints()
         {
@@ -145,6 +145,17 @@ namespace Tests
             Run("click UiEnchantChest(Clone)/DaKaiYiCi/Button", "wait 10", "click UiCallReward(Clone)/Acbuttons/QueDing", "wait 0.5");
             Assert.Equal("You got 10 enchant points.", Tip());
             Assert.Equal("80", Player.Program.Find(Price).GetComponent<UILabel>().text);
+            const string Goods = "click UiEnchantShop(Clone)/Scroll View/grid/UiEnchantShopItem(Clone)";
+            int points = UserData.me.player.EnchantCoin;
+            Run("click UiEnchantChest(Clone)/JiFenDuiHuan/Button", "wait 2", Goods, "wait 1", "click UiShopJiFenBuy(Clone)/ShuMu/Jia",
+                "click UiShopJiFenBuy(Clone)/Button", "wait 2", "click UiMailReward(Clone)/bgClick", "wait 0.5");
+            Assert.Equal(points - 20, UserData.me.player.EnchantCoin);
+            Newtonsoft.Json.Linq.JObject me = ScreensTests.Start().Store.Find("screens").Player;
+            me["EnchantCoin"] = 5;
+            Run(Goods, "wait 1", "click UiShopJiFenBuy(Clone)/Button", "wait 1");
+            Assert.Equal("Not enough enchant points.", Tip());
+            me["EnchantCoin"] = points - 20;
+            Run("click UiShopJiFenBuy(Clone)/ButtonClose");
         }
 
         /// <summary>Bag: the random box opens into its drop row's items, two boxes at once.</summary>
