@@ -282,7 +282,19 @@ namespace GameServer
                 }
                 GemStep(c, "BreakLevel", 1);
             };
-            r["gem/enhance"] = c => GemStep(c, "EnhanceLevel", Math.Max(1, c.Int("times", 1)));
+            // An enhance is refused at the screen's top (GemStoneData.GetMaxEnhanceLevel: team level x 2), and stops at it.
+            r["gem/enhance"] = c =>
+            {
+                JObject gem = HeldGem(c);
+                if (gem == null) return;
+                int left = (int)c.P["TeamLevel"] * 2 - (int)gem["EnhanceLevel"];
+                if (left <= 0)
+                {
+                    c.Error("The gem is at its top enhance level.");
+                    return;
+                }
+                GemStep(c, "EnhanceLevel", Math.Min(left, Math.Max(1, c.Int("times", 1))));
+            };
 
             // Composing takes the pieces and makes the artifact of the same id in the artifact table, or
             // (an equipment's pieces, as the bag sends them) the equipment of the piece's ItemSynthesis row.

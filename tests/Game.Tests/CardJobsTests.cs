@@ -239,7 +239,8 @@ namespace Tests
 
         /// <summary>Gems: the second slot is locked below card level 34; the Ruby set in the first (its exchange lists the
         /// Sapphire held; the Sapphire picked frees the Ruby, which the next exchange sets back), enhanced to level 6 (five
-        /// at once, then one; the next five's cost read to level 11) and broken through to its top (4), alone in no set.</summary>
+        /// at once, then one; the next five's cost read to level 11), then to its top (100, twice team level 50), where five more
+        /// are refused, and broken through to its top (4), alone in no set.</summary>
         [Fact]
         public void RubySetEnhancedAndBroken()
         {
@@ -254,15 +255,19 @@ namespace Tests
             Run("click " + Row(Gems, "Icon", "Item31001"), "wait 3", Gem + "GemstoneTab/QiangHua", "wait 2", Gem + "QiangHua/QiangHua5/QiangHua5Button", "wait 2");
             Run(Gem + "QiangHua/QiangHua1/QiangHua1Button", "wait 2");
             Assert.Equal("50000", Player.Program.Find("GemstoneMain(Clone)/QiangHua/QiangHua5/Gold/Num").GetComponent<UILabel>().text);
+            Net.Data.GemStone Ruby() => UserData.me.player.Bag.Gem[UserData.me.player.Cards[UiCardData.me.card.card.Id].Gem[0]];
+            while (Ruby().EnhanceLevel < 100) Run(Gem + "QiangHua/QiangHua5/QiangHua5Button", "wait 0.3");
+            Run(Gem + "QiangHua/QiangHua5/QiangHua5Button", "wait 0.3");
+            Assert.Equal("The gem is at its top enhance level.", Tip());
+            Assert.Equal("100/100", Player.Program.Find("GemstoneMain(Clone)/QiangHua/Talen/DengJi").GetComponent<UILabel>().text);
             Run(Gem + "GemstoneTab/TuPo", "wait 2");
             for (int i = 0; i < 4; i++) Run(Gem + "GemstoneTuPo/BreakBtnObj/TuPoButton", "wait 3", "click UiUpSuccess(Clone)/ButtonBack", "wait 1");
             Assert.NotNull(Player.Program.Find("GemstoneMain(Clone)/GemstoneTuPo/Max"));
             Assert.Null(Player.Program.Find("GemstoneMain(Clone)/GemstoneTuPo/BreakBtnObj"));
 
-            Net.Data.GemStone ruby = UserData.me.player.Bag.Gem[UserData.me.player.Cards[UiCardData.me.card.card.Id].Gem[0]];
-            Assert.Equal(31001, ruby.GemId);
-            Assert.Equal(6, ruby.EnhanceLevel);
-            Assert.Equal(4, ruby.BreakLevel);
+            Assert.Equal(31001, Ruby().GemId);
+            Assert.Equal(100, Ruby().EnhanceLevel);
+            Assert.Equal(4, Ruby().BreakLevel);
             Assert.Null(Player.Program.Find("GemSuitPanel(Clone)"));
 
             // Gem suits: at card level 34 the second slot opens; the Sapphire set beside the Ruby shows their set.
