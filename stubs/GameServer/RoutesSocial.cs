@@ -396,9 +396,10 @@ namespace GameServer
                 }
             };
 
-            // Three-round arena: each account's standing, a rival drawn from the accounts, a try of the day's taken (refused at 0), a fight won by the stronger
-            // line-up (the client plays the server's result) counted in the standing: a win gives points and KOF coin, the
-            // grade (DPos) is the KofReward row whose points hold the score; a grade risen to gives its frame (TitleFrame id DPos) once.
+            // Three-round arena: each account's standing, a rival drawn from the accounts, a try of the day's taken (refused at 0), a fight of the picks as
+            // sent (kept as the rival's line-up) won by the stronger line-up (the client plays the server's result) counted in the standing: a win gives
+            // points and KOF coin, the grade (DPos) is the KofReward row whose points hold the score; the grade held gives its frame (TitleFrame id DPos):
+            // grade 1's from the start (Seed), a grade risen to once. A buy adds five tries, refused past the vip row's KOF buys.
             r["kof/self"] = c =>
             {
                 c.Send(Ack.ACK_KOF_SELF_TOP, new JObject { ["Top"] = KofTop(c, c.A), ["RewardCardId"] = KofRewardCard });
@@ -440,6 +441,7 @@ namespace GameServer
             };
             r["kof/fight"] = c =>
             {
+                c.P["Kof"]["ReadyCards"] = new JArray(c.Int("id1"), c.Int("id2"), c.Int("id3"));
                 JObject body = PvpBody(c, KofDefender(c.A.KofRival ?? c.A).Player);
                 bool won = (bool)body["Result"]["WinBattle"];
                 c.Send(Ack.ACK_KOF_FIGHT, new JObject { ["PvpStruct"] = body["PvpStruct"], ["Result"] = body["Result"] });
@@ -471,6 +473,11 @@ namespace GameServer
             r["kof/buy"] = c =>
             {
                 JObject kof = (JObject)c.P["Kof"];
+                if ((int)kof["BuyTimes"] >= int.Parse(c.T.Rows("vip").First(v => v["Level"] == c.P["Vip"].ToString())["KOF"]))
+                {
+                    c.Error("No purchases left today.");
+                    return;
+                }
                 kof["BuyTimes"] = (int)kof["BuyTimes"] + 1;
                 kof["TodayTimes"] = (int)kof["TodayTimes"] + KofTries;
                 c.Send(Ack.ACK_KOF_BUY_TIMES, new JObject { ["BuyTimes"] = kof["BuyTimes"], ["TodayTimes"] = kof["TodayTimes"] });

@@ -200,7 +200,7 @@ namespace GameServer
                 ["Product"] = new JObject(),
                 ["Battle"] = new JObject { ["ComboLog"] = BitSet(512) },
                 ["Kof"] = new JObject { ["BuyTimes"] = 0, ["TodayTimes"] = Routes.KofTries, ["VipTimes"] = 0, ["Ready"] = false, ["ReadyCards"] = Zeros(3) },
-                ["Achievements"] = new JObject { ["Frames"] = new JObject { ["0"] = 0 }, ["UsedFrames"] = Routes.SetBitSet(BitSet(512), 0) },
+                ["Achievements"] = new JObject { ["Frames"] = new JObject { ["0"] = 0, ["1"] = 0 }, ["UsedFrames"] = Routes.SetBitSet(Routes.SetBitSet(BitSet(512), 0), 1) },
                 ["Seaway"] = new JObject
                 {
                     // the sea shop is stocked at login, as the others (its "where to get it" check reads the goods list)

@@ -249,7 +249,10 @@ namespace Tests
             top["Score"] = Client.Data.UserData.me.player.Kof.Top.Score = points;
             KofReady();
             GameServer.Account rival = ScreensTests.Start().Store.Find("screens").KofRival;
-            ScreensTests.Start().Store.Handle("kof/rand", new Dictionary<string, string> { ["sid"] = rival.Sid, ["id1"] = "10002", ["id2"] = "10001", ["id3"] = "10003" });
+            ScreensTests.Start().Store.Handle("kof/rand", new Dictionary<string, string> { ["sid"] = rival.Sid, ["id1"] = "10001", ["id2"] = "10002", ["id3"] = "10003" });
+            // the rival's fight after a drag on its prepare screen: its picks in the order sent
+            ScreensTests.Start().Store.Handle("kof/fight", new Dictionary<string, string> { ["sid"] = rival.Sid, ["id1"] = "10002", ["id2"] = "10001", ["id3"] = "10003" });
+            ((Newtonsoft.Json.Linq.JObject)rival.Player["Kof"]).Remove("Top");
             Run("wait 3", "click UiKOFReady(Clone)/KaiShiButton");
             for (int i = 0; i < 30 && PanelManage.me.IsVisiblePanelById(PanelID.KOFReadyPanel); i++) Run("wait 1");
             // the fight takes the picks in their order (KofReady's), the rival's its own
@@ -306,8 +309,17 @@ namespace Tests
             kof["TodayTimes"] = Client.Data.UserData.me.player.Kof.TodayTimes = 0;
             Hall(6);
             Run("click UiKOFMian(Clone)/TiaoZhanCiShu/BuyButton", "wait 1");
-            kof["TodayTimes"] = Client.Data.UserData.me.player.Kof.TodayTimes = (int)tries;
             Assert.Equal("Spend\u00a050\u00a0diamonds to buy more tries?", Text(PanelID.PromptPanel3, "ShowLbl"));
+            Run("click UiDiamondToVigour(Clone)/Button1", "wait 1");
+            Assert.Equal(GameServer.Routes.KofTries.ToString(), Text(PanelID.KOFMainPanel, "TiaoZhanCiShu/CiShu"));
+            // a second buy in the session (the client counts its buys at login) is refused past VIP 0's one
+            kof["TodayTimes"] = Client.Data.UserData.me.player.Kof.TodayTimes = 0;
+            Hall(6);
+            Run("click UiKOFMian(Clone)/TiaoZhanCiShu/BuyButton", "wait 1", "click UiDiamondToVigour(Clone)/Button1", "wait 1");
+            Assert.Equal("No purchases left today.", Player.Program.Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
+            Assert.Equal("0", Text(PanelID.KOFMainPanel, "TiaoZhanCiShu/CiShu"));
+            kof["TodayTimes"] = Client.Data.UserData.me.player.Kof.TodayTimes = (int)tries;
+            kof["BuyTimes"] = 0;
             Home();
         }
 

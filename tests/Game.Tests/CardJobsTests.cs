@@ -400,8 +400,8 @@ namespace Tests
             Run("click UiDianFengDengJiMain(Clone)/Main/CloseButton");
         }
 
-        /// <summary>Team info: two heads taken in turn, each shown on the main screen; the frame list shows a frame not held
-        /// with how it is won and no button to wear it, each frame its bonuses and the held ones their total.</summary>
+        /// <summary>Team info: two heads taken in turn, each shown on the main screen; the frame list shows Bronze III's frame held
+        /// from the start and a frame not held with how it is won and no button to wear it, each frame its bonuses and the held ones their total.</summary>
         [Fact]
         public void TeamInfoTakesTwoHeadsAndShowsAFrameNotHeld()
         {
@@ -413,12 +413,14 @@ namespace Tests
             Run("click " + Row(Heads, "TouXiang", "Figure10003"), "wait 2", "click UiTeamInfo(Clone)/TeamInfoButtons/Button3", "wait 2");
 
             Assert.Equal("Figure10003", Player.Program.Find("UiMain2(Clone)/AnchorTopLeft/HeadCover/HeadSprite").GetComponent<UISprite>().spriteName);
-            Assert.Equal("Reach Bronze III in the three-round arena." + StringManager.me.GetById(StringIndex.Name828),
-                Player.Program.Find("UiTeamFrameItem(Clone)#2/JieSuo").GetComponent<UILabel>().text);
-            Assert.Null(Player.Program.Find("UiTeamFrameItem(Clone)#2/Button"));
+            // Bronze III's frame held from the start (the grade every player holds), Bronze II's not
+            Assert.NotNull(Player.Program.Find("UiTeamFrameItem(Clone)#2/Button"));
+            Assert.Equal("Reach Bronze II in the three-round arena.\u00a0(not reached)",
+                Player.Program.Find("UiTeamFrameItem(Clone)#3/JieSuo").GetComponent<UILabel>().text);
+            Assert.Null(Player.Program.Find("UiTeamFrameItem(Clone)#3/Button"));
             // each frame's bonuses (TitleFrame), the held ones' total above
-            Assert.Equal("Physical defence+30", Player.Program.Find("UiTeamFrameItem(Clone)#2/ShuXing/ShuXing2").GetComponent<UILabel>().text);
-            Assert.Equal("   HP +100", Player.Program.Find("UiTeamFrameMain(Clone)/ShuXing/GongJi").GetComponent<UILabel>().text);
+            Assert.Equal("Physical defence+60", Player.Program.Find("UiTeamFrameItem(Clone)#3/ShuXing/ShuXing2").GetComponent<UILabel>().text);
+            Assert.Equal("Physical defence +30   Attack +50   HP +100", Player.Program.Find("UiTeamFrameMain(Clone)/ShuXing/GongJi").GetComponent<UILabel>().text);
             Run("click UiTeamFrameMain(Clone)/ButtonClose", "click UiTeamInfo(Clone)/TeamInfoButtons/ButtonBack");
         }
 
