@@ -750,18 +750,18 @@ public class GuideManager : Singleton<GuideManager> {
                 break;
 
             case (int)GuideType.GuideStep47:
-            case (int)GuideType.GuideStep48:
             case (int)GuideType.GuideStep49:
+            case (int)GuideType.GuideStep51:
                 guidePanel.SetVisible(true);
                 ClickTuPoBtnClick();
                 break;
 
-            case (int)GuideType.GuideStep50:
+            case (int)GuideType.GuideStep48:
                 guidePanel.SetVisible(true);
                 ClickTianFuItem(2);
                 break;
 
-            case (int)GuideType.GuideStep51:
+            case (int)GuideType.GuideStep50:
                 guidePanel.SetVisible(true);
                 ClickTianFuItem(3);
                 break;

@@ -19,10 +19,7 @@ public class UiCardQualityCommon : UiCommon
 
     public override void UpdateUi()
     {
-        if (Singleton<GuideManager>.me.StartGuide(GuideType.GuideStep50) || Singleton<GuideManager>.me.StartGuide(GuideType.GuideStep51)
-            || Singleton<GuideManager>.me.StartGuide(GuideType.GuideStep52))
-        {
-        }
+        Singleton<GuideManager>.me.StartGuide(GuideType.GuideStep52);
     }
 
     public void OnBtnClick(GameObject go)

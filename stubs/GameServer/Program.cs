@@ -1,4 +1,4 @@
-// Stand-in for the game server, run alone: dotnet run --project stubs/GameServer -- --port N [--tables DIR] [--boss-seconds N]
+// Stand-in for the game server, run alone: dotnet run --project stubs/GameServer -- --port N [--tables DIR] [--boss-seconds N] [--guide]
 using System;
 using System.Threading;
 
@@ -19,6 +19,7 @@ namespace GameServer
             }
             Server s = new Server(port, tables);
             s.Store.WorldBossSeconds = bossSeconds;
+            s.Store.GuideAccounts = Array.IndexOf(args, "--guide") >= 0;
             s.Start();
             Console.WriteLine("GameServer listening on " + s.Url);
             Console.WriteLine(s.PublicKeyPem);

@@ -69,7 +69,7 @@ namespace GameServer
         /// <summary>The mine fights for held mines (the attacker's side), the mines' area log.</summary>
         public readonly List<JObject> MineLogs = new List<JObject>();
 
-        /// <summary>New players start as the guide's new account (level 1, the tutorial's first hero): the Player's --guide.</summary>
+        /// <summary>New players start as the guide's new account (level 1, the tutorial's first hero): the Player's --guide, the stand-alone server's.</summary>
         public bool GuideAccounts;
         /// <summary>How long a new account's world boss stays open, in seconds (the stand-alone server's --boss-seconds).</summary>
         public long WorldBossSeconds = 3600;

@@ -170,20 +170,10 @@ namespace Client.Data
         private void UpQualityYCallBack1(List<Net.MsgData> datas)
         {
             DataManager.getUiCardAdvancedData().updatreShowCard();
-            // The next step not yet made is shown, as the guide's next tap of the button (GuideStep48, 49) takes it.
-            for (int i = 1; i <= 4; i++)
-            {
-                if (!Utils.getBitValue(i, DataManager.getUiCardAdvancedData().m_showCard.card.Step))
-                {
-                    DataManager.getUiCardAdvancedData().ItemIndex = i;
-                    break;
-                }
-            }
             UiCardAdvancedPanel ap = PanelManage.me.GetPanel<UiCardAdvancedPanel>(PanelID.UICardAdvancedPanel);
             ap.UpdateCommon();
             ap.UpdateBaseInfo();
             ap.UpdateRedPoint();
-            ap.baseInfoCommon.updatexuanzhong();
 
             backDo = null;
 
