@@ -186,6 +186,38 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// A guide account taken up again during 1001's advances (the server stand-in holds it at the step a leave saved, 10101-10103
+        /// won, 1001's first two slots made): from the main screen the hand leads to the third slot's advance, the talent item 4
+        /// tapped, its advance and the quality raised.
+        /// </summary>
+        [Fact]
+        public void GuideTakenUpAgainDuringTheAdvancesMakesTheRestAndRaisesTheQuality()
+        {
+            MainScreen();
+            GameServer.Store store = ScreensTests.Start().Store;
+            store.GuideAccounts = true;
+            store.Handle("login", new System.Collections.Generic.Dictionary<string, string> { ["uid"] = "guidea" });
+            Newtonsoft.Json.Linq.JObject p = store.Find("guidea").Player;
+            p["Guide"]["Sequeue"] = (int)GuideType.GuideStep47;
+            for (int stage = 10101; stage <= 10103; stage++) p["Instance"]["Instances"][stage.ToString()] = 3;
+            p["Cards"]["1031"] = GameServer.Seed.NewCard(store.Tables, 1031);
+            p["Cards"]["1001"]["Step"] = 6;
+            try
+            {
+                NewAccountInGuide("guidea");
+                Until(() => GuideManager.me.stepCount >= (ulong)GuideType.GuideStep57, "click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn", "click UiUpSuccess(Clone)/ButtonBack");
+                Assert.Equal(3, UserData.me.player.Cards[1001].Quality);
+            }
+            finally
+            {
+                Game.Ins.isSkipGuid = true;
+                store.GuideAccounts = false;
+                PanelManage.me.HideAll();
+                Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.MainPanel, null, true);
+            }
+        }
+
         /// <summary>A guide's fight: its dialogue tapped through, auto and the speed button on, the hand's taps until the win screen.</summary>
         static void GuideFight()
         {
