@@ -6,7 +6,7 @@ using Client.Data;
 /// One side of the step comparison on the advancement screen. The "after" side reads the row the
 /// screen's materials and cost belong to (TupoData.getCardQualityLevelData of the shown step); the
 /// "before" side reads the same step one quality lower, the row last done. A side with no row shows
-/// no property line.
+/// no name, icon or property line.
 /// </summary>
 public class AdvancedItemBase
 {
@@ -40,6 +40,12 @@ public class AdvancedItemBase
             lblName.text = data.StepName;
             sprIcon.spriteName = data.StepIcon;
             sprKuang.spriteName = CardUtils.getQualityBoxName(data.Quality);
+        }
+        else
+        {
+            lblName.text = string.Empty;
+            sprIcon.spriteName = string.Empty;
+            sprKuang.spriteName = string.Empty;
         }
     }
 

@@ -66,6 +66,9 @@ namespace Tests
 
             Assert.Equal(quality + 1, UserData.me.player.Cards[id].Quality);
             Assert.Equal(0, UserData.me.player.Cards[id].Step);
+            // the next hero (quality 2, no row a quality lower): the Before side shows none of this one's step
+            Run("click UiTalent(Clone)/ButtonRight", "wait 2");
+            Assert.Equal("", Player.Program.Find("UiTalent(Clone)/TuPo/Before/TalentName").GetComponent<UILabel>().text);
             // From the card screen up to the last quality CardQualityLevel holds (7), which opens the second passive; the next raise is refused, the growth tab opens.
             Start(Card, "wait 2", FirstHero, "wait 2");
             for (int i = 0; i < 7 && UserData.me.player.Cards[id].Quality < 7; i++) Run("click UiCardMain/btnUpgradUp", "wait 2");
