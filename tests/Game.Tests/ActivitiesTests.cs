@@ -355,6 +355,7 @@ namespace Tests
             Run("click UiGloryPeakMain(Clone)/JiFen", "wait 2", "click UiGloryPeakIntegral(Clone)/ScrollView/Grid/UiGloryPeakIntegralItem(Clone)/LingQu", "wait 2");
             Assert.Equal("10", Text(PanelID.ArenaOnlineJifen, "JiFen/Label"));
             Assert.Equal("10", Player.Program.Find("UiMailReward(Clone)/gridPos/Scroll View/Grid/UiBagItem(Clone)#3/Num").GetComponent<UILabel>().text);
+            Assert.Equal(me["GloryCoin"].ToString(), Text(PanelID.ArenaOnline, "Glory/Label"));
             Run("click UiMailReward(Clone)/bgClick", "click UiGloryPeakIntegral(Clone)/ButtonClose", "wait 1");
             Run("click UiGloryPeakMain(Clone)/PaiHang", "wait 2");
             Assert.Equal(Text(PanelID.ArenaOnlineRanking, "MyRank/Label"), PanelTools.Find<UILabel>(PanelManage.me.getPanelById(PanelID.ArenaOnlineRanking).Root,

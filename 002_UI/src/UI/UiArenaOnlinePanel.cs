@@ -60,6 +60,8 @@ namespace UI
         {
             base.onShow();
             Singleton<GuideManager>.me.ActivityTextTips();
+            // a glory or diamond sent while the screen is open (a points reward's claim) redraws the glory
+            Data.SetSystemAction(UpdateAttackTimes);
             UpdateAttackTimes();
             if (Data.mArenaRand == null)
             {
@@ -69,6 +71,12 @@ namespace UI
             {
                 Updatelist();
             }
+        }
+
+        protected override void onHide()
+        {
+            base.onHide();
+            Data.ResetAction();
         }
 
         /// <summary>Shows the rivals of the last draw, one item each.</summary>
