@@ -132,7 +132,8 @@ namespace Player
         /// shows unscrolled; the grid holds its UIGrid and OptimizeScroll, the clipping panel and scroll view are its
         /// parent's), whose rows (UiBagItem) hand their drags to the list above them, and its item details' property lines
         /// (ShuXingLab0-7) under EquipProperty, which the details hide for a plain item; the rankings' tab toggles one group, and the
-        /// beasts' practice tiers' toggles (XiuLianClass/PuTing/Toggle ...) another, each calling PracticToggle.IsActive; the beast
+        /// beasts' practice tiers' toggles (XiuLianClass/PuTing/Toggle ...) another, each calling PracticToggle.IsActive, and the
+        /// line-up's beast toggles (Bg/XuanZhongZu/1-5) a third, each calling UIGridSelectGod.IsActive; the beast
         /// screen's five star sprites (UpLevelAndStar's Stars, a tier's as CardStarView shows them).</summary>
         static void Prefabs()
         {
@@ -168,6 +169,14 @@ namespace Player
                 Transform toggle = tiers.Find(tier + "/Toggle");
                 toggle.GetComponent<UIToggle>().group = 3;
                 toggle.gameObject.AddComponent<PracticTierToggle>().practic = tiers.GetComponent<PracticToggle>();
+            }
+            // the line-up's beast toggles (Bg/XuanZhongZu/1-5, named by their slot) one group, wired to XuanZhongZu's UIGridSelectGod.IsActive
+            Transform godSelect = Resources.Load<GameObject>("UIPrefab/grid/UIGrid").transform.Find("Bg/XuanZhongZu");
+            for (int i = 1; i <= 5; i++)
+            {
+                Transform toggle = godSelect.Find(i.ToString());
+                toggle.GetComponent<UIToggle>().group = 4;
+                toggle.gameObject.AddComponent<GodSelectToggle>().select = godSelect.GetComponent<UIGridSelectGod>();
             }
             // the beast screen's star sprites, one a star of a tier as CardStarView shows them (five)
             UiGodUpLevelAndStarPanel beastStars = Resources.Load<GameObject>("UIPrefab/UiGodAnimal/UiGodAnimalMain").transform.Find("UpLevelAndStar").GetComponent<UiGodUpLevelAndStarPanel>();
@@ -512,5 +521,14 @@ namespace Player
         public PracticToggle practic;
 
         void Awake() { EventDelegate.Add(GetComponent<UIToggle>().onChange, practic.IsActive); }
+    }
+
+    /// <summary>A beast toggle of the line-up screen as its prefab wires it: its onChange calls the screen's
+    /// UIGridSelectGod.IsActive (a reference that a copy of the screen points at its own copy).</summary>
+    public class GodSelectToggle : MonoBehaviour
+    {
+        public UIGridSelectGod select;
+
+        void Awake() { EventDelegate.Add(GetComponent<UIToggle>().onChange, select.IsActive); }
     }
 }

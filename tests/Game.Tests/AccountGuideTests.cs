@@ -170,8 +170,10 @@ namespace Tests
                 Walk("click UIInstance(Clone)/Items/InstanceItem103(Clone)/Mission1", "wait 1", "click UiInstanceDesc(Clone)/StartBattle", "wait 2");
                 Until(() => Player.Program.Find("UiCheckTeam1(Clone)/StartBattle") != null, hand);
                 Assert.Contains(100001, GameData.Ins.m_gridTempArr);
+                Assert.Equal("Fox Spirit", Player.Program.Find("UiCheckTeam1(Clone)/JiFangShenShou").GetComponent<UILabel>().text);
                 Walk("click UiCheckTeam1(Clone)/StartBattle");
                 GuideFight();
+                Assert.Contains(100001, ScreensTests.Start().Store.Find("guide").Fought);
                 // the elite tab (InstanceElite) and its first stage won: WinBackThird, the tutorial's end
                 Until(() => GuideManager.me.stepCount >= (ulong)GuideType.WinBackThird && Player.Program.Find("UiWin(Clone)") == null, hand);
                 Walk("click GuidePanel(Clone)/bg", "click GuidePanel(Clone)/Btn", "wait 1");

@@ -50,8 +50,12 @@ namespace Tests
             string rival = "UiArenaMain(Clone)/DuiZhanXinXi/WanJiaXinXi/WanJiaXinXi";
             Run("click UiMain2(Clone)/AnchorBottomRight/ButtonActive", "wait 1", "click UiActivityMain4(Clone)/Grid/Item3", "click UiActivityMain4(Clone)/GoTo", "wait 3");
             for (int i = 1; i <= 3; i++) Assert.Equal((i + 1).ToString(), Find(rival + i + "/PaiMing").GetComponent<UILabel>().text);
-            Run("click " + rival + "1/TiaoZhan", "wait 2", "click UiGridItem_10001", "click UiGridItem_10002", "click UiGridItem_10003", "click UI Root/UIGrid(Clone)#1/StartBattle",
-                "wait 2", "click UiCheckTeam1(Clone)/StartBattle", "wait 5", "click ButtonAuto", "wait 60", "click UiArenaWin(Clone)/ButtonNext", "wait 5");
+            // both beasts placed, the second one's toggle picks it: the check screen names it, the fight (its record's start) holds it
+            Run("click " + rival + "1/TiaoZhan", "wait 2", "click UiGridItem_10001", "click UiGridItem_10002", "click UiGridItem_10003", "click UIGrid(Clone)/Tab/ShenShou",
+                "wait 1", "click UiGridGodItem_100001", "click UiGridGodItem_100002", "click UIGrid(Clone)/Bg/XuanZhongZu/2", "click UI Root/UIGrid(Clone)#1/StartBattle", "wait 2");
+            Assert.Equal("Azure Dragon", Find("UiCheckTeam1(Clone)/JiFangShenShou").GetComponent<UILabel>().text);
+            Run("click UiCheckTeam1(Clone)/StartBattle", "wait 5", "click ButtonAuto", "wait 60", "click UiArenaWin(Clone)/ButtonNext", "wait 5");
+            Assert.Contains(ScreensTests.Start().Store.Find("screens").ArenaLogs.Last["PvpCache"]["Self"], card => (int)card["Id"] == 100002);
             Assert.Equal("2", Find(rival + "1/PaiMing").GetComponent<UILabel>().text);
             Run("click UiArenaMain(Clone)/PaiMingTiao/DuiZhanJiLu", "wait 2");
             Assert.Equal(Find(rival + "1/WanJiaMingZi").GetComponent<UILabel>().text,
