@@ -388,9 +388,15 @@ namespace GameServer
             {
                 JObject mine;
                 c.A.MineFight = c.Int("id");
+                c.A.MineSide = null;
                 Bump(c.P["playMine"], "AtkTimes");
                 if (c.S.Mines.TryGetValue(c.A.MineFight, out mine))
-                    c.Send(Ack.ACK_ARENA_START, PvpBody(c, MineDefender(c.S.FindPid((long)mine["MineOwner"]["Pid"])).Player));
+                {
+                    JObject body = PvpBody(c, MineDefender(c.S.FindPid((long)mine["MineOwner"]["Pid"])).Player);
+                    c.A.MineSide = Defender(c.A, new JObject { ["Heros"] = new JArray(c.Ints("heros")) });
+                    c.A.MineWon = (bool)body["Result"]["WinBattle"];
+                    c.Send(Ack.ACK_ARENA_START, body);
+                }
                 else PveStart(c, true, c.T.Int("MineConfig", c.A.MineFight, "InstanceId", 0));
             };
             r["arena/finish"] = c => Challenge(c, "Arena", Ack.ACK_ARENA_FINISH);
@@ -465,19 +471,21 @@ namespace GameServer
                 });
                 c.Send(Ack.ACK_TOWER_INFO, new JObject { ["Tower"] = tower });
             };
-            // A fight for a held mine is kept in the attacker's and the holder's logs and the area's.
+            // A fight for a held mine is kept in the attacker's and the holder's logs and the area's, won or lost as its start
+            // decided (the attacker's power the heroes it fought with); a free mine's by the result the client sends.
             r["minecave/finish"] = c =>
             {
                 JObject mine;
-                if (c.S.Mines.TryGetValue(c.A.MineFight, out mine))
+                bool won = c.A.MineSide == null ? c.Int("result") == 1 : c.A.MineWon;
+                if (c.A.MineSide != null && c.S.Mines.TryGetValue(c.A.MineFight, out mine))
                 {
                     Account holder = c.S.FindPid((long)mine["MineOwner"]["Pid"]), defender = MineDefender(holder);
-                    JObject log = MineLog(c.A.MineFight, c.Int("result") == 1, c.A, defender);
+                    JObject log = MineLog(c.A.MineFight, won, c.A.MineSide, defender);
                     c.A.MineLogs.Add(log);
                     c.S.MineLogs.Add(log);
-                    holder.MineLogs.Add(MineLog(c.A.MineFight, c.Int("result") != 1, defender, c.A));
+                    holder.MineLogs.Add(MineLog(c.A.MineFight, !won, defender, c.A.MineSide));
                 }
-                if (c.Int("result") == 1) Occupy(c, c.A.MineFight);
+                if (won) Occupy(c, c.A.MineFight);
                 SendMines(c);
             };
         }

@@ -31,6 +31,9 @@ namespace GameServer
         public bool Guide;
         /// <summary>The mine the account is fighting for (minecave/start's id), taken at its finish.</summary>
         public int MineFight;
+        /// <summary>A held mine's fight as its start decided it: the attacker with the heroes it sent (null for a free mine's), its win.</summary>
+        public Account MineSide;
+        public bool MineWon;
         /// <summary>The cards of the account's last fight started (PveStart's line-up), given the stage's exp at its finish.</summary>
         public int[] Fought;
         /// <summary>The line-ups and seed of the account's last arena fight started (PvpStruct), kept in its records for their replay (PvpCache).</summary>

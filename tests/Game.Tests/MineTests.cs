@@ -65,7 +65,8 @@ namespace Tests
         /// <summary>
         /// With the day's three attacks made, an attack offers to buy one (1 of 1 left at VIP 0); bought, it goes on to
         /// the fight with the rival who holds the mine (its defence one hero against the player's three, its power the list's and the
-        /// check screen's), and the mine becomes the player's; the fight is listed in the area log and in the player's own.
+        /// check screen's), and the mine becomes the player's; the rival's fight back with one hero, lost at its start, leaves it the
+        /// player's though its finish sends a win; the fights are listed in the area log (the power the heroes fought with) and in the player's own.
         /// </summary>
         [Fact]
         public void NoAttacksLeftOffersABuyThenARivalsMineIsTaken()
@@ -88,8 +89,16 @@ namespace Tests
             Fight();
             Assert.Equal(10001, Assert.Single(DataManager.getMineData().m_PvpEnemyData.Cards).Id);
             Assert.Equal(Nick, Label(Cave + "2/UiMineItem1(Clone)/Infor/PlayName"));
+            // the rival's 10003 alone, lost at its start, though its finish sends a win
+            server.Store.Handle("minecave/start", new Dictionary<string, string> { ["sid"] = server.Store.Find("rival").Sid, ["id"] = "100102", ["heros"] = "10003" });
+            As(server, "rival", "minecave/finish", "1");
+            DataManager.getMineData().SendGetMineData();
+            Run("wait 1");
+            Assert.Equal(Nick, Label(Cave + "2/UiMineItem1(Clone)/Infor/PlayName"));
             Run("click UiMineMain1(Clone)/BackButton", "wait 1", "click ButtonRegion/ChapterReset", "wait 1", "click Button/KuangQu", "wait 1");
-            Assert.Matches(Nick + @" \(power \d+\) fought rival ", Label("UiMineReward(Clone)/Log/Scroll View/UiMineRewardItem2(Clone)/Label"));
+            Assert.Matches(@"rival \(power " + server.Store.Find("rival").Player["Cards"]["10003"]["Fp"] + @"\) fought " + Nick + " ",
+                Label("UiMineReward(Clone)/Log/Scroll View/UiMineRewardItem2(Clone)/Label"));
+            Assert.Matches(Nick + @" \(power \d+\) fought rival ", Label("UiMineReward(Clone)/Log/Scroll View/UiMineRewardItem2(Clone)#2/Label"));
             Run("click UiMineReward(Clone)/Button/GeRen", "wait 1");
             Assert.Equal("rival", Label("UiMineReward(Clone)/Log/Scroll View/UiMineRewardItem3(Clone)/DengJi/MingZi"));
             Run("click UiMineReward(Clone)/ButtonClose", "click UiMineItem(Clone)", "wait 2");
