@@ -101,9 +101,9 @@ namespace Tests
             Assert.Equal(coin + 200, Singleton<Client.Data.UserData>.me.player.Coin);
             Assert.Equal(3, Singleton<Client.Data.UserData>.me.player.Instance.Instances[10101]);
 
-            // the chapter map counts its three stars of the chapter's twelve (four stages); won with three stars, the stage sweeps: one fight's coin
+            // the chapter map counts its three stars of the chapter's twenty-four (eight stages); won with three stars, the stage sweeps: one fight's coin
             foreach (string command in new[] { "click UiWin(Clone)/ButtonNext", "wait 3" }) Player.Program.Run(command);
-            Assert.Equal("3/12", Player.Program.Find("UIInstance(Clone)/AnchorBottomRight/StarReward/BaoXiangButton/Child3").GetComponent<UILabel>().text);
+            Assert.Equal("3/24", Player.Program.Find("UIInstance(Clone)/AnchorBottomRight/StarReward/BaoXiangButton/Child3").GetComponent<UILabel>().text);
             foreach (string command in new[] { "click UIInstance(Clone)/Items/InstanceItem101(Clone)/Mission1", "wait 2",
                 "click UiInstanceDesc(Clone)/SaoDang/ButtonSaoDang", "wait 3" })
             {
