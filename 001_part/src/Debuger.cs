@@ -77,16 +77,16 @@ public class Debuger
 
     static string GetCurTimeError()
     {
-        return System.DateTime.Now.ToString("<color=red>[yyyy-MM-dd HH：mm：ss：fff]</color> ");
+        return "<color=red>" + System.DateTime.Now.ToString("[yyyy-MM-dd HH：mm：ss：fff]") + "</color> ";
     }
 
     static string GetCurTimeWarning()
     {
-        return System.DateTime.Now.ToString("<color=yellow>[yyyy-MM-dd HH：mm：ss：fff]</color> ");
+        return "<color=yellow>" + System.DateTime.Now.ToString("[yyyy-MM-dd HH：mm：ss：fff]") + "</color> ";
     }
 
     static string GetCurTimeLog()
     {
-        return System.DateTime.Now.ToString("<color=green>[yyyy-MM-dd HH：mm：ss：fff]</color> ");
+        return "<color=green>" + System.DateTime.Now.ToString("[yyyy-MM-dd HH：mm：ss：fff]") + "</color> ";
     }
 }
