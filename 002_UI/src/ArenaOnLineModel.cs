@@ -24,10 +24,27 @@ public class ArenaOnLineModel : MonoBehaviour
         mCamera = GetComponentInChildren<Camera>();//获取摄像机
         // The child camera renders into this 256x256 texture, and SetTexture hands it to an NGUI
         // UITexture.
-        rtModelTexture = new RenderTexture(256, 256, 8);//创建放置模型的图片
+        if (rtModelTexture == null)
+        {
+            rtModelTexture = new RenderTexture(256, 256, 8);//创建放置模型的图片
+        }
         mCamera.targetTexture = rtModelTexture;//将创建的图片放到摄像机上
         roleParent = transform.FindChild("CardModelPos").gameObject;//模型
 	}
+
+    private void OnDestroy()
+    {
+        if (rtModelTexture != null)
+        {
+            if (mCamera != null && mCamera.targetTexture == rtModelTexture)
+            {
+                mCamera.targetTexture = null;
+            }
+            rtModelTexture.Release();
+            Destroy(rtModelTexture);
+            rtModelTexture = null;
+        }
+    }
 
     /// <summary>
     /// 初始化卡牌模型
