@@ -332,9 +332,9 @@ public class ArenaScreenManager : MonoBehaviour
     {
         if (roles[index].childCount > 0)
         {  
-            // Reparenting in the pool call removes the child, so the index loop can skip the next
-            // child.
-            for (int i = 0; i < roles[index].childCount; i++)
+            // Reparenting in the pool call removes the child, so the loop walks children from the
+            // end.
+            for (int i = roles[index].childCount - 1; i >= 0; i--)
             {
                 if (roles[index].GetChild(i).name != "Effect")
                 {
@@ -358,10 +358,10 @@ public class ArenaScreenManager : MonoBehaviour
         role.transform.parent = roles[index].transform;
         role.transform.localPosition = Vector3.zero;
         role.transform.localRotation = Quaternion.identity;
-        // Each placement adds another GotoPlay, so a reused pooled model can end up with more than
-        // one.
+        // A reused pooled model keeps its GotoPlay, so one is added only when missing.
         role.transform.localScale = Vector3.one * 2.0f;
-        role.AddComponent<GotoPlay>();
+        if (role.GetComponent<GotoPlay>() == null)
+            role.AddComponent<GotoPlay>();
         
     }
 
@@ -400,14 +400,18 @@ public class ArenaScreenManager : MonoBehaviour
 
     public void RestModel()
     {
-        // Returns only the first child of each role; if that is the highlight effect, the effect
-        // goes to the pool instead of the model.
+        // Returns the model children of each role to the pool; the highlight effect stays on its
+        // role.
         for (int i = 0; i < roles.Length; i++)
         {
             if (roles[i].childCount > 0)
             {
-                GameObject roleChild = roles[i].GetChild(0).gameObject;
-                ArenaOnlineModelPoolMgr.Ins.ProcessInstantiateObjectDead(roleChild);
+                for (int j = roles[i].childCount - 1; j >= 0; j--)
+                {
+                    GameObject roleChild = roles[i].GetChild(j).gameObject;
+                    if (roleChild.name != "Effect")
+                        ArenaOnlineModelPoolMgr.Ins.ProcessInstantiateObjectDead(roleChild);
+                }
             }
         }
     }
