@@ -88,13 +88,12 @@ public class ArtifactSelectItem : MonoBehaviour
 		// written here.
 		if (Singleton<UiCardData>.me.mainPanel.artifacts[DataManager.getArtifaceData().indexDetail] != null)
 		{
-			// This clears CardId on the newly chosen artifact, not the one leaving; line 447 sets
-			// it again right away.
-			Singleton<UserData>.me.player.Bag.Artifact[(long)this.data.artifect.Id].CardId = 0;
+			// This clears CardId on the artifact leaving the slot.
+			Singleton<UserData>.me.player.Bag.Artifact[(long)(Singleton<UiCardData>.me.mainPanel.artifacts[DataManager.getArtifaceData().indexDetail] as Artifact).artifect.Id].CardId = 0;
 			Singleton<UiCardData>.me.mainPanel.artifacts[DataManager.getArtifaceData().indexDetail] = null;
 			Singleton<UiCardData>.me.mainPanel.artifacts[DataManager.getArtifaceData().indexDetail] = this.data;
 		}
-		Singleton<UserData>.me.player.Bag.Artifact[(long)this.data.artifect.Id].CardId = this.data.artifectData.Id;
+		Singleton<UserData>.me.player.Bag.Artifact[(long)this.data.artifect.Id].CardId = DataManager.getArtifaceData()._card.card.Id;
 		DataManager.getArtifaceData().SetData(this.data);
 		// The artifact cache is rebuilt before the card and panels refresh, so they read the new
 		// equipment.
