@@ -80,10 +80,10 @@ public class ArtifactUpStarCommon : UiCommon
 		});
 
 
-			// The glow needs enough shards and a button that is not gray; the sprite is read
-			// before the next lines set it, so it reflects the last refresh.
+			// The glow needs enough shards and a button that is not gray; the button is gray
+			// once Star reaches StarNeed.Length.
 			this.effect.SetActive((int)this.GetItemInBagCout() >= (int)this.artifactData.artifectData.StarNeed[(int)((this.artifactData.artifect.Star < this.artifactData.artifectData.StarNeed.Length) ? (this.artifactData.artifect.Star) : (this.artifactData.artifect.Star - 1))]
-			        && this.upBtnSpt.spriteName != "ButtonHui");
+			        && this.artifactData.artifect.Star < this.artifactData.artifectData.StarNeed.Length);
 
 
         // The button goes gray and stops taking clicks once Star reaches StarNeed.Length.
