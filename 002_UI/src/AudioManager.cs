@@ -195,6 +195,10 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
         }
 
         this.PlayAudioClip(clipAudio, channel, loop);
+        if (clipAudio != null)
+        {
+            this.names[(int)channel] = name;
+        }
     }
 
     public void PlayRegistPanel(
@@ -235,8 +239,8 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
         asChannel.loop = loop;
         asChannel.Play();
 
-        // Stores this component's GameObject name, not the clip name, so IsPlaying matches only
-        // names equal to that.
+        // Stores this component's GameObject name, not the clip name; Play then replaces it with
+        // the requested name.
         this.names[(int)channel] = this.name;
 
         if (channel == ChannelName.SkillSound || channel == ChannelName.KOF)
