@@ -8,16 +8,24 @@ using UnityEngine.SceneManagement;
 public class AudioManagerTest : MonoBehaviour {
     int channel;
     bool loop;
+    String channelText = "0";
+    String loopText = "False";
     String audioname = "Audios/bgm03";
     void OnGUI()
     {
         int x = 0;
         audioname = GUI.TextField(new Rect(0,0,100,30),audioname);
-        // Int32.Parse throws on any text that is not a whole number, including an empty box, which
-        // aborts the rest of this OnGUI pass; the number is cast straight to a channel value.
-        channel = Int32.Parse(GUI.TextArea(new Rect(0, 40, 100, 30), channel.ToString()));
-        // Boolean.Parse accepts only "True" or "False" in any case; any other text throws.
-        loop = Boolean.Parse(GUI.TextField(new Rect(120, 40, 100, 30), loop.ToString()));
+        // The boxes keep their text while it is typed; text that is not a whole number, including
+        // an empty box, keeps the previous channel; the number is cast straight to a channel value.
+        channelText = GUI.TextArea(new Rect(0, 40, 100, 30), channelText);
+        int parsedChannel;
+        if (Int32.TryParse(channelText, out parsedChannel))
+            channel = parsedChannel;
+        // Only "True" or "False" in any case is accepted; any other text keeps the previous value.
+        loopText = GUI.TextField(new Rect(120, 40, 100, 30), loopText);
+        bool parsedLoop;
+        if (Boolean.TryParse(loopText, out parsedLoop))
+            loop = parsedLoop;
 
         if (GUI.Button(new Rect(x,200,100,100), "play normal"))
         {
