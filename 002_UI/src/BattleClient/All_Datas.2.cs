@@ -132,6 +132,7 @@ namespace BattleClient
 				Target = new List<CardResultData>();
 			}
 			Target.Clear ();
+			Statistics = new BattleInterface.BattleStats ();
 			WinBattle = false;
 			TotalSteps = 0;
 			Star = 0;
