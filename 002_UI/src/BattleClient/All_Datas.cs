@@ -223,8 +223,8 @@ namespace BattleClient
 
         public void Reset()
         {
-            // Only slots 0 to 5 are cleared; the seventh slot keeps its old value across a Reset.
-            for (int i = 0; i < 6; i++)
+            // Every slot is cleared, so no monster role carries over across a Reset.
+            for (int i = 0; i < mosnterCardsData.Length; i++)
             {
                 mosnterCardsData[i] = null;
             }
