@@ -348,13 +348,13 @@ namespace BattleClient
             // client-side run.
             string filepath = "D:/BattleCheckLog/";
             string filename = server ? "Server.log" : "Client.log";
-            Singleton<Logger>.me.Open(filepath + filename);
             ParameterDef.CreateDirectory(filepath);
+            Singleton<Logger>.me.Open(filepath + filename);
         }
 
         public IEnumerator CheckBattleSever(string json)
         {
-            string url = "http://192.168.1.51:2090/pvpget?data=" + json;
+            string url = "http://192.168.1.51:2090/pvpget?data=" + WWW.EscapeURL(json);
             WWW www = new WWW(url);
             yield return www;
         }
@@ -368,10 +368,16 @@ namespace BattleClient
             StartCoroutine(CheckBattleSever(json));
             LoadTable();
             DebugHostInit();
-            PVPServerBattleData pvpData = MsgJson.JsonDeserializeObject<PVPServerBattleData>(json);
-            InputData checkInput = ConvertPVPServerBattleDataToInputData(pvpData);
-            GetHost.Get().GetBattleResult(checkInput);
-            Singleton<Logger>.me.Close();
+            try
+            {
+                PVPServerBattleData pvpData = MsgJson.JsonDeserializeObject<PVPServerBattleData>(json);
+                InputData checkInput = ConvertPVPServerBattleDataToInputData(pvpData);
+                GetHost.Get().GetBattleResult(checkInput);
+            }
+            finally
+            {
+                Singleton<Logger>.me.Close();
+            }
         }
 
         /// <summary>
