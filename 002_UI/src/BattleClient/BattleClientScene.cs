@@ -171,6 +171,8 @@ namespace BattleClient
 
                 // Placed 200 units ahead of the battle camera and scaled by 100 so the quad fills
                 // the view behind the skill.
+                if (sceneBg != null)
+                    Destroy(sceneBg);
                 sceneBg = (GameObject)Instantiate(Resources.Load<GameObject>("BattleSystem/BattleCameraBg"));
            
              
@@ -774,10 +776,12 @@ namespace BattleClient
             if (m_objBigDestLeftEffect != null)
             {
                 Singleton<ObjectsPoolMgr>.me.ProcessEffectObjectDead(m_objBigDestLeftEffect, "Effects/", false, false);
+                m_objBigDestLeftEffect = null;
             }
             if (m_objBigDestRightEffect != null)
             {
                 Singleton<ObjectsPoolMgr>.me.ProcessEffectObjectDead(m_objBigDestRightEffect, "Effects/", false, false);
+                m_objBigDestRightEffect = null;
             }
         }
 
