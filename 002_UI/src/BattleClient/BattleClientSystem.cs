@@ -186,7 +186,7 @@ namespace BattleClient
         {
             // Only destroys the panel when one was created; time scale is reset regardless so the
             // rest of the game runs at normal speed.
-            if (battleDynamicPanelRoot != null && GetInstance.battleDynamicPanelRoot.gameObject != null)
+            if (battleDynamicPanelRoot != null && this.battleDynamicPanelRoot.gameObject != null)
             {
                 NGUITools.SetActive(this.battleDynamicPanelRoot.gameObject, false);
                 NGUITools.Destroy(this.battleDynamicPanelRoot.gameObject);
