@@ -467,8 +467,8 @@ namespace BattleClient
         }
 
         /// <summary>
-        /// Draws into the slot for comnum, one slot per combo count; bar is not checked for null
-        /// here.
+        /// Draws into the slot for comnum, one slot per combo count; nothing is drawn when the
+        /// role has no bar.
         /// </summary>
         public static void SetSkillCombo(ClientRole role,int comboId,int comnum)
         {
@@ -476,6 +476,8 @@ namespace BattleClient
                 return;
 
             UIHpBar bar = GetBar(role);
+            if (bar == null)
+                return;
             var combodata = Singleton<Table<ComboData>>.me.GetById(comboId);
             for (int i = 0; i < comnum; i++)
             {
