@@ -79,6 +79,7 @@ namespace BattleClient {
 		private float m_fLifeTime;
 		private float m_fElapseTime;
 		private bool m_bIsDead;
+		public string m_strEffectPath = "Effects/s_buff/";
 
 		public EffectLifeCtrl(GameObject objEffect, float fLifeTime) {
 			m_objEffect = objEffect;
@@ -151,6 +152,7 @@ namespace BattleClient {
 				objEffect.transform.rotation = rotation;
 
 				EffectLifeCtrl effectLifeCtrl = new EffectLifeCtrl(objEffect, fLifeTime);
+				effectLifeCtrl.m_strEffectPath = strEffectPath;
 				m_listEffects.Add(effectLifeCtrl);
 			}
 		}
@@ -177,7 +179,7 @@ namespace BattleClient {
 			for (int i = 0; i < m_listCollectEffects.Count; i++) { 
 				EffectLifeCtrl objEffectLifeCtrl = m_listCollectEffects[i];
 
-				ObjectsPoolMgr.me.ProcessEffectObjectDead(objEffectLifeCtrl.GetEffectObject(), "Effects/s_buff/");
+				ObjectsPoolMgr.me.ProcessEffectObjectDead(objEffectLifeCtrl.GetEffectObject(), objEffectLifeCtrl.m_strEffectPath);
 
 				m_listEffects.Remove(objEffectLifeCtrl);
 			}
