@@ -473,6 +473,7 @@ namespace BattleClient
         //发送挖矿请求
         public void SendMineMsg()
         {
+            m_selectEmbattleGodId = GameData.Ins.mCurrentGridSelectGodId;
             UrlParam[] urlParam =
             {
                 UrlParam.GenParams("battletype", (int)currentBattleType),
