@@ -92,9 +92,9 @@ namespace BattleClient
                 // alternates and is linearly interpolated between peaks.
                 float count = this.count * 2.0f;
                 float period = duation / count;//周波
-                // Unlike the sine branch, this uses real time since the start, so speed factor and
-                // pause do not affect it.
-                float j = (Time.time - startTime) / period;
+                // Like the sine branch, this uses the battle time, so speed factor and
+                // pause affect it.
+                float j = time / period;
                 float floor = Mathf.Floor(j);
                 float ceil = Mathf.Ceil(j);
                 float p1 = amplitude / count * (count - floor);
