@@ -46,13 +46,14 @@ namespace BattleClient
             }    
             if (GUI.Button(new Rect(x, y, 50, 30), "<<"))
             {
-                // The arrow buttons have no bounds check, so the role lookup below can go out of
-                // range.
-                roleIndex--;
+                // The arrow buttons keep the index inside the role list used by the lookup below.
+                if (roleIndex > 0)
+                    roleIndex--;
             }
             if (GUI.Button(new Rect(x+70, y, 50, 30), ">>"))
             {
-                roleIndex++;            
+                if (roleIndex < Singleton<BattleClient>.me.roles.Length - 1)
+                    roleIndex++;            
             }
             if (GUI.Button(new Rect(x + 140, y, 50, 30), "-"))
             {
