@@ -54,7 +54,10 @@ namespace BattleClient
         private bool m_bIsAidMove;//友方互助是否有移动(主要用于出战区互助大招)
         public ClientRole(RoleData data, Stations statioins, RoleType type, bool bIsInBattle = false)
         {
-            Debuger.Log("Role:ID(" + data.Id + "),SkillScript(" + data.SkillScript[0] + "),statioins(" + statioins + "),Level(" + data.Level + "),bIsInBattle(" + bIsInBattle + "),MaxHp(" + data.MaxHp + ")");
+            if (data != null)
+            {
+                Debuger.Log("Role:ID(" + data.Id + "),SkillScript(" + data.SkillScript[0] + "),statioins(" + statioins + "),Level(" + data.Level + "),bIsInBattle(" + bIsInBattle + "),MaxHp(" + data.MaxHp + ")");
+            }
 
             this.type = type;
             this.statioin = statioins;
@@ -1029,6 +1032,10 @@ namespace BattleClient
         private void ProcessDataOutBuffTrigger(OutBuffTrigger outBuffTrigger)
         {
             BuffData buffData = DataConvert1.ToBattle(Singleton<Table<BuffTableData>>.me.GetById(outBuffTrigger.buffid));
+            if (buffData == null)
+            {
+                return;
+            }
             // A passive-skill buff trigger shows its name only while the role is alive, unless the
             // buff triggers on death.
             if (buffData.BuffType == BuffType.PassiveSkill && (buffData.Trigger == TriggerType.Dead || this.data.Hp > 0))
