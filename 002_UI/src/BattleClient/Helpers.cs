@@ -80,13 +80,13 @@ namespace BattleClient {
         }
 
         /// <summary>
-        /// Odds out of 10000: hits when the IntN(10000) draw is at most HitProbability. A negative
+        /// Odds out of 10000: hits when the IntN(10000) draw is below HitProbability. A negative
         /// value wraps to a huge UInt64 and always hits.
         /// </summary>
         public bool IsRandomHit(int HitProbability) {
             bool isHit = false;
             UInt64 seed = randomMT.IntN(10000);
-            if (seed <= (UInt64)HitProbability)
+            if (seed < (UInt64)HitProbability)
                 isHit = true;
             return isHit;
         }
