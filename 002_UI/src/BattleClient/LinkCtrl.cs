@@ -201,7 +201,10 @@ namespace BattleClient
             }
             else if (m_eLineType == LinkType.MulLine)
             {
-                m_line.numPositions = 0;
+                if (m_line != null)
+                {
+                    m_line.numPositions = 0;
+                }
                 Singleton<ObjectsPoolMgr>.me.ProcessEffectObjectDead(m_objLine, "Effects/", false, false);
             }
         }
