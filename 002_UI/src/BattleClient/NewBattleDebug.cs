@@ -87,7 +87,7 @@ namespace BattleClient
 
         public IEnumerator CheckBattleSever(string json)
         {
-            string url = "http://192.168.1.51:2090/debug?data=" + json;
+            string url = "http://192.168.1.51:2090/debug?data=" + Uri.EscapeDataString(json);
             WWW www = new WWW(url);
             yield return www;
         }
@@ -158,9 +158,12 @@ namespace BattleClient
                     // is wave 2, slot 2. oppositeRoles is shared by all waves, so a later wave
                     // overwrites the same slot of an earlier one.
                     battleclientdata.oppositeRoles[entry.Key - num * 9] = entry.Value;
-                    // One round entry is added for each enemy role, not for each wave. This keeps
-                    // index num - 1 present, because keys are visited in dictionary order.
-                    battleclientdata.monsterDatas.Add(new BattleMosnterRoundData());
+                    // Round entries are added up to wave num, one per wave, so index num - 1 is
+                    // present whatever order the keys are visited in.
+                    while (battleclientdata.monsterDatas.Count < num)
+                    {
+                        battleclientdata.monsterDatas.Add(new BattleMosnterRoundData());
+                    }
                     battleclientdata.monsterDatas[num - 1].mosnterCardsData[entry.Key - num * 9] = entry.Value;
                 }
             }
