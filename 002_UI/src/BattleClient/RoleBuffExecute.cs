@@ -95,14 +95,13 @@ namespace BattleClient
 		
 		public void BuffJingHua()
 		{
-			ClearBuffJingHua();
+			UiFloatEffect.Begin(targetRole, FloatEffectType.JingHua);
 		} 
 		
 		//战斗开始入场，不能有僵化呢
 		public void ClearAllBuffWhenAnimalToBattle()
 		{
 			ClearBuffJingHua();
-			UiFloatEffect.Begin(targetRole, FloatEffectType.JingHua);
 		}
 		
 		private void ClearBuffJingHua()
