@@ -63,9 +63,8 @@ namespace BattleClient
 				{
 					ClientRole role = roleArray[i];
 					GameObject effgo = Singleton<ObjectsPoolMgr>.me.CreateEffectObject("Effects/", m_strEffect, true);
-					// The tween target is this role's bone named m_strFireBone, not
-					// m_strTargetBone.
-					Transform boneTransform = role.GetBoneTransform(m_strFireBone);
+					// The tween target is this role's bone named m_strTargetBone.
+					Transform boneTransform = role.GetBoneTransform(m_strTargetBone);
 					effgo.transform.rotation = boneTransform.rotation;
 					effgo.transform.position = vecStartPos;
 					effgo.SetActive(true);
