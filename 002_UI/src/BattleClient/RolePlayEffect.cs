@@ -81,7 +81,7 @@ namespace BattleClient
                         Transform anchor = this.GetAnchor(target.model.transform, this.anchor);
                         GameObject effect2 = ObjectsPoolMgr.me.CreateEffectObject(effectPath, effectName, false);
                         currentEffect = effect2;
-                        if (this.goEffs != null)
+                        if (effect2 != null)
                         {
                             this.goEffs.Add(effect2);
                             // If GetAnchor finds no anchor this parents to null, leaving the
@@ -128,11 +128,15 @@ namespace BattleClient
                         ClientRole role = this.skillProcessData.skillTargets[k];
                         Transform anchor = this.GetAnchor(role.model.transform, this.anchor);
                         GameObject effect4 = ObjectsPoolMgr.me.CreateEffectObject(effectPath, effectName, true);
-                        if (this.goEffs != null)
+                        currentEffect = effect4;
+                        if (effect4 != null)
                         {
                             this.goEffs.Add(effect4);
-                            effect4.transform.position = anchor.position;
-                            effect4.transform.rotation = anchor.rotation;
+                            if (anchor != null)
+                            {
+                                effect4.transform.position = anchor.position;
+                                effect4.transform.rotation = anchor.rotation;
+                            }
                         }
                     }
                 }
