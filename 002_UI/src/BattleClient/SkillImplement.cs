@@ -653,12 +653,13 @@ namespace BattleClient
             Vector3 Purposive = trans.TransformPoint(offcet2) - trans.position;
             if (moveto == MoveTo.Target)
             {
-                // With no current target, Target falls through and returns Vector3.zero, moving
-                // the attacker to the world origin.
+                // With no current target, Target returns the attacker's current position, so the
+                // attacker stays in place.
                 if (skillProcessData.curSkillTarget != null)
                 {
                     return BattleClientScene.GetInstance().GetRoleTransform(skillProcessData.curSkillTarget.statioin).position + Purposive;
                 }
+                return skillProcessData.attacker.model.transform.position;
             }
             else if (moveto == MoveTo.TargetColumnTargetFrontRow)
             {
