@@ -173,7 +173,10 @@ namespace BattleClient
                 }
 
             }
-            
+            else
+            {
+                StartPlayStory();
+            }
         }
         /// <summary>
         /// Removes any running party move so it cannot keep moving the party after the state ends.
