@@ -375,13 +375,13 @@ namespace BattleClient
         /// <returns></returns>
         static float CalDelayTime(FloatEffectType type)
         {
-            // These inequalities are joined with ||, so the condition holds for every type and
-            // this always returns 0.2.
-            if (type != FloatEffectType.PhysicImmune ||
-                   type != FloatEffectType.MigicImmune ||
-                   type != FloatEffectType.SkillImmune ||
-                   type != FloatEffectType.Invincible ||
-                   type != FloatEffectType.Dodge ||
+            // Types other than the ones listed here are delayed by 0.2; the listed ones show
+            // at once.
+            if (type != FloatEffectType.PhysicImmune &&
+                   type != FloatEffectType.MigicImmune &&
+                   type != FloatEffectType.SkillImmune &&
+                   type != FloatEffectType.Invincible &&
+                   type != FloatEffectType.Dodge &&
                    type != FloatEffectType.AddEnergy)
             {
                 return 0.2f;
