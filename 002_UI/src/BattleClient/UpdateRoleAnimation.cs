@@ -76,7 +76,7 @@ namespace BattleClient
 					} else {
 						// A new idle or debuff clip starts only once nothing is playing, so
 						// one-shot clips finish first.
-						if ((mAnimation.isPlaying == false)) {
+						if ((mAnimation != null) && (mAnimation.isPlaying == false)) {
 							string animName = "idle";
 							bool canPlayDebuff = m_curRole.HasBuffOfType (BattleInterface.BuffStatusType.Stagger)
 								|| m_curRole.HasBuffOfType (BattleInterface.BuffStatusType.Lifting)
