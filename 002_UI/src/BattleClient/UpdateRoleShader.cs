@@ -53,9 +53,9 @@ namespace BattleClient
 			//获取角色对象所有renderer  
 			foreach (SkinnedMeshRenderer child in gameObject.GetComponentsInChildren<SkinnedMeshRenderer>(true))
             {
-                // Only materials whose shader name contains "ChiBi" are touched; both shaders here
-                // match, so a second call overwrites the saved colours with the stone values.
-                if (child.material.shader.name.Contains("ChiBi"))
+                // Only materials whose shader name contains "ChiBi" are touched; materials already
+                // on the stone shader are skipped so the saved colours keep the original values.
+                if (child.material.shader.name.Contains("ChiBi") && child.material.shader != m_shaderShiHua)
                 {
                     //保存最原始的参数
                     ShiHuaShaderParam param = child.gameObject.getComponentSingleton<ShiHuaShaderParam>();
