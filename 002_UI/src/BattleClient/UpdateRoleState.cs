@@ -105,9 +105,10 @@ namespace BattleClient
                         effect1.localScale = this.go.transform.localScale;
 
                         lists.Add(effect1.gameObject);
-                        ResetPosition();
-
+                        count = lists.Count + 1;
                         base.Show(value, true);
+
+                        ResetPosition();
                     }
 
                     for (int i = 0; i < lists.Count; ++i)
@@ -475,6 +476,7 @@ namespace BattleClient
 
                     //销毁
                     Singleton<ObjectsPoolMgr>.me.ProcessEffectObjectDead(goBigSkillInqueEffect,"UIPrefab/Effect/UI_Effect/",false,false);
+                    goBigSkillInqueEffect = null;
                 }
             }
         }
@@ -530,8 +532,7 @@ namespace BattleClient
                 GameObject obj = item.go;
                 if (obj != null)
                 {
-                    obj.SetActive(false);
-                    UnityEngine.Object.Destroy(obj);
+                    item.Destroy();
                 }
             }
             effectDic.Clear();
