@@ -117,6 +117,7 @@ namespace BattleHost
             RoleData data = Table.GetRoleData(callMonsterId);
             if (data != null)
             {
+                ResetSkillIDByRoles(ref data, monsterGroupData);
                 DealMonsterProperty(ref data, monsterGroupData, fbBuff);
             }
             return data;
