@@ -267,7 +267,7 @@ namespace BattleHost
                 }
 
                 //邪神之力后 血量下降两倍
-                changeValue = Singleton<Battle>.me.CheckBattleTired(RoleProperty.Hp, changeValue);
+                changeValue = Singleton<Battle>.me.CheckBattleTired(property, changeValue);
                 suffer.TryChangePropertity(property, changeValue, new ReasonForRolePropertityChange(ChangePropertyByWayType.ChangeByBuff, type, casterroot.roleIndex));
             }
         }
