@@ -66,7 +66,7 @@ namespace BattleHost
 			// The big skill is held back when the boss is the only one left alive in its camp.
 			if (suffer.camp.AliveCount() != 1)
 			{
-				suffer.skill1.fire(null, true);
+				suffer.skill2.fire(null, true);
 			}
 		}
 
