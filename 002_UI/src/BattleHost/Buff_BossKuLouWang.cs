@@ -43,8 +43,13 @@ namespace BattleHost
 			{
 				if (bossIndex != 9 + i)
 				{
-					// Every non-boss slot is cleared once here, then cleared again below after its
-					// occupant leaves battle.
+					// Every non-boss slot's occupant leaves battle and the slot is cleared here,
+					// then the slot is cleared again below.
+					Role leavingRole = Singleton<Battle>.me.roles[9 + i];
+					if (leavingRole != null)
+					{
+						leavingRole.LeaveBattle();
+					}
 					Singleton<Battle>.me.RemoveRole((Stations)(9 + i));
 				}
 			}
