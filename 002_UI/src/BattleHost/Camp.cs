@@ -88,7 +88,6 @@ namespace BattleHost
         /// <returns></returns>
         public Role GetRoleById(int id)
         {
-            if (campIndex == 0) return null;
             for (int i = 0; i < 9; i++)
             {
                 Role role = roles[campIndex * 18 / 2 + i];
