@@ -208,7 +208,7 @@ namespace BattleHost
         /// <returns>战场结果</returns>
         public override BattleResult GetBattleResult()
         {
-            BattleResult result = Singleton<Battle>.me.GetBattleResult();
+            BattleResult result = base.GetBattleResult();
             // Reaching round 20 with camp 1 still alive is a loss with 0 stars, whatever Battle
             // reported.
             if (Singleton<Battle>.me.round >= 20 && Singleton<Battle>.me.camps[1].HasAlived())
