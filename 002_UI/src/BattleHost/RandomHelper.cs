@@ -39,10 +39,10 @@ namespace BattleHost
         public bool IsRandomHit(int HitProbability)
         {
             bool hit = false;
-            // One draw per call whether or not it hits; it hits when the draw is at most
-            // HitProbability, e.g. 5000 hits on draws 0 to 5000.
+            // One draw per call whether or not it hits; it hits when the draw is below
+            // HitProbability, e.g. 5000 hits on draws 0 to 4999.
             ulong rand = randomMT.IntN(10000UL);
-            if (rand <= (ulong)(long)HitProbability)
+            if (rand < (ulong)(long)HitProbability)
             {
                 hit = true;
             }
