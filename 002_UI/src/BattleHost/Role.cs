@@ -574,7 +574,7 @@ namespace BattleHost {
             if (this.HasBuffOfType(BuffStatusType.MagImmune)) {
                 return false;
             }
-			return false;
+			return true;
         }
 
         public bool CanBeCure() {
