@@ -17,9 +17,9 @@ namespace BattleHost
                 lock (padlock)
                 {
 
-                    String name = typeof(T).Name;
-                    // The slot is keyed by the type's short Name, so two generic arguments with
-                    // the same Name in different namespaces share one slot.
+                    String name = typeof(T).AssemblyQualifiedName;
+                    // The slot is keyed by the type's assembly-qualified name, so each distinct
+                    // generic argument gets its own slot.
                     object dataVal = Thread.GetData(Thread.GetNamedDataSlot(name));
                     if (dataVal != null)
                     {
@@ -42,7 +42,7 @@ namespace BattleHost
         {
             lock (padlock)
             {
-                String name = typeof(T).Name;
+                String name = typeof(T).AssemblyQualifiedName;
                 object dataVal = Thread.GetData(Thread.GetNamedDataSlot(name));
                 if (dataVal != null)
                 {
