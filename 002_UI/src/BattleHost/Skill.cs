@@ -185,6 +185,10 @@ namespace BattleHost
                 for (int i = 0; i < processData.skillTargets.Length; i++)
                 {
                     Role roleTarget = processData.skillTargets[i];
+                    if (roleTarget == null)
+                    {
+                        continue;
+                    }
                     outFireSkill.targets.Add(roleTarget.roleIndex);
                 }
             }
@@ -207,6 +211,10 @@ namespace BattleHost
                 List<Role> newbuffTargets = new List<Role>();
                 for (int i = 0; i < count; i++)
                 {
+                    if (processData.skillTargets[i] == null)
+                    {
+                        continue;
+                    }
                     int bTargetNum = processData.skillTargets[i].FindBuffCountByType(BattleInterface.BuffStatusType.BingheFlag);
                     if (bTargetNum >= 3)
                     {
