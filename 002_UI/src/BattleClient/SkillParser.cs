@@ -48,7 +48,7 @@ namespace BattleClient
 
             // Every line sets delay from column 1; a blank or non-numeric value is only logged
             // above and then throws FormatException here, aborting the whole script parse.
-            delay = float.Parse(words[1]);
+            delay = float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>

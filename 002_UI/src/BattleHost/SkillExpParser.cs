@@ -17,7 +17,7 @@ namespace BattleHost
         public virtual void Parse(string[] words)
         {
             // Seconds times 10000, e.g. 1.5 gives 15000; a bad number throws FormatException.
-            delay = (long)(float.Parse(words[1]) * 10000);
+            delay = (long)(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) * 10000);
         }
 
         public virtual void Do(SkillProcessData skillProcessData)

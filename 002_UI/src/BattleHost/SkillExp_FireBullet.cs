@@ -26,7 +26,7 @@ namespace BattleHost
             base.Parse(words);
             // Travel time in seconds times 10000, e.g. 0.25 gives 2500, matching the unit of
             // delay.
-            duation = (long)(float.Parse(words[2]) * 10000);
+            duation = (long)(float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) * 10000);
 
             // Field 3 holds model, track and bullet type separated by '|'; missing parts default
             // to line track and plain bullet. An unknown name makes Enum.Parse throw.
