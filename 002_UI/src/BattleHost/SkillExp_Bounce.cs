@@ -40,7 +40,7 @@ namespace BattleHost
                 skillProcessData.damageTargets = skillProcessData.skillTargets;
             }
             // Queued even with no targets, in which case the shared data is left as it was.
-            var execObj = new ExecReleaseSkill(Battle.me.timer + delay + duation, skillProcessData, isFirstReleaseSkill, isLastReleaseSkill);
+            var execObj = new ExecReleaseSkill(Battle.me.timer + delay + duation, skillProcessData, isFirstReleaseSkill, isLastReleaseSkill && skillTargetsBackList.Count == 0);
             ExecQueue.me.Push(execObj);
             if (skillTargetsBackList.Count > 0)
             {
@@ -65,7 +65,7 @@ namespace BattleHost
                 }
                 skillProcessData1.skillTargets = skillTargetsBackList.ToArray();
                 skillProcessData1.damageTargets = skillProcessData1.skillTargets;
-                // Both queued hits carry the same first and last flags.
+                // Both queued hits carry the same first flag; only the later hit carries the last flag.
                 var execObj1 = new ExecReleaseSkill(Battle.me.timer + delay + duation + duation, skillProcessData1, isFirstReleaseSkill, isLastReleaseSkill);
                 ExecQueue.me.Push(execObj1);
             }
