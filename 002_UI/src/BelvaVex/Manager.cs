@@ -45,7 +45,7 @@ namespace BelvaVex
             }
             removes.Clear();
 
-            foreach (var t in datas)
+            foreach (var t in datas.ToArray())
             {
                 t.Ticker();
             }
