@@ -87,9 +87,8 @@ public class CallCardAnimationEvent : MonoBehaviour {
                 gameObject.GetComponent<CallCardAnimationEvent>().m_callCardCtl = null;
                 m_camera.GetComponent<CameraController>().enabled = false;
                 Quaternion oriRota = m_camera.transform.localRotation;
-                // A Quaternion built from raw components, not Euler angles; only w is kept from
-                // the old rotation.
-                m_camera.transform.localRotation = new Quaternion(0,180,0,oriRota.w);
+                // The rotation is set from Euler angles: a 180 degree turn about Y.
+                m_camera.transform.localRotation = Quaternion.Euler(0,180,0);
                 m_camera.transform.localPosition = Vector3.zero;
                 m_effect.SetActive(false);
                 m_3dScene.SetActive(true);
