@@ -51,7 +51,7 @@ public class CallCardController : MonoBehaviour {
                             m_animator.GetComponent<CallCardAnimationEvent>().m_callCardCtl = null;
                             m_camera.GetComponent<CameraController>().enabled = false;
                             Quaternion oriRota = m_camera.transform.localRotation;
-                            m_camera.transform.localRotation = new Quaternion(0, 180, 0, oriRota.w);
+                            m_camera.transform.localRotation = Quaternion.Euler(0, 180, 0);
                         }
                     }
                 }
