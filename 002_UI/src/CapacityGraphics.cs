@@ -11,6 +11,7 @@ public class CapacityGraphics : MonoBehaviour {
     private float[] rates = new float[9] { 0.9f, 0.8f, 0.0f, 0.6f, 0.5f, 0.5f, 0.3f, 0.8f, 0.1f };
     private List<GameObject> m_listSkillPoints = new List<GameObject>();
     private List<Vector3> m_listVerticesPos = new List<Vector3>();
+    private Mesh m_createdMesh;
     /// <summary>
     /// 属性总个数
     /// </summary>
@@ -27,7 +28,7 @@ public class CapacityGraphics : MonoBehaviour {
         // 将0到6范围的输入 映射到0到1的范围
         rates = new float[6] { ((float)intputData[0]) / m_propertyNums, 0f, ((float)intputData[4]) / m_propertyNums, ((float)intputData[1]) /m_propertyNums, ((float)intputData[2]) / m_propertyNums, ((float)intputData[3]) / m_propertyNums };
         Mesh m = this.gameObject.GetComponent<MeshFilter>().sharedMesh;
-        // The object is deactivated here and nothing in this method turns it back on.
+        // The object is deactivated here while the mesh is rebuilt and turned back on at the end.
         this.gameObject.SetActive(false);
         int[] tri = m.triangles;
         Vector3[] vt = m.vertices;
@@ -50,7 +51,13 @@ public class CapacityGraphics : MonoBehaviour {
         me1.tangents = m.tangents;
         // A new mesh is built so the shared mesh asset is never changed.
         meshFilter.mesh = me1;
+        if (m_createdMesh != null)
+        {
+            Destroy(m_createdMesh);
+        }
+        m_createdMesh = me1;
         ComputeVerticesPos(vt);
+        this.gameObject.SetActive(true);
     }
     void Update () {
 	
