@@ -90,7 +90,7 @@ public class CardUtils
         // 5 a third. Example: 13 shows "3" and 15 shows "5".
         if (starLevel > 10)
         {
-            a = starLevel % 10;
+            a = starLevel % 5;
             a = a == 0 ? 5 : a;
             StarNum = a + Singleton<StringManager>.me.GetById(StringIndex.Name1216);
         }
