@@ -273,6 +273,7 @@ public class ChouKaJiBan : MonoBehaviour
 				Debug.LogError("不应该大于3");
 			miaoShu1 = "MiaoShu" + index + "_1";
 			miaoShu2 = "MiaoShu" + index + "_2";
+			item.isGroupActive = FriendShipIsActive[groupIndex];
 			SetFriendShipItem(groupIndex, item, miaoShu1, miaoShu2, index - 1);
 		}
 	}
