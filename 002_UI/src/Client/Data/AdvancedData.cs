@@ -233,7 +233,7 @@ namespace Client.Data
         /// Sums growth across blocks of 10 levels, using the block at index i. Full blocks add 10 *
         /// growth and the last block adds (level % 10) * growth. The first-block growth is then
         /// subtracted so level 1 gives the base. Example: level 15 with growths 2 and 3 gives 20 +
-        /// 15 - 2 = 33. A missing row is logged, but data is still used afterwards.
+        /// 15 - 2 = 33. A missing row is logged and skipped.
         /// </summary>
         public static int getProValue(int cardid, int level, int step)
         {
@@ -246,6 +246,7 @@ namespace Client.Data
                 if (data == null)
                 {
                     Debug.LogError("getProValue:data is null! cardid(" + cardid + "),level(" + level + "),iDataId(" + key + ")");
+                    continue;
                 }
                 if (i == num)
                 {
@@ -326,7 +327,7 @@ namespace Client.Data
                 i++;
                 data = Singleton<Table<CardEnhanceLevelData>>.me.GetByStrId(i, "Level");
             }
-            return i - 1;
+            return data.NeedLevel == teamLevel ? i : i - 1;
         }
 
         public int MasterGrowthLv
@@ -510,8 +511,8 @@ namespace Client.Data
                 _masterData.itemDatas[i].level = _card.card.StepEnhanceLevel[i];
                 _masterData.itemDatas[i].nowProgress = _card.card.StepEnchantLevel[i];
                 // Enchant mastery is the lowest enchant level among the steps. Next progress is
-                // (level + 1) * 10, capped at 5.
-                int next = (_masterData.level + 1) * 10;
+                // level + 1, capped at 5.
+                int next = _masterData.level + 1;
                 _masterData.itemDatas[i].nextProgress = next > 5 ? 5 : next;
             }
         }
