@@ -273,7 +273,7 @@ namespace Client.Data
 		/// </summary>
 		public int getMasterArtifactStarLv(Card _card)
 		{
-			int t_r = 0;
+			int t_r = -1;
 			if (_card.card.Artifacts != null && _card.card.Artifacts.Count > 1)
 			{
 				using (var enumerator = _card.card.Artifacts.GetEnumerator())
@@ -282,7 +282,7 @@ namespace Client.Data
 					{
 						var item = enumerator.Current;
 						Net.Data.Artifect artifect = Singleton<UserData>.me.player.Bag.Artifact[item.Value];
-						if (t_r == 0 || t_r > artifect.Star)
+						if (t_r < 0 || t_r > artifect.Star)
 						{
 							t_r = artifect.Star;
 						}
