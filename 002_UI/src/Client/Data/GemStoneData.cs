@@ -256,6 +256,8 @@ namespace Client.Data
 
 		private bool IsSuit (Card mCard ,int id)
 		{
+			if (mCard.card.GemSuit == null)
+				return false;
 			for (int i = 0; i < mCard.card.GemSuit.Length; i++) {
 				GemStoneSuit stoneSuit = Singleton<Table<GemStoneSuit>>.me.GetById (mCard.card.GemSuit [i]);
 				for (int ii = 0; ii < stoneSuit.GemstoneGroup.Length; ii++) {
@@ -1007,6 +1009,13 @@ namespace Client.Data
             foreach (KeyValuePair<int, int> pro in Prop)
             {
 				str = str + ConvertAttTypeToChinese(pro.Key, pro.Value,false,"+") +" \n\r ";
+            }
+            if (PersentProp != null)
+            {
+                foreach (KeyValuePair<int, int> pro in PersentProp)
+                {
+                    str = str + ConvertAttTypeToChinese(pro.Key, pro.Value, true, "+") + " \n\r ";
+                }
             }
             if (isWear)
             {
