@@ -476,7 +476,7 @@ namespace Client.Data
                             {
                                 continue;
                             }
-                            if (bagNum > upData.Num)
+                            if (bagNum >= upData.Num)
                             {
                                 return true;
                             }
