@@ -198,14 +198,14 @@ namespace Client.Data
             }
             if (mData.Condition == 2)
             {
-                // The end offset is added after the start offset. With StartTime[0]=24 and
-                // EndTime[0]=48, endTime = CreateTime + 259200.
-                endTime = Singleton<UserData>.me.player.User.CreateTime + (mData.StartTime[0] + mData.EndTime[0]) * 3600;
+                // The end offset is counted from account creation, as in CheckActivityOpen. With
+                // EndTime[0]=48, endTime = CreateTime + 172800.
+                endTime = Singleton<UserData>.me.player.User.CreateTime + mData.EndTime[0] * 3600;
             }
             if (mData.Condition == 4)
             {
                 Debuger.Log(mData.Id + "////" + Singleton<UserData>.me.player.OpenTime + "/" + Utils.GetTime(Singleton<UserData>.me.player.OpenTime.ToString()));
-                endTime = Singleton<UserData>.me.player.OpenTime + (mData.StartTime[0] + mData.EndTime[0]) * 3600;
+                endTime = Singleton<UserData>.me.player.OpenTime + mData.EndTime[0] * 3600;
             }
             if (mData.Condition == 1)
             {
