@@ -170,7 +170,7 @@ namespace Client.Data
         //自己的船所在海域
         public int mIslandIndex = -1;
 
-        public long updatePid;
+        public long updatePid = -1;
 
         public bool isRollBoats = false;
 
