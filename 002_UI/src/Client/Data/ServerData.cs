@@ -222,8 +222,8 @@ namespace Client.Data
 
         /// <summary>
         /// Replaces the server record for an equipment piece that is already known. A new piece is
-        /// built from the tables and added both to the full list and to the bag list, whatever its
-        /// CardId.
+        /// built from the tables and added to the full list, and to the bag list when its CardId
+        /// is 0.
         /// </summary>
         public void UpdateEquip(Net.Data.Equip equip)
 		{
@@ -274,7 +274,7 @@ namespace Client.Data
 				}
 				
 				mEquips.Add(eq);
-				mBagEquip.Add(eq);
+				addToBagEquip(eq);
 			}
 		}
 
@@ -303,9 +303,11 @@ namespace Client.Data
 		{
 			if (equip.equip.CardId == 0)
 			{
-				// Nothing checks whether the piece is already in the bag, so calling this twice
-				// with CardId 0 lists the piece twice.
-				mBagEquip.Add(equip);
+				// A piece that is already in the bag is not added again.
+				if (!mBagEquip.Contains(equip))
+				{
+					mBagEquip.Add(equip);
+				}
 			}
 			else
 			{
