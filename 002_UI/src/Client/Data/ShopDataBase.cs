@@ -81,9 +81,10 @@ namespace Client.Data
 
                     int time2 = int.Parse(time.Time[i].Split(':')[0]);
                     // On the same day, the dot shows if a refresh hour lies in (last hour, now].
-                    // On a different day, any hour at or before now counts. For example, with the
+                    // On a different day, any hour at or before now, or after the last refresh hour,
+                    // counts. For example, with the
                     // last refresh at 09 and a slot at 12, the dot appears from 12:00.
-                    if(((currentDate.Equals(lastRefDate))&&(currentTime >= time2) && (lastRefTimeInt < time2)) || (!currentDate.Equals(lastRefDate)) && (currentTime >= time2))
+                    if(((currentDate.Equals(lastRefDate))&&(currentTime >= time2) && (lastRefTimeInt < time2)) || (!currentDate.Equals(lastRefDate)) && ((currentTime >= time2) || (lastRefTimeInt < time2)))
                     {                        
                         return true;
                     }
