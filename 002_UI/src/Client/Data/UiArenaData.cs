@@ -342,7 +342,7 @@ namespace Client.Data
 
         /// <summary>
         /// Only shows the prompt. The reset request is sent from the PormoptCloseMsg listener when
-        /// the prompt closes, and every call adds another listener.
+        /// the prompt closes; the listener removes the event's listeners when it runs, as UIArena's do.
         /// </summary>
         public void SendResetCDMsg() //竞技场 - 清除CD
         {
@@ -352,6 +352,7 @@ namespace Client.Data
 
         private void onAddTimesBack(ObserverEventArgs evt)
         {
+            ObserverEvent.RemoveEvent(eEventType.PormoptCloseMsg);
             HttpMgr.me.SendMsg("arena/resetcd", OnResetCdHandle);
         }
 
@@ -378,11 +379,11 @@ namespace Client.Data
         }
 
         /// <summary>
-        /// HasNewLog is set whatever the response contains.
+        /// HasNewLog is cleared whatever the response contains.
         /// </summary>
         private void onReadLogHandle(List<MsgData> listData)
         {
-            mArenaRand.HasNewLog = true;
+            mArenaRand.HasNewLog = false;
         }
 
         /// <summary>
