@@ -338,7 +338,7 @@ namespace Client.Data
 
         void onReadLogHandle(List<MsgData> listData)
         {
-            mArenaRand.HasNewLog = true;
+            mArenaRand.HasNewLog = false;
         }
         #endregion
 
