@@ -187,9 +187,8 @@ namespace Client.Data
 
         public void ResetSetCardIndex(int cardId)
         {
-            // This searches the live CardList, not m_FixCardList, so the index it sets is only
-            // right while both lists hold the same order.
-            List<Card> list = Singleton<CardList>.me.cards;
+            // This searches m_FixCardList, the same list that index points into.
+            List<Card> list = this.m_FixCardList;
             for (int num = 0; num < list.Count; num++)
             {
                 if (list[num].card.Id == cardId)
@@ -435,7 +434,8 @@ namespace Client.Data
                 }
                 else
                 {
-                    this.qualityArea.lastFightPower = Singleton<CardList>.me.GetSingleCard(this.m_FixCardList[this.index].card.Id).card.Fp;
+                    this.card = this.m_FixCardList[this.index];
+                    this.qualityArea.lastFightPower = this.card.card.Fp;
                 }
                 // When the panel was opened from a card source, index is realigned to this card's
                 // position in the snapshot.
