@@ -347,8 +347,8 @@ namespace Client.Data
             value1 = value1 + " +" + value2;
             if (valueLab != null)
             {
-                // This writes to shuxingType, so passing valueLab without shuxingType throws.
-                shuxingType.color = Color.white;
+                // Sets the value label's own colour before writing its text.
+                valueLab.color = Color.white;
                 if (boolen == false)
                 {
                     value2 = "[FADCA0FF]" + value2;
@@ -399,7 +399,7 @@ namespace Client.Data
             value1 = value1 + " +" + value2;
             if (valueLab != null)
             {
-                shuxingType.color = Color.white;
+                valueLab.color = Color.white;
                 if (boolen == false)
                 {
                     value2 = "[F06400FF]" + value2;
