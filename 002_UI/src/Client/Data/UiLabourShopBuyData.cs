@@ -28,7 +28,7 @@ namespace Client.Data
     /// <summary>
     /// 公会商店
     /// </summary>
-    public class UIGreatShopBuyData : Singleton<UiLabourShopBuyData>
+    public class UIGreatShopBuyData : Singleton<UIGreatShopBuyData>
     {
         public int mId;
         public int pos;
