@@ -190,7 +190,7 @@ namespace Client.Data
                 if (id == Convert.ToInt32(MsgId.ACK_COIN_GLORYCOIN))
                 {
                     var glorycoinChange = MsgJson.JsonDeserializeObject<BaseNetData>(listData[i].Data);
-                    var a = Utils.CreateClientItem(glorycoinChange.Changed, 100008, Singleton<StringManager>.me.GetById(StringIndex.Name1410), "RongYaoBi01", 10000);
+                    var a = Utils.CreateClientItem(glorycoinChange.Changed, 100012, Singleton<StringManager>.me.GetById(StringIndex.Name1410), "RongYaoBi01", 10000);
                     Utils.AddToArrayList(a, mItemList);
                 }
 
@@ -494,7 +494,7 @@ namespace Client.Data
                 if (id == Convert.ToInt32(MsgId.ACK_COIN_GLORYCOIN))
                 {
                     var glorycoinChange = MsgJson.JsonDeserializeObject<BaseNetData>(listData[i].Data);
-                    // This id differs from the one used for glory coin in the claim-all handler.
+                    // This id matches the one used for glory coin in the claim-all handler.
                     var a = Utils.CreateClientItem(glorycoinChange.Changed, 100012, Singleton<StringManager>.me.GetById(StringIndex.Name1410), "RongYaoBi01", 10000);
                     Utils.AddToArrayList(a, mItemList);
                 }
