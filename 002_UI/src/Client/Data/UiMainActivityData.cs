@@ -60,12 +60,12 @@ namespace Client.Data
             {
                 if (level >= 10)
                 {
-                    // One fund tier per ten team levels, so level 25 gives 2 checks. Each check
-                    // reads the same flag, so the result depends only on that flag.
-                    int num = level / 10;
+                    // One check per fund tier the team level has reached (10, 20, 30, 40, 45 ...),
+                    // so level 47 gives 5. Each check reads the flag of its own tier, starting at bit 1.
+                    int num = Singleton<Table<UiGrowthData>>.me.GetAllDataList().FindAll(d => level >= d.NeedLevel).Count;
                     for (int i = 0; i < num; i++)
                     {
-                        bool re = Utils.getGuideCommonValue(1, index);
+                        bool re = Utils.getGuideCommonValue(i + 1, index);
                         if (re == false)
                         {
                             canget = true;
