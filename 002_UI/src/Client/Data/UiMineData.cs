@@ -432,7 +432,7 @@ namespace Client.Data
             int minecaveId = HIGH_START_ID;
             int maxnum = 0;
             //高等矿坑
-            for (int i = HIGH_START_ID; i < HIGH_END_ID; i++)
+            for (int i = HIGH_START_ID; i <= HIGH_END_ID; i++)
             {
                 int num = GetLabourCount(i);
                 if (maxnum < num)
@@ -442,7 +442,7 @@ namespace Client.Data
                 }
             }
             //普通矿坑
-            for (int i = NORMAL_START_ID; i < NORMAL_END_ID; i++)
+            for (int i = NORMAL_START_ID; i <= NORMAL_END_ID; i++)
             {
                 int num = GetLabourCount(i);
                 if (maxnum < num)
