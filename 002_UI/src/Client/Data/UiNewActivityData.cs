@@ -210,9 +210,9 @@ namespace Client.Data
                     cfEventInfo.CnfEvets.TryGetValue(15, out cfSaintSeiya);
                     dropRateConf = cfEventInfo.EDropRate;
                     dropExtConf = cfEventInfo.EExtDrop;
-                    // Unlike TryGetValue above, this indexer throws when key 10 is absent. When it
-                    // is present, it sets the same value that TryGetValue already stored.
-                    cfForcesTo = cfEventInfo.CnfEvets[10];
+                    // Reads key 10 again and leaves the field null when it is absent. When it is
+                    // present, it sets the same value that TryGetValue already stored.
+                    cfEventInfo.CnfEvets.TryGetValue(10, out cfForcesTo);
                 }
 
             }
@@ -776,12 +776,11 @@ namespace Client.Data
                 {
                     activityPanels.Add(id, getPanelId(id));
                 }
-                // The ranking panel opens after a fixed 1.2 s delay instead of waiting for the
-                // fptop reply, and the normal switch below is skipped.
+                // The ranking panel opens when the fptop reply arrives, and the normal switch
+                // below is skipped.
                 if (id == ActivityType.ForcsRewards)
                 {
                     HttpMgr.me.SendMsg("event/fptop", NewCallBack);
-                    Game.Ins.InvokeFun(OpenSingleAc, 1.2f);
                     return;
                 }
                 else if (id == ActivityType.XianShiZeKou)
@@ -877,6 +876,7 @@ namespace Client.Data
         }
         void NewCallBack(List<MsgData> data)
         {
+            OpenSingleAc();
         }
         /// <summary>
         /// The object paths depend on the instantiated prefab name. Find returns null if the panel
@@ -1195,9 +1195,8 @@ namespace Client.Data
         public bool IsWorldBossOpenForAll()
         {
             DateTime openTime = Utils.GetTime(Singleton<UserData>.me.player.OpenTime.ToString());
-            // Aims for 24 h after the start of the opening day. Minutes are not subtracted, so for
-            // an opening at 10:25 the result falls 25 minutes after midnight of the next day.
-            int openDayTime = Singleton<UserData>.me.player.OpenTime - (openTime.Hour * 3600 + openTime.Second) + 60 * 60 * 24;
+            // Aims for 24 h after the start of the opening day, that is, midnight of the next day.
+            int openDayTime = Singleton<UserData>.me.player.OpenTime - (openTime.Hour * 3600 + openTime.Minute * 60 + openTime.Second) + 60 * 60 * 24;
             if (Singleton<ServerTime>.me.serverTime >= openDayTime)
             {
                 return true;
@@ -1316,12 +1315,11 @@ namespace Client.Data
             {
                 if (level >= 10)
                 {
-                    int count = level / 10;
-                    // Every pass tests the same bit 1, so the loop count only matters when it is
-                    // zero, that is, below level 10.
+                    int count = Singleton<Table<UiGrowthData>>.me.GetAllDataList().FindAll(d => level >= d.NeedLevel).Count;
+                    // Each fund tier reached (10, 20, 30, 40, 45 ...) tests its own bit, starting at bit 1.
                     for (int i = 0; i < count; i++)
                     {
-                        if (!Utils.getGuideCommonValue(1, growthFun))
+                        if (!Utils.getGuideCommonValue(i + 1, growthFun))
                         {
                             flag = true;
                         }
