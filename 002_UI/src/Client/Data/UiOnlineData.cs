@@ -177,10 +177,7 @@ namespace Client.Data
         public void GetGiftsInfo(Action<List<Item>> backFun)
         {
             mBackUpdate = backFun;
-            if (mRewardList == null)
-            {
-                HttpMgr.me.SendMsg("event/fcgiftsinfo", onInfosHandle);
-            }
+            HttpMgr.me.SendMsg("event/fcgiftsinfo", onInfosHandle);
         }
 
         /// <summary>
@@ -207,6 +204,7 @@ namespace Client.Data
                 if (id == Convert.ToInt32(MsgId.ACK_EVENT_FIRSTCHARGES_GIFTS))
                 {
                     RewardsFirstCharge rewardsFirstCharge = MsgJson.JsonDeserializeObject<RewardsFirstCharge>(allData[i].Data);
+                    mRewardList = null;
                     // If no entry has State 0 or 1, the loop runs to the end, so s and state
                     // describe the last entry.
                     foreach(var item in rewardsFirstCharge.List)
@@ -233,6 +231,7 @@ namespace Client.Data
                     {
                         // This throws when List is empty, since Length - 1 is then -1.
                         mRewardList = rewardsFirstCharge.List[rewardsFirstCharge.List.Length - 1].Gifts;
+                        mItemList.Clear();
                         for (int j = 0; j < mRewardList.Length; j++)
                         {
                             _item = CreateItemByGift(mRewardList[j]);
