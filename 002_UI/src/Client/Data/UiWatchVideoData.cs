@@ -151,14 +151,14 @@ namespace Client.Data
         }
 
         /// <summary>
-        /// A type can be watched once its reward exists, the account is old enough, and the play
+        /// A type can be watched while the feature is open, once its reward exists, the account is old enough, and the play
         /// count is below Num. If there is no time record, the type has not been watched yet and is
         /// allowed.
         /// </summary>
         public bool IsCanWatchType(EPlayVideoType eType)
         {
             WatchVideoReward rewardWatch = GetWatchVideoReward(eType);
-            if (rewardWatch != null && IsCanWatchCreateRoleTime(rewardWatch.StartTime))
+            if (IsOpenWatch() && rewardWatch != null && IsCanWatchCreateRoleTime(rewardWatch.StartTime))
             {
                 WatchVideoTime watchWatch = GetWatchVideoTime(eType);
                 if (watchWatch != null)
