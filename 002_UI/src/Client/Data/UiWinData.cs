@@ -336,8 +336,8 @@ namespace Client.Data
 			DropItems.Clear ();
 			DropCard = null;
 			LevelAndExpList.Clear ();
-			// curSeawayCoin and star are not reset here, so they can carry over from an earlier
-			// battle if no message sets them.
+			curSeawayCoin = 0;
+			star = -1;
 			curlevel = 1;
 			curExp = 0;
 			curDiamond = 0;
