@@ -1005,7 +1005,7 @@ namespace Client.Data
 
                 //--------------------首先计算装备基础的属性
                 //获取该装备在装备配置表里那的属性是什么
-                EquipArr[tempEquip.EquipDatas.BaseAttrProperty - 1] = (tempEquip.EquipDatas.BaseAttrValue) + (tempEquip.equip.Level - 1) * (tempEquip.EquipDatas.BaseAttrGrowth);
+                EquipArr[tempEquip.EquipDatas.BaseAttrProperty - 1] += (tempEquip.EquipDatas.BaseAttrValue) + (tempEquip.equip.Level - 1) * (tempEquip.EquipDatas.BaseAttrGrowth);
 
                 // starNum counts tens of Star. For example, Star 25 gives starNum 2, and below 10
                 // it is 0.
