@@ -63,15 +63,14 @@ namespace Client.Data
             creatdayindex = creatdatetime.DayOfYear;
             currentdayindex = currentdatetime.DayOfYear;
 
-            if (creatdatetime.Year != currentdatetime.Year)
+            for (int year = creatdatetime.Year; year < currentdatetime.Year; year++)
             {
-                // The length of the creation year is added so that current minus creation keeps
-                // counting past the year boundary.
-                currentdayindex = currentdayindex + (DateTime.IsLeapYear(creatdatetime.Year) ? 366 : 365);
+                // The length of each year from creation up to the current year is added so that
+                // current minus creation keeps counting past every year boundary.
+                currentdayindex = currentdayindex + (DateTime.IsLeapYear(year) ? 366 : 365);
             }
             // Day 1 is the creation day. Example: created on day 360 of a non-leap year and now on
-            // day 3 of the next, 3 + 365 - 360 + 1 = 9. Only one year boundary is added, so a gap
-            // of two or more calendar years comes out short.
+            // day 3 of the next, 3 + 365 - 360 + 1 = 9. Every year boundary crossed is added.
             m_CurrentDayIndex = (currentdayindex - creatdayindex) + 1;
         }
 
