@@ -85,14 +85,14 @@ public class EffectResMgr : Singleton<EffectResMgr>
     {
         EffectsResource effRet = null;
 
-        // The indexer throws if the matching bundle has not finished loading yet.
+        // Returns null if the matching bundle has not finished loading yet.
         if (strPath == "Effects/s_buff/")
         {
-            effRet = m_mapEffectsResource[EFFECT_BUFF_BUNDLE];
+            m_mapEffectsResource.TryGetValue(EFFECT_BUFF_BUNDLE, out effRet);
         }
         else if(strPath == "Effects/")
         {
-            effRet = m_mapEffectsResource[EFFECT_BUNDLE];
+            m_mapEffectsResource.TryGetValue(EFFECT_BUNDLE, out effRet);
         }
         else
         {
