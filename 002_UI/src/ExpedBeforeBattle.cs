@@ -702,7 +702,7 @@ public class ExpedBeforeBattle : Singleton<ExpedBeforeBattle>
     {
         for (int i = 0; i < m_TargetCards.Cards.Length; i++)
         {
-            if (m_TargetCards.Cards[i] != null)
+            if (m_TargetCards.Cards[i] != null && m_TargetCardsInfo.ContainsKey(m_TargetCards.Cards[i].Id))
             {
                 // Only enemies with HP left are shown. Enemy slot i sits at station 9 + i.
                 if (m_TargetCardsInfo[m_TargetCards.Cards[i].Id].Hp > 0)
