@@ -665,7 +665,7 @@ public class Game : MonoBehaviour
                 SwitchPanel (SwitchPanelType.SwitchOnlyPanel, PanelID.GuildMiningMain);
             }
         }
-        if (Input.GetKey (KeyCode.Escape)) {//Android back键  
+        if (Input.GetKeyDown (KeyCode.Escape)) {//Android back键  
             if(!Singleton<U8SDKMgr>.me.IsSupportExit())
             {
                     Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.UIQUIT);
