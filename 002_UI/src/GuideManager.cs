@@ -72,20 +72,20 @@ public class GuideManager : Singleton<GuideManager> {
     public bool StartBattleGuide(GuideType2 type, GameObject go, Action cb = null, params string[] tips) {
         Debuger.LogWarning("StartBattleGuide:type(" + type + ")");
 
-        mTips = tips;
-        mGo = go;
-        mBattleCb = cb;
-
         if (guidePanel == null) {
             guidePanel = PanelManage.me.GetPanel<UIGuidePanel>(PanelID.GuidePanel);
         }
 
         // hasGuideShown is set below and cleared in onBattleDialog2 and onBattleDialog3, so a
-        // second call during a running guide returns false. The fields it would overwrite are
-        // already assigned by then.
+        // second call during a running guide returns false. The fields are assigned only after
+        // this check.
         if (hasGuideShown) {  
             return false;
         }
+
+        mTips = tips;
+        mGo = go;
+        mBattleCb = cb;
 
         // The battle is only paused here. Resuming play is left to the callback passed in as cb.
         Singleton<BattleClient.BattleClient>.me.SetPlayPause(BattlePlayPause.Pause);
@@ -96,7 +96,10 @@ public class GuideManager : Singleton<GuideManager> {
         guidePanel.SetVisible(true);
         Game.Ins.StopAllCoroutines();
 
-        if (tips.Length == 1) {
+        if (tips == null || tips.Length == 0) {
+            onBattleDialog2();
+        }
+        else if (tips.Length == 1) {
             guidePanel.updatePosAlphaGuid(Vector3.zero, null, onBattleDialog1, false, false, tips[0]);
         }
         else {
@@ -228,10 +231,6 @@ public class GuideManager : Singleton<GuideManager> {
                     }
 
                     Singleton<BattleClient.BattleClient>.me.SetPlayPause(BattlePlayPause.Play);
-
-                    if (cb != null) {
-                        cb();
-                    }
 
                     Utils.setGuideValue(17);
                     guidePanel.IsSendSave = true;
@@ -1352,10 +1351,10 @@ public class GuideManager : Singleton<GuideManager> {
     }
 
     /// <summary>
-    /// Starts at -1 and is pre-incremented on every call. Once it passes 5 it is reset to -1 and
+    /// Starts at 0 and is pre-incremented on every call. Once it passes 5 it is reset to 0 and
     /// the call returns false.
     /// </summary>
-    private int upStarStep = -1;
+    private int upStarStep = 0;
     public bool upStarGuideProgress() {
         if (!Utils.getGuideValue(26)) {
             switch (++upStarStep) {
@@ -1397,7 +1396,7 @@ public class GuideManager : Singleton<GuideManager> {
                     SendToSeverSave();
                     break;
                 default:
-                    upStarStep = -1;
+                    upStarStep = 0;
                     return false;
             }
         }
@@ -1608,6 +1607,7 @@ public class GuideManager : Singleton<GuideManager> {
                 stepCount = 52;
                 guidePanel.SetVisible(true);
                 GotoMainInstanceBtn(string.Empty);
+                return true;
             }
         }
         //第11步
@@ -1615,11 +1615,13 @@ public class GuideManager : Singleton<GuideManager> {
             stepCount = 23;
             guidePanel.SetVisible(true);
             GotoMainHeroBtn(1001, null);
+            return true;
         }
         if ((stepCount == 58 || stepCount == 59 || stepCount == 60 || stepCount == 61 || stepCount == 62 || stepCount == 57)) {
             stepCount = 59;
             guidePanel.SetVisible(true);
             GotoMainHeroBtn(1010, null);
+            return true;
         }
         // Step 31 is in this range and also in the 26 to 31 range below. If instance 3 is in
         // Instances, it becomes 33 here. If not, the next block resets it to 26.
@@ -1629,6 +1631,7 @@ public class GuideManager : Singleton<GuideManager> {
                 stepCount = 33;
                 guidePanel.SetVisible(true);
                 GotoMainHeroBtn(1001, null);
+                return true;
             }
         }
         if ((stepCount == 27 || stepCount == 26 || stepCount == 28 || stepCount == 29 || stepCount == 30 || stepCount == 31)) {
