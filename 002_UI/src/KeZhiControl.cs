@@ -126,8 +126,9 @@ public class KeZhiControl : MonoBehaviour
     /// </summary>
     public void UpdateDrag(int[] pIndexs)
     {
-        // The stop is called on Game.Ins, not on this component, so pParent is forced visible
-        // below.
+        // The blink loop on this component is stopped as well as the coroutines on Game.Ins, and
+        // pParent is forced visible below.
+        StopAllCoroutines();
         Game.Ins.StopAllCoroutines();
         this.pParent.SetActive(true);
         for (int i = 0; i < 6; i++)
