@@ -44,7 +44,7 @@ public class LegendRewardsItem : UiCommon
 	/// <param name="_itemType">Item type.</param>
 	/// <param name="isBig">If set to <c>true</c> is big.</param>
 	public void init(int _itemId,int _itemCount,string _itemType,bool isBig=false){
-		itemArr=new List<GameObject>();
+		if (itemArr == null) itemArr=new List<GameObject>();
         bottomBg.GetComponent<UISprite>().spriteName = normal;
 		
 		selectBg.SetActive(false);
