@@ -54,9 +54,9 @@ public class LevelCtrl
         // Equal names mean nothing is pending, which also covers the empty initial state.
         if (m_strCurLevelName != m_strLoadingLevelName)
         {
-            // Only the async path gets here with an operation; CreateSceneFinish runs once because
-            // it makes the names equal.
-            if (m_bIsCreatingScene && m_LevelOP.isDone)
+            // The async path checks its operation and the sync path the loaded scene; CreateSceneFinish
+            // runs once because it makes the names equal.
+            if (m_bIsCreatingScene && (m_bIsAsync ? m_LevelOP.isDone : SceneManager.GetSceneByName(m_strLoadingLevelName).isLoaded))
             {
                 bRet = true;
                 CreateSceneFinish();
@@ -80,8 +80,7 @@ public class LevelCtrl
         else
         {
             SceneManager.LoadScene(m_strLoadingLevelName);
-            // Synchronous loading finishes at once, so the name update and cleanup run right away.
-            CreateSceneFinish();
+            // Synchronous loading finishes on the next frame, so the name update and cleanup run from IsLoadLevelEnd.
         }
     }
 
@@ -123,7 +122,7 @@ public class LevelCtrl
             if (m_bIsCreatingScene)
             {
                 // While waiting for the bundle this stays 0 since no scene operation has started.
-                fRet = m_LevelOP.progress;
+                fRet = m_bIsAsync ? m_LevelOP.progress : 0;
             }
         }
         else

@@ -13,6 +13,7 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         public static int sceneCount { get { return 1; } }
         public static Scene GetActiveScene() { return s_active; }
+        public static Scene GetSceneByName(string name) { return s_active.name == name ? s_active : default(Scene); }
 
         public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName); }
         public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadSceneAsync(sceneName); }
