@@ -34,9 +34,9 @@ public class LevelManage : Singleton<LevelManage>
     //异步加载场景
     public void LoadLevelAsync(string strSceneName, bool bIsAsync = true)
     {
-        // A load is started unless the scene is both current and pending, so a re-request while
+        // A load is started unless the scene is already pending, so a re-request while
         // loading a different name restarts loading.
-        if (m_curLevel.CurLevelName != strSceneName || m_curLevel.LoadingLevelName != strSceneName)
+        if (m_curLevel.LoadingLevelName != strSceneName)
         {
             m_curLevel.LoadLevel(strSceneName, bIsAsync);
         }
