@@ -36,11 +36,11 @@ namespace Net.Data
         }
 
         /// <summary>
-        /// Uses the base hash, not Type or Value.
+        /// Combines Type and Value, matching Equals.
         /// </summary>
         public override int GetHashCode ()
         {
-            return base.GetHashCode ();
+            return unchecked (Type * 397) ^ Value;
         }
     }
 }
