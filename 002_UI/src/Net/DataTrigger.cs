@@ -133,7 +133,7 @@ namespace Net
             artifact.Skill2 = data.Skill2;
             for (int i = 0; i < Singleton<UiCardData>.me.mainPanel.artifacts.Length; i++)
             {
-                if (Singleton<UiCardData>.me.mainPanel.artifacts[i] != null && Singleton<UiCardData>.me.mainPanel.artifacts[i].artifect.Id == data.CardId)
+                if (Singleton<UiCardData>.me.mainPanel.artifacts[i] != null && Singleton<UiCardData>.me.mainPanel.artifacts[i].artifect.Id == data.ArtifactId)
                 {
                     Singleton<UiCardData>.me.mainPanel.artifacts[i].artifect = artifact;
                 }
@@ -506,7 +506,7 @@ namespace Net
             DataManager.getArenaOnlineData().diamondNum = diamond.Value;
 
             //记录钻石的来源
-            if (diamond.Value > 0)
+            if (diamond.Changed > 0)
             {
                 switch (diamond.Netcode.ReqURL)
                 {
