@@ -323,7 +323,8 @@ namespace Net
                 Debuger.Log("parseAckData:r==null");
                 return string.Empty;
             }
-            Debuger.Log("parseAckData:string" + r.response.Text);
+            if (r.response != null)
+                Debuger.Log("parseAckData:string" + r.response.Text);
             if (r.exception == null && r.response.status == 200)
             {
                 PanelManage.me.getPanelById(PanelID.LoadingHttp).SetVisible(false);
