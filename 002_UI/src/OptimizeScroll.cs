@@ -244,7 +244,7 @@ public class OptimizeScroll : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroys the rows but leaves the list and _firstSet as they are.
+    /// Destroys the rows, empties the list and sets _firstSet so the next SetData builds them again.
     /// </summary>
     public void ClearChildList()
     {
@@ -254,6 +254,8 @@ public class OptimizeScroll : MonoBehaviour
             {
                 GameObject.Destroy(_childrenList[i].gameObject);
             }
+            _childrenList.Clear();
+            _firstSet = true;
         }
     }
 }
