@@ -73,8 +73,8 @@ public class OptimizeScroll : MonoBehaviour
         for (int i = 0; i < wrapNum; i++)
         {
             GameObject tempObj = NGUITools.AddChild(gameObject, _template);
-            // Names hold the data index with three digits, so the order sorts right up to 999
-            // rows.
+            // Names hold the data index. WrapItem parses it back and sorts the rows by its numeric
+            // value, so list order stays equal to index order.
             tempObj.name = string.Format("{0:D3}", i);
             if (i < _dataCnt)
             {
@@ -203,7 +203,7 @@ public class OptimizeScroll : MonoBehaviour
                         }
                     }
                     // Sorts again so index 0 is the top row and the last index the bottom row.
-                    _childrenList.Sort((Transform trans1, Transform trans2) => UIGrid.SortByName(trans1, trans2));
+                    _childrenList.Sort((Transform trans1, Transform trans2) => int.Parse(trans1.name).CompareTo(int.Parse(trans2.name)));
                 }
                 else
                 {
@@ -232,7 +232,7 @@ public class OptimizeScroll : MonoBehaviour
                                 tempTran.gameObject.SetActive(false);
                             }
                         }
-                        _childrenList.Sort((Transform trans1, Transform trans2) => UIGrid.SortByName(trans1, trans2));
+                        _childrenList.Sort((Transform trans1, Transform trans2) => int.Parse(trans1.name).CompareTo(int.Parse(trans2.name)));
                     }
                 }
                 break;

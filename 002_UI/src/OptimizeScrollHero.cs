@@ -62,8 +62,8 @@ public class OptimizeScrollHero : MonoBehaviour
         for (int i = 0; i < len; i++)
         {
             go = NGUITools.AddChild(this.gameObject, _template);
-            // The name holds the data index. WrapItem parses it back and UIGrid.SortByName orders
-            // items by it, so the three-digit padding keeps name order equal to index order.
+            // The name holds the data index. WrapItem parses it back and sorts the items by its
+            // numeric value, so list order stays equal to index order.
             go.name = string.Format("{0:D3}", i);
             if (i < _dataCnt)
             {
@@ -216,7 +216,7 @@ public class OptimizeScrollHero : MonoBehaviour
 			        }
 			        // Re-sort so index 0 is again the top row and the last entry is the bottom
 			        // row.
-			        _childrenList.Sort(UIGrid.SortByName);
+			        _childrenList.Sort(SortByIndex);
 		        }
 		        else
 		        {
@@ -249,7 +249,7 @@ public class OptimizeScrollHero : MonoBehaviour
 						        go.gameObject.SetActive(false);
 					        }
                         }
-				        _childrenList.Sort(UIGrid.SortByName);
+				        _childrenList.Sort(SortByIndex);
                     }
                 }
                 break;
@@ -275,7 +275,14 @@ public class OptimizeScrollHero : MonoBehaviour
 					Destroy(_childrenList[i].gameObject);
 				}
 			}
+			_childrenList.Clear();
+			_firstSet = true;
 		}
+    }
+
+    private static int SortByIndex(Transform a, Transform b)
+    {
+        return int.Parse(a.name).CompareTo(int.Parse(b.name));
     }
 
     /// <summary>
