@@ -69,8 +69,8 @@ public class OptimizeScrollPool : MonoBehaviour
             // Pooled items are used first, so setting _firstSet back to true after ClearChildList
             // makes Init rebuild from them.
             go = getItem();
-            // The name holds the data index, which WrapItem parses and UIGrid.SortByName sorts on.
-            // The three-digit padding keeps name order equal to index order.
+            // The name holds the data index, which WrapItem parses and sorts on.
+            // Sorting compares the parsed index, so the padding width does not affect order.
             go.name = string.Format("{0:D3}", i);
             if (i < _dataCnt)
             {
@@ -218,7 +218,7 @@ public class OptimizeScrollPool : MonoBehaviour
 				        }
 			        }
 			        // Re-sort so list order matches screen order again.
-			        _childrenList.Sort(UIGrid.SortByName);
+			        _childrenList.Sort(CompareByIndex);
 		        }
 		        else
 		        {
@@ -251,7 +251,7 @@ public class OptimizeScrollPool : MonoBehaviour
 						        go.gameObject.SetActive(false);
 					        }
                         }
-				        _childrenList.Sort(UIGrid.SortByName);
+				        _childrenList.Sort(CompareByIndex);
                     }
                 }
                 break;
@@ -303,6 +303,11 @@ public class OptimizeScrollPool : MonoBehaviour
 		{
 			return NGUITools.AddChild(this.gameObject, _template);
 		}
+	}
+
+	private static int CompareByIndex(Transform a, Transform b)
+	{
+		return int.Parse(a.name).CompareTo(int.Parse(b.name));
 	}
 
     /// <summary>
