@@ -266,6 +266,7 @@ public class QianCengTaScene : MonoBehaviour
         m_CurrentAnim.Play("death");
 
         // Started by name, so the string must match the BackDo method name.
+        StopCoroutine("BackDo");
         StartCoroutine("BackDo");
     }
 
