@@ -32,6 +32,8 @@ public class RemoteResourceManager : SingletonMonoBehaviour<RemoteResourceManage
 
     private List<Item> reslistDownloading;
 
+    private List<string> reslistFailed;
+
     private string[] scenelist;
 
     private string localResListPath {
@@ -148,6 +150,7 @@ public class RemoteResourceManager : SingletonMonoBehaviour<RemoteResourceManage
 
     void GenerateDownloadingResList() {
         reslistDownloading = new List<Item>();
+        reslistFailed = new List<string>();
         foreach (var itemRemote in reslistRemote.Values) {
             //if it's not exist in local, download it
             if (!reslistLocal.ContainsKey(itemRemote.path)) {
@@ -220,7 +223,9 @@ public class RemoteResourceManager : SingletonMonoBehaviour<RemoteResourceManage
             }
         }
         foreach (var item in reslistDownloading) {
-            reslistLocal[item.path] = item;
+            if (!reslistFailed.Contains(item.path)) {
+                reslistLocal[item.path] = item;
+            }
         }
         Debug.Log("reslistLocal count:" + reslistLocal.Count);
     }
@@ -246,6 +251,11 @@ public class RemoteResourceManager : SingletonMonoBehaviour<RemoteResourceManage
         Debug.Log(url);
         var www = new WWW(url);
         yield return www;
+        if (!String.IsNullOrEmpty(www.error)) {
+            Debug.LogError("reslist download error:" + www.error);
+            reslistRemote = new Dictionary<string, Item>(reslistLocal);
+            yield break;
+        }
         reslistRemote = new Dictionary<string, Item>();
         var arr = www.text.Split('\n');
         for (var i = 0; i < arr.Length; i++) {
@@ -339,6 +349,9 @@ public class RemoteResourceManager : SingletonMonoBehaviour<RemoteResourceManage
         }
         else {
             Debug.LogError("www is empty. url:" + www.url);
+            if (reslistFailed != null) {
+                reslistFailed.Add(path);
+            }
         }
     }
 
