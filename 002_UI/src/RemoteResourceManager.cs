@@ -342,10 +342,10 @@ public class RemoteResourceManager : SingletonMonoBehaviour<RemoteResourceManage
         }
         if (www.error == null || string.Empty == www.error) {
             Debug.Log(realpath);
-            var stream = File.Create(realpath);
-            var bytes = www.bytes;
-            stream.Write(bytes, 0, bytes.Length);
-            stream.Close();
+            using (var stream = File.Create(realpath)) {
+                var bytes = www.bytes;
+                stream.Write(bytes, 0, bytes.Length);
+            }
         }
         else {
             Debug.LogError("www is empty. url:" + www.url);

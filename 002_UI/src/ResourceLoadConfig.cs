@@ -165,9 +165,10 @@ public class ResourceLoadConfig
 				}
 			}
 			Debug.Log( "SaveDownloadToLocal:strFileName(" + strFileName + "),aTextContent(" + aTextContent.Length + ")" );
-			FileStream fs = new FileStream( strFileName, FileMode.Create );
-			fs.Write( aTextContent, 0, aTextContent.Length );
-			fs.Close();
+			using ( FileStream fs = new FileStream( strFileName, FileMode.Create ) )
+			{
+				fs.Write( aTextContent, 0, aTextContent.Length );
+			}
 			string strFileNamePrefix = GetFileNameContainPrefix( typeRes, strTempName );
 			s_ResLoadVerControl.ProcessDownloadFile( strFileNamePrefix );
 		}
