@@ -30,6 +30,7 @@ public class ResourceLoadProcesser
             this.wwwRequest = new WWW(res.URL);
             this.resource = res;
             this.completed = false;
+            this.loadFailed = false;
         }
         catch
         {
@@ -41,11 +42,17 @@ public class ResourceLoadProcesser
             res.loadErrorHandler();
             this.resource = null;
             this.completed = true;
+            this.loadFailed = true;
         }
     }
 
     public bool update()
     {
+        if (this.loadFailed)
+        {
+            this.loadFailed = false;
+            return true;
+        }
         if (!this.completed)
         {
             if (this.wwwRequest != null && this.wwwRequest.url.Length > 0 && this.wwwRequest.isDone)
@@ -88,6 +95,7 @@ public class ResourceLoadProcesser
     }
     
     private bool completed = false;
+    private bool loadFailed = false;
 
     public Resource GetResource()
     {
