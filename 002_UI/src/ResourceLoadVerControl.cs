@@ -51,10 +51,15 @@ public class ResourceLoadVerControl
     //包括：资源名，版本  {strFileName = strVer}
     public void SaveVerFile()
     {
-        // An empty map writes nothing, so an existing version file on disk is left unchanged
-        // rather than truncated.
+        // An empty map empties an existing version file on disk, so removed records do not
+        // reappear on the next load.
         if (m_mapLocalFiles.Count == 0)
         {
+            string strEmptyFileName = ResourceLoadConfig.GetLocalResFilePath(ResourceLoadType.Text, VER_FILENAME);
+            if (File.Exists(strEmptyFileName))
+            {
+                File.WriteAllText(strEmptyFileName, string.Empty);
+            }
             return;
         }
         //保存完整路径
