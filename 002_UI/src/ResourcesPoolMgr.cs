@@ -24,10 +24,6 @@ public class ResourcesPoolMgr : Singleton<ResourcesPoolMgr>  {
 	//! 清除资源池和对象池
     public void RemoveAll()
     {
-        foreach (GameObject game in m_mapResourcesPool.Values)
-        {
-            GameObject.Destroy(game);
-        }
         m_mapResourcesPool.Clear();
       
         foreach (List<GameObject> listPool in m_mapPrebObjectsPool.Values)
@@ -36,6 +32,7 @@ public class ResourcesPoolMgr : Singleton<ResourcesPoolMgr>  {
         }
         // The seaway pool is not cleared here, and neither are background textures.
         m_mapPrebObjectsPool.Clear();
+        Resources.UnloadUnusedAssets();
     }
 
     private void RemoveAllDeadObjects(List<GameObject> listDeadObjects)
@@ -262,7 +259,7 @@ public class ResourcesPoolMgr : Singleton<ResourcesPoolMgr>  {
         m_listPreCreate.Clear();
 
         // Only a null name returns early. An empty name reaches the loop, where
-        // InstantiateObjectFromPathName returns null and SetActive throws.
+        // InstantiateObjectFromPathName returns null and the loop stops.
         if (strEffectName == null)
         {
             return;
@@ -272,8 +269,12 @@ public class ResourcesPoolMgr : Singleton<ResourcesPoolMgr>  {
         {
             GameObject objectModle = InstantiateObjectFromPathName(strEffectPath, strEffectName, bNeedPool);
             // Each object is deactivated right away. All instances are created before any is
-            // returned to the pool, so they are distinct. A load failure yields null and throws
-            // here.
+            // returned to the pool, so they are distinct. A load failure yields null and stops
+            // pre-creation here.
+            if (objectModle == null)
+            {
+                break;
+            }
             objectModle.SetActive(false);
 
             m_listPreCreate.Add(objectModle);
