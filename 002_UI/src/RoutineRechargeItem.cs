@@ -38,14 +38,14 @@ public class RoutineRechargeItem : UiCommon
     public void init(ActivityRewardData task, ActivityData _activityData)
     {
 
-        itemArr = new List<GameObject>();
+        if (itemArr == null) itemArr = new List<GameObject>();
         // Progress is expected as "current|target|fraction", e.g. "30|100|0.3" gives slider 0.3
         // and the label "30/100". With fewer than three parts the bar and label are blanked.
         // float.Parse throws if the third part is not a number.
         string[] progress = task.Progress.Split('|');
         if (progress.Length >= 3)
         {
-            slider.value = float.Parse(progress[2]);
+            slider.value = float.Parse(progress[2], System.Globalization.CultureInfo.InvariantCulture);
             progressLabel.text = progress[0] + '/' + progress[1];
         }
         else
