@@ -64,7 +64,7 @@ public class SaintSeiyaItemData : UiCommon
         string[] progress = task.Progress.Split('|');
         if (progress.Length >= 3)
         {
-            slider.value = float.Parse(progress[2]);
+            slider.value = float.Parse(progress[2], System.Globalization.CultureInfo.InvariantCulture);
             valueLabel.text = progress[0] + '/' + progress[1];
         }
         else
