@@ -42,6 +42,8 @@ public class SceneResPreLoad : Singleton<SceneResPreLoad>
             // the preload is finished immediately.
             if (m_mapLoadingResources.Count <= 0)
             {
+                Singleton<ResourceClientEvent>.me.DownloadCountInc -= OnDownloadCountInc;
+                Singleton<ResourceClientEvent>.me.DownloadCountDec -= OnDownloadCountDec;
                 m_bIsEnd = true;
             }
         }
