@@ -428,5 +428,6 @@ public class ShipItem : MonoBehaviour {
      private void SetEffectState()
      {
          Singleton<ResourcesPoolMgr>.me.SeawayProcessInstantiateObjectDead(effectChose, "Model/");
+         effectChose = null;
      }
 }
