@@ -34,7 +34,7 @@ public class OnlineRewardItem : MonoBehaviour
 	{
 		id = task.Id;
         timeLabel.text = _activityData.Describe;
-        itemArr = new List<GameObject>();
+        if (itemArr == null) itemArr = new List<GameObject>();
 		// The handler is cleared first because the claimable branch adds with +=. Without the
 		// reset, each re-init would add another handler and one click would send several claim
 		// requests.

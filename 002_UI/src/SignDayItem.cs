@@ -40,7 +40,7 @@ public class SignDayItem : UiCommon
 		titleLabel.color = new Color(1.0f,1.0f,1.0f);
 		titleLabel.effectStyle=UILabel.Effect.Outline;
 		titleLabel.effectColor=new Color(0.62f,0.22f,0.06f);
-        itemArr = new List<GameObject>();
+        if (itemArr == null) itemArr = new List<GameObject>();
         // The handler is cleared before the += below, so re-init never stacks duplicate claim
         // handlers.
         UIEventListener.Get(click).onClick = null;
