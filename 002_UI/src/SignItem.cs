@@ -107,13 +107,14 @@ public class SignItem : MonoBehaviour
 	}
 
     /// <summary>
-    /// Swaps each sprite between its normal and grey atlas, so the grey atlases need matching
+    /// Swaps each sprite, except a card icon, between its normal and grey atlas, so the grey atlases need matching
     /// sprite names.
     /// </summary>
     private void SetGray(bool b)
     {
 		// 道具
-		pIcon.atlas = b ? Game.Ins.m_atlasALlPrefab.atlasItemsGrey : Game.Ins.m_atlasALlPrefab.atlasItems;
+		if (m_data == null || m_data.Type != 3)
+			pIcon.atlas = b ? Game.Ins.m_atlasALlPrefab.atlasItemsGrey : Game.Ins.m_atlasALlPrefab.atlasItems;
 		// 边框
 		pKuang.atlas	= b ? Game.Ins.m_atlasALlPrefab.atlasCommonGrey : Game.Ins.m_atlasALlPrefab.atlasCommon;
 		// 角标
