@@ -201,6 +201,11 @@ public class Story1 : SingletonMonoBehaviour<Story1>
 
     public void CreateModelOjbect(GameObject objPreb, ModelObjectInfo objectInfo)
     {
+        // The story may have ended and its holder been destroyed before the load finished.
+        if (m_objRoles == null)
+        {
+            return;
+        }
         GameObject obj = (GameObject)GameObject.Instantiate(objPreb, objectInfo.vecPos, Quaternion.identity);
         obj.transform.localScale = objectInfo.vecScale;
         obj.transform.Rotate(Vector3.up, objectInfo.fAngle);
