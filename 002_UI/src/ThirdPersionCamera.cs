@@ -270,7 +270,7 @@ public class ThirdPersionCamera : MonoBehaviour
 	void UpdateTransform()
 	{
 
-        transform.localEulerAngles = new Vector3(-rotationY, rotationX, rotationY);
+        transform.localEulerAngles = new Vector3(-rotationY, rotationX, rotationZ);
 
         // Place the camera at the lookat point, then back off along its own forward so the point
         // lies straight ahead.
