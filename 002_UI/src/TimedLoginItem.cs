@@ -41,7 +41,7 @@ public class TimedLoginItem : MonoBehaviour
 		title.spriteName = titleTxt;
         timeLabel.text = _activityData.CondValue1;
 
-        itemArr = new List<GameObject>();
+        if (itemArr == null) itemArr = new List<GameObject>();
 
 
         if (task.Claimable)
