@@ -150,11 +150,12 @@ namespace UI
 				items[i].gameObject.SetActive(false);
 			}
 			// Every slot was hidden above, so only the first Reward.Length slots are shown again,
-			// and each is shown even when RewardItem gives null.
+			// and only those for which RewardItem gives an item.
 			for (int i = 0; i < data.Reward.Length; i++)
 			{
-				UpdateShow(i, Utils.RewardItem(data.Reward[i]));
-				if (i < data.Reward.Length)
+				Client.Data.Item rewardItem = Utils.RewardItem(data.Reward[i]);
+				UpdateShow(i, rewardItem);
+				if (rewardItem != null)
 				{
 					items[i].gameObject.SetActive(true);
 				}

@@ -54,12 +54,8 @@ namespace UI {
                 items[i].gameObject.SetActive(false);
             }
             for (int i = 0; i < data.Reward.Length; i++) {
-                // UpdateShow hides a slot whose reward resolves to null, but the following line
-                // shows it again, since the check inside the loop is always true.
+                // UpdateShow shows the slot, or hides it when its reward resolves to null.
                 UpdateShow(i, Utils.RewardItem(data.Reward[i]));
-                if (i < data.Reward.Length) {
-                    items[i].gameObject.SetActive(true);
-                }
             }
             TiaoJian.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name1389),mData.Count);
             UpdateState();
@@ -350,13 +346,9 @@ namespace UI {
             for (int i = 0; i < 5; i++) {
                 items[i].gameObject.SetActive(false);
             }
-            // As in the login row, every slot up to the reward count ends up visible, even one
-            // whose reward resolved to null.
+            // As in the login row, a slot whose reward resolved to null stays hidden.
             for (int i = 0; i < data.Reward.Length; i++) {
                 UpdateShow(i, Utils.RewardItem(data.Reward[i]));
-                if (i < data.Reward.Length) {
-                    items[i].gameObject.SetActive(true);
-                }
             }
             TiaoJian.text = Singleton<StringManager>.me.GetById(StringIndex.Name960) + mData.Count;
             UpdateState();

@@ -182,8 +182,6 @@ namespace UI{
 			for (int i = 0; i < data.Reward.Length; i++)
 			{
 				UpdateShow(i,Utils.RewardItem(data.Reward[i]));
-				if(i<data.Reward.Length)
-                items[i].gameObject.SetActive(true);
 			}
 			var szk =Singleton<Table<ProductData>>.me.GetById(mData.Id);
 			TiaoJian.text = string.Format(StringManager.me.GetById(StringIndex.Name1402), szk.Price);
