@@ -88,10 +88,11 @@ namespace UI
             }
             for (int j = 0; j < data.Reward.Length; j++)
             {
-                // UpdateShow hides a slot whose reward gives no item. The next step then makes
-                // that slot visible again for any index inside the reward array.
-                this.UpdateShow(j, Utils.RewardItem(data.Reward[j]));
-                if (j < data.Reward.Length)
+                // UpdateShow hides a slot whose reward gives no item. The next step keeps such a
+                // slot hidden and shows only slots that hold an item.
+                Item rewardItem = Utils.RewardItem(data.Reward[j]);
+                this.UpdateShow(j, rewardItem);
+                if (rewardItem != null)
                 {
                     this.items[j].gameObject.SetActive(true);
                 }
@@ -107,7 +108,7 @@ namespace UI
         private void UpdateState()
         {
             this.program.text = Client.Data.UserData.getPowerStr(Singleton<UserData>.me.player.HistoryFp) + "/" + Client.Data.UserData.getPowerStr(this.mData.Count);
-            if (Singleton<UserData>.me.player.HistoryFp > this.mData.Count)
+            if (Singleton<UserData>.me.player.HistoryFp >= this.mData.Count)
             {
                 this.state = 1;
                 if (Utils.getBitValue(this.mData.Id, (int) Singleton<UserData>.me.player.Event.CnfFight.Bit))
