@@ -61,7 +61,7 @@ namespace UI
             for (int j = 0; j < data.Reward.Length; j++)
             {
                 UpdateShow(j, Utils.RewardItem(data.Reward[j]));
-                if (j < data.Reward.Length)
+                if (j < data.Reward.Length && Utils.RewardItem(data.Reward[j]) != null)
                 {
                     items[j].gameObject.SetActive(true);
                 }
