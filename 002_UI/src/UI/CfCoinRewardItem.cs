@@ -79,8 +79,9 @@ namespace UI
             }
             for (int j = 0; j < data.Reward.Length; j++)
             {
-                this.UpdateShow(j, Utils.RewardItem(data.Reward[j]));
-                if (j < data.Reward.Length)
+                Item rewardItem = Utils.RewardItem(data.Reward[j]);
+                this.UpdateShow(j, rewardItem);
+                if (rewardItem != null)
                 {
                     this.items[j].gameObject.SetActive(true);
                 }
