@@ -66,8 +66,9 @@ namespace UI
 			}
 			for (int i = 0; i < data.Reward.Length; i++)
 			{
-				UpdateShow(i, Utils.RewardItem(data.Reward[i]));
-				if (i < data.Reward.Length)
+				Client.Data.Item rewardItem = Utils.RewardItem(data.Reward[i]);
+				UpdateShow(i, rewardItem);
+				if (rewardItem != null)
 				{
 					items[i].gameObject.SetActive(true);
 				}
