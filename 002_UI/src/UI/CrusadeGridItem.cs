@@ -67,6 +67,7 @@ namespace UI
 				}
 				else
 				{
+					Isdead = false;
 					if (sprite != null)
 					{
 						sprite.SetActive(false);
