@@ -117,21 +117,21 @@ namespace UI
             {
                 for (int i = 0; i < threeSuits.Length; i++)
                 {
-                    threeSuits[i].UpdateItem(gems[i]);
+                    threeSuits[i].UpdateItem(i < gems.Count ? gems[i] : null);
                 }
             }
             if (twoObj.activeSelf)
             {
                 for (int i = 0; i < twoSuits.Length; i++)
                 {
-                    twoSuits[i].UpdateItem(gems[i]);
+                    twoSuits[i].UpdateItem(i < gems.Count ? gems[i] : null);
                 }
             }
             if (fourObj.activeSelf)
             {
                 for (int i = 0; i < fourSuits.Length; i++)
                 {
-                    fourSuits[i].UpdateItem(gems[i]);
+                    fourSuits[i].UpdateItem(i < gems.Count ? gems[i] : null);
                 }
             }
             for (int i = 0; i < suitProperObjs.Length; i++)
