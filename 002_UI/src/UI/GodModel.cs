@@ -36,6 +36,7 @@ namespace UI
         public void UpdateUi(string CardName, string ModelName)
         {
             godName.text = CardName;
+            godName.gameObject.SetActive(true);
             godModel.SwitchModel(ModelName);
         }
     }
