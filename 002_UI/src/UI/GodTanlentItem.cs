@@ -49,9 +49,8 @@ namespace UI
             else if (isOpen == 0)
             {
                 m_openState.SetActive(false);
-                // Adding 0 to the name appends the digit 0, so an empty unlocked slot reads as
-                // level zero.
-                m_level = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name20), skillData.Name + 0);
+                // An empty unlocked slot shows the skill name followed by level zero.
+                m_level = skillData.Name + string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name20), 0);
             }
             else
             {
