@@ -59,6 +59,7 @@ namespace UI
             CreateList();
             // Reset after the rows exist so the scroll bounds include every row.
             mScrollView.GetComponent<UIScrollView>().ResetPosition();
+            updateList();
         }
         /// <summary>
         /// Builds rows on first show and reuses them on later shows, refreshing data instead of
