@@ -145,11 +145,12 @@ namespace UI
 
         public void SetActive(bool isActive)
         {
-            // effectGo is not cleared after being handed back, so repeated calls pass the same
+            // effectGo is cleared after being handed back, so repeated calls do not pass the same
             // object to the pool again.
             if(effectGo != null)
             {
                     Singleton<ObjectsPoolMgr>.me.ProcessEffectObjectDead(effectGo,"Effects/Ui_Effects/",false,false);
+                    effectGo = null;
             }
             
             Root.SetActive(isActive);
