@@ -58,7 +58,7 @@ namespace UI
             Net.Data.Tower QCT = Singleton<UserData>.me.player.Tower;
             if (QCT.CardsInfo != null)
             {
-                if (QCT.CardsInfo.ContainsKey(card.data.Id))
+                if (QCT.CardsInfo.ContainsKey(card.card.Id))
                 {
                     // HP is shown as a fraction of the hero's final max HP; 1200 of 2400 gives
                     // 0.5.
@@ -142,17 +142,17 @@ namespace UI
                     Net.Data.TowerBuff msg = Net.MsgJson.JsonDeserializeObject<Net.Data.TowerBuff>(datas[i].Data);
                     // A hero already tracked in CardsInfo has its whole info replaced; otherwise
                     // only its extra energy is stored, added or overwritten.
-                    if (QCT.CardsInfo.ContainsKey(data.data.Id))
+                    if (QCT.CardsInfo != null && QCT.CardsInfo.ContainsKey(data.card.Id))
                     {
-                        QCT.CardsInfo[data.data.Id] = msg.CardInfo;
+                        QCT.CardsInfo[data.card.Id] = msg.CardInfo;
                     }
-                    else if (QCT.CardsBuffMp.ContainsKey(data.data.Id))
+                    else if (QCT.CardsBuffMp != null && QCT.CardsBuffMp.ContainsKey(data.card.Id))
                     {
-                        QCT.CardsBuffMp[data.data.Id] = msg.BuffMp;
+                        QCT.CardsBuffMp[data.card.Id] = msg.BuffMp;
                     }
-                    else
+                    else if (QCT.CardsBuffMp != null)
                     {
-                        QCT.CardsBuffMp.Add(data.data.Id, msg.BuffMp);
+                        QCT.CardsBuffMp.Add(data.card.Id, msg.BuffMp);
                     }
                 }
             }
