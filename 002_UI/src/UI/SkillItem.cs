@@ -142,6 +142,7 @@ namespace UI
             mIsEnabled = false;
             m_upgradBtn.SetActive(false);
             m_gold.SetActive(false);
+            m_gold.GetComponent<UISprite>().enabled = true;
             m_lbQuality.gameObject.SetActive(false);
             skill = Singleton<UiCardData>.me.card.skills[mPos];
             if (skill != null)
@@ -175,9 +176,9 @@ namespace UI
                             m_goldLabel.color = GetNeedCoin(skill.data.Level, skill.data.Type) > Singleton<UserData>.me.player.Coin ? new Color(0.81f, 0.22f, 0.16f) : new Color(240/255f, 100/255f, 0 / 255f);
                         }
                         // The plus icon turns grey if the system is locked, the skill level equals
-                        // the card level or the per-slot cap, or there are no skill points. With
-                        // mPos 0, SkillMaxLevel[mPos - 1] reads index -1.
-                        if (!Singleton<SystemUnlockShowData>.me.CanOpen(SystemUnlockType.CardSkill, false) || skill.data.Level == Singleton<UiCardData>.me.card.card.Level  || skill.data.Level == Singleton<UiCardData>.me.SkillMaxLevel[mPos - 1] || Singleton<UserData>.me.player.SkillPoint.Value == 0)
+                        // the card level or the per-slot cap, or there are no skill points. Position
+                        // 0 has no per-slot cap entry, so only the other checks apply to it.
+                        if (!Singleton<SystemUnlockShowData>.me.CanOpen(SystemUnlockType.CardSkill, false) || skill.data.Level == Singleton<UiCardData>.me.card.card.Level  || (mPos > 0 && skill.data.Level == Singleton<UiCardData>.me.SkillMaxLevel[mPos - 1]) || Singleton<UserData>.me.player.SkillPoint.Value == 0)
                         {
                             m_PlusSp.atlas = Game.Ins.m_atlasALlPrefab.atlasIconGrey;
                         }
