@@ -310,7 +310,8 @@ namespace UI {
         
             // The beast icon shows only when the first beast slot is filled. It uses the card
             // stored in the loop above.
-            if (UserData.me.player.Arena.DefenseEmbattle.Animals[0] != 0) {
+            if (UserData.me.player.Arena.DefenseEmbattle.Animals != null && UserData.me.player.Arena.DefenseEmbattle.Animals.Length > 0
+                && UserData.me.player.Arena.DefenseEmbattle.Animals[0] != 0) {
                 ParameterDef.SetHeadAtlasAndIcon(m_godGo.GetComponent<UISprite>(), _tmpCard.GetCard2DFigurelName());
                 m_godGo.SetActive(true);
             } else {
@@ -366,6 +367,7 @@ namespace UI {
         }
 
         void onAddTimesBack(ObserverEventArgs evt) {
+            ObserverEvent.RemoveEvent(eEventType.PormoptCloseMsg);
             DataManager.getArenaData().SendbuyTimesMsg(false) ;
         }
 
@@ -476,6 +478,8 @@ namespace UI {
         }
 
         void OnClickTips(GameObject go) {
+            if (topData == null)
+                return;
             OnClickTipsHandle.Invoke(topData.Pid, topData.Position);
         }
     }
