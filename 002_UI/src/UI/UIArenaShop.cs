@@ -148,6 +148,7 @@ namespace UI
 			else
 			{
 				shopItem2.numsLabel.gameObject.SetActive(false);
+				shopItem2.numsLabel.text = Mathf.Abs(nums).ToString();
 			}
             shopItem2.suiPian.SetActive(itemData.ItemType == 9 ? true : false);
 			
