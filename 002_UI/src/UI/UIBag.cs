@@ -300,7 +300,7 @@ namespace UI
             {
                 UiBagData.me.listArea.items.Sort(Utils.BagSort);
             }
-            if (UiBagData.me.listArea.filter != UiBagData.ListArea.Filter.BaoShi || UiBagData.me.listArea.filter != UiBagData.ListArea.Filter.GemPiece)
+            if (UiBagData.me.listArea.filter != UiBagData.ListArea.Filter.BaoShi && UiBagData.me.listArea.filter != UiBagData.ListArea.Filter.GemPiece)
             {
                 UiBagData.me.listArea.items.Sort(Utils.BagSort);
             }
@@ -356,7 +356,7 @@ namespace UI
             mBagitemData.InitShow(mItemData, true, BagItem.BagItemPanelType.Bag);
             mBagitemData.dataIndex = index;
             UIEventListener.Get(go).onClick = onClickHandle;
-            if (index == 0)
+            if (index == 0 && mPreClickItemIndex != 0)
             {
                 onClickHandle(go);
             }
