@@ -359,7 +359,7 @@ public class UIBelvaVexClient : PanelBase
                 var boss = Singleton<BattleClient.BattleClient>.me.camps[1].GetSpecialBoss();
                 if (boss != null)
                 {
-                    SetBossHp(boss.data.Hp, boss.data.MaxHp, boss.data.Hp != boss.data.MaxHp);
+                    SetBossHp(boss.data.Hp, boss.data.MaxHp, (boss.data.Id>=39801 && boss.data.Id<=39806) || (boss.data.Id>=39901 && boss.data.Id<=39906));
                     ShowBossHpBar(true);
                 }
             }
@@ -1411,9 +1411,9 @@ public class UIBelvaVexClient : PanelBase
                 if (Singleton<BattleClient.BattleClient>.me.battleType == BattleType.BattleType_FakeBattle)
                 {
                     
-                    // This fires whenever a player-side role's MP is exactly full on a property
-                    // change, with no once-only check.
-                    if (r.data.MaxMp == r.data.Mp && r.roleIndex < 6)
+                    // This fires whenever a player-side role with an icon slot has exactly full
+                    // MP on a property change, with no once-only check.
+                    if (r.data.MaxMp == r.data.Mp && r.roleIndex < 6 && dicRoleIcons.ContainsKey(r.roleIndex))
                     {
                         Singleton<GuideManager>.me.DataeyeStep(GuideTypeData.V7);
                         guideBigSkillCardIds.Add(r.data.Id);
