@@ -68,6 +68,7 @@ namespace UI
             // Two columns, 370 apart, with rows 126 apart; for example, item 5 goes to column 1,
             // row 2, at (370, -252).
             arg1.transform.localPosition = new Vector3((arg2 % 2) * (370), -(arg2 / 2) * (126), 0);
+            m_items.RemoveAll(item => item.m_root == arg1);
             m_items.Add(new LevelUpitem(arg1, cardData, HeroClickHandle, HeroPressHandle));
         }
 
