@@ -280,7 +280,7 @@ namespace UI
                             }
                             var type = GM.me.GetType();
                             var methodInfo = type.GetMethod(actionStr[1]);
-                            if (methodInfo != null)
+                            if (methodInfo != null && Debug.isDebugBuild)
                             { 
                                methodInfo.Invoke(GM.me, actionStr);
                             }
