@@ -380,15 +380,15 @@ namespace UI
                         lblNeedCoin2.gameObject.SetActive(true);
                         needItem2Icon.gameObject.SetActive(true);
                         needItem2Icon.spriteName = Singleton<Table<ItemData>>.me.GetById(artifactData.NeedItemId).Icon;
-                        // The extra item needed scales with the quantity, but the red check below
-                        // compares the bag count with a single NeedItemNum.
+                        // The extra item needed scales with the quantity, and the red check below
+                        // compares the bag count with that scaled amount.
                         lblNeedCoin2.text = (artifactData.NeedItemNum * buyNum).ToString();
-                        if (Singleton<UiBagData>.me.GetDrugCountById(artifactData.NeedItemId) >= artifactData.NeedItemNum)
+                        if (Singleton<UiBagData>.me.GetDrugCountById(artifactData.NeedItemId) >= artifactData.NeedItemNum * buyNum)
                         {
-                            lblNeedCoin.color = _color;
+                            lblNeedCoin2.color = _color;
                         }
                         else {
-                            lblNeedCoin.color = Utils.getRedColor();
+                            lblNeedCoin2.color = Utils.getRedColor();
                         }
                     }
                     else
