@@ -125,7 +125,7 @@ namespace UI
 
         private bool getIsCorrectPhone(string str)
         {
-            return Regex.IsMatch(str, "^[1]+[2-9]+\\d{9}");
+            return Regex.IsMatch(str, "^[1]+[2-9]+\\d{9}$");
         }
 
         private void onSubmitHandle()
@@ -282,8 +282,8 @@ namespace UI
             if (_isStart && Time.unscaledTime - _time >= 1f)
             {
                 _fFixTime += (Time.unscaledTime - _time) % 1f;
-                _fFixTime -= (int)_fFixTime;
                 _totalTime = _totalTime - (int)(Time.unscaledTime - _time) - (int)_fFixTime;
+                _fFixTime -= (int)_fFixTime;
                 _time = Time.unscaledTime;
                 _timeLbl.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name1170), _totalTime);
             }
