@@ -221,6 +221,7 @@ namespace UI
             if (quality == -1)
             {
                 iconsp.gameObject.SetActive(false);
+                return;
                 
             }
             if (datas == null)
@@ -228,7 +229,7 @@ namespace UI
                 return;
                 
             }
-            // Any non-null data turns the icon back on, even after the -1 check above hid it.
+            // Non-null data with a quality other than -1 turns the icon on.
             iconsp.gameObject.SetActive(true);
             int num = 0;
             if (quality >= 1 && quality < 2) //白
