@@ -155,7 +155,7 @@ namespace UI
         void OpenTuJianPanel(GameObject go)
         {
             // Ignored while the wheel is animating, so the panel is not swapped out mid spin.
-            if (canRoll)
+            if (canRoll || DataMgr.DataManager.getNewActivityData().cfDail == null)
             {
                 return;
             }
@@ -378,7 +378,11 @@ namespace UI
             if (DataMgr.DataManager.getRewardBaseData().mItemList.Count == 0)
             {
                 // If there are no rewards, the top-bar colliders turned off during the spin are
-                // not turned back on here.
+                // turned back on here.
+                backColiider.enabled = true;
+                coinCollider.enabled = true;
+                diamondCollider.enabled = true;
+                vigourC0llider.enabled = true;
                 return;
             }
             UIRewardBase _ui = PanelManage.me.GetPanel<UIRewardBase>(PanelID.RewardBase);
@@ -485,6 +489,11 @@ namespace UI
                 fiveIndex = 0;
                 if (DataMgr.DataManager.getRewardBaseData().mItemList.Count == 0)
                 {
+                    SetShowFivePanel(false);
+                    backColiider.enabled = true;
+                    coinCollider.enabled = true;
+                    diamondCollider.enabled = true;
+                    vigourC0llider.enabled = true;
                     return;
                 }
                 UIRewardBase _ui = PanelManage.me.GetPanel<UIRewardBase>(PanelID.RewardBase);
@@ -504,14 +513,15 @@ namespace UI
             // current index.
             int temp = DataMgr.DataManager.getDialData().m_FiveRoulettes[fiveIndex].Index;
             pList.Clear();
-            // lastTemp is not moved forward to the previous target, so each spin of the five
-            // starts from the slot saved before the request.
+            // lastTemp is moved forward to this target once the path is built, so each spin of
+            // the five starts from where the previous one stopped.
             int forLenth = lastTemp <= temp ? 2 : 3;
             for (int i = lastTemp + 1; i <= forLenth * allCount + temp; i++)
             {
                 int value = i % allCount == 0 ? allCount : i % allCount;
                 pList.Add(value);
             }
+            lastTemp = temp;
             canRoll = true;
             ncountTime = 0;
             countIndex = 0;
