@@ -48,9 +48,9 @@ namespace UI
             m_EquipItem = prefabs[1];
 			PuTongFenJieButton 		= PanelTools.FindChild(Root,"PuTongFenJieButton");
 			GaoJiFenJieButton		= PanelTools.FindChild(Root,"GaoJiFenJieButton");
-			// Only the normal button gets a click handler; OnGaoJiFenJieClick is never attached
-			// here.
+			// Each breakdown button gets its own click handler.
 			UIEventListener.Get(PuTongFenJieButton).onClick = OnPuTongFenJieClick;
+			UIEventListener.Get(GaoJiFenJieButton).onClick = OnGaoJiFenJieClick;
 			greenBtn 				= PanelTools.Find (Root, "Select/Green");
 			blueBtn 				= PanelTools.Find (Root, "Select/Blue");
 			mGrid 					= PanelTools.Find (Root, "ScollViewBody/Scroll View/Grid");
