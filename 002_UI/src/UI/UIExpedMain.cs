@@ -62,6 +62,14 @@ namespace UI
             GuideManager.me.ActivityTextTips();
         }
 
+        protected override void onHide()
+        {
+            base.onHide();
+            // A restart prompt closed without confirming leaves its listener; it goes with the page,
+            // so a later prompt does not reset.
+            ObserverEvent.RemoveEvent(SLG.eEventType.PormoptCloseMsg);
+        }
+
         protected override void OnCloseBtnClick(GameObject go)
         {
             base.OnCloseBtnClick(go);
@@ -74,8 +82,8 @@ namespace UI
         private void OnClickChongXing(GameObject go)
         {
             PanelManage.me.ShowCommonTips_2(StringManager.me.GetById(StringIndex.Name295), ErrorID.Def);
-            // The listener is added on each restart click, so repeated clicks register the handler
-            // more than once.
+            // The listener is removed before it is added, so a repeated click registers it once.
+            ObserverEvent.RemoveEvent(SLG.eEventType.PormoptCloseMsg);
             ObserverEvent.AddEventListener(SLG.eEventType.PormoptCloseMsg, OnOkHandle);
         }
 
