@@ -66,6 +66,7 @@ namespace UI
         public void Begin(Action action)
         {
             label.alpha = 0.1f;
+            mStep = 0;
             tempTime.Reset(fShowTime[0]);
             panelOver = action;
         }
