@@ -17,8 +17,8 @@ namespace UI
         private GameObject m_GoChongZhi;
         private GameObject m_ItemList;
         /// <summary>
-        /// Six pooled item slots, so a gift list longer than six would index past the array in
-        /// GetPoolGo.
+        /// Pooled item slots, six to start; GetPoolGo grows the array when a gift list is longer
+        /// than six.
         /// </summary>
         private GameObject[] m_ItemsGo = new GameObject[6];
         private UISprite btnState;
@@ -106,6 +106,10 @@ namespace UI
 
         private GameObject GetPoolGo(int index)
         {
+            if (index >= m_ItemsGo.Length)
+            {
+                System.Array.Resize(ref m_ItemsGo, index + 1);
+            }
             if (m_ItemsGo[index] == null)
             {
                 m_ItemsGo[index] = PanelTools.AddChild(m_ItemList, Game.Ins.mBagItemPrefab);
