@@ -82,9 +82,12 @@ namespace UI
                 }
             }
 
-            // If no frame matches, null is inserted at the top and ShowView gets null for that
-            // row.
-            m_frameList.Insert(0, dataTemp);
+            // If no frame matches, nothing is inserted at the top and the list keeps table
+            // order.
+            if (dataTemp != null)
+            {
+                m_frameList.Insert(0, dataTemp);
+            }
             for (int i = 0; i < m_frameList.Count; i++)
             {
                 GameObject obj = GetGoByPool();
