@@ -61,9 +61,9 @@ namespace UI
                 // Indexes Frames directly, so the current frame must be a key or this throws.
                 if(Singleton<UserData>.me.player.Achievements.Frames[data.Id] > 0)
                 {
-                    // A positive stored value is taken as a time and subtracted from server time;
-                    // only a positive difference is shown after the name.
-                    long timeStamp = Singleton<ServerTime>.me.serverTime - Singleton<UserData>.me.player.Achievements.Frames[data.Id];
+                    // A positive stored value is taken as an expiry time and server time is subtracted
+                    // from it; only a positive difference is shown after the name.
+                    long timeStamp = Singleton<UserData>.me.player.Achievements.Frames[data.Id] - Singleton<ServerTime>.me.serverTime;
                     if(timeStamp > 0)
                     {
                         m_lFrameName.text = data.FrameName + "(" + Utils.GetTimeDiffFormatString(timeStamp) + ")";
@@ -78,7 +78,7 @@ namespace UI
                 {
                     if (Singleton<UserData>.me.player.Achievements.Frames[data.Id] > 0)
                     {
-                        long timeStamp = Singleton<ServerTime>.me.serverTime - Singleton<UserData>.me.player.Achievements.Frames[data.Id];
+                        long timeStamp = Singleton<UserData>.me.player.Achievements.Frames[data.Id] - Singleton<ServerTime>.me.serverTime;
                         if (timeStamp > 0)
                         {
                             m_lFrameName.text = data.FrameName + "(" + Utils.GetTimeDiffFormatString(timeStamp) + ")";
