@@ -135,7 +135,7 @@ namespace UI
             {
                 // Types 6 and 7 are stored in hundredths and shown as percentages, so 250 is
                 // displayed as "2.5%". Other types are shown raw.
-                proname += UserData.me.GetpropertyById(v.Key) + "+" + ((v.Key == 7 || v.Key == 6) ? (v.Value / 100f).ToString() + "%" : v.Value + " ");
+                proname += UserData.me.GetpropertyById(v.Key) + "+" + ((v.Key == 7 || v.Key == 6) ? (v.Value / 100f).ToString() + "% " : v.Value + " ");
             }
             labelAllAddValue.text = proname;
 
