@@ -474,7 +474,7 @@ namespace UI
 
             // The last two digits of the talent id are its level. For example, 10507 / 100 formats
             // as "105.07", which gives level 7.
-            string[] id = (sId / 100f).ToString("0.00").Split('.');
+            string[] id = (sId / 100f).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
             int level = int.Parse(id[1]);
             m_skillNameLable.text = mData.Name;
             
@@ -591,7 +591,10 @@ namespace UI
         {
             m_propertyPanel.SetActive(true);
             m_TianFuPanel.SetActive(false);
-            updateGodProperty();
+            if (m_curGodData != null)
+            {
+                updateGodProperty();
+            }
 
             propertyState = true;
 
@@ -794,7 +797,7 @@ namespace UI
 
             // The level is the last two digits of the id after the part above 10^9 is removed. For
             // example, 1000012 → "10000.12" → level 12.
-            string[] id = (skillId % 1000000000 / 100f).ToString("0.00").Split('.');
+            string[] id = (skillId % 1000000000 / 100f).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
             int level = int.Parse(id[1]);
 
             if (skillType == 1)
@@ -1111,6 +1114,10 @@ namespace UI
             SetTab(m_TianFuBtn, true);
             SetTab(m_propertyBtn, false);
 
+            if (m_propertyPanel.activeSelf)
+            {
+                m_TianFuPanel.SetActive(true);
+            }
             m_propertyPanel.SetActive(false);
 
             PanelManage.me.getPanelById(PanelID.GuidePanel).SetVisible(false);
