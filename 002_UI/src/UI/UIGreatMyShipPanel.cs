@@ -120,6 +120,8 @@ namespace UI
 
         bool isCanClick = true;
 
+        Coroutine qualityRoutine;
+
 
         UITexture m_tex;
 
@@ -192,6 +194,11 @@ namespace UI
             mboat.OnQualityChanged += OnQualityChanged;
             mboat.OnContentChanged += OnContentChanged;
             mboat.OnBuffChanged+=OnBuffChanged;
+            if (qualityRoutine != null)
+            {
+                index = 0;
+                qualityRoutine = Game.Ins.StartCoroutine(UpdateQuality());
+            }
             // The sail count is shown against a fixed maximum of 2.
             remainTimes.text = Singleton<StringManager>.me.GetById(StringIndex.Name516) + Singleton<UserData>.me.player.Seaway.SailTimes.ToString() + "/" + 2;
             lblStartBtn.text = Singleton<StringManager>.me.GetById(StringIndex.Name1100);
@@ -215,9 +222,11 @@ namespace UI
         protected override void onHide()
         {
             base.onHide();
-            // A freshly created iterator is passed here, not the running one, so this does not
-            // stop a roll animation already in progress.
-            Game.Ins.StopCoroutine(UpdateQuality());
+            // The running roll animation is stopped here and started again on the next show.
+            if (qualityRoutine != null)
+            {
+                Game.Ins.StopCoroutine(qualityRoutine);
+            }
             Effect.SetActive(false);
             ResEffect();
             mboat.OnQualityChanged -= OnQualityChanged;
@@ -307,7 +316,7 @@ namespace UI
 
         void UpdateUI()
         {
-            Game.Ins.StartCoroutine(UpdateQuality());
+            qualityRoutine = Game.Ins.StartCoroutine(UpdateQuality());
         }
 
         /// <summary>
@@ -349,6 +358,7 @@ namespace UI
                     UpdateQualityTimes();
 
                     SingletonMonoBehaviour<AudioManager>.me.Play("Audios/ui/U_0042", AudioManager.ChannelName.Sound, false, false);
+                    qualityRoutine = null;
                     Game.Ins.StopCoroutine(UpdateQuality());
                 }
             }
