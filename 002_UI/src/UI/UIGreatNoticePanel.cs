@@ -188,7 +188,7 @@ namespace UI
         /// <summary>
         /// Only the Diamond, Coin, Honor and Dio slots of gifts are read; other indexes and zero
         /// amounts add nothing. If no slot yields an item, the popup switches to the text-only
-        /// layout.
+        /// layout, unless a lost-island notice has non-zero losses.
         /// </summary>
         private void OnContentChanged(int[] gifts)
         {
@@ -231,7 +231,10 @@ namespace UI
             }
             if (count == 0)
             {
-                ChangeItem();
+                if (noticeType != NoticeType.IslandLose || !Array.Exists(mNotice.lose, v => v != 0))
+                {
+                    ChangeItem();
+                }
                 return;
             }
 
