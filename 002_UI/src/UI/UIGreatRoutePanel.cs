@@ -542,7 +542,8 @@ namespace UI
             // action; onShow turns them back on.
             IslandBoxColliderController(false);
             cpBezAnima.Play();
-            // ShowMyIsland is added as a handler each time this runs and is never removed here.
+            // ShowMyIsland is removed before it is added, so it stays subscribed once.
+            cpBezAnima.AnimationFinished -= ShowMyIsland;
             cpBezAnima.AnimationFinished += ShowMyIsland;
         }
 
