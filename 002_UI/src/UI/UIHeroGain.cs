@@ -362,10 +362,7 @@ namespace UI
                         int currentNum = 0; int totalNum = 0;
                         CardStarData tempData = Singleton<Table<CardStarData>>.me.GetById(m_GainHeroid);
                         CardTableData tempTableData = Singleton<Table<CardTableData>>.me.GetById(m_GainHeroid);
-                        // Breaking here leaves the switch early, so the icon is not set and itemId
-                        // keeps the 0 that onShow assigned.
-                        if(tempData == null)
-                            break;
+                        // A missing star table entry leaves the total at 0.
                         // An item absent from the bag counts as 0 owned.
                         if (UserData.me.player.Bag.Item.ContainsKey(m_GainHeroid))
                         {
@@ -373,7 +370,7 @@ namespace UI
                         }
                         // The total is the sum of the first Star entries of the star table. For
                         // example, Star 3 with entries {10, 20, 30, 40} gives a total of 60.
-                        for (int i = 0; i < tempTableData.Star;i++ )
+                        for (int i = 0; tempData != null && i < tempTableData.Star;i++ )
                         {
                             totalNum += tempData.Star[i];
                         }
