@@ -168,6 +168,7 @@ namespace UI
         }
         private void ArenaOnlineSweepBack(List<MsgData> listData)
         {
+            PanelTools.DestroyGameObject(mItems);
             mItems.Clear();
             PanelTools.DestroyGameObject(mOtherGoItems);
             mOtherGoItems.Clear();
@@ -226,6 +227,7 @@ namespace UI
         void OnSweepNtmFinish(List<MsgData> jsonList)
         {
             GlobalEventSet.FireEvent(eEventType.UpdateXiuXingZhiDiEvent);
+            PanelTools.DestroyGameObject(mItems);
             mItems.Clear();
             PanelTools.DestroyGameObject(mOtherGoItems);
             mOtherGoItems.Clear();
@@ -477,7 +479,7 @@ namespace UI
                     {
                         // indexCount counts wanted-item drops in the rows revealed so far, so the
                         // progress tip rises row by row.
-                        indexCount++;
+                        indexCount += it.count;
                     }
                 }
               
