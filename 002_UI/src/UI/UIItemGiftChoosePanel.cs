@@ -425,9 +425,9 @@ namespace UI
             itemName.text= _item.item.Name;
             itemName.gameObject.SetActive(IsPreviewf ? true : false);
             _name.text = _item.item.Name;
-            // Qualities from 10 down get a leading zero in the sprite name, e.g. 3 gives
+            // Qualities below 10 get a leading zero in the sprite name, e.g. 3 gives
             // "ItemBG03" and 12 gives "ItemBG12".
-            Di.spriteName = _item.item.Quality > 10 ? "itemquality/ItemBG" + _item.item.Quality : "itemquality/ItemBG0" + _item.item.Quality;
+            Di.spriteName = _item.item.Quality >= 10 ? "itemquality/ItemBG" + _item.item.Quality : "itemquality/ItemBG0" + _item.item.Quality;
             // All slots share toggle group 1, so only one reward can be selected at a time.
             uiToggle.group = 1;
             count.text = _item.count.ToString();

@@ -127,9 +127,9 @@ namespace UI
             {
                 Di.spriteName = "itemquality/ItemBG0" + _equipData.Quality;
             }
-            // Two-digit qualities need no leading zero, so quality 11 gives ItemBG11 and overrides
+            // Two-digit qualities need no leading zero, so quality 10 gives ItemBG10 and overrides
             // the name set above.
-            if (_equipData.Quality >= 11)
+            if (_equipData.Quality >= 10)
             {
                 Di.spriteName = "itemquality/ItemBG" + _equipData.Quality;
             }
