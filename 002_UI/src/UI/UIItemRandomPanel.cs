@@ -182,10 +182,10 @@ public class UIItemRandomPanel : PanelBase
                 }
                 if (useCount + 10 <= 50)
                 {
-                    // The comparison is strict, so landing exactly on the bag count goes through
-                    // the else branch: with 12 owned and 2 selected, the count is set to 12 and
-                    // the limit tip is still shown.
-                    if (useCount + 10 < countInBag)
+                    // Landing exactly on the bag count is allowed without the tip; only going past
+                    // it takes the else branch, which sets the count to the bag count and shows
+                    // the limit tip.
+                    if (useCount + 10 <= countInBag)
                     {
                         useCount += 10;
                     }
