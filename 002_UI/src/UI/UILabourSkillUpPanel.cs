@@ -141,6 +141,7 @@ namespace UI
 
                     effectProgress.SetActive(true);
                     SingletonMonoBehaviour<AudioManager>.me.Play(@"Audios/ui/U_0030", AudioManager.ChannelName.Sound, false, false);
+                    slValue.value = skillup.Value2 / (float)Singleton<Table<SkillLabourData>>.me.GetById(Singleton<UiLabourSkillData>.me.currentUpSkillData.Id).Exp;
                     // Puts the progress effect at the slider's fill edge. The 270 offset assumes
                     // the slider starts 270 units left of its parent. For example, value 0.5 on a
                     // width of 540 gives x = 0.
