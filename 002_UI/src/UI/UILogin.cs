@@ -91,6 +91,10 @@ namespace UI
                         IsClick = true;
                         OnLoginClick(null);
                     }
+                    if (evt.type == EventType.KeyUp)
+                    {
+                        IsClick = false;
+                    }
                 }
             }
         }
