@@ -24,6 +24,7 @@ namespace UI
         private UiItemTips tips;
         private UiHeadTips tipscard;
         private List<LoginVipRewardItem> itemList = new List<LoginVipRewardItem>();
+        private List<GameObject> rowObjects = new List<GameObject>();
         private List<Net.Data.ConsumGift> conData = new List<Net.Data.ConsumGift>();
         public List<int> _conData = new List<int>();
 
@@ -100,6 +101,7 @@ namespace UI
                 LoginVipRewardItem mc = new LoginVipRewardItem();
 
                 itemList.Add(mc);
+                rowObjects.Add(ob);
                 mc.Init(ob, OnItemPress);
               
             }
@@ -180,10 +182,18 @@ namespace UI
         /// <param name="boolen"></param>
         void OnItemPress(GameObject go, bool boolen)
         {
-            // Always builds the tip item from the first milestone's experience (240), regardless
-            // of which row was pressed.
+            // Builds the tip item from the experience of the milestone shown in the pressed row.
+            int expIndex = 0;
+            for (int i = 0; i < rowObjects.Count; i++)
+            {
+                if (go != null && go.transform.IsChildOf(rowObjects[i].transform))
+                {
+                    expIndex = _conData[i];
+                    break;
+                }
+            }
             Client.Data.Item item = Utils.CreateClientItem
-                (PanelManage.me.GetPanel<UILoginVip>(PanelID.LoginVipActivity).rewardExp[0], 100005, Singleton<StringManager>.me.GetById(StringIndex.Name581), "100001", 10000, true);
+                (PanelManage.me.GetPanel<UILoginVip>(PanelID.LoginVipActivity).rewardExp[expIndex], 100005, Singleton<StringManager>.me.GetById(StringIndex.Name581), "100001", 10000, true);
             Utils.AddToArrayList(item, DataMgr.DataManager.getMailData().mItemList);//添加元宝到邮件参数列表中
             tips = PanelManage.me.GetPanel<UiItemTips>(PanelID.ItemTips);
         }
