@@ -91,13 +91,8 @@ namespace UI
                 GoArr.Add(go);
                 UIEventListener.Get(go).onPress = onPressTips;
                 go.GetComponent<BagItem>().InitShow(mlist[i], true);
-                // With a single item the slot index is forced to 1, so it lands in the second
-                // column, at x 100, not 0. This also ends the loop.
-                if (mlist.Count == 1)
-                {
-                    i = 1;
-                }
-                // Six columns, 100 wide and 120 tall; item 7 (i = 7) sits at (100, -120).
+                // Six columns, 100 wide and 120 tall; item 7 (i = 7) sits at (100, -120), and a
+                // single item at 0, centred on the background.
                 go.transform.localPosition = new Vector3(i%6*100, -i/6*120, 0);
             }
             // More than 18 items (three full rows) switches on the hint, clipping, scrolling and
