@@ -117,5 +117,19 @@ namespace Tests
             Run("click TuiSong/Pk/Button", "click UiSystemSet(Clone)/CloseButton");
             Assert.Contains("arena", GameData.Ins.m_pushTag.Split(','));
         }
+
+        /// <summary>The hero show's property chart (CapacityGraphics) is seen once built: it is turned off while its mesh is
+        /// rebuilt, and on again.</summary>
+        [Fact]
+        public void ThePropertyChartIsShownOnceBuilt()
+        {
+            var go = new GameObject("3DModel");
+            var filter = go.AddComponent<MeshFilter>();
+            filter.sharedMesh = new Mesh { vertices = new Vector3[6] };
+            var chart = go.AddComponent<CapacityGraphics>();
+            chart.meshFilter = filter;
+            chart.InitGraphics(new[] { 6, 5, 4, 3, 2 });
+            Assert.True(go.activeSelf);
+        }
     }
 }
