@@ -184,6 +184,19 @@ namespace Tests
             Assert.Empty(DataMgr.DataManager.getMailData().mMails);
         }
 
+        /// <summary>Issue 95: a claim-all reply that gives glory coins and soul coins shows each as a reward of its own.</summary>
+        [Fact]
+        public void ClaimAllShowsGloryAndSoulCoinsApart()
+        {
+            AtMain();
+            UiMailData mail = DataMgr.DataManager.getMailData();
+            mail.OnGOMailBackHandle(new System.Collections.Generic.List<Net.MsgData> {
+                new Net.MsgData(System.Convert.ToInt32(Net.MsgId.ACK_COIN_GLORYCOIN), "{\"Changed\":30}"),
+                new Net.MsgData(System.Convert.ToInt32(Net.MsgId.ACK_SOUL_COIN), "{\"Changed\":50}") });
+            Assert.Equal(new[] { 30, 50 }, mail.mItemList.ConvertAll(item => item.count));
+            Run("click UiMailReward(Clone)/bgClick");
+        }
+
         /// <summary>A message sent to the world chat shows once, a refresh adds nothing, and an empty one is not sent.</summary>
         [Fact]
         public void WorldChatShowsEachMessageOnce()
