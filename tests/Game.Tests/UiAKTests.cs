@@ -171,6 +171,19 @@ namespace Tests
         }
 
         /// <summary>
+        /// Issue 95: the growth fund's red point shows for a reached reward not yet claimed, a later one too (team
+        /// level 47, rewards 1 to 4 claimed, reward 5 at level 45 open).
+        /// </summary>
+        [Fact]
+        public void GrowthFundRedPointShowsForALaterRewardNotClaimed()
+        {
+            ScreensTests.Screens();
+            ScreensTests.Login(47, "{\"Event\":{\"GrowthFund\":31}}");
+            Assert.True(DataMgr.DataManager.getNewActivityData().CheckRedPointForGrowth());
+            Assert.True(new Client.Data.UiMainActivityData().CheckRedPointForGrowth());
+        }
+
+        /// <summary>
         /// A normal stage's multi-sweep runs as many times as the vigour pays for, ten at most, and
         /// its button says so.
         /// </summary>
