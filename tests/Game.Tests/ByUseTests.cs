@@ -260,6 +260,26 @@ namespace Tests
             Assert.Equal("This day is not open yet.", Find("UiPromopt(Clone)/Sprite/TipsLabel").GetComponent<UILabel>().text);
         }
 
+        /// <summary>The carnival's day of an account made 800 days before the server's time counts every year boundary crossed.</summary>
+        [Fact]
+        public void CarnivalDayOfAnAccountMadeYearsAgoCountsEveryYear()
+        {
+            ScreensTests.Screens();
+            long made = Me.User.CreateTime;
+            try
+            {
+                Me.User.CreateTime = Singleton<ServerTime>.me.serverTime - 800L * 86400;
+                DataMgr.DataManager.getCarnivalData().InitCanivalData();
+                System.DateTime from = Utils.GetTime(Me.User.CreateTime.ToString()), to = Utils.GetTime(Singleton<ServerTime>.me.serverTime.ToString());
+                Assert.Equal((to.Date - from.Date).Days + 1, DataMgr.DataManager.getCarnivalData().m_CurrentDayIndex);
+            }
+            finally
+            {
+                Me.User.CreateTime = made;
+                DataMgr.DataManager.getCarnivalData().InitCanivalData();
+            }
+        }
+
         /// <summary>A sweep of several runs is refused at VIP 0; a sweep of a stage won with three stars opens the VIP shop for a while,
         /// and its tip goes to the VIP shop.</summary>
         [Fact]
