@@ -108,6 +108,23 @@ namespace Tests
             Assert.Equal(new[] { 20, 18 }, got.ConvertAll(m => m.MsgId));
         }
 
+        /// <summary>A string request (SendMsgStr's) that ended with no reply, as a refused connection ends, tips the failure and
+        /// skips its handler.</summary>
+        [Fact]
+        public void AStringRequestWithNoReplyTipsTheFailure()
+        {
+            HttpMgr http = Setup();
+            HTTP.Request request = new HTTP.Request("GET", "http://127.0.0.1/server.lst");
+            request.exception = new System.Net.Http.HttpRequestException("Connection refused");
+            string got = null;
+            MsgCallBackHandlerStr handler = text => got = text;
+            typeof(HttpMgr).GetMethod("DealAck", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(http, new object[] { request, null, handler });
+
+            Assert.Null(got);
+            Assert.True(PanelManage.me.GetPanel<UiPromopt>(PanelID.PromptPanel).IsVisible());
+        }
+
         [Fact]
         public void AnErrorMessageStopsTheDispatchAndTheHandler()
         {
