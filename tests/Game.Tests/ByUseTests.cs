@@ -234,6 +234,20 @@ namespace Tests
             Assert.Null(Find("UiSevenDayLogin(Clone)/ScrollView/Grid/UiSignDayItem(Clone)#2/click"));
         }
 
+        /// <summary>The seven-day login opened again shows each day's gifts once: the rows it reuses drop the gifts they showed.</summary>
+        [Fact]
+        public void SevenDayLoginOpenedAgainShowsEachGiftOnce()
+        {
+            AtMain();
+            Run("click UiMain2(Clone)/AnchorTopRight/QiRiLiBao", "wait 1");
+            Transform gifts = Find("UiSevenDayLogin(Clone)/ScrollView/Grid/UiSignDayItem(Clone)").GetComponent<SignDayItem>().itemParent.transform;
+            int count = gifts.childCount;
+            Assert.True(count > 0);
+            AtMain();
+            Run("click UiMain2(Clone)/AnchorTopRight/QiRiLiBao", "wait 1");
+            Assert.Equal(count, gifts.childCount);
+        }
+
         /// <summary>The online reward's first prize is claimed at once; the next waits its minute.</summary>
         [Fact]
         public void OnlineRewardGivesThePrizesStepByStep()
