@@ -201,6 +201,25 @@ namespace Tests
             Home();
         }
 
+        /// <summary>The arena's tries bought with its add button and the prompt's confirm are bought once: a notice
+        /// confirmed later buys none.</summary>
+        [Fact]
+        public void TheArenaTriesBuyIsConfirmedOnce()
+        {
+            ScreensTests.Screens();
+            int tries = GameData.m_ArenaTimes + Client.Data.UserData.me.GetRelationExtTimes(4);
+            ScreensTests.Start().Store.Find("screens").Player["Arena"]["DailyTimes"] = tries;
+            Client.Data.UserData.me.player.Arena.DailyTimes = tries;
+            Hall(3);
+            int bought = Client.Data.UserData.me.player.Arena.BuyTimes;
+            Run("click UiArenaMain(Clone)/DuiZhanXinXi/TiaoZhanCiShu/ZengJiaButton", "wait 1", "click UiPromopt2(Clone)/Sprite/ButtonConfirm", "wait 1");
+            Assert.Equal(bought + 1, Client.Data.UserData.me.player.Arena.BuyTimes);
+            PanelManage.me.ShowCommonTips_2("notice");
+            Run("click UiPromopt2(Clone)/Sprite/ButtonConfirm", "wait 1");
+            Assert.Equal(bought + 1, Client.Data.UserData.me.player.Arena.BuyTimes);
+            Home();
+        }
+
         /// <summary>The arena shop's refresh takes its price (SystemRefreshCost 11) in arena points, the shop's currency: the first
         /// 20 of the 20 held, the diamonds kept; the next, 50, is refused.</summary>
         [Fact]
