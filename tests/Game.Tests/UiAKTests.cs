@@ -146,6 +146,22 @@ namespace Tests
         }
 
         /// <summary>
+        /// The resolve screen's advanced button picks the advanced mode (with no gear chosen, the tip says so).
+        /// </summary>
+        [Fact]
+        public void TheAdvancedResolveButtonPicksTheAdvancedMode()
+        {
+            ScreensTests.Screens();
+            DataMgr.DataManager.getEquipResolveData().Init();
+            UiEquipResolveInfo info = PanelManage.me.GetPanel<UiEquipResolveInfo>(PanelID.EquipResolveInfo);
+            info.resolveType = 0;
+            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.EquipResolve, null, true);
+            Player.Program.Run("click UIEquipResolve(Clone)/GaoJiFenJieButton");
+            Assert.Equal(1, info.resolveType);
+            PanelManage.me.getPanelById(PanelID.EquipResolve).SetVisible(false);
+        }
+
+        /// <summary>
         /// The growth fund lists the rewards the team level reached and not yet claimed first, with
         /// their claim button; then those not reached; the claimed last, marked as claimed.
         /// </summary>
