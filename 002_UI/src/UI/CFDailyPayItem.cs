@@ -153,12 +153,7 @@ namespace UI
 			// and only those for which RewardItem gives an item.
 			for (int i = 0; i < data.Reward.Length; i++)
 			{
-				Client.Data.Item rewardItem = Utils.RewardItem(data.Reward[i]);
-				UpdateShow(i, rewardItem);
-				if (rewardItem != null)
-				{
-					items[i].gameObject.SetActive(true);
-				}
+				UpdateShow(i, Utils.RewardItem(data.Reward[i]));
 			}
 
 			if (type == 1)

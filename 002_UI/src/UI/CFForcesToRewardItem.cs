@@ -88,14 +88,8 @@ namespace UI
             }
             for (int j = 0; j < data.Reward.Length; j++)
             {
-                // UpdateShow hides a slot whose reward gives no item. The next step keeps such a
-                // slot hidden and shows only slots that hold an item.
-                Item rewardItem = Utils.RewardItem(data.Reward[j]);
-                this.UpdateShow(j, rewardItem);
-                if (rewardItem != null)
-                {
-                    this.items[j].gameObject.SetActive(true);
-                }
+                // UpdateShow shows a slot that holds an item and hides one whose reward gives none.
+                this.UpdateShow(j, Utils.RewardItem(data.Reward[j]));
             }
             this.TiaoJian.text = Singleton<StringManager>.me.GetById(StringIndex.Name1130) + this.mData.Count.ToString();
             this.UpdateState();

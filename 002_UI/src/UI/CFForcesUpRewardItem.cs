@@ -61,10 +61,6 @@ namespace UI
             for (int j = 0; j < data.Reward.Length; j++)
             {
                 UpdateShow(j, Utils.RewardItem(data.Reward[j]));
-                if (j < data.Reward.Length && Utils.RewardItem(data.Reward[j]) != null)
-                {
-                    items[j].gameObject.SetActive(true);
-                }
             }
             TiaoJian.text = Singleton<StringManager>.me.GetById(StringIndex.Name1131) + mData.Count.ToString();
             UpdateState();

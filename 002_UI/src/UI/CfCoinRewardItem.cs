@@ -79,12 +79,7 @@ namespace UI
             }
             for (int j = 0; j < data.Reward.Length; j++)
             {
-                Item rewardItem = Utils.RewardItem(data.Reward[j]);
-                this.UpdateShow(j, rewardItem);
-                if (rewardItem != null)
-                {
-                    this.items[j].gameObject.SetActive(true);
-                }
+                this.UpdateShow(j, Utils.RewardItem(data.Reward[j]));
             }
             // The tier threshold is placed into a localized format string.
             this.TiaoJian.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name873), this.mData.Count);

@@ -66,12 +66,7 @@ namespace UI
 			}
 			for (int i = 0; i < data.Reward.Length; i++)
 			{
-				Client.Data.Item rewardItem = Utils.RewardItem(data.Reward[i]);
-				UpdateShow(i, rewardItem);
-				if (rewardItem != null)
-				{
-					items[i].gameObject.SetActive(true);
-				}
+				UpdateShow(i, Utils.RewardItem(data.Reward[i]));
 			}
 			TiaoJian.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name865), data.Count);
 
