@@ -424,7 +424,7 @@ namespace UI
 		}
 
 		/// <summary>
-		/// At 1 the left arrow hides, and at 5 the right arrow hides. Values 2 and 4 turn them back
+		/// At 1 the left arrow hides, and at 5 the right arrow hides. Values 2, 3 and 4 turn them back
 		/// on. A jump straight from 1 to 5 would leave the left arrow hidden.
 		/// </summary>
 		void FilterChanged(Net.Data.Island newisland)
@@ -442,6 +442,8 @@ namespace UI
 				break;
 			case 3:
 				StrQ=StringManager.me.GetById(StringIndex.Name539);
+				preQualityBtn.SetActive(true);
+				nextQualityBtn.SetActive(true);
 				break;
 			case 4:
 				StrQ=StringManager.me.GetById(StringIndex.Name540);
