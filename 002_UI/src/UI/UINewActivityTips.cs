@@ -64,6 +64,8 @@ namespace UI
 
         private void OnGoHandle(GameObject go)
         {
+            if (!isCanClcik)
+                return;
             // Festival tips open the carnival panel; every other type opens its own activity
             // screen by type.
             if (DataMgr.DataManager.getUiNewActivityTipsssData().activityList[0].mData.Type == (int)Client.Data.ActivityType.TYPE_Festival)//节日节点
@@ -83,6 +85,7 @@ namespace UI
                 {
                     // For zero-recharge the removal and refresh wait 1.5 seconds, so the current
                     // tip stays in the list until SetShow runs.
+                    isCanClcik = false;
                     Game.Ins.InvokeFun(SetShow, 1.5f);
                 }
                 else
@@ -104,6 +107,7 @@ namespace UI
         /// </summary>
         private void SetShow()
         {
+            isCanClcik = true;
             DataMgr.DataManager.getUiNewActivityTipsssData().activityList.RemoveAt(0);
             UpdataShow();
         }
@@ -119,6 +123,8 @@ namespace UI
 
         protected override void OnCloseBtnClick(GameObject go)
         {
+            if (!isCanClcik)
+                return;
             // Same rule as the go button: drop the head only when a next tip exists, otherwise
             // hide.
             if (DataMgr.DataManager.getUiNewActivityTipsssData().activityList.Count > 1)
