@@ -60,6 +60,7 @@ namespace UI
             // The arrow is flipped to match the collapsed state.
             m_arrow.transform.localScale = new Vector3(1, -1f, 1f);
             m_mask.SetActive(false);
+            RefreshRedPoint();
             RefreshRedPointChild();
         }
 
