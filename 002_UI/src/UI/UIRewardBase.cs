@@ -92,11 +92,12 @@ namespace UI
                 GoArr.Add(go);
                 UIEventListener.Get(go).onPress = onPressTips;
                 go.GetComponent<BagItem>().InitShow(items[i], true, BagItem.BagItemPanelType.Default);
-                // A single item is moved to slot 1, which is 100 units across, so it sits in the
-                // middle of the fixed-width background. Setting i to 1 also ends the loop.
+                // A single item is placed at the grid origin, so it sits in the middle of the
+                // fixed-width background, and the loop ends.
                 if (items.Count == 1)
                 {
-                    i = 1; //单个物品时调整位置并结束循环
+                    go.transform.localPosition = Vector3.zero;
+                    break; //单个物品时调整位置并结束循环
                 }
                 // Six items per row, 100 units apart, rows 120 apart; for example item 7 lands at
                 // (100, -120).
