@@ -116,6 +116,7 @@ namespace UI
                 equipDis.SetActive(true);
                 EquipmentData temp = Singleton<Table<EquipmentData>>.me.GetById(Singleton<UiShopBuyData>.me.mId);
                 equipPos.text = "【" + DataManager.getEquipStrengthData().GetEquipType(temp.Type) + "】";
+                equipPos.gameObject.SetActive(true);
                 string baseAttr = DataManager.getEquipStrengthData().ShowPropertyToChinese(temp.BaseAttrProperty, temp.BaseAttrValue, false, false);
                 string pEn1 = DataManager.getEquipStrengthData().ShowPropertyToChinese(temp.AddadAttr1, 0, false, false);
                 string pEn2 = DataManager.getEquipStrengthData().ShowPropertyToChinese(temp.AddadAttr2, 0, false, false);
