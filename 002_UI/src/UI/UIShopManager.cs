@@ -230,6 +230,7 @@ namespace UI
             if (Singleton<UserData>.me.player.Vip >= 5)
             {
                 tabBtnItems[5].isOpen = true;
+                tabBtnItems[5].WeiKaiQi.SetActive(false);
                 if (tabBtnItems[5].isChose)
                 {
                     tabBtnItems[5].XuanZhong.SetActive(true);
