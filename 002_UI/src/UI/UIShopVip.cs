@@ -96,11 +96,12 @@ namespace UI
             // Only the first message in the reply is read. An empty reply list would throw here.
             Shop shop = MsgJson.JsonDeserializeObject<Shop>(listData[0].Data);
 
-            // The player's shop is replaced by the reply before the null check that follows.
-            Singleton<UserData>.me.player.Shop = shop.shop;
-
+            // The player's shop is replaced by the reply when the reply is not null.
             if (shop != null)
+            {
+                Singleton<UserData>.me.player.Shop = shop.shop;
                 UpdateUiFromShop(shop.shop);
+            }
         }
 
         //返回回调
