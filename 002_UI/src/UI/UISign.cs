@@ -372,6 +372,12 @@ namespace UI
 
 		private void UpdateSignView()
 		{
+			texture.transform.parent = pScrollView.transform;
+			for (int j = 0; j < pSignItemList.Count; j++)
+			{
+				UnityEngine.Object.DestroyImmediate(pSignItemList[j].gameObject);
+			}
+			pSignItemList.Clear();
 			// Building stops at the first entry whose month is 0, which treats it as an unused
 			// trailing day.
 			for (int i = 0; i < m_SignList.Count && m_SignList[i].Mon != 0; i++)
@@ -424,11 +430,12 @@ namespace UI
 					pSignItemList[i].RefreshUi(false);
 				}
 			}
-			// This check only logs; the index is still used below, so a value of 0 or above the
-			// item count fails at the list access that follows.
+			// An index of 0 or above the item count is logged and the rest of the refresh is
+			// skipped, since the list access that follows would fail.
 			if (currentindex < 1 || currentindex > pSignItemList.Count)
 			{
 				Debug.LogError("Error UISign.RefreshSignItemUi:currentindex(" + currentindex + "),pSignItemList(" + pSignItemList.Count + ")");
+				return;
 			}
 			if ((1u & Singleton<UserData>.me.player.Event.MonthCheckIn) == 0)
 			{
