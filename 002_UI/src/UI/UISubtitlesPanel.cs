@@ -74,6 +74,10 @@ namespace UI
 
         public void Next()
         {
+            if (this.txs == null || this.txsIndex >= this.txs.Length)
+            {
+                return;
+            }
             this.timeToNext.Reset(3f); //执行完稍微等待一下
             this.timeToHide = this.hideDuation;
             this.timeToShow = this.showDuation;
@@ -110,11 +114,12 @@ namespace UI
                     this.txsIndex++;
                     if (txsIndex >= txs.Length)
                     {
+                        this.action = 0;
+                        this.SetVisible(false);
                         if (finishCallBack != null)
                         {
                             finishCallBack();
                         }
-                        this.action = 0;
                         return;
                     }
 
