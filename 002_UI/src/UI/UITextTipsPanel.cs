@@ -50,6 +50,11 @@ namespace UI
 
         public void ShowAnimation(List<string> descList)
         {
+            for (int i = 0; i < m_effects.Count; i++)
+            {
+                m_effects[i].SetActive(false);
+                m_effectsPool.Add(m_effects[i]);
+            }
             m_effects.Clear();
             m_qEffects.Clear();
             // Labels are queued in reverse order, so the highest line appears first and line 0
