@@ -125,9 +125,9 @@ namespace UI
 
 			//不为5的倍数,增加偏移量,参照物5个
 			float xxx = ((num - minNum)* moveDic);
-			// Scrolls along y with a base of 46, matching the reset position used in UpdateList.
-			ScrollObj.transform.localPosition = new Vector3(0, Mathf.Abs(xxx) + 46, 0);
-			ScrollPanel.clipOffset = new Vector2(0, -46 - xxx);
+			// Scrolls along x, keeping the vertical reset position used in UpdateList.
+			ScrollObj.transform.localPosition = new Vector3(-xxx, ScrollObj.transform.localPosition.y, 0);
+			ScrollPanel.clipOffset = new Vector2(xxx, ScrollPanel.clipOffset.y);
 		}
 			
 		protected override void onShow()
