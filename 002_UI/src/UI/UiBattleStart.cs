@@ -30,7 +30,8 @@ namespace UI
         {
             base.onShow();
             // The panel hides itself when the fade ends. PlayForward does not reset the tween, so
-            // a replay depends on the tween's own state.
+            // it is rewound to its start before each replay.
+            tween.ResetToBeginning();
             tween.PlayForward();
         }
         void tweenFinish()
