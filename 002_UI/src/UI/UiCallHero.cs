@@ -438,7 +438,7 @@ namespace UI
                 }
                 else
                 {
-                    DataManager.getCallRewardData().mShowCoin = GetChallengePropCount(201) - 1 + "/1";
+                    DataManager.getCallRewardData().mShowCoin = Math.Max(GetChallengePropCount(201) - 1, 0) + "/1";
                 }
 
             }
@@ -476,10 +476,10 @@ namespace UI
         {
 
             DataManager.getCallRewardData().isShiKongShiLian = false;
-            // The single gold draw is sent when a 201 ticket is held or the free cooldown has run
-            // out; otherwise the item source screen for 201 opens. mRollCardCD starts at 0 before
-            // the first update, which also passes this check.
-            if (GetChallengePropCount(201) >= 1 || mRollCardCD <= 0)
+            // The single gold draw is sent when a 201 ticket is held or a free draw remains and its
+            // cooldown has run out; otherwise the item source screen for 201 opens. mRollCardCD
+            // starts at 0 before the first update, which also passes this check.
+            if (GetChallengePropCount(201) >= 1 || (Singleton<UserData>.me.player.DailyTimes.RollCard > 0 && mRollCardCD <= 0))
             {
                 DataManager.getCallRewardData().mButtonName = Singleton<StringManager>.me.GetById(StringIndex.Name283);
                 DataManager.getCallRewardData().mShowCoin = GetChallengePropCount(201) + "/1";

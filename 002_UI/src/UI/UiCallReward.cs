@@ -481,7 +481,7 @@ namespace UI
             }
             else if (DataManager.getCallRewardData().mSelectId == 0)
             {
-                DataManager.getCallRewardData().mShowCoin = GetChallengePropCount(201) - 1 + "/1";
+                DataManager.getCallRewardData().mShowCoin = Math.Max(GetChallengePropCount(201) - 1, 0) + "/1";
             }
         }
 
