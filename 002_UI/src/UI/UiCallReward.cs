@@ -39,6 +39,7 @@ namespace UI
         private GameObject m_effectOrange;
         private GameObject m_effectBlueStartAnimation;
         private Dictionary<int, Item> diDropItems = new Dictionary<int, Item>();
+        private Dictionary<int, int> diDropCounts = new Dictionary<int, int>();
         public GameObject XiaoXiGo;
         private UILabel xiaoxiDes;
         public GameObject m_BiaoTiObj;
@@ -496,6 +497,7 @@ namespace UI
         {
             TargetPos.Clear();
             this.diDropItems.Clear();
+            this.diDropCounts.Clear();
             // _tempDropItem is the list that is shown: the drop list without items 201 and 202.
             // The layout, the animation and the log all index into it.
             DataManager.getCallRewardData()._tempDropItem.Clear();
@@ -747,6 +749,10 @@ namespace UI
                 this.m_okBtn.transform.localPosition = new Vector3(176, -313, 0);
                 m_callBtn.SetActive(true);
                 m_passBtn.SetActive(false);
+                if (this.m_times == 60 && m_type == 2 && !DataManager.getCallRewardData().isShiKongShiLian)
+                {
+                    UpdateLogs(10);
+                }
 
                 if (Singleton<GuideManager>.me.m_curStep == 2)
                 {
@@ -786,6 +792,8 @@ namespace UI
             }
             this.DelayExec();                //结束调用到下一个new步骤
             this.m_ShikongTimesXIanshi.text = this.m_ShikongTimesXIanshi.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name965), 10);
+            diDropItems.Clear();
+            diDropCounts.Clear();
             // Logs all ten rows of six, items 0 to 59.
             for (int i = 1; i < 11; i++)
             {
@@ -802,15 +810,16 @@ namespace UI
         {
             for (int i = 6 * count - 6; i < 6 * count; i++)
             {
-                // Merges by item Id. The first Item of an Id is stored itself, so later counts are
-                // added onto that same object.
+                // Merges by item Id. The first Item of an Id is stored itself, and the summed
+                // counts are kept apart in diDropCounts.
                 if (diDropItems.ContainsKey(DataManager.getCallRewardData()._tempDropItem[i].item.Id))
                 {
-                    diDropItems[DataManager.getCallRewardData()._tempDropItem[i].item.Id].count += DataManager.getCallRewardData()._tempDropItem[i].count;
+                    diDropCounts[DataManager.getCallRewardData()._tempDropItem[i].item.Id] += DataManager.getCallRewardData()._tempDropItem[i].count;
                 }
                 else
                 { 
                     diDropItems[DataManager.getCallRewardData()._tempDropItem[i].item.Id] = DataManager.getCallRewardData()._tempDropItem[i];
+                    diDropCounts[DataManager.getCallRewardData()._tempDropItem[i].item.Id] = DataManager.getCallRewardData()._tempDropItem[i].count;
                 }
             }
             string log = string.Empty;
@@ -822,7 +831,7 @@ namespace UI
                 log += (i == 0 ? Singleton<StringManager>.me.GetById(StringIndex.Name964) : "\n" + Singleton<StringManager>.me.GetById(StringIndex.Name964)) +
                     GetColorStr(dropItem[i].item.Quality) + "  " +
                     dropItem[i].item.Name + "[-]  *  " +
-                    dropItem[i].count;
+                    diDropCounts[dropItem[i].item.Id];
             }
             // Each line is the prefix text, an NGUI colour tag, the name closed by [-], and the
             // count.
@@ -873,7 +882,7 @@ namespace UI
             else if (quality == 5)
                 return "[ff8000]";
 
-            return "bbbaaa";
+            return "[bbbaaa]";
         }
 
         int CompareDropItem(Item x, Item y)
