@@ -103,10 +103,14 @@ namespace UI
                 // A label that does not parse or reads 0 does not animate; power strings with
                 // formatting count as 0 here.
                 if(oldfp>0) 
+                {
                     if (oldfp != card.card.Fp)
                     {
                         Utils.PlayEffect(lblFp, oldfp, card.card.Fp);
                     }
+                }
+                else
+                    lblFp.text = UserData.getPowerStr(card.card.Fp);
             }
             else
             {
