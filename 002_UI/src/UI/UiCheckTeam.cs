@@ -339,6 +339,10 @@ namespace UI
             {
                 pJiantou[i].reset();
             }
+            for (int i = 0; i < 3; i++)
+            {
+                UpdateItemKeZi(i, pJianTou[i]);
+            }
         }
         /// <summary>
         /// index is a lane 0-2. When the front slot of the lane is empty, the marker goes on the
