@@ -23,6 +23,7 @@ namespace UI
         private string m_strEffectName;
         private float m_fEffectTime;
         private Vector3 m_vecScale;
+        private Coroutine m_effectRoutine;
 
         public override string GetResPath()
         {
@@ -59,7 +60,11 @@ namespace UI
             m_strEffectName = effectName;
             m_fEffectTime = dailyTime;
             m_vecScale = scale;
-            Game.Ins.StartCoroutine(ShowEffect());
+            if (m_effectRoutine != null)
+            {
+                Game.Ins.StopCoroutine(m_effectRoutine);
+            }
+            m_effectRoutine = Game.Ins.StartCoroutine(ShowEffect());
 
         }
 
@@ -86,8 +91,9 @@ namespace UI
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchHidePanel, PanelID.UnClickPanel, null, true);
             if (CallBack != null)
             {
-                CallBack();
+                Action callBack = CallBack;
                 CallBack = null;
+                callBack();
             }
             SetVisible(false);
         }
