@@ -230,7 +230,7 @@ namespace UI
             if (DataManager.getShopDataManager() != null)
             {
                 DataManager.getShopDataManager().isFromShop = false;
-                if (DataManager.getShopDataManager().changeBackDo == null)
+                if (DataManager.getShopDataManager().changeBackDo != null)
                 {
                     DataManager.getShopDataManager().changeBackDo = null;
                 }
