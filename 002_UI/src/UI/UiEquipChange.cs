@@ -104,6 +104,10 @@ namespace UI
                 case 0:
                 case 2:
                     //穿戴
+                    if (m_CurrentEquip == null)
+                    {
+                        break;
+                    }
                     if (m_CurrentEquip.item.NeedLevel > UiCardData.me.card.card.Level)
                     {
                         string CardNeedLevel = string.Format(StringManager.me.GetById(StringIndex.Name248), m_CurrentEquip.item.NeedLevel);
@@ -191,6 +195,7 @@ namespace UI
             {
                 case 0:
                     //向身上装备换衣服
+                    m_CurrentEquip = null;
                     break;
                 case 1:
                     //已有装备 点击动作为脱掉
