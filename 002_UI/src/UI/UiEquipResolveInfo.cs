@@ -155,6 +155,7 @@ namespace UI
             if (DataManager.getEquipResolveData().resolveEquipList.Count > 0)
             {
                 PanelManage.me.ShowCommonTips_2(StringManager.me.GetById(StringIndex.Name463), UI.ErrorID.Def);
+                ObserverEvent.RemoveEvent(SLG.eEventType.PormoptCloseMsg);
                 ObserverEvent.AddEventListener(SLG.eEventType.PormoptCloseMsg,BackDo);
 
             }
@@ -167,6 +168,7 @@ namespace UI
         }
         void BackDo(ObserverEventArgs args)
         {
+            ObserverEvent.RemoveEvent(SLG.eEventType.PormoptCloseMsg);
             SendMsgResolve();
             isCanResClick = false; 
         }
