@@ -291,10 +291,14 @@ namespace UI
 		private void OnNextClick(GameObject go)
 		{
 			this.buyNum += 1L;
-			// Clamps to maxNum; a single click never lets the quantity pass what the coin covers.
+			// Clamps to maxNum, then to at least 1, in the same order as the clamps in update.
 			if (this.buyNum >= this.maxNum)
 			{
 				this.buyNum = this.maxNum;
+			}
+			if (this.buyNum < 1L)
+			{
+				this.buyNum = 1L;
 			}
 			this.UpdateNeedCoin();
 		}
