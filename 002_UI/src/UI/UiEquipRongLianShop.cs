@@ -85,7 +85,7 @@ namespace UI
 			// Row 23 of the refresh-cost table holds the price steps for this shop.
 			SystemRefreshCostData newcostdata		=	Table<SystemRefreshCostData>.me.GetById (23);
 			RefIcon.spriteName = GameData.Ins.SetHuoBiIcon(newcostdata);
-			int curCount			=	UserData.me.player.Shop.RefNum;
+			int curCount			=	UserData.me.player.SmeltShop.RefNum;
 			// The count is clamped to the last step, so once refreshes go past the table every
 			// further refresh costs the highest price.
 			if (curCount >= newcostdata.NeedMoney.Length) {
