@@ -96,8 +96,9 @@ namespace UI
 		public void UpdateUI(){
 			for (int i = 0; i < 4; i++)
 			{
-				// Empty equip slots are skipped, so their views keep whatever they showed before.
+				// Empty equip slots are hidden, so their views do not show a previous card's equipment.
 				Equip equip = UiCardData.me.mainPanel.equips[i] as Equip;
+				Items[i].SetActive(equip != null);
 				if(equip != null)
 				{
 					EquipItem star = new EquipItem();
