@@ -98,6 +98,7 @@ namespace UI
                     for (int j = 0; j < tasks.Length; j++)
                     {
                         taskId = tasks[j].Id;
+                        recivedBg.SetActive(false);
                         ActivityData aData = DataMgr.DataManager.getAllActivityData().GetActivityTableData(id, tasks[j].Id);
                         List<Gift> _gifts = DataMgr.DataManager.getAllActivityData().GetGifts(aData);
                         createItemList(_gifts);
