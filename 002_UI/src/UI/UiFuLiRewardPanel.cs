@@ -108,12 +108,13 @@ namespace UI
         /// <param name="boolen"></param>
         private void OnItemPress(GameObject go, System.Boolean boolen)
         {
-            Client.Data.Item temp = go.GetComponent<BagItem>().ItemData;
+            BagItem bagItem = go.GetComponent<BagItem>();
+            Client.Data.Item temp = bagItem != null ? bagItem.ItemData : null;
 
             tips = PanelManage.me.GetPanel<UiItemTips>(PanelID.ItemTips);
             tipscard = PanelManage.me.GetPanel<UiHeadTips>(PanelID.HeadTips);
 
-            if (boolen)
+            if (boolen && temp != null)
             {
                 if (temp.IsCard && temp.count == 1)
                 {
