@@ -151,8 +151,8 @@ namespace Tests
         }
 
         /// <summary>Beast star and break: a common practice and a better one (its toggle picked: 2 stones, 100 coin) fill the Fox
-        /// Spirit's star bar (170 of 100), its star rises, and its power with it; a best practice (5 stones) past the stones held is refused,
-        /// ten practices lack stones and show where to get them.</summary>
+        /// Spirit's star bar (170 of 100), its star rises, and its power with it; a best practice (5 stones) past the stones held sends nothing,
+        /// like ten practices it lacks stones and shows where to get them.</summary>
         [Fact]
         public void BeastPractisesToItsNextStar()
         {
@@ -169,10 +169,13 @@ namespace Tests
             CardJobsTests.Run("click UiUpSuccess(Clone)/ButtonBack", "wait 1");
             string bar = Player.Program.Find("UiTuPo(Clone)/ShengJi/JinYan/Shu").GetComponent<UILabel>().text;
             CardJobsTests.Run("click UiTuPo(Clone)/XiuLianClass/HaoHua/Toggle", "click UiTuPo(Clone)/JinBiButton", "wait 1");
-            Assert.Equal("Not enough Beast Training Stone.", CardJobsTests.Tip());
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.GainPanel));
+            CardJobsTests.Run("click UiGain(Clone)/UiItemGain/CloseButton", "wait 1");
             Assert.Equal(stones - 3, UiBagData.me.GetDrugCountById(5001));
             Assert.Equal(bar, Player.Program.Find("UiTuPo(Clone)/ShengJi/JinYan/Shu").GetComponent<UILabel>().text);
-            CardJobsTests.Run("click UiTuPo(Clone)/ZuanShiButton", "wait 1");
+            CardJobsTests.Run("click UiTuPo(Clone)/ZuanShiButton");
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.GainPanel));
+            CardJobsTests.Run("wait 1");
             Assert.Equal(5001, PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel).m_GainItemId);
             Assert.True(UserData.me.player.Cards[100001].Fp > fp);
             Assert.Equal(UserData.me.player.Cards[100001].Fp.ToString(), Player.Program.Find("UiGodAnimalMain(Clone)/UpLevelAndStar/mGodFp").GetComponent<UILabel>().text);

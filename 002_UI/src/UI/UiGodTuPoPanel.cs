@@ -159,6 +159,7 @@ namespace UI
             }
             // Ten practices need ten times the single cost; too few items opens the material
             // source panel and sends nothing.
+            mGoditemNeedNums = GetSelectedNeedNums();
             if (mGoditemNeedNums * 10 > mGoditemNums)
             {
                 OnOpenGetMethodClick(null);
@@ -179,6 +180,7 @@ namespace UI
                 GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name910), 2);
                 return;
             }
+            mGoditemNeedNums = GetSelectedNeedNums();
             if (mGoditemNeedNums > mGoditemNums)
             {
                 OnOpenGetMethodClick(null);
@@ -214,6 +216,19 @@ namespace UI
             }
 
             return type;
+        }
+
+        private int GetSelectedNeedNums()
+        {
+            switch (GetPracticeType(m_practicingUseType.mCurrentState))
+            {
+                case 1:
+                    return m_costData.BetterGrow[2];
+                case 2:
+                    return m_costData.BestGrow[2];
+                default:
+                    return m_costData.NormalGrow[2];
+            }
         }
 
         void OpenGoldPanel()
