@@ -34,11 +34,10 @@ namespace UI
             this.mprefab2 = prefabs[2];
             this.m_clostBtn = PanelTools.FindChild(Root, "CloseButton");
             this.hostileForceView = PanelTools.FindChild<UIScrollView>(Root,"Scroll ViewZhu");
-            // Both grids are looked up by the same name "Grid", so both fields may resolve to the
-            // same object.
-            this.hostileForceGrid = PanelTools.FindChild<UIGrid>(Root, "Grid");
+            // Both grids share the name "Grid", so each is looked up under its own scroll view.
+            this.hostileForceGrid = PanelTools.FindChild<UIGrid>(this.hostileForceView.gameObject, "Grid");
             this.gloryVime = PanelTools.FindChild<UIScrollView>(this.Root, "Scroll ViewFu");
-            this.gloryGrid = PanelTools.FindChild<UIGrid>(this.Root, "Grid");
+            this.gloryGrid = PanelTools.FindChild<UIGrid>(this.gloryVime.gameObject, "Grid");
             // Hidden after setup; it appears only through SetVisible.
             Root.SetActive(false);
         }
