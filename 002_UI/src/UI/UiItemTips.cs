@@ -138,11 +138,11 @@ namespace UI
             }
             // With isTrue, type 3 items hide count, level and price rows regardless of the
             // settings above.
-            if (isTrue)
+            if (isTrue && _data.ItemType == 3)
             {
-                Amount.gameObject.SetActive(_data.ItemType == 3 ? false : true);
-                NeedLevel.gameObject.SetActive(_data.ItemType == 3 ? false : true);
-                chushouJiage.gameObject.SetActive(_data.ItemType == 3 ? false : true);
+                Amount.gameObject.SetActive(false);
+                NeedLevel.gameObject.SetActive(false);
+                chushouJiage.gameObject.SetActive(false);
             }
             ItemType.text = Singleton<StringManager>.me.GetById(StringIndex.Name180) + descLabel;
             // Currency types override the type line with the currency description.
