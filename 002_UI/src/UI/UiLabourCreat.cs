@@ -363,10 +363,12 @@ namespace UI
             {
                 labourGo = PanelTools.AddChild(SearchLabourParent, ItemPrefab);
                 _createItem = labourGo.AddComponent<LabourCreatItem>();
+                _createItem.Init();
                 // Every result goes to the same spot, and labourGo ends up pointing at the last
                 // one created.
                 labourGo.transform.localPosition = new Vector3(0, -140, 0);
                 _createItem.id = DataManager.getLabourData().mSearchLabour.Labours[i].ID;
+                _createItem.require = DataManager.getLabourData().mSearchLabour.Labours[i].Require;
                 _createItem.UpdateUI(DataManager.getLabourData().mSearchLabour.Labours[i]);
                 UIEventListener.Get(_createItem.ApplyBtn.gameObject).onClick = OnApplyJoinClick;
             }
