@@ -233,13 +233,15 @@ namespace UI
 
 
                 //BOSS
+                bool wasBoss = cardD.IsBoss;
                 if (_monsterData.Boss1 - 1 == i)
                 {
-                    // The flag is set on the shared table row and is never cleared in this method.
+                    // The flag is set on the shared table row and restored once the icon is drawn.
                     cardD.IsBoss = true;
                 }
 
                 eI.UpdateEnemyDis(card);
+                cardD.IsBoss = wasBoss;
             }
         }
 
