@@ -171,8 +171,8 @@ namespace UI
                     if (_card != null)
                     {
                         // The bar is a ratio to entry 0, so the list is expected to be sorted with
-                        // the highest damage first; a zero top damage gives NaN or infinity.
-                        StatItems[i].UpdateUi(_card.data.Id, _card.GetCard2DFigurelName(), CardUtils.getQualityBoxName(_card.card.Quality), _card.card.Star, _card.card.Level, statItemdata[i].damage, (float)statItemdata[i].damage / (float)statItemdata[0].damage);
+                        // the highest damage first; a zero top damage gives an empty bar.
+                        StatItems[i].UpdateUi(_card.data.Id, _card.GetCard2DFigurelName(), CardUtils.getQualityBoxName(_card.card.Quality), _card.card.Star, _card.card.Level, statItemdata[i].damage, statItemdata[0].damage == 0 ? 0f : (float)statItemdata[i].damage / (float)statItemdata[0].damage);
                     }
                     else
                     {
