@@ -54,7 +54,8 @@ namespace UI
         private void UpdateUi()
         {
             // Builds one line per log entry as a formatted time, then two spaces, then the text.
-            // With an empty log the loop does not run and mLogStr keeps the previous contents.
+            // With an empty log the loop does not run and mLogStr stays empty.
+            mLogStr = string.Empty;
             for (int i = 0; i < Singleton<UserData>.me.player.Labour.Log.Length; i++)
             {
                 DateTime umTime = Utils.GetTime(Singleton<UserData>.me.player.Labour.Log[i].Date.ToString());
