@@ -68,8 +68,8 @@ namespace UI
             SetVisible(false);
         }
         /// <summary>
-        /// Raises the scroll view's panel depth each time it is shown, then always requests page 0
-        /// even though mPage keeps its old value.
+        /// Raises the scroll view's panel depth each time it is shown, then resets mPage and
+        /// requests page 0.
         /// </summary>
         protected override void onShow()
         {
@@ -77,6 +77,7 @@ namespace UI
             mDepthCount++; 
             Singleton<GameUIManager>.me.SetUIPanelDepth(PanelTools.Find(Root, "GongHuiChengYuan/ScrollViewBody/ScrollView"));
             ScrollView.ResetPosition();
+            mPage = 0;
             DataManager.getLabourApplyListData().GetLabourApplyListMsg(0);
         }
         private void OnPrevOrNext(GameObject go)
@@ -169,6 +170,7 @@ namespace UI
                 }
                 // No applicants shows the empty label. Fewer than five rows fit without scrolling,
                 // so dragging is disabled.
+                showLabel.gameObject.SetActive(DataManager.getLabourApplyListData().applyers.Count == 0);
                 if (DataManager.getLabourApplyListData().applyers.Count == 0)
                 {
                     showLabel.gameObject.SetActive(true);
