@@ -21,7 +21,7 @@ namespace UI
 
         public override string GetResPath()
         {
-            return " UiLabourIcon.prefab";
+            return "UiLabourIcon.prefab";
         }
         public override PanelID GetPanelID()
         {
