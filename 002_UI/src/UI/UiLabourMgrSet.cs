@@ -66,8 +66,8 @@ namespace UI
             IconSp.spriteName = "icon/icon000"+( Singleton<UserData>.me.player.Labour.Icon + 1);
             MinLevelLabel.text = Singleton<UserData>.me.player.Labour.LvlLimit.ToString();
             mMinLvllimt = Singleton<UserData>.me.player.Labour.LvlLimit;
-            // mRequire is not reloaded here, so arrows and SureClick use the value left from the
-            // last session, starting at 0.
+            mRequire = Singleton<UserData>.me.player.Labour.Require;
+            // mRequire is reloaded here, so arrows and SureClick start from the current join rule.
             switch (Singleton<UserData>.me.player.Labour.Require)
             {
                 case 0:
