@@ -123,20 +123,19 @@ namespace UI
             if (fangdajing.activeSelf) return;
             // Remaining digs are read back from the label set by UpdateUI, so the label must
             // always hold a plain integer.
-            if (int.Parse(digTimes.text) == 0)
+            if (int.Parse(digTimes.text) <= 0)
             {
                 PanelManage.me.ShowCommonTips(Singleton<StringManager>.me.GetById(StringIndex.Name601), ErrorID.Def);
                 return;
             }
-            // Multi-touch is ignored. GetTouch(0) below needs at least one touch, so this path
-            // relies on a touch being present.
+            // Multi-touch is ignored. With no touch present the mouse position is used instead.
             if (Input.touchCount > 1)
             {
                 return;
             }
             // Input.GetTouch(0) throws when touchCount is 0, for example on a mouse click in the
-            // editor.
-            Vector3 pos = Input.GetTouch(0).position;
+            // editor, so it is only read when a touch is present.
+            Vector3 pos = Input.touchCount == 1 ? (Vector3)Input.GetTouch(0).position : Input.mousePosition;
             x = getPos(pos.x,true);
             y = getPos(pos.y,false);
             PlayEffect(pos);
@@ -211,8 +210,8 @@ namespace UI
 
         void UpdateUI()
         {
-            // Can go negative if the server counts more digs than free plus bought. OnBgClick only
-            // blocks an exact 0.
+            // Can go negative if the server counts more digs than free plus bought. OnBgClick
+            // blocks 0 and below.
             int totalDigTimes = freeTimes + UserData.me.player.Labour.DailyDigBuyTimes - UserData.me.player.Labour.DailyDigTimes;
             digTimes.text = totalDigTimes.ToString();
             // The cap of 10 purchases is hard-coded here and in BuyDigTiems; keep both in step.
