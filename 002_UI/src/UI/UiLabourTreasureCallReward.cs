@@ -104,6 +104,7 @@ namespace UI
         {
             base.onShow();
             m_bIsStartCardRoll = false;
+            m_okBtn.SetActive(false);
             for (int i = 0; i < items.Count; i++)
             {
                 items[i].SetActive(false);
