@@ -763,6 +763,11 @@ namespace UI
                 turn(0, rewardIndex[0] + 13 + 12);
                 rewardIndex.RemoveAt(0);
             }
+            else
+            {
+                ResetTurnTabel();
+                ShowTurnRewards();
+            }
 
             //获取剩余召唤次数
             checkSuperCastItemNum();
