@@ -147,6 +147,7 @@ namespace UI
 			if (callHeroTip != null)
 			{
 				Singleton<ResourcesPoolMgr>.me.ProcessInstantiateObjectDead(callHeroTip,"UIPrefab/");
+				callHeroTip = null;
 			}
 		}
 
@@ -455,9 +456,9 @@ namespace UI
 		    if (mCardListIndex.m_progress >= 1)
 		    {
                 PanelManage.me.ShowCommonTips_2(Singleton<StringManager>.me.GetById(StringIndex.Name1416), ErrorID.Def);
-                // This listener is added on every click, while onCallHero removes all listeners
-                // for this event. Several clicks before the tip closes can still send the request
-                // more than once.
+                // Listeners for this event are cleared before one is added, and onCallHero removes
+                // all listeners for this event, so one close sends the request once.
+                ObserverEvent.RemoveEvent(SLG.eEventType.PormoptCloseMsg);
                 ObserverEvent.AddEventListener(SLG.eEventType.PormoptCloseMsg, onCallHero);
 		    }
             else
