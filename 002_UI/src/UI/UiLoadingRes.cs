@@ -16,6 +16,7 @@ namespace UI
         private UILabel heroName;
 
         private int m_iCurProgress = 0;
+        private bool m_bListenersAdded = false;
         /// <summary>
         /// Starts at 1 and is floored to 1 in OnDelay so the progress division never divides by
         /// zero.
@@ -118,8 +119,8 @@ namespace UI
         }
 
         /// <summary>
-        /// Registers listeners again on every show; repeated shows without removal add duplicate
-        /// handlers, making progress advance several steps per table.
+        /// Registers listeners on the first show only, so each table advances progress by one
+        /// step.
         /// </summary>
         void OnDelay()
         {
@@ -127,9 +128,13 @@ namespace UI
             Game.Ins.starupStartCoroutine(TableManager.me.Init());
 
 
-            ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvComplete, onLoadComplete);
+            if (!m_bListenersAdded)
+            {
+                m_bListenersAdded = true;
+                ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvComplete, onLoadComplete);
 
-            ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvProgress, onLoadPress);
+                ObserverEvent.AddEventListener(SLG.eEventType.LoadCsvProgress, onLoadPress);
+            }
 
             // The table count is read after the load coroutine is started; a count of zero is
             // raised to 1.
@@ -226,6 +231,10 @@ namespace UI
             base.onShow();
             sliderProcess.value = 0;
             // Exactly one random tip is shown; OnFinished turns all of them off again.
+            for (int i = 0; i < tips.Length; i++)
+            {
+                tips[i].SetActive(false);
+            }
             tips[UnityEngine.Random.Range(0, tips.Length)].SetActive(true);
             onShowRefresh();
         }
