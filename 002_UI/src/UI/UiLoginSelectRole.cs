@@ -122,7 +122,7 @@ namespace UI
 
         private void OnRandomBtnClick(GameObject go)
         {
-            input.label.text = DataManager.getLoginData().GetRandomNick(1);
+            input.label.text = DataManager.getLoginData().GetRandomNick(DataManager.getLoginData().mRole);
         }
         public void ChangeNickConfirm(string _nick)
         {
