@@ -423,7 +423,7 @@ namespace UI
             legendSummonBtn.SetActive(DataMgr.DataManager.getAllActivityData().ShowActivityBtns(UiAllActivity.LegendSummonID));
             acBtn.SetActive(DataMgr.DataManager.getAllActivityData().ShowRechargeBtn());
             fuliReward.SetActive(DataMgr.DataManager.getAllActivityData().ShowWelfareBtn());
-            limitedTimeRebate.SetActive(DataMgr.DataManager.getAllActivityData().ShowActivityBtns(UiAllActivity.OneDayRechargeID));
+            limitedTimeRebate.SetActive(DataMgr.DataManager.getAllActivityData().ShowActivityBtns(UiAllActivity.LimitedRebate1));
             accumulateRecharge.SetActive(DataMgr.DataManager.getAllActivityData().ShowActivityBtns(UiAllActivity.AccumulatedRechargeID));
             oneDayRecahrge.SetActive(DataMgr.DataManager.getAllActivityData().ShowActivityBtns(UiAllActivity.OneDayRechargeID));
             multipleRecharge.SetActive(DataMgr.DataManager.getAllActivityData().ShowActivityBtns(UiAllActivity.MutipleRechargeID));
