@@ -210,9 +210,21 @@ namespace UI
         /// </summary>
         private void OnOneKeyReceiveClick(GameObject go)
         {
-            // This checks the row pool, not the data: the pool only grows, so once any row has
-            // been built this check no longer blocks the request.
-            if (m_listRewardItems.Count == 0)
+            // This checks the reward data: the tip shows when no reward is left unclaimed.
+            bool hasUnclaimed = false;
+            Dictionary<int, MineReward> rewards = DataManager.getMineData().m_dicRewards;
+            if (rewards != null)
+            {
+                foreach (MineReward reward in rewards.Values)
+                {
+                    if (!reward.IsRead)
+                    {
+                        hasUnclaimed = true;
+                        break;
+                    }
+                }
+            }
+            if (!hasUnclaimed)
             {
                 GameData.Ins.ShowTips(StringManager.me.GetById(StringIndex.Name1545), 2);
                 return;
