@@ -106,9 +106,9 @@ namespace UI
         public override void update()
         {
             base.update();
-            // A zero start time stops the timer for good, since it only advances inside this
-            // check.
-            if (curT != 0)
+            // The timer runs once a start time or reward items are set, since it only advances
+            // inside this check.
+            if (curT != 0 || (itemArr != null && itemArr.Count > 0))
             {
                 if(timeLabel)
                 {
