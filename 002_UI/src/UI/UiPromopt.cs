@@ -63,9 +63,9 @@ namespace UI
             tweenA.PlayForward();
             tweenP.ResetToBeginning();
             tweenP.PlayForward();
-            // A new delegate is added on every call, so after several notices one tween end runs
-            // OnTweenAlphaComplete several times.
-            tweenA.onFinished.Add(new EventDelegate(OnTweenAlphaComplete));
+            // The completion delegate is added only once, so each tween end runs
+            // OnTweenAlphaComplete once.
+            EventDelegate.Add(tweenA.onFinished, OnTweenAlphaComplete);
         }
         void OnTweenAlphaComplete()
         {
