@@ -60,9 +60,9 @@ namespace UI
             tweenA.PlayForward();
             tweenP.ResetToBeginning();
             tweenP.PlayForward();
-            // A new delegate is added on every call, so repeated prompts pile up completion
+            // The completion handler is added only once, so repeated prompts do not pile up
             // handlers.
-            tweenA.onFinished.Add(new EventDelegate(OnTweenAlphaComplete));
+            EventDelegate.Add(tweenA.onFinished, OnTweenAlphaComplete);
         }
         /// <summary>
         /// 动画播放完成...
