@@ -39,8 +39,8 @@ namespace UI
             m_clostBtn = PanelTools.Find(Root, "Sprite/ButtonClose");
 
             labelBuyTimes = PanelTools.Find<UILabel>(Root, "Sprite/BuyTimesLabel");
-            // The buy-times line is hidden at init and only appears after SetBuyTimesDesc. Nothing
-            // shown here hides it again.
+            // The buy-times line is hidden at init and only appears after SetBuyTimesDesc.
+            // SetPromopt2 hides it again.
             labelBuyTimes.gameObject.SetActive(false);
 
             UIEventListener.Get(PanelTools.Find(Root, "Sprite/ButtonConfirm")).onClick = OnClose;
@@ -52,6 +52,7 @@ namespace UI
         {
             errorId = _id;
             label.text = _prompt;
+            labelBuyTimes.gameObject.SetActive(false);
         }
 
         public void SetBuyTimesDesc(string desc,bool isRed,bool isHidePanel = true)
