@@ -53,12 +53,12 @@ namespace UI
         protected override void onShow()
         {
             base.onShow();
-            if(DataMgr.DataManager.getQCTdata().mIndex==-1)
+            int rank = DataMgr.DataManager.getQCTdata().mIndex;
+            if(rank==-1)
             {
                 // A rank of -1 shows the unranked text and is replaced by 99999 so the band lookup
-                // still finds a row. The value is stored back, so later opens take the formatted
-                // branch.
-                DataManager.getQCTdata().mIndex = 99999;
+                // still finds a row. Only a local copy changes, so later opens show the same text.
+                rank = 99999;
                 des.text = StringManager.me.GetById(StringIndex.Name1029);
             }
             else
@@ -71,7 +71,7 @@ namespace UI
             {
                 // The first row with LevelTop ≤ mIndex ≤ LevelBottom wins. With no match, the
                 // slots keep what they showed before.
-                if(DataManager.getQCTdata().mIndex >= tableDatas[i].LevelTop && DataManager.getQCTdata().mIndex <= tableDatas[i].LevelBottom)
+                if(rank >= tableDatas[i].LevelTop && rank <= tableDatas[i].LevelBottom)
                 {
                     UpdateShow(tableDatas[i]);
                     break;
