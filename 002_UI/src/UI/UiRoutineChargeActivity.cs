@@ -64,9 +64,9 @@ namespace UI
                     {
                         GameObject item = PanelTools.AddChild(gridParent, activityItem);
                         item.SetActive(true);
-                        // Rebate rows are placed by table index i, not by how many were added, so
-                        // non-rebate rows in the table leave gaps in the layout.
-                        item.transform.localPosition = new Vector3(0, -cellHeight * i, 0);
+                        // Rebate rows are placed by how many were added, so non-rebate rows in
+                        // the table leave no gaps in the layout.
+                        item.transform.localPosition = new Vector3(0, -cellHeight * itemArr.Count, 0);
                         itemArr.Add(item);
                         UIEventListener.Get(item).onClick = ClickRebateTab;
                         ActivityItem skillItem = item.GetComponent<ActivityItem>();
