@@ -60,8 +60,8 @@ namespace UI
             mView.GetComponent<UIScrollView>().ResetPosition();
             DataManager.getShopPointPanelData().getShopPointDatas();
             Singleton<GameUIManager>.me.SetUIPanelDepth(mView);
-            // Tiles are created once; later opens reuse them and only add tiles when the list
-            // grows.
+            // Tiles are created once; later opens reuse them and add or remove tiles when the
+            // list size changes.
             if (m_ShopItems.Count == 0)
             {
                 CreatItemList();
@@ -91,10 +91,15 @@ namespace UI
         public void UpdateItemList()
         {
             List<ShopPointData> list = DataManager.getShopPointPanelData().getShopPointList();
-            // Only adds tiles; if the list shrinks, surplus tiles stay and UpdateItemShow reads
-            // past the end of the list.
+            // Removes surplus tiles when the list shrinks and adds tiles when it grows.
             if (list.Count != m_ShopItems.Count)
             {
+                while (m_ShopItems.Count > list.Count)
+                {
+                    int last = m_ShopItems.Count - 1;
+                    GameObject.Destroy(m_ShopItems[last].objLimitLeft.transform.parent.gameObject);
+                    m_ShopItems.RemoveAt(last);
+                }
                 AddItem(list.Count - m_ShopItems.Count);
             }
             UpdateItemShow();
