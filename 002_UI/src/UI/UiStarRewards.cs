@@ -114,12 +114,9 @@ namespace UI
             // This throws if the star data holds no entry for mItemID.
             starCount = DataManager.getStarRewardsData().startCount[mItemID].Sum();
 
-            // The slider is only updated while the panel is active, so Init on a hidden panel
-            // leaves it at its old value.
-            if (StarRewardPanel.activeSelf)
-            {
-                JinDu.GetComponent<UISlider>().value = (float)starCount / StarTotalCount;
-            }
+            // The slider is updated whether or not the panel is active, so it is current when the
+            // panel appears.
+            JinDu.GetComponent<UISlider>().value = (float)starCount / StarTotalCount;
 
             float lbPosX;
             for (int i = 0; i < goArr.Count; i++)
@@ -166,22 +163,16 @@ namespace UI
                 case "Tong":
                     OpenCont = int.Parse(starPrizeData.StarCount[0]);
                     GetRewards(go);
-                    // The chest is switched to its opened look right after the request is started,
-                    // before any server reply, so the look does not wait on the claim.
-                    SetVisable(Tong[1], false);
-                    SetVisable(Tong[2], true);
+                    // The chest is switched to its opened look by UpdateShow once the server
+                    // confirms the claim.
                     break;
                 case "Yin":
                     OpenCont = int.Parse(starPrizeData.StarCount[1]);
                     GetRewards(go);
-                    SetVisable(Yin[1], false);
-                    SetVisable(Yin[2], true);
                     break;
                 case "Jin":
                     OpenCont = int.Parse(starPrizeData.StarCount[2]);
                     GetRewards(go);
-                    SetVisable(Jin[1], false);
-                    SetVisable(Jin[2], true);
                     break;
                 default:
                     Debuger.Log("error");
@@ -588,6 +579,7 @@ namespace UI
             }
             // The reward panel is filled from the mail item list before the panel switch, so the
             // lists above must be complete by this point.
+            UpdateShow();
             AudioManager.me.Play("Audios/ui/U_0011");
             UIMailReward data = PanelManage.me.GetPanel<UIMailReward>(PanelID.MailRewardPanel);
             data.ClearUI();
