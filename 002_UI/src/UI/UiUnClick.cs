@@ -12,6 +12,7 @@ namespace UI
 
         float dailyTime;
         bool isReset = false;
+        Coroutine waitCoroutine;
         GameObject sprClick;
 
         private const PanelID id = PanelID.UnClickPanel;
@@ -47,7 +48,8 @@ namespace UI
             if (dailyTime != 0)
             {
                 isReset = false;
-                Game.Ins.StartCoroutine(Wait());
+                StopWait();
+                waitCoroutine = Game.Ins.StartCoroutine(Wait());
             }
 
             // Depth 3 is applied on every show.
@@ -85,6 +87,16 @@ namespace UI
             // next show does not start a timer.
             isReset = true;
             dailyTime = 0;
+            StopWait();
+        }
+
+        private void StopWait()
+        {
+            if (waitCoroutine != null)
+            {
+                Game.Ins.StopCoroutine(waitCoroutine);
+                waitCoroutine = null;
+            }
         }
 
         System.Collections.IEnumerator Wait()
