@@ -319,9 +319,9 @@ namespace UI
             {
                 mLvObj.SetActive(true);
                 mExpObj.SetActive(true);
-                // Normal battles never show diamonds. The coin row keeps whatever state it had
-                // before.
+                // Normal battles never show diamonds and always show the coin row.
                 mDiamondObj.SetActive(false);
+                mCoinObj.SetActive(true);
             }
         }
 
@@ -402,6 +402,10 @@ namespace UI
             SetGold(curCoin);
             SetDiamond(curDiamond);
             //获得的道具和heroCard
+            for (int c = HeadParent.transform.childCount - 1; c >= 0; c--)
+            {
+                GameObject.Destroy(HeadParent.transform.GetChild(c).gameObject);
+            }
             for (int i = 0; i < DataMgr.DataManager.getWinData().LevelAndExpList.Count; i++)
             {
                 Client.Data.LevelAndExp temp = DataMgr.DataManager.getWinData().LevelAndExpList[i];
@@ -440,9 +444,8 @@ namespace UI
 
                 UISlider Slider = PanelTools.FindChild<UISlider>(newCardHead, "ExpSlider");
 
-                // This looks up child i of HeadParent. It lines up with the new head only when
-                // HeadParent had no children before.
-                temp_CurrentCard.Add(HeadParent.transform.GetChild(i).FindChild("LvUp").gameObject);
+                // Takes the level-up marker from the head just added.
+                temp_CurrentCard.Add(newCardHead.transform.FindChild("LvUp").gameObject);
 
                 temp_CurrentCard[i].SetActive(false);
 
@@ -452,8 +455,11 @@ namespace UI
                 Game.Ins.StartCoroutine(addExp(Slider, temp.levelAndExp.Exp - temp.levelAndExp.AddExp, temp.levelAndExp.Exp, levelCardInfo.Exp));
                 UISprite quality = PanelTools.FindChild<UISprite>(newCardHead, "Quality");
 
-                item.SetStars(card.card.Star);
-                quality.spriteName = CardUtils.getQualityBoxName(card.card.Quality);
+                if (card != null)
+                {
+                    item.SetStars(card.card.Star);
+                    quality.spriteName = CardUtils.getQualityBoxName(card.card.Quality);
+                }
             }
 
 
