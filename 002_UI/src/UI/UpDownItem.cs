@@ -87,13 +87,13 @@ namespace UI
             else
             {
         
-                // When laseData is 0, the opponent's Position is shown without the +1 used in
+                // When laseData is 0, the opponent's Position is shown with the +1 used in
                 // every other branch.
                 if (DataManager.getArenaData().laseData == 0)
                 {
                     if (DataManager.getArenaData().enemyData != null)
                     {
-                        changeNum.text = DataManager.getArenaData().enemyData.Position.ToString() ;
+                        changeNum.text = (DataManager.getArenaData().enemyData.Position + 1).ToString() ;
                     }
                     else
                     {
