@@ -73,6 +73,7 @@ namespace UI
 		private List<ComboData> mTableCombo;
 		private ComboItem mCbItem;
 		private ComboItem mCurrentGo;
+		private ComboData mSelectedData;
 		private CtrlItem ACtrl;
 		private CtrlItem BCtrl;
 		private CtrlItem CCtrl;
@@ -120,6 +121,7 @@ namespace UI
 		private void InitList()
 		{
 			mTableCombo = DataManager.getComboData().GetComboList();
+			mSelectedData = null;
 			mOptimizeScroll.SetData<ComboData>(OnItemBack, mTableCombo, ItemPrefab);
 
 		}
@@ -253,12 +255,21 @@ namespace UI
 
 			UIEventListener.Get(go).onClick = onClickList;
 
-			// The first item is selected by default when it is built.
-			if (index == 0)
+			// The first item is selected by default when it is built and nothing is selected yet.
+			if (index == 0 && mSelectedData == null)
+			{
+				mSelectedData = mCbItem.m_comboData;
+				InitCtrl(mTableCombo[0], mCbItem.m_IsOpen);
+			}
+			bool isSelected = mCbItem.m_comboData == mSelectedData;
+			mCbItem.SetState(isSelected);
+			if (isSelected)
 			{
 				mCurrentGo = mCbItem;
-				mCbItem.SetState(true);
-				InitCtrl(mTableCombo[0], mCbItem.m_IsOpen);
+			}
+			else if (mCurrentGo == mCbItem)
+			{
+				mCurrentGo = null;
 			}
 
 			Debuger.Log(index);
@@ -272,6 +283,7 @@ namespace UI
 				mCurrentGo.SetState(false);
 			}
 			mCurrentGo = mCbItem;
+			mSelectedData = mCbItem.m_comboData;
 			mCbItem.SetState(true);
 			InitCtrl(mCbItem.m_comboData, mCbItem.m_IsOpen);
 			Debuger.Log(go);
