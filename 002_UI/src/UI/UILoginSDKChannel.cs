@@ -206,7 +206,7 @@ namespace UI
                         if (iter.Value.ID == lastID)
                         {
                             lastLogin = iter.Value;
-                            LastLoginIndex = (int.Parse(iter.Key) - 1) / 10; 
+                            LastLoginIndex = iNext;
                         }
                     }
 

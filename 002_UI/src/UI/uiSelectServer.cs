@@ -250,9 +250,9 @@ namespace UI
         }
         bool IsTipsUpdate()
         {
-            // A "-1" entry is removed only when other entries exist, so a list holding only "-1"
-            // keeps it and no new-app prompt appears.
-            if (msgChannelList.Count > 1 && msgChannelList.ContainsKey("-1"))
+            // A "-1" entry is always removed, so a list holding only "-1" ends up empty and the
+            // new-app prompt appears.
+            if (msgChannelList.ContainsKey("-1"))
             {
                 msgChannelList.Remove("-1");
             }
@@ -286,13 +286,14 @@ namespace UI
             else
             {
                 Debuger.Log("msgChannelList==null!");
+                return;
             }
-            // result is read here even when null, so a failed parse throws NullReferenceException
-            // after the log line.
+            // result is non-null here; a failed parse returns after the log line.
             string m_strKeysum = result.keysum;
             string m_strUserID = result.uid;
             string m_strTimestamp = result.timestamp;
             string str = "m_strKeysum(" + m_strKeysum + "),m_strTimestamp(" + m_strTimestamp + "),m_strUserID(" + m_strUserID + ")";
+            mMapChannelInfoState = new List<StateInfo>();
           
             if (!string.IsNullOrEmpty(result.state))
             {
@@ -314,11 +315,11 @@ namespace UI
               
             }
             Debuger.Log(str);
-            // mMapChannelInfoState is created only when state is non-empty; otherwise this is null
-            // or still holds the previous response.
+            // mMapChannelInfoState is recreated for every response; it is empty when state is empty.
             mMapChannelInfoState.Sort(Utils.CompareByTimeStamp);
-            // Assumes at least one state entry once sorted; an empty list throws here.
-            PanelTools.Find<UILabel>(Root, "List/ZuiJinDengLu/Qu").text = string.Format(StringManager.me.GetById(StringIndex.Name735), mMapChannelInfoState[0].ID) + m_msgChannelList[mMapChannelInfoState[0].ID].Name;
+            // The label is set only when at least one state entry exists.
+            if (mMapChannelInfoState.Count > 0)
+                PanelTools.Find<UILabel>(Root, "List/ZuiJinDengLu/Qu").text = string.Format(StringManager.me.GetById(StringIndex.Name735), mMapChannelInfoState[0].ID) + m_msgChannelList[mMapChannelInfoState[0].ID].Name;
             onRecommendHandle(null);
            
         }
@@ -350,9 +351,8 @@ namespace UI
                     OneServerList.Add(item.Value);
 					if (prevID != string.Empty && item.Value.ID == prevID) {
 						lastLogin = item.Value;
-						// Assumes keys are numbers starting at 1: key 10 gives page 0 and key 11
-						// gives page 1. A key that is not a number makes int.Parse throw.
-						LastLoginIndex = (int.Parse(item.Key) - 1) / 10;
+						// The page being filled is the number of pages already closed.
+						LastLoginIndex = j;
 					}
                     // Each page closes at ten entries; for 23 servers this gives pages of 10, 10
                     // and 3.
