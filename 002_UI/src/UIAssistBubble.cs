@@ -19,8 +19,8 @@ public class UIAssistBubble : MonoBehaviour {
 
         scaleTween.ResetToBeginning();
         scaleTween.PlayForward();
-        // Each call starts another hide timer; earlier timers still run and can hide a bubble
-        // shown again soon after.
+        // Each call stops any earlier hide timer and starts a new one.
+        StopAllCoroutines();
         StartCoroutine(DestroyObject());
     }
 
