@@ -137,6 +137,7 @@ public class UIBagDetails : UiCommon
         DataManager.getEquipStrengthData().UpdataPropertyShow(ShuXingLab[0], ShuXingLab[2], ShuXingLab[3], ShuXingLab[4],equip, false);
 
         UpdateBtnName(PanelTools.Find<UILabel>(SellBtn, "Animation/Label"), PanelTools.Find<UILabel>(GetBtn, "Animation/Label"), getBtnNameId((int)ENUM_ITEMTYPE.Equip));
+        SellBtn.SetActive(true);
 
         // Same remove-then-add as in UpdateUi, so switching between the item view and the equip
         // view never stacks handlers.
