@@ -22,9 +22,8 @@ public class UIBattleHelper : MonoBehaviour
     
     public void SetTargetSliderValue(int current, int target,float fTime, IntDelegate overFunc)
     {
-        // A call with the same current value as before is ignored, leaving target, speed and
-        // callback unchanged.
-        if (currentValue != current)
+        // A call that changes none of current value, target, speed or callback is ignored.
+        if (currentValue != current || TargetMaxValue != target || callBack != overFunc || speed != (fTime <= 0 ? 200 : 4))
         {
             TargetMaxValue = target;
             currentValue = Mathf.Clamp(current,0,TargetMaxValue);
@@ -47,13 +46,15 @@ public class UIBattleHelper : MonoBehaviour
 
     void Update()
     {
-        // Once the fill reaches its target the callback fires on every frame, not once.
+        // Once the fill reaches its target the callback fires once.
         if (currentFillAmount == targetValue || Mathf.Abs(currentFillAmount - targetValue) < 0.001f)
         {
             lbEnergy.text = currentValue + "/" + TargetMaxValue;
             if (callBack != null)
             {
-                callBack(currentValue);
+                IntDelegate done = callBack;
+                callBack = null;
+                done(currentValue);
             }
         }
         else
