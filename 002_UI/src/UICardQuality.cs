@@ -28,6 +28,7 @@ public class UiCardQuality : UiCommon
         if (Singleton<UiCardData>.me.card.card.Quality < 14)
         {
             Upquality.SetActive(true);
+            Topquality.SetActive(false);
         }
         else
         {
