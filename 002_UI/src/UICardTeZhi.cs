@@ -22,7 +22,7 @@ public class UICardTeZhi : UiCommon
     private List<FriendShipItemData>[] FriendShipItemList = new List<FriendShipItemData>[2];
     private bool[] FriendShipIsActive = new bool[2];
     /// <summary>
-    /// Thirteen slots per group, indexed directly by attribute type 1 to 13. Index 0 is never added
+    /// Fourteen slots per group, indexed directly by attribute type 1 to 13. Index 0 is never added
     /// to.
     /// </summary>
     private int[][] AddValue = new int[2][];
@@ -93,7 +93,7 @@ public class UICardTeZhi : UiCommon
         {
             // Totals are rebuilt from zero on every refresh, so values never carry over between
             // cards.
-            AddValue[j] = new int[13];
+            AddValue[j] = new int[14];
             QualityValue[j] = new int[13];
             for (int i = 0; i < AddValue[j].Length; i++)
             {
