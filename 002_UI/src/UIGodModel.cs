@@ -44,7 +44,7 @@ using UI;
             Debuger.Log("OnModelClick");
             // A click is ignored while any clip other than the default state is playing, so click
             // animations do not cut each other off.
-            if (model.GetComponent<Animation>().isPlaying && !model.GetComponent<Animation>().IsPlaying(m_curState))
+            if (null == model || (model.GetComponent<Animation>().isPlaying && !model.GetComponent<Animation>().IsPlaying(m_curState)))
             {
                 return;
             }
@@ -116,6 +116,7 @@ using UI;
         /// </summary>
         void CreateModelOjbect(GameObject objPreb, ModelObjectInfo objectInfo)
         {
+            if (null != model) Destroy(model);
             model = Instantiate(objPreb) as GameObject;
             model.transform.parent = objectInfo.tranParent;
             model.transform.localRotation = Quaternion.identity;
