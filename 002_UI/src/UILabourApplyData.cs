@@ -52,8 +52,7 @@ public class UILabourApplyData
             }
 
             mLabourApplyList = MsgJson.JsonDeserializeObject<LabourMemList>(jsonList[i].Data);
-            // With no applicants the list becomes empty, and the dictionary keeps whatever it held
-            // from before.
+            // With no applicants both the list and the dictionary become empty.
             if (mLabourApplyList.Applyers != null)
             {
                 applyers = mLabourApplyList.Applyers;
@@ -68,6 +67,7 @@ public class UILabourApplyData
             else
             {
                 applyers = new List<LabourApplyer>();
+                applyerDic.Clear();
             }
 
             // Page numbers are copied both here and onto the panel; ShowYeShu reads the panel's
