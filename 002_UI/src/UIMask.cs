@@ -50,6 +50,7 @@ public class UIMask : MonoBehaviour {
         twAlpha.delay = delayTime;
         twAlpha.ignoreTimeScale = false;
         // Callback is added as one-shot, so it runs once when this fade finishes.
+        twAlpha.onFinished.Clear();
         EventDelegate.Add(twAlpha.onFinished, callback, true);
         twAlpha.ResetToBeginning();
         twAlpha.PlayForward();
