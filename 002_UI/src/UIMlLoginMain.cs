@@ -184,6 +184,7 @@ public class UIMlLoginMain : UI.PanelBase
         if (msgChannelList.Count > 0)
         {
             this.m_msgChannelList = msgChannelList;
+            serverdatas.Clear();
             List<ChannelInfo> mChannels = new List<ChannelInfo>();
             int index = 0;
             for (int i = 1; i <= msgChannelList.Count; i++)
@@ -231,6 +232,7 @@ public class UIMlLoginMain : UI.PanelBase
                         }
                     }
                 }
+                UpdateMServerShow(lastLogin == null ? serverdatas[serverdatas.Count-1][serverdatas[serverdatas.Count - 1].Count - 1] : lastLogin);
                 return;
             }
             else
