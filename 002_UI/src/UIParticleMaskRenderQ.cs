@@ -8,6 +8,7 @@ using System.Collections.Generic;
 public class UIParticleMaskRenderQ : MonoBehaviour
 {
     UITexture mTexture;
+    Texture2D mMaskTex;
 
     int m_iRenderQ = 0;
     private Vector2 mWH = Vector2.zero;
@@ -78,7 +79,9 @@ public class UIParticleMaskRenderQ : MonoBehaviour
     {
         // A 1x1 texture is assigned so NGUI builds a draw call for this widget at all; without a
         // texture no render queue exists.
-        getMTexture.mainTexture = new Texture2D(1, 1);
+        if (mMaskTex == null)
+            mMaskTex = new Texture2D(1, 1);
+        getMTexture.mainTexture = mMaskTex;
         if (mWH == Vector2.zero)
             mWH = new Vector3(getMTexture.width, getMTexture.height);
     }
@@ -175,6 +178,8 @@ public class UIParticleMaskRenderQ : MonoBehaviour
             DestroyImmediate(showCom);
         }
         m_listParticleMaskShows.Clear();
+        if (mMaskTex != null)
+            Destroy(mMaskTex);
     }
 
     void RefreshMaskShow()
