@@ -12,11 +12,14 @@ public class UIParticleMaskShow : MonoBehaviour
 
     public void ProcessParticleMat(Renderer particleRenderer, string strShader, bool bIsMeshRender = false)
     {
-        // Writing materials creates instances for every slot on this renderer.
-        Debug.Log("ProcessParticleMat:name(" + particleRenderer.gameObject.name + "),materials(" + particleRenderer.materials.Length + "),bIsMeshRender(" + bIsMeshRender + ")");
+        Debug.Log("ProcessParticleMat:name(" + particleRenderer.gameObject.name + "),materials(" + particleRenderer.sharedMaterials.Length + "),bIsMeshRender(" + bIsMeshRender + ")");
         m_bIsMeshRender = bIsMeshRender;
 
         Shader newShader = Shader.Find(strShader);
+        if (m_matParticleNew != null)
+        {
+            Destroy(m_matParticleNew);
+        }
         m_matParticleNew = new Material(newShader);
         // 4000 puts the material in the overlay range until SetRenderQueue replaces it.
         m_matParticleNew.renderQueue = 4000;
@@ -104,5 +107,14 @@ public class UIParticleMaskShow : MonoBehaviour
     public void SetRenderQueue(int iRenderQueue)
     {
         m_matParticleNew.renderQueue = iRenderQueue;
+    }
+
+    void OnDestroy()
+    {
+        if (m_matParticleNew != null)
+        {
+            Destroy(m_matParticleNew);
+            m_matParticleNew = null;
+        }
     }
 }
