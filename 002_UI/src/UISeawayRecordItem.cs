@@ -26,7 +26,7 @@ public class UiSeawayRecordItem : MonoBehaviour
 	public delegate void OnClickDelegate(BattleClient.PVPServerBattleData pvpData);
 
 	/// <summary>
-	/// Fills the row from one log entry. The replay button is re-enabled and isShowContent cleared
+	/// Fills the row from one log entry. The replay button is re-enabled and isShowContent recomputed
 	/// first, because rows are reused and the previous entry's state would otherwise carry over.
 	/// </summary>
 	public void UpdateUI(Net.Data.SeawayLog log, OnClickDelegate clickhandle)
@@ -35,7 +35,7 @@ public class UiSeawayRecordItem : MonoBehaviour
 		this.OnClick = clickhandle;
 		UIEventListener.Get(this.HuiFangBtn).onClick = this.OnClickHandle;
 		this.HuiFangBtn.SetActive(true);
-		isShowContent = false;
+		isShowContent = log.Content != null && System.Array.Exists(log.Content, c => c > 0);
 		// BattlePlace picks the text builder; any value other than 1 to 4 leaves the previous text
 		// and win/lose badge on the row. Only case 1 hides the replay button up front.
 		switch (log.BattlePlace)
@@ -96,8 +96,8 @@ public class UiSeawayRecordItem : MonoBehaviour
 				isShowContent = true;
 			}
 		}
-		// isShowContent is only set after the text builders have run, so WarRecord always sees
-		// false here and takes its no-reward wording.
+		// isShowContent is already computed before the text builders run, so WarRecord sees the
+		// same reward state as the panel below.
 		if (isShowContent)
 		{
 			this.AddItem(log.Content);
