@@ -174,6 +174,7 @@ public class UITwLoginMain : UI.PanelBase
         if (msgChannelList.Count > 0)
         {
             m_msgChannelList = msgChannelList;
+            serverdatas.Clear();
             List<ChannelInfo> datas = new List<ChannelInfo>();
             int div = 0;
             for (int a = 1; a <= msgChannelList.Count; a++)
