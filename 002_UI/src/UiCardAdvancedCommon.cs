@@ -284,6 +284,7 @@ class AdvancedCaiLiaoItem
 
     public void DeleteThis()
     {
+        _obj.transform.parent = null;
         UnityEngine.Object.Destroy(_obj);
     }
 
