@@ -387,7 +387,7 @@ public class GemEnhanceCommon : UiCommon
 			}
 			else
 			{
-				this.baojiObj.SetActive(true);
+				this.baojiObj.SetActive(false);
 				this.lbltext.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name1319), this.strTimes);
 			}
 		}

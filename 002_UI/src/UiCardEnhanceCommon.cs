@@ -236,7 +236,7 @@ public class UiCardEnhanceCommon : UiCommon
             }
             else
             {
-                baojiObj.SetActive(true);
+                baojiObj.SetActive(false);
                 lbltext.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name1319), strTimes);
             }
         }
