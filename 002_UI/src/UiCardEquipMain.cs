@@ -363,6 +363,7 @@ public class UICardEquipMain : UiCommon
             PanelManage.me.ShowCommonTips_2(string.Format(StringManager.me.GetById(StringIndex.Name443), i), ErrorID.Def);
             // The upgrade request is sent only when the prompt-close event fires, so nothing goes
             // to the server until the confirmation prompt is closed.
+            ObserverEvent.RemoveEvent(eEventType.PormoptCloseMsg);
             ObserverEvent.AddEventListener(eEventType.PormoptCloseMsg, OneKeyReinBack);
         }
         else
@@ -373,6 +374,7 @@ public class UICardEquipMain : UiCommon
 
     void OneKeyReinBack(ObserverEventArgs args)
     {
+        ObserverEvent.RemoveEvent(eEventType.PormoptCloseMsg);
         HttpMgr.me.SendMsg("equip/onekeyagg", OnOneKeyEquipOnBack, false, UrlParam.GenParams("id", UiCardData.me.card.card.Id)); 
     }
 
