@@ -23,6 +23,10 @@ public class UiCardList : MonoBehaviour
         // The grid refreshes on every drag-and-drop event across the game.
         SLG.GlobalEventSet.SubscribeEvent(SLG.eEventType.GridDragDrop, OnGridDrogLaterUpdate);
     }
+    void OnDestroy()
+    {
+        SLG.GlobalEventSet.UnsubscribeEvent(SLG.eEventType.GridDragDrop, OnGridDrogLaterUpdate);
+    }
     bool OnGridDrogLaterUpdate(SLG.EventArgs msg)
     {
 		if(gameObject.activeInHierarchy)

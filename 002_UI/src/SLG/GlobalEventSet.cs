@@ -5,7 +5,7 @@ namespace SLG
     /// <summary>
     /// The program's event table: each event type keeps its Subscribers, which FireEvent calls in
     /// the order of their priority (then of subscribing); removeEvent drops all of a type's
-    /// Subscribers. ObserverEvent registers its listeners here too.
+    /// Subscribers, UnsubscribeEvent one of them. ObserverEvent registers its listeners here too.
     /// </summary>
     public class GlobalEventSet : Singleton<GlobalEventSet>
     {
@@ -20,6 +20,15 @@ namespace SLG
         public static void SubscribeEvent(eEventType type, Subscriber handler, int priority = -1)
         {
             me.addEvent((int)type, handler, priority);
+        }
+
+        public static void UnsubscribeEvent(eEventType type, Subscriber handler)
+        {
+            List<Entry> list;
+            if (me.m_events.TryGetValue((int)type, out list))
+            {
+                list.RemoveAll(entry => entry.handler == handler);
+            }
         }
 
         public static void FireEvent(eEventType type, EventArgs args = null)
