@@ -16,6 +16,7 @@ public class UiCardModel : UiCommon
     public bool isRt = false;
 	private RenderTexture				rtModelTexture = null;
     public GameObject model;
+    private string strModelName = null;
     public Vector3 pos = new Vector3(-0.559f, -0.37f, -0.969f);
     private List<string> listAnims = new List<string>();
     public int enterType;
@@ -51,6 +52,12 @@ public class UiCardModel : UiCommon
 
     public void SetRendTex(int x, int y, int o)
     {
+        if (null != rtModelTexture)
+        {
+            caModelCamera.targetTexture = null;
+            rtModelTexture.Release();
+            Destroy(rtModelTexture);
+        }
         rtModelTexture = new RenderTexture(x, y, o);
         caModelCamera.targetTexture = rtModelTexture;
         caModelCamera.fieldOfView = 15;
@@ -79,7 +86,7 @@ public class UiCardModel : UiCommon
             DataManager.getRelifiData().isFromRelife = false;
             return;
         }
-        Animation anim = model.GetComponent<Animation>();
+        Animation anim = model != null ? model.GetComponent<Animation>() : null;
         // A tap is ignored while a non-idle animation plays, so a clip is never cut off by
         // another.
         if (anim == null || (anim.isPlaying && (!anim.IsPlaying("idle"))))
@@ -145,7 +152,7 @@ public class UiCardModel : UiCommon
     {
         // The model is rebuilt only when the name changes; the old one is destroyed before the
         // load starts.
-        if ( null == model || model.name.CompareTo(modelName) != 0 )
+        if ( null == model || strModelName == null || strModelName.CompareTo(modelName) != 0 )
         {
             if( null != model )
             {
@@ -165,6 +172,7 @@ public class UiCardModel : UiCommon
             actorModelInfo.callBack = CreateModelOjbect;
 
             // Loading may finish later; CreateModelOjbect then sets model.
+            strModelName = modelName;
             Singleton<ActorResMgr>.me.LoadActorModel( modelName, actorModelInfo );
         }
 
