@@ -309,6 +309,7 @@ public class UiCardSkill : UiCommon
         if (Singleton<SystemUnlockShowData>.me.CanOpen(SystemUnlockType.CardSkill, true))
         {
             isSendMsg = true;
+            fAddTime = 0.0f;
             m_curSkillGo = self;
             // Each tap asks for exactly one level of the chosen skill.
             HttpMgr.me.SendMsg("card/upskill", UpgradeCallBack, false, UrlParam.GenParams("id", Singleton<UiCardData>.me.card.card.Id), UrlParam.GenParams("type", SkillType), UrlParam.GenParams("pass", IsPassiveSkill), UrlParam.GenParams("times", 1));
