@@ -268,9 +268,16 @@ public class UiCardTab : MonoBehaviour
 
 	public GameObject GetGoById(int id)
 	{
-		// This indexes by list position, which equals the tab id only while every tab before it is
-		// unlocked.
-		return m_goBtn[id].mSelf;
+		// Looks up the button by its tab id rather than its list position; null when that tab is
+		// locked.
+		for (int i = 0; i < m_goBtn.Count; i++)
+		{
+			if (m_goBtn[i].mId == id)
+			{
+				return m_goBtn[i].mSelf;
+			}
+		}
+		return null;
 	}
 
 	public void resTab()
