@@ -23,6 +23,7 @@ public class UiCardTalentModel : UiCommon
     #region 3D
 
     GameObject model;
+    string requestedModelName;
     List<string> listAnims = new List<string>();
 
     public void Awake()
@@ -47,6 +48,10 @@ public class UiCardTalentModel : UiCommon
     public void OnModelClick(GameObject go)
     {
 
+        if (null == model)
+        {
+            return;
+        }
         Animation animation = model.GetComponent<Animation>();
         if (animation == null)
         {
@@ -123,12 +128,16 @@ public class UiCardTalentModel : UiCommon
             ActorModelInfo actorModelInfo = new ActorModelInfo();
             actorModelInfo.objectInfo = info;
             actorModelInfo.callBack = CreateModelOjbect;
+            requestedModelName = modelName;
             Singleton<ActorResMgr>.me.LoadActorModel(modelName, actorModelInfo);
         }
     }
     private void CreateModelOjbect(GameObject objPreb, ModelObjectInfo objectInfo)
     {
+        if (null != model)
+            Destroy(model);
         model = Instantiate(objPreb) as GameObject;
+        model.name = requestedModelName;
         model.transform.parent = objectInfo.tranParent;
         model.transform.localRotation = Quaternion.identity;
         model.transform.localScale = Vector3.one;
