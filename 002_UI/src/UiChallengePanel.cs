@@ -203,9 +203,8 @@ public class UiChallengePanel : UiCommon {
             // Level is only refreshed when Foster exists; otherwise the previous card's level is
             // kept.
             level = UserData.me.player.Cards[DataManager.getChallengeData().cardData.data.Id].Foster.Level;
+            UpdateTrainScene();
         }
-
-        UpdateTrainScene();
 
         UpdateDaShiArea();
     }
@@ -463,10 +462,10 @@ public class UiChallengePanel : UiCommon {
             {
                 var msgBack = MsgJson.JsonDeserializeObject<Net.Data.FostValues>(jsonList[i].Data);
 
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < 4 && j < cardFoster.TempValue.Length; j++)
                 {
-                    // Assumes TempValue already holds four slots and the reply at least four
-                    // values.
+                    // Fills up to four slots that TempValue holds; assumes the reply has at least
+                    // that many values.
                     cardFoster.TempValue[j] = msgBack.Values[j];
                 }
 
@@ -560,7 +559,7 @@ public class UiChallengePanel : UiCommon {
     /// </summary>
     public bool IsCanExchange()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < 4 && i < cardFoster.TempValue.Length; i++)
         {
             if (cardFoster.TempValue[i] > 0)
             {
