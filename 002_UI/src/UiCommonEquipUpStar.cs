@@ -221,6 +221,7 @@ public class UiCommonEquipUpStar : UiCommon
             if ((item.Equip.Star%10) == 0 && item.Equip.Star != 0)
             {
                 isUPstar = true;
+                UpdateStarShow();
                 SingletonMonoBehaviour<AudioManager>.me.Play("Audios/ui/U_0030", AudioManager.ChannelName.Sound);
             }
             else
@@ -236,7 +237,7 @@ public class UiCommonEquipUpStar : UiCommon
         else
         {
             SingletonMonoBehaviour<AudioManager>.me.Play("Audios/ui/U_0031", AudioManager.ChannelName.Sound);
-            // luckyCha holds the Lucky value from the last UpdateUi, so this is how much luck the
+            // luckyCha holds the Lucky value from before this attempt, so this is how much luck the
             // failure added. With a gain of 200 or more, Range(1, 5) yields 1 to 4 and texiaos[2]
             // shows on 3 or 4 (half the time); otherwise only on 4 (a quarter of the time).
             if (DataManager.getEquipStrengthData().m_CurrentEquip.equip.Lucky - luckyCha >= 200)
@@ -257,6 +258,7 @@ public class UiCommonEquipUpStar : UiCommon
             }
             UpdateJinDu();
         }
+        luckyCha = DataManager.getEquipStrengthData().m_CurrentEquip.equip.Lucky;
     }
 
     /// <summary>
@@ -372,8 +374,10 @@ public class UiCommonEquipUpStar : UiCommon
             {
                 Coin.text = "0";
             }
-            // Stores the current luck as the baseline for the luck gain check on the next failure.
-            luckyCha = DataManager.getEquipStrengthData().m_CurrentEquip.equip.Lucky;
+            // Stores the current luck as the baseline for the luck gain check on the next failure,
+            // unless a reply's outcome is still waiting to be played.
+            if (canPlayNext)
+                luckyCha = DataManager.getEquipStrengthData().m_CurrentEquip.equip.Lucky;
             UpdateMasterGrowth();
         }
     }
