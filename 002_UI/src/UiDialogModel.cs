@@ -43,6 +43,20 @@ public class UiDialogModel : UiCommon
         transform.localPosition = pos;
     }
 
+    public void OnDestroy()
+    {
+        if (null != rtModelTexture)
+        {
+            if (null != caModelCamera)
+            {
+                caModelCamera.targetTexture = null;
+            }
+            rtModelTexture.Release();
+            UnityEngine.Object.Destroy(rtModelTexture);
+            rtModelTexture = null;
+        }
+    }
+
     public void OnModelClick(GameObject go)
     {
         Animation modelAni = model.GetComponent<Animation>();
