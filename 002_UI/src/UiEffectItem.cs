@@ -8,10 +8,11 @@ using System.Collections.Generic;
 public class UiEffectItem : MonoBehaviour {
     public delegate void OnCallBackDelegate ();
     /// <summary>
-    /// Static, so only one callback is held at a time; a later Begin replaces the callback of any
-    /// effect still playing.
+    /// Static, holding the callback of the latest Begin; each effect keeps and calls its own
+    /// callback at its end.
     /// </summary>
     public static OnCallBackDelegate OnCallBack;//回调函数
+    private OnCallBackDelegate ownCallBack;
     //动画方向
     public enum EffectAnimationDirection
     {
@@ -65,6 +66,7 @@ public class UiEffectItem : MonoBehaviour {
         eff.animationDirection = animationDirection;
         eff.pos = pos;
         eff.text = text;
+        eff.ownCallBack = callBack;
         return eff;
     }
 
@@ -191,10 +193,11 @@ public class UiEffectItem : MonoBehaviour {
     //动画结束
     public void AnimationEnd()
     {
-        // Destroy takes effect at the end of the frame, so the callback still runs; it throws if
-        // no callback was given.
+        // Destroy takes effect at the end of the frame, so the callback still runs; it is skipped
+        // if no callback was given.
         Destroy (this.gameObject);
-        OnCallBack();
+        if (ownCallBack != null)
+            ownCallBack();
     }
 
     //飘字
