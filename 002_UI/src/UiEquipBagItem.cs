@@ -186,7 +186,7 @@ public class uiEquipBagItem : MonoBehaviour
     }
     public void SetHadEquip(bool b)
     {
-        SelectBool = b;
+        IsHadEquip = b;
         EquipTag.SetActive(b);
     }
     /// <summary>
@@ -248,11 +248,11 @@ public class uiEquipBagItem : MonoBehaviour
         }
         else
         {
-            // net is not cleared on this path, so a short tap keeps calling OnEquipClick, with
-            // isclick letting only the first call act until the next frame resets it.
+            // A short tap calls OnEquipClick once and clears net, so the next frame resets isclick.
             if (net != 0 && net < 0.14f)
             {
                 OnEquipClick();
+                net = 0;
             }
             else
             {
