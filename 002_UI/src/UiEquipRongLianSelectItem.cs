@@ -243,10 +243,11 @@ public class UiEquipRongLianSelectItem : MonoBehaviour
 			if(b)
 			{
 				CardTableData data = Table<CardTableData>.me.GetById(mItem.item.Id);
-				// This changes the shared table row in place, so every later reader of this card
-				// data sees level 1.
+				// The shared table row is set to level 1 only while the tip is built, then restored.
+				var oldLevel = data.Level;
 				data.Level = 1;		//等级默认设置为1避免星星数是0
 				tipPanel.Display(data,data.Level, go,120);
+				data.Level = oldLevel;
 			}
 			else
 			{
