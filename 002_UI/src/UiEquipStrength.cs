@@ -282,6 +282,8 @@ public class UiEquipStrength : UiCommon
                 QiangHuaEffect1.SetActive(false);
                 yield return !QiangHuaEffect2.activeSelf;
             }
+            isZiDong = false;
+            UpdateUi();
             isclick = true;
         }
         else
