@@ -40,9 +40,11 @@ public class UiGodNewModel : UiCommon
         List<string> anims = new List<string>();
         foreach (AnimationState state in model.GetComponent<Animation>())
         {
-            if(state.name.CompareTo("idle") == 0)
+            if(state.name.CompareTo("idle") != 0)
                 anims.Add(state.name);
         }
+        if (anims.Count == 0)
+            return;
         int ran = Random.Range(0, anims.Count);
         model.GetComponent<Animation>().Play(anims[ran]);
     }
