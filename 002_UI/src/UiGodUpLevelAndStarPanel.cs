@@ -113,9 +113,9 @@ public class UiGodUpLevelAndStarPanel : UiCommon
                 }
                 break;
             case PracticeType.practicing:
-                // This check uses Star > 15 while other paths use >= 15, so a card at exactly 15
-                // still sends the request here.
-                if (DataManager.getGodData().mCardData.card.Star > 15)
+                // This check uses Star >= 15 like the other paths, so a card at exactly 15
+                // shows the cap tip instead of sending the request.
+                if (DataManager.getGodData().mCardData.card.Star >= 15)
                 {
                     GameData.Ins.ShowTips(StringManager.me.GetById(StringIndex.Name908), 2);
                     return;
