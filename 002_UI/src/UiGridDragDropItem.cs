@@ -37,7 +37,7 @@ public class UiGridDragDropItem : UIDragDropItem
                 // This branch is reached only when item is null, so the second lookup also gives
                 // null.
                 UIGrid1Item item1 = base.gameObject.GetComponent<UIGrid1Item>();
-                if (item1.Card == null)
+                if (item1 == null || item1.Card == null)
                 {
                     return;
                 }
@@ -92,7 +92,7 @@ public class UiGridDragDropItem : UIDragDropItem
             if (null == gameObject.GetComponent<UIGrid1Item>())            
                 return;
             
-            if (gameObject.GetComponent<UIGrid1Item>().Card.card.Type == 2)
+            if (gameObject.GetComponent<UIGrid1Item>().Card == null || gameObject.GetComponent<UIGrid1Item>().Card.card.Type == 2)
                 return;            
         }
         else
