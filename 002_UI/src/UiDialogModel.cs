@@ -118,6 +118,7 @@ public class UiDialogModel : UiCommon
     {
         // The loader calls back with the prefab; this instance becomes the clickable model.
         model = UnityEngine.Object.Instantiate(objPreb) as GameObject;
+        model.name = objectInfo.strModelName;
         model.transform.parent = objectInfo.tranParent;
 
         // The anchor pose depends on whether the dialog's name contains Right or Left; the

@@ -78,6 +78,7 @@ public class UiGodNewModel : UiCommon
     private void CreateModelOjbect(GameObject objPreb, ModelObjectInfo objectInfo)
     {
         model = Object.Instantiate(objPreb) as GameObject;
+        model.name = objPreb.name;
         model.transform.parent = objectInfo.tranParent;
         model.transform.localRotation = Quaternion.identity;
         model.transform.localScale = objectInfo.vecScale;

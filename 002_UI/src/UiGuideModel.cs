@@ -18,6 +18,7 @@ public class UiGuideModel : UiCommon
     private GameObject model;
 
     private List<string> listAnims = new List<string>();
+    private string curModelName;
 
     public void Awake()
     {
@@ -68,6 +69,8 @@ public class UiGuideModel : UiCommon
             if (state.name.CompareTo("idle") != 0)
                 listAnims.Add(state.name);
         }
+        if (listAnims.Count == 0)
+            return;
         int ran = Random.Range(0, listAnims.Count);
         ani.Play(listAnims[ran]);
     }
@@ -80,10 +83,11 @@ public class UiGuideModel : UiCommon
     public void SwitchModel(string modelName)
     {
         // Showing the same model again only plays a new random action instead of reloading it.
-        if (null == model || model.name.CompareTo(modelName) != 0)
+        if (null == model || null == curModelName || curModelName.CompareTo(modelName) != 0)
         {
             if (null != model)
                 Destroy(model);
+            curModelName = modelName;
             ModelObjectInfo objectInfo = new ModelObjectInfo();
             objectInfo.vecPos = new Vector3(0.13f, 0, -0.22f);
             objectInfo.vecScale = new Vector3(1.5f, 1.5f, 1.5f);

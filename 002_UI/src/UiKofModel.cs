@@ -68,6 +68,7 @@ public class UiKofModel :UiCommon
     {
         //创建主角模型
         model = UnityEngine.Object.Instantiate(objPreb) as GameObject;
+        model.name = objPreb.name;
         model.transform.parent = objectInfo.tranParent;
         model.transform.localRotation = Quaternion.identity;
         model.transform.localScale = Vector3.one;
