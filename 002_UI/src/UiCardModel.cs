@@ -186,11 +186,14 @@ public class UiCardModel : UiCommon
         model.transform.localScale = objectInfo.vecScale;
         model.transform.localPosition = objectInfo.vecPos;
 
+        // Layer 9 is the layer the preview camera renders.
+        model.layer = 9;
+        ParameterDef.SetChildLayer(model.transform, 9);
+
         Transform tranParent = Extensions.FindChildWithTag(model.transform, "Effect");
         if (tranParent != null)
         {
-            // Effect children go to layer 12 before the whole model is set to 9 below, so they end
-            // up on 9 as well.
+            // Effect children go to layer 12 after the whole model is set to 9 above.
             Transform[] trans = tranParent.GetComponentsInChildren<Transform>();
             foreach (Transform tran in trans)
                 tran.gameObject.layer = 12;
@@ -206,9 +209,5 @@ public class UiCardModel : UiCommon
         modelRotate.sensitivity = 4;
 
         modelRotate.SetRegionTexture(this.txModelTexture);
-
-        // Layer 9 is the layer the preview camera renders.
-        model.layer = 9;
-        ParameterDef.SetChildLayer(model.transform, 9);
     }
 }

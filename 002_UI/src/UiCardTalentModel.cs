@@ -142,6 +142,8 @@ public class UiCardTalentModel : UiCommon
         model.transform.localRotation = Quaternion.identity;
         model.transform.localScale = Vector3.one;
         model.transform.localPosition = objectInfo.vecPos;
+        //这个函数 把子节点图层调整
+        ParameterDef.SetChildLayer(model.transform, 9);
 
         //特效需要特定相机渲染
         Transform eft = model.transform.FindChildWithTag("Effect");
@@ -167,9 +169,6 @@ public class UiCardTalentModel : UiCommon
         ModelRotate roate = model.AddComponent<ModelRotate>();
         roate.sensitivity = 4f;
         roate.SetRegionTexture(txModelTexture);
-
-        //这个函数 把子节点图层调整
-        ParameterDef.SetChildLayer(model.transform, 9);
     }
 
 

@@ -114,6 +114,8 @@ public class UiGuideModel : UiCommon
         model.transform.localRotation = Quaternion.Euler(new Vector3(0, objectInfo.fAngle, 0));
         model.transform.localScale = objectInfo.vecScale;
         model.transform.localPosition = objectInfo.vecPos;
+        model.layer = 9;
+        ParameterDef.SetChildLayer(model.transform, 9);
 
         //忽略后面特效层级
         Transform effect = model.transform.FindChildWithTag("Effect");
@@ -129,9 +131,6 @@ public class UiGuideModel : UiCommon
         }
 
         model.AddComponent<LoopAnimation>().m_state = "idle";
-
-        model.layer = 9;
-        ParameterDef.SetChildLayer(model.transform, 9);
 
         // Plays an action as soon as the model appears.
         randomPlay();

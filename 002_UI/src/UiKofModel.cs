@@ -33,6 +33,21 @@ public class UiKofModel :UiCommon
         vecPos.y = -171;
         transform.localPosition = vecPos;
     }
+
+    void OnDestroy()
+    {
+        if (null != rtModelTexture)
+        {
+            if (null != caModelCamera)
+            {
+                caModelCamera.targetTexture = null;
+            }
+            rtModelTexture.Release();
+            UnityEngine.Object.Destroy(rtModelTexture);
+            rtModelTexture = null;
+        }
+    }
+
     public void SwitchModel(string modelName)
     {
         // The model is reloaded only when the name differs from the current model's name.
@@ -73,6 +88,9 @@ public class UiKofModel :UiCommon
         model.transform.localRotation = Quaternion.identity;
         model.transform.localScale = Vector3.one;
         model.transform.localPosition = objectInfo.vecPos;
+        model.layer = 9;
+        // This sets the whole hierarchy to layer 9 before the Effect children are moved to layer 12.
+        ParameterDef.SetChildLayer(model.transform, 9);
 
         Transform childTransEffect = model.transform.FindChildWithTag("Effect");
         if (childTransEffect != null)
@@ -93,9 +111,5 @@ public class UiKofModel :UiCommon
         box.size = new Vector3(.5f,1.55f,.6f);
         LoopAnimation addjects = model.AddComponent<LoopAnimation>();
         addjects.m_state = "idle";
-        model.layer = 9;
-        // This sets the whole hierarchy, Effect children included, to layer 9, which overrides the
-        // layer 12 set just above.
-        ParameterDef.SetChildLayer(model.transform, 9);
     }
 }
