@@ -30,10 +30,14 @@ public class UiLabourInsAllotItem : MonoBehaviour
         mKuang.spriteName = CardUtils.getQualityBoxName(itemData.Quality);
 
         // Only receivers still in the member map get their name filled in; otherwise the label
-        // keeps its previous text.
+        // is cleared.
         if (Singleton<UserData>.me.player.Labour.Members.ContainsKey(data.PID))
         {
             mName.text = Singleton<UserData>.me.player.Labour.Members[data.PID].Nick;
+        }
+        else
+        {
+            mName.text = string.Empty;
         }
 
         if (data.PresidentOrder)
