@@ -7,6 +7,7 @@ public class UiNotice : PanelBase
     UILabel gonggaoLabel;
     UILabel biaotiLabel;
     const PanelID id = PanelID.NoticePanel;
+    bool noticeShowing;
 
     public UiNotice()
     { 
@@ -42,6 +43,7 @@ public class UiNotice : PanelBase
 		// show while downloading.
 		if(isInit)
 		{
+			noticeShowing = true;
 			gonggaoLabel.text = string.Empty;
 			mDepthCount = 0;
 			// Root, scroll view and scroll bar get rising depths 5, 6 and 7 so the text and bar
@@ -57,6 +59,8 @@ public class UiNotice : PanelBase
 	void OnPostHandle(DownloadManager.ResourceType type, string name, WWW w)
 	{
 
+		if (!noticeShowing)
+			return;
 		Debug.Log ("OnPostHandle:" + w.text);
 		string ss = w.text;
 		gonggaoLabel.text = ss;
@@ -65,8 +69,8 @@ public class UiNotice : PanelBase
     protected override void onHide()
     {
         base.onHide();
-		// Hiding stops every coroutine on the shared download manager, not only this notice
-		// download.
-		SingletonMonoBehaviour<DownloadManager>.me.StopAllCoroutines();
+		// Hiding makes a pending notice download's result be ignored; other downloads on the
+		// shared download manager keep running.
+		noticeShowing = false;
     }
 }
