@@ -35,11 +35,10 @@ public class UtilsFpTweenManager : Singleton<UtilsFpTweenManager>
                 // around.
                 lblFp.PlayEffect((int)lastFp, (int)fp);
             }
-            else if (lblFp.text != lastFp.ToString())
+            else if (lblFp.text != Client.Data.UserData.getPowerStr(lastFp))
             {
-                // This branch writes the raw number, not the getPowerStr format used in the first
-                // branch.
-                lblFp.text = lastFp.ToString();
+                // This branch writes the same getPowerStr format used in the first branch.
+                lblFp.text = Client.Data.UserData.getPowerStr(lastFp);
             }
         }
 
