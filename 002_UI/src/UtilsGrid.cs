@@ -108,7 +108,7 @@ public class UtilsGrid
     public static int[] getAnimalsEmbattle(int[] battleGrid)
     {
         int[] A = new int[mHerosNum];
-        for (int i = 6; i < 7; i++)
+        for (int i = 6; i < 11; i++)
         {
             A[i - 6] = (battleGrid[i]);
         }
