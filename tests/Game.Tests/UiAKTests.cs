@@ -263,5 +263,42 @@ namespace Tests
                 Assert.Equal(caseOne[3], Text(summon, "DiamondDraw/ZuanShiShiLianZhao/Label"));
             }
         }
+
+        /// <summary>
+        /// Issue 97: the gold summon, with no ticket (item 201) and no free draw left, sends no draw though the
+        /// last free draw's cooldown has run out: it opens the ticket's source screen; the repeat button's count of
+        /// tickets left stays at 0.
+        /// </summary>
+        [Fact]
+        public void GoldSummonWithNoTicketOrFreeDrawOpensTheTicketsSource()
+        {
+            ScreensTests.Screens();
+            UiCallHero summon = PanelManage.me.GetPanel<UiCallHero>(PanelID.CallHeroPanel);
+            Net.Data.Player me = Singleton<Client.Data.UserData>.me.player;
+            int free = me.DailyTimes.RollCard;
+            long cd = me.DailyCDS.RollCardCD;
+            System.Collections.Generic.Dictionary<int, int> held = me.Bag.Item;
+            try
+            {
+                // the last free draw ready, then taken
+                me.DailyTimes.RollCard = 1;
+                me.DailyCDS.RollCardCD = 0;
+                me.Bag.Item = new System.Collections.Generic.Dictionary<int, int>();
+                summon.update();
+                me.DailyTimes.RollCard = 0;
+                DataMgr.DataManager.getCallRewardData().mSelectId = 0;
+                summon.update();
+                Assert.Equal("0/1", DataMgr.DataManager.getCallRewardData().mShowCoin);
+                summon.OnButtonJinBiZhaoHuan(null);
+                Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.GainPanel));
+            }
+            finally
+            {
+                me.DailyTimes.RollCard = free;
+                me.DailyCDS.RollCardCD = cd;
+                me.Bag.Item = held;
+                PanelManage.me.HideAll();
+            }
+        }
     }
 }
