@@ -224,6 +224,22 @@ namespace Tests
             Assert.Equal(3, Me.Event.TotalCheckIn.DrawCount);
         }
 
+        /// <summary>Issue 97: the sign-in screen reopened once the month has changed fetches the month's days again and shows
+        /// each day once, in place of the last month's slots.</summary>
+        [Fact]
+        public void SignInReopenedInANewMonthShowsEachDayOnce()
+        {
+            AtMain();
+            string grid = "UISign(Clone)/ScrollViewBody/ScrollView/Grid";
+            Run("click UiMain2(Clone)/AnchorTopLeft/SignButton", "wait 1");
+            int days = Find(grid).transform.childCount;
+            UISign sign = PanelManage.me.GetPanel<UISign>(PanelID.SignPanel);
+            sign.m_SignList[0].Mon = sign.m_SignList[0].Mon % 12 + 1;
+            Run("click UISign(Clone)/CloseButton/CloseButton", "wait 1", "click UiMain2(Clone)/AnchorTopLeft/SignButton", "wait 1");
+            Assert.True(days > 0);
+            Assert.Equal(days, Find(grid).transform.childCount);
+        }
+
         /// <summary>The seven-day login's first day is claimed; the second, not yet reached, has no claim.</summary>
         [Fact]
         public void SevenDayLoginClaimsTheDaysReached()
