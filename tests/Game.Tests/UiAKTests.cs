@@ -121,6 +121,29 @@ namespace Tests
         }
 
         /// <summary>
+        /// The smelting shop's buy screen with less smelt coin than one item's price (Small EXP Potion,
+        /// 10): the plus keeps the count at 1, so buying shows the not-enough tip and closes the
+        /// screen, and no purchase of 0 is sent.
+        /// </summary>
+        [Fact]
+        public void SmeltShopPlusKeepsOneBelowOneItemsPrice()
+        {
+            ScreensTests.Screens();
+            ScreensTests.Login(10, "{\"SmeltCoin\":5}");
+            UiEquipRongLianDuiHuanPanel shop = PanelManage.me.GetPanel<UiEquipRongLianDuiHuanPanel>(PanelID.EquipRongLianShop);
+            shop.SetVisible(true);
+            PanelTools.Find(shop.Root, "ScrollViewBody/ScrollView/Grid").transform.GetChild(0).gameObject.SendMessage("OnClick");
+            UiEquipRongLianBuyItemInfo buy = PanelManage.me.GetPanel<UiEquipRongLianBuyItemInfo>(PanelID.EquipSmeltShopItemInfo);
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.EquipSmeltShopItemInfo));
+
+            PanelTools.Find(buy.Root, "XiangQing/ShuMu/JiaHao").SendMessage("OnClick");
+            Assert.Equal("1", Text(buy, "XiangQing/ShuMu/Num"));
+            PanelTools.Find(buy.Root, "GouMain").SendMessage("OnClick");
+            Assert.False(PanelManage.me.IsVisiblePanelById(PanelID.EquipSmeltShopItemInfo));
+            shop.SetVisible(false);
+        }
+
+        /// <summary>
         /// Resolving gear: the normal mode gives back 60% of the gear's own materials, rounded up,
         /// plus the split's sure returns; the advanced mode gives all of both. The coin comes first.
         /// </summary>
