@@ -144,6 +144,24 @@ namespace Tests
             Assert.Equal("Sailing", Label("UiSeawayMain(Clone)/YunSongButton/Label"));
         }
 
+        /// <summary>The leader's settings confirmed with only the minimum level raised keep the guild's join rule (2, set in the
+        /// server stand-in) and put the level up; both are put back after.</summary>
+        [Fact]
+        public void SettingsKeepTheJoinRuleWhenOnlyTheLevelIsRaised()
+        {
+            InGuild();
+            GameServer.Server server = ScreensTests.Start();
+            JObject legion = server.Store.Labours[Singleton<UserData>.me.player.Labour.Id], kept = (JObject)legion.DeepClone();
+            legion["Require"] = 2;
+            Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonGongHui", "wait 1", "click GongHuiDaTing", "wait 1", "click BtnGongHuiGuanLi", "wait 1",
+                "click ButtonGroup/SetButton", "wait 1", "click MinLevel/YouBtn", "click SureBtn", "wait 1");
+            Assert.Equal(2, (int)legion["Require"]);
+            Assert.Equal((int)kept["LvlLimit"] + 1, (int)legion["LvlLimit"]);
+            foreach (string k in new[] { "Require", "LvlLimit" }) legion[k] = kept[k];
+            InGuild();
+            Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonGongHui", "wait 1");
+        }
+
         static string Label(string path)
         {
             return Player.Program.Find(path).GetComponent<UILabel>().text;
