@@ -162,6 +162,29 @@ namespace Tests
             Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonGongHui", "wait 1");
         }
 
+        /// <summary>A treasure dig clicked with the mouse (no touch on the screen, as on a desktop) digs as a tap does; the dig
+        /// is put back in the server stand-in after.</summary>
+        [Fact]
+        public void TreasureDigsOnAMouseClick()
+        {
+            InGuild();
+            GameServer.Server server = ScreensTests.Start();
+            JToken mine = server.Store.Find("screens").Player["Labour"], kept = mine.DeepClone();
+            Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonGongHui", "wait 1", "click GongHuiTreasure", "wait 1");
+            UnityEngine.GameObject ground = Player.Program.Find("UiLabourTreasureMain(Clone)/Bg/Container");
+            UnityEngine.Input.mousePosition = UICamera.currentCamera.WorldToScreenPoint(ground.transform.position);
+            Player.Program.Press(ground, true);
+            Player.Program.Press(ground, false);
+            ground.SendMessage("OnClick", UnityEngine.SendMessageOptions.DontRequireReceiver);
+            Run("wait 3");
+            Assert.Equal((int)kept["DailyDigTimes"] + 1, (int)mine["DailyDigTimes"]);
+            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.LabourTreasureCallReward));
+            foreach (string k in new[] { "DailyDigTimes", "TreasureDigLog", "Treasure" }) mine[k] = kept[k];
+            Singleton<UserData>.me.player.Labour.DailyDigTimes = (int)kept["DailyDigTimes"];
+            InGuild();
+            Run("click UiMain2(Clone)/AnchorBottomLeft/ButtonGongHui", "wait 1");
+        }
+
         static string Label(string path)
         {
             return Player.Program.Find(path).GetComponent<UILabel>().text;
