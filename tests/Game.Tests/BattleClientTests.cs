@@ -85,6 +85,23 @@ namespace Tests
             Player.Program.Run("click UIInstance(Clone)/AnchorTopLeft/Button_Back");
         }
 
+        /// <summary>Issue 97: a stage's win after a mine's result without coin shows its coin row again.</summary>
+        [Fact]
+        public void AStagesWinAfterAMineResultWithoutCoinShowsItsCoin()
+        {
+            MainScreen();
+            foreach (EnumType.SceneTypeEnum type in new[] { EnumType.SceneTypeEnum.Battle_Result_To_Mine, EnumType.SceneTypeEnum.Battle_Result_To_Default })
+            {
+                GameData.Ins.SceneTypeEnum = type;
+                DataMgr.DataManager.getWinData().OnFinishInstance(new System.Collections.Generic.List<Net.MsgData> {
+                    new Net.MsgData(System.Convert.ToInt32(Net.MsgId.ACK_COIN), "{\"Changed\":" + (type == EnumType.SceneTypeEnum.Battle_Result_To_Mine ? 0 : 200) + "}") }, type);
+                Player.Program.Run("wait 2");
+            }
+            UiWin win = PanelManage.me.GetPanel<UiWin>(PanelID.BattleWinPanel);
+            Assert.True(PanelTools.Find(win.Root, "Atrribute/Gold").activeSelf);
+            MainScreen();
+        }
+
         [Fact]
         public void AnInstanceFightStartedThroughItsScreensEndsOnItsWinScreen()
         {
