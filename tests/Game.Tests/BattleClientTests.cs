@@ -102,6 +102,23 @@ namespace Tests
             MainScreen();
         }
 
+        /// <summary>Issue 97: a hero that fought and is not in the player's card list (1040) gets its head, and the drops follow.</summary>
+        [Fact]
+        public void AWinWithAHeroNotInTheCardListShowsItsDrops()
+        {
+            MainScreen();
+            Assert.Null(Client.Data.CardList.me.GetSingleCard(1040));
+            GameData.Ins.SceneTypeEnum = EnumType.SceneTypeEnum.Battle_Result_To_Default;
+            DataMgr.DataManager.getWinData().OnFinishInstance(new System.Collections.Generic.List<Net.MsgData> {
+                new Net.MsgData(System.Convert.ToInt32(Net.MsgId.ACK_INSTANCE), "{\"InstanceId\":10101,\"Star\":1}"),
+                new Net.MsgData(System.Convert.ToInt32(Net.MsgId.ACK_LEVEL_AND_EXP), "{\"CardId\":1040,\"Level\":1,\"Exp\":10,\"AddExp\":10}"),
+                new Net.MsgData(System.Convert.ToInt32(Net.MsgId.ACK_ITEM), "{\"Id\":303,\"Changed\":1}") }, EnumType.SceneTypeEnum.Battle_Result_To_Default);
+            Player.Program.Run("wait 3");
+            Assert.NotNull(Player.Program.Find("UiWin(Clone)/Sprite_IC/cardHead0"));
+            Assert.NotNull(Player.Program.Find("UiWin(Clone)/Rewards/bagitem0"));
+            MainScreen();
+        }
+
         [Fact]
         public void AnInstanceFightStartedThroughItsScreensEndsOnItsWinScreen()
         {
