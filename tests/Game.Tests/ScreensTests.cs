@@ -225,5 +225,26 @@ namespace Tests
 
             Assert.Equal(new[] { 4, 2, 1, 3 }, items.ConvertAll(item => item._data.Id));
         }
+
+        /// <summary>
+        /// Issue 97: the arena's win screen shows the rival's rank as its zero-based place plus one, also when the
+        /// player fought from the top place (laseData 0).
+        /// </summary>
+        [Fact]
+        public void ArenaWinScreenShowsTheRivalsRankFromTheTop()
+        {
+            Screens();
+            UiWinArena win = PanelManage.me.GetPanel<UiWinArena>(PanelID.ArenaWinPanel);
+            UpDownItem enemy = (UpDownItem)typeof(UiWinArena).GetField("enemy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(win);
+            Client.Data.UiArenaData arena = DataMgr.DataManager.getArenaData();
+            Net.Data.TopData before = arena.enemyData;
+            arena.enemyData = new Net.Data.TopData { Position = 1, Head = 1001, Nick = "rival" };
+            arena.laseData = 0;
+
+            enemy.UpdateUi(false);
+            arena.enemyData = before;
+
+            Assert.Equal("2", enemy.changeNum.text);
+        }
     }
 }
