@@ -63,5 +63,30 @@ namespace Tests
             Assert.Equal(1500, reached);
             Object.DestroyImmediate(go);
         }
+
+        /// <summary>
+        /// Issue 97: the energy bar set to 0 (its start value) still takes the call, and hands the
+        /// count to the caller once, not on every frame after.
+        /// </summary>
+        [Fact]
+        public void EnergyBarSetToZeroCallsBackOnce()
+        {
+            var go = new GameObject("BattleHelper");
+            go.SetActive(false);
+            var helper = go.AddComponent<UIBattleHelper>();
+            helper.slider = new GameObject("Slider").AddComponent<UISlider>();
+            helper.lbEnergy = new GameObject("Energy").AddComponent<UILabel>();
+            helper.textureAnimal = new GameObject("Animal").AddComponent<UITexture>();
+            go.SetActive(true);
+
+            int calls = 0;
+            helper.SetTargetSliderValue(0, 3000, 0f, v => calls++);
+            for (int i = 0; i < 3; i++)
+            {
+                FrameLoop.Step();
+            }
+            Assert.Equal(1, calls);
+            Object.DestroyImmediate(go);
+        }
     }
 }
