@@ -203,6 +203,19 @@ namespace Tests
             Assert.DoesNotContain(Player.Program.Find("UIBag(Clone)/DetailPanel").GetComponentsInChildren<UILabel>(), l => l.text.Contains("Attack"));
         }
 
+        /// <summary>Step strengthening five at a time (the second hero's) that gains just the five asked shows them without the crit badge.</summary>
+        [Fact]
+        public void AnExactStrengthenShowsNoCritBadge()
+        {
+            const string Up = "UiTalent(Clone)/QiangHua/";
+            Start(Card, "wait 2", FirstHero, "wait 2", "click UiCardTab/mBtnPrefab(Clone)#1", "wait 1", "click UiCard2(Clone)/ButtonRight", "wait 2",
+                "click UiCardProperty/Button", "wait 2", "click UiTalentTuPo(Clone)/Button", "wait 2", "click UiTalent(Clone)/TalentTab/QiangHua", "wait 1");
+            Run("click " + Up + "QiangHua10/QiangHua10Button", "wait 0.3");
+
+            Assert.Equal("Up 5 levels", Player.Program.Find(Up + "QiangHuaChengGong/QiangHuaCiShu/Label").GetComponent<UILabel>().text);
+            Assert.False(Player.Program.Find(Up + "QiangHuaChengGong").transform.Find("BaoJi").gameObject.activeSelf);
+        }
+
         /// <summary>Equipment: the sword put on the hero's first slot, then strengthened a level; the strengthen prices are
         /// EquipCoin's (100 coin a level): the next level's, and the levels' up to the team level (50) together; strengthened
         /// to 50 (auto), the worn sword's next level is refused.</summary>
