@@ -215,8 +215,8 @@ namespace UI {
             UpdateList();
             // The grid is laid out and the scroll view reset only after all rows exist and hold
             // their data.
-            mScrollView.GetComponent<UIScrollView>().ResetPosition();
             mGrid.Reposition();
+            mScrollView.GetComponent<UIScrollView>().ResetPosition();
         }
         
         
