@@ -203,7 +203,8 @@ namespace UI{
 
 		public void UpdateState(){
 			var szz = UserData.me.player.Event.SingleReward;
-			// state keeps its previous value when there is no entry for this product.
+			// state falls back to 0 (not yet bought) when there is no entry for this product.
+			state = 0;
 			if (szz!=null && szz.ContainsKey(mData.Id))
 			{
 				state = szz[mData.Id].Status;
