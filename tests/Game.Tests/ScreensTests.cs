@@ -246,5 +246,23 @@ namespace Tests
 
             Assert.Equal("2", enemy.changeNum.text);
         }
+
+        /// <summary>
+        /// Issue 97: a line-up's beasts in slots 6 to 10 (the saved story line-up, the seaway's and the crusade's) all
+        /// reach the formation's Animals.
+        /// </summary>
+        [Fact]
+        public void ALineUpKeepsEveryBeastSlot()
+        {
+            int[] grid = new int[UtilsGrid.mGridsNum];
+            grid[0] = 10001;
+            grid[6] = 100001;
+            grid[7] = 100002;
+            grid[10] = 100003;
+
+            Net.Data.EmbattleBase embattle = UtilsGrid.CreateBattleGrid(grid, 99999);
+
+            Assert.Equal(new[] { 100001, 100002, 0, 0, 100003 }, embattle.Animals);
+        }
     }
 }
