@@ -323,5 +323,25 @@ namespace Tests
                 PanelManage.me.HideAll();
             }
         }
+
+        /// <summary>
+        /// Issue 97: a single top-up row bound, after the list's sort, to a product the player has no entry for offers
+        /// the recharge, not the claim of the product it showed before.
+        /// </summary>
+        [Fact]
+        public void SingleTopUpRowOfAProductNotBoughtOffersTheRecharge()
+        {
+            ScreensTests.Screens();
+            ScreensTests.Login(10, "{\"Event\":{\"SingleReward\":{\"1\":{\"Count\":1,\"Status\":1}}}}");
+            GameObject obj = Object.Instantiate(Resources.Load<GameObject>("UIPrefab/UiOperate/UiDiamondCallRewardItem"));
+            CFSignRechargeItem row = new CFSignRechargeItem();
+            row.Init(obj, null);
+            row.UpdateRewardData(new Net.Data.ConsumGift { Id = 1, Count = 1, Reward = new int[0][] });
+            Assert.Equal("Claim", PanelTools.Find<UILabel>(obj, "Button/Label").text);
+
+            row.UpdateRewardData(new Net.Data.ConsumGift { Id = 2, Count = 1, Reward = new int[0][] });
+
+            Assert.Equal("Recharge", PanelTools.Find<UILabel>(obj, "Button/Label").text);
+        }
     }
 }
