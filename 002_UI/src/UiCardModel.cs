@@ -16,7 +16,6 @@ public class UiCardModel : UiCommon
     public bool isRt = false;
 	private RenderTexture				rtModelTexture = null;
     public GameObject model;
-    private string strModelName = null;
     public Vector3 pos = new Vector3(-0.559f, -0.37f, -0.969f);
     private List<string> listAnims = new List<string>();
     public int enterType;
@@ -152,7 +151,7 @@ public class UiCardModel : UiCommon
     {
         // The model is rebuilt only when the name changes; the old one is destroyed before the
         // load starts.
-        if ( null == model || strModelName == null || strModelName.CompareTo(modelName) != 0 )
+        if ( null == model || model.name.CompareTo(modelName) != 0 )
         {
             if( null != model )
             {
@@ -172,7 +171,6 @@ public class UiCardModel : UiCommon
             actorModelInfo.callBack = CreateModelOjbect;
 
             // Loading may finish later; CreateModelOjbect then sets model.
-            strModelName = modelName;
             Singleton<ActorResMgr>.me.LoadActorModel( modelName, actorModelInfo );
         }
 
@@ -181,6 +179,7 @@ public class UiCardModel : UiCommon
     void CreateModelOjbect( GameObject objPreb, ModelObjectInfo objectInfo )
     {
         model = (GameObject)GameObject.Instantiate(objPreb);
+        model.name = objPreb.name;
         model.transform.parent = objectInfo.tranParent;
         model.transform.localRotation = Quaternion.identity;
         model.transform.localScale = objectInfo.vecScale;

@@ -23,7 +23,6 @@ public class UiCardTalentModel : UiCommon
     #region 3D
 
     GameObject model;
-    string requestedModelName;
     List<string> listAnims = new List<string>();
 
     public void Awake()
@@ -128,7 +127,6 @@ public class UiCardTalentModel : UiCommon
             ActorModelInfo actorModelInfo = new ActorModelInfo();
             actorModelInfo.objectInfo = info;
             actorModelInfo.callBack = CreateModelOjbect;
-            requestedModelName = modelName;
             Singleton<ActorResMgr>.me.LoadActorModel(modelName, actorModelInfo);
         }
     }
@@ -137,7 +135,7 @@ public class UiCardTalentModel : UiCommon
         if (null != model)
             Destroy(model);
         model = Instantiate(objPreb) as GameObject;
-        model.name = requestedModelName;
+        model.name = objPreb.name;
         model.transform.parent = objectInfo.tranParent;
         model.transform.localRotation = Quaternion.identity;
         model.transform.localScale = Vector3.one;

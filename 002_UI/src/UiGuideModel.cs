@@ -18,7 +18,6 @@ public class UiGuideModel : UiCommon
     private GameObject model;
 
     private List<string> listAnims = new List<string>();
-    private string curModelName;
 
     public void Awake()
     {
@@ -83,11 +82,10 @@ public class UiGuideModel : UiCommon
     public void SwitchModel(string modelName)
     {
         // Showing the same model again only plays a new random action instead of reloading it.
-        if (null == model || null == curModelName || curModelName.CompareTo(modelName) != 0)
+        if (null == model || model.name.CompareTo(modelName) != 0)
         {
             if (null != model)
                 Destroy(model);
-            curModelName = modelName;
             ModelObjectInfo objectInfo = new ModelObjectInfo();
             objectInfo.vecPos = new Vector3(0.13f, 0, -0.22f);
             objectInfo.vecScale = new Vector3(1.5f, 1.5f, 1.5f);
@@ -110,6 +108,7 @@ public class UiGuideModel : UiCommon
     private void CreateModelOjbect(GameObject objPreb, ModelObjectInfo objectInfo)
     {
         model = Object.Instantiate(objPreb) as GameObject;
+        model.name = objPreb.name;
         model.transform.parent = objectInfo.tranParent;
         model.transform.localRotation = Quaternion.Euler(new Vector3(0, objectInfo.fAngle, 0));
         model.transform.localScale = objectInfo.vecScale;
