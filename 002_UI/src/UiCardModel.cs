@@ -51,12 +51,7 @@ public class UiCardModel : UiCommon
 
     public void SetRendTex(int x, int y, int o)
     {
-        if (null != rtModelTexture)
-        {
-            caModelCamera.targetTexture = null;
-            rtModelTexture.Release();
-            Destroy(rtModelTexture);
-        }
+        ReleaseModelTexture(caModelCamera, ref rtModelTexture);
         rtModelTexture = new RenderTexture(x, y, o);
         caModelCamera.targetTexture = rtModelTexture;
         caModelCamera.fieldOfView = 15;

@@ -18,6 +18,23 @@ public class UiCommon : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Takes a model preview's render texture off its camera, then releases and destroys it.
+    /// </summary>
+    protected static void ReleaseModelTexture(Camera camera, ref RenderTexture texture)
+    {
+        if (null != texture)
+        {
+            if (null != camera)
+            {
+                camera.targetTexture = null;
+            }
+            texture.Release();
+            UnityEngine.Object.Destroy(texture);
+            texture = null;
+        }
+    }
+
     public virtual void Init()
     {
 

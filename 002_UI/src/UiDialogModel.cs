@@ -45,16 +45,7 @@ public class UiDialogModel : UiCommon
 
     public void OnDestroy()
     {
-        if (null != rtModelTexture)
-        {
-            if (null != caModelCamera)
-            {
-                caModelCamera.targetTexture = null;
-            }
-            rtModelTexture.Release();
-            UnityEngine.Object.Destroy(rtModelTexture);
-            rtModelTexture = null;
-        }
+        ReleaseModelTexture(caModelCamera, ref rtModelTexture);
     }
 
     public void OnModelClick(GameObject go)

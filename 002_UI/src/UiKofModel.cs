@@ -36,16 +36,7 @@ public class UiKofModel :UiCommon
 
     void OnDestroy()
     {
-        if (null != rtModelTexture)
-        {
-            if (null != caModelCamera)
-            {
-                caModelCamera.targetTexture = null;
-            }
-            rtModelTexture.Release();
-            UnityEngine.Object.Destroy(rtModelTexture);
-            rtModelTexture = null;
-        }
+        ReleaseModelTexture(caModelCamera, ref rtModelTexture);
     }
 
     public void SwitchModel(string modelName)
