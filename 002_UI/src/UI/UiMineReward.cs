@@ -211,20 +211,7 @@ namespace UI
         private void OnOneKeyReceiveClick(GameObject go)
         {
             // This checks the reward data: the tip shows when no reward is left unclaimed.
-            bool hasUnclaimed = false;
-            Dictionary<int, MineReward> rewards = DataManager.getMineData().m_dicRewards;
-            if (rewards != null)
-            {
-                foreach (MineReward reward in rewards.Values)
-                {
-                    if (!reward.IsRead)
-                    {
-                        hasUnclaimed = true;
-                        break;
-                    }
-                }
-            }
-            if (!hasUnclaimed)
+            if (!DataManager.getMineData().IsShowRewardTabRed())
             {
                 GameData.Ins.ShowTips(StringManager.me.GetById(StringIndex.Name1545), 2);
                 return;
