@@ -158,23 +158,20 @@ namespace Tests
 
             string root = Path.GetDirectoryName(Application.dataPath);
             var missing = new SortedSet<string>();
-            foreach (string part in new[] { "001_part", "002_UI" })
+            foreach (string file in Directory.GetFiles(Path.Combine(root, "src"), "*.cs", SearchOption.AllDirectories))
             {
-                foreach (string file in Directory.GetFiles(Path.Combine(root, part), "*.cs", SearchOption.AllDirectories))
+                string source = File.ReadAllText(file);
+                foreach (Match read in Regex.Matches(source, @"(StringIndex|MetaConfigIndex)\.Name(\d+)"))
                 {
-                    string source = File.ReadAllText(file);
-                    foreach (Match read in Regex.Matches(source, @"(StringIndex|MetaConfigIndex)\.Name(\d+)"))
+                    int id = int.Parse(read.Groups[2].Value);
+                    try
                     {
-                        int id = int.Parse(read.Groups[2].Value);
-                        try
-                        {
-                            if (read.Groups[1].Value == "StringIndex") StringManager.me.GetById(id);
-                            else MetaConfigManager.me.GetById((MetaConfigIndex)id);
-                        }
-                        catch (KeyNotFoundException)
-                        {
-                            missing.Add(read.Value);
-                        }
+                        if (read.Groups[1].Value == "StringIndex") StringManager.me.GetById(id);
+                        else MetaConfigManager.me.GetById((MetaConfigIndex)id);
+                    }
+                    catch (KeyNotFoundException)
+                    {
+                        missing.Add(read.Value);
                     }
                 }
             }
