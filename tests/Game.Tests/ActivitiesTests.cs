@@ -5,7 +5,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Issue 29: the instances, trial, training, world boss, arena, KOF, crusade, tower and rankings jobs, each
+    /// The instances, trial, training, world boss, arena, KOF, crusade, tower and rankings jobs, each
     /// opened from the main screen or the activity hall after the start and a login, as a player opens them.
     /// </summary>
     public class ActivitiesTests

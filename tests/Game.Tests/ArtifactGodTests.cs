@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Issue 28's artifacts and divine beasts typed into the Player after the start and a login, from the main screen, as a
+    /// The artifacts and divine beasts typed into the Player after the start and a login, from the main screen, as a
     /// player runs them: an artifact put on a hero, levelled and starred; the beasts levelled, practised to a star, their
     /// talents raised, and a beast stage fought.
     /// </summary>

@@ -85,7 +85,7 @@ namespace Tests
             Player.Program.Run("click UIInstance(Clone)/AnchorTopLeft/Button_Back");
         }
 
-        /// <summary>Issue 97: a stage's win after a mine's result without coin shows its coin row again.</summary>
+        /// <summary>A stage's win after a mine's result without coin shows its coin row again.</summary>
         [Fact]
         public void AStagesWinAfterAMineResultWithoutCoinShowsItsCoin()
         {
@@ -102,7 +102,7 @@ namespace Tests
             MainScreen();
         }
 
-        /// <summary>Issue 97: a hero that fought and is not in the player's card list (1040) gets its head, and the drops follow.</summary>
+        /// <summary>A hero that fought and is not in the player's card list (1040) gets its head, and the drops follow.</summary>
         [Fact]
         public void AWinWithAHeroNotInTheCardListShowsItsDrops()
         {

@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Issue 31's jobs typed after the start and a login as a user types them: shops, tasks, mail, chat, sign-in
+    /// The jobs typed after the start and a login as a user types them: shops, tasks, mail, chat, sign-in
     /// (daily, total, luxury), the seven-day login, online and timed rewards, first charge, month cards, VIP gifts
     /// and the growth fund.
     /// </summary>
@@ -184,7 +184,7 @@ namespace Tests
             Assert.Empty(DataMgr.DataManager.getMailData().mMails);
         }
 
-        /// <summary>Issue 95: a claim-all reply that gives glory coins and soul coins shows each as a reward of its own.</summary>
+        /// <summary>A claim-all reply that gives glory coins and soul coins shows each as a reward of its own.</summary>
         [Fact]
         public void ClaimAllShowsGloryAndSoulCoinsApart()
         {
@@ -224,7 +224,7 @@ namespace Tests
             Assert.Equal(3, Me.Event.TotalCheckIn.DrawCount);
         }
 
-        /// <summary>Issue 97: the sign-in screen reopened once the month has changed fetches the month's days again and shows
+        /// <summary>The sign-in screen reopened once the month has changed fetches the month's days again and shows
         /// each day once, in place of the last month's slots.</summary>
         [Fact]
         public void SignInReopenedInANewMonthShowsEachDayOnce()

@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Issue 28's jobs typed into the Player after the start and a login, from the main screen, as a player
+    /// The card jobs typed into the Player after the start and a login, from the main screen, as a player
     /// runs them: cards, summon, bag and equipment.
     /// </summary>
     public class CardJobsTests
@@ -314,7 +314,7 @@ namespace Tests
             Assert.Equal("1", Player.Program.Find("UiCardSkill/UiCardSkillItem0/Sprite/SkillLv").GetComponent<UILabel>().text);
         }
 
-        /// <summary>Growth masters, bonds, combos and the gallery (issue 75): the card screen's master shows the next level's bonuses, its
+        /// <summary>Growth masters, bonds, combos and the gallery: the card screen's master shows the next level's bonuses, its
         /// bond tab the hero's partners; the hero list's combo screen lists the combos, and a hero's head opens its gallery with its passives.</summary>
         [Fact]
         public void TheMasterBondsCombosAndGalleryShowTheirRows()

@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Issue 29: the instances', training's, tower's and world boss's jobs typed into the Player after the start and a
+    /// The instances', training's, tower's and world boss's jobs typed into the Player after the start and a
     /// login, each fight played by the client to the result that it computes; each test ends on the main screen.
     /// </summary>
     public class InstanceJobsTests

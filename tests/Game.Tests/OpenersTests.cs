@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Issue 16's screens opened from what opens each in the game, with the game started and logged in through
+    /// The screens opened from what opens each in the game, with the game started and logged in through
     /// the server stand-in: a click on the object the opener wired to its handler, or the opener's own method
     /// (a reply handler, a part of a screen).
     /// </summary>

@@ -65,7 +65,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Issue 97: the energy bar set to 0 (its start value) still takes the call, and hands the
+        /// The energy bar set to 0 (its start value) still takes the call, and hands the
         /// count to the caller once, not on every frame after.
         /// </summary>
         [Fact]

@@ -99,7 +99,7 @@ namespace Tests
             return player;
         }
 
-        /// <summary>Issue 27: a new player starts at the top team level, so the main screen's guild button (the guild
+        /// <summary>A new player starts at the top team level, so the main screen's guild button (the guild
         /// opens at team level 18) opens the guild's create screen instead of a level tip.</summary>
         [Fact]
         public void ANewPlayersGuildButtonOpensTheGuild()
@@ -110,7 +110,7 @@ namespace Tests
             Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.LabourCreatPanel));
         }
 
-        /// <summary>Issue 23: a fight's floating number (UiFloatEffectClient), handed back to the effect pool and out again,
+        /// <summary>A fight's floating number (UiFloatEffectClient), handed back to the effect pool and out again,
         /// lives on: the pool asks it for a DestroyByTimeCtrl, which its prefab does not hold (the game adds one where it
         /// wants it); one made on demand ended it at once, and each hit logged a NullReferenceException at
         /// UiFloatEffect.SetText.</summary>
@@ -127,7 +127,7 @@ namespace Tests
             Assert.True(effect);
         }
 
-        /// <summary>Issue 27: the arena, opened from the activity hall as its "new feature" prompt leads, is marked as
+        /// <summary>The arena, opened from the activity hall as its "new feature" prompt leads, is marked as
         /// visited (bit 4 of the guide's ClickFunc, set by the server as the arena asks for its rivals), so the main
         /// screen prompts for it no more.</summary>
         [Fact]
@@ -227,7 +227,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Issue 97: the arena's win screen shows the rival's rank as its zero-based place plus one, also when the
+        /// The arena's win screen shows the rival's rank as its zero-based place plus one, also when the
         /// player fought from the top place (laseData 0).
         /// </summary>
         [Fact]
@@ -248,7 +248,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Issue 97: a line-up's beasts in slots 6 to 10 (the saved story line-up, the seaway's and the crusade's) all
+        /// A line-up's beasts in slots 6 to 10 (the saved story line-up, the seaway's and the crusade's) all
         /// reach the formation's Animals.
         /// </summary>
         [Fact]

@@ -210,7 +210,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Issue 95: the growth fund's red point shows for a reached reward not yet claimed, a later one too (team
+        /// The growth fund's red point shows for a reached reward not yet claimed, a later one too (team
         /// level 47, rewards 1 to 4 claimed, reward 5 at level 45 open).
         /// </summary>
         [Fact]
@@ -288,7 +288,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Issue 97: the gold summon, with no ticket (item 201) and no free draw left, sends no draw though the
+        /// The gold summon, with no ticket (item 201) and no free draw left, sends no draw though the
         /// last free draw's cooldown has run out: it opens the ticket's source screen; the repeat button's count of
         /// tickets left stays at 0.
         /// </summary>
@@ -325,7 +325,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Issue 97: a single top-up row bound, after the list's sort, to a product the player has no entry for offers
+        /// A single top-up row bound, after the list's sort, to a product the player has no entry for offers
         /// the recharge, not the claim of the product it showed before.
         /// </summary>
         [Fact]
