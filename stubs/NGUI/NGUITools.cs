@@ -16,7 +16,7 @@ public static class NGUITools
     /// <summary>A copy of prefab made a child of parent, at the parent's origin.</summary>
     public static GameObject AddChild(this GameObject parent, GameObject prefab)
     {
-        GameObject go = Object.Instantiate(prefab) as GameObject;
+        GameObject go = Object.Instantiate(prefab);
         Attach(parent, go);
         return go;
     }
