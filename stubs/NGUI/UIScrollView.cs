@@ -72,8 +72,7 @@ public class UIScrollView : MonoBehaviour
     /// <summary>Scrolls back to the start the content pivot names.</summary>
     public void ResetPosition()
     {
-        UIWidget.Pivot pivot = contentPivot;
-        int p = (int)pivot;
+        int p = (int)contentPivot;
         float x = p % 3 == 0 ? 0f : p % 3 == 1 ? 0.5f : 1f;
         float y = p / 3 == 0 ? 0f : p / 3 == 1 ? 0.5f : 1f;
         SetDragAmount(x, y, false);
