@@ -162,7 +162,7 @@ namespace BattleClient
 			if (sceneModels1 == null)
 			{
                 GameObject obj = EffectResMgr.me.GetEffectResource("Effects/", "jiuwei_chuxian_BG");
-				sceneModels1 = (GameObject)GameObject.Instantiate(obj);
+				sceneModels1 = GameObject.Instantiate(obj);
                 sceneModels1.transform.parent = parentcamera;
                 sceneModels1.transform.ResetLocal();
             }
@@ -173,7 +173,7 @@ namespace BattleClient
                 // the view behind the skill.
                 if (sceneBg != null)
                     Destroy(sceneBg);
-                sceneBg = (GameObject)Instantiate(Resources.Load<GameObject>("BattleSystem/BattleCameraBg"));
+                sceneBg = Instantiate(Resources.Load<GameObject>("BattleSystem/BattleCameraBg"));
            
              
                 sceneBg.transform.parent = parentcamera;
@@ -225,7 +225,7 @@ namespace BattleClient
             if (objRoundSign == null)
             {
                 GameObject obj = EffectResMgr.me.GetEffectResource("Effects/s_buff/", "s_xuanzhongquan_b");
-                objRoundSign = (GameObject)GameObject.Instantiate(obj);
+                objRoundSign = GameObject.Instantiate(obj);
                 objRoundSign.SetActive(false);
             }
 
@@ -276,7 +276,7 @@ namespace BattleClient
                 if (this.mosterApertures[i] == null)
                 {
                     GameObject efObj = EffectResMgr.me.GetEffectResource("Effects/s_buff/", "Effect_DiMianGuangQuan");
-                    GameObject aperture = (GameObject)GameObject.Instantiate(efObj);
+                    GameObject aperture = GameObject.Instantiate(efObj);
                     this.mosterApertures[i] = aperture;
                     aperture.transform.parent = objMonsterDefinePos.transform.Find("MonsterIndex" + i);
                     aperture.transform.ResetLocal();
@@ -524,7 +524,7 @@ namespace BattleClient
                 GameObject winObj = Resources.Load<GameObject>("BattleSystem/" + winPath);
 				if (winObj != null)
 				{
-					objWinPos = (GameObject)Instantiate(winObj);
+					objWinPos = Instantiate(winObj);
 					objWinPos.transform.parent = trsBattleInformation;
                     objWinPos.transform.ResetLocal();
 

@@ -1072,7 +1072,7 @@ namespace BattleClient
 				return;
 			}
 			GameObject o = Resources.Load<GameObject>("UIPrefab/DebugUiFloatEffectClient");
-			GameObject f = Instantiate(o) as GameObject;
+			GameObject f = Instantiate(o);
 			DebugUiFloatEffect d = f.GetComponent<DebugUiFloatEffect>();
 			d.type = type;
 			d.poster = poster;
@@ -1091,7 +1091,7 @@ namespace BattleClient
 				return;
 			}
 			GameObject o = Resources.Load<GameObject>("UIPrefab/DebugUiFloatEffectClient");
-			GameObject f = Instantiate(o) as GameObject;
+			GameObject f = Instantiate(o);
 			DebugUiFloatEffect d = f.GetComponent<DebugUiFloatEffect>();
 			d.type = FloatEffectType.None;
 			d.poster = poster;

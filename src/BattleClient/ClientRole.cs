@@ -360,7 +360,7 @@ namespace BattleClient
             {
                 Debuger.LogWarning("CreateRealModel:Model(" + strModelName + ")");
             }
-            GameObject realmodel = (GameObject)GameObject.Instantiate(resource);
+            GameObject realmodel = GameObject.Instantiate(resource);
             Animation animation = realmodel.GetComponent<Animation>();
             // AlwaysAnimate keeps animations running while the model is off camera, so timing that
             // depends on them still advances.

@@ -80,8 +80,8 @@ namespace BattleClient
                 GameObject _effledRed = Singleton<EffectResMgr>.me.GetEffectResource("Effects/s_buff/", "Buff_NengLiangQuan_Red");
                 GameObject _effYelOrange = Singleton<EffectResMgr>.me.GetEffectResource("Effects/s_buff/", "Buff_NengLiangQuan_Orange");
 
-                objCycleRed = GameObject.Instantiate(_effledRed) as GameObject;
-                objCycleYellow = GameObject.Instantiate(_effYelOrange) as GameObject;
+                objCycleRed = GameObject.Instantiate(_effledRed);
+                objCycleYellow = GameObject.Instantiate(_effYelOrange);
                 objCycleRed.transform.parent = objCycleMp.transform;
                 objCycleYellow.transform.parent = objCycleMp.transform;
                 objCycleRed.transform.ResetLocal();

@@ -820,7 +820,7 @@ namespace BattleClient
 
             if (goResult == null)
             {
-                goResult = GameObject.Instantiate(objResNum) as GameObject;
+                goResult = GameObject.Instantiate(objResNum);
                 goResult.name = objResNum.name;
             }
             else
