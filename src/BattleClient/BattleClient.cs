@@ -2239,7 +2239,7 @@ namespace BattleClient
         /// </summary>
         public void ProcessKOFRoundDatas()
         {
-            for (int i = 0; i < (int)roles.Length; ++i)
+            for (int i = 0; i < roles.Length; ++i)
             {
                 // Before the held KOF entries are replayed, every role on the field is marked to
                 // show buff effects.

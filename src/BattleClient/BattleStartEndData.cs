@@ -293,7 +293,7 @@ namespace BattleClient
             uint mode = (uint)(DataMgr.DataManager.getQCTdata().EnemyIndex == 3 ? 2 : DataMgr.DataManager.getQCTdata().EnemyIndex);
             HttpMgr.me.SendMsg("tower/startfight", OnPVPBattleClientStartBack, false, 
                 UrlParam.GenParams("battletype", (int)currentBattleType),
-                UrlParam.GenParams("id", (int)id),
+                UrlParam.GenParams("id", id),
                 UrlParam.GenParams("mode", mode),
                 UrlParam.GenParams("heros", herosEmbattle),
                 UrlParam.GenParams("animals", animalsEmbattle),
@@ -1371,7 +1371,7 @@ Debug.Log("OnPVPBattleClientStartBack:"+listData.Count);
             string queueString = GetManualsString();
             int instanceCallAnimalStep = BattleManageController.Instance.GetCallAnimalStep();
             HttpMgr.me.SendMsg("tower/finishfight", OnBattleOverCallBack, false,
-                UrlParam.GenParams("id", (int)id),
+                UrlParam.GenParams("id", id),
                 UrlParam.GenParams("hp", resultStr),
                 UrlParam.GenParams("queue", queueString),
                 UrlParam.GenParams("callAnimalStep", instanceCallAnimalStep));

@@ -73,10 +73,10 @@ namespace BattleHost
             List<int> LittleBallStation = new List<int>();//小火球出战站台
             // Between 1 and 4 minions, each on a distinct free slot, so at least one of the five
             // slots stays empty.
-            int count = (int)(1 + Singleton<RandomHelper>.me.GetRandomNum(4));
+            int count = 1 + Singleton<RandomHelper>.me.GetRandomNum(4);
             for (int i = 0; i < count; i++)//最多4个小火球
             {
-                int stationIndex = (int)Singleton<RandomHelper>.me.GetRandomNum((ulong)littleBallIndex.Count);
+                int stationIndex = Singleton<RandomHelper>.me.GetRandomNum((ulong)littleBallIndex.Count);
                 LittleBallStation.Add(littleBallIndex[stationIndex]);
                 littleBallIndex.RemoveAt(stationIndex);
             }

@@ -748,7 +748,7 @@ namespace BattleHost
             List<Role> role = new List<Role>();
             for (int i = 0; i < index.Length; i++)
             {
-                int idx = (int)index[i];
+                int idx = index[i];
                 if (roles[idx] != null && roles[idx].data != null && roles[idx].CanBeTarget())
                 {
                     role.Add(roles[idx]);

@@ -147,9 +147,9 @@ namespace BattleHost
 
             //记录结算结果
             OutReleaseSkill outRelease = new OutReleaseSkill();
-            outRelease.attackerIndex = (int)sr.attacker.roleIndex;
-            outRelease.definderIndex = (int)sr.definder.roleIndex;
-            outRelease.damagerIndex = (int)damage.roleIndex;
+            outRelease.attackerIndex = sr.attacker.roleIndex;
+            outRelease.definderIndex = sr.definder.roleIndex;
+            outRelease.damagerIndex = damage.roleIndex;
             outRelease.skillIndex = sr.skill.index;
 
             outRelease.isHit = sr.isHit;

@@ -272,7 +272,7 @@ namespace BattleHost
             {
                 Role R = processData.buffTargets[n];
                 //概率判断
-                bool rethit = RandomHelper.me.IsRandomHit((int)val);
+                bool rethit = RandomHelper.me.IsRandomHit(val);
                 if (rethit)
                 {
                     int count = processData.skill.data.BuffCount;
