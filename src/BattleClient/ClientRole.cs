@@ -1166,40 +1166,40 @@ namespace BattleClient
             {
                 case RoleProperty.Hp:
                     // The role stores the absolute value sent, not the delta.
-                    this.data.Hp = (long)dataOutPropertityChanged.current;
+                    this.data.Hp = dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.Mp:
-                    this.data.Mp = (long)dataOutPropertityChanged.current;
+                    this.data.Mp = dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.MaxHp:
-                    this.data.MaxHp = (long)dataOutPropertityChanged.current;
+                    this.data.MaxHp = dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.MaxMp:
-                    this.data.MaxMp = (long)dataOutPropertityChanged.current;
+                    this.data.MaxMp = dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.Ap:
-                    this.data.Ap = (long)dataOutPropertityChanged.current;
+                    this.data.Ap = dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.Dmp:
-                    this.data.Dmp = (long)dataOutPropertityChanged.current;
+                    this.data.Dmp = dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.Dpp:
-                    this.data.Dpp = (long)dataOutPropertityChanged.current;
+                    this.data.Dpp = dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.Sp:
-                    this.data.Sp = (long)dataOutPropertityChanged.current;
+                    this.data.Sp = dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.Cp:
-                    this.data.Cp = (long)dataOutPropertityChanged.current;
+                    this.data.Cp = dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.Dcp:
-                    this.data.Dcp = (long)dataOutPropertityChanged.current;
+                    this.data.Dcp = dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.Tp:
-                    this.data.Tp = (long)dataOutPropertityChanged.current;
+                    this.data.Tp = dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.Dtp:
-                    this.data.Dtp = (long)dataOutPropertityChanged.current;
+                    this.data.Dtp = dataOutPropertityChanged.current;
                     break;
                 case RoleProperty.Efb:
                     this.data.Efb = dataOutPropertityChanged.current;

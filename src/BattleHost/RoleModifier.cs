@@ -101,12 +101,12 @@ namespace BattleHost
 
                         // Example: the target has 120 Mp and AbsorbMP is 200, so 120 moves. With
                         // 500 Mp, only 200 moves.
-                        long laftMp = (long)beHitEvt.role.data.Mp;
+                        long laftMp = beHitEvt.role.data.Mp;
 
                         if (laftMp > skill.data.AbsorbMP)
                         {
 
-                            laftMp = (long)skill.data.AbsorbMP;
+                            laftMp = skill.data.AbsorbMP;
                         }
 
                         // Skips the change pair when nothing moves: AbsorbMP is zero or the target

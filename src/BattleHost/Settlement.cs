@@ -307,7 +307,7 @@ namespace BattleHost
                     cR = 10000;
                 }
 
-                baseValue = (long)(baseValue * cR) / 10000;
+                baseValue = (baseValue * cR) / 10000;
             }
 
             sr.baseDamage = baseValue;
