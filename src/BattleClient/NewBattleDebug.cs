@@ -352,7 +352,7 @@ namespace BattleClient
             // replaced with whatever is deserialized.
             string sfromReadData = File.ReadAllText(path);
             Debug.LogWarning(sfromReadData);
-            BattleDebugData newData  = (BattleDebugData)MsgJson.JsonDeserializeObject<BattleDebugData>(sfromReadData);
+            BattleDebugData newData  = MsgJson.JsonDeserializeObject<BattleDebugData>(sfromReadData);
             battledbugdata = newData;
         }
         /// <summary>

@@ -25,7 +25,7 @@ namespace BattleClient
             {
                 // Pitch follows the current battle speed step, divided by 1.2; a step value of 1.2
                 // gives pitch 1.
-                SingletonMonoBehaviour<AudioManager>.me.SetPitch((float)Singleton<BattleClient>.me.accelerateArray[(int)Singleton<BattleClient>.me.currentAccelerate] / 1.2f);
+                SingletonMonoBehaviour<AudioManager>.me.SetPitch(Singleton<BattleClient>.me.accelerateArray[(int)Singleton<BattleClient>.me.currentAccelerate] / 1.2f);
                 SingletonMonoBehaviour<AudioManager>.me.Play("Audios/skill/" + this.sound, this.channel, false, true);
                 UnityEngine.Object.Destroy(this);
             }
