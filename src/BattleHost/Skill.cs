@@ -282,8 +282,7 @@ namespace BattleHost
                         // One Buff instance per target; it is attached BuffCount times, so a count
                         // of 0 attaches nothing.
                         Buff A = BuffFactory.New(data, processData.attacker);
-                        bool emunetat1 = A.CanAttach(R);
-                        if (emunetat1)
+                        if (A.CanAttach(R))
                         {
                             bool b1 = false;
                             bool b2 = false;
