@@ -570,10 +570,10 @@ namespace BattleHost
             col1 = campIndex * 9 + col1 % 3 + (isFront ? 0 : 3);
             col2 = campIndex * 9 + col2 % 3 + (isFront ? 0 : 3);
             col3 = campIndex * 9 + col3 % 3 + (isFront ? 0 : 3);
-            int[] rroducer = { col1, col2, col3 };//3个按优选时候序排列的能取的key
+            int[] orderedSlots = { col1, col2, col3 };//3个按优选时候序排列的能取的key
             for (int i = 0; i < 3; i++)
             {
-                Role role = roles[rroducer[i]];
+                Role role = roles[orderedSlots[i]];
                 // No data null check is made here, unlike the other selectors.
                 if (role != null && role.CanBeTarget())
                 {
