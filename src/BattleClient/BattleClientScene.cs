@@ -832,12 +832,12 @@ namespace BattleClient
             float fCurLength = Math.Abs(Vector3.Distance(vecScr, vecScr1));
             // The on-screen height of those 1.7 units as a fraction of screen height. Example:
             // 0.115 gives 0.115 / 0.23074195 ≈ 0.50. Values at or above the baseline give 1.
-            float sss = fCurLength / Screen.height;
+            float fLengthPer = fCurLength / Screen.height;
             float fScalePer = 1.0f;
             
-            if (SCREEN_BASE_PER > sss)
+            if (SCREEN_BASE_PER > fLengthPer)
             {
-                fScalePer = sss / SCREEN_BASE_PER;
+                fScalePer = fLengthPer / SCREEN_BASE_PER;
             }
             return fScalePer;
         }
