@@ -19,9 +19,9 @@ namespace BattleHost
 			}
 			else if (evt.eventType == BattleEventType.RoleBeHit)
 			{
-				BattleEvent_RoleBeHit being = evt as BattleEvent_RoleBeHit;
+				BattleEvent_RoleBeHit beHitEvt = evt as BattleEvent_RoleBeHit;
 				// Only a single-target skill hitting the holder breaks the shield.
-				if (being.GetRole() == suffer && being.GetSkill().IsSingleSkill())
+				if (beHitEvt.GetRole() == suffer && beHitEvt.GetSkill().IsSingleSkill())
 				{
 					suffer.RemoveBuff(this, true);
 				}
