@@ -111,9 +111,9 @@ namespace BattleClient
                     // Activated and its particle system restarted explicitly because the instance
                     // comes from a pool.
                     effect3.SetActive(true);
-                    ParticleSystem aa = effect3.GetComponent<ParticleSystem>();
-                    if(aa != null) {
-                        aa.Play();
+                    ParticleSystem particle = effect3.GetComponent<ParticleSystem>();
+                    if(particle != null) {
+                        particle.Play();
                     }
                 }
             }
@@ -157,9 +157,9 @@ namespace BattleClient
                     effect5.transform.position = target.position;
                     effect5.transform.rotation = target.rotation;
                     effect5.SetActive(true);
-                    ParticleSystem aa = effect5.GetComponent<ParticleSystem>();
-                    if(aa != null) {
-                        aa.Play();
+                    ParticleSystem particle = effect5.GetComponent<ParticleSystem>();
+                    if(particle != null) {
+                        particle.Play();
                     }
                 }
             }
