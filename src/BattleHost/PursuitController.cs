@@ -275,9 +275,9 @@ namespace BattleHost
 
 			int KeyID = (definder.flyStatus == FlyStatus.Fly) ? 11 : 12;
 			
-            SkillExpParserGroup Observer = definder.expGroupSet.Get(KeyID);
-            SkillExp_PlayAnimation actor = Observer == null ? null : Observer.GetByType(SkillExpType.PlayAnimation) as SkillExp_PlayAnimation;
-            if(Observer == null || actor == null)
+            SkillExpParserGroup defenderExpGroup = definder.expGroupSet.Get(KeyID);
+            SkillExp_PlayAnimation actor = defenderExpGroup == null ? null : defenderExpGroup.GetByType(SkillExpType.PlayAnimation) as SkillExp_PlayAnimation;
+            if(defenderExpGroup == null || actor == null)
             {
                 return false;
             }
