@@ -483,8 +483,7 @@ namespace BattleClient
 			LoadAndInitWinBattleTransform(aliveRoleCount);
             // Example: index 6 looks up "child0".
             if (roleIndex == 6) roleIndex = 0;
-			Transform trs = objWinPos.transform.Find(strPrefixWinRolePos + roleIndex);
-			return trs;
+			return objWinPos.transform.Find(strPrefixWinRolePos + roleIndex);
 		}
 
         public void SetMonsterEffectVisable(BattleInterface.Stations station, bool show)

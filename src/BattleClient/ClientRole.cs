@@ -215,8 +215,7 @@ namespace BattleClient
 
         private Skill CreateSkill(int index)
         {
-            Skill skill = new Skill(null, this, index);
-            return skill;
+            return new Skill(null, this, index);
         }
         private Skill CreateSkill(int skillId, int index)
         {
@@ -477,8 +476,7 @@ namespace BattleClient
             }
             // The MP cost is compared as an absolute value. For example, DeitaMp -30 with Mp 30
             // passes, and with Mp 29 it fails.
-            bool bResult = (this.CanUseSmallSkill() && this.CanAttack() && ((float)Mathf.Abs(skill.data.DeitaMp) <= data.Mp));
-            return bResult;
+            return this.CanUseSmallSkill() && this.CanAttack() && ((float)Mathf.Abs(skill.data.DeitaMp) <= data.Mp);
         }
         public bool CanPlayHitAnimation
         {
