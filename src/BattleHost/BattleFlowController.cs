@@ -192,8 +192,7 @@ namespace BattleHost
 		
 		public virtual BattleResult GetBattleResult()
 		{
-			BattleResult resultdata = Singleton<Battle>.me.GetBattleResult();
-			return resultdata;
+			return Singleton<Battle>.me.GetBattleResult();
 		}
 
 		public virtual void ManualCallAnimal()

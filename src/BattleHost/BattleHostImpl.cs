@@ -298,8 +298,7 @@ namespace BattleHost
             {
                 return RealGetBattleResult(inputData);
             }
-            BattleInterface.BattleResult ret = RealGetBattleResult(inputData);
-            return ret;
+            return RealGetBattleResult(inputData);
         }
 
         /// <summary>

@@ -577,8 +577,7 @@ namespace BattleHost
                 // No data null check is made here, unlike the other selectors.
                 if (role != null && role.CanBeTarget())
                 {
-                    Role[] result = { role };
-                    return result;
+                    return new[] { role };
                 }
             }
             return null;
@@ -600,8 +599,7 @@ namespace BattleHost
                 Role role = candidates[i];
                 if (role != null && role.CanBeTarget())
                 {
-                    var result = new[] { role };
-                    return result;
+                    return new[] { role };
                 }
             }
             return null;
@@ -740,8 +738,7 @@ namespace BattleHost
                 back = columIndexStart;
             }
             // The result is always the pair front then back within one column.
-            int[] indexes = new[] { front, back };
-            return indexes;
+            return new[] { front, back };
         }
         List<Role> GetRolesByIndex(int[] index)
         {
@@ -766,8 +763,7 @@ namespace BattleHost
         List<Role> ColumnRoles(int roleIndex)
         {
             int[] indexes = GetColumnAllRoleIndex(roleIndex);
-            var roles = GetRolesByIndex(indexes);
-            return roles;
+            return GetRolesByIndex(indexes);
         }
         /// <summary>
         /// 当列数小于协议时，此方法特殊处理

@@ -110,8 +110,7 @@ namespace BattleHost
             // Returns null when no finished step is waiting.
             if (steps.Count > 0)
             {
-                OutStepData step = steps.Dequeue();
-                return step;
+                return steps.Dequeue();
             }
             return null;
         }

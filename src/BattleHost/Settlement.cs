@@ -515,8 +515,7 @@ namespace BattleHost
 
             long tp = Formula.TpFormula(atkTp, defTp);
 
-            bool isSuccess = Singleton<RandomHelper>.me.IsRandomHit((int)(10000 - tp));
-            return isSuccess;
+            return Singleton<RandomHelper>.me.IsRandomHit((int)(10000 - tp));
         }
 
 
