@@ -174,13 +174,13 @@ namespace BattleHost
         /// 50, Star 3, Quality 4, weights 0.9/1.2/0.8, base 10 gives 45+3.6+3.2-10 = 41.8,
         /// truncated to 41 and clamped to 1..maxLevel, so 2010005 becomes 2010041.
         /// </summary>
-        private int DealSkillID(int skillId, MonsterGroupData groupData, float f1, float f2, float f3, float f4, int maxLevel)
+        private int DealSkillID(int skillId, MonsterGroupData groupData, float levelWeight, float starWeight, float qualityWeight, float baseOffset, int maxLevel)
         {
             if (skillId == 0)
             {
                 return skillId;
             }
-            int tempVal = (int)(groupData.Level * f1 + groupData.Star * f2 + groupData.Quality * f3 - f4);
+            int tempVal = (int)(groupData.Level * levelWeight + groupData.Star * starWeight + groupData.Quality * qualityWeight - baseOffset);
             tempVal = Mathf.Clamp(tempVal, 1, maxLevel);
             string strID = skillId.ToString();
             // Ids shorter than three digits are parsed back unchanged.
