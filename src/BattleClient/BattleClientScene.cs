@@ -162,7 +162,7 @@ namespace BattleClient
 			if (sceneModels1 == null)
 			{
                 GameObject obj = EffectResMgr.me.GetEffectResource("Effects/", "jiuwei_chuxian_BG");
-				sceneModels1 = (GameObject)GameObject.Instantiate(obj);
+				sceneModels1 = GameObject.Instantiate(obj);
                 sceneModels1.transform.parent = parentcamera;
                 sceneModels1.transform.ResetLocal();
             }
@@ -173,7 +173,7 @@ namespace BattleClient
                 // the view behind the skill.
                 if (sceneBg != null)
                     Destroy(sceneBg);
-                sceneBg = (GameObject)Instantiate(Resources.Load<GameObject>("BattleSystem/BattleCameraBg"));
+                sceneBg = Instantiate(Resources.Load<GameObject>("BattleSystem/BattleCameraBg"));
            
              
                 sceneBg.transform.parent = parentcamera;
@@ -225,7 +225,7 @@ namespace BattleClient
             if (objRoundSign == null)
             {
                 GameObject obj = EffectResMgr.me.GetEffectResource("Effects/s_buff/", "s_xuanzhongquan_b");
-                objRoundSign = (GameObject)GameObject.Instantiate(obj);
+                objRoundSign = GameObject.Instantiate(obj);
                 objRoundSign.SetActive(false);
             }
 
@@ -276,7 +276,7 @@ namespace BattleClient
                 if (this.mosterApertures[i] == null)
                 {
                     GameObject efObj = EffectResMgr.me.GetEffectResource("Effects/s_buff/", "Effect_DiMianGuangQuan");
-                    GameObject aperture = (GameObject)GameObject.Instantiate(efObj);
+                    GameObject aperture = GameObject.Instantiate(efObj);
                     this.mosterApertures[i] = aperture;
                     aperture.transform.parent = objMonsterDefinePos.transform.Find("MonsterIndex" + i);
                     aperture.transform.ResetLocal();
@@ -483,8 +483,7 @@ namespace BattleClient
 			LoadAndInitWinBattleTransform(aliveRoleCount);
             // Example: index 6 looks up "child0".
             if (roleIndex == 6) roleIndex = 0;
-			Transform trs = objWinPos.transform.Find(strPrefixWinRolePos + roleIndex);
-			return trs;
+			return objWinPos.transform.Find(strPrefixWinRolePos + roleIndex);
 		}
 
         public void SetMonsterEffectVisable(BattleInterface.Stations station, bool show)
@@ -524,7 +523,7 @@ namespace BattleClient
                 GameObject winObj = Resources.Load<GameObject>("BattleSystem/" + winPath);
 				if (winObj != null)
 				{
-					objWinPos = (GameObject)Instantiate(winObj);
+					objWinPos = Instantiate(winObj);
 					objWinPos.transform.parent = trsBattleInformation;
                     objWinPos.transform.ResetLocal();
 
@@ -832,12 +831,12 @@ namespace BattleClient
             float fCurLength = Math.Abs(Vector3.Distance(vecScr, vecScr1));
             // The on-screen height of those 1.7 units as a fraction of screen height. Example:
             // 0.115 gives 0.115 / 0.23074195 ≈ 0.50. Values at or above the baseline give 1.
-            float sss = fCurLength / Screen.height;
+            float fLengthPer = fCurLength / Screen.height;
             float fScalePer = 1.0f;
             
-            if (SCREEN_BASE_PER > sss)
+            if (SCREEN_BASE_PER > fLengthPer)
             {
-                fScalePer = sss / SCREEN_BASE_PER;
+                fScalePer = fLengthPer / SCREEN_BASE_PER;
             }
             return fScalePer;
         }

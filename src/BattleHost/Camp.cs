@@ -570,15 +570,14 @@ namespace BattleHost
             col1 = campIndex * 9 + col1 % 3 + (isFront ? 0 : 3);
             col2 = campIndex * 9 + col2 % 3 + (isFront ? 0 : 3);
             col3 = campIndex * 9 + col3 % 3 + (isFront ? 0 : 3);
-            int[] rroducer = { col1, col2, col3 };//3个按优选时候序排列的能取的key
+            int[] orderedSlots = { col1, col2, col3 };//3个按优选时候序排列的能取的key
             for (int i = 0; i < 3; i++)
             {
-                Role role = roles[rroducer[i]];
+                Role role = roles[orderedSlots[i]];
                 // No data null check is made here, unlike the other selectors.
                 if (role != null && role.CanBeTarget())
                 {
-                    Role[] result = { role };
-                    return result;
+                    return new[] { role };
                 }
             }
             return null;
@@ -600,8 +599,7 @@ namespace BattleHost
                 Role role = candidates[i];
                 if (role != null && role.CanBeTarget())
                 {
-                    var result = new[] { role };
-                    return result;
+                    return new[] { role };
                 }
             }
             return null;
@@ -740,15 +738,14 @@ namespace BattleHost
                 back = columIndexStart;
             }
             // The result is always the pair front then back within one column.
-            int[] indexes = new[] { front, back };
-            return indexes;
+            return new[] { front, back };
         }
         List<Role> GetRolesByIndex(int[] index)
         {
             List<Role> role = new List<Role>();
             for (int i = 0; i < index.Length; i++)
             {
-                int idx = (int)index[i];
+                int idx = index[i];
                 if (roles[idx] != null && roles[idx].data != null && roles[idx].CanBeTarget())
                 {
                     role.Add(roles[idx]);
@@ -766,8 +763,7 @@ namespace BattleHost
         List<Role> ColumnRoles(int roleIndex)
         {
             int[] indexes = GetColumnAllRoleIndex(roleIndex);
-            var roles = GetRolesByIndex(indexes);
-            return roles;
+            return GetRolesByIndex(indexes);
         }
         /// <summary>
         /// 当列数小于协议时，此方法特殊处理

@@ -147,9 +147,9 @@ namespace BattleHost
 
             //记录结算结果
             OutReleaseSkill outRelease = new OutReleaseSkill();
-            outRelease.attackerIndex = (int)sr.attacker.roleIndex;
-            outRelease.definderIndex = (int)sr.definder.roleIndex;
-            outRelease.damagerIndex = (int)damage.roleIndex;
+            outRelease.attackerIndex = sr.attacker.roleIndex;
+            outRelease.definderIndex = sr.definder.roleIndex;
+            outRelease.damagerIndex = damage.roleIndex;
             outRelease.skillIndex = sr.skill.index;
 
             outRelease.isHit = sr.isHit;
@@ -307,7 +307,7 @@ namespace BattleHost
                     cR = 10000;
                 }
 
-                baseValue = (long)(baseValue * cR) / 10000;
+                baseValue = (baseValue * cR) / 10000;
             }
 
             sr.baseDamage = baseValue;
@@ -515,8 +515,7 @@ namespace BattleHost
 
             long tp = Formula.TpFormula(atkTp, defTp);
 
-            bool isSuccess = Singleton<RandomHelper>.me.IsRandomHit((int)(10000 - tp));
-            return isSuccess;
+            return Singleton<RandomHelper>.me.IsRandomHit((int)(10000 - tp));
         }
 
 
