@@ -36,7 +36,7 @@ public class ArtifactSelectItem : MonoBehaviour
 		ParameterDef.SetItemAtlasAndIcon(this.sprIcon, equip.Icon, false);
 		// The border is chosen from the owned artifact's quality, while the background uses the
 		// item's quality less one.
-		this.sprKuang.spriteName = CardUtils.getTalentBoxName((int)this.data.artifect.Quality);
+		this.sprKuang.spriteName = CardUtils.getTalentBoxName(this.data.artifect.Quality);
 		// The value returned on the next line replaces this array; only the first four values are
 		// shown.
 		int[] value = new int[13];
@@ -45,7 +45,7 @@ public class ArtifactSelectItem : MonoBehaviour
 		{
 			this.arrvayValus[i].text = value[i].ToString();
 		}
-		this.sprDi.spriteName = GameData.m_BgQuality[(int)(this.data.item.Quality - 1)];
+		this.sprDi.spriteName = GameData.m_BgQuality[this.data.item.Quality - 1];
 		this.lblName.text = equip.Name;
 		this.talent.spriteName = Utils.ArtifactTalent(this.data.artifect.Quality);
 		for (int j = 0; j < 5; j++)

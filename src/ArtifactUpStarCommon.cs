@@ -71,18 +71,18 @@ public class ArtifactUpStarCommon : UiCommon
         this.skillDess[1].text = (Singleton<StringManager>.me.GetById(StringIndex.Name1458) + Singleton<Table<ArtifactSkillTableData>>.me.GetById(starData.Skill2Id).SkillName + "：" + Singleton<Table<ArtifactSkillTableData>>.me.GetById(starData.Skill2Id).GetNewDesc());
 		// At max star, Star equals StarNeed.Length, so the last cost is shown to keep the index in
 		// range.
-		this.progerss.value = (float)this.GetItemInBagCout() / (float)this.artifactData.artifectData.StarNeed[(int)((this.artifactData.artifect.Star < this.artifactData.artifectData.StarNeed.Length) ? (this.artifactData.artifect.Star) : (this.artifactData.artifect.Star - 1))];
+		this.progerss.value = (float)this.GetItemInBagCout() / (float)this.artifactData.artifectData.StarNeed[(this.artifactData.artifect.Star < this.artifactData.artifectData.StarNeed.Length) ? (this.artifactData.artifect.Star) : (this.artifactData.artifect.Star - 1)];
 		this.progressLable.text = string.Concat(new object[]
 		{
 			this.GetItemInBagCout(),
 			"/",
-			this.artifactData.artifectData.StarNeed[(int)((this.artifactData.artifect.Star < this.artifactData.artifectData.StarNeed.Length) ? (this.artifactData.artifect.Star) : (this.artifactData.artifect.Star - 1))]
+			this.artifactData.artifectData.StarNeed[(this.artifactData.artifect.Star < this.artifactData.artifectData.StarNeed.Length) ? (this.artifactData.artifect.Star) : (this.artifactData.artifect.Star - 1)]
 		});
 
 
 			// The glow needs enough shards and a button that is not gray; the button is gray
 			// once Star reaches StarNeed.Length.
-			this.effect.SetActive((int)this.GetItemInBagCout() >= (int)this.artifactData.artifectData.StarNeed[(int)((this.artifactData.artifect.Star < this.artifactData.artifectData.StarNeed.Length) ? (this.artifactData.artifect.Star) : (this.artifactData.artifect.Star - 1))]
+			this.effect.SetActive(this.GetItemInBagCout() >= this.artifactData.artifectData.StarNeed[(this.artifactData.artifect.Star < this.artifactData.artifectData.StarNeed.Length) ? (this.artifactData.artifect.Star) : (this.artifactData.artifect.Star - 1)]
 			        && this.artifactData.artifect.Star < this.artifactData.artifectData.StarNeed.Length);
 
 
@@ -112,7 +112,7 @@ public class ArtifactUpStarCommon : UiCommon
 		}
 		// Too few shards show a tip and open the source panel; the request is sent only when the
 		// cost is met.
-		if (this.GetItemInBagCout() >= this.artifactData.artifectData.StarNeed[(int)((this.artifactData.artifect.Star < this.artifactData.artifectData.StarNeed.Length) ? (this.artifactData.artifect.Star) : (this.artifactData.artifect.Star - 1))])
+		if (this.GetItemInBagCout() >= this.artifactData.artifectData.StarNeed[(this.artifactData.artifect.Star < this.artifactData.artifectData.StarNeed.Length) ? (this.artifactData.artifect.Star) : (this.artifactData.artifect.Star - 1)])
 		{
 			HttpMgr.me.SendMsg("artifact/upstar", new MsgCallBackHandler(this.MsgBack), false, new UrlParam[]
 			{

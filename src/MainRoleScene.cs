@@ -32,14 +32,14 @@ public class MainRoleScene : MonoBehaviour
         // holders.
         for (int i = 0; i < 6; i++)
         {
-            int cardID = (int)Singleton<UserData>.me.player.Embattle.Heros[i];
+            int cardID = Singleton<UserData>.me.player.Embattle.Heros[i];
             if (cardID != 0 && Singleton<UserData>.me.player.Cards.ContainsKey(cardID))
             {
                 Card card = Singleton<CardList>.me.GetSingleCard(cardID);
                 if (null != card)
                 {
                     var modelName = card.GetModelName();
-                    LoadModel(modelName, transform.FindChild("role" + roleSum),(int)card.data.Id);
+                    LoadModel(modelName, transform.FindChild("role" + roleSum),card.data.Id);
                     roleSum++;
                 }
             }
