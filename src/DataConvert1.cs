@@ -32,7 +32,7 @@ public class DataConvert1 {
             SkillDamageType = (DamageType)data.SkillDamageType,
             SkillTarget = (TargetSelect)data.SkillTarget,
             SkillTargetCamp = (TargetCamp)data.SkillCamp,
-            EffectProperty = (BattleInterface.RoleProperty)BattleInterface.RoleProperty.Hp,
+            EffectProperty = BattleInterface.RoleProperty.Hp,
             EffectValue = Convert.ToInt64(data.EffectValue * 10000f),
             AddDamage = (long)data.AddDamage,
             BuffId = data.BuffId,
