@@ -293,8 +293,7 @@ public class ArenaScreenManager : MonoBehaviour
         Vector3 temPos = mCamera.WorldToScreenPoint(tran.position);
         temPos.z = 0;
         temPos -= mvector;
-        Vector3 tempPos = UICamera.currentCamera.ScreenToWorldPoint(temPos);
-        return tempPos;
+        return UICamera.currentCamera.ScreenToWorldPoint(temPos);
     }
 
     public void ResetEffectActive()

@@ -12,7 +12,6 @@ public class AudioResource : AssemblyResource
     public AudioClip GetClip()
     {
         // Gives null if the main asset is not an AudioClip or the bundle is not ready.
-        AudioClip clip = mainData as AudioClip;
-        return clip;
+        return mainData as AudioClip;
     }
 }

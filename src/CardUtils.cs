@@ -20,8 +20,7 @@ public class CardUtils
 
     public static string getQualityBoxName(int quality)
     {
-        string path = "cardquality/kapaipinzhi" +quality;
-        return path;
+        return "cardquality/kapaipinzhi" +quality;
     }
   
   
@@ -215,8 +214,7 @@ public class CardUtils
     /// <returns></returns>
     public static string GetQulityToDiName(int qua)
     {
-        string path ="cardquality/Di"+ getDiIndex(qua);
-        return path;
+        return "cardquality/Di"+ getDiIndex(qua);
     }
 
     public static int getDiIndex(int qua)
@@ -255,8 +253,7 @@ public class CardUtils
     public static string getGemStoneQualityPoint(int quality)
     {
         int index = GetGemIndex(quality);
-        string path = "Gemstone/"+index;
-        return path;
+        return "Gemstone/"+index;
     }
     public static int GetGemIndex(int quality)
     {
@@ -344,8 +341,7 @@ public class CardUtils
 
     public static string getTalentIconName(int talent)
     {
-        string str = "ZiZhi" + "/" + talent;
-        return str;
+        return "ZiZhi" + "/" + talent;
     }
 
     /// <summary>

@@ -282,8 +282,7 @@ public class DataConvert1 {
     /// </summary>
     public static BattleInterface.OccData ToBattle() {
 
-        BattleInterface.OccData ocdata = new BattleInterface.OccData();
-        return ocdata;
+        return new BattleInterface.OccData();
     }
 
     public static BattleInterface.MonsterGroupData ToBattle(BattleClient.MonsterGroupData data) {
