@@ -248,8 +248,7 @@ public class GemEnhanceCommon : UiCommon
 		{
 			ParticleSystem particleSystem = this.particle[i];
 			particleSystem.Stop();
-			ParticleSystem.MainModule main = particleSystem.main;
-			ParticleSystem.MainModule mainModule = main;
+			ParticleSystem.MainModule mainModule = particleSystem.main;
 			mainModule.startColor = colorValue;
 			particleSystem.Play();
 		}
