@@ -106,10 +106,10 @@ public class ActivityScrollView : MonoBehaviour {
        
 	}
 
-    private void UpdateItemsState(GameObject go, float _f,int depth)
+    private void UpdateItemsState(GameObject go, float scale,int depth)
     {
         // Z scale is 0 because these are flat UI textures.
-        go.transform.localScale = new Vector3(_f, _f, 0);
+        go.transform.localScale = new Vector3(scale, scale, 0);
         go.GetComponent<UITexture>().depth = depth;
     }
 

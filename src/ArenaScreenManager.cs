@@ -201,8 +201,8 @@ public class ArenaScreenManager : MonoBehaviour
         }
 
         // GUI coordinates have y downward, so the rect is flipped against screen height.
-        Rect rectTemptemp = new Rect(m_rectMouseCtrl.min.x, Screen.height - m_rectMouseCtrl.max.y, m_rectMouseCtrl.width, m_rectMouseCtrl.height);
-        GUI.Box(rectTemptemp, ".");
+        Rect guiRect = new Rect(m_rectMouseCtrl.min.x, Screen.height - m_rectMouseCtrl.max.y, m_rectMouseCtrl.width, m_rectMouseCtrl.height);
+        GUI.Box(guiRect, ".");
     }
 
     /// <summary>

@@ -42,20 +42,20 @@ public class CapacityGraphics : MonoBehaviour {
                 vt[i].y = (1.5f) * rates[i] * Mathf.Sin(angles[i] * Mathf.Deg2Rad);
             }
         }
-        Mesh me1 = new Mesh();
-        me1.vertices = vt;
-        me1.normals = m.normals;
-        me1.triangles = m.triangles;
-        me1.uv = m.uv;
-        me1.uv2 = m.uv2;
-        me1.tangents = m.tangents;
+        Mesh newMesh = new Mesh();
+        newMesh.vertices = vt;
+        newMesh.normals = m.normals;
+        newMesh.triangles = m.triangles;
+        newMesh.uv = m.uv;
+        newMesh.uv2 = m.uv2;
+        newMesh.tangents = m.tangents;
         // A new mesh is built so the shared mesh asset is never changed.
-        meshFilter.mesh = me1;
+        meshFilter.mesh = newMesh;
         if (m_createdMesh != null)
         {
             Destroy(m_createdMesh);
         }
-        m_createdMesh = me1;
+        m_createdMesh = newMesh;
         ComputeVerticesPos(vt);
         this.gameObject.SetActive(true);
     }

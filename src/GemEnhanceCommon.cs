@@ -123,9 +123,9 @@ public class GemEnhanceCommon : UiCommon
 		GameObject gameObject = PanelTools.Find(base.gameObject, "Talen");
 		// The enhance effect is created once from Resources and kept hidden until
 		// PlayStrengthEffect restarts it.
-		GameObject gameObject2 = PanelTools.AddChild(gameObject, (Resources.Load("UIPrefab/UiCard/UI_Effect_QiangHua") as GameObject));
-		this.effect = gameObject2.GetComponentInChildren<ParticleSystem>();
-		gameObject2.transform.localPosition = new Vector3(0f, 0f, 0f);
+		GameObject effectObject = PanelTools.AddChild(gameObject, (Resources.Load("UIPrefab/UiCard/UI_Effect_QiangHua") as GameObject));
+		this.effect = effectObject.GetComponentInChildren<ParticleSystem>();
+		effectObject.transform.localPosition = new Vector3(0f, 0f, 0f);
 		this.effect.gameObject.SetActive(false);
 		this.sprIcon = PanelTools.Find<UISprite>(base.gameObject, "Talen/ItemIcon/Icon");
 		this.sprKuang = PanelTools.Find<UISprite>(base.gameObject, "Talen/ItemIcon/IconBianKuang");

@@ -49,10 +49,10 @@ public class GodItem : UiCommon
     }
 
     #region 设置位置参数
-    public void setPosition(int _v)
+    public void setPosition(int x)
     {
         Vector3 v = base.gameObject.transform.localPosition;
-        v.x = _v;
+        v.x = x;
         base.gameObject.transform.localPosition = v;
     }
     #endregion

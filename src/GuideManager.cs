@@ -2341,7 +2341,7 @@ public class GuideManager : Singleton<GuideManager> {
     public void DataeyeStep(GuideTypeData step) {
         string stepStr = string.Empty;
         string stepTar = string.Empty;
-        int stepDapStr = (int)step;
+        int stepValue = (int)step;
         // On first use an empty value is written so the key exists.
         if (PlayerPrefs.HasKey(playerPrefsName)) {
             stepStr = PlayerPrefs.GetString(playerPrefsName);
@@ -2351,11 +2351,11 @@ public class GuideManager : Singleton<GuideManager> {
 
         // Each step is recorded only once. With "10,11" stored and step 13 reached, the saved
         // value becomes "10,11,13".
-        if (!IsExit(stepStr, stepDapStr)) {
+        if (!IsExit(stepStr, stepValue)) {
             if(stepStr.Equals(string.Empty)) {
-                stepStr = stepDapStr.ToString();
+                stepStr = stepValue.ToString();
             } else {
-                stepStr = stepStr + "," + stepDapStr;
+                stepStr = stepStr + "," + stepValue;
             }
 
             PlayerPrefs.SetString(playerPrefsName, stepStr);
