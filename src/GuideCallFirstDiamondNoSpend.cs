@@ -122,7 +122,7 @@ public class GuideCallFirstDiamondNoSpend : GuideBase
         m_GuidePanel.SetVisible(false);
         DataMgr.DataManager.getCallRewardData().OnGetReward(jsonData);
 
-        Utils.setGuideValue(27);
+        Utils.setGuideValue((int)GuideNotForced.Guide16);
         Singleton<GuideManager>.me.SendToSeverSave(false);
         PanelManage.me.getPanelById(PanelID.CallHeroPanel).SetVisible(false);
         // Clears the talk panel's callback so it does not fire again when the reward panel opens.

@@ -94,7 +94,7 @@ public class GuideMainTask : GuideBase
 
             // Marks the guide done before the final hint shows, so it does not start again after a
             // restart even if the last hint is skipped.
-            Utils.setGuideValue(28);
+            Utils.setGuideValue((int)GuideNotForced.Guide17);
 
             Singleton<GuideManager>.me.SendToSeverSave(false);
 

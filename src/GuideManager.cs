@@ -2301,7 +2301,7 @@ public class GuideManager : Singleton<GuideManager> {
             delegate {
                 guidePanel.SetVisible(false);
                 fumoCommon.OnClickFmBtn(null);
-                Utils.setGuideValue(31);
+                Utils.setGuideValue((int)GuideNotForced.GuideEnchant);
                 SendToSeverSave();
             }, Singleton<StringManager>.me.GetById(StringIndex.Name1304));
 
