@@ -13,7 +13,7 @@ public class ActivityScrollView : MonoBehaviour {
 	public Action<int> m_callBack;
 	public bool m_isEasing = false;
     private int index = 3;
-    private Vector2 v2 = Vector2.zero;
+    private Vector2 lastTouchPos = Vector2.zero;
     public GameObject m_rotationGo;
     public GameObject m_rotationGo1;
     public GameObject m_rotationGo2;
@@ -59,7 +59,7 @@ public class ActivityScrollView : MonoBehaviour {
 	private void onDragStartHandle()
 	{
         // Drag start position, needed so the first clip move has a correct delta.
-        v2 = UICamera.currentTouch.pos;
+        lastTouchPos = UICamera.currentTouch.pos;
 	}
 
 	private void onMovingHandle(UIPanel panel)
@@ -67,7 +67,7 @@ public class ActivityScrollView : MonoBehaviour {
         if (UICamera.currentTouch != null)
         {
             // Horizontal drag since the last clip move, in screen pixels.
-            Vector2 vector = v2 - UICamera.currentTouch.pos;
+            Vector2 vector = lastTouchPos - UICamera.currentTouch.pos;
             this.zPos += vector.x;
             this.m_rotationGo.transform.rotation = Quaternion.Euler(0.0f, 0.0f, this.zPos);
             // The decorations turn at different rates: full speed, half speed reversed, and one
@@ -77,7 +77,7 @@ public class ActivityScrollView : MonoBehaviour {
             this.zPos2 += vector.x * 0.1f;
             this.m_rotationGo2.transform.rotation = Quaternion.Euler(0.0f, 0.0f, this.zPos2);
             this.m_rotationMiddleGo.transform.rotation = Quaternion.Euler(0.0f, 0.0f, this.zPos2);
-            v2 = UICamera.currentTouch.pos;	
+            lastTouchPos = UICamera.currentTouch.pos;	
         }
         // Runs on every clip move, including momentum moves with no touch, so scaling keeps up
         // after release.
