@@ -310,10 +310,10 @@ public class GemDetailCommon : UiCommon
 	private void UpdateSuitItem()
 	{
 		int id = this.suitId * 10 + 2;
-		GemStoneSuit byId = Singleton<Table<GemStoneSuit>>.me.GetById(id);
+		GemStoneSuit suit = Singleton<Table<GemStoneSuit>>.me.GetById(id);
 		for (int i = 0; i < this.suiItems.Length; i++)
 		{
-			this.suiItems[i].UpdateItem(byId.GemstoneGroup[i]);
+			this.suiItems[i].UpdateItem(suit.GemstoneGroup[i]);
 		}
 	}
 
@@ -324,19 +324,19 @@ public class GemDetailCommon : UiCommon
 	private void UpdateSuitProper()
 	{
 		int id = this.suitId * 10 + 2;
-		GemStoneSuit byId = Singleton<Table<GemStoneSuit>>.me.GetById(id);
-		int num = this.GemData.IsGemInSuit(this.GemData._detailData.gemStone.GemId);
-		string arg = (num < 2) ? this.oriColor : this.suitColor;
-		this.suitToweName.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name1495), arg, Singleton<StringManager>.me.GetById(StringIndex.Name1482) + byId.Desc);
-		this.gemSuitName.text = byId.Name;
+		GemStoneSuit twoPieceSuit = Singleton<Table<GemStoneSuit>>.me.GetById(id);
+		int suitPieces = this.GemData.IsGemInSuit(this.GemData._detailData.gemStone.GemId);
+		string twoPieceColor = (suitPieces < 2) ? this.oriColor : this.suitColor;
+		this.suitToweName.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name1495), twoPieceColor, Singleton<StringManager>.me.GetById(StringIndex.Name1482) + twoPieceSuit.Desc);
+		this.gemSuitName.text = twoPieceSuit.Name;
 		int id2 = this.suitId * 10 + 3;
-		GemStoneSuit byId2 = Singleton<Table<GemStoneSuit>>.me.GetById(id2);
-		string arg2 = (num < 3) ? this.oriColor : this.suitColor;
-		this.suitThreeName.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name1495), arg2, Singleton<StringManager>.me.GetById(StringIndex.Name1483) + byId2.Desc);
+		GemStoneSuit threePieceSuit = Singleton<Table<GemStoneSuit>>.me.GetById(id2);
+		string threePieceColor = (suitPieces < 3) ? this.oriColor : this.suitColor;
+		this.suitThreeName.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name1495), threePieceColor, Singleton<StringManager>.me.GetById(StringIndex.Name1483) + threePieceSuit.Desc);
 		int id3 = this.suitId * 10 + 4;
-		GemStoneSuit byId3 = Singleton<Table<GemStoneSuit>>.me.GetById(id3);
-		string arg3 = (num < 4) ? this.oriColor : this.suitColor;
-		this.suitFourName.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name1495), arg3, Singleton<StringManager>.me.GetById(StringIndex.Name1484) + byId3.Desc);
+		GemStoneSuit fourPieceSuit = Singleton<Table<GemStoneSuit>>.me.GetById(id3);
+		string fourPieceColor = (suitPieces < 4) ? this.oriColor : this.suitColor;
+		this.suitFourName.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name1495), fourPieceColor, Singleton<StringManager>.me.GetById(StringIndex.Name1484) + fourPieceSuit.Desc);
 	}
 
 	/// <summary>

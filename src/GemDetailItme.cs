@@ -40,8 +40,8 @@ public class GemDetailItme
 	public void UpdateItem(int itemId)
 	{
 		this._itemId = itemId;
-		ItemData byId = Singleton<Table<ItemData>>.me.GetById(itemId);
-		this.mIcon.spriteName = byId.Icon;
+		ItemData itemData = Singleton<Table<ItemData>>.me.GetById(itemId);
+		this.mIcon.spriteName = itemData.Icon;
 		// The mask covers members the current card does not hold.
 		this.maskObj.SetActive(!this.IsHaveGem(itemId));
 		GemStoneData gemData = DataMgr.DataManager.getGemData();
@@ -55,10 +55,10 @@ public class GemDetailItme
 			{
 				for (int i = 0; i < card.card.GemSuit.Length; i++)
 				{
-					GemStoneSuit byId2 = Singleton<Table<GemStoneSuit>>.me.GetById(card.card.GemSuit[i]);
-					for (int j = 0; j < byId2.GemstoneGroup.Length; j++)
+					GemStoneSuit suit = Singleton<Table<GemStoneSuit>>.me.GetById(card.card.GemSuit[i]);
+					for (int j = 0; j < suit.GemstoneGroup.Length; j++)
 					{
-						if (byId2.GemstoneGroup[j] == this._itemId)
+						if (suit.GemstoneGroup[j] == this._itemId)
 						{
 							active = true;
 						}
@@ -69,8 +69,8 @@ public class GemDetailItme
 		this.suitEffect.SetActive(active);
 		// Name colour follows ownership, with the same two colours the detail panel uses for bonus
 		// lines.
-		string arg = (!this.IsHaveGem(itemId)) ? "CDB997FF" : "FF7832FF";
-		this.mName.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name1495), arg, byId.Name);
+		string nameColor = (!this.IsHaveGem(itemId)) ? "CDB997FF" : "FF7832FF";
+		this.mName.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name1495), nameColor, itemData.Name);
 	}
 
 	/// <summary>

@@ -261,13 +261,13 @@ public class GemEnhanceCommon : UiCommon
 	public void UpdateCoin(int lv, int times, int quality)
 	{
 		int id = quality * 1000 + lv;
-		GemEnhanceCostData byId = Singleton<Table<GemEnhanceCostData>>.me.GetById(id);
-		if (byId == null)
+		GemEnhanceCostData costData = Singleton<Table<GemEnhanceCostData>>.me.GetById(id);
+		if (costData == null)
 		{
 			return;
 		}
-		this.enegeId = byId.Item1;
-		this.haveEnege = (long)Singleton<UiBagData>.me.GetDrugCountById(byId.Item1);
+		this.enegeId = costData.Item1;
+		this.haveEnege = (long)Singleton<UiBagData>.me.GetDrugCountById(costData.Item1);
 		this.haveCoin = Singleton<UserData>.me.player.Coin;
 		int[] costCoin = GemData.GetCostCoin(lv, quality);
 		this.lblEnegeOne.text = costCoin[0].ToString();
@@ -296,9 +296,9 @@ public class GemEnhanceCommon : UiCommon
 		this.lblCoinTen.color = ((long)this.fiveCoins[1] <= this.haveCoin) ? Color.green : Color.red;
 		this.lblTimes.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name1250), this._times);
 		this.enhanceOneTims.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name1250), 1);
-		ItemData byId2 = Singleton<Table<ItemData>>.me.GetById(GemData.enhanceData.Item1);
-		this.costItemSpt1.spriteName = byId2.Icon;
-		this.costItemSpt2.spriteName = byId2.Icon;
+		ItemData costItem = Singleton<Table<ItemData>>.me.GetById(GemData.enhanceData.Item1);
+		this.costItemSpt1.spriteName = costItem.Icon;
+		this.costItemSpt2.spriteName = costItem.Icon;
 	}
 
 	/// <summary>
@@ -308,15 +308,15 @@ public class GemEnhanceCommon : UiCommon
 	/// </summary>
 	public void OnOneClick(GameObject go)
 	{
-		int num = 1;
+		int times = 1;
 		if (go != null && go.name == "QiangHua5Button")
 		{
-			num = this._times;
+			times = this._times;
 		}
 		// Level and count are saved before sending so ShowUpPro can compare them once the level
 		// changes.
 		this.beforeLevel = this.gemStoneData.gemStone.EnhanceLevel;
-		if (num == 1)
+		if (times == 1)
 		{
 			if ((long)int.Parse(this.lblEnegeOne.text) > this.haveEnege)
 			{
@@ -342,8 +342,8 @@ public class GemEnhanceCommon : UiCommon
 				return;
 			}
 		}
-		this.strTimes = num;
-		this.GemData.SendEnhanceMsg(this.gemStoneData.gemStone.Id, num);
+		this.strTimes = times;
+		this.GemData.SendEnhanceMsg(this.gemStoneData.gemStone.Id, times);
 	}
 
 	private void GetWay(int itemid, int needCount)
