@@ -59,8 +59,7 @@ public class ArenaOnlineModelPoolMgr {
         }
         if (obj == null)
         {
-            string tempPath = path + modelName;
-            GameObject cardPrefab = Resources.Load<GameObject>(tempPath);
+            GameObject cardPrefab = Resources.Load<GameObject>(path + modelName);
             obj = GameObject.Instantiate(cardPrefab) as GameObject;   
             // Name is set to the key so ProcessInstantiateObjectDead files it back under the same
             // entry.
