@@ -32,7 +32,7 @@ public class DataConvert1 {
             SkillDamageType = (DamageType)data.SkillDamageType,
             SkillTarget = (TargetSelect)data.SkillTarget,
             SkillTargetCamp = (TargetCamp)data.SkillCamp,
-            EffectProperty = (BattleInterface.RoleProperty)BattleInterface.RoleProperty.Hp,
+            EffectProperty = BattleInterface.RoleProperty.Hp,
             EffectValue = Convert.ToInt64(data.EffectValue * 10000f),
             AddDamage = (long)data.AddDamage,
             BuffId = data.BuffId,
@@ -282,8 +282,7 @@ public class DataConvert1 {
     /// </summary>
     public static BattleInterface.OccData ToBattle() {
 
-        BattleInterface.OccData ocdata = new BattleInterface.OccData();
-        return ocdata;
+        return new BattleInterface.OccData();
     }
 
     public static BattleInterface.MonsterGroupData ToBattle(BattleClient.MonsterGroupData data) {
