@@ -178,7 +178,7 @@ public class ObjectsPoolMgr : Singleton<ObjectsPoolMgr>  {
                 GameObject objPrefab = Resources.Load<GameObject>("UIPrefab/Effect/UI_Effect/" + strName);
 
                 // create a new Particles System
-                objParticles = (GameObject)GameObject.Instantiate(objPrefab, vecInitPos, Quaternion.identity);
+                objParticles = GameObject.Instantiate(objPrefab, vecInitPos, Quaternion.identity);
                 objParticles.name = strName;
             }
             else
@@ -340,7 +340,7 @@ public class ObjectsPoolMgr : Singleton<ObjectsPoolMgr>  {
 
             if (objPrefabEffect != null)
             {
-                objPrefab = (GameObject)GameObject.Instantiate(objPrefabEffect);
+                objPrefab = GameObject.Instantiate(objPrefabEffect);
                 objPrefab.name = strName;
             }
             else
@@ -786,7 +786,7 @@ public class ObjectsPoolMgr : Singleton<ObjectsPoolMgr>  {
             GameObject objPrefab = Resources.Load<GameObject>("ScenePreb/" + strSceneName);
             if (objPrefab != null)
             {
-                objSceneModel = (GameObject)GameObject.Instantiate(objPrefab);
+                objSceneModel = GameObject.Instantiate(objPrefab);
                 objSceneModel.name = strSceneName;
             }
             else

@@ -202,7 +202,7 @@ public class QianCengTaScene : MonoBehaviour
     /// </summary>
     void CreateModelOjbect(GameObject objPreb, ModelObjectInfo objectInfo)
     {
-        GameObject obj = (GameObject)Instantiate(objPreb);
+        GameObject obj = Instantiate(objPreb);
         obj.transform.parent = objectInfo.tranParent;
         obj.transform.ResetLocal();
 

@@ -119,7 +119,7 @@ public class ResourcesPoolMgr : Singleton<ResourcesPoolMgr>  {
             GameObject objPrefabEffect = Resources.Load<GameObject>(strKey);
             if (objPrefabEffect != null)
             {
-                objPrefab = (GameObject)GameObject.Instantiate(objPrefabEffect);
+                objPrefab = GameObject.Instantiate(objPrefabEffect);
                 objPrefab.name = strName;
             }
         }
@@ -180,7 +180,7 @@ public class ResourcesPoolMgr : Singleton<ResourcesPoolMgr>  {
             GameObject objPrefabEffect = Resources.Load<GameObject>(strKey);
             if (objPrefabEffect != null)
             {
-                objPrefab = (GameObject)GameObject.Instantiate(objPrefabEffect);
+                objPrefab = GameObject.Instantiate(objPrefabEffect);
                 objPrefab.name = strName;
             }
         }

@@ -206,7 +206,7 @@ public class Story1 : SingletonMonoBehaviour<Story1>
         {
             return;
         }
-        GameObject obj = (GameObject)GameObject.Instantiate(objPreb, objectInfo.vecPos, Quaternion.identity);
+        GameObject obj = GameObject.Instantiate(objPreb, objectInfo.vecPos, Quaternion.identity);
         obj.transform.localScale = objectInfo.vecScale;
         obj.transform.Rotate(Vector3.up, objectInfo.fAngle);
         obj.transform.parent = m_objRoles.transform;

@@ -147,7 +147,7 @@ public class UiCapacityModel : UiCommon
         if (tranBaiDian == null)
         {
             GameObject baidianObj = Resources.Load("UIPrefab/UiCard/BaiDian") as GameObject;
-            GameObject newGameObject = (GameObject)GameObject.Instantiate(baidianObj);
+            GameObject newGameObject = GameObject.Instantiate(baidianObj);
             newGameObject.name = baidianName;
             tranBaiDian = newGameObject.transform;
             tranBaiDian.parent = tranSkillPoint;

@@ -86,7 +86,7 @@ public class UiCardList : MonoBehaviour
     /// <param name="pCard"></param> 
     void Additem(Card pCard, int index)
     {
-        GameObject ins = (GameObject)Object.Instantiate(PrefabCardItem);
+        GameObject ins = Object.Instantiate(PrefabCardItem);
         AllCreateItem.Add(ins);
 
         ins.transform.parent = scrollView.transform;

@@ -173,7 +173,7 @@ public class UiCardModel : UiCommon
 
     void CreateModelOjbect( GameObject objPreb, ModelObjectInfo objectInfo )
     {
-        model = (GameObject)GameObject.Instantiate(objPreb);
+        model = GameObject.Instantiate(objPreb);
         model.name = objPreb.name;
         model.transform.parent = objectInfo.tranParent;
         model.transform.localRotation = Quaternion.identity;

@@ -225,7 +225,7 @@ public class UiEffectItem : MonoBehaviour {
         {
             scaleAnchor.transform.localScale = scale * Vector3.one;
             Debug.Log(elem.ToString());
-            GameObject obj = (GameObject)Instantiate(goNumber);
+            GameObject obj = Instantiate(goNumber);
             obj.SetActive(true);
             obj.transform.parent = scaleAnchor.transform;
             obj.transform.ResetLocal();
