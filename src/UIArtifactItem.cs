@@ -32,7 +32,7 @@ public class UIArtifactItem : MonoBehaviour
         }
         ItemData itemData = Singleton<Table<ItemData>>.me.GetById(data.artifectData.Id);
         ParameterDef.SetItemAtlasAndIcon(spIcon, itemData.Icon, false);
-        sprKuang.spriteName = CardUtils.getTalentBoxName((int)data.artifect.Quality);
+        sprKuang.spriteName = CardUtils.getTalentBoxName(data.artifect.Quality);
         lblLevel.text = data.artifect.Level.ToString();
         // Only the single star for the current star count is lit, as in the artifact lists.
         for (int i = 0; i < stars.Length; i++)

@@ -131,7 +131,7 @@ public class UIBagDetails : UiCommon
         EquipProperty.SetActive(true);
 
 
-        PanelTools.Find<UILabel>(gameObject, "DetailsScroll/OwnNum").text = ItemTypeValueShow((ENUM_ITEMTYPE)ENUM_ITEMTYPE.Equip);
+        PanelTools.Find<UILabel>(gameObject, "DetailsScroll/OwnNum").text = ItemTypeValueShow(ENUM_ITEMTYPE.Equip);
 
 
         DataManager.getEquipStrengthData().UpdataPropertyShow(ShuXingLab[0], ShuXingLab[2], ShuXingLab[3], ShuXingLab[4],equip, false);
@@ -437,7 +437,7 @@ public class UIBagDetails : UiCommon
                 Utils.AddToArrayList(new Equip()
                 {
                     equip = id.Equip,
-                    item = Singleton<Table<ItemData>>.me.GetById((int)id.Equip.EquipId),
+                    item = Singleton<Table<ItemData>>.me.GetById(id.Equip.EquipId),
                     count = 1,
                     ShowName = true
                 }, DataManager.getMailData().mItemList);
@@ -449,8 +449,8 @@ public class UIBagDetails : UiCommon
                 {
                     artifect = id.Artifact,
                     count = 1,
-                    item = Singleton<Table<ItemData>>.me.GetById((int)id.Artifact.ArtifactId),
-                    artifectData = Singleton<Table<ArtifactTableData>>.me.GetById((int)id.Artifact.ArtifactId),
+                    item = Singleton<Table<ItemData>>.me.GetById(id.Artifact.ArtifactId),
+                    artifectData = Singleton<Table<ArtifactTableData>>.me.GetById(id.Artifact.ArtifactId),
                     ShowName = true
                 }, DataManager.getMailData().mItemList);
             }

@@ -113,7 +113,7 @@ public class UITwLoginMain : UI.PanelBase
         GameData.Ins.mGooglePayOrders["charid"] = jsonDataExt["uid"].ToString();
         HttpMgr.me.SendMsg("login", LoginBack, false, UrlParam.GenParams("uid", jsonDataExt["uid"].ToString()),
             UrlParam.GenParams("keysum", jsonDataExt["keysum"].ToString()),
-            UrlParam.GenParams("sex", (int)1),
+            UrlParam.GenParams("sex", 1),
             UrlParam.GenParams("nick", jsonDataExt["uid"].ToString()),
             UrlParam.GenParams("fid", "tw"),
             UrlParam.GenParams("cid", jsonData["common"]["channel"].ToString()),

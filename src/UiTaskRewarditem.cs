@@ -26,7 +26,7 @@ public class UiTaskRewarditem : UiCommon
 
         // Quality is 1-based and the background table 0-based, so quality 1 maps to entry 0; a
         // quality of 0 would index -1 and throw.
-        Di.spriteName = GameData.m_BgQuality[(int)(item.item.Quality - 1)];
+        Di.spriteName = GameData.m_BgQuality[item.item.Quality - 1];
 
         // The icon is forced to 50x50 after the atlas and icon are set, so every reward icon shows
         // at one size whatever its sprite size.
