@@ -503,7 +503,7 @@ public class ObjectsPoolMgr : Singleton<ObjectsPoolMgr>  {
         GameObject go;
         if (mItemPool.Count == 0)
         {
-            go = GameObject.Instantiate(prefab) as GameObject;
+            go = GameObject.Instantiate(prefab);
         }
 
         else
@@ -550,7 +550,7 @@ public class ObjectsPoolMgr : Singleton<ObjectsPoolMgr>  {
         GameObject bagItemGo = null;
         if (m_BagitemPool.Count == 0)
         {
-            bagItemGo = GameObject.Instantiate(go) as GameObject;
+            bagItemGo = GameObject.Instantiate(go);
         }
         else
         {
@@ -590,7 +590,7 @@ public class ObjectsPoolMgr : Singleton<ObjectsPoolMgr>  {
         GameObject bagItemGo = null;
         if (m_HeaditemPool.Count == 0)
         {
-            bagItemGo = GameObject.Instantiate(go) as GameObject;
+            bagItemGo = GameObject.Instantiate(go);
         }
         else
         {
@@ -632,14 +632,14 @@ public class ObjectsPoolMgr : Singleton<ObjectsPoolMgr>  {
         // two branches mean that nothing is available and a new item is instantiated.
         if (poolDic.Count == 0||!poolDic.ContainsKey(itemName))
         {
-            itemGo = GameObject.Instantiate(go) as GameObject;
+            itemGo = GameObject.Instantiate(go);
             // The name is reset because Instantiate appends a suffix, and the pool is keyed by the
             // name.
             itemGo.name = itemName;
         }
         else if (HaveKey(itemName))
         {
-            itemGo = GameObject.Instantiate(go) as GameObject;
+            itemGo = GameObject.Instantiate(go);
             itemGo.name = itemName;
         }
         else

@@ -97,7 +97,7 @@ public class ResourceStorage
 		Resource resource;
 		while(i < updateList.Count)
 		{
-			resource = updateList[i] as Resource;
+			resource = updateList[i];
 			if(resource.readyToUse())
 			{
 				// Removing at i without incrementing keeps the index on the element that slid into

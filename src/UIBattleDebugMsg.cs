@@ -18,7 +18,7 @@ public class UIBattleDebugMsg : MonoBehaviour {
             {
                 Debuger.LogError("Battle Debug Msg Prefab is null.");
             }
-            GameObject go = Instantiate(prefab) as GameObject;
+            GameObject go = Instantiate(prefab);
             
             go.transform.parent = UIUtility.GetInstance().rootPanel.transform;
             go.transform.localPosition = Vector3.zero;

@@ -227,7 +227,7 @@ public class UICardAnimalBattleClient : MonoBehaviour
         UIEventListener.Get(btnBig).onClick = OnButtonBigSkill;
         UIEventListener.Get(btnCollecting).onClick = OnButtonCollecting;
         GameObject effectPrefab = (GameObject)Resources.Load("UIPrefab/Effect/UI_Effect/UI_Effect_XiQuNengLiang");
-        GameObject effect = GameObject.Instantiate(effectPrefab) as GameObject;
+        GameObject effect = GameObject.Instantiate(effectPrefab);
         if (effect != null)
         {
             effect.transform.parent = objEffect.transform;

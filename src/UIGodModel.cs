@@ -117,7 +117,7 @@ using UI;
         void CreateModelOjbect(GameObject objPreb, ModelObjectInfo objectInfo)
         {
             if (null != model) Destroy(model);
-            model = Instantiate(objPreb) as GameObject;
+            model = Instantiate(objPreb);
             model.transform.parent = objectInfo.tranParent;
             model.transform.localRotation = Quaternion.identity;
             model.transform.localScale= Vector3.one;

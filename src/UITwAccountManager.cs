@@ -210,7 +210,7 @@ public class UITwAccountManager : PanelBase
 			}
 			
 			
-			PanelTools.AddChildGameObject (this.Root, UnityEngine.Object.Instantiate (anim) as GameObject);
+			PanelTools.AddChildGameObject (this.Root, UnityEngine.Object.Instantiate (anim));
 			
 		}
 	}

@@ -134,7 +134,7 @@ public class UiCardTalentModel : UiCommon
     {
         if (null != model)
             Destroy(model);
-        model = Instantiate(objPreb) as GameObject;
+        model = Instantiate(objPreb);
         model.name = objPreb.name;
         model.transform.parent = objectInfo.tranParent;
         model.transform.localRotation = Quaternion.identity;

@@ -108,7 +108,7 @@ public class UiDialogModel : UiCommon
     private void CreateModelOjbect(GameObject objPreb, ModelObjectInfo objectInfo)
     {
         // The loader calls back with the prefab; this instance becomes the clickable model.
-        model = UnityEngine.Object.Instantiate(objPreb) as GameObject;
+        model = UnityEngine.Object.Instantiate(objPreb);
         model.name = objectInfo.strModelName;
         model.transform.parent = objectInfo.tranParent;
 

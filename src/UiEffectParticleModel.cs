@@ -66,7 +66,7 @@ public class UiEffectParticleModel : UiCommon
     /// </summary>
     public void SwitchModel(GameObject modelName)
     {
-        model = Instantiate(modelName) as GameObject;
+        model = Instantiate(modelName);
         model.transform.parent = trModelAnchor;
         model.transform.localScale = Vector3.one;
         model.transform.localPosition = Vector3.zero;

@@ -77,7 +77,7 @@ public class UiGodNewModel : UiCommon
 
     private void CreateModelOjbect(GameObject objPreb, ModelObjectInfo objectInfo)
     {
-        model = Object.Instantiate(objPreb) as GameObject;
+        model = Object.Instantiate(objPreb);
         model.name = objPreb.name;
         model.transform.parent = objectInfo.tranParent;
         model.transform.localRotation = Quaternion.identity;

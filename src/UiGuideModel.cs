@@ -107,7 +107,7 @@ public class UiGuideModel : UiCommon
 
     private void CreateModelOjbect(GameObject objPreb, ModelObjectInfo objectInfo)
     {
-        model = Object.Instantiate(objPreb) as GameObject;
+        model = Object.Instantiate(objPreb);
         model.name = objPreb.name;
         model.transform.parent = objectInfo.tranParent;
         model.transform.localRotation = Quaternion.Euler(new Vector3(0, objectInfo.fAngle, 0));

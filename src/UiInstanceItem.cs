@@ -65,7 +65,7 @@ public class UiInstanceItem : MonoBehaviour
 		StarList.Clear();
 		for(int i = 0;i<starNum;i++)
 		{
-			GameObject star = Instantiate(StarPrefab) as GameObject;
+			GameObject star = Instantiate(StarPrefab);
 			StarList.Add(star);
 			star.transform.parent = StarParent.transform;
 			star.transform.localPosition = Vector3.zero;			

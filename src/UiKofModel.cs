@@ -73,7 +73,7 @@ public class UiKofModel :UiCommon
     void CreateModelOjbect(GameObject objPreb, ModelObjectInfo objectInfo)
     {
         //创建主角模型
-        model = UnityEngine.Object.Instantiate(objPreb) as GameObject;
+        model = UnityEngine.Object.Instantiate(objPreb);
         model.name = objPreb.name;
         model.transform.parent = objectInfo.tranParent;
         model.transform.localRotation = Quaternion.identity;
