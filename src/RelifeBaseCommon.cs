@@ -40,7 +40,7 @@ public abstract class RelifeBaseCommon : UiCommon
             if (panelData == null)
             {
                 // Loaded from DataManager the first time it is read, then kept.
-                panelData = panelData = DataManager.getRelifiData() as UiRelifeData;
+                panelData = DataManager.getRelifiData();
             }
             return panelData;
         }
