@@ -488,39 +488,39 @@ public class Table<T> : Singleton<Table<T>> where T : class, new()
 
         while (first < last)
         {
-            T temp = a[last];
+            T lastItem = a[last];
             int lastId = 0;
-            if (temp != null)
+            if (lastItem != null)
             {
-                lastId = Convert.ToInt32(p.GetValue(temp, null));
+                lastId = Convert.ToInt32(p.GetValue(lastItem, null));
             }
 
             while (first < last && lastId >= firstId)
             {
                 last--;
-                temp = a[last];
-                if (temp != null)
+                lastItem = a[last];
+                if (lastItem != null)
                 {
-                    lastId = Convert.ToInt32(p.GetValue(temp, null));
+                    lastId = Convert.ToInt32(p.GetValue(lastItem, null));
                 }
             }
             a[first] = a[last];
 
 
-            T temp1 = a[first];
+            T firstItem = a[first];
             int firstId1 = 0;
-            if (temp1 != null)
+            if (firstItem != null)
             {
-                firstId1 = Convert.ToInt32(p.GetValue(temp1, null));
+                firstId1 = Convert.ToInt32(p.GetValue(firstItem, null));
             }
 
             while (first < last && firstId1 <= firstId)
             {
                 first++;
-                temp1 = a[first];
-                if (temp1 != null)
+                firstItem = a[first];
+                if (firstItem != null)
                 {
-                    firstId1 = Convert.ToInt32(p.GetValue(temp1, null));
+                    firstId1 = Convert.ToInt32(p.GetValue(firstItem, null));
                 }
             }
             a[last] = a[first];
@@ -582,38 +582,38 @@ public class Table<T> : Singleton<Table<T>> where T : class, new()
                 }
                 else if (pi.PropertyType == typeof(string[]))
                 {
-                    string[] ttt = z.Split('|');
-                    pi.SetValue(item, ttt, null);
+                    string[] parts = z.Split('|');
+                    pi.SetValue(item, parts, null);
                 }
                 else if (pi.PropertyType == typeof(float[]))
                 {
-                    string[] ttt = z.Split('|');
-                    float[] fff = new float[ttt.Length];
-                    for (int i = 0; i < ttt.Length; ++i)
+                    string[] parts = z.Split('|');
+                    float[] floats = new float[parts.Length];
+                    for (int i = 0; i < parts.Length; ++i)
                     {
-                        fff[i] = float.Parse(ttt[i]);
+                        floats[i] = float.Parse(parts[i]);
                     }
-                    pi.SetValue(item, fff, null);
+                    pi.SetValue(item, floats, null);
                 }
                 else if (pi.PropertyType == typeof(Int32[]))
                 {
-                    string[] ttt = z.Split('|');
-                    Int32[] iii = new Int32[ttt.Length];
-                    for (int i = 0; i < ttt.Length; ++i)
+                    string[] parts = z.Split('|');
+                    Int32[] ints = new Int32[parts.Length];
+                    for (int i = 0; i < parts.Length; ++i)
                     {
-                        iii[i] = Int32.Parse(ttt[i]);
+                        ints[i] = Int32.Parse(parts[i]);
                     }
-                    pi.SetValue(item, iii, null);
+                    pi.SetValue(item, ints, null);
                 }
                 else if (pi.PropertyType == typeof(Byte[]))
                 {
-                    string[] bbb = z.Split('|');
-                    Byte[] bba = new Byte[bbb.Length];
-                    for (int i = 0; i < bbb.Length; ++i)
+                    string[] parts = z.Split('|');
+                    Byte[] bytes = new Byte[parts.Length];
+                    for (int i = 0; i < parts.Length; ++i)
                     {
-                        bba[i] = Byte.Parse(bbb[i]);
+                        bytes[i] = Byte.Parse(parts[i]);
                     }
-                    pi.SetValue(item, bba, null);
+                    pi.SetValue(item, bytes, null);
                 }
                 else
                 {
