@@ -160,13 +160,13 @@ public class UiGodUpLevelAndStarPanel : UiCommon
         {
             if (cardid == card.card.Id)
             {
-                int num = 0;
-                int.TryParse(mGodFp.text, out num);
+                int shownFp = 0;
+                int.TryParse(mGodFp.text, out shownFp);
                 // Power rolls from the old to the new value only for the same card and a label
                 // that parsed to a positive number; a switched card jumps straight to its value.
-                if (num > 0 && num != card.card.Fp)
+                if (shownFp > 0 && shownFp != card.card.Fp)
                 {
-                    Utils.PlayEffect(mGodFp, num, card.card.Fp);
+                    Utils.PlayEffect(mGodFp, shownFp, card.card.Fp);
                 }
             }
             else
@@ -294,18 +294,18 @@ public class UiGodUpLevelAndStarPanel : UiCommon
             mLabel.text = StringManager.me.GetById(StringIndex.Name1133);
             // Training adds 10 exp for each full minute since UpStarTime; 0 means not started. For
             // example 130 s gives 2 minutes, so 20 exp is added to ExpStar.
-            long num = (card.card.UpStarTime == 0L) ? 0L : (Singleton<ServerTime>.me.serverTime - card.card.UpStarTime);
-            int num2 = (int)(num / 60L);
-            int num3 = card.card.ExpStar + num2 * 10;
-            float num4 = (float)num3 / (float)animationInfo.NeedExp;
-            mGodSlider.value = num4;
+            long elapsedSeconds = (card.card.UpStarTime == 0L) ? 0L : (Singleton<ServerTime>.me.serverTime - card.card.UpStarTime);
+            int minutes = (int)(elapsedSeconds / 60L);
+            int starExp = card.card.ExpStar + minutes * 10;
+            float progress = (float)starExp / (float)animationInfo.NeedExp;
+            mGodSlider.value = progress;
             effectUpStarBtn.SetActive(false);
-            if (num3 >= animationInfo.NeedExp)
+            if (starExp >= animationInfo.NeedExp)
             {
                 Game.Ins.UpdateCDTimeDo -= UpdateExpStar;
                 Game.Ins.CancleInvokeDo();
                 // Clamped so the label never shows more than the required exp.
-                num3 = animationInfo.NeedExp;
+                starExp = animationInfo.NeedExp;
                 mLabel.text = StringManager.me.GetById(StringIndex.Name905);
                 DataManager.getGodData().m_practiceState = PracticeType.practicing;
                 effectUpStarBtn.SetActive(true);
@@ -341,8 +341,8 @@ public class UiGodUpLevelAndStarPanel : UiCommon
             // This turns the timer label back on even after the star-15 branch above hid it; the
             // star-cap block further down hides it again.
             timeTishi.gameObject.SetActive(true);
-            DataManager.getGodData().timeTatal = (animationInfo.NeedExp - num3) / 10;
-            mGodProgram.text = num3 + "/" + animationInfo.NeedExp;
+            DataManager.getGodData().timeTatal = (animationInfo.NeedExp - starExp) / 10;
+            mGodProgram.text = starExp + "/" + animationInfo.NeedExp;
             timeTishi.text = DataManager.getGodData().GetUpNeedTime();
         }
         // At max stars, the cap overrides everything above: full bar, no timer, empty progress
@@ -366,9 +366,9 @@ public class UiGodUpLevelAndStarPanel : UiCommon
     /// </summary>
     private void UpdateExpStar()
     {
-        long num = (DataManager.getGodData().mCardData.card.UpStarTime == 0L) ? 0L : (Singleton<ServerTime>.me.serverTime - DataManager.getGodData().mCardData.card.UpStarTime);
-        long num2 = num % 60L;
-        if (num2 == 0L)
+        long elapsedSeconds = (DataManager.getGodData().mCardData.card.UpStarTime == 0L) ? 0L : (Singleton<ServerTime>.me.serverTime - DataManager.getGodData().mCardData.card.UpStarTime);
+        long secondsInMinute = elapsedSeconds % 60L;
+        if (secondsInMinute == 0L)
         {
             UpdateTuPo();
         }
