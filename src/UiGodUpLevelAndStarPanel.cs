@@ -209,8 +209,7 @@ public class UiGodUpLevelAndStarPanel : UiCommon
     private void updateUplevel()
     {
         _totalExp = Singleton<Table<LevelAnimalData>>.me.GetById(DataManager.getGodData().mCardData.card.Level).Exp;
-        float num = (float)DataManager.getGodData().mCardData.card.Exp / (float)_totalExp;
-        mGodSlider.value = num;
+        mGodSlider.value = (float)DataManager.getGodData().mCardData.card.Exp / (float)_totalExp;
         // timeTatal counts at 10 exp per unit: for example 250 exp left gives 25. Integer division
         // drops any remainder.
         DataManager.getGodData().timeTatal = (_totalExp - DataManager.getGodData().mCardData.card.Exp) / 10;
@@ -297,8 +296,7 @@ public class UiGodUpLevelAndStarPanel : UiCommon
             long elapsedSeconds = (card.card.UpStarTime == 0L) ? 0L : (Singleton<ServerTime>.me.serverTime - card.card.UpStarTime);
             int minutes = (int)(elapsedSeconds / 60L);
             int starExp = card.card.ExpStar + minutes * 10;
-            float progress = (float)starExp / (float)animationInfo.NeedExp;
-            mGodSlider.value = progress;
+            mGodSlider.value = (float)starExp / (float)animationInfo.NeedExp;
             effectUpStarBtn.SetActive(false);
             if (starExp >= animationInfo.NeedExp)
             {
@@ -367,8 +365,7 @@ public class UiGodUpLevelAndStarPanel : UiCommon
     private void UpdateExpStar()
     {
         long elapsedSeconds = (DataManager.getGodData().mCardData.card.UpStarTime == 0L) ? 0L : (Singleton<ServerTime>.me.serverTime - DataManager.getGodData().mCardData.card.UpStarTime);
-        long secondsInMinute = elapsedSeconds % 60L;
-        if (secondsInMinute == 0L)
+        if (elapsedSeconds % 60L == 0L)
         {
             UpdateTuPo();
         }
