@@ -36,22 +36,22 @@ public class UiEquipsBg : UiCommon
             UiEquipItem item = equips[i];
             item.SetEquip(equip);
         }
-        for (int i2 = 0; i2 < 2; i2++)
+        for (int i = 0; i < 2; i++)
         {
             // The artifact unlock is always looked up for index 0, so both slots open at the same
             // team level.
             UI.SystemUnlockType unlcokArtifactId = Singleton<UiCardData>.me.getUnlcokArtifactId(0);
-            SystemUnlockData item2 = Singleton<Table<SystemUnlockData>>.me.GetById((int)unlcokArtifactId);
-            if (Singleton<UserData>.me.player.TeamLevel >= item2.PushLevel)
+            SystemUnlockData unlockData = Singleton<Table<SystemUnlockData>>.me.GetById((int)unlcokArtifactId);
+            if (Singleton<UserData>.me.player.TeamLevel >= unlockData.PushLevel)
             {
-                pArtifactBg[i2].gameObject.SetActive(true);
-                Artifact data = Singleton<UiCardData>.me.mainPanel.artifacts[i2];
-                UIArtifactItem item3 = artifacts[i2];
-                item3.SetArtifact(data, ArtifactRedType.none);
+                pArtifactBg[i].gameObject.SetActive(true);
+                Artifact data = Singleton<UiCardData>.me.mainPanel.artifacts[i];
+                UIArtifactItem artifactItem = artifacts[i];
+                artifactItem.SetArtifact(data, ArtifactRedType.none);
             }
             else
             {
-                pArtifactBg[i2].gameObject.SetActive(false);
+                pArtifactBg[i].gameObject.SetActive(false);
             }
         }
     }
