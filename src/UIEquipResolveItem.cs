@@ -46,13 +46,13 @@ public class UIEquipResolveItem : MonoBehaviour
             mDragScoll.enabled = true;
         }
         _item.item = Singleton<Table<ItemData>>.me.GetById(_mEquip.item.Id);
-        EquipmentData iii = _mEquip.EquipDatas;
+        EquipmentData equipData = _mEquip.EquipDatas;
         ParameterDef.SetItemAtlasAndIcon(equipIcon, _item.item.Icon, false);
-        equipKuang.spriteName = CardUtils.getQualityBoxName(iii.Quality);
+        equipKuang.spriteName = CardUtils.getQualityBoxName(equipData.Quality);
         // Quality is taken as 1-based here; quality 0 would index -1 and throw.
-        Di.spriteName = GameData.m_BgQuality[iii.Quality - 1];
-        equipName.text = iii.Name;
-        equipName.color = DataManager.getEquipStrengthData().NameColor(iii.Quality);
+        Di.spriteName = GameData.m_BgQuality[equipData.Quality - 1];
+        equipName.text = equipData.Name;
+        equipName.color = DataManager.getEquipStrengthData().NameColor(equipData.Quality);
         addlevel.text = "+" + _mEquip.equip.Level;
         // Star stores ten points per shown star, so Star 35 lights 3 stars; anything from 60 up
         // lights all 6.

@@ -66,18 +66,18 @@ public class UiSeawayRecordItem : MonoBehaviour
 		}
 		else if (t < 3600)
 		{
-			var t1 = (int)(t / 60);
-			this.time.text = t1.ToString() + Singleton<StringManager>.me.GetById(StringIndex.Name549);
+			var minutes = (int)(t / 60);
+			this.time.text = minutes.ToString() + Singleton<StringManager>.me.GetById(StringIndex.Name549);
 		}
 		else if (t < 24 * 3600)
 		{
-			var t2 = (int)(t / 3600);
-			this.time.text = t2.ToString() + Singleton<StringManager>.me.GetById(StringIndex.Name550);
+			var hours = (int)(t / 3600);
+			this.time.text = hours.ToString() + Singleton<StringManager>.me.GetById(StringIndex.Name550);
 		}
 		else if (t < 30 * 24 * 3600)
 		{
-			var t3 = (int)(t / 24 / 3600);
-			this.time.text = t3.ToString() + Singleton<StringManager>.me.GetById(StringIndex.Name551);
+			var days = (int)(t / 24 / 3600);
+			this.time.text = days.ToString() + Singleton<StringManager>.me.GetById(StringIndex.Name551);
 		}
 		else
 		{

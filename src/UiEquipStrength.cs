@@ -434,26 +434,26 @@ public class UiEquipStrength : UiCommon
         // addA counts whole stars; from one star on, the bonus for that star count (index addA -
         // 1) is added on top of the per-point growth.
         int addA = mequip.equip.Star / 10;
-        string pvalue11 = string.Empty;
+        string starAttr1Text = string.Empty;
         if (addA == 0)
         {
-            pvalue11 = DataManager.getEquipStrengthData().ShowPropertyToChinese1(mequip.EquipDatas.StarAttr1, mequip.EquipDatas.StarAttr1Growth * mequip.equip.Star);
+            starAttr1Text = DataManager.getEquipStrengthData().ShowPropertyToChinese1(mequip.EquipDatas.StarAttr1, mequip.EquipDatas.StarAttr1Growth * mequip.equip.Star);
         }
         else
         {
-            pvalue11 = DataManager.getEquipStrengthData().ShowPropertyToChinese1(mequip.EquipDatas.StarAttr1, mequip.EquipDatas.StarAttr1Growth * mequip.equip.Star + mequip.EquipDatas.AddadAttr1Value[addA - 1]);
+            starAttr1Text = DataManager.getEquipStrengthData().ShowPropertyToChinese1(mequip.EquipDatas.StarAttr1, mequip.EquipDatas.StarAttr1Growth * mequip.equip.Star + mequip.EquipDatas.AddadAttr1Value[addA - 1]);
         }
-        pEquipAddAttr[2].text = pvalue11;
-        string pvalue22 = string.Empty;
+        pEquipAddAttr[2].text = starAttr1Text;
+        string starAttr2Text = string.Empty;
         if (addA == 0)
         {
-            pvalue22 = DataManager.getEquipStrengthData().ShowPropertyToChinese1(mequip.EquipDatas.StarAttr2, mequip.EquipDatas.StarAttr2Growth * mequip.equip.Star);
+            starAttr2Text = DataManager.getEquipStrengthData().ShowPropertyToChinese1(mequip.EquipDatas.StarAttr2, mequip.EquipDatas.StarAttr2Growth * mequip.equip.Star);
         }
         else
         {
-            pvalue22 = DataManager.getEquipStrengthData().ShowPropertyToChinese1(mequip.EquipDatas.StarAttr2, mequip.EquipDatas.StarAttr2Growth * mequip.equip.Star + mequip.EquipDatas.AddadAttr2Value[addA - 1]);
+            starAttr2Text = DataManager.getEquipStrengthData().ShowPropertyToChinese1(mequip.EquipDatas.StarAttr2, mequip.EquipDatas.StarAttr2Growth * mequip.equip.Star + mequip.EquipDatas.AddadAttr2Value[addA - 1]);
         }
-        pEquipAddAttr[3].text = pvalue22;
+        pEquipAddAttr[3].text = starAttr2Text;
     }
 
     #region 列表拖动处理
