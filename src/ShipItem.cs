@@ -393,8 +393,8 @@ public class ShipItem : MonoBehaviour {
          effectChose.transform.parent = shipModel.transform;
          effectChose.transform.localPosition = Vector3.zero;
          // Scale depends on quality, from 12 to 25; unknown qualities give 0.
-         float temp = ScaleValue();
-         effectChose.transform.GetChild(0).transform.localScale = new Vector3(temp,temp,temp);
+         float scale = ScaleValue();
+         effectChose.transform.GetChild(0).transform.localScale = new Vector3(scale,scale,scale);
          // Returns the effect to the pool after 3 seconds.
          base.Invoke("SetEffectState", 3);
      }

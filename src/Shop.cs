@@ -17,11 +17,11 @@ public abstract class Shop
         // mBgType is cast to an index into m_ShopBg, so every ShopType in use needs an entry
         // there.
         string name = GameData.m_ShopBg[(int)mBgType];  //获取bg纹理名字
-        Texture temp = Singleton<ResourceManager>.me.GetTexture("UiTexUseCode/Shop/" + name, name);
+        Texture bgTexture = Singleton<ResourceManager>.me.GetTexture("UiTexUseCode/Shop/" + name, name);
         // If the texture fails to load, the previous background stays in place.
-        if (temp != null)
+        if (bgTexture != null)
         {
-            PanelTools.Find<UITexture>(Root, "PuTong").mainTexture = temp;
+            PanelTools.Find<UITexture>(Root, "PuTong").mainTexture = bgTexture;
         }
     }
 

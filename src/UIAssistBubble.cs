@@ -13,9 +13,9 @@ public class UIAssistBubble : MonoBehaviour {
         // Converts a world point seen by the main camera into the UI camera's space, with z
         // flattened to 0 so it sits on the UI plane.
         Vector3 screenPos = Camera.main.WorldToScreenPoint(pos);
-        Vector3 temp = UICamera.currentCamera.ScreenToWorldPoint(screenPos);
-        temp.z = 0;
-        gameObject.transform.position = temp;
+        Vector3 worldPos = UICamera.currentCamera.ScreenToWorldPoint(screenPos);
+        worldPos.z = 0;
+        gameObject.transform.position = worldPos;
 
         scaleTween.ResetToBeginning();
         scaleTween.PlayForward();
