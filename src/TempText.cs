@@ -104,7 +104,7 @@ public class TempTEXT
     /// {1} with power {2} defeated {3} with power {4} and won {5}, with {0} leading. Bracketed hex
     /// codes set the colour and [-] ends it.
     /// </summary>
-    public const string dddd = "{0}   [FFD164FF]{1}（战力{2}）[-]击败了[FFD164FF]{3}（战力{4}）[-]夺得了[FFFF00FF]{5}[-]";
+    public const string defeatedAndWonText = "{0}   [FFD164FF]{1}（战力{2}）[-]击败了[FFD164FF]{3}（战力{4}）[-]夺得了[FFFF00FF]{5}[-]";
     // "物品兑换" + "*兑换令"
     public const string duihuanling = "兑换令";
        
