@@ -298,8 +298,7 @@ public class RemoteResourceManager : SingletonMonoBehaviour<RemoteResourceManage
 
     private bool IsFileExistInLocal(Item item) {
         var path = GetFullPath(item.path);
-        var exist = File.Exists(path);
-        return exist;
+        return File.Exists(path);
     }
 
     private bool VerifyMd5(Item item) {

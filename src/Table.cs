@@ -642,7 +642,6 @@ public class TableLoad
 
     public IEnumerator Loading()
     {
-        IEnumerator en = m_action(m_strName);
-        return en;
+        return m_action(m_strName);
     }
 }

@@ -65,8 +65,7 @@ public class UtilsTweenManager : SingletonMonoBehaviour<UtilsTweenManager>
                 arr[i] = 0f;
             }
         }
-        Vector3 vec = new Vector3(arr[0], arr[1], arr[2]);
-        return vec;
+        return new Vector3(arr[0], arr[1], arr[2]);
     }
 
     private IEnumerator SetTweenShow(GameObject go, UtilsTweenType tweenType, Vector3 startValue, Vector3 endValue, float startTime, float time, bool isStart, bool isEnd, int startIndex, int endIndex, iTween.EaseType easeType = iTween.EaseType.linear)
