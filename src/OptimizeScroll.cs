@@ -105,8 +105,7 @@ public class OptimizeScroll : MonoBehaviour
         _dataList = new List<object>();
         for (int i = 0; i < dataList.Count; i++)
         {
-            var tempData = dataList[i];
-            _dataList.Add(tempData);
+            _dataList.Add(dataList[i]);
         }
         if (_firstSet)
         {

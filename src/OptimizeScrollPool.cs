@@ -103,8 +103,7 @@ public class OptimizeScrollPool : MonoBehaviour
         _dataList = new List<object>();
         for(int i = 0;i< dataList.Count;i++)
         {
-            object o = dataList[i];
-            _dataList.Add(o);
+            _dataList.Add(dataList[i]);
         }
 
         if (_firstSet)

@@ -32,8 +32,7 @@ public abstract class Shop
     {
         for (int i = 0; i < ShopItemArr.Count; i++)
         {
-            GameObject temp = ShopItemArr[i];
-            GameObject.Destroy(temp);
+            GameObject.Destroy(ShopItemArr[i]);
         }
         ShopItemArr.Clear();
     }

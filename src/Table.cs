@@ -562,23 +562,19 @@ public class Table<T> : Singleton<Table<T>> where T : class, new()
             {
                 if (pi.PropertyType == typeof(string))
                 {
-                    string tt = z.Replace(@"\n", "\n");
-                    pi.SetValue(item, tt, null);
+                    pi.SetValue(item, z.Replace(@"\n", "\n"), null);
                 }
                 else if (pi.PropertyType == typeof(float))
                 {
-                    float ff = float.Parse(z);
-                    pi.SetValue(item, ff, null);
+                    pi.SetValue(item, float.Parse(z), null);
                 }
                 else if (pi.PropertyType == typeof(Byte) || pi.PropertyType == typeof(byte))
                 {
-                    Byte bb = Byte.Parse(z);
-                    pi.SetValue(item, bb, null);
+                    pi.SetValue(item, Byte.Parse(z), null);
                 }
                 else if (pi.PropertyType == typeof(Int32) || pi.PropertyType == typeof(int))
                 {
-                    Int32 ii = Int32.Parse(z);
-                    pi.SetValue(item, ii, null);
+                    pi.SetValue(item, Int32.Parse(z), null);
                 }
                 else if (pi.PropertyType == typeof(string[]))
                 {
@@ -617,8 +613,7 @@ public class Table<T> : Singleton<Table<T>> where T : class, new()
                 }
                 else
                 {
-                    object oj = Enum.Parse(pi.PropertyType, z);
-                    pi.SetValue(item, oj, null);
+                    pi.SetValue(item, Enum.Parse(pi.PropertyType, z), null);
                 }
             }
         }
