@@ -446,7 +446,7 @@ public class UiCardMain : UiCommon {
         uiEquipGroup.UpdateUi();
         UiCardData.NButtonType btnType = Singleton<UiCardData>.me.buttonType;
 
-        SystemUnlockData lockGemData = Singleton<Table<SystemUnlockData>>.me.GetById(56);
+        SystemUnlockData lockGemData = Singleton<Table<SystemUnlockData>>.me.GetById((int)SystemUnlockType.GemStoneOpen);
         int playerLev = Singleton<UserData>.me.player.TeamLevel;
         // The gem and equipment tab row shows only from the level unlock row 56 requires.
         bool showSixth = playerLev >= lockGemData.NeedLevel;

@@ -150,7 +150,7 @@ public class UiCardSkill : UiCommon
     {
         if (!Singleton<SystemUnlockShowData>.me.CanOpen(SystemUnlockType.CardTalent, true)) return;
         // Row 19 of the unlock table holds the card level needed for the talent page.
-        SystemUnlockData t = Singleton<Table<SystemUnlockData>>.me.GetById(19);
+        SystemUnlockData t = Singleton<Table<SystemUnlockData>>.me.GetById((int)SystemUnlockType.CardTalent);
         if (Singleton<UiCardData>.me.card.card.Level < t.NeedLevel)
         {
             PanelManage.me.ShowCommonTips(string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name248), t.NeedLevel), ErrorID.Def);

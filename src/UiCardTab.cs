@@ -94,7 +94,7 @@ public class UiCardTab : MonoBehaviour
 			//培养
 			case 2:
 				// Tabs 2 and 3 unlock when team level reaches NeedLevel in unlock rows 23 and 13.
-				SystemUnlockData cultivateUnlockData = Table<SystemUnlockData>.me.GetById(23);
+				SystemUnlockData cultivateUnlockData = Table<SystemUnlockData>.me.GetById((int)SystemUnlockType.CardPeiYang);
 				if (UserData.me.player.TeamLevel >= cultivateUnlockData.NeedLevel)
 				{
 					return true;
@@ -102,7 +102,7 @@ public class UiCardTab : MonoBehaviour
 				break;
 			//装备
 			case 3:
-				SystemUnlockData equipoidsUnlockData = Table<SystemUnlockData>.me.GetById(13);
+				SystemUnlockData equipoidsUnlockData = Table<SystemUnlockData>.me.GetById((int)SystemUnlockType.EquipOpen);
 				if (UserData.me.player.TeamLevel >= equipoidsUnlockData.NeedLevel)
 				{
 					return true;
@@ -294,7 +294,7 @@ public class UiCardTab : MonoBehaviour
 
     void onDelayFun() 
     {
-        SystemUnlockData data = Table<SystemUnlockData>.me.GetById(19);
+        SystemUnlockData data = Table<SystemUnlockData>.me.GetById((int)SystemUnlockType.CardTalent);
         bool isGuide = Utils.getGuideCommonValue(19, UserData.me.player.Guide.ClickFunc);
 
         // The hint shows only if step 19 is not yet done and the card level has reached NeedLevel
