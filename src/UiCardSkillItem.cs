@@ -133,7 +133,7 @@ public class UiCardSkillItem : UiCommon
         {
             // Only message id 20 triggers a refresh; the card data is reloaded first so the
             // property panel and this row read the new values.
-            if (item.MsgId == 20)
+            if (item.MsgId == (int)MsgId.ACK_CARD)
             {
                 UiCardData.me.UpdateCard();
                 UI.PanelManage.me.GetPanel<UI.UiCard>(UI.PanelID.CardPanel).uiCardProperty.UpdateUi();
