@@ -458,7 +458,7 @@ public class UiChallengePanel : UiCommon {
         {
             // Only message 229 carries the rolled values; each one overwrites the four temporary
             // values and redraws the scene.
-            if (jsonList[i].MsgId == 229)
+            if (jsonList[i].MsgId == (int)MsgId.ACK_CARD_FOSTER)
             {
                 var msgBack = MsgJson.JsonDeserializeObject<Net.Data.FostValues>(jsonList[i].Data);
 

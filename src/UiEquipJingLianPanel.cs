@@ -407,7 +407,7 @@ public class UiEquipPicecsItem : MonoBehaviour
         {
             // Message 45 carries each newly merged piece of equipment; every one is added to the
             // reward list with a count of 1.
-            if (data[i].MsgId == 45)
+            if (data[i].MsgId == (int)MsgId.ACK_NEW_EQUIP)
             {
                 NewEquip equipData = MsgJson.JsonDeserializeObject<NewEquip>(data[i].Data);
                 Client.Data.Equip equip = new Client.Data.Equip();

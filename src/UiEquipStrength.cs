@@ -238,12 +238,12 @@ public class UiEquipStrength : UiCommon
     {
         for (int i = 0; i < data.Count; i++)
         {
-            if (data[i].MsgId == 45)
+            if (data[i].MsgId == (int)MsgId.ACK_NEW_EQUIP)
             {
                 NewEquip newEquip = MsgJson.JsonDeserializeObject<NewEquip>(data[i].Data);
                 DataManager.getEquipStrengthData().InitData(newEquip.Equip.Id);
             }
-            if (data[i].MsgId == 137)
+            if (data[i].MsgId == (int)MsgId.ACK_EQUIP_AGG_LEVELS)
             {
                 strengValue = MsgJson.JsonDeserializeObject<EquipValue>(data[i].Data);
             }

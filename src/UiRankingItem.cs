@@ -74,7 +74,7 @@ public class UiRankingItem:MonoBehaviour {
         {
             // Only message 282 carries the opponent lineup. Other messages in the reply are
             // ignored.
-            if (listData[i].MsgId == 282)
+            if (listData[i].MsgId == (int)MsgId.ACK_RANK_EMBATTLE)
             {
                 //排行榜对手阵容
                 RankEmbattle extraInfo = MsgJson.JsonDeserializeObject<RankEmbattle>(listData[i].Data);
