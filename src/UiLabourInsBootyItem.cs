@@ -45,7 +45,7 @@ public class UiLabourInsBootyItem : MonoBehaviour
         isShenQing = false;
         ItemData item = Table<ItemData>.me.GetById(id);
         // The suiPian marker shows only for ItemType 9.
-        suiPian.SetActive(item.ItemType == 9 ? true : false);
+        suiPian.SetActive(item.ItemType == (int)ENUM_ITEMTYPE.EquipPicec ? true : false);
         ParameterDef.SetItemAtlasAndIcon(mIcon, item.Icon,false);
         mkuang.spriteName = CardUtils.getQualityBoxName(item.Quality);
         mDi.spriteName = GameData.m_BgQuality[item.Quality-1];

@@ -44,7 +44,7 @@ public class UiShopItem3 : MonoBehaviour
         _itemData = Singleton<Table<ItemData>>.me.GetById(shopItem.Id);
         currncy = shopItem.Currency;
         count = shopItem.Num;
-        isEquip = _itemData.ItemType == 101;
+        isEquip = _itemData.ItemType == (int)ENUM_ITEMTYPE.Equip;
         decs = _itemData.Desc;
     }
 
@@ -84,7 +84,7 @@ public class UiShopItem3 : MonoBehaviour
         sprKuang.spriteName = CardUtils.getQualityBoxName(_itemData.Quality);
         sprCureencyType.spriteName = Utils.getCurrencyIconName(shopItem.Currency);
         lblPrice.text = shopItem.Money.ToString();
-        objDebris.SetActive(_itemData.ItemType == 9 || _itemData.ItemType == 302);
+        objDebris.SetActive(_itemData.ItemType == (int)ENUM_ITEMTYPE.EquipPicec || _itemData.ItemType == 302);
         if (_itemData.ItemType == 1)
         {
             lblZhiZi.gameObject.SetActive(true);

@@ -123,7 +123,7 @@ public class UiShopItem4 : MonoBehaviour
         kuang.spriteName = CardUtils.getQualityBoxName(data.item.item.Quality);
         // The currency icon comes from the shop being shown, not from the achievement.
         currenty.spriteName = Utils.getCurrencyIconName((int)DataManager.getShopDataManager().GetNowShowShopDataBase().currencyType);
-        suipian.SetActive(data.item.item.ItemType == 9);
+        suipian.SetActive(data.item.item.ItemType == (int)ENUM_ITEMTYPE.EquipPicec);
             
     }
 

@@ -11,7 +11,7 @@ public class UiTaskRewarditem : UiCommon
     public void UpdateUi(Client.Data.Item item, int num, bool isTeamExp = false)
 	{
         NumLbl.text = "X" + num.ToString();
-        suiPian.SetActive(item.item.ItemType == 9 ? true : false);
+        suiPian.SetActive(item.item.ItemType == (int)Client.Data.ENUM_ITEMTYPE.EquipPicec ? true : false);
 
         if (item.IsCard)
         {
