@@ -119,7 +119,7 @@ public class UiKofGridDragDropItem :UIDragDropItem
             if (gridSurface != null)
             {
                 Client.Data.Card gridCard = null;
-                int ii = 0;
+                int sourceSlot = 0;
                 // This reads GridPressItem, which only a clone drag sets, so the dragged card
                 // comes from the source slot and not from this clone.
                 UIGrid1Item UIGridItem = (GameData.Ins.GridPressItem).GetComponent<UIGrid1Item>();
@@ -136,18 +136,18 @@ public class UiKofGridDragDropItem :UIDragDropItem
                     NGUITools.Destroy(gameObject);
                     return;
                 }
-                ii = UIGridItem.id;
+                sourceSlot = UIGridItem.id;
                 // The dragged card goes into the target slot, and the source slot gets the
                 // target's previous card, or 0 if the target was empty. For example, slots 2 and 5
                 // holding cards 7 and 9 end up holding 9 and 7.
                 Singleton<Client.Data.UserData>.me.player.Kof.ReadyCards[UIGridItemI.id] = UIGridItem.Card.card.Id;
                 if (gridCard == null)
                 {
-                    Singleton<Client.Data.UserData>.me.player.Kof.ReadyCards[ii] =0;
+                    Singleton<Client.Data.UserData>.me.player.Kof.ReadyCards[sourceSlot] =0;
                 }
                 else
                 {
-                    Singleton<Client.Data.UserData>.me.player.Kof.ReadyCards[ii] = gridCard.card.Id;
+                    Singleton<Client.Data.UserData>.me.player.Kof.ReadyCards[sourceSlot] = gridCard.card.Id;
                 }
                 SLG.GlobalEventSet.FireEvent(SLG.eEventType.GridDragDrop, arg);
                 NGUITools.Destroy(gameObject);
