@@ -62,8 +62,7 @@ public class UiNotice : PanelBase
 		if (!noticeShowing)
 			return;
 		Debug.Log ("OnPostHandle:" + w.text);
-		string ss = w.text;
-		gonggaoLabel.text = ss;
+		gonggaoLabel.text = w.text;
 	}
 
     protected override void onHide()
