@@ -64,9 +64,9 @@ public class UiEffectParticleModel : UiCommon
     /// <summary>
     /// Each call makes a new instance; an earlier model is not removed here.
     /// </summary>
-    public void SwitchModel(GameObject modelName)
+    public void SwitchModel(GameObject modelPrefab)
     {
-        model = Instantiate(modelName);
+        model = Instantiate(modelPrefab);
         model.transform.parent = trModelAnchor;
         model.transform.localScale = Vector3.one;
         model.transform.localPosition = Vector3.zero;
