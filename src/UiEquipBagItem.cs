@@ -284,8 +284,7 @@ public class uiEquipBagItem : MonoBehaviour
 
             DataManager.getEquipStrengthData().InitData(mEquip.equip.Id);
 
-            UI.UiCard Card2 = UI.PanelManage.me.GetPanel<UI.UiCard>(UI.PanelID.CardPanel);
-            Card2.UpdataRightUI();
+            UI.PanelManage.me.GetPanel<UI.UiCard>(UI.PanelID.CardPanel).UpdataRightUI();
 
             GuideManager.me.StartEquipGuide();
 
