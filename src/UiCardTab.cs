@@ -156,7 +156,7 @@ public class UiCardTab : MonoBehaviour
                     mTeZhiTip.SetActive(false);
                     // Opening the skill tab while the guide hint is visible marks guide step 19 as
                     // done and saves it, so the hint is not shown again.
-                    UserData.me.player.Guide.ClickFunc = Utils.setGuideCommonValue(19, UserData.me.player.Guide.ClickFunc);
+                    UserData.me.player.Guide.ClickFunc = Utils.setGuideCommonValue((int)SystemUnlockType.CardTalent, UserData.me.player.Guide.ClickFunc);
 		GuideManager.me.SendToSeverSave(false);
                 }
 				break;
@@ -295,7 +295,7 @@ public class UiCardTab : MonoBehaviour
     void onDelayFun() 
     {
         SystemUnlockData data = Table<SystemUnlockData>.me.GetById((int)SystemUnlockType.CardTalent);
-        bool isGuide = Utils.getGuideCommonValue(19, UserData.me.player.Guide.ClickFunc);
+        bool isGuide = Utils.getGuideCommonValue((int)SystemUnlockType.CardTalent, UserData.me.player.Guide.ClickFunc);
 
         // The hint shows only if step 19 is not yet done and the card level has reached NeedLevel
         // in unlock row 19.
