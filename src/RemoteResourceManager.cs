@@ -305,12 +305,12 @@ public class RemoteResourceManager : SingletonMonoBehaviour<RemoteResourceManage
         //Verify Md5
         //maybe we should record all local files's MD5 for better performance
         var localpath = GetFullPath(item.path);
-        string md5_;
-        md5_ = GetMD5ByFile(localpath);
-        var md5 = item.md5;
+        string localMd5;
+        localMd5 = GetMD5ByFile(localpath);
+        var remoteMd5 = item.md5;
         Debug.Log("localpath:" + localpath);
-        Debug.Log("md5_local:" + md5_ + ", md5_remote" + md5);
-        return md5_ == md5;
+        Debug.Log("md5_local:" + localMd5 + ", md5_remote" + remoteMd5);
+        return localMd5 == remoteMd5;
     }
 
     private IEnumerator DownloadSingleRes(Item item) {
