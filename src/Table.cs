@@ -284,29 +284,29 @@ public class Table<T> : Singleton<Table<T>> where T : class, new()
             {
                 return null;
             }
-            PropertyInfo p0 = (typeof(T)).GetProperty(keyname);
-            if (p0 == null)
+            PropertyInfo keyProperty = (typeof(T)).GetProperty(keyname);
+            if (keyProperty == null)
             {
                 return null;
             }
 
 
-            if (p0.PropertyType != typeof(R))
+            if (keyProperty.PropertyType != typeof(R))
             {
                 return null;
             }
 
 
-            object z = p0.GetValue(data, null);
-            if (z == null)
+            object keyObject = keyProperty.GetValue(data, null);
+            if (keyObject == null)
             {
                 return null;
             }
 
             if (typeof(R) == typeof(string))
             {
-                string zStr = z as string;
-                if (zStr == keyvalue as string)
+                string keyText = keyObject as string;
+                if (keyText == keyvalue as string)
                 {
                     return data;
                 }
@@ -320,26 +320,26 @@ public class Table<T> : Singleton<Table<T>> where T : class, new()
         for (int i = 0; i < datas.Length; ++i)
         {
             T data = datas[i];
-            PropertyInfo p0 = (typeof(T)).GetProperty(keyname);
-            if (p0 == null)
+            PropertyInfo keyProperty = (typeof(T)).GetProperty(keyname);
+            if (keyProperty == null)
             {
                 return false;
             }
 
-            if (p0.PropertyType != typeof(R))
+            if (keyProperty.PropertyType != typeof(R))
             {
                 return false;
             }
 
-            object z = p0.GetValue(data, null);
-            if (z == null)
+            object keyObject = keyProperty.GetValue(data, null);
+            if (keyObject == null)
             {
                 return false;
             }
             if (typeof(R) == typeof(string))
             {
-                string zStr = z as string;
-                if (zStr == keyvalue as string)
+                string keyText = keyObject as string;
+                if (keyText == keyvalue as string)
                 {
                     return true;
                 }
@@ -557,33 +557,33 @@ public class Table<T> : Singleton<Table<T>> where T : class, new()
 
         foreach (PropertyInfo pi in pis)
         {
-            string z = GetStringByPropertyName(pi.Name, names, values);
-            if (!string.IsNullOrEmpty(z))
+            string cellText = GetStringByPropertyName(pi.Name, names, values);
+            if (!string.IsNullOrEmpty(cellText))
             {
                 if (pi.PropertyType == typeof(string))
                 {
-                    pi.SetValue(item, z.Replace(@"\n", "\n"), null);
+                    pi.SetValue(item, cellText.Replace(@"\n", "\n"), null);
                 }
                 else if (pi.PropertyType == typeof(float))
                 {
-                    pi.SetValue(item, float.Parse(z), null);
+                    pi.SetValue(item, float.Parse(cellText), null);
                 }
                 else if (pi.PropertyType == typeof(Byte) || pi.PropertyType == typeof(byte))
                 {
-                    pi.SetValue(item, Byte.Parse(z), null);
+                    pi.SetValue(item, Byte.Parse(cellText), null);
                 }
                 else if (pi.PropertyType == typeof(Int32) || pi.PropertyType == typeof(int))
                 {
-                    pi.SetValue(item, Int32.Parse(z), null);
+                    pi.SetValue(item, Int32.Parse(cellText), null);
                 }
                 else if (pi.PropertyType == typeof(string[]))
                 {
-                    string[] parts = z.Split('|');
+                    string[] parts = cellText.Split('|');
                     pi.SetValue(item, parts, null);
                 }
                 else if (pi.PropertyType == typeof(float[]))
                 {
-                    string[] parts = z.Split('|');
+                    string[] parts = cellText.Split('|');
                     float[] floats = new float[parts.Length];
                     for (int i = 0; i < parts.Length; ++i)
                     {
@@ -593,7 +593,7 @@ public class Table<T> : Singleton<Table<T>> where T : class, new()
                 }
                 else if (pi.PropertyType == typeof(Int32[]))
                 {
-                    string[] parts = z.Split('|');
+                    string[] parts = cellText.Split('|');
                     Int32[] ints = new Int32[parts.Length];
                     for (int i = 0; i < parts.Length; ++i)
                     {
@@ -603,7 +603,7 @@ public class Table<T> : Singleton<Table<T>> where T : class, new()
                 }
                 else if (pi.PropertyType == typeof(Byte[]))
                 {
-                    string[] parts = z.Split('|');
+                    string[] parts = cellText.Split('|');
                     Byte[] bytes = new Byte[parts.Length];
                     for (int i = 0; i < parts.Length; ++i)
                     {
@@ -613,7 +613,7 @@ public class Table<T> : Singleton<Table<T>> where T : class, new()
                 }
                 else
                 {
-                    pi.SetValue(item, Enum.Parse(pi.PropertyType, z), null);
+                    pi.SetValue(item, Enum.Parse(pi.PropertyType, cellText), null);
                 }
             }
         }
