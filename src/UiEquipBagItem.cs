@@ -94,11 +94,11 @@ public class uiEquipBagItem : MonoBehaviour
 
         // Star is stored in tens, so a value of 35 shows 3 stars; the loop below covers only 6
         // stars, matching the size of the stars array.
-        int num = equip.equip.Star / 10;
+        int starCount = equip.equip.Star / 10;
 
         for (int i = 0; i < 6; i++)
         {
-            if (i < num)
+            if (i < starCount)
             {
                 stars[i].SetActive(true);
             }
