@@ -176,9 +176,7 @@ public class ResourceLoadConfig
 	
 	public static string GetLocalResFilePath( ResourceLoadType typeRes, string strName )
 	{
-		string strFileName = GetLocalResDirPath() + GetFileNameContainPrefix( typeRes, strName );
-		
-		return strFileName;
+		return GetLocalResDirPath() + GetFileNameContainPrefix( typeRes, strName );
 	}
 	
 	/// <summary>
@@ -293,9 +291,7 @@ public class ResourceLoadConfig
 	public static string GetLocalDownloadResFilePath( ResourceLoadType typeRes, string strName )
 	{
 		string strTempName = strName.ToLower();
-		string strFileName = "file:///" + GetLocalResFilePath( typeRes, strTempName );
-		
-		return strFileName;
+		return "file:///" + GetLocalResFilePath( typeRes, strTempName );
 	}
 
 	public static string GetResFileString( ResourceLoadType typeRes, string strName )
