@@ -173,15 +173,15 @@ public class UiGodUpLevelAndStarPanel : UiCommon
             {
                 // On switching cards, any running roll and its extra label are cleared first so an
                 // old animation cannot overwrite the new value.
-                GameObject gameObject = UI.PanelTools.FindChild(mGodFp.gameObject, "poserLabel");
-                if (gameObject != null)
+                GameObject poserLabel = UI.PanelTools.FindChild(mGodFp.gameObject, "poserLabel");
+                if (poserLabel != null)
                 {
-                    gameObject.SetActive(false);
+                    poserLabel.SetActive(false);
                 }
-                NumberRolling component = mGodFp.GetComponent<NumberRolling>();
-                if (component != null)
+                NumberRolling fpRolling = mGodFp.GetComponent<NumberRolling>();
+                if (fpRolling != null)
                 {
-                    component.Reset();
+                    fpRolling.Reset();
                 }
                 mGodFp.text = UserData.getPowerStr(card.card.Fp);
             }
