@@ -401,28 +401,28 @@ public class ShipItem : MonoBehaviour {
 
      private int ScaleValue()
      {
-         int a = 0;
+         int scale = 0;
          switch (mShipData.boat.Quality)
          {
              case 1:
-                 a = 12;
+                 scale = 12;
                  break;
              case 2:
-                 a = 14;
+                 scale = 14;
                  break;
              case 3:
-                 a = 17;
+                 scale = 17;
                  break;
              case 4:
-                 a = 21;
+                 scale = 21;
                  break;
              case 5:
-                  a = 25 ;
+                  scale = 25 ;
                  break;
              default:
                  break;
          }
-         return a;
+         return scale;
      }
 
      private void SetEffectState()
