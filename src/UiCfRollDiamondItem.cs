@@ -50,9 +50,9 @@ public class UiCfRollDiamondItem : MonoBehaviour {
             index ++;
             index = index == 10 ? 0 : index;
             numOne.spriteName = iconName[index];
-            int a = index + 1;
-            a = a == 10 ? 0 : a;
-            numTwo.spriteName = iconName[a];
+            int nextIndex = index + 1;
+            nextIndex = nextIndex == 10 ? 0 : nextIndex;
+            numTwo.spriteName = iconName[nextIndex];
         }
     }
 
@@ -72,8 +72,8 @@ public class UiCfRollDiamondItem : MonoBehaviour {
         gameObject.transform.localPosition = resPos;
         index = num;
         numOne.spriteName = iconName[index];
-        int a = index + 1;
-        a = a == 10 ? 0 : a;
-        numTwo.spriteName = iconName[a];
+        int nextIndex = index + 1;
+        nextIndex = nextIndex == 10 ? 0 : nextIndex;
+        numTwo.spriteName = iconName[nextIndex];
     }
 }
