@@ -393,36 +393,36 @@ public class ShipItem : MonoBehaviour {
          effectChose.transform.parent = shipModel.transform;
          effectChose.transform.localPosition = Vector3.zero;
          // Scale depends on quality, from 12 to 25; unknown qualities give 0.
-         float temp = ScaleValue();
-         effectChose.transform.GetChild(0).transform.localScale = new Vector3(temp,temp,temp);
+         float scale = ScaleValue();
+         effectChose.transform.GetChild(0).transform.localScale = new Vector3(scale,scale,scale);
          // Returns the effect to the pool after 3 seconds.
          base.Invoke("SetEffectState", 3);
      }
 
      private int ScaleValue()
      {
-         int a = 0;
+         int scale = 0;
          switch (mShipData.boat.Quality)
          {
              case 1:
-                 a = 12;
+                 scale = 12;
                  break;
              case 2:
-                 a = 14;
+                 scale = 14;
                  break;
              case 3:
-                 a = 17;
+                 scale = 17;
                  break;
              case 4:
-                 a = 21;
+                 scale = 21;
                  break;
              case 5:
-                  a = 25 ;
+                  scale = 25 ;
                  break;
              default:
                  break;
          }
-         return a;
+         return scale;
      }
 
      private void SetEffectState()

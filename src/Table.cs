@@ -284,29 +284,29 @@ public class Table<T> : Singleton<Table<T>> where T : class, new()
             {
                 return null;
             }
-            PropertyInfo p0 = (typeof(T)).GetProperty(keyname);
-            if (p0 == null)
+            PropertyInfo keyProperty = (typeof(T)).GetProperty(keyname);
+            if (keyProperty == null)
             {
                 return null;
             }
 
 
-            if (p0.PropertyType != typeof(R))
+            if (keyProperty.PropertyType != typeof(R))
             {
                 return null;
             }
 
 
-            object z = p0.GetValue(data, null);
-            if (z == null)
+            object keyObject = keyProperty.GetValue(data, null);
+            if (keyObject == null)
             {
                 return null;
             }
 
             if (typeof(R) == typeof(string))
             {
-                string zStr = z as string;
-                if (zStr == keyvalue as string)
+                string keyText = keyObject as string;
+                if (keyText == keyvalue as string)
                 {
                     return data;
                 }
@@ -320,26 +320,26 @@ public class Table<T> : Singleton<Table<T>> where T : class, new()
         for (int i = 0; i < datas.Length; ++i)
         {
             T data = datas[i];
-            PropertyInfo p0 = (typeof(T)).GetProperty(keyname);
-            if (p0 == null)
+            PropertyInfo keyProperty = (typeof(T)).GetProperty(keyname);
+            if (keyProperty == null)
             {
                 return false;
             }
 
-            if (p0.PropertyType != typeof(R))
+            if (keyProperty.PropertyType != typeof(R))
             {
                 return false;
             }
 
-            object z = p0.GetValue(data, null);
-            if (z == null)
+            object keyObject = keyProperty.GetValue(data, null);
+            if (keyObject == null)
             {
                 return false;
             }
             if (typeof(R) == typeof(string))
             {
-                string zStr = z as string;
-                if (zStr == keyvalue as string)
+                string keyText = keyObject as string;
+                if (keyText == keyvalue as string)
                 {
                     return true;
                 }
@@ -488,39 +488,39 @@ public class Table<T> : Singleton<Table<T>> where T : class, new()
 
         while (first < last)
         {
-            T temp = a[last];
+            T lastItem = a[last];
             int lastId = 0;
-            if (temp != null)
+            if (lastItem != null)
             {
-                lastId = Convert.ToInt32(p.GetValue(temp, null));
+                lastId = Convert.ToInt32(p.GetValue(lastItem, null));
             }
 
             while (first < last && lastId >= firstId)
             {
                 last--;
-                temp = a[last];
-                if (temp != null)
+                lastItem = a[last];
+                if (lastItem != null)
                 {
-                    lastId = Convert.ToInt32(p.GetValue(temp, null));
+                    lastId = Convert.ToInt32(p.GetValue(lastItem, null));
                 }
             }
             a[first] = a[last];
 
 
-            T temp1 = a[first];
+            T firstItem = a[first];
             int firstId1 = 0;
-            if (temp1 != null)
+            if (firstItem != null)
             {
-                firstId1 = Convert.ToInt32(p.GetValue(temp1, null));
+                firstId1 = Convert.ToInt32(p.GetValue(firstItem, null));
             }
 
             while (first < last && firstId1 <= firstId)
             {
                 first++;
-                temp1 = a[first];
-                if (temp1 != null)
+                firstItem = a[first];
+                if (firstItem != null)
                 {
-                    firstId1 = Convert.ToInt32(p.GetValue(temp1, null));
+                    firstId1 = Convert.ToInt32(p.GetValue(firstItem, null));
                 }
             }
             a[last] = a[first];
@@ -557,68 +557,63 @@ public class Table<T> : Singleton<Table<T>> where T : class, new()
 
         foreach (PropertyInfo pi in pis)
         {
-            string z = GetStringByPropertyName(pi.Name, names, values);
-            if (!string.IsNullOrEmpty(z))
+            string cellText = GetStringByPropertyName(pi.Name, names, values);
+            if (!string.IsNullOrEmpty(cellText))
             {
                 if (pi.PropertyType == typeof(string))
                 {
-                    string tt = z.Replace(@"\n", "\n");
-                    pi.SetValue(item, tt, null);
+                    pi.SetValue(item, cellText.Replace(@"\n", "\n"), null);
                 }
                 else if (pi.PropertyType == typeof(float))
                 {
-                    float ff = float.Parse(z);
-                    pi.SetValue(item, ff, null);
+                    pi.SetValue(item, float.Parse(cellText), null);
                 }
                 else if (pi.PropertyType == typeof(Byte) || pi.PropertyType == typeof(byte))
                 {
-                    Byte bb = Byte.Parse(z);
-                    pi.SetValue(item, bb, null);
+                    pi.SetValue(item, Byte.Parse(cellText), null);
                 }
                 else if (pi.PropertyType == typeof(Int32) || pi.PropertyType == typeof(int))
                 {
-                    Int32 ii = Int32.Parse(z);
-                    pi.SetValue(item, ii, null);
+                    pi.SetValue(item, Int32.Parse(cellText), null);
                 }
                 else if (pi.PropertyType == typeof(string[]))
                 {
-                    string[] ttt = z.Split('|');
-                    pi.SetValue(item, ttt, null);
+                    string[] parts = cellText.Split('|');
+                    pi.SetValue(item, parts, null);
                 }
                 else if (pi.PropertyType == typeof(float[]))
                 {
-                    string[] ttt = z.Split('|');
-                    float[] fff = new float[ttt.Length];
-                    for (int i = 0; i < ttt.Length; ++i)
+                    string[] parts = cellText.Split('|');
+                    float[] floats = new float[parts.Length];
+                    for (int i = 0; i < parts.Length; ++i)
                     {
-                        fff[i] = float.Parse(ttt[i]);
+                        floats[i] = float.Parse(parts[i]);
                     }
-                    pi.SetValue(item, fff, null);
+                    pi.SetValue(item, floats, null);
                 }
                 else if (pi.PropertyType == typeof(Int32[]))
                 {
-                    string[] ttt = z.Split('|');
-                    Int32[] iii = new Int32[ttt.Length];
-                    for (int i = 0; i < ttt.Length; ++i)
+                    string[] parts = cellText.Split('|');
+                    Int32[] ints = new Int32[parts.Length];
+                    for (int i = 0; i < parts.Length; ++i)
                     {
-                        iii[i] = Int32.Parse(ttt[i]);
+                        ints[i] = Int32.Parse(parts[i]);
                     }
-                    pi.SetValue(item, iii, null);
+                    pi.SetValue(item, ints, null);
                 }
                 else if (pi.PropertyType == typeof(Byte[]))
                 {
-                    string[] bbb = z.Split('|');
-                    Byte[] bba = new Byte[bbb.Length];
-                    for (int i = 0; i < bbb.Length; ++i)
+                    string[] parts = cellText.Split('|');
+                    Byte[] bytes = new Byte[parts.Length];
+                    for (int i = 0; i < parts.Length; ++i)
                     {
-                        bba[i] = Byte.Parse(bbb[i]);
+                        bytes[i] = Byte.Parse(parts[i]);
                     }
-                    pi.SetValue(item, bba, null);
+                    pi.SetValue(item, bytes, null);
                 }
                 else
                 {
-                    object oj = Enum.Parse(pi.PropertyType, z);
-                    pi.SetValue(item, oj, null);
+                    pi.SetValue(item, Enum.Parse(pi.PropertyType, cellText), null);
                 }
             }
         }
@@ -642,7 +637,6 @@ public class TableLoad
 
     public IEnumerator Loading()
     {
-        IEnumerator en = m_action(m_strName);
-        return en;
+        return m_action(m_strName);
     }
 }

@@ -94,7 +94,7 @@ public class UiCardTab : MonoBehaviour
 			//培养
 			case 2:
 				// Tabs 2 and 3 unlock when team level reaches NeedLevel in unlock rows 23 and 13.
-				SystemUnlockData cultivateUnlockData = Table<SystemUnlockData>.me.GetById(23);
+				SystemUnlockData cultivateUnlockData = Table<SystemUnlockData>.me.GetById((int)SystemUnlockType.CardPeiYang);
 				if (UserData.me.player.TeamLevel >= cultivateUnlockData.NeedLevel)
 				{
 					return true;
@@ -102,7 +102,7 @@ public class UiCardTab : MonoBehaviour
 				break;
 			//装备
 			case 3:
-				SystemUnlockData equipoidsUnlockData = Table<SystemUnlockData>.me.GetById(13);
+				SystemUnlockData equipoidsUnlockData = Table<SystemUnlockData>.me.GetById((int)SystemUnlockType.EquipOpen);
 				if (UserData.me.player.TeamLevel >= equipoidsUnlockData.NeedLevel)
 				{
 					return true;
@@ -156,7 +156,7 @@ public class UiCardTab : MonoBehaviour
                     mTeZhiTip.SetActive(false);
                     // Opening the skill tab while the guide hint is visible marks guide step 19 as
                     // done and saves it, so the hint is not shown again.
-                    UserData.me.player.Guide.ClickFunc = Utils.setGuideCommonValue(19, UserData.me.player.Guide.ClickFunc);
+                    UserData.me.player.Guide.ClickFunc = Utils.setGuideCommonValue((int)SystemUnlockType.CardTalent, UserData.me.player.Guide.ClickFunc);
 		GuideManager.me.SendToSeverSave(false);
                 }
 				break;
@@ -294,8 +294,8 @@ public class UiCardTab : MonoBehaviour
 
     void onDelayFun() 
     {
-        SystemUnlockData data = Table<SystemUnlockData>.me.GetById(19);
-        bool isGuide = Utils.getGuideCommonValue(19, UserData.me.player.Guide.ClickFunc);
+        SystemUnlockData data = Table<SystemUnlockData>.me.GetById((int)SystemUnlockType.CardTalent);
+        bool isGuide = Utils.getGuideCommonValue((int)SystemUnlockType.CardTalent, UserData.me.player.Guide.ClickFunc);
 
         // The hint shows only if step 19 is not yet done and the card level has reached NeedLevel
         // in unlock row 19.

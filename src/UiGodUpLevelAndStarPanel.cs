@@ -160,28 +160,28 @@ public class UiGodUpLevelAndStarPanel : UiCommon
         {
             if (cardid == card.card.Id)
             {
-                int num = 0;
-                int.TryParse(mGodFp.text, out num);
+                int shownFp = 0;
+                int.TryParse(mGodFp.text, out shownFp);
                 // Power rolls from the old to the new value only for the same card and a label
                 // that parsed to a positive number; a switched card jumps straight to its value.
-                if (num > 0 && num != card.card.Fp)
+                if (shownFp > 0 && shownFp != card.card.Fp)
                 {
-                    Utils.PlayEffect(mGodFp, num, card.card.Fp);
+                    Utils.PlayEffect(mGodFp, shownFp, card.card.Fp);
                 }
             }
             else
             {
                 // On switching cards, any running roll and its extra label are cleared first so an
                 // old animation cannot overwrite the new value.
-                GameObject gameObject = UI.PanelTools.FindChild(mGodFp.gameObject, "poserLabel");
-                if (gameObject != null)
+                GameObject poserLabel = UI.PanelTools.FindChild(mGodFp.gameObject, "poserLabel");
+                if (poserLabel != null)
                 {
-                    gameObject.SetActive(false);
+                    poserLabel.SetActive(false);
                 }
-                NumberRolling component = mGodFp.GetComponent<NumberRolling>();
-                if (component != null)
+                NumberRolling fpRolling = mGodFp.GetComponent<NumberRolling>();
+                if (fpRolling != null)
                 {
-                    component.Reset();
+                    fpRolling.Reset();
                 }
                 mGodFp.text = UserData.getPowerStr(card.card.Fp);
             }
@@ -209,8 +209,7 @@ public class UiGodUpLevelAndStarPanel : UiCommon
     private void updateUplevel()
     {
         _totalExp = Singleton<Table<LevelAnimalData>>.me.GetById(DataManager.getGodData().mCardData.card.Level).Exp;
-        float num = (float)DataManager.getGodData().mCardData.card.Exp / (float)_totalExp;
-        mGodSlider.value = num;
+        mGodSlider.value = (float)DataManager.getGodData().mCardData.card.Exp / (float)_totalExp;
         // timeTatal counts at 10 exp per unit: for example 250 exp left gives 25. Integer division
         // drops any remainder.
         DataManager.getGodData().timeTatal = (_totalExp - DataManager.getGodData().mCardData.card.Exp) / 10;
@@ -294,18 +293,17 @@ public class UiGodUpLevelAndStarPanel : UiCommon
             mLabel.text = StringManager.me.GetById(StringIndex.Name1133);
             // Training adds 10 exp for each full minute since UpStarTime; 0 means not started. For
             // example 130 s gives 2 minutes, so 20 exp is added to ExpStar.
-            long num = (card.card.UpStarTime == 0L) ? 0L : (Singleton<ServerTime>.me.serverTime - card.card.UpStarTime);
-            int num2 = (int)(num / 60L);
-            int num3 = card.card.ExpStar + num2 * 10;
-            float num4 = (float)num3 / (float)animationInfo.NeedExp;
-            mGodSlider.value = num4;
+            long elapsedSeconds = (card.card.UpStarTime == 0L) ? 0L : (Singleton<ServerTime>.me.serverTime - card.card.UpStarTime);
+            int minutes = (int)(elapsedSeconds / 60L);
+            int starExp = card.card.ExpStar + minutes * 10;
+            mGodSlider.value = (float)starExp / (float)animationInfo.NeedExp;
             effectUpStarBtn.SetActive(false);
-            if (num3 >= animationInfo.NeedExp)
+            if (starExp >= animationInfo.NeedExp)
             {
                 Game.Ins.UpdateCDTimeDo -= UpdateExpStar;
                 Game.Ins.CancleInvokeDo();
                 // Clamped so the label never shows more than the required exp.
-                num3 = animationInfo.NeedExp;
+                starExp = animationInfo.NeedExp;
                 mLabel.text = StringManager.me.GetById(StringIndex.Name905);
                 DataManager.getGodData().m_practiceState = PracticeType.practicing;
                 effectUpStarBtn.SetActive(true);
@@ -341,8 +339,8 @@ public class UiGodUpLevelAndStarPanel : UiCommon
             // This turns the timer label back on even after the star-15 branch above hid it; the
             // star-cap block further down hides it again.
             timeTishi.gameObject.SetActive(true);
-            DataManager.getGodData().timeTatal = (animationInfo.NeedExp - num3) / 10;
-            mGodProgram.text = num3 + "/" + animationInfo.NeedExp;
+            DataManager.getGodData().timeTatal = (animationInfo.NeedExp - starExp) / 10;
+            mGodProgram.text = starExp + "/" + animationInfo.NeedExp;
             timeTishi.text = DataManager.getGodData().GetUpNeedTime();
         }
         // At max stars, the cap overrides everything above: full bar, no timer, empty progress
@@ -366,9 +364,8 @@ public class UiGodUpLevelAndStarPanel : UiCommon
     /// </summary>
     private void UpdateExpStar()
     {
-        long num = (DataManager.getGodData().mCardData.card.UpStarTime == 0L) ? 0L : (Singleton<ServerTime>.me.serverTime - DataManager.getGodData().mCardData.card.UpStarTime);
-        long num2 = num % 60L;
-        if (num2 == 0L)
+        long elapsedSeconds = (DataManager.getGodData().mCardData.card.UpStarTime == 0L) ? 0L : (Singleton<ServerTime>.me.serverTime - DataManager.getGodData().mCardData.card.UpStarTime);
+        if (elapsedSeconds % 60L == 0L)
         {
             UpdateTuPo();
         }
