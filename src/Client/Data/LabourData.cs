@@ -295,7 +295,7 @@ namespace Client.Data
                 if (listData[i].MsgId == Convert.ToInt32(MsgId.ACK_LABOUR_REFUSE))
                 {
                     LabourRefuse labourOpen = MsgJson.JsonDeserializeObject<LabourRefuse>(listData[i].Data);
-                    DataManager.getLabourApplyListData().applyerDic.Remove((int)labourOpen.Id);
+                    DataManager.getLabourApplyListData().applyerDic.Remove(labourOpen.Id);
                     if (DataManager.getLabourApplyListData().applyerDic.Count < 1 && PanelManage.me.GetPanel<UiLabourMgrApply>(PanelID.LabourMgrApplyPanel).mPage != 0)
                     {
                         PanelManage.me.GetPanel<UiLabourMgrApply>(PanelID.LabourMgrApplyPanel).mPage-=1;
@@ -677,7 +677,7 @@ namespace Client.Data
                 if (listData[i].MsgId == Convert.ToInt32(MsgId.ACK_LABOUR_REFUSE))
                 {
                     LabourRefuse labourIds = MsgJson.JsonDeserializeObject<LabourRefuse>(listData[i].Data);
-                    DataManager.getLabourApplyListData().applyerDic.Remove((int)labourIds.Id);
+                    DataManager.getLabourApplyListData().applyerDic.Remove(labourIds.Id);
 
                     if (DataManager.getLabourApplyListData().applyerDic.Count < 1 && PanelManage.me.GetPanel<UiLabourMgrApply>(PanelID.LabourMgrApplyPanel).mPage != 0)
                     {                    
