@@ -680,7 +680,7 @@ namespace Client.Data
                         {
                             Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, UI.PanelID.UIUpSuccess, null, true);
                             UI.PanelManage.me.GetPanel<UI.UIUpSuccessPanel>(UI.PanelID.UIUpSuccess).SetShow(UI.UpType.Master, DataMgr.DataManager.getUiCardAdvancedData().m_showCard,
-                                Singleton<StringManager>.me.GetById(StringIndex.Name1341), (int)masterGrowthLv, MasterGrowthType.EquipStrength, (int)value, null);
+                                Singleton<StringManager>.me.GetById(StringIndex.Name1341), masterGrowthLv, MasterGrowthType.EquipStrength, value, null);
                             SingletonMonoBehaviour<AudioManager>.me.Play("Audios/ui/U_0009", AudioManager.ChannelName.Sound, false, false);
                         }
                         masterGrowthLv = value;
@@ -810,7 +810,7 @@ namespace Client.Data
                     {
                         Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, UI.PanelID.UIUpSuccess, null, true);
                         UI.PanelManage.me.GetPanel<UI.UIUpSuccessPanel>(UI.PanelID.UIUpSuccess).SetShow(UI.UpType.Master, DataMgr.DataManager.getUiCardAdvancedData().m_showCard,
-                            Singleton<StringManager>.me.GetById(StringIndex.Name1342), (int)masterGrowthLvUpstar, MasterGrowthType.EquipUpStar, (int)value, null);
+                            Singleton<StringManager>.me.GetById(StringIndex.Name1342), masterGrowthLvUpstar, MasterGrowthType.EquipUpStar, value, null);
                         SingletonMonoBehaviour<AudioManager>.me.Play("Audios/ui/U_0009", AudioManager.ChannelName.Sound, false, false);
                     }
                     masterGrowthLvUpstar = value;
