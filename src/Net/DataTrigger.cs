@@ -114,14 +114,14 @@ namespace Net
             Singleton<EquipList>.me.UpdateEquip(newEquip.Equip);
         };
 
-        private static MsgDataTrigger _ThaumictureNew = (json) =>
+        private static MsgDataTrigger _ackArtifact = (json) =>
         {
             NewAritifact data = MsgJson.JsonDeserializeObject<NewAritifact>(json);
             Singleton<UserData>.me.player.Bag.Artifact[(long)data.Artifact.Id] = data.Artifact;
 
             Singleton<ArtifactList>.me.UpdateArtifectList(data.Artifact);
         };
-        private static MsgDataTrigger _ThaumictureUpStar = (json) =>
+        private static MsgDataTrigger _ackArtifactUpStar = (json) =>
         {
             NewArtifactUpstar data = MsgJson.JsonDeserializeObject<NewArtifactUpstar>(json);
             // The artifact is changed and then stored back at the end. This keeps the dictionary
@@ -146,7 +146,7 @@ namespace Net
             PanelManage.me.GetPanel<UIArtifactMain>(PanelID.ArtifactMain).upstarCommon.UpdateUi();
             PanelManage.me.GetPanel<UIArtifactMain>(PanelID.ArtifactMain).enchantCommon.UpdateUi();
         };
-        private static MsgDataTrigger _ThaumictureLevelExp = (json) =>
+        private static MsgDataTrigger _ackArtifactLevelAndExp = (json) =>
         {
             NewArtifactEnchance data = MsgJson.JsonDeserializeObject<NewArtifactEnchance>(json);
             // Same read, change and store-back pattern as the up-star handler, followed by the
@@ -1927,9 +1927,9 @@ namespace Net
             Singleton<DataTriggerMgr>.me.RegTrigger(MsgId.ACK_ITEM, _ackItem);
             Singleton<DataTriggerMgr>.me.RegTrigger(MsgId.ACK_OTHER_ITEM, _ackOtehrItem);
             Singleton<DataTriggerMgr>.me.RegTrigger(MsgId.ACK_NEW_EQUIP, _ackNewEquip);
-            Singleton<DataTriggerMgr>.me.RegTrigger(MsgId.ACK_ARTIFACT, _ThaumictureNew);
-            Singleton<DataTriggerMgr>.me.RegTrigger(MsgId.ACK_ARTIFACT_UPSTAR, _ThaumictureUpStar);
-            Singleton<DataTriggerMgr>.me.RegTrigger(MsgId.ACK_ARTIFACT_LEVEL_AND_EXP, _ThaumictureLevelExp);
+            Singleton<DataTriggerMgr>.me.RegTrigger(MsgId.ACK_ARTIFACT, _ackArtifact);
+            Singleton<DataTriggerMgr>.me.RegTrigger(MsgId.ACK_ARTIFACT_UPSTAR, _ackArtifactUpStar);
+            Singleton<DataTriggerMgr>.me.RegTrigger(MsgId.ACK_ARTIFACT_LEVEL_AND_EXP, _ackArtifactLevelAndExp);
             Singleton<DataTriggerMgr>.me.RegTrigger(MsgId.ACK_EQUIP_UPSTAR, _ackEquipUpStar);
             Singleton<DataTriggerMgr>.me.RegTrigger(MsgId.ACK_DEL_EQUIP, _ackDelEquip);
             Singleton<DataTriggerMgr>.me.RegTrigger(MsgId.ACK_VIGOUR, _ackVigour);
