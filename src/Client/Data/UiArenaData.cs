@@ -83,15 +83,15 @@ namespace Client.Data
                 {
                     mArenaRand = MsgJson.JsonDeserializeObject<ArenaRand>(listData[i].Data);
 
-                    var bb = new List<TopData>();
+                    var players = new List<TopData>();
                     for (int j = 0; j < mArenaRand.Players.Length; j++)
                     {
                         mArenaRand.Players[j].Fp = GetFb(mArenaRand.Players[j].Pid);
-                        bb.Add(mArenaRand.Players[j]);
+                        players.Add(mArenaRand.Players[j]);
                     }
                     
-                    bb.Sort(Utils.CompareByTopdata);
-                    mArenaRand.Players = bb.ToArray();
+                    players.Sort(Utils.CompareByTopdata);
+                    mArenaRand.Players = players.ToArray();
                     UIArena panel = PanelManage.me.GetPanel<UIArena>(PanelID.ArenaPanel);
                     panel.UpdateList();
                 }
