@@ -46,8 +46,8 @@ namespace Client.Data
         public int getDaysForSeven(int days)
         {
             int xx =1;
-            int yy = xx << days;
-            var d=Singleton<UserData>.me.player.Event.SevenLogin &yy;
+            int mask = xx << days;
+            var d=Singleton<UserData>.me.player.Event.SevenLogin &mask;
             return d;
         }
         public bool CheckRedPointForGrowth()
@@ -88,8 +88,8 @@ namespace Client.Data
         public uint getDaysForSign(int days)
         {
             // Day d is tested at bit d, and the argument must be below 32 to stay inside a uint.
-            uint yy = one << days;
-            var d = Singleton<UserData>.me.player.Event.MonthCheckIn & yy;
+            uint mask = one << days;
+            var d = Singleton<UserData>.me.player.Event.MonthCheckIn & mask;
             return d;
         }
 
