@@ -51,9 +51,9 @@ namespace Client.Data
         {
             // Runs on the Game instance, so the one second reset still happens after this panel is
             // closed.
-            Game.Ins.StartCoroutine(change());
+            Game.Ins.StartCoroutine(ResetCanSell());
         }
-        IEnumerator change()
+        IEnumerator ResetCanSell()
         {
             yield return new WaitForSeconds(1.0f);
             isCanSell = true;
