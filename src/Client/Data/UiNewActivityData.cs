@@ -1381,8 +1381,8 @@ namespace Client.Data
         public int getDaysForSeven(int days)
         {
             // Day n uses bit n, so bit 0 is unused. For example, day 3 tests mask 8.
-            int d1 = 1 << days;
-            return (d1 & Singleton<UserData>.me.player.Event.SevenLogin);
+            int mask = 1 << days;
+            return (mask & Singleton<UserData>.me.player.Event.SevenLogin);
         }
         /// <summary>
         /// 是否显示红点
@@ -1588,7 +1588,7 @@ namespace Client.Data
 
             // Shows a dot while the VIP daily allowance exceeds the times already used. For
             // example, VIP 7 allows 7, so 5 used shows the dot.
-            if (times() - Singleton<UserData>.me.player.Event.CnfFineSister > 0)
+            if (GetFineSisterDailyTimes() - Singleton<UserData>.me.player.Event.CnfFineSister > 0)
             {
                 return true;
 
@@ -1600,7 +1600,7 @@ namespace Client.Data
         /// Daily allowance by VIP level: 10 or more gives 8, 7 to 9 gives 7, 5 to 6 gives 6, and
         /// lower gives 5.
         /// </summary>
-        private int times()
+        private int GetFineSisterDailyTimes()
         {
             if (Singleton<UserData>.me.player.Vip >= 10)
             {
