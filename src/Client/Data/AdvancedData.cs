@@ -292,8 +292,7 @@ namespace Client.Data
         {
             List<int> stelist = new List<int>(_card.card.StepEnhanceLevel);
             stelist.Sort();
-            int levelint = stelist[0] / 10;
-            return levelint;
+            return stelist[0] / 10;
         }
 
         public static int getMaxMasterLevel()
