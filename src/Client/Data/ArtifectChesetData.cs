@@ -161,8 +161,7 @@ namespace Client.Data
         /// </summary>
         public static int CompareByArtifact( ArtifactShopData x,  ArtifactShopData y)
         {
-            int retValue = Singleton<Table<ItemData>>.me.GetById(x.ItemId).Quality.CompareTo(Singleton<Table<ItemData>>.me.GetById(y.ItemId).Quality);
-            return retValue;
+            return Singleton<Table<ItemData>>.me.GetById(x.ItemId).Quality.CompareTo(Singleton<Table<ItemData>>.me.GetById(y.ItemId).Quality);
         }
 
         /// <summary>
