@@ -81,8 +81,7 @@ namespace Client.Data
         public override bool RedPoint()
         {
             
-            bool value = this.checkCJRedPoint();
-            return value;
+            return this.checkCJRedPoint();
         }
 
         /// <summary>
@@ -133,8 +132,7 @@ namespace Client.Data
 
         public override SystemRefreshTime getRefTime()
         {
-            SystemRefreshTime result = Singleton<Table<SystemRefreshTime>>.me.GetById(12);
-            return result;
+            return Singleton<Table<SystemRefreshTime>>.me.GetById(12);
         }
     }
 }
