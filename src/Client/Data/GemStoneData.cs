@@ -503,8 +503,7 @@ namespace Client.Data
 			//表格最后两位为星级
 			breakLevel = isBefore ? breakLevel - 1 : breakLevel;
 			int id = gemId * 100 + breakLevel;
-			GemStoneBreak gemStoneBreak = Singleton<Table<GemStoneBreak>>.me.GetById (id);
-			return gemStoneBreak;
+			return Singleton<Table<GemStoneBreak>>.me.GetById (id);
 		}
 
 		/// <summary>
