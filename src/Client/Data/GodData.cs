@@ -353,8 +353,7 @@ namespace Client.Data
         //获取天赋数据
         public TalentUpData getGodTalentData(int id)
         {
-            TalentUpData talentUpData = Table<TalentUpData>.me.GetById(id);
-            return talentUpData;
+            return Table<TalentUpData>.me.GetById(id);
         }
 
         //获得天赋的总属性加成
@@ -394,8 +393,7 @@ namespace Client.Data
         //获取天赋树数据
         public TalentTreeData getGodTalentTree(int id)
         {
-            TalentTreeData treeData = Table<TalentTreeData>.me.GetById(id);
-            return treeData;
+            return Table<TalentTreeData>.me.GetById(id);
         }
 
         //获取服务器天赋数据   
@@ -420,8 +418,7 @@ namespace Client.Data
         {
             pRedGodId.Clear();
 
-            bool isRedGod = false;
-            return isRedGod;
+            return false;
         }
 
 
