@@ -181,8 +181,7 @@ namespace Client.Data {
 		private List<int> listBreak = new List<int>();
 		private int[] gemBreakLv = new int[4];
 		private int getGemBreakMasterLevel(Card _card){
-			int level = 0;
-			return level;
+			return 0;
 		}
 
 		private int[] getGem(Card currentCard)
