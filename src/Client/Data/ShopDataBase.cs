@@ -45,8 +45,7 @@ namespace Client.Data
         public abstract Net.Data.Shop getShopData();
         public virtual bool RedPoint()
         {
-            bool _redPoint = IsRefTime();            
-            return _redPoint;
+            return IsRefTime();
         }
         protected void SetShopType(NewShopType _shopType)
         {
