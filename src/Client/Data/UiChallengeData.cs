@@ -389,8 +389,7 @@ namespace Client.Data
             }
             // The weighted sum is truncated before it is multiplied; for example 12.9 becomes 12
             // and then 276.
-            int progress = (int)(totalValue) * 23;
-            return progress;
+            return (int)(totalValue) * 23;
         }
     }
 
