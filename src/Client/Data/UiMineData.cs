@@ -198,8 +198,7 @@ namespace Client.Data
             ShopDataBase type1 = DataMgr.DataManager.getShopDataManager().getSingleData(NewShopType.NGem);
             if (type1 != null)
             {
-                bool result = type1.RedPoint();
-                return result;
+                return type1.RedPoint();
             }
             return false;
         }
@@ -250,8 +249,7 @@ namespace Client.Data
             {
                 minelevel++;
             }
-            MineCaveLevelData data = Singleton<Table<MineCaveLevelData>>.me.GetById(minelevel);
-            return data;
+            return Singleton<Table<MineCaveLevelData>>.me.GetById(minelevel);
         }//GetLevel
         public int GetLevel()
         {
@@ -424,8 +422,7 @@ namespace Client.Data
             {
                 index = moneyLength - 1;
             }
-            int cost = NeedMoney[index];
-            return cost;
+            return NeedMoney[index];
         }//OneKeyFind
         public void OneKeyFind()
         {
@@ -878,13 +875,11 @@ namespace Client.Data
         }//IsFirstMine
         public bool IsFirstMine(int mineId)
         {
-            bool result = (mineId == HIGH_START_ID || mineId == NORMAL_START_ID);
-            return result;
+            return (mineId == HIGH_START_ID || mineId == NORMAL_START_ID);
         }//IsLastMine
         public bool IsLastMine(int mineId)
         {
-            bool result = (mineId == HIGH_END_ID || mineId == NORMAL_END_ID);
-            return result;
+            return (mineId == HIGH_END_ID || mineId == NORMAL_END_ID);
         }//IsPageFirst
         public bool IsPageFirst(int page)
         {
@@ -894,8 +889,7 @@ namespace Client.Data
         {
             // Reads the currently shown cave and page rather than the arguments passed in.
             MineCaveConfigData caveData = Singleton<Table<MineCaveConfigData>>.me.GetById(mineAfterShowId);
-            bool result = (mineAfterShowPage == caveData.CaveCount / 5);
-            return result;
+            return (mineAfterShowPage == caveData.CaveCount / 5);
         }
         /// <summary>
         /// mineAfterShowId holds a cave id here, not a mine id. The name effect is forced on from
@@ -1160,13 +1154,11 @@ namespace Client.Data
         }//GetOtherTimeCost
         private int GetOtherTimeCost()
         {
-            int time = Singleton<MetaConfigManager>.me.GetItemById<int>(MetaConfigIndex.Name254);
-            return time;
+            return Singleton<MetaConfigManager>.me.GetItemById<int>(MetaConfigIndex.Name254);
         }//GetOccSelfLabourCost
         private int GetOccSelfLabourCost()
         {
-            int time = Singleton<MetaConfigManager>.me.GetItemById<int>(MetaConfigIndex.Name255);
-            return time;
+            return Singleton<MetaConfigManager>.me.GetItemById<int>(MetaConfigIndex.Name255);
         }
         private void OutTimeBack()
         {
@@ -1318,8 +1310,7 @@ namespace Client.Data
         public int GetCaveIdByMineId(int mineId)
         {
             string strid = mineId.ToString();
-            int id = int.Parse(strid.Substring(0, 4));
-            return id;
+            return int.Parse(strid.Substring(0, 4));
         }
         /// <summary>
         /// Page number is the index within the cave divided by ONE_PAGE_COUNT, rounded up. Example:
