@@ -394,8 +394,7 @@ namespace Client.Data
             long lCurTime = Singleton<ServerTime>.me.serverTime;
             System.DateTime dateTimeTemp = Utils.GetTime(lCurTime.ToString());
             string strCurTimeFormat = string.Format("{0:HH:mm:ss}", dateTimeTemp);
-            int iHour = int.Parse(strCurTimeFormat.Split(':')[0]);
-            return iHour;
+            return int.Parse(strCurTimeFormat.Split(':')[0]);
         }
 
         public bool IsCanPlayByIntervalCD()
