@@ -14,8 +14,7 @@ namespace Net
         /// </summary>
         public static int MsgId2Int(MsgId id)
         {
-            int nId = (int)id;
-            return nId;
+            return (int)id;
         }
     }
 }
