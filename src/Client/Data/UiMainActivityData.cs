@@ -45,10 +45,8 @@ namespace Client.Data
         /// </summary>
         public int getDaysForSeven(int days)
         {
-            int xx =1;
-            int mask = xx << days;
-            var d=Singleton<UserData>.me.player.Event.SevenLogin &mask;
-            return d;
+            int mask = 1 << days;
+            return Singleton<UserData>.me.player.Event.SevenLogin & mask;
         }
         public bool CheckRedPointForGrowth()
         {
@@ -89,8 +87,7 @@ namespace Client.Data
         {
             // Day d is tested at bit d, and the argument must be below 32 to stay inside a uint.
             uint mask = one << days;
-            var d = Singleton<UserData>.me.player.Event.MonthCheckIn & mask;
-            return d;
+            return Singleton<UserData>.me.player.Event.MonthCheckIn & mask;
         }
 
         public void UpdataRewardForSign(string spriteName, string name, int count,int id)
