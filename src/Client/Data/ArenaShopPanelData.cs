@@ -61,7 +61,7 @@ namespace Client.Data
             {
                 return isOpen;
             }
-            SystemUnlockData tablebyid = Singleton<Table<SystemUnlockData>>.me.GetById(4);
+            SystemUnlockData tablebyid = Singleton<Table<SystemUnlockData>>.me.GetById((int)UI.SystemUnlockType.ArenaOpen);
             isOpen = Singleton<UserData>.me.player.TeamLevel >= tablebyid.NeedLevel;
             return isOpen;
         }

@@ -58,7 +58,7 @@ namespace Client.Data
             {
                 return isOpen;
             }
-            SystemUnlockData tablebyid = Singleton<Table<SystemUnlockData>>.me.GetById(13);
+            SystemUnlockData tablebyid = Singleton<Table<SystemUnlockData>>.me.GetById((int)UI.SystemUnlockType.EquipOpen);
             isOpen = Singleton<UserData>.me.player.TeamLevel >= tablebyid.NeedLevel;
             return isOpen;
         }

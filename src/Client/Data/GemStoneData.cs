@@ -835,13 +835,13 @@ namespace Client.Data
 
 			// Table row 56 gates the whole gem system on team level, and rows 57 to 60 hold the
 			// card level needed to unlock each of the four slots.
-			SystemUnlockData lockData = Singleton<Table<SystemUnlockData>>.me.GetById (56);
+			SystemUnlockData lockData = Singleton<Table<SystemUnlockData>>.me.GetById ((int)SystemUnlockType.GemStoneOpen);
 			if (Singleton<UserData>.me.player.TeamLevel < lockData.NeedLevel) {
 				return 0;
 			}
 
 			for (int i = 0; i < 4; i++) {
-				SystemUnlockData data = Singleton<Table<SystemUnlockData>>.me.GetById (i + 57);
+				SystemUnlockData data = Singleton<Table<SystemUnlockData>>.me.GetById (i + (int)SystemUnlockType.GemStone);
 				if (_card.card.Level >= data.NeedLevel) {
 					unlockNum++;
 				}

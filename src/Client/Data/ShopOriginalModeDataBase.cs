@@ -139,7 +139,7 @@ namespace Client.Data
             {
                 return isOpen;
             }
-            SystemUnlockData tablebyid = Singleton<Table<SystemUnlockData>>.me.GetById(51);
+            SystemUnlockData tablebyid = Singleton<Table<SystemUnlockData>>.me.GetById((int)SystemUnlockType.ArenaOnlie);
             if (Singleton<UserData>.me.player.TeamLevel >= tablebyid.NeedLevel && Singleton<UserData>.me.player.CrossArena != null)
             {
                 isOpen = true;

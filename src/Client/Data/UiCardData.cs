@@ -876,7 +876,7 @@ namespace Client.Data
                     flag3 = true;
                 }
             }
-            SystemUnlockData data3 = Singleton<Table<SystemUnlockData>>.me.GetById(19);
+            SystemUnlockData data3 = Singleton<Table<SystemUnlockData>>.me.GetById((int)SystemUnlockType.CardTalent);
             if (card.Level >= data3.NeedLevel && !(flag2 && flag3))
             {
                 int num = Singleton<UserData>.me.player.DailyTimes.RollPursuitSkillsTimes;
