@@ -73,7 +73,7 @@ namespace Client.Data
 
         public override SystemRefreshCostData getCurrencyType()
         {
-            return Singleton<Table<SystemRefreshCostData>>.me.GetById(11);
+            return Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.ArenaShop);
         }
 
         public override long getCoin()

@@ -338,7 +338,7 @@ public class UiKofData
 		}
 		string tip = string.Concat(
 			Singleton<StringManager>.me.GetById(StringIndex.Name722),
-			Singleton<Table<SystemRefreshCostData>>.me.GetById(8).NeedMoney[0],
+			Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.Kof).NeedMoney[0],
 			Singleton<StringManager>.me.GetById(StringIndex.Name803));
 		UI.PanelManage.me.ShowCommonTips_3(tip, UI.ErrorID.Def, new System.Action(OnOkCallBack), null, true);
 	}

@@ -62,7 +62,7 @@ namespace Client.Data
         }
         public override SystemRefreshCostData getCurrencyType()
         {
-            return Singleton<Table<SystemRefreshCostData>>.me.GetById(33);
+            return Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.KofShop);
         }
         public override long getCoin()
         {

@@ -120,7 +120,7 @@ namespace Client.Data
         }
         public override SystemRefreshCostData getCurrencyType()
         {
-            return Singleton<Table<SystemRefreshCostData>>.me.GetById(17);
+            return Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.LabourShop);
         }
         public override long getCoin()
         {

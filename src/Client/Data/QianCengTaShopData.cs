@@ -63,7 +63,7 @@ namespace Client.Data
         }
         public override SystemRefreshCostData getCurrencyType()
         {
-            return Singleton<Table<SystemRefreshCostData>>.me.GetById(34);
+            return Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.TowerShop);
         }
         public override long getCoin()
         {

@@ -65,7 +65,7 @@ namespace Client.Data
         }
         public override SystemRefreshCostData getCurrencyType()
         {
-            return Singleton<Table<SystemRefreshCostData>>.me.GetById(13);
+            return Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.SeawayShop);
         }
         public override long getCoin()
         {

@@ -399,7 +399,7 @@ namespace Client.Data
         }//GetAddTimeOverplusTimes
         public int GetAddTimeOverplusTimes()
         {
-            SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById(39);
+            SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.MineExtendTime);
             int buyTimes = selfData.OwnBuyTimes;
             return data.SystemCount - buyTimes;
         }
@@ -727,7 +727,7 @@ namespace Client.Data
         public void Overplus(bool isToChallenge = false)
         {
             this.isToChallenge = isToChallenge;
-            SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById(40);
+            SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.MineAtkTimes);
             int buyTimes = selfData.AtkBuyTimes;
             int[] NeedMoneys = data.NeedMoney;
             int length = NeedMoneys.Length;
