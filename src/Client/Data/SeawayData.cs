@@ -654,7 +654,7 @@ namespace Client.Data
             MsgBackDo = null;
             for (int i = 0; i < data.Count; i++)
             {
-                if (data[i].MsgId == 146 || data[i].MsgId == 148)
+                if (data[i].MsgId == (int)MsgId.ACK_SEAWAY_BOAT || data[i].MsgId == (int)MsgId.ACK_SEAWAY_BOAT_PVP)
                 {
                     var boatMsg = MsgJson.JsonDeserializeObject<BoatMsg>(data[i].Data);
                     // Only the player's own boat is handled here. A sailing boat (State 1) first
@@ -902,7 +902,7 @@ namespace Client.Data
             {
 
                 //船数据
-                if (allData[i].MsgId == 146 || allData[i].MsgId == 148)
+                if (allData[i].MsgId == (int)MsgId.ACK_SEAWAY_BOAT || allData[i].MsgId == (int)MsgId.ACK_SEAWAY_BOAT_PVP)
                 {
 
                     var data = MsgJson.JsonDeserializeObject<BoatMsg>(allData[i].Data);
@@ -928,7 +928,7 @@ namespace Client.Data
                 }
 
                 //船队列
-                if (allData[i].MsgId == 147)
+                if (allData[i].MsgId == (int)MsgId.ACK_SEAWAY_BOATS)
                 {
                     var data = MsgJson.JsonDeserializeObject<BoatsMsg>(allData[i].Data);
                     if (isRollBoats)
@@ -945,14 +945,14 @@ namespace Client.Data
                     }
                 }
 
-                if (allData[i].MsgId == 151)
+                if (allData[i].MsgId == (int)MsgId.ACK_SEAWAY_LOG)
                 {
                     logdatas = MsgJson.JsonDeserializeObject<SeawayLogMsg>(allData[i].Data);
                     Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel,PanelID.GreatLog);
                 }
 
                 //岛屿信息
-                if (allData[i].MsgId == 149)
+                if (allData[i].MsgId == (int)MsgId.ACK_SEAWAY_ISLAND)
                 {
                     var data = MsgJson.JsonDeserializeObject<IslandMsg>(allData[i].Data);
                     if (data.Island != null)
@@ -989,7 +989,7 @@ namespace Client.Data
                
                 }
                 //抢夺岛屿后的岛屿信息
-                if (allData[i].MsgId == 175)
+                if (allData[i].MsgId == (int)MsgId.ACK_SEAWAY_CAPTURE_ISLAND)
                 {
                     var data = MsgJson.JsonDeserializeObject<SeawayRobIslandReward>(allData[i].Data);
 
@@ -1008,7 +1008,7 @@ namespace Client.Data
                     }
                 }
 
-                if (allData[i].MsgId == 156)
+                if (allData[i].MsgId == (int)MsgId.ACK_SEAWAY_ISLAND_PVP_INFO)
                 {
                     // A 156 reply is handled twice in this method: here it fills Cards and
                     // SelectWays, and further down it is read again into seawayIslandDefendmsg.
@@ -1054,7 +1054,7 @@ namespace Client.Data
                                       
                 }
 
-                if (allData[i].MsgId == 52)
+                if (allData[i].MsgId == (int)MsgId.ACK_EMBATTLE)
                 {
                     var data = MsgJson.JsonDeserializeObject<EmbattleS>(allData[i].Data);
                     //只有上船阵容赋值
@@ -1066,14 +1066,14 @@ namespace Client.Data
                     
                 }
 
-                if (allData[i].MsgId == 152)
+                if (allData[i].MsgId == (int)MsgId.ACK_SEAWAY_LABOUR_GUARDS)
                 {
                     var data = MsgJson.JsonDeserializeObject<SeawayLabourGuardsMsg>(allData[i].Data);
                     PanelManage.me.GetPanel<UISeawayLabourConvoy>(PanelID.GreatLabourConvoy).UpdateItem(data.Guards);
                 }
 
                 //岛屿地图数据
-                if (allData[i].MsgId == 150)
+                if (allData[i].MsgId == (int)MsgId.ACK_SEAWAY_ISLANDMAP)
                 {
                     // The map reply is the full picture, so ownership is reset first and set again
                     // only if an island on the map still has the player's PID. Map keys are bytes
@@ -1094,24 +1094,24 @@ namespace Client.Data
                     }
                 }
                 //点击岛屿时的消息 岛屿响应
-                if (allData[i].MsgId == 156)
+                if (allData[i].MsgId == (int)MsgId.ACK_SEAWAY_ISLAND_PVP_INFO)
                 {
                     seawayIslandDefendmsg = MsgJson.JsonDeserializeObject<SeawayIslandDefendmsg>(allData[i].Data);
                 }
 
                 //点击海域时消息  船响应
-                if (allData[i].MsgId == 148)
+                if (allData[i].MsgId == (int)MsgId.ACK_SEAWAY_BOAT_PVP)
                 {
                     seawayShipDefendmsg = MsgJson.JsonDeserializeObject<SeawayShipDefendmsg>(allData[i].Data);                   
                 }
 
-                if (allData[i].MsgId == 174)
+                if (allData[i].MsgId == (int)MsgId.ACK_SEAWAY_CD_TIMES)
                 {
                     PanelManage.me.GetPanel<UIGreatRoutePanel>(PanelID.GreatRoute).UpdateDalityTimes();
                 }
 
                 //金币获取显示
-                if (allData[i].MsgId == 7)
+                if (allData[i].MsgId == (int)MsgId.ACK_COIN)
                 {
                     var data = MsgJson.JsonDeserializeObject<Coin>(allData[i].Data);
                     Item item = Utils.CreateClientItem(data.Changed,100002,Singleton<StringManager>.me.GetById(StringIndex.Name577), "JinBi01", 10000);
@@ -1119,28 +1119,28 @@ namespace Client.Data
 
                 }
 
-                if (allData[i].MsgId == 173)
+                if (allData[i].MsgId == (int)MsgId.ACK_SEAWAY_COIN)
                 {
                     var data = MsgJson.JsonDeserializeObject<Coin>(allData[i].Data);
                     Item item = Utils.CreateClientItem(data.Changed, 100007, Singleton<StringManager>.me.GetById(StringIndex.Name583), "HangHaiBi01", 10000);
                     Utils.AddToArrayList(item, DataMgr.DataManager.getMailData().mItemList);
                 }
                 //钻石获取显示
-                if (allData[i].MsgId == 9)
+                if (allData[i].MsgId == (int)MsgId.ACK_DIAMOND)
                 {
                     var data = MsgJson.JsonDeserializeObject<Diamond>(allData[i].Data);
                     Item item = Utils.CreateClientItem(data.Changed, 100001, Singleton<StringManager>.me.GetById(StringIndex.Name578), "ZuanShi01", 10001);
                     Utils.AddToArrayList(item, DataMgr.DataManager.getMailData().mItemList);
                 }
 
-                if (allData[i].MsgId == 28)
+                if (allData[i].MsgId == (int)MsgId.ACK_TEAM_LEVEL)
                 {
                     var data = MsgJson.JsonDeserializeObject<TeamAndLevel>(allData[i].Data);
                     Item item = Utils.CreateClientItem(data.Changed, 100005, Singleton<StringManager>.me.GetById(StringIndex.Name580), "100001", 10000);
                     Utils.AddToArrayList(item, DataMgr.DataManager.getMailData().mItemList);
                 }
 
-                if (allData[i].MsgId == 18)
+                if (allData[i].MsgId == (int)MsgId.ACK_ITEM)
                 {
                     var data = MsgJson.JsonDeserializeObject<Net.Data.Item>(allData[i].Data);
                     Item item = new Item();
@@ -1149,7 +1149,7 @@ namespace Client.Data
                     item.item = Singleton<Table<ItemData>>.me.GetById(data.Id);
                     Utils.AddToArrayList(item, DataMgr.DataManager.getMailData().mItemList);
                 }
-                if (allData[i].MsgId == 176)
+                if (allData[i].MsgId == (int)MsgId.ACK_SEAWAY_ISLAND_CHANGE)
                 {
                     SendGetIslandChanged();
                 }
