@@ -110,7 +110,7 @@ namespace Net
                     Singleton<DataTriggerMgr>.me.Do(ret[i].MsgId, ret[i].Data);
 
                     //如果遇到系统消息立即跳出, 防止插入的消息切换场景导致的错误
-                    if (ret[i].MsgId == 1)
+                    if (ret[i].MsgId == (int)MsgId.ACK_ERROR)
                         return null;
                 }
 

@@ -81,7 +81,7 @@ namespace Client.Data
                 DataTriggerMgr.me.Do(tem[i].MsgId, tem[i].Data);
                 // Dispatching stops at MsgId 1, even though that message's own trigger has already
                 // run.
-                if (tem[i].MsgId == 1)
+                if (tem[i].MsgId == (int)MsgId.ACK_ERROR)
                 {
                     return null;
                 }
