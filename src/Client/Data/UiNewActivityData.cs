@@ -327,7 +327,7 @@ namespace Client.Data
             m_CanShowAcPanel = true;
 
             // intList is filled with open types by getNetActivityData. While 114 is open,
-            // isFromNewAc is left to NewCallBack4 instead of being set here.
+            // isFromNewAc is left to VipCountsConfigCallBack instead of being set here.
             if (intList.Contains(114))
             {
                 return;
@@ -400,7 +400,7 @@ namespace Client.Data
             {
                 if (intList.Contains(114))
                 {
-                    HttpMgr.me.SendMsg("event/limititemvipcounts", NewCallBack4); //积天乾坤的活动消息。 
+                    HttpMgr.me.SendMsg("event/limititemvipcounts", VipCountsConfigCallBack); //积天乾坤的活动消息。 
                 }
                
             }
@@ -625,15 +625,15 @@ namespace Client.Data
         {
             if (id == ActivityType.ForcsRewards)
             {
-                HttpMgr.me.SendMsg("event/fptop", CallBack);
+                HttpMgr.me.SendMsg("event/fptop", ForcsRewardsCallBack);
             }
             else if (id == ActivityType.XianShiZeKou)
             {
-                HttpMgr.me.SendMsg("event/limititemvipcounts", CallBack1);
+                HttpMgr.me.SendMsg("event/limititemvipcounts", XianShiZeKouCallBack);
             }
             else if (id == ActivityType.CfXiMei)
             {
-                HttpMgr.me.SendMsg("event/cfgfinesisterinfo", CallBack2);
+                HttpMgr.me.SendMsg("event/cfgfinesisterinfo", CfXiMeiCallBack);
             }
             else
             {
@@ -641,17 +641,17 @@ namespace Client.Data
             }
 
         }
-        private void CallBack(List<MsgData> data)
+        private void ForcsRewardsCallBack(List<MsgData> data)
         {
             OpenSingleActivityPanel1(ActivityType.ForcsRewards);
         }
 
-        private void CallBack1(List<MsgData> data)
+        private void XianShiZeKouCallBack(List<MsgData> data)
         {
             OpenSingleActivityPanel1(ActivityType.XianShiZeKou);
         }
 
-        private void CallBack2(List<MsgData> listData)
+        private void CfXiMeiCallBack(List<MsgData> listData)
         {
             for (int i = 0; i < listData.Count; i++)
             {
@@ -668,7 +668,7 @@ namespace Client.Data
         }
 		
 		
-        private void NewCallBack2(List<MsgData> listData)
+        private void NewCfXiMeiCallBack(List<MsgData> listData)
         {
             for (int i = 0; i < listData.Count; i++)
             {
@@ -780,17 +780,17 @@ namespace Client.Data
                 // below is skipped.
                 if (id == ActivityType.ForcsRewards)
                 {
-                    HttpMgr.me.SendMsg("event/fptop", NewCallBack);
+                    HttpMgr.me.SendMsg("event/fptop", NewForcsRewardsCallBack);
                     return;
                 }
                 else if (id == ActivityType.XianShiZeKou)
                 {
 
-                    HttpMgr.me.SendMsg("event/limititemvipcounts", NewCallBack3);
+                    HttpMgr.me.SendMsg("event/limititemvipcounts", NewXianShiZeKouCallBack);
                 }
                 else if (id == ActivityType.CfXiMei)
                 {
-                    HttpMgr.me.SendMsg("event/cfgfinesisterinfo", NewCallBack2);
+                    HttpMgr.me.SendMsg("event/cfgfinesisterinfo", NewCfXiMeiCallBack);
                 }
                 // For XianShiZeKou and CfXiMei the panel opens at once; the replies arrive after
                 // it is shown.
@@ -874,7 +874,7 @@ namespace Client.Data
             }
             zhanLiData = new List<EventFp>(data.FPList);
         }
-        void NewCallBack(List<MsgData> data)
+        void NewForcsRewardsCallBack(List<MsgData> data)
         {
             OpenSingleAc();
         }
@@ -893,12 +893,12 @@ namespace Client.Data
             MyNew.GetComponent<UiZhanLiMyPaiMing>().UpdateUi();
         }
 
-        void NewCallBack3(List<MsgData> data)
+        void NewXianShiZeKouCallBack(List<MsgData> data)
         {
 
         }
 
-        void NewCallBack4(List<MsgData> data)
+        void VipCountsConfigCallBack(List<MsgData> data)
         {
             isFromNewAc = true;
 
