@@ -49,13 +49,13 @@ namespace Client.Data
             // Trims trailing whitespace so a final line break does not leave an empty last piece.
             string parseString = str.TrimEnd();
             Debuger.Log("origin result = " + parseString);
-            var engine = parseString.Split('\r');
-            var tem = new List<MsgData>(engine.Length);
-            MsgData battleEndMsgData = null;
-            for (int i = 0; i < engine.Length; i++)
+            var jsons = parseString.Split('\r');
+            var msgList = new List<MsgData>(jsons.Length);
+            MsgData teamLevelUpMsgData = null;
+            for (int i = 0; i < jsons.Length; i++)
             {
                 // Lines with no readable MsgId give a negative code and are skipped.
-                int netcode = Utils.GetString2Int(engine[i], "\"MsgId\":", ",");
+                int netcode = Utils.GetString2Int(jsons[i], "\"MsgId\":", ",");
                 Debuger.Log("Recv MsgId(" + netcode + ")_" + (MsgId)netcode);
                 if (netcode < 0)
                 {
@@ -66,27 +66,27 @@ namespace Client.Data
                 // after every other message in the batch. Only the last one seen is kept.
                 if (netcode == System.Convert.ToInt32(MsgId.ACK_TEAM_LEVEL_UP))
                 {
-                    battleEndMsgData = new MsgData(netcode, engine[i]);
+                    teamLevelUpMsgData = new MsgData(netcode, jsons[i]);
                     continue;
                 }
-                tem.Add(new MsgData(netcode, engine[i]));
+                msgList.Add(new MsgData(netcode, jsons[i]));
             }
-            if (battleEndMsgData != null)
+            if (teamLevelUpMsgData != null)
             {
-                tem.Add(battleEndMsgData);
+                msgList.Add(teamLevelUpMsgData);
             }
 
-            for (int i = 0; i < tem.Count; ++i)
+            for (int i = 0; i < msgList.Count; ++i)
             {
-                DataTriggerMgr.me.Do(tem[i].MsgId, tem[i].Data);
+                DataTriggerMgr.me.Do(msgList[i].MsgId, msgList[i].Data);
                 // Dispatching stops at MsgId 1, even though that message's own trigger has already
                 // run.
-                if (tem[i].MsgId == (int)MsgId.ACK_ERROR)
+                if (msgList[i].MsgId == (int)MsgId.ACK_ERROR)
                 {
                     return null;
                 }
             }
-            return tem;
+            return msgList;
         }
 
 
