@@ -165,7 +165,7 @@ namespace Client.Data
 		/// </summary>
 		public int getMasterArtifactGrowLv(Card _card)
 		{
-			int t_r = 0;
+			int masterLv = 0;
 			// With fewer than two artifacts equipped the level is 0.
 			if (_card.card.Artifacts != null && _card.card.Artifacts.Count > 1)
 			{
@@ -175,32 +175,32 @@ namespace Client.Data
 					{
 						var item = enumerator.Current;
 						Net.Data.Artifect artifect = Singleton<UserData>.me.player.Bag.Artifact[item.Value];
-						// The check on t_r == 0 treats 0 as "not yet set", so an artifact at level
+						// The check on masterLv == 0 treats 0 as "not yet set", so an artifact at level
 						// 0 does not hold the minimum at 0.
-						if (t_r == 0 || t_r > artifect.Level)
+						if (masterLv == 0 || masterLv > artifect.Level)
 						{
-							t_r = artifect.Level;
+							masterLv = artifect.Level;
 						}
 					}
 				}
 			}
 			else
 			{
-				t_r = 0;
+				masterLv = 0;
 			}
-			t_r = t_r / 10;
+			masterLv = masterLv / 10;
 			// Only a repeat visit to the same card goes through the property and can fire the
 			// popup; switching cards resets the baseline quietly.
 			if (this.showcardid != 0 && this.showcardid == _card.data.Id)
 			{
-				this.MasterArtifactStrenLv = t_r;
+				this.MasterArtifactStrenLv = masterLv;
 			}
 			else
 			{
-				this.materArtifactStrenthLv = t_r;
+				this.materArtifactStrenthLv = masterLv;
 			}
 			this.showcardid = _card.data.Id;
-			return t_r;
+			return masterLv;
 		}
 
 		public void InitMasterGrowthDataEnchance(Card _card, MasterGrowthData.SingleMasterGrowthData _masterData)
@@ -273,7 +273,7 @@ namespace Client.Data
 		/// </summary>
 		public int getMasterArtifactStarLv(Card _card)
 		{
-			int t_r = -1;
+			int masterLv = -1;
 			if (_card.card.Artifacts != null && _card.card.Artifacts.Count > 1)
 			{
 				using (var enumerator = _card.card.Artifacts.GetEnumerator())
@@ -282,27 +282,27 @@ namespace Client.Data
 					{
 						var item = enumerator.Current;
 						Net.Data.Artifect artifect = Singleton<UserData>.me.player.Bag.Artifact[item.Value];
-						if (t_r < 0 || t_r > artifect.Star)
+						if (masterLv < 0 || masterLv > artifect.Star)
 						{
-							t_r = artifect.Star;
+							masterLv = artifect.Star;
 						}
 					}
 				}
 			}
 			else
 			{
-				t_r = 0;
+				masterLv = 0;
 			}
 			if (this.showcardid != 0 && this.showcardid == _card.data.Id)
 			{
-				this.MasterArtifactStarLv = t_r;
+				this.MasterArtifactStarLv = masterLv;
 			}
 			else
 			{
-				this.masterArtifactStarLv = t_r;
+				this.masterArtifactStarLv = masterLv;
 			}
 			this.showcardid = _card.data.Id;
-			return t_r;
+			return masterLv;
 		}
 
 		public void InitMasterGrowthDataUpstar(Card _card, MasterGrowthData.SingleMasterGrowthData _masterData)
