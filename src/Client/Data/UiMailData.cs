@@ -142,25 +142,25 @@ namespace Client.Data
                     var item = MsgJson.JsonDeserializeObject<Net.Data.Item>(listData[i].Data);
                     // The same Item instance goes into both lists, so later changes to IsCard or
                     // Name show up in both.
-                    var a = new Client.Data.Item {ShowName = true, count = item.Changed, item = Singleton<Table<ItemData>>.me.GetById(item.Id)};
-                    Utils.AddToArrayList(a, mItemList);
+                    var rewardItem = new Client.Data.Item {ShowName = true, count = item.Changed, item = Singleton<Table<ItemData>>.me.GetById(item.Id)};
+                    Utils.AddToArrayList(rewardItem, mItemList);
                     // Unlike the call just above, this one passes true, the flag also used for
                     // equipment.
-                    Utils.AddToArrayList(a, this.mItemCountList, true);
+                    Utils.AddToArrayList(rewardItem, this.mItemCountList, true);
                 }
 
                     if (id == Convert.ToInt32(MsgId.ACK_NEW_EQUIP))
                     {
                         var equip = MsgJson.JsonDeserializeObject<Net.Data.NewEquip>(listData[i].Data);
 
-                    var a = new Equip();
-                        a.equip = equip.Equip;
-                    a.item = Singleton<Table<ItemData>>.me.GetById(equip.Equip.EquipId);
-                    a.count = 1;
-                    a.ShowName = true;
+                    var rewardItem = new Equip();
+                        rewardItem.equip = equip.Equip;
+                    rewardItem.item = Singleton<Table<ItemData>>.me.GetById(equip.Equip.EquipId);
+                    rewardItem.count = 1;
+                    rewardItem.ShowName = true;
 
-                        Utils.AddToArrayList(a, this.mItemList, true);
-                        Utils.AddToArrayList(a, this.mItemCountList, true);
+                        Utils.AddToArrayList(rewardItem, this.mItemList, true);
+                        Utils.AddToArrayList(rewardItem, this.mItemCountList, true);
                     }
 
                     if (id == Convert.ToInt32(MsgId.ACK_ARENA_SCORE))
@@ -170,49 +170,49 @@ namespace Client.Data
                         // Each currency becomes a display-only item with a fixed client id, name
                         // string, icon and a trailing number. This block has no Changed > 0 check,
                         // so a zero change still adds an entry.
-                        var a = Utils.CreateClientItem(arenaScore.Changed, 100000, Singleton<StringManager>.me.GetById(StringIndex.Name586), "JingJiChangJiFen01", 10000);
-                        Utils.AddToArrayList(a, mItemList);
+                        var rewardItem = Utils.CreateClientItem(arenaScore.Changed, 100000, Singleton<StringManager>.me.GetById(StringIndex.Name586), "JingJiChangJiFen01", 10000);
+                        Utils.AddToArrayList(rewardItem, mItemList);
                     }
 
                     if (id == Convert.ToInt32(MsgId.ACK_DIAMOND))
                     {
                         var dimondChange = MsgJson.JsonDeserializeObject<BaseNetData>(listData[i].Data);
-                        var a = Utils.CreateClientItem(dimondChange.Changed, 100001, Singleton<StringManager>.me.GetById(StringIndex.Name578), "ZuanShi01", 10001);
-                        Utils.AddToArrayList(a, mItemList);
+                        var rewardItem = Utils.CreateClientItem(dimondChange.Changed, 100001, Singleton<StringManager>.me.GetById(StringIndex.Name578), "ZuanShi01", 10001);
+                        Utils.AddToArrayList(rewardItem, mItemList);
                     }
                     if (id == Convert.ToInt32(MsgId.ACK_COIN))
                     {
                         var coinChange = MsgJson.JsonDeserializeObject<BaseNetData>(listData[i].Data);
-                        var a = Utils.CreateClientItem(coinChange.Changed, 100002, Singleton<StringManager>.me.GetById(StringIndex.Name577), "JinBi01", 10000);
-                        Utils.AddToArrayList(a, mItemList);
+                        var rewardItem = Utils.CreateClientItem(coinChange.Changed, 100002, Singleton<StringManager>.me.GetById(StringIndex.Name577), "JinBi01", 10000);
+                        Utils.AddToArrayList(rewardItem, mItemList);
                     }
                 
                 if (id == Convert.ToInt32(MsgId.ACK_COIN_GLORYCOIN))
                 {
                     var glorycoinChange = MsgJson.JsonDeserializeObject<BaseNetData>(listData[i].Data);
-                    var a = Utils.CreateClientItem(glorycoinChange.Changed, 100012, Singleton<StringManager>.me.GetById(StringIndex.Name1410), "RongYaoBi01", 10000);
-                    Utils.AddToArrayList(a, mItemList);
+                    var rewardItem = Utils.CreateClientItem(glorycoinChange.Changed, 100012, Singleton<StringManager>.me.GetById(StringIndex.Name1410), "RongYaoBi01", 10000);
+                    Utils.AddToArrayList(rewardItem, mItemList);
                 }
 
                 if (id == Convert.ToInt32(MsgId.ACK_VIGOUR))
                     {
                         var vigourChange = MsgJson.JsonDeserializeObject<VigourChange>(listData[i].Data);
-                        var a = Utils.CreateClientItem(vigourChange.Changed, 100010, Singleton<StringManager>.me.GetById(StringIndex.Name582), "TiLi01", 10000);
-                        Utils.AddToArrayList(a, mItemList);
+                        var rewardItem = Utils.CreateClientItem(vigourChange.Changed, 100010, Singleton<StringManager>.me.GetById(StringIndex.Name582), "TiLi01", 10000);
+                        Utils.AddToArrayList(rewardItem, mItemList);
                     }
 
                     if (id == Convert.ToInt32(MsgId.ACK_LABOUR_COIN))
                     {
                         var coin = MsgJson.JsonDeserializeObject<Coin>(listData[i].Data);
-                        var a = Utils.CreateClientItem(coin.Changed, 100004, Singleton<StringManager>.me.GetById(StringIndex.Name587), "GongHuiBi01", 10000);
-                        Utils.AddToArrayList(a, mItemList);
+                        var rewardItem = Utils.CreateClientItem(coin.Changed, 100004, Singleton<StringManager>.me.GetById(StringIndex.Name587), "GongHuiBi01", 10000);
+                        Utils.AddToArrayList(rewardItem, mItemList);
                     }
 
                     if (id == Convert.ToInt32(MsgId.ACK_TEAM_LEVEL))
                     {
                         var cardLevelAndExp = MsgJson.JsonDeserializeObject<CardLevelAndExp>(listData[i].Data);
-                        var a = Utils.CreateClientItem(cardLevelAndExp.Changed, 100005, Singleton<StringManager>.me.GetById(StringIndex.Name581), "100001", 10000);
-                        Utils.AddToArrayList(a, mItemList);
+                        var rewardItem = Utils.CreateClientItem(cardLevelAndExp.Changed, 100005, Singleton<StringManager>.me.GetById(StringIndex.Name581), "100001", 10000);
+                        Utils.AddToArrayList(rewardItem, mItemList);
                     }
 					
 					if (id == Convert.ToInt32(MsgId.ACK_SOUL_COIN))
@@ -417,50 +417,50 @@ namespace Client.Data
                     {
                         var equip = MsgJson.JsonDeserializeObject<Net.Data.NewEquip>(listData[i].Data);
 
-                    var a = new Equip();
-                        a.equip = equip.Equip;
-                    a.item = Singleton<Table<ItemData>>.me.GetById(equip.Equip.EquipId);
-                    a.count = 1;
-                    a.ShowName = true;
+                    var rewardItem = new Equip();
+                        rewardItem.equip = equip.Equip;
+                    rewardItem.item = Singleton<Table<ItemData>>.me.GetById(equip.Equip.EquipId);
+                    rewardItem.count = 1;
+                    rewardItem.ShowName = true;
                     // Equipment also goes into mItemCountList, which this handler never clears.
-                    Utils.AddToArrayList(a, this.mItemList, true);
-                    Utils.AddToArrayList(a, this.mItemCountList, true);
+                    Utils.AddToArrayList(rewardItem, this.mItemList, true);
+                    Utils.AddToArrayList(rewardItem, this.mItemCountList, true);
                 }
 
                 if (id == Convert.ToInt32(MsgId.ACK_ARENA_SCORE))
                 {
                     var arenaScore = MsgJson.JsonDeserializeObject<Net.Data.ArenaScore>(listData[i].Data);
 
-                    var a = Utils.CreateClientItem(arenaScore.Changed, 100000, Singleton<StringManager>.me.GetById(StringIndex.Name586), "JingJiChangJiFen01", 10000);
-                    Utils.AddToArrayList(a, mItemList);
+                    var rewardItem = Utils.CreateClientItem(arenaScore.Changed, 100000, Singleton<StringManager>.me.GetById(StringIndex.Name586), "JingJiChangJiFen01", 10000);
+                    Utils.AddToArrayList(rewardItem, mItemList);
                 }
 
                 if (id == Convert.ToInt32(MsgId.ACK_DIAMOND))
                 {
                     var dimondChange = MsgJson.JsonDeserializeObject<BaseNetData>(listData[i].Data);
-                    var a = Utils.CreateClientItem(dimondChange.Changed, 100001, Singleton<StringManager>.me.GetById(StringIndex.Name578), "ZuanShi01", 10001);
-                    Utils.AddToArrayList(a, mItemList);
+                    var rewardItem = Utils.CreateClientItem(dimondChange.Changed, 100001, Singleton<StringManager>.me.GetById(StringIndex.Name578), "ZuanShi01", 10001);
+                    Utils.AddToArrayList(rewardItem, mItemList);
                 }
 
                 if (id == Convert.ToInt32(MsgId.ACK_COIN))
                 {
                     var coinChange = MsgJson.JsonDeserializeObject<BaseNetData>(listData[i].Data);
-                    var a = Utils.CreateClientItem(coinChange.Changed, 100002, Singleton<StringManager>.me.GetById(StringIndex.Name577), "JinBi01", 10000);
-                    Utils.AddToArrayList(a, mItemList);
+                    var rewardItem = Utils.CreateClientItem(coinChange.Changed, 100002, Singleton<StringManager>.me.GetById(StringIndex.Name577), "JinBi01", 10000);
+                    Utils.AddToArrayList(rewardItem, mItemList);
                 }
 
                 if (id == Convert.ToInt32(MsgId.ACK_VIGOUR))
                 {
                     var vigourChange = MsgJson.JsonDeserializeObject<VigourChange>(listData[i].Data);
-                    var a = Utils.CreateClientItem(vigourChange.Changed, 100010, Singleton<StringManager>.me.GetById(StringIndex.Name582), "TiLi01", 10000);
-                    Utils.AddToArrayList(a, mItemList);
+                    var rewardItem = Utils.CreateClientItem(vigourChange.Changed, 100010, Singleton<StringManager>.me.GetById(StringIndex.Name582), "TiLi01", 10000);
+                    Utils.AddToArrayList(rewardItem, mItemList);
                 }
 
                 if (id == Convert.ToInt32(MsgId.ACK_LABOUR_COIN))
                 {
                     var coin = MsgJson.JsonDeserializeObject<Coin>(listData[i].Data);
-                    var a = Utils.CreateClientItem(coin.Changed, 100004, Singleton<StringManager>.me.GetById(StringIndex.Name587), "GongHuiBi01", 10000);
-                    Utils.AddToArrayList(a, mItemList);
+                    var rewardItem = Utils.CreateClientItem(coin.Changed, 100004, Singleton<StringManager>.me.GetById(StringIndex.Name587), "GongHuiBi01", 10000);
+                    Utils.AddToArrayList(rewardItem, mItemList);
                 }
 
                 if (id == Convert.ToInt32(MsgId.ACK_NEW_CARD))
@@ -495,8 +495,8 @@ namespace Client.Data
                 {
                     var glorycoinChange = MsgJson.JsonDeserializeObject<BaseNetData>(listData[i].Data);
                     // This id matches the one used for glory coin in the claim-all handler.
-                    var a = Utils.CreateClientItem(glorycoinChange.Changed, 100012, Singleton<StringManager>.me.GetById(StringIndex.Name1410), "RongYaoBi01", 10000);
-                    Utils.AddToArrayList(a, mItemList);
+                    var rewardItem = Utils.CreateClientItem(glorycoinChange.Changed, 100012, Singleton<StringManager>.me.GetById(StringIndex.Name1410), "RongYaoBi01", 10000);
+                    Utils.AddToArrayList(rewardItem, mItemList);
                 }
 
                 if (id == Convert.ToInt32(MsgId.ACK_ENCHANT_COIN))
@@ -527,8 +527,8 @@ namespace Client.Data
                 if (id == Convert.ToInt32(MsgId.ACK_TEAM_LEVEL))
                 {
                     var cardLevelAndExp = MsgJson.JsonDeserializeObject<CardLevelAndExp>(listData[i].Data);
-                    var a = Utils.CreateClientItem(cardLevelAndExp.Changed, 100005, Singleton<StringManager>.me.GetById(StringIndex.Name581), "100001", 10000);
-                    Utils.AddToArrayList(a, mItemList);
+                    var rewardItem = Utils.CreateClientItem(cardLevelAndExp.Changed, 100005, Singleton<StringManager>.me.GetById(StringIndex.Name581), "100001", 10000);
+                    Utils.AddToArrayList(rewardItem, mItemList);
                 }
 
                 if (id == Convert.ToInt32(MsgId.ACK_GEMCOIN))
