@@ -45,10 +45,8 @@ namespace Client.Data
         /// </summary>
         public int getDaysForSeven(int days)
         {
-            int xx =1;
-            int yy = xx << days;
-            var d=Singleton<UserData>.me.player.Event.SevenLogin &yy;
-            return d;
+            int mask = 1 << days;
+            return Singleton<UserData>.me.player.Event.SevenLogin & mask;
         }
         public bool CheckRedPointForGrowth()
         {
@@ -88,9 +86,8 @@ namespace Client.Data
         public uint getDaysForSign(int days)
         {
             // Day d is tested at bit d, and the argument must be below 32 to stay inside a uint.
-            uint yy = one << days;
-            var d = Singleton<UserData>.me.player.Event.MonthCheckIn & yy;
-            return d;
+            uint mask = one << days;
+            return Singleton<UserData>.me.player.Event.MonthCheckIn & mask;
         }
 
         public void UpdataRewardForSign(string spriteName, string name, int count,int id)

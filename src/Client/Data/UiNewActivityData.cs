@@ -327,7 +327,7 @@ namespace Client.Data
             m_CanShowAcPanel = true;
 
             // intList is filled with open types by getNetActivityData. While 114 is open,
-            // isFromNewAc is left to NewCallBack4 instead of being set here.
+            // isFromNewAc is left to VipCountsConfigCallBack instead of being set here.
             if (intList.Contains(114))
             {
                 return;
@@ -400,7 +400,7 @@ namespace Client.Data
             {
                 if (intList.Contains(114))
                 {
-                    HttpMgr.me.SendMsg("event/limititemvipcounts", NewCallBack4); //积天乾坤的活动消息。 
+                    HttpMgr.me.SendMsg("event/limititemvipcounts", VipCountsConfigCallBack); //积天乾坤的活动消息。 
                 }
                
             }
@@ -625,15 +625,15 @@ namespace Client.Data
         {
             if (id == ActivityType.ForcsRewards)
             {
-                HttpMgr.me.SendMsg("event/fptop", CallBack);
+                HttpMgr.me.SendMsg("event/fptop", ForcsRewardsCallBack);
             }
             else if (id == ActivityType.XianShiZeKou)
             {
-                HttpMgr.me.SendMsg("event/limititemvipcounts", CallBack1);
+                HttpMgr.me.SendMsg("event/limititemvipcounts", XianShiZeKouCallBack);
             }
             else if (id == ActivityType.CfXiMei)
             {
-                HttpMgr.me.SendMsg("event/cfgfinesisterinfo", CallBack2);
+                HttpMgr.me.SendMsg("event/cfgfinesisterinfo", CfXiMeiCallBack);
             }
             else
             {
@@ -641,17 +641,17 @@ namespace Client.Data
             }
 
         }
-        private void CallBack(List<MsgData> data)
+        private void ForcsRewardsCallBack(List<MsgData> data)
         {
             OpenSingleActivityPanel1(ActivityType.ForcsRewards);
         }
 
-        private void CallBack1(List<MsgData> data)
+        private void XianShiZeKouCallBack(List<MsgData> data)
         {
             OpenSingleActivityPanel1(ActivityType.XianShiZeKou);
         }
 
-        private void CallBack2(List<MsgData> listData)
+        private void CfXiMeiCallBack(List<MsgData> listData)
         {
             for (int i = 0; i < listData.Count; i++)
             {
@@ -668,7 +668,7 @@ namespace Client.Data
         }
 		
 		
-        private void NewCallBack2(List<MsgData> listData)
+        private void NewCfXiMeiCallBack(List<MsgData> listData)
         {
             for (int i = 0; i < listData.Count; i++)
             {
@@ -780,17 +780,17 @@ namespace Client.Data
                 // below is skipped.
                 if (id == ActivityType.ForcsRewards)
                 {
-                    HttpMgr.me.SendMsg("event/fptop", NewCallBack);
+                    HttpMgr.me.SendMsg("event/fptop", NewForcsRewardsCallBack);
                     return;
                 }
                 else if (id == ActivityType.XianShiZeKou)
                 {
 
-                    HttpMgr.me.SendMsg("event/limititemvipcounts", NewCallBack3);
+                    HttpMgr.me.SendMsg("event/limititemvipcounts", NewXianShiZeKouCallBack);
                 }
                 else if (id == ActivityType.CfXiMei)
                 {
-                    HttpMgr.me.SendMsg("event/cfgfinesisterinfo", NewCallBack2);
+                    HttpMgr.me.SendMsg("event/cfgfinesisterinfo", NewCfXiMeiCallBack);
                 }
                 // For XianShiZeKou and CfXiMei the panel opens at once; the replies arrive after
                 // it is shown.
@@ -874,7 +874,7 @@ namespace Client.Data
             }
             zhanLiData = new List<EventFp>(data.FPList);
         }
-        void NewCallBack(List<MsgData> data)
+        void NewForcsRewardsCallBack(List<MsgData> data)
         {
             OpenSingleAc();
         }
@@ -893,12 +893,12 @@ namespace Client.Data
             MyNew.GetComponent<UiZhanLiMyPaiMing>().UpdateUi();
         }
 
-        void NewCallBack3(List<MsgData> data)
+        void NewXianShiZeKouCallBack(List<MsgData> data)
         {
 
         }
 
-        void NewCallBack4(List<MsgData> data)
+        void VipCountsConfigCallBack(List<MsgData> data)
         {
             isFromNewAc = true;
 
@@ -1381,8 +1381,8 @@ namespace Client.Data
         public int getDaysForSeven(int days)
         {
             // Day n uses bit n, so bit 0 is unused. For example, day 3 tests mask 8.
-            int d1 = 1 << days;
-            return (d1 & Singleton<UserData>.me.player.Event.SevenLogin);
+            int mask = 1 << days;
+            return (mask & Singleton<UserData>.me.player.Event.SevenLogin);
         }
         /// <summary>
         /// 是否显示红点
@@ -1588,7 +1588,7 @@ namespace Client.Data
 
             // Shows a dot while the VIP daily allowance exceeds the times already used. For
             // example, VIP 7 allows 7, so 5 used shows the dot.
-            if (times() - Singleton<UserData>.me.player.Event.CnfFineSister > 0)
+            if (GetFineSisterDailyTimes() - Singleton<UserData>.me.player.Event.CnfFineSister > 0)
             {
                 return true;
 
@@ -1600,7 +1600,7 @@ namespace Client.Data
         /// Daily allowance by VIP level: 10 or more gives 8, 7 to 9 gives 7, 5 to 6 gives 6, and
         /// lower gives 5.
         /// </summary>
-        private int times()
+        private int GetFineSisterDailyTimes()
         {
             if (Singleton<UserData>.me.player.Vip >= 10)
             {
