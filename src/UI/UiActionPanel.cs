@@ -56,8 +56,8 @@ namespace UI
 			jianTouLeft= PanelTools.Find(Root, "ButtonXia/Background");
 			leftIcon = PanelTools.Find<UISprite>(Root,"ButtonXia/Background/Sprite");
 
-			UIEventListener.Get(jianTouRight).onClick = (sender) => OnJianTouClick((GameObject)sender);
-			UIEventListener.Get(jianTouLeft).onClick = (sender) => OnJianTouClick((GameObject)sender);
+			UIEventListener.Get(jianTouRight).onClick = (sender) => OnJianTouClick(sender);
+			UIEventListener.Get(jianTouLeft).onClick = (sender) => OnJianTouClick(sender);
 			_scrollview = PanelTools.Find<UIScrollView>(Root, "ScrollView/ScrollViewBody");
 			m_clostBtn = PanelTools.Find(Root,"AnchorTopLeft/ButtonBack");
 
@@ -172,7 +172,7 @@ namespace UI
 				var activityData = addItem.GetComponent<SingleActivityData>();
 				activityData.id = (int)item.Key;
 				mTabItems.Add(activityData);
-				UIEventListener.Get(addItem).onClick = (sender) => OnItemHandle((GameObject)sender);
+				UIEventListener.Get(addItem).onClick = (sender) => OnItemHandle(sender);
 				indexCount++;
 			}
 			acItemNum = indexCount;

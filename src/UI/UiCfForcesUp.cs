@@ -50,7 +50,7 @@ namespace UI
             cdTime = PanelTools.Find<UILabel>(Root, "Time");
             m_clostBtn = PanelTools.Find(Root, "CloseButton");
             Debuger.Log(prefabs.Count + "~~~~" + prefabs[0]);
-            rewardItem = (GameObject)prefabs[1];
+            rewardItem = prefabs[1];
             mGrid = PanelTools.Find<UIGrid>(Root, "ScrollViewBody/ScrollView/Grid");
             mScrollView = PanelTools.Find(Root, "ScrollViewBody/ScrollView");
             SetVisible(false);

@@ -52,7 +52,7 @@ namespace UI
             m_clostBtn = PanelTools.Find(Root, "CloseButton");
             Debuger.Log(prefabs.Count + "~~~~" + prefabs[0]);
             // The row template is the second prefab passed in, so at least two are needed.
-            rewardItem = (GameObject)prefabs[1];
+            rewardItem = prefabs[1];
             mGrid = PanelTools.Find<UIGrid>(Root, "ScrollViewBody/ScrollView/Grid");
             mScrollView = PanelTools.Find(Root, "ScrollViewBody/ScrollView");
             SetVisible(false);
