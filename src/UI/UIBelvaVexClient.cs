@@ -418,7 +418,7 @@ public class UIBelvaVexClient : PanelBase
             return;
 
         //判断是否显示大招按钮
-        if (role.roleIndex <= (int)(roleIcons.Length) + 1)
+        if (role.roleIndex <= roleIcons.Length + 1)
         {
             bool useBig = role.CanUseBigSkill();
             if (role.roleIndex == 6)

@@ -220,7 +220,7 @@ namespace UI
                      talent.gameObject.SetActive(true);
                      // The artifact table id is the item id divided by 10, using integer division,
                      // e.g. 25013 gives 2501.
-                     talent.spriteName = Utils.ArtifactTalent((int)Singleton<Table<ArtifactTableData>>.me.GetById((itemData.Id / 10)).Quality);
+                     talent.spriteName = Utils.ArtifactTalent(Singleton<Table<ArtifactTableData>>.me.GetById((itemData.Id / 10)).Quality);
                     objSuiPian.SetActive(true);
                     lblEquippro.text = "【" +  Singleton<StringManager>.me.GetById(StringIndex.Name1424) + "】";
                     break;
@@ -465,7 +465,7 @@ namespace UI
                         BaseNetData _msg = MsgJson.JsonDeserializeObject<BaseNetData>(allData[i].Data);
                         if (_msg.Changed > 0)
                         {
-                            Client.Data.Item _item1 = Utils.CreateClientItem((int)_msg.Changed, 100001, Singleton<StringManager>.me.GetById(StringIndex.Name578), "ZuanShi01", 10001, true);
+                            Client.Data.Item _item1 = Utils.CreateClientItem(_msg.Changed, 100001, Singleton<StringManager>.me.GetById(StringIndex.Name578), "ZuanShi01", 10001, true);
                             Utils.AddToArrayList(_item1, DataManager.getMailData().mItemList);
                         }
                     }

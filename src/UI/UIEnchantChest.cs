@@ -290,7 +290,7 @@ namespace UI
                 if (b)
                 {
                     int ItemCount = Singleton<Client.Data.UserData>.me.player.Bag.Item.ContainsKey(itemBag.ItemData.item.Id) ? Singleton<Client.Data.UserData>.me.player.Bag.Item[itemBag.ItemData.item.Id] : 0;
-                    tips.Display(ItemCount, itemBag.ItemData.item.Name, itemBag.ItemData.item.NeedLevel, itemBag.ItemData.item.Desc, itemBag.ItemData.item.SellCoin, itemBag.ItemData.item.Icon, (int)itemBag.ItemData.item.ItemType, go, itemBag.ItemData.item.Quality, 0, 40);
+                    tips.Display(ItemCount, itemBag.ItemData.item.Name, itemBag.ItemData.item.NeedLevel, itemBag.ItemData.item.Desc, itemBag.ItemData.item.SellCoin, itemBag.ItemData.item.Icon, itemBag.ItemData.item.ItemType, go, itemBag.ItemData.item.Quality, 0, 40);
 
                     tips.Display(ItemCount, itemBag.ItemData.item, go, 0, 40, false);
                 }

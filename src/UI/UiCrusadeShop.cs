@@ -96,7 +96,7 @@ namespace UI
             // example with three prices a count of 5 uses index 2.
             if (count >= needData.NeedMoney.Length)
             {
-                count = (int)needData.NeedMoney.Length - 1;
+                count = needData.NeedMoney.Length - 1;
             }
             DataMgr.DataManager.getCrusadeData().ShopRefJiFen = needData.NeedMoney[count];
         }
