@@ -186,7 +186,7 @@ namespace UI
 		{
 			// Row 11 holds the arena refresh costs. NeedMoney is indexed by how many refreshes
 			// have been done.
-			SystemRefreshCostData systemRefreshCostData = Table<SystemRefreshCostData>.me.GetById(11); // 查询竞技场刷新需要花费的钻石
+			SystemRefreshCostData systemRefreshCostData = Table<SystemRefreshCostData>.me.GetById((int)RefreshCostType.ArenaShop); // 查询竞技场刷新需要花费的钻石
 			RefIcon.spriteName = GameData.Ins.SetHuoBiIcon(systemRefreshCostData);
 			int refnum = Singleton<UserData>.me.player.Arena.Shop.RefNum;    //刷新次数
 			// Past the last tier the price stays at the last entry. For example, with 3 tiers a

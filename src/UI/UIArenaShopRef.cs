@@ -64,7 +64,7 @@ namespace UI
 		//update ui
 		public void UpdateUi()
 		{
-			SystemRefreshCostData systemRefreshCostData = Table<SystemRefreshCostData>.me.GetById(11); // 查询竞技场刷新需要花费的钻石
+			SystemRefreshCostData systemRefreshCostData = Table<SystemRefreshCostData>.me.GetById((int)RefreshCostType.ArenaShop); // 查询竞技场刷新需要花费的钻石
 			diamondIcon.spriteName = GameData.Ins.SetHuoBiIcon(systemRefreshCostData);
 			int refnum = Singleton<UserData>.me.player.Arena.Shop.RefNum;    //刷新次数
 			// Shows the raw refresh count, before it is clamped to the cost table.

@@ -121,7 +121,7 @@ namespace UI
 			}
 
 			//挑战次数已经使用完，已经购买次数足够；挑战次数已经使用完，已经购买次数不够；挑战次数已经使用完，无法购买更多挑战次数；
-			SystemRefreshCostData Rtimesdata = Singleton<Table<SystemRefreshCostData>>.me.GetById(28);
+			SystemRefreshCostData Rtimesdata = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.SeawayRobBoatIsland);
 			// There are 3 free attempts a day plus any bought ones. Once they are used up, the
 			// next purchase price is NeedMoney indexed by the count already bought. When the array
 			// is exhausted, no more can be bought.

@@ -143,7 +143,7 @@ namespace UI
         private void OnBuyRobBoatTimes(GameObject go)
         {
             needDiaNum = 0;
-            SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById(28);
+            SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.SeawayRobBoatIsland);
             // Buying more raids is refused once RobBoatBuyTimes reaches the length of table 28's
             // NeedMoney, so the index used below is always in range.
             if (Singleton<UserData>.me.player.Seaway.RobBoatBuyTimes >= data.NeedMoney.Length)
@@ -283,7 +283,7 @@ namespace UI
 
         private void UpdateRobBoatCD(GameObject go)
         {
-            SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById(29);
+            SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.RobBoatCD);
             int curIndex = Singleton<UserData>.me.player.Seaway.ResetRobCDTimes;
             // Cost rises with each CD reset bought; once ResetRobCDTimes passes the last table
             // entry, the last price repeats instead of indexing out of range.
@@ -299,7 +299,7 @@ namespace UI
 
         private void UpdateIslandCD(GameObject go)
         {
-            SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById(30);
+            SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.RobIslandCD);
             int curIndex = Singleton<UserData>.me.player.Seaway.ResetAttackIslandCDTimes;
             // Same capping as the boat CD reset: past the end of table 30 the last price is
             // charged again.

@@ -158,7 +158,7 @@ namespace UI
         {
             // Row 13 of the refresh-cost table holds this shop's restock prices, indexed by the
             // restock count.
-            SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById(13);
+            SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.SeawayShop);
             this.RefIcon.spriteName = GameData.Ins.SetHuoBiIcon(data);
             int num = Singleton<UserData>.me.player.Seaway.Shop.RefNum;
             // A count past the end of the table reuses the last price. Example: with 4 prices and

@@ -57,7 +57,7 @@ namespace UI
 
         public void UpdateUi()
         {
-            SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById(13);
+            SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.SeawayShop);
             this.diamondIcon.spriteName = GameData.Ins.SetHuoBiIcon(data);
             int num = Singleton<UserData>.me.player.Seaway.Shop.RefNum;
             // The label shows the raw restock count; only the price index is clamped.

@@ -89,7 +89,7 @@ namespace UI
         /// </summary>
         private void UpdateNeedCount()
         {
-            SystemRefreshCostData needData = Table<SystemRefreshCostData>.me.GetById(16);
+            SystemRefreshCostData needData = Table<SystemRefreshCostData>.me.GetById((int)RefreshCostType.FateStayNightShop);
             RefIcon.spriteName = GameData.Ins.SetHuoBiIcon(needData);
             int count = Client.Data.UserData.me.player.ExpdShop.RefNum;
             // Once the refresh count runs past the price table, the last price is used, for
