@@ -167,8 +167,8 @@ namespace UI
             m_dpp1.text = (godTempArr[1] ).ToString();
             m_dmp1.text = (godTempArr[2]).ToString();
             // Values are stored in hundredths of a percent, e.g. 250 shows "2.50%".
-            m_cp1.text = ((float)((godTempArr[5]) / 100f)).ToString("0.00")+"%";
-            m_dcp1.text = ((float)((godTempArr[6]) / 100f)).ToString("0.00")+"%";
+            m_cp1.text = ((godTempArr[5]) / 100f).ToString("0.00")+"%";
+            m_dcp1.text = ((godTempArr[6]) / 100f).ToString("0.00")+"%";
             m_tp1.text = (godTempArr[7]).ToString();
             m_dtp1.text = (godTempArr[8]).ToString();
             m_initEp1.text = (godTempArr[9]).ToString();
@@ -180,8 +180,8 @@ namespace UI
             m_hp2.text = ((int)(aidTempArr[3])).ToString();
             m_dpp2.text = ((int)aidTempArr[1] ).ToString();
             m_dmp2.text = ((int)aidTempArr[2]).ToString();
-            m_cp2.text = ((float)((aidTempArr[5]) / 100f)).ToString("0.00")+"%";
-            m_dcp2.text = ((float)((aidTempArr[6]) / 100f)).ToString("0.00")+"%";
+            m_cp2.text = ((aidTempArr[5]) / 100f).ToString("0.00")+"%";
+            m_dcp2.text = ((aidTempArr[6]) / 100f).ToString("0.00")+"%";
             m_tp2.text = ((int)(aidTempArr[7])).ToString();
             m_dtp2.text = ((int)(aidTempArr[8])).ToString();
             m_initEp2.text = ((int)(aidTempArr[9])).ToString();
