@@ -83,10 +83,10 @@ namespace UI
             mGameObjectList.Add(go);
             Game.Ins.starupStartCoroutine(des(1f, go));
         }
-        IEnumerator des(float _time,GameObject go1)
+        IEnumerator des(float _time,GameObject go)
         {
             yield return new WaitForSeconds(_time);
-            OnBack(go1);
+            OnBack(go);
         }
         /// <summary>
         /// 远征战败
@@ -125,8 +125,8 @@ namespace UI
         public void ShowEffectFlyText(string text)
         {
             mBgParent.SetActive(false);
-            GameObject dd = Singleton<ResourceManager>.me.Load<GameObject>("UIPrefab/Effect/EffectLabel");
-            mEffectCoinFlyText = PanelTools.AddChild(Root, dd);
+            GameObject prefab = Singleton<ResourceManager>.me.Load<GameObject>("UIPrefab/Effect/EffectLabel");
+            mEffectCoinFlyText = PanelTools.AddChild(Root, prefab);
             mGameObjectList.Add(mEffectCoinFlyText);
             PanelTools.Find(mEffectCoinFlyText, "anchor").GetComponent<EffectLabel>().OnBackHandle = onAnimationFlyFinish;
             PanelTools.Find(mEffectCoinFlyText, "anchor/GameObject").GetComponent<UILabel>().text = text;
@@ -135,8 +135,8 @@ namespace UI
         public void ShowEffectCritFlyText(string text)
         {
             mBgParent.SetActive(false);
-            GameObject dd = Singleton<ResourceManager>.me.Load<GameObject>("UIPrefab/Effect/EffectLabelCrite");
-            mEffectCoinFlyText = PanelTools.AddChild(Root, dd);
+            GameObject prefab = Singleton<ResourceManager>.me.Load<GameObject>("UIPrefab/Effect/EffectLabelCrite");
+            mEffectCoinFlyText = PanelTools.AddChild(Root, prefab);
             mEffectCoinFlyText.transform.localPosition = new Vector3(0,50,0);
             mGameObjectList.Add(mEffectCoinFlyText);
             PanelTools.Find(mEffectCoinFlyText, "anchor/GameObject").GetComponent<UILabel>().text = text;

@@ -824,7 +824,7 @@ namespace UI
         /// </summary>
         private void OnPressSkill(GameObject go, bool b)
         {
-            int idd = int.Parse(go.name.Substring(6, 1));
+            int slot = int.Parse(go.name.Substring(6, 1));
 
             UiSkillTips tips = PanelManage.me.GetPanel<UiSkillTips>(PanelID.SkillTips);
 
@@ -832,7 +832,7 @@ namespace UI
             {
                 string nextDesc = null;
 
-                if (idd == 1)
+                if (slot == 1)
                 {
                     // The next level of a skill is the entry at id + 1. Without one, the "max
                     // level" text is shown instead.

@@ -124,10 +124,10 @@ namespace UI
 				return;
 
 			//不为5的倍数,增加偏移量,参照物5个
-			float xxx = ((num - minNum)* moveDic);
+			float offsetX = ((num - minNum)* moveDic);
 			// Scrolls along x, keeping the vertical reset position used in UpdateList.
-			ScrollObj.transform.localPosition = new Vector3(-xxx, ScrollObj.transform.localPosition.y, 0);
-			ScrollPanel.clipOffset = new Vector2(xxx, ScrollPanel.clipOffset.y);
+			ScrollObj.transform.localPosition = new Vector3(-offsetX, ScrollObj.transform.localPosition.y, 0);
+			ScrollPanel.clipOffset = new Vector2(offsetX, ScrollPanel.clipOffset.y);
 		}
 			
 		protected override void onShow()

@@ -244,14 +244,14 @@ namespace UI
 		}
 
 		/// <summary>
-		/// Picks digit i from the left of a five-digit value. Example: Num 34567, i 1: kk 10, max
+		/// Picks digit i from the left of a five-digit value. Example: Num 34567, i 1: power 10, max
 		/// 1000, (34567 % 10000) / 1000 = 4.
 		/// </summary>
 		private void ShowResults(int i, int Num)
 		{
-			var kk = 1;
-			for (var k = 0; k < i; k++) kk *= 10;
-			var max = 10000 / kk;
+			var power = 1;
+			for (var k = 0; k < i; k++) power *= 10;
+			var max = 10000 / power;
 			items[i].isPlay = false;
 			items[i].ResState((Num % (max*10)) / max);
 		}
