@@ -108,8 +108,8 @@ namespace UI
 				{
 					continue;
 				}
-				int tpye = log[i].LogType;
-				switch (tpye)
+				int logType = log[i].LogType;
+				switch (logType)
 				{
 					case 1:
 						str += Singleton<StringManager>.me.GetById(StringIndex.Name507) + "\n";

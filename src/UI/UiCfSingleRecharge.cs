@@ -183,8 +183,8 @@ namespace UI{
 			{
 				UpdateShow(i,Utils.RewardItem(data.Reward[i]));
 			}
-			var szk =Singleton<Table<ProductData>>.me.GetById(mData.Id);
-			TiaoJian.text = string.Format(StringManager.me.GetById(StringIndex.Name1402), szk.Price);
+			var product =Singleton<Table<ProductData>>.me.GetById(mData.Id);
+			TiaoJian.text = string.Format(StringManager.me.GetById(StringIndex.Name1402), product.Price);
 			UpdateState();
 		}
 
@@ -202,12 +202,12 @@ namespace UI{
 		}
 
 		public void UpdateState(){
-			var szz = UserData.me.player.Event.SingleReward;
+			var singleRewards = UserData.me.player.Event.SingleReward;
 			// state falls back to 0 (not yet bought) when there is no entry for this product.
 			state = 0;
-			if (szz!=null && szz.ContainsKey(mData.Id))
+			if (singleRewards!=null && singleRewards.ContainsKey(mData.Id))
 			{
-				state = szz[mData.Id].Status;
+				state = singleRewards[mData.Id].Status;
 			}
 			// 0 = not yet bought, goes to the VIP top-up screen. 1 = claimable, sends the claim. 2
 			// = already claimed, does nothing.
@@ -227,12 +227,12 @@ namespace UI{
 					break;
 			}
 			btn.gameObject.SetActive(true);
-			int szk = 0;
-			if (szz!=null && szz.ContainsKey(mData.Id))
+			int count = 0;
+			if (singleRewards!=null && singleRewards.ContainsKey(mData.Id))
 			{
-				szk = szz[mData.Id].Count;
+				count = singleRewards[mData.Id].Count;
 			}
-			times.text = StringManager.me.GetById(StringIndex.Name1404) + szk + "/" + mData.Count;
+			times.text = StringManager.me.GetById(StringIndex.Name1404) + count + "/" + mData.Count;
 		}
 	
 		private void OnBtnClick(GameObject go)

@@ -134,12 +134,12 @@ namespace UI
                 Di.spriteName = "itemquality/ItemBG" + _equipData.Quality;
             }
             // 设置star显示
-            int num6 = DataManager.getEquipStrengthData().getMaxUpStarNum(_equipData.Quality);
+            int maxStars = DataManager.getEquipStrengthData().getMaxUpStarNum(_equipData.Quality);
             // Slots beyond the quality's maximum star count are hidden; of the visible ones, the
             // first num use the lit sprite.
             for (int i = 0; i < 6; i++)
             {
-                Stars[i].SetActive(i < num6);
+                Stars[i].SetActive(i < maxStars);
                 if (i < num)
                 {
                     sprStars[i].spriteName = "FuBen/Xing03";
