@@ -91,7 +91,7 @@ namespace UI
         /// Index of the previous choice, or -1 before any choice in this conversation; Say resets
         /// it to -1.
         /// </summary>
-        private int op = -1;
+        private int prevChoice = -1;
 
         /// <summary>
         /// Callback given to Say; StoryEndDo calls it only when the group id is non-zero, so it
@@ -240,7 +240,7 @@ namespace UI
 
             GameData.Ins.LoveGroupId = groudId;
             SetVisible(true);
-            op = -1;
+            prevChoice = -1;
 
             m_actionBackFun = action;
 
@@ -620,10 +620,10 @@ namespace UI
 			}
 			// After a second choice, mSelectIndex = previous*2 + current; for example, first
 			// choice 1 and second choice 0 give 2.
-			if (op != -1) {
-				mSelectIndex = (op * 2) + index;
+			if (prevChoice != -1) {
+				mSelectIndex = (prevChoice * 2) + index;
 			}
-			op = index;
+			prevChoice = index;
 			string group = SelectGroup [index];
 			// Jumps to the first row whose Method equals the chosen group name. If none matches,
 			// the index stays where it was.
