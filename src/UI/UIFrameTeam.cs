@@ -157,8 +157,7 @@ namespace UI
                 m_itemPools.RemoveAt(0);
                 return poolGo;
             }
-            GameObject temp = PanelTools.AddChild(m_gGrid, m_item);
-            return temp;
+            return PanelTools.AddChild(m_gGrid, m_item);
         }
 
         private void ClearList()

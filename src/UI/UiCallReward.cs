@@ -844,24 +844,23 @@ namespace UI
         //点击冒出每个的物品信息并且做指引1
         private void onItemClickHandle(int id)
         {
-            int id2 = id;
             UIHeroGain panel = PanelManage.me.GetPanel<UIHeroGain>(PanelID.GainPanel);
             DataManager.getGainData().SetType(PanelFromType.Bag, UiCardData.Tab.PropertyShowArea, PanelID.Null);
-            switch (Singleton<Table<ItemData>>.me.GetById(id2).ItemType)
+            switch (Singleton<Table<ItemData>>.me.GetById(id).ItemType)
             {
                 case 1:
                     panel.m_GainTypeNum = 0;
-                    panel.m_GainHeroid = id2;
+                    panel.m_GainHeroid = id;
                     break;
 
                 case 101:
                     panel.m_GainTypeNum = 1;
-                    panel.m_GainItemId = id2;
+                    panel.m_GainItemId = id;
                     break;
 
                 default:
                     panel.m_GainTypeNum = 1;
-                    panel.m_GainItemId = id2;
+                    panel.m_GainItemId = id;
                     break;
             }
             Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.GainPanel, null, true);
