@@ -282,10 +282,10 @@ namespace UI
 			if (item.mItemData.ItemType == 101)
 			{
 				this.objPro.SetActive(true);
-				EquipmentData byId = Singleton<Table<EquipmentData>>.me.GetById(item.mItemData.Id);
+				EquipmentData equipData = Singleton<Table<EquipmentData>>.me.GetById(item.mItemData.Id);
 				this.lblProType1.text = string.Empty;
 				this.lblProValue1.text = string.Empty;
-				DataMgr.DataManager.getEquipStrengthData().ShowPropertyToChinese(byId.BaseAttrProperty, byId.BaseAttrValue, false, false, this.lblProType1, this.lblProValue1, false);
+				DataMgr.DataManager.getEquipStrengthData().ShowPropertyToChinese(equipData.BaseAttrProperty, equipData.BaseAttrValue, false, false, this.lblProType1, this.lblProValue1, false);
 			}
 		}
 		private void OnNextClick(GameObject go)

@@ -164,19 +164,19 @@ namespace UI
 			// Four columns 185 apart and rows 220 apart; index 5 sits at column 1, row 1, i.e.
 			// (-101.4, -146.44).
 			gameObject.transform.localPosition = new Vector3(-286.4f + (float)(this.itemIndex % 4) * 185f, 73.56f - (float)(this.itemIndex / 4) * 220f, 0f);
-			ItemData byId = Singleton<Table<ItemData>>.me.GetById(data.ItemId);
-			component.suiPian.SetActive(byId.ItemType == (int)ItemTypeEnum.ITEM_TYPE_CHIP);
-			ParameterDef.SetItemAtlasAndIcon(component.ItemIcon, byId.Icon, false);
+			ItemData itemData = Singleton<Table<ItemData>>.me.GetById(data.ItemId);
+			component.suiPian.SetActive(itemData.ItemType == (int)ItemTypeEnum.ITEM_TYPE_CHIP);
+			ParameterDef.SetItemAtlasAndIcon(component.ItemIcon, itemData.Icon, false);
 			// Quality is 1-based while the background table is 0-based.
-			component.Di.spriteName = GameData.m_BgQuality[byId.Quality - 1];
-			component.BgBox.spriteName = CardUtils.getQualityBoxName(byId.Quality);
-			component.nameLabel.text = byId.Name;
+			component.Di.spriteName = GameData.m_BgQuality[itemData.Quality - 1];
+			component.BgBox.spriteName = CardUtils.getQualityBoxName(itemData.Quality);
+			component.nameLabel.text = itemData.Name;
 			component.numsLabel.gameObject.SetActive(false);
 			component.MoneyIcon.spriteName = "common16";
-			ItemValueData byId2 = Singleton<Table<ItemValueData>>.me.GetById(data.ItemId);
-			component.m_SellNum = byId2.SmeltCoin;
-			component.ValueLabel.text = byId2.SmeltCoin.ToString();
-			component.mItemData = byId;
+			ItemValueData itemValue = Singleton<Table<ItemValueData>>.me.GetById(data.ItemId);
+			component.m_SellNum = itemValue.SmeltCoin;
+			component.ValueLabel.text = itemValue.SmeltCoin.ToString();
+			component.mItemData = itemData;
 			this.Items.Add(component);
 			component.smeltId = data.Id;
 			this.itemIndex++;
