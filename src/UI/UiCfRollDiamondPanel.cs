@@ -60,9 +60,9 @@ namespace UI
 
 		private UIPanel logPanel;
 
-		private GameObject obj1;
+		private GameObject infoRoot;
 
-		private GameObject obj2;
+		private GameObject rechargeRoot;
 
 		private UILabel tishi;
 
@@ -118,8 +118,8 @@ namespace UI
 			chongZhi = PanelTools.Find(Root, "ChongZhi/Button");
 			UIEventListener.Get(chongZhi).onClick = OnChongZhiClick;
 			labObj = PanelTools.Find(Root, "ChongZhi/Title");
-			obj1 = PanelTools.Find(Root, "JieMianXinXi");
-			obj2 = PanelTools.Find(Root, "ChongZhi");
+			infoRoot = PanelTools.Find(Root, "JieMianXinXi");
+			rechargeRoot = PanelTools.Find(Root, "ChongZhi");
 			scroll = PanelTools.Find(Root, "JiangLi");
 			tishi = PanelTools.Find<UILabel>(Root, "ChongZhi/Vip");
 			tishi2 = PanelTools.Find<UILabel>(Root, "ChongZhi/Title1");
@@ -374,8 +374,8 @@ namespace UI
 			var leftTime = cfgTime() - UserData.me.player.Event.CnfFineSister;
 			if (leftTime == 0)
 			{
-				obj1.SetActive(false);
-				obj2.SetActive(true);
+				infoRoot.SetActive(false);
+				rechargeRoot.SetActive(true);
 				// VIP 14 is the top tier shown, so there is no higher limit to suggest and no
 				// top-up button.
 				if (UserData.me.player.Vip >= 14)
@@ -408,8 +408,8 @@ namespace UI
 				}
 				return;
 			}
-			obj1.SetActive(true);
-			obj2.SetActive(false);
+			infoRoot.SetActive(true);
+			rechargeRoot.SetActive(false);
 			leftNum.text = leftTime.ToString();
 			myDiamond.text = UserData.me.player.Diamond.ToString();
 			// Reward2 is keyed by the 1-based number of the next roll. If the key is missing, the
