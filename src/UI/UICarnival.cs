@@ -143,7 +143,7 @@ namespace UI
 
         private void UpdateDesc()
         {
-            labelDesc.text = DataMgr.DataManager.getNewActivityData().activityIds[112].mData.Desc;
+            labelDesc.text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.OpenDressCarnival].mData.Desc;
         }
 
         private void UpdateTimePoint()

@@ -54,8 +54,8 @@ namespace UI
 
         protected override void Initimp(List<GameObject> prefabs)
         {
-            PanelTools.Find<UILabel>(this.Root, "MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[6002].mData.Desc;
-            PanelTools.Find<UILabel>(this.Root, "Bg /Label").text = DataMgr.DataManager.getNewActivityData().activityIds[6002].mData.Name;
+            PanelTools.Find<UILabel>(this.Root, "MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CfDailyPay].mData.Desc;
+            PanelTools.Find<UILabel>(this.Root, "Bg /Label").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CfDailyPay].mData.Name;
             this.m_clostBtn = PanelTools.Find(this.Root, "CloseButton");
             this.cdTime = PanelTools.Find<UILabel>(this.Root, "Time");
             this.daoJiShi = PanelTools.Find<UILabel>(PanelTools.Find(this.Root, "Task1"), "DaoJiShi");
@@ -146,7 +146,7 @@ namespace UI
         /// </summary>
         private void UpdateActivityTime()
         {
-            long actTime = DataMgr.DataManager.getNewActivityData().activityIds[6002].endTime - Singleton<Client.Data.ServerTime>.me.serverTime;
+            long actTime = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CfDailyPay].endTime - Singleton<Client.Data.ServerTime>.me.serverTime;
             if (actTime > 0L)
             {
                 this.cdTime.text = Utils.GetTimeActivity(actTime);

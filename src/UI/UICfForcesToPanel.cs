@@ -44,7 +44,7 @@ namespace UI
         {
             // Assumes activity 6003 is already loaded. A missing key throws here and stops the
             // rest of the setup.
-            PanelTools.Find<UILabel>(this.Root, "MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[6003].mData.Desc;
+            PanelTools.Find<UILabel>(this.Root, "MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CFForcesTo].mData.Desc;
             this.cdTime = PanelTools.Find<UILabel>(this.Root, "Time");
             this.m_clostBtn = PanelTools.Find(this.Root, "CloseButton");
             Debuger.Log(prefabs.Count + "~~~~" + prefabs[0]);
@@ -178,7 +178,7 @@ namespace UI
         /// </summary>
         private void UpdateActivityTime()
         {
-            long actTime = DataMgr.DataManager.getNewActivityData().activityIds[6003].endTime - Singleton<Client.Data.ServerTime>.me.serverTime;
+            long actTime = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CFForcesTo].endTime - Singleton<Client.Data.ServerTime>.me.serverTime;
             if (actTime > 0L)
             {
                 this.cdTime.text = Utils.GetTimeActivity(actTime);

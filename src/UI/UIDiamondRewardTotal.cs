@@ -46,8 +46,8 @@ namespace UI
         {
             // Name and description come from activity 115 and are read once at init, so a later
             // data change is not shown until reload.
-            PanelTools.Find<UILabel>(Root, "Bg /Label").text = DataManager.getNewActivityData().activityIds[115].mData.Name;
-            PanelTools.Find<UILabel>(Root, "MiaoShu").text = DataManager.getNewActivityData().activityIds[115].mData.Desc;
+            PanelTools.Find<UILabel>(Root, "Bg /Label").text = DataManager.getNewActivityData().activityIds[(int)ActivityType.RechargeTotal].mData.Name;
+            PanelTools.Find<UILabel>(Root, "MiaoShu").text = DataManager.getNewActivityData().activityIds[(int)ActivityType.RechargeTotal].mData.Desc;
             cdTime = PanelTools.Find<UILabel>(Root, "Time");
             m_clostBtn = PanelTools.Find(Root, "CloseButton");
             Debuger.Log(prefabs.Count + "~~~~" + prefabs[0]);
@@ -190,7 +190,7 @@ namespace UI
         /// </summary>
         void UpdateActivityTime()
         {
-            long timeCt = DataManager.getNewActivityData().activityIds[115].mData.EndTime[0] * 60 * 60 + Singleton<UserData>.me.player.OpenTime - Singleton<ServerTime>.me.serverTime;
+            long timeCt = DataManager.getNewActivityData().activityIds[(int)ActivityType.RechargeTotal].mData.EndTime[0] * 60 * 60 + Singleton<UserData>.me.player.OpenTime - Singleton<ServerTime>.me.serverTime;
             if (timeCt > 0)
             {
                 cdTime.text = Utils.GetTimeActivity(timeCt);

@@ -44,8 +44,8 @@ namespace UI
         {
             // Assumes activity 3000 is loaded. The node path includes a space and must match the
             // prefab exactly.
-            PanelTools.Find<UILabel>(this.Root, "Bg /Label").text = DataMgr.DataManager.getNewActivityData().activityIds[3000].mData.Name;
-            PanelTools.Find<UILabel>(this.Root, "MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[3000].mData.Desc;
+            PanelTools.Find<UILabel>(this.Root, "Bg /Label").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CfCoinUse].mData.Name;
+            PanelTools.Find<UILabel>(this.Root, "MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CfCoinUse].mData.Desc;
             this.cdTime = PanelTools.Find<UILabel>(this.Root, "Time");
             this.m_clostBtn = PanelTools.Find(this.Root, "CloseButton");
             // The row template is the second loaded prefab, so at least two prefabs must be
@@ -168,7 +168,7 @@ namespace UI
         /// </summary>
         private void UpdateActivityTime()
         {
-            long actTime = DataMgr.DataManager.getNewActivityData().activityIds[3000].endTime - Singleton<Client.Data.ServerTime>.me.serverTime;
+            long actTime = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CfCoinUse].endTime - Singleton<Client.Data.ServerTime>.me.serverTime;
             if (actTime > 0L)
             {
                 this.cdTime.text = Utils.GetTimeActivity(actTime);

@@ -70,8 +70,8 @@ namespace UI
             Game.Ins.InvokeRepet();
             // The child path contains a space before the slash, so it must match the prefab's node
             // name exactly.
-            PanelTools.Find<UILabel>(Root, "Bg /Label").text = DataMgr.DataManager.getNewActivityData().activityIds[118].mData.Name;
-            lblDecs.text = DataMgr.DataManager.getNewActivityData().activityIds[118].mData.Desc;
+            PanelTools.Find<UILabel>(Root, "Bg /Label").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CFExchange].mData.Name;
+            lblDecs.text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CFExchange].mData.Desc;
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace UI
         {
             // Remaining seconds until the event ends. At zero or below, the last value is still
             // drawn and the handler unsubscribes, so the countdown stops refreshing.
-            long ec = DataMgr.DataManager.getNewActivityData().activityIds[118].endTime - Singleton<ServerTime>.me.serverTime;
+            long ec = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CFExchange].endTime - Singleton<ServerTime>.me.serverTime;
             if (ec > 0)
             {
                 lblCDTime.text = Utils.GetTimeActivity(ec);

@@ -46,7 +46,7 @@ namespace UI
         {
             // The description is set once at init, so it reflects the activity data present at
             // that moment.
-            PanelTools.Find<UILabel>(Root, "MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[6004].mData.Desc;
+            PanelTools.Find<UILabel>(Root, "MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CFForcesUp].mData.Desc;
             cdTime = PanelTools.Find<UILabel>(Root, "Time");
             m_clostBtn = PanelTools.Find(Root, "CloseButton");
             Debuger.Log(prefabs.Count + "~~~~" + prefabs[0]);
@@ -130,7 +130,7 @@ namespace UI
         void UpdateActivityTime()
         {
             // At or below zero, the text is drawn once more and the handler unsubscribes.
-            long ec = DataMgr.DataManager.getNewActivityData().activityIds[6004].endTime - Singleton<ServerTime>.me.serverTime;
+            long ec = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CFForcesUp].endTime - Singleton<ServerTime>.me.serverTime;
             if (ec > 0)
             {
                 cdTime.text = Utils.GetTimeActivity(ec);

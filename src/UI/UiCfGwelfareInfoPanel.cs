@@ -51,10 +51,10 @@ namespace UI
             Game.Ins.InvokeRepet();
             // Start and end times are stored as numbers and passed to GetTime as strings. Only the
             // month and day are shown.
-            var start = Utils.GetTime(DataMgr.DataManager.getNewActivityData().activityIds[6000].startTime.ToString());
-            var end = Utils.GetTime(DataMgr.DataManager.getNewActivityData().activityIds[6000].endTime.ToString());
+            var start = Utils.GetTime(DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CfGwelfareInfo].startTime.ToString());
+            var end = Utils.GetTime(DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CfGwelfareInfo].endTime.ToString());
             m_activityTime.text = string.Format(Singleton<StringManager>.me.GetById(StringIndex.Name974), start.Month, start.Day, end.Month, end.Day);
-            desc.text = DataMgr.DataManager.getNewActivityData().activityIds[6000].mData.Desc;
+            desc.text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CfGwelfareInfo].mData.Desc;
         }
 
         protected override void OnCloseBtnClick(GameObject go)
@@ -72,7 +72,7 @@ namespace UI
         void UpdateActivityTime()
         {
             // When the time runs out, the last value stays on screen and the handler unsubscribes.
-            long ec = DataMgr.DataManager.getNewActivityData().activityIds[6000].endTime - Singleton<ServerTime>.me.serverTime;
+            long ec = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CfGwelfareInfo].endTime - Singleton<ServerTime>.me.serverTime;
             if (ec > 0)
             {
                 overTime.text = Utils.GetTimeActivity(ec);

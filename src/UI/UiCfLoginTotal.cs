@@ -47,7 +47,7 @@ namespace UI
             // The child path includes a space before the slash, so it must match the prefab's node
             // name exactly.
             PanelTools.Find<UILabel>(Root, "Bg /Label").text = Singleton<StringManager>.me.GetById(StringIndex.Name1390);
-            PanelTools.Find<UILabel>(Root, "MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[6005].mData.Desc;
+            PanelTools.Find<UILabel>(Root, "MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CFLoginTotal].mData.Desc;
             cdTime = PanelTools.Find<UILabel>(Root, "Time");
             m_clostBtn = PanelTools.Find(Root, "CloseButton");
             Debuger.Log(prefabs.Count + "~~~~" + prefabs[0]);
@@ -182,7 +182,7 @@ namespace UI
         void UpdateActivityTime()
         {
             // At or below zero, the text is drawn once more and the handler unsubscribes.
-            long ec = DataMgr.DataManager.getNewActivityData().activityIds[6005].endTime - Singleton<ServerTime>.me.serverTime;
+            long ec = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.CFLoginTotal].endTime - Singleton<ServerTime>.me.serverTime;
             if (ec > 0)
             {
                 cdTime.text = Utils.GetTimeActivity(ec);

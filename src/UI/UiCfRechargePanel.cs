@@ -164,9 +164,9 @@ namespace UI {
         protected override void Initimp(List<GameObject> prefabs)
         {
             var label = PanelTools.Find<UILabel>(Root, "Bg /Label");
-            label.text = DataManager.getNewActivityData().activityIds[4000].mData.Name;
+            label.text = DataManager.getNewActivityData().activityIds[(int)ActivityType.CfRecharge].mData.Name;
             //描述
-            PanelTools.Find<UILabel>(Root, "MiaoShu").text = DataManager.getNewActivityData().activityIds[4000].mData.Desc;
+            PanelTools.Find<UILabel>(Root, "MiaoShu").text = DataManager.getNewActivityData().activityIds[(int)ActivityType.CfRecharge].mData.Desc;
 
             cdTime = PanelTools.Find<UILabel>(Root,"Time");
             m_clostBtn = PanelTools.Find(Root, "CloseButton");
@@ -299,7 +299,7 @@ namespace UI {
         /// </summary>
         private void UpdateActivityTime()
         {                   
-            var time = DataManager.getNewActivityData().activityIds[4000].endTime - Singleton<ServerTime>.me.serverTime;
+            var time = DataManager.getNewActivityData().activityIds[(int)ActivityType.CfRecharge].endTime - Singleton<ServerTime>.me.serverTime;
             if (time > 0) {
                 cdTime.text = Utils.GetTimeActivity(time);
             }

@@ -172,8 +172,8 @@ namespace UI
 			Game.Ins.InvokeRepet();
 
 			UpdateLogs();
-			var startTime = Utils.GetTime(DataManager.getNewActivityData().activityIds[5000].startTime.ToString());
-			var endTime = Utils.GetTime(DataManager.getNewActivityData().activityIds[5000].endTime.ToString());
+			var startTime = Utils.GetTime(DataManager.getNewActivityData().activityIds[(int)ActivityType.CfXiMei].startTime.ToString());
+			var endTime = Utils.GetTime(DataManager.getNewActivityData().activityIds[(int)ActivityType.CfXiMei].endTime.ToString());
 			isShowReward = true;
 			dataTimeLab.text = string.Format(StringManager.me.GetById(StringIndex.Name974), startTime.Month, startTime.Day, endTime.Month, endTime.Day);
 		}
@@ -212,7 +212,7 @@ namespace UI
 		{
 			// Once the remaining time reaches zero or less, the tick unsubscribes itself after the
 			// last label update.
-			var lastTime = DataManager.getNewActivityData().activityIds[5000].endTime - ServerTime.me.serverTime;
+			var lastTime = DataManager.getNewActivityData().activityIds[(int)ActivityType.CfXiMei].endTime - ServerTime.me.serverTime;
 			if (lastTime > 0)
 			{
 				leftTime.text = Utils.GetTimeActivity(lastTime);
@@ -260,7 +260,7 @@ namespace UI
 		private void OnRollButtonClick(GameObject go)
 		{
 			if (!isClick) return;
-			if (!DataManager.getNewActivityData().activityIds[5000].CheckActivityOpen())
+			if (!DataManager.getNewActivityData().activityIds[(int)ActivityType.CfXiMei].CheckActivityOpen())
 			{
 				PanelManage.me.ShowCommonTips(StringManager.me.GetById(StringIndex.Name971), ErrorID.Def);
 				return;

@@ -40,8 +40,8 @@ namespace UI{
 
 		protected override void Initimp(List<GameObject> prefabs)
 		{
-			PanelTools.Find<UILabel>(Root, "Bg /Label").text = DataManager.getNewActivityData().activityIds[6008].mData.Name;
-			PanelTools.Find<UILabel>(Root, "MiaoShu").text = DataManager.getNewActivityData().activityIds[6008].mData.Desc;
+			PanelTools.Find<UILabel>(Root, "Bg /Label").text = DataManager.getNewActivityData().activityIds[(int)ActivityType.CFSingleb].mData.Name;
+			PanelTools.Find<UILabel>(Root, "MiaoShu").text = DataManager.getNewActivityData().activityIds[(int)ActivityType.CFSingleb].mData.Desc;
 			cdTime = PanelTools.Find<UILabel>(Root, "Time");
 			m_clostBtn = PanelTools.Find(Root, "CloseButton");
 			Debuger.Log(prefabs.Count + "~~~~" + prefabs[0]);
@@ -127,7 +127,7 @@ namespace UI{
 
 		private void UpdateActivityTime()
 		{
-			var lastTime = DataManager.getNewActivityData().activityIds[6008].endTime - ServerTime.me.serverTime;
+			var lastTime = DataManager.getNewActivityData().activityIds[(int)ActivityType.CFSingleb].endTime - ServerTime.me.serverTime;
 			if (lastTime > 0)
 			{
 				cdTime.text = Utils.GetTimeActivity(lastTime);

@@ -38,8 +38,8 @@ namespace UI
 
         protected override void Initimp(List<UnityEngine.GameObject> prefabs)
        {
-         PanelTools.Find<UILabel>(Root, "Bg /Label").text = DataManager.getNewActivityData().activityIds[108].mData.Name;
-         PanelTools.Find<UILabel>(Root, "MiaoShu").text = DataManager.getNewActivityData().activityIds[108].mData.Desc;
+         PanelTools.Find<UILabel>(Root, "Bg /Label").text = DataManager.getNewActivityData().activityIds[(int)ActivityType.DiamondCallRewards].mData.Name;
+         PanelTools.Find<UILabel>(Root, "MiaoShu").text = DataManager.getNewActivityData().activityIds[(int)ActivityType.DiamondCallRewards].mData.Desc;
          cdTime = PanelTools.Find<UILabel>(Root, "Time");
          m_clostBtn = PanelTools.Find(Root,"CloseButton");
          rewardItem = prefabs[1];
@@ -83,7 +83,7 @@ namespace UI
             // Seconds left, counted from the account creation time plus EndTime[0] hours. For
             // example, created at 1000, EndTime[0] = 2 and server time 5000 gives 1000 + 7200 -
             // 5000 = 3200.
-            long currentTime = Singleton<Client.Data.UserData>.me.player.User.CreateTime + DataMgr.DataManager.getNewActivityData().activityIds[108].mData.EndTime[0] * 3600 - Singleton<Client.Data.ServerTime>.me.serverTime;
+            long currentTime = Singleton<Client.Data.UserData>.me.player.User.CreateTime + DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.DiamondCallRewards].mData.EndTime[0] * 3600 - Singleton<Client.Data.ServerTime>.me.serverTime;
             if (currentTime > 0)
             {
                 cdTime.text = Utils.GetTimeActivity(currentTime);
