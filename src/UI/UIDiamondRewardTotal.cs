@@ -62,7 +62,7 @@ namespace UI
             base.onShow();
             // When event 115 is missing, TryGetValue leaves eventId at 0 and the lookup below uses
             // id 0.
-            Singleton<UserData>.me.player.Event.EventIds.TryGetValue(115, out eventId);
+            Singleton<UserData>.me.player.Event.EventIds.TryGetValue((int)ActivityType.RechargeTotal, out eventId);
             EventData events = Singleton<Table<EventData>>.me.GetById(eventId);
             // RewardParam picks which reward round to list; only RechargeRewardData rows with the
             // same RewardParam are shown.

@@ -53,7 +53,7 @@ namespace UI
            base.onShow();
            // If the player has no entry for activity 108, TryGetValue leaves eventId at 0 and the
            // lookup below runs with id 0.
-           Singleton<Client.Data.UserData>.me.player.Event.EventIds.TryGetValue(108, out eventId);
+           Singleton<Client.Data.UserData>.me.player.Event.EventIds.TryGetValue((int)ActivityType.DiamondCallRewards, out eventId);
            EventData eventData = Singleton<Table<EventData>>.me.GetById(eventId);
            // RewardParam picks the round; only reward rows whose RewardParam equals it are listed.
            rewardLunCount = eventData.RewardParam;
