@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Common;
 using Client.Data;
-using gd = Client.Data.Card;
-using cb = System.Action;
 using Net;
 
 namespace UI
