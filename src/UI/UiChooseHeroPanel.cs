@@ -169,7 +169,7 @@ namespace UI
                 return;
             }
             AnimationRotate tempAP = cards[index].AddComponent<AnimationRotate>();
-            tempAP.EndDo = AddAction1;
+            tempAP.EndDo = OnRotateEnd;
             tempAP.ChangeBg = ChangeBg;
 
             index++;
@@ -180,7 +180,7 @@ namespace UI
             btns.SetActive(true);
         }
 
-        private void AddAction1()
+        private void OnRotateEnd()
         {
             PlayRotateAanimation();
         }
