@@ -77,33 +77,33 @@ namespace UI
         {
             int index = 0;
             GloryIntData[] datas = Singleton<Table<GloryIntData>>.me.datas;
-            GameObject go1 = PanelTools.Find(Root, "ScrollViewBody/ScrollView/QuanQu");
-            PanelTools.FindChild(go1, "AllServer").transform.localPosition = new Vector3(-227f, 50.2f - index * 50, 0);
+            GameObject listRoot = PanelTools.Find(Root, "ScrollViewBody/ScrollView/QuanQu");
+            PanelTools.FindChild(listRoot, "AllServer").transform.localPosition = new Vector3(-227f, 50.2f - index * 50, 0);
             index++;
             for (int i = 0; i < datas.Length; i++)
             {
 
-                GameObject go = PanelTools.AddChild(go1, prefab);
+                GameObject go = PanelTools.AddChild(listRoot, prefab);
                 getItemDatas(datas[i].WeekCoin, datas[i].WeekDiamond, datas[i].WeekGloryCoin, datas[i].Item, datas[i].ItemCount);
                 ruleRewardItem item = new ruleRewardItem(go, itemdatas, datas[i]);
                 go.transform.localPosition = new Vector3(0, (77 - index * 50), 0);
                 index++;
             }
-            PanelTools.FindChild(go1, "MyServer").transform.localPosition = new Vector3(-227f, (77 - index * 50), 0);
+            PanelTools.FindChild(listRoot, "MyServer").transform.localPosition = new Vector3(-227f, (77 - index * 50), 0);
             index++;
-            GloryLanData[] datas1 = Singleton<Table<GloryLanData>>.me.datas;
-            for (int i = 0; i < datas1.Length; i++)
+            GloryLanData[] lanDatas = Singleton<Table<GloryLanData>>.me.datas;
+            for (int i = 0; i < lanDatas.Length; i++)
             {
-                GameObject go = PanelTools.AddChild(go1, prefab);
-                getItemDatas(datas1[i].WeekCoin, datas1[i].WeekDiamond, datas1[i].WeekGloryCoin, datas1[i].Item, datas1[i].ItemCount);
-                ruleRewardItem item = new ruleRewardItem(go, itemdatas, datas1[i]);
+                GameObject go = PanelTools.AddChild(listRoot, prefab);
+                getItemDatas(lanDatas[i].WeekCoin, lanDatas[i].WeekDiamond, lanDatas[i].WeekGloryCoin, lanDatas[i].Item, lanDatas[i].ItemCount);
+                ruleRewardItem item = new ruleRewardItem(go, itemdatas, lanDatas[i]);
                 go.transform.localPosition = new Vector3(0, (77 - index * 50), 0);
                 index++;
             }
             index++;
-            PanelTools.Find(go1, "ZhanDouGuiZe").transform.localPosition = new Vector3(-299, (77 - (index - 1) * 50), 0);
+            PanelTools.Find(listRoot, "ZhanDouGuiZe").transform.localPosition = new Vector3(-299, (77 - (index - 1) * 50), 0);
             index++;
-            PanelTools.FindChild(go1, "ShuoMing2").transform.localPosition = new Vector3(-299, (77 - (index - 1) * 50), 0);
+            PanelTools.FindChild(listRoot, "ShuoMing2").transform.localPosition = new Vector3(-299, (77 - (index - 1) * 50), 0);
         }
 
         protected override void onHide()

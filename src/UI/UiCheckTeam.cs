@@ -431,14 +431,14 @@ namespace UI
                     }
                     else
                     {
-                        GameObject item1 = PanelTools.AddChild(pEnemyGrid[i], m_cardLeftItem);
-                        item1.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-                        UIGrid1Item item11 = item1.GetComponent<UIGrid1Item>();
-                        item11.SetCLickBattle(false, 0);
-                        item11.SetShow(DataManager.getCheckTeamData().EnemyGrids[i + 1], false, false, true);
-                        pBeDeleEnemyObj.Add(item11.gameObject);
-                        item11.id = i;
-                        mEnemyItem.Add(item11);
+                        GameObject item = PanelTools.AddChild(pEnemyGrid[i], m_cardLeftItem);
+                        item.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+                        UIGrid1Item gridItem = item.GetComponent<UIGrid1Item>();
+                        gridItem.SetCLickBattle(false, 0);
+                        gridItem.SetShow(DataManager.getCheckTeamData().EnemyGrids[i + 1], false, false, true);
+                        pBeDeleEnemyObj.Add(gridItem.gameObject);
+                        gridItem.id = i;
+                        mEnemyItem.Add(gridItem);
                     }
                 }
             }
