@@ -241,12 +241,12 @@ namespace UI
 
         void Start()
         {
-            Hashtable table1 = new Hashtable();
-            table1.Add("time", 4f);
-            table1.Add("oncomplete", "AnimationEnd");
-            table1.Add("oncompleteparams", "end");
-            table1.Add("oncompletetarget", gameObject);
-            iTween.ScaleBy(gameObject, table1);
+            Hashtable args = new Hashtable();
+            args.Add("time", 4f);
+            args.Add("oncomplete", "AnimationEnd");
+            args.Add("oncompleteparams", "end");
+            args.Add("oncompletetarget", gameObject);
+            iTween.ScaleBy(gameObject, args);
         }
 
         /// <summary>

@@ -194,9 +194,9 @@ namespace UI
             // onShow.
             Game.Ins.InvokeFun(onDelay, 0.05F);
             SystemUnlockData data = Singleton<Table<SystemUnlockData>>.me.GetById(33);
-            int value1 = data.NeedLevel;
+            int needLevel = data.NeedLevel;
 
-            if (value1 <= Singleton<UserData>.me.player.TeamLevel)
+            if (needLevel <= Singleton<UserData>.me.player.TeamLevel)
             {
                 enchantPanel.SetActive(true);
             }
