@@ -269,7 +269,7 @@ namespace UI
                 case 0:
                     // Below the team level that unlock entry 16 requires, recruit falls back to
                     // the grow-up tab instead of the equipment tab.
-                    SystemUnlockData unlockLv = Singleton<Table<SystemUnlockData>>.me.GetById(16);
+                    SystemUnlockData unlockLv = Singleton<Table<SystemUnlockData>>.me.GetById((int)SystemUnlockType.EquipStarOpen);
                     if (Singleton<UserData>.me.player.TeamLevel < unlockLv.NeedLevel)
                     {
                         Singleton<UiCardData>.me.SetTab(UiCardData.Tab.GrowUpArea);

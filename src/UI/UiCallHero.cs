@@ -193,7 +193,7 @@ namespace UI
             // The guide and soul box work runs after a 0.05-second delay rather than inside
             // onShow.
             Game.Ins.InvokeFun(onDelay, 0.05F);
-            SystemUnlockData data = Singleton<Table<SystemUnlockData>>.me.GetById(33);
+            SystemUnlockData data = Singleton<Table<SystemUnlockData>>.me.GetById((int)SystemUnlockType.CardEnhant);
             int needLevel = data.NeedLevel;
 
             if (needLevel <= Singleton<UserData>.me.player.TeamLevel)
