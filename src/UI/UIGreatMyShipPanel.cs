@@ -371,7 +371,7 @@ namespace UI
         {
             if (freeTime == 0)
             {
-                int[] needMoney = Singleton<Table<SystemRefreshCostData>>.me.GetById(7).NeedMoney;
+                int[] needMoney = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.Seaway).NeedMoney;
                 for (int i = 0; i < needMoney.Length; i++)
                 {
                     if (needMoney[i] == 0)
@@ -385,7 +385,7 @@ namespace UI
         void UpdateQualityTimes()
         {
             getFreeTime();
-            SystemRefreshCostData sysInfo = Singleton<Table<SystemRefreshCostData>>.me.GetById(7);
+            SystemRefreshCostData sysInfo = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.Seaway);
             // RollBoatTimes indexes the cost list; once it reaches the end, the last entry is the
             // cost for every later roll.
             int cost = Singleton<UserData>.me.player.Seaway.RollBoatTimes >= sysInfo.NeedMoney.Length ? sysInfo.NeedMoney[sysInfo.NeedMoney.Length - 1] : sysInfo.NeedMoney[Singleton<UserData>.me.player.Seaway.RollBoatTimes];
