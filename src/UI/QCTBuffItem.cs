@@ -41,7 +41,7 @@ namespace UI
             this.proType.text = DataManager.getQCTdata().getValueType(data.Property);
             // Values of ValueType 1 and property 6 are stored in ten-thousandths and shown as a
             // percent, so 1250 becomes 12.5%. All other values show as raw integers.
-            if (data.ValueType == 1 || data.Property==6)
+            if (data.ValueType == 1 || data.Property==(int)QCTTool.BuffAdd.Multiple)
             {
                 this.proValue.text = (data.Value/10000.0f).ToString("0.0%");
             }
