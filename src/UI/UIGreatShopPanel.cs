@@ -158,7 +158,7 @@ namespace UI
         {
             // Row 13 of the refresh-cost table holds this shop's restock prices, indexed by the
             // restock count.
-            SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById(13);
+            SystemRefreshCostData data = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.SeawayShop);
             this.RefIcon.spriteName = GameData.Ins.SetHuoBiIcon(data);
             int num = Singleton<UserData>.me.player.Seaway.Shop.RefNum;
             // A count past the end of the table reuses the last price. Example: with 4 prices and
@@ -198,7 +198,7 @@ namespace UI
             }
             // Quality is 1-based here, so quality 1 maps to entry 0.
             component.Di.spriteName = GameData.m_BgQuality[itemData.Quality - 1];
-            component.suiPian.SetActive(itemData.ItemType == 9);
+            component.suiPian.SetActive(itemData.ItemType == (int)ItemTypeEnum.ITEM_TYPE_CHIP);
             ParameterDef.SetItemAtlasAndIcon(component.ItemIcon, itemData.Icon, false);
             component.numsLabel.text = Mathf.Abs(nums).ToString();
             component.ValueLabel.text = moneys;

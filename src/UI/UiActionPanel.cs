@@ -56,8 +56,8 @@ namespace UI
 			jianTouLeft= PanelTools.Find(Root, "ButtonXia/Background");
 			leftIcon = PanelTools.Find<UISprite>(Root,"ButtonXia/Background/Sprite");
 
-			UIEventListener.Get(jianTouRight).onClick = (sender) => OnJianTouClick((GameObject)sender);
-			UIEventListener.Get(jianTouLeft).onClick = (sender) => OnJianTouClick((GameObject)sender);
+			UIEventListener.Get(jianTouRight).onClick = (sender) => OnJianTouClick(sender);
+			UIEventListener.Get(jianTouLeft).onClick = (sender) => OnJianTouClick(sender);
 			_scrollview = PanelTools.Find<UIScrollView>(Root, "ScrollView/ScrollViewBody");
 			m_clostBtn = PanelTools.Find(Root,"AnchorTopLeft/ButtonBack");
 
@@ -124,10 +124,10 @@ namespace UI
 				return;
 
 			//不为5的倍数,增加偏移量,参照物5个
-			float xxx = ((num - minNum)* moveDic);
+			float offsetX = ((num - minNum)* moveDic);
 			// Scrolls along x, keeping the vertical reset position used in UpdateList.
-			ScrollObj.transform.localPosition = new Vector3(-xxx, ScrollObj.transform.localPosition.y, 0);
-			ScrollPanel.clipOffset = new Vector2(xxx, ScrollPanel.clipOffset.y);
+			ScrollObj.transform.localPosition = new Vector3(-offsetX, ScrollObj.transform.localPosition.y, 0);
+			ScrollPanel.clipOffset = new Vector2(offsetX, ScrollPanel.clipOffset.y);
 		}
 			
 		protected override void onShow()
@@ -172,7 +172,7 @@ namespace UI
 				var activityData = addItem.GetComponent<SingleActivityData>();
 				activityData.id = (int)item.Key;
 				mTabItems.Add(activityData);
-				UIEventListener.Get(addItem).onClick = (sender) => OnItemHandle((GameObject)sender);
+				UIEventListener.Get(addItem).onClick = (sender) => OnItemHandle(sender);
 				indexCount++;
 			}
 			acItemNum = indexCount;

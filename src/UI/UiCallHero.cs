@@ -193,10 +193,10 @@ namespace UI
             // The guide and soul box work runs after a 0.05-second delay rather than inside
             // onShow.
             Game.Ins.InvokeFun(onDelay, 0.05F);
-            SystemUnlockData data = Singleton<Table<SystemUnlockData>>.me.GetById(33);
-            int value1 = data.NeedLevel;
+            SystemUnlockData data = Singleton<Table<SystemUnlockData>>.me.GetById((int)SystemUnlockType.CardEnhant);
+            int needLevel = data.NeedLevel;
 
-            if (value1 <= Singleton<UserData>.me.player.TeamLevel)
+            if (needLevel <= Singleton<UserData>.me.player.TeamLevel)
             {
                 enchantPanel.SetActive(true);
             }

@@ -60,9 +60,9 @@ namespace UI
 
 		private UIPanel logPanel;
 
-		private GameObject obj1;
+		private GameObject infoRoot;
 
-		private GameObject obj2;
+		private GameObject rechargeRoot;
 
 		private UILabel tishi;
 
@@ -118,8 +118,8 @@ namespace UI
 			chongZhi = PanelTools.Find(Root, "ChongZhi/Button");
 			UIEventListener.Get(chongZhi).onClick = OnChongZhiClick;
 			labObj = PanelTools.Find(Root, "ChongZhi/Title");
-			obj1 = PanelTools.Find(Root, "JieMianXinXi");
-			obj2 = PanelTools.Find(Root, "ChongZhi");
+			infoRoot = PanelTools.Find(Root, "JieMianXinXi");
+			rechargeRoot = PanelTools.Find(Root, "ChongZhi");
 			scroll = PanelTools.Find(Root, "JiangLi");
 			tishi = PanelTools.Find<UILabel>(Root, "ChongZhi/Vip");
 			tishi2 = PanelTools.Find<UILabel>(Root, "ChongZhi/Title1");
@@ -172,8 +172,8 @@ namespace UI
 			Game.Ins.InvokeRepet();
 
 			UpdateLogs();
-			var startTime = Utils.GetTime(DataManager.getNewActivityData().activityIds[5000].startTime.ToString());
-			var endTime = Utils.GetTime(DataManager.getNewActivityData().activityIds[5000].endTime.ToString());
+			var startTime = Utils.GetTime(DataManager.getNewActivityData().activityIds[(int)ActivityType.CfXiMei].startTime.ToString());
+			var endTime = Utils.GetTime(DataManager.getNewActivityData().activityIds[(int)ActivityType.CfXiMei].endTime.ToString());
 			isShowReward = true;
 			dataTimeLab.text = string.Format(StringManager.me.GetById(StringIndex.Name974), startTime.Month, startTime.Day, endTime.Month, endTime.Day);
 		}
@@ -212,7 +212,7 @@ namespace UI
 		{
 			// Once the remaining time reaches zero or less, the tick unsubscribes itself after the
 			// last label update.
-			var lastTime = DataManager.getNewActivityData().activityIds[5000].endTime - ServerTime.me.serverTime;
+			var lastTime = DataManager.getNewActivityData().activityIds[(int)ActivityType.CfXiMei].endTime - ServerTime.me.serverTime;
 			if (lastTime > 0)
 			{
 				leftTime.text = Utils.GetTimeActivity(lastTime);
@@ -244,14 +244,14 @@ namespace UI
 		}
 
 		/// <summary>
-		/// Picks digit i from the left of a five-digit value. Example: Num 34567, i 1: kk 10, max
+		/// Picks digit i from the left of a five-digit value. Example: Num 34567, i 1: power 10, max
 		/// 1000, (34567 % 10000) / 1000 = 4.
 		/// </summary>
 		private void ShowResults(int i, int Num)
 		{
-			var kk = 1;
-			for (var k = 0; k < i; k++) kk *= 10;
-			var max = 10000 / kk;
+			var power = 1;
+			for (var k = 0; k < i; k++) power *= 10;
+			var max = 10000 / power;
 			items[i].isPlay = false;
 			items[i].ResState((Num % (max*10)) / max);
 		}
@@ -260,7 +260,7 @@ namespace UI
 		private void OnRollButtonClick(GameObject go)
 		{
 			if (!isClick) return;
-			if (!DataManager.getNewActivityData().activityIds[5000].CheckActivityOpen())
+			if (!DataManager.getNewActivityData().activityIds[(int)ActivityType.CfXiMei].CheckActivityOpen())
 			{
 				PanelManage.me.ShowCommonTips(StringManager.me.GetById(StringIndex.Name971), ErrorID.Def);
 				return;
@@ -374,8 +374,8 @@ namespace UI
 			var leftTime = cfgTime() - UserData.me.player.Event.CnfFineSister;
 			if (leftTime == 0)
 			{
-				obj1.SetActive(false);
-				obj2.SetActive(true);
+				infoRoot.SetActive(false);
+				rechargeRoot.SetActive(true);
 				// VIP 14 is the top tier shown, so there is no higher limit to suggest and no
 				// top-up button.
 				if (UserData.me.player.Vip >= 14)
@@ -408,8 +408,8 @@ namespace UI
 				}
 				return;
 			}
-			obj1.SetActive(true);
-			obj2.SetActive(false);
+			infoRoot.SetActive(true);
+			rechargeRoot.SetActive(false);
 			leftNum.text = leftTime.ToString();
 			myDiamond.text = UserData.me.player.Diamond.ToString();
 			// Reward2 is keyed by the 1-based number of the next roll. If the key is missing, the

@@ -40,8 +40,8 @@ namespace UI{
 
 		protected override void Initimp(List<GameObject> prefabs)
 		{
-			PanelTools.Find<UILabel>(Root, "Bg /Label").text = DataManager.getNewActivityData().activityIds[6008].mData.Name;
-			PanelTools.Find<UILabel>(Root, "MiaoShu").text = DataManager.getNewActivityData().activityIds[6008].mData.Desc;
+			PanelTools.Find<UILabel>(Root, "Bg /Label").text = DataManager.getNewActivityData().activityIds[(int)ActivityType.CFSingleb].mData.Name;
+			PanelTools.Find<UILabel>(Root, "MiaoShu").text = DataManager.getNewActivityData().activityIds[(int)ActivityType.CFSingleb].mData.Desc;
 			cdTime = PanelTools.Find<UILabel>(Root, "Time");
 			m_clostBtn = PanelTools.Find(Root, "CloseButton");
 			Debuger.Log(prefabs.Count + "~~~~" + prefabs[0]);
@@ -127,7 +127,7 @@ namespace UI{
 
 		private void UpdateActivityTime()
 		{
-			var lastTime = DataManager.getNewActivityData().activityIds[6008].endTime - ServerTime.me.serverTime;
+			var lastTime = DataManager.getNewActivityData().activityIds[(int)ActivityType.CFSingleb].endTime - ServerTime.me.serverTime;
 			if (lastTime > 0)
 			{
 				cdTime.text = Utils.GetTimeActivity(lastTime);
@@ -183,8 +183,8 @@ namespace UI{
 			{
 				UpdateShow(i,Utils.RewardItem(data.Reward[i]));
 			}
-			var szk =Singleton<Table<ProductData>>.me.GetById(mData.Id);
-			TiaoJian.text = string.Format(StringManager.me.GetById(StringIndex.Name1402), szk.Price);
+			var product =Singleton<Table<ProductData>>.me.GetById(mData.Id);
+			TiaoJian.text = string.Format(StringManager.me.GetById(StringIndex.Name1402), product.Price);
 			UpdateState();
 		}
 
@@ -202,12 +202,12 @@ namespace UI{
 		}
 
 		public void UpdateState(){
-			var szz = UserData.me.player.Event.SingleReward;
+			var singleRewards = UserData.me.player.Event.SingleReward;
 			// state falls back to 0 (not yet bought) when there is no entry for this product.
 			state = 0;
-			if (szz!=null && szz.ContainsKey(mData.Id))
+			if (singleRewards!=null && singleRewards.ContainsKey(mData.Id))
 			{
-				state = szz[mData.Id].Status;
+				state = singleRewards[mData.Id].Status;
 			}
 			// 0 = not yet bought, goes to the VIP top-up screen. 1 = claimable, sends the claim. 2
 			// = already claimed, does nothing.
@@ -227,12 +227,12 @@ namespace UI{
 					break;
 			}
 			btn.gameObject.SetActive(true);
-			int szk = 0;
-			if (szz!=null && szz.ContainsKey(mData.Id))
+			int count = 0;
+			if (singleRewards!=null && singleRewards.ContainsKey(mData.Id))
 			{
-				szk = szz[mData.Id].Count;
+				count = singleRewards[mData.Id].Count;
 			}
-			times.text = StringManager.me.GetById(StringIndex.Name1404) + szk + "/" + mData.Count;
+			times.text = StringManager.me.GetById(StringIndex.Name1404) + count + "/" + mData.Count;
 		}
 	
 		private void OnBtnClick(GameObject go)

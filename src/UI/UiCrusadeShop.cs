@@ -89,14 +89,14 @@ namespace UI
         /// </summary>
         private void UpdateNeedCount()
         {
-            SystemRefreshCostData needData = Table<SystemRefreshCostData>.me.GetById(16);
+            SystemRefreshCostData needData = Table<SystemRefreshCostData>.me.GetById((int)RefreshCostType.FateStayNightShop);
             RefIcon.spriteName = GameData.Ins.SetHuoBiIcon(needData);
             int count = Client.Data.UserData.me.player.ExpdShop.RefNum;
             // Once the refresh count runs past the price table, the last price is used, for
             // example with three prices a count of 5 uses index 2.
             if (count >= needData.NeedMoney.Length)
             {
-                count = (int)needData.NeedMoney.Length - 1;
+                count = needData.NeedMoney.Length - 1;
             }
             DataMgr.DataManager.getCrusadeData().ShopRefJiFen = needData.NeedMoney[count];
         }
@@ -159,7 +159,7 @@ namespace UI
             item.numsLabel.text = Mathf.Abs(nums).ToString();
             
             item.nameLabel.text = itemData.Name;
-            item.suiPian.SetActive(itemData.ItemType == 9 ? true : false);
+            item.suiPian.SetActive(itemData.ItemType == (int)ItemTypeEnum.ITEM_TYPE_CHIP ? true : false);
 
             if (Mathf.Abs(nums) > 1)
             {
