@@ -1,6 +1,6 @@
 /// <summary>
 /// Values are explicit and gapped; members after an explicit value count up from it, so VipShop is
-/// 17 and KofShop 33.
+/// 18 and KofShop 33.
 /// </summary>
 public enum RefreshCostType
 {
