@@ -1009,7 +1009,7 @@ namespace UI
                 {
                     // A slot counts as empty when its id resolves to no spirit card. An id of 0 is
                     // therefore empty too.
-                    Card tempGridCard = (Card)Singleton<CardList>.me.GetSingleGodCard(tempEmbattle[i + 6]);
+                    Card tempGridCard = Singleton<CardList>.me.GetSingleGodCard(tempEmbattle[i + 6]);
                     if (tempGridCard == null)
                     {
                         tempGridCard = gc.Card;
@@ -1199,7 +1199,7 @@ namespace UI
 			for (int i = start; i < end; i++)
 			{               
 				// A slot is empty when its id resolves to no card, and 0 resolves to none.
-				Card tempGridCard = (Card)Singleton<CardList>.me.GetSingleCard(embattle[i]);
+				Card tempGridCard = Singleton<CardList>.me.GetSingleCard(embattle[i]);
 				if (tempGridCard == null) 
 				{
 					tempGridCard = item.Card;//克隆卡牌数据
@@ -1272,7 +1272,7 @@ namespace UI
                     m_godAnimalGrid[i - 6].SetActive(true);
                     UIGrid1Item data = m_godAnimalGrid[i - 6].GetComponent<UIGrid1Item>();
                     data.id = i;
-                    Card tempGridCard = (Card)Singleton<CardList>.me.GetSingleGodCard(tempempty[i]);
+                    Card tempGridCard = Singleton<CardList>.me.GetSingleGodCard(tempempty[i]);
                     InitGodUpGrid(tempGridCard, m_godAnimalGrid[i - 6]);
                 }
                 setGodAnimalSelect();
@@ -1287,7 +1287,7 @@ namespace UI
                     UpGridCard[i].SetActive(true);
                     UIGrid1Item data = UpGridCard[i].GetComponent<UIGrid1Item>();
                     data.id = i;
-                    Card tempGridCard = (Card)Singleton<CardList>.me.GetSingleCard(tempempty[start]);
+                    Card tempGridCard = Singleton<CardList>.me.GetSingleCard(tempempty[start]);
                     start++;
                     InitUpGrid(tempGridCard, UpGridCard[i]);
                 }

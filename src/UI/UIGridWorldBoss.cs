@@ -43,7 +43,7 @@ namespace UI
             GameData.Ins.m_gridTempArr = Singleton<PlayerPrefabManager>.me.GetFromLocalIntArray(PlayerPreName.GridWorldBossAttack, DataManager.getWordBossData().m_WorldBossInfo.WorldBoss.BossID.ToString(), 21);
 
             // The selected god id is saved apart from the lineup and defaults to 0.
-            GameData.Ins.mCurrentGridSelectGodId = Singleton<PlayerPrefabManager>.me.GetFromLocalInt(PlayerPreName.GridWorldBossAttack1, (int)0);
+            GameData.Ins.mCurrentGridSelectGodId = Singleton<PlayerPrefabManager>.me.GetFromLocalInt(PlayerPreName.GridWorldBossAttack1, 0);
         }
 
         protected override void InitAttackUpShow()

@@ -38,7 +38,7 @@ namespace UI
             GameData.Ins.m_gridTempArr = Singleton<PlayerPrefabManager>.me.GetFromLocalIntArray(PlayerPreName.GridWorldBossDefend, DataManager.getWordBossData().m_WorldBossInfo.WorldBoss.BossID.ToString(), 21);
           
             //名将
-            GameData.Ins.mCurrentGridSelectGodId = Singleton<PlayerPrefabManager>.me.GetFromLocalInt(PlayerPreName.GridWorldBossDefend1, (int)0);
+            GameData.Ins.mCurrentGridSelectGodId = Singleton<PlayerPrefabManager>.me.GetFromLocalInt(PlayerPreName.GridWorldBossDefend1, 0);
         }
 
         protected override void onShow()

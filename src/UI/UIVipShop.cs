@@ -171,7 +171,7 @@ namespace UI
             ShopItemArr.Add(go);
             ShopItem item = go.GetComponent<ShopItem>();
             item.m_SellNum = nums;
-            item.index = (int)index;
+            item.index = index;
             item.type = currency;
             item.mItemData = itemData;
 

@@ -112,7 +112,7 @@ namespace UI
             {
                 if(timeLabel)
                 {
-                    timeLabel.text = String.Format("{0,2:D2}:{1,2:D2}:{2,2:D2}", (int)(curT / 3600), (int)((int)(curT %3600) / 60), (int)(curT % 60));
+                    timeLabel.text = String.Format("{0,2:D2}:{1,2:D2}:{2,2:D2}", (int)(curT / 3600), (int)(curT %3600) / 60, (int)(curT % 60));
                 }
                 curT += Time.deltaTime;
                 // Unlock checks run on the first frame and then every 15000 frames, not on a fixed

@@ -52,7 +52,7 @@ namespace UI
                     // are skipped.
                     if (_item.Changed >= 0)
                     {
-                        Client.Data.Item _clienItem = Utils.GetItem((int)_item.Id, 1);
+                        Client.Data.Item _clienItem = Utils.GetItem(_item.Id, 1);
                         _clienItem.count = _item.Changed;
                         _clienItem.ShowName = true;
                         DataManager.getUtilsRewardData().AddToArrayList(_clienItem, isReceiveRepeat);
@@ -175,7 +175,7 @@ namespace UI
             _cardItem.item = Singleton<Table<ItemData>>.me.GetById(newCard.Card.Id).Clone();
             _cardItem.item.Id = newCard.Card.Id;
             _cardItem.item.Quality = newCard.Card.Quality;
-            _cardItem.item.Name = Singleton<Table<CardTableData>>.me.GetById((int)(newCard.Card.Id)).CardName;
+            _cardItem.item.Name = Singleton<Table<CardTableData>>.me.GetById(newCard.Card.Id).CardName;
             _cardItem.count = 1;
             _cardItem.ShowName = true;
 
