@@ -12,7 +12,7 @@ namespace UI
         private GameObject rewardParent;
         public GameObject rewardItem;
         public UIGrid grid;
-        private UIScrollView a1;
+        private UIScrollView scrollView;
         public UISprite sp;
         public UIRect sp2;
 
@@ -32,7 +32,7 @@ namespace UI
             rewardParent = PanelTools.FindChild(Root, "RewardGrid");
             rewardItem = PanelTools.FindChild(Root, "Reward");
             grid = PanelTools.Find<UIGrid>(Root, "ScrollView_zhangjieSelect/Scroll View2");
-            a1 = PanelTools.Find<UIScrollView>(Root, "ScrollView_zhangjieSelect/Scroll View2");
+            scrollView = PanelTools.Find<UIScrollView>(Root, "ScrollView_zhangjieSelect/Scroll View2");
 
             sp = PanelTools.Find<UISprite>(Root, "ScrollView_zhangjieSelect/Scroll View2");
             sp2 = PanelTools.Find<UISprite>(Root, "ScrollView_zhangjieSelect/Scroll View2");
@@ -45,7 +45,7 @@ namespace UI
         {
             base.update();
             // Called every frame to keep the scroll view pulled back inside its bounds.
-            a1.RestrictWithinBounds(true);
+            scrollView.RestrictWithinBounds(true);
 
         }
 
