@@ -195,17 +195,17 @@ namespace UI
 		public void UpdateTopListData()
 		{
 			int totalId = Singleton<UserData>.me.player.Event.TotalCheckIn.TotalId;
-			TotalSignData byId = Singleton<Table<TotalSignData>>.me.GetById(totalId);
+			TotalSignData totalSignData = Singleton<Table<TotalSignData>>.me.GetById(totalId);
 			totalSignTime.text = "(" + Singleton<UserData>.me.player.Event.TotalCheckIn.TotalCount + "/" + Singleton<UserData>.me.player.Event.TotalCheckIn.DrawCount + ")";
-			Client.Data.Item[] array = new Client.Data.Item[3]
+			Client.Data.Item[] rewardItems = new Client.Data.Item[3]
 			{
-				Utils.RewardItem(byId.Reward1),
-				Utils.RewardItem(byId.Reward2),
-				Utils.RewardItem(byId.Reward3)
+				Utils.RewardItem(totalSignData.Reward1),
+				Utils.RewardItem(totalSignData.Reward2),
+				Utils.RewardItem(totalSignData.Reward3)
 			};
 			for (int i = 0; i < _totalitemList.Count; i++)
 			{
-				_totalitemList[i].UpdateUI(array[i], 0);
+				_totalitemList[i].UpdateUI(rewardItems[i], 0);
 			}
 			UpdateCanGetState();
 			UpdateRedPoint();
@@ -483,8 +483,8 @@ namespace UI
 				{
 				case 1:
 				{
-					ItemData byId4 = Singleton<Table<ItemData>>.me.GetById(signDayData.ItemId);
-					panel.Display(num, byId4, go, -60);
+					ItemData tableItemData = Singleton<Table<ItemData>>.me.GetById(signDayData.ItemId);
+					panel.Display(num, tableItemData, go, -60);
 					break;
 				}
 				case 2:
@@ -502,8 +502,8 @@ namespace UI
 				}
 				case 3:
 				{
-					CardTableData byId3 = Singleton<Table<CardTableData>>.me.GetById(signDayData.ItemId);
-					panel2.Display(byId3, byId3.Level, go, 120);
+					CardTableData cardData = Singleton<Table<CardTableData>>.me.GetById(signDayData.ItemId);
+					panel2.Display(cardData, cardData.Level, go, 120);
 					break;
 				}
 				case 4:
@@ -565,57 +565,57 @@ namespace UI
 				}
 				else if (msgId == Convert.ToInt32(MsgId.ACK_COIN))
 				{
-					Net.Data.BaseNetData baseNetData = MsgJson.JsonDeserializeObject<Net.Data.BaseNetData>(allData[i].Data);
-					Client.Data.Item obj = Utils.CreateClientItem(baseNetData.Changed, 100002, Singleton<StringManager>.me.GetById(StringIndex.Name577), "JinBi01", 10000, true);
-					Utils.AddToArrayList(obj, DataManager.getMailData().mItemList);
+					Net.Data.BaseNetData coinData = MsgJson.JsonDeserializeObject<Net.Data.BaseNetData>(allData[i].Data);
+					Client.Data.Item coinItem = Utils.CreateClientItem(coinData.Changed, 100002, Singleton<StringManager>.me.GetById(StringIndex.Name577), "JinBi01", 10000, true);
+					Utils.AddToArrayList(coinItem, DataManager.getMailData().mItemList);
 				}
 				else if (msgId == Convert.ToInt32(MsgId.ACK_DIAMOND))
 				{
-					Net.Data.BaseNetData baseNetData2 = MsgJson.JsonDeserializeObject<Net.Data.BaseNetData>(allData[i].Data);
+					Net.Data.BaseNetData diamondData = MsgJson.JsonDeserializeObject<Net.Data.BaseNetData>(allData[i].Data);
 					// Diamond, gem coin and gem token rewards are only listed when the change is
 					// positive, while coin, stamina and experience are listed whatever their sign.
-					if (baseNetData2.Changed > 0)
+					if (diamondData.Changed > 0)
 					{
-						Client.Data.Item obj2 = Utils.CreateClientItem(baseNetData2.Changed, 100001, Singleton<StringManager>.me.GetById(StringIndex.Name578), "ZuanShi01", 10001, true);
-						Utils.AddToArrayList(obj2, DataManager.getMailData().mItemList);
+						Client.Data.Item diamondItem = Utils.CreateClientItem(diamondData.Changed, 100001, Singleton<StringManager>.me.GetById(StringIndex.Name578), "ZuanShi01", 10001, true);
+						Utils.AddToArrayList(diamondItem, DataManager.getMailData().mItemList);
 					}
 				}
 				else if (msgId == Convert.ToInt32(MsgId.ACK_VIGOUR))
 				{
 					Net.Data.VigourChange vigourChange = MsgJson.JsonDeserializeObject<Net.Data.VigourChange>(allData[i].Data);
-					Client.Data.Item obj3 = Utils.CreateClientItem(vigourChange.Changed, 100010, Singleton<StringManager>.me.GetById(StringIndex.Name582), "TiLi01", 10000, true);
-					Utils.AddToArrayList(obj3, DataManager.getMailData().mItemList);
+					Client.Data.Item vigourItem = Utils.CreateClientItem(vigourChange.Changed, 100010, Singleton<StringManager>.me.GetById(StringIndex.Name582), "TiLi01", 10000, true);
+					Utils.AddToArrayList(vigourItem, DataManager.getMailData().mItemList);
 				}
 				else if (msgId == Convert.ToInt32(MsgId.ACK_LEVEL_AND_EXP))
 				{
 					Net.Data.CardLevelAndExp cardLevelAndExp = MsgJson.JsonDeserializeObject<Net.Data.CardLevelAndExp>(allData[i].Data);
-					Client.Data.Item obj4 = Utils.CreateClientItem(cardLevelAndExp.Changed, 100005, Singleton<StringManager>.me.GetById(StringIndex.Name581), "100001", 10000, true);
-					Utils.AddToArrayList(obj4, DataManager.getMailData().mItemList);
+					Client.Data.Item expItem = Utils.CreateClientItem(cardLevelAndExp.Changed, 100005, Singleton<StringManager>.me.GetById(StringIndex.Name581), "100001", 10000, true);
+					Utils.AddToArrayList(expItem, DataManager.getMailData().mItemList);
 				}
 				else if (msgId == Convert.ToInt32(MsgId.ACK_TEAM_LEVEL))
 				{
 					// Team level rewards reuse the same id, name and icon as card experience, so
 					// both show as the same kind of entry.
-					Net.Data.CardLevelAndExp cardLevelAndExp2 = MsgJson.JsonDeserializeObject<Net.Data.CardLevelAndExp>(allData[i].Data);
-					Client.Data.Item obj5 = Utils.CreateClientItem(cardLevelAndExp2.Changed, 100005, Singleton<StringManager>.me.GetById(StringIndex.Name581), "100001", 10000, true);
-					Utils.AddToArrayList(obj5, DataManager.getMailData().mItemList);
+					Net.Data.CardLevelAndExp teamLevelAndExp = MsgJson.JsonDeserializeObject<Net.Data.CardLevelAndExp>(allData[i].Data);
+					Client.Data.Item teamExpItem = Utils.CreateClientItem(teamLevelAndExp.Changed, 100005, Singleton<StringManager>.me.GetById(StringIndex.Name581), "100001", 10000, true);
+					Utils.AddToArrayList(teamExpItem, DataManager.getMailData().mItemList);
 				}
 				else if (msgId == Convert.ToInt32(MsgId.ACK_GEMCOIN))
 				{
-					Net.Data.BaseNetData baseNetData3 = MsgJson.JsonDeserializeObject<Net.Data.BaseNetData>(allData[i].Data);
-					if (baseNetData3.Changed > 0)
+					Net.Data.BaseNetData gemCoinData = MsgJson.JsonDeserializeObject<Net.Data.BaseNetData>(allData[i].Data);
+					if (gemCoinData.Changed > 0)
 					{
-						Client.Data.Item obj6 = Utils.CreateClientItem(baseNetData3.Changed, 100101, Singleton<StringManager>.me.GetById(StringIndex.Name1506), "ZhanBu20", 10101, true);
-						Utils.AddToArrayList(obj6, DataManager.getMailData().mItemList);
+						Client.Data.Item gemCoinItem = Utils.CreateClientItem(gemCoinData.Changed, 100101, Singleton<StringManager>.me.GetById(StringIndex.Name1506), "ZhanBu20", 10101, true);
+						Utils.AddToArrayList(gemCoinItem, DataManager.getMailData().mItemList);
 					}
 				}
 				else if (msgId == Convert.ToInt32(MsgId.ACK_GEMTOKEN))
 				{
-					Net.Data.BaseNetData baseNetData4 = MsgJson.JsonDeserializeObject<Net.Data.BaseNetData>(allData[i].Data);
-					if (baseNetData4.Changed > 0)
+					Net.Data.BaseNetData gemTokenData = MsgJson.JsonDeserializeObject<Net.Data.BaseNetData>(allData[i].Data);
+					if (gemTokenData.Changed > 0)
 					{
-						Client.Data.Item obj7 = Utils.CreateClientItem(baseNetData4.Changed, 100102, Singleton<StringManager>.me.GetById(StringIndex.Name1551), "21", 10101, true);
-						Utils.AddToArrayList(obj7, DataManager.getMailData().mItemList);
+						Client.Data.Item gemTokenItem = Utils.CreateClientItem(gemTokenData.Changed, 100102, Singleton<StringManager>.me.GetById(StringIndex.Name1551), "21", 10101, true);
+						Utils.AddToArrayList(gemTokenItem, DataManager.getMailData().mItemList);
 					}
 				}
 				else if (msgId == Convert.ToInt32(MsgId.ACK_NEW_CARD))
