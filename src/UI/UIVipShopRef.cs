@@ -73,9 +73,9 @@ namespace UI
         //刷新界面
         public virtual void UpdateUi()
         {
-            // The cost row for this dialog is looked up by the fixed id 18, not by
+            // The cost row for this dialog is UIVipShopData.SYSTEM_REF_ID (18), not
             // UiShopData.SYSTEM_REF_ID.
-            SystemRefreshCostData fdata = Singleton<Table<SystemRefreshCostData>>.me.GetById(18);//消耗数据
+            SystemRefreshCostData fdata = Singleton<Table<SystemRefreshCostData>>.me.GetById(UIVipShopData.SYSTEM_REF_ID);//消耗数据
             diamondIcon.spriteName = GameData.Ins.SetHuoBiIcon(fdata);
 
             // RefNum counts refreshes already made, and it indexes the cost array.

@@ -176,7 +176,7 @@ namespace UI
         }
         private void UpdateNeedCount()
         {
-            SystemRefreshCostData byId = Singleton<Table<SystemRefreshCostData>>.me.GetById(0x11);
+            SystemRefreshCostData byId = Singleton<Table<SystemRefreshCostData>>.me.GetById(LabourData.SYSTEM_REF_ID);
             this.RefIcon.spriteName = GameData.Ins.SetHuoBiIcon(byId);
             int refNum = Singleton<UserData>.me.player.Labour.Shop.RefNum;
             // Past the end of the cost table the last price holds: with 3 entries, refresh 5 uses

@@ -56,7 +56,7 @@ namespace UI
 
         public void UpdateUi()
         {
-            SystemRefreshCostData byId = Singleton<Table<SystemRefreshCostData>>.me.GetById(0x11);
+            SystemRefreshCostData byId = Singleton<Table<SystemRefreshCostData>>.me.GetById(LabourData.SYSTEM_REF_ID);
             diamondIcon.spriteName = GameData.Ins.SetHuoBiIcon(byId);
             int refNum = Singleton<UserData>.me.player.Labour.Shop.RefNum;
             countLabel.text = refNum.ToString();

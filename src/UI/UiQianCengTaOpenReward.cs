@@ -60,7 +60,7 @@ namespace UI
         int getNeedDiamon()
         {
             int num = 0;
-            SystemRefreshCostData cfg = Singleton<Table<SystemRefreshCostData>>.me.GetById(22);
+            SystemRefreshCostData cfg = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.TowerBoxNeed);
             if (DataManager.getQCTdata().needDiaond >= cfg.NeedMoney.Length)
             {
                 num= cfg.NeedMoney[cfg.NeedMoney.Length - 1];

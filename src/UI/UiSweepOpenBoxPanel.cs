@@ -84,7 +84,7 @@ namespace UI
         int getNeedDiamond(int times)
         {
             int result = 0;
-            SystemRefreshCostData temp = Singleton<Table<SystemRefreshCostData>>.me.GetById(22);
+            SystemRefreshCostData temp = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.TowerBoxNeed);
             if (times >= temp.NeedMoney.Length)
             {
                 result = temp.NeedMoney[temp.NeedMoney.Length - 1];

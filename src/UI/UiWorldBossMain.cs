@@ -461,7 +461,7 @@ namespace UI
             labelBossTip.text = card.Desc;
 
             // 购买消费钻石次数
-            var defaultData = Singleton<Table<SystemRefreshCostData>>.me.GetById(21);
+            var defaultData = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.WorldBossBuyNeed);
             // The price comes from the cost row for the current buy count; once the count reaches
             // the end of the list, the last price is used. For example, with prices [10, 20, 40]
             // and BuyTimes 5, the price is 40.
