@@ -285,7 +285,7 @@ namespace UI{
                             gainPanel.m_GainTypeNum = 0;
                             gainPanel.m_GainHeroid = gotoItemId;
                             break;
-                        case 101:
+                        case (int)ItemType.EQUIP:
                             gainPanel.m_GainTypeNum = 1;
                             gainPanel.m_GainItemId = gotoItemId;
                             break;
@@ -331,7 +331,7 @@ namespace UI{
                     gainPanel.m_GainTypeNum = 0;
                     gainPanel.m_GainHeroid = gotoItemId;
                     break;
-                case 101:
+                case (int)ItemType.EQUIP:
                     gainPanel.m_GainTypeNum = 1;
                     gainPanel.m_GainItemId = gotoItemId;
                     break;

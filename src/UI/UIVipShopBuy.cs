@@ -116,7 +116,7 @@ namespace UI
 
             // ItemType 101 is treated as equipment; its stats are looked up from the equipment
             // table by the same id.
-            if (Singleton<UIVipShopBuyData>.me.m_itemData.ItemType == 101)
+            if (Singleton<UIVipShopBuyData>.me.m_itemData.ItemType == (int)ItemType.EQUIP)
             {
                 equipDis.SetActive(true);
                 equipPos.gameObject.SetActive(true);
