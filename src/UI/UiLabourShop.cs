@@ -176,16 +176,16 @@ namespace UI
         }
         private void UpdateNeedCount()
         {
-            SystemRefreshCostData byId = Singleton<Table<SystemRefreshCostData>>.me.GetById(LabourData.SYSTEM_REF_ID);
-            this.RefIcon.spriteName = GameData.Ins.SetHuoBiIcon(byId);
+            SystemRefreshCostData refreshCost = Singleton<Table<SystemRefreshCostData>>.me.GetById(LabourData.SYSTEM_REF_ID);
+            this.RefIcon.spriteName = GameData.Ins.SetHuoBiIcon(refreshCost);
             int refNum = Singleton<UserData>.me.player.Labour.Shop.RefNum;
             // Past the end of the cost table the last price holds: with 3 entries, refresh 5 uses
             // NeedMoney[2].
-            if (refNum >= byId.NeedMoney.Length)
+            if (refNum >= refreshCost.NeedMoney.Length)
             {
-                refNum = byId.NeedMoney.Length - 1;
+                refNum = refreshCost.NeedMoney.Length - 1;
             }
-            DataManager.getLabourData().ShopRefJifen = byId.NeedMoney[refNum];
+            DataManager.getLabourData().ShopRefJifen = refreshCost.NeedMoney[refNum];
         }
 
         /// <summary>

@@ -110,13 +110,13 @@ namespace UI
             {
                 this.equipDis.SetActive(true);
                 this.equipPos.gameObject.SetActive(true);
-                EquipmentData byId = Singleton<Table<EquipmentData>>.me.GetById(Singleton<UiLabourShopBuyData>.me.mId);
-                this.equipPos.text = "【" + DataManager.getEquipStrengthData().GetEquipType(byId.Type) + "】";
-                string str4 = DataManager.getEquipStrengthData().ShowPropertyToChinese(byId.BaseAttrProperty, byId.BaseAttrValue, false, false, null, null, false);
-                string str = DataManager.getEquipStrengthData().ShowPropertyToChinese(byId.AddadAttr1, 0, false, false, null, null, false);
-                string str2 = DataManager.getEquipStrengthData().ShowPropertyToChinese(byId.AddadAttr2, 0, false, false, null, null, false);
+                EquipmentData equipData = Singleton<Table<EquipmentData>>.me.GetById(Singleton<UiLabourShopBuyData>.me.mId);
+                this.equipPos.text = "【" + DataManager.getEquipStrengthData().GetEquipType(equipData.Type) + "】";
+                string baseAttr = DataManager.getEquipStrengthData().ShowPropertyToChinese(equipData.BaseAttrProperty, equipData.BaseAttrValue, false, false, null, null, false);
+                string addAttr1 = DataManager.getEquipStrengthData().ShowPropertyToChinese(equipData.AddadAttr1, 0, false, false, null, null, false);
+                string addAttr2 = DataManager.getEquipStrengthData().ShowPropertyToChinese(equipData.AddadAttr2, 0, false, false, null, null, false);
                 // Base stat first, a gap, then the two extra stats each on its own line.
-                this.jishushuxing = str4 + "    \n\n" + str + "\n" + str2;
+                this.jishushuxing = baseAttr + "    \n\n" + addAttr1 + "\n" + addAttr2;
                 this.m_itemProperty.text = this.jishushuxing;
             }
             else

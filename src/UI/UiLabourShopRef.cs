@@ -56,20 +56,20 @@ namespace UI
 
         public void UpdateUi()
         {
-            SystemRefreshCostData byId = Singleton<Table<SystemRefreshCostData>>.me.GetById(LabourData.SYSTEM_REF_ID);
-            diamondIcon.spriteName = GameData.Ins.SetHuoBiIcon(byId);
+            SystemRefreshCostData refreshCost = Singleton<Table<SystemRefreshCostData>>.me.GetById(LabourData.SYSTEM_REF_ID);
+            diamondIcon.spriteName = GameData.Ins.SetHuoBiIcon(refreshCost);
             int refNum = Singleton<UserData>.me.player.Labour.Shop.RefNum;
             countLabel.text = refNum.ToString();
             // Same clamp as the shop page: the last price in the table is used for every refresh
             // past the end.
-            if (refNum >= byId.NeedMoney.Length)
+            if (refNum >= refreshCost.NeedMoney.Length)
             {
-                refNum = byId.NeedMoney.Length - 1;
+                refNum = refreshCost.NeedMoney.Length - 1;
             }
-            diamondLabel.text = byId.NeedMoney[refNum].ToString();
+            diamondLabel.text = refreshCost.NeedMoney[refNum].ToString();
             // Writes the cost the shop callback checks, so what is shown and what is charged
             // agree.
-            DataManager.getLabourData().ShopRefJifen = byId.NeedMoney[refNum];
+            DataManager.getLabourData().ShopRefJifen = refreshCost.NeedMoney[refNum];
         }
 
         public void AddEvent(BackHandle handle)
