@@ -164,8 +164,7 @@ namespace UI
             // mineModelWidth per mineItemWidth of scroll. Example: at x = 4 the anchor equals
             // mineModelStartX; at x = 1141.778 it is mineModelStartX - 17.7778. mineModelStartX is
             // never assigned here, so it stays at 0.
-            float posX = ((targetPos.x - mineItemStartX) / mineItemWidth) * mineModelWidth + mineModelStartX;
-            return posX;
+            return ((targetPos.x - mineItemStartX) / mineItemWidth) * mineModelWidth + mineModelStartX;
         }
 
         private void UpdateModelPos()
