@@ -811,10 +811,10 @@ using UnityEngine;
 			// Replaces the last two digits with 10. For example 10305 becomes 10310, the tenth
 			// stage of the same chapter; if that stage is not cleared, the right arrow is hidden
 			// further down.
-			int sss = instanceId / 100 * 100 + 10;
-			Debuger.Log("====================="+sss);
+			int tenthStageId = instanceId / 100 * 100 + 10;
+			Debuger.Log("====================="+tenthStageId);
 	        
-			if (!Singleton<UserData>.me.player.Instance.Instances.ContainsKey(sss))
+			if (!Singleton<UserData>.me.player.Instance.Instances.ContainsKey(tenthStageId))
                isHideRightBtn = true;
 	        
 			

@@ -605,8 +605,8 @@ namespace UI
             {
                 BagItem item = go.GetComponent<BagItem>();
                 // The tooltip shows how many of the item the bag holds, or 0 if there are none.
-                Item tst = Singleton<UiBagData>.me.GetItemDataById(item.ItemData.item.Id);
-                int itemCount = tst != null ? tst.count : 0;
+                Item ownedItem = Singleton<UiBagData>.me.GetItemDataById(item.ItemData.item.Id);
+                int itemCount = ownedItem != null ? ownedItem.count : 0;
                 itemTips.Display(itemCount, item.ItemData.item, go, 0, 40);
             }
             else

@@ -153,12 +153,12 @@ namespace UI
             OtherInstanceSweeep();
 
             UIActivityTrian ts = PanelManage.me.GetPanel<UIActivityTrian>(PanelID.ActivityTrainPanel);
-            UIActivityShenShou sss = PanelManage.me.GetPanel<UIActivityShenShou>(PanelID.ActivityGodAnimalPanel);
+            UIActivityShenShou shenShouPanel = PanelManage.me.GetPanel<UIActivityShenShou>(PanelID.ActivityGodAnimalPanel);
             UIActivityTrial trial = PanelManage.me.GetPanel<UIActivityTrial>(PanelID.ActivityTrialPanel);
           
             // The activity panels are checked in the same order as in OtherInstanceSweeep. Only
             // when none of them is active does the normal stage path run.
-            if (sss.Root.activeSelf)
+            if (shenShouPanel.Root.activeSelf)
             {
                 if(godCout == 0){
                     PanelManage.me.GetPanel<UIInstanceSweep>(PanelID.InstanceSweepPanel).SetVisible(false);
@@ -231,20 +231,20 @@ namespace UI
 
         public void OtherInstanceSweeep()
         {
-            UIActivityShenShou sss = PanelManage.me.GetPanel<UIActivityShenShou>(PanelID.ActivityGodAnimalPanel);
+            UIActivityShenShou shenShouPanel = PanelManage.me.GetPanel<UIActivityShenShou>(PanelID.ActivityGodAnimalPanel);
             UIActivityTrian ts = PanelManage.me.GetPanel<UIActivityTrian>(PanelID.ActivityTrainPanel);
             UIActivityTrial trial = PanelManage.me.GetPanel<UIActivityTrial>(PanelID.ActivityTrialPanel);
 
-            if (sss.Root.activeSelf)
+            if (shenShouPanel.Root.activeSelf)
             {
                 // Remaining beast attempts are the base times plus purchased VIP times minus times
                 // used. At 0, the buy dialog opens and the sweep panel closes.
                 godCout = (GameData.m_GodTimes + Singleton<Client.Data.UserData>.me.GetRelationExtTimes(Client.Data.ExternalTimesType.VIP_BUY_JINGYUANSHENSHOU) - Singleton<Client.Data.UserData>.me.GetRelationRefTimes(BattleClient.InstanceTimesType.INSTANCE_TIMES_TYPE_GOD_ANIMAL));
-                sss.challageTimesLbl.text = Singleton<StringManager>.me.GetById(StringIndex.Name71) + godCout;
+                shenShouPanel.challageTimesLbl.text = Singleton<StringManager>.me.GetById(StringIndex.Name71) + godCout;
 
                 if (godCout == 0)
                 {
-                    sss.OnBuyClickHandle(null);
+                    shenShouPanel.OnBuyClickHandle(null);
                     PanelManage.me.GetPanel<UIInstanceSweep>(PanelID.InstanceSweepPanel).SetVisible(false);
                     return;
                 }
