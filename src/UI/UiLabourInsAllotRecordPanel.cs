@@ -61,7 +61,7 @@ public class UiLabourInsAllotRecordPanel : PanelBase
     {
         for (int i = 0; i < data.Count; i++)
         {
-            if (data[i].MsgId == 186)
+            if (data[i].MsgId == (int)MsgId.ACK_LABOUR_INSTANCE_LOOTS_LOG)
             {
                 LabourInsLootsLogMsg msg = MsgJson.JsonDeserializeObject<LabourInsLootsLogMsg>(data[i].Data);
                 // Cleared first, so a repeated reply replaces the log instead of adding to it.

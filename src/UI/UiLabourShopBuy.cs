@@ -161,7 +161,7 @@ namespace UI
             for (int i = 0; i < listData.Count; i++)
             {
                 // Message 0x80 carries the authoritative coin balance after the purchase.
-                if (listData[i].MsgId == 0x80)
+                if (listData[i].MsgId == (int)MsgId.ACK_LABOUR_COIN)
                 {
                     Coin msg = MsgJson.JsonDeserializeObject<Coin>(listData[i].Data);
                     Singleton<UserData>.me.player.Labour.Coin = msg.Value;

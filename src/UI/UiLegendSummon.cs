@@ -544,7 +544,7 @@ namespace UI
                 int msgId = listData[i].MsgId;
                 // Message 411 carries the token count, luck and draw count; summonNum's text is
                 // later parsed back to check whether a draw is affordable.
-                if (msgId == 411)
+                if (msgId == (int)MsgId.ACK_SUPERCAST_ITEMCOUNT)
                 {
                     SuperCastItemNum data = MsgJson.JsonDeserializeObject<SuperCastItemNum>(listData[i].Data);
                     summonNum.text = data.Count + string.Empty;
@@ -624,13 +624,13 @@ namespace UI
                 for (int i = 0; i < TurnRewardDatas.Count; i++)
                 {
                     int msgId = TurnRewardDatas[i].MsgId;
-                    if (msgId == 18)
+                    if (msgId == (int)MsgId.ACK_ITEM)
                     {
                         Net.Data.Item rewardItem = MsgJson.JsonDeserializeObject<Net.Data.Item>(TurnRewardDatas[i].Data);
 
                         Utils.AddToArrayList(new Client.Data.Item { ShowName = true,  count = rewardItem.Changed, item = Singleton<Table<ItemData>>.me.GetById(rewardItem.Id) }, DataManager.getMailData().mItemList);
                     }
-                    else if (msgId == 105)
+                    else if (msgId == (int)MsgId.ACK_CARD_TRANSFORM)
                     {
                         BaseNetData info = MsgJson.JsonDeserializeObject<BaseNetData>(TurnRewardDatas[i].Data);
                         for (int j = 0; j < DataManager.getMailData().mItemList.Count; j++)
@@ -647,13 +647,13 @@ namespace UI
                             }
                         }
                     }
-                    else if (msgId == 25)
+                    else if (msgId == (int)MsgId.ACK_NEW_CARD)
                     {
                         NewCard card = MsgJson.JsonDeserializeObject<NewCard>(TurnRewardDatas[i].Data);
                         DataManager.getCrusadeData().AddCarditem(card, true);
                         DataManager.getCallRewardData().mCardList.Add(card);
                     }
-                    else if (msgId == 7)
+                    else if (msgId == (int)MsgId.ACK_COIN)
                     {
                         BaseNetData coin = MsgJson.JsonDeserializeObject<BaseNetData>(TurnRewardDatas[i].Data);
                         Client.Data.Item coinItem = Utils.CreateClientItem(coin.Changed, 100002, Singleton<StringManager>.me.GetById(StringIndex.Name577), "JinBi01", 10000, true);

@@ -150,17 +150,17 @@ namespace UI
         {
             for (int i = 0; i < datalist.Count; i++)
             {
-                if (datalist[i].MsgId == 281 || datalist[i].MsgId == 279 || datalist[i].MsgId == 278)
+                if (datalist[i].MsgId == (int)Net.MsgId.ACK_RANK_BESTCARD || datalist[i].MsgId == (int)Net.MsgId.ACK_RANK_CARDGRID || datalist[i].MsgId == (int)Net.MsgId.ACK_RANK_LEVEL)
                 {
                     Net.Data.NetRankDataBack back = Net.MsgJson.JsonDeserializeObject<Net.Data.NetRankDataBack>(datalist[i].Data);
                     DataMgr.DataManager.getRankingData().InitItemData(back.RankData);
                 }
-                else if (datalist[i].MsgId == 280)
+                else if (datalist[i].MsgId == (int)Net.MsgId.ACK_RANK_AREAN)
                 {
                     Net.Data.ArenaTop back = Net.MsgJson.JsonDeserializeObject<Net.Data.ArenaTop>(datalist[i].Data);
                     DataMgr.DataManager.getRankingData().InitArenaItemData(back);
                 }
-                else if (datalist[i].MsgId == 312)
+                else if (datalist[i].MsgId == (int)Net.MsgId.ACK_RANK_MINE)
                 {
                     Net.Data.NetRankDataBack back = Net.MsgJson.JsonDeserializeObject<Net.Data.NetRankDataBack>(datalist[i].Data);
                     DataMgr.DataManager.getRankingData().InitItemData(back.RankData, true);
