@@ -977,16 +977,16 @@ namespace UI
             {
                 Debug.Log(gc.Card.data.FinalAttack);
                 int index = godIndex();
-                int temp = 0;
+                int filledCount = 0;
                 for (int i = 6; i < 11; i++)
                 {
                     if (tempEmbattle[i] != 0)
-                        temp++;
+                        filledCount++;
                 }
                 int unlockNum = DataManager.getGridData().mUnlockGodAnimalGridNums;
                 // Full when the filled spirit slots reach the unlocked count. At 5 the max-reached
                 // tip appears. Otherwise the tip names the next count to unlock.
-                if (temp >= unlockNum)
+                if (filledCount >= unlockNum)
                 {
                     if (unlockNum == 5)
                         GameData.Ins.ShowTips(Singleton<StringManager>.me.GetById(StringIndex.Name155), 2);
@@ -1155,15 +1155,15 @@ namespace UI
 
             if (type == 1)
             {
-                int temp = 0;
+                int filledCount = 0;
                 for (int j = 0; j < 6; j++)
                 {
                     if (embattle[j] != 0)
-                        temp++;
+                        filledCount++;
                 }
                 // The hero side is full once the placed count reaches the unlocked count. Which
                 // slots are empty does not matter.
-                if (temp >= unlockNum)
+                if (filledCount >= unlockNum)
                 {
                     if (unlockNum == 5)
                         logType = 0;
@@ -1177,16 +1177,16 @@ namespace UI
             }
             else
             {
-                int temp = 0;
+                int filledCount = 0;
                 // Both assist groups share one limit: filled entries 11-20 against both unlock
                 // counts added together. 10 means both groups are fully unlocked.
                 for (int j = 11; j < embattle.Length; j++)
                 {
                     if (embattle[j] != 0)
-                        temp++;
+                        filledCount++;
                 }
                 int unlockedAllNum = DataManager.getGridData().unlockAidOneNums + DataManager.getGridData().unlockAidTwoNums;
-                if (temp >= unlockedAllNum)
+                if (filledCount >= unlockedAllNum)
                 {
                     if (unlockedAllNum == 10)
                         logType = 2;
@@ -1358,7 +1358,7 @@ namespace UI
         /// </summary>
         protected int[] GetGridInts(int[] _embattle)
         {
-            int[] temp = new int[21];
+            int[] packed = new int[21];
             //离散性
             int index = 0;
             int startIndex2 = 6;
@@ -1370,7 +1370,7 @@ namespace UI
                 {
                     if (_embattle[j] != 0)
                     {
-                        temp[index] = _embattle[j];
+                        packed[index] = _embattle[j];
                         index++;
                     }
                 }
@@ -1378,7 +1378,7 @@ namespace UI
                 {
                     if (_embattle[j] != 0)
                     {
-                        temp[startIndex2] = _embattle[j];
+                        packed[startIndex2] = _embattle[j];
                         startIndex2++;
                     }
                 }
@@ -1386,7 +1386,7 @@ namespace UI
                 {
                     if (_embattle[j] != 0)
                     {
-                        temp[startIndex3] = _embattle[j];
+                        packed[startIndex3] = _embattle[j];
                         startIndex3++;
                     }
                 }
@@ -1394,12 +1394,12 @@ namespace UI
                 {
                     if (_embattle[j] != 0)
                     {
-                        temp[startIndex4] = _embattle[j];
+                        packed[startIndex4] = _embattle[j];
                         startIndex4++;
                     }
                 }
             }
-            return temp;
+            return packed;
         }
         //0为空排最后
         public int ComapareByZero(int x,int y)
