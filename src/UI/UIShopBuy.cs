@@ -114,12 +114,12 @@ namespace UI
             {
                 itemsDis.SetActive(false);
                 equipDis.SetActive(true);
-                EquipmentData temp = Singleton<Table<EquipmentData>>.me.GetById(Singleton<UiShopBuyData>.me.mId);
-                equipPos.text = "【" + DataManager.getEquipStrengthData().GetEquipType(temp.Type) + "】";
+                EquipmentData equipData = Singleton<Table<EquipmentData>>.me.GetById(Singleton<UiShopBuyData>.me.mId);
+                equipPos.text = "【" + DataManager.getEquipStrengthData().GetEquipType(equipData.Type) + "】";
                 equipPos.gameObject.SetActive(true);
-                string baseAttr = DataManager.getEquipStrengthData().ShowPropertyToChinese(temp.BaseAttrProperty, temp.BaseAttrValue, false, false);
-                string pEn1 = DataManager.getEquipStrengthData().ShowPropertyToChinese(temp.AddadAttr1, 0, false, false);
-                string pEn2 = DataManager.getEquipStrengthData().ShowPropertyToChinese(temp.AddadAttr2, 0, false, false);
+                string baseAttr = DataManager.getEquipStrengthData().ShowPropertyToChinese(equipData.BaseAttrProperty, equipData.BaseAttrValue, false, false);
+                string pEn1 = DataManager.getEquipStrengthData().ShowPropertyToChinese(equipData.AddadAttr1, 0, false, false);
+                string pEn2 = DataManager.getEquipStrengthData().ShowPropertyToChinese(equipData.AddadAttr2, 0, false, false);
                 jishushuxing = baseAttr + "    \n\n" + pEn1 + "\n" + pEn2;
                 m_itemProperty.text = jishushuxing;
             }

@@ -26,9 +26,9 @@ namespace UI
         {
             base.onShow();
             // Places the tip where the last press happened, converted into UI root space.
-            Vector3 temp = Game.Ins.mUIRoot.transform.InverseTransformPoint(GameData.Ins.mMousePressPos);
-            Debuger.Log(temp);
-            Root.transform.localPosition = temp;
+            Vector3 localPos = Game.Ins.mUIRoot.transform.InverseTransformPoint(GameData.Ins.mMousePressPos);
+            Debuger.Log(localPos);
+            Root.transform.localPosition = localPos;
         }
 
         /// <summary>

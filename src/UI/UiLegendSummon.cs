@@ -255,10 +255,10 @@ namespace UI
                     {
                         GameObject go = PanelTools.AddChild(rewardTimesGrid, legendBoxItem);
                         go.transform.localPosition = new Vector3(0, -j * cellheight);
-                        LegendBoxItem temp = go.GetComponent<LegendBoxItem>();
-                        temp.Id = taskArr[j].Id;
+                        LegendBoxItem boxItem = go.GetComponent<LegendBoxItem>();
+                        boxItem.Id = taskArr[j].Id;
                         ActivityData ad = DataManager.getAllActivityData().GetActivityTableData(id, taskArr[j].Id);
-                        temp.init(taskArr[j], ad);
+                        boxItem.init(taskArr[j], ad);
                         itemArr.Add(go);
                     }
                     break;
@@ -307,19 +307,19 @@ namespace UI
             {
                 GameObject go = PanelTools.AddChild(turnItemList, legendRewardsItem);
                 go.transform.localPosition = posArr[order[i]];
-                LegendRewardsItem temp = go.GetComponent<LegendRewardsItem>();
+                LegendRewardsItem rewardsItem = go.GetComponent<LegendRewardsItem>();
                 // Slots 1, 2, 7 and 8 pass true as the last init argument; all others pass false.
                 if (i == 1 || i == 2 || i == 7 || i == 8)
                 {
-                    temp.init(idarr[i], numArr[i], typeArr[i], true);
+                    rewardsItem.init(idarr[i], numArr[i], typeArr[i], true);
                 }
                 else
                 {
-                    temp.init(idarr[i], numArr[i], typeArr[i], false);
+                    rewardsItem.init(idarr[i], numArr[i], typeArr[i], false);
                 }
                 if (i == 0)
                 {
-                    temp.setUnusual();
+                    rewardsItem.setUnusual();
                 }
                 turnItemArr.Add(go);
             }

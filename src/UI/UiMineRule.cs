@@ -172,15 +172,15 @@ namespace UI
 
         private void SetAddition(int[] nums, StringIndex peopleNumIndex, int index)
         {
-            var tmp = GetItem(MineRuleItemType.Addition, index);
+            var additionItem = GetItem(MineRuleItemType.Addition, index);
             string numStr = StringManager.me.GetById(peopleNumIndex);
             string descFirst = string.Format(StringManager.me.GetById(StringIndex.Name1530), numStr);
 
-            tmp.SetDesc(index, descFirst);
+            additionItem.SetDesc(index, descFirst);
 
             // Each bonus config array needs at least two entries: a coin value first, then a cave
             // money value.
-            tmp.SetItem(nums[0], nums[1]);
+            additionItem.SetItem(nums[0], nums[1]);
         }
     }
 

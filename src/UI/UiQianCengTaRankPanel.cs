@@ -130,8 +130,8 @@ namespace UI
         private void UpdateUI()
         {
             // Best floor reached is the larger of the two progress values.
-            int temp = Singleton<UserData>.me.player.Tower.HistoryProgress >= Singleton<UserData>.me.player.Tower.OneceProgress ? Singleton<UserData>.me.player.Tower.HistoryProgress : Singleton<UserData>.me.player.Tower.OneceProgress;
-            labelTopRank.text = temp.ToString();
+            int bestProgress = Singleton<UserData>.me.player.Tower.HistoryProgress >= Singleton<UserData>.me.player.Tower.OneceProgress ? Singleton<UserData>.me.player.Tower.HistoryProgress : Singleton<UserData>.me.player.Tower.OneceProgress;
+            labelTopRank.text = bestProgress.ToString();
             UpdatePos();
         }
 

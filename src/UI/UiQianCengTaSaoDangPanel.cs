@@ -37,9 +37,9 @@ namespace UI
             commons[0] = PanelTools.Find<UiQCTOneKeySweepReward>(Root, "Container/JiangLi");
             commons[1] = PanelTools.Find<UiQCTSweepBuffBuy>(Root, "Container/Buff");
             commons[2] = PanelTools.Find<UiQCTBoxBuyPanel>(Root, "Container/BaoXiangTip");
-            GameObject cardObj = Singleton<ResourcesPoolMgr>.me.GetResource("UIPrefab/TopMoney/UiTopMoney");
-            GameObject temp = PanelTools.AddChild(Root, cardObj);
-            temp.AddComponent<TopMoney>();
+            GameObject topMoneyPrefab = Singleton<ResourcesPoolMgr>.me.GetResource("UIPrefab/TopMoney/UiTopMoney");
+            GameObject topMoney = PanelTools.AddChild(Root, topMoneyPrefab);
+            topMoney.AddComponent<TopMoney>();
             SetVisible(false);
         }
 

@@ -84,14 +84,14 @@ namespace UI
         int getNeedDiamond(int times)
         {
             int result = 0;
-            SystemRefreshCostData temp = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.TowerBoxNeed);
-            if (times >= temp.NeedMoney.Length)
+            SystemRefreshCostData refreshCost = Singleton<Table<SystemRefreshCostData>>.me.GetById((int)RefreshCostType.TowerBoxNeed);
+            if (times >= refreshCost.NeedMoney.Length)
             {
-                result = temp.NeedMoney[temp.NeedMoney.Length - 1];
+                result = refreshCost.NeedMoney[refreshCost.NeedMoney.Length - 1];
             }
             else
             {
-                result = temp.NeedMoney[times];
+                result = refreshCost.NeedMoney[times];
             }
             return result;
         }

@@ -408,35 +408,35 @@ namespace UI
             }
             for (int i = 0; i < DataMgr.DataManager.getWinData().LevelAndExpList.Count; i++)
             {
-                Client.Data.LevelAndExp temp = DataMgr.DataManager.getWinData().LevelAndExpList[i];
+                Client.Data.LevelAndExp cardLevelExp = DataMgr.DataManager.getWinData().LevelAndExpList[i];
                 GameObject newCardHead = NGUITools.AddChild(HeadParent, HeadIcon);
                 newCardHead.SetActive(true);
                 // Heads are placed 110 apart from x -300. The fourth one (i = 3) sits at x 30.
                 newCardHead.transform.localPosition = new Vector3(-300 + 110 * i, 0, 0);
                 newCardHead.name = "cardHead" + i;
                 UiwinItem item = newCardHead.GetComponent<UiwinItem>();
-                if (temp.levelAndExp.LevelChange > 0)
+                if (cardLevelExp.levelAndExp.LevelChange > 0)
                 {
                     item.levelUpEffect.SetActive(true);
                 }
-                item.LevelLbl.text = "Lv" + temp.levelAndExp.Level;
-                if (temp.levelAndExp.AddExp > 0)
+                item.LevelLbl.text = "Lv" + cardLevelExp.levelAndExp.Level;
+                if (cardLevelExp.levelAndExp.AddExp > 0)
                 {
                     var tObj = newCardHead;
                     tObj.AddComponent<NumberRollingExp>();
-                    tObj.GetComponent<NumberRollingExp>().ItweenValueTo(tObj, temp.levelAndExp.AddExp);                    
+                    tObj.GetComponent<NumberRollingExp>().ItweenValueTo(tObj, cardLevelExp.levelAndExp.AddExp);                    
                 }
                 else
                 {
                     PanelTools.Find(newCardHead, "EXP").SetActive(false);
                 }
-                LevelCardData levelCardInfo = Table<LevelCardData>.me.GetById(temp.levelAndExp.Level);
+                LevelCardData levelCardInfo = Table<LevelCardData>.me.GetById(cardLevelExp.levelAndExp.Level);
                 // Start fill uses exp before the gain and end fill uses exp after it, both divided
                 // by the current card level's exp. For Exp 50, AddExp 30 and a table value of 100,
                 // the bar runs from 0.2 to 0.5.
-                item.ExpFromTo((float)(temp.levelAndExp.Exp - temp.levelAndExp.AddExp) / (float)levelCardInfo.Exp, (float)temp.levelAndExp.Exp / (float)levelCardInfo.Exp);
-                ParameterDef.SetHeadAtlasAndIcon(PanelTools.FindChild<UISprite>(newCardHead, "renwu_Icon"), Utils.GetCard2DFigurelName(temp.data.Id));
-                var card = CardList.me.GetSingleCard(temp.data.Id);
+                item.ExpFromTo((float)(cardLevelExp.levelAndExp.Exp - cardLevelExp.levelAndExp.AddExp) / (float)levelCardInfo.Exp, (float)cardLevelExp.levelAndExp.Exp / (float)levelCardInfo.Exp);
+                ParameterDef.SetHeadAtlasAndIcon(PanelTools.FindChild<UISprite>(newCardHead, "renwu_Icon"), Utils.GetCard2DFigurelName(cardLevelExp.data.Id));
+                var card = CardList.me.GetSingleCard(cardLevelExp.data.Id);
                 if (card != null)
                 {
                     ParameterDef.SetHeadAtlasAndIcon(PanelTools.FindChild<UISprite>(newCardHead, "renwu_Icon"), Utils.GetCard2DFigurelName(card.data.Id, card.card.Foster, false));
@@ -449,10 +449,10 @@ namespace UI
 
                 temp_CurrentCard[i].SetActive(false);
 
-                temp_CardLevelChang.Add(temp.levelAndExp.LevelChange);
+                temp_CardLevelChang.Add(cardLevelExp.levelAndExp.LevelChange);
                 // Each card's coroutine ticks once per frame for every point of exp gained, and
                 // then shows the level-up markers.
-                Game.Ins.StartCoroutine(addExp(Slider, temp.levelAndExp.Exp - temp.levelAndExp.AddExp, temp.levelAndExp.Exp, levelCardInfo.Exp));
+                Game.Ins.StartCoroutine(addExp(Slider, cardLevelExp.levelAndExp.Exp - cardLevelExp.levelAndExp.AddExp, cardLevelExp.levelAndExp.Exp, levelCardInfo.Exp));
                 UISprite quality = PanelTools.FindChild<UISprite>(newCardHead, "Quality");
 
                 if (card != null)

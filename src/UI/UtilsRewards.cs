@@ -39,15 +39,15 @@ namespace UI
             // ACK_ITEM messages, so it must come after them.
             for (int k = 0; k < allData.Count; k++)
             {
-                MsgData temp = allData[k];
-                int _id = temp.MsgId;
+                MsgData msgData = allData[k];
+                int _id = msgData.MsgId;
                 if (_id == System.Convert.ToInt32(MsgId.ACK_ARENA_POS))
                 {
-                    ArenaPosReward _ArenaPosReward = MsgJson.JsonDeserializeObject<ArenaPosReward>(temp.Data);
+                    ArenaPosReward _ArenaPosReward = MsgJson.JsonDeserializeObject<ArenaPosReward>(msgData.Data);
                 }
                 else if (_id == System.Convert.ToInt32(MsgId.ACK_ITEM))
                 {
-                    Net.Data.Item _item = MsgJson.JsonDeserializeObject<Net.Data.Item>(temp.Data);
+                    Net.Data.Item _item = MsgJson.JsonDeserializeObject<Net.Data.Item>(msgData.Data);
                     // A Changed value of 0 still adds a zero-count entry. Only negative changes
                     // are skipped.
                     if (_item.Changed >= 0)
@@ -64,7 +64,7 @@ namespace UI
                 }
                 else if (_id == System.Convert.ToInt32(MsgId.ACK_LEVEL_AND_EXP))
                 {
-                    CardLevelAndExp _heroLevel = MsgJson.JsonDeserializeObject<CardLevelAndExp>(temp.Data);
+                    CardLevelAndExp _heroLevel = MsgJson.JsonDeserializeObject<CardLevelAndExp>(msgData.Data);
                     // Experience and team-level rewards are shown as a fixed pseudo-item built
                     // from the changed amount.
                     Client.Data.Item _clienItem = Utils.CreateClientItem(_heroLevel.Changed, 100005, Singleton<StringManager>.me.GetById(StringIndex.Name581), "100001", 10000, true);
@@ -72,19 +72,19 @@ namespace UI
                 }
                 else if (_id == System.Convert.ToInt32(MsgId.ACK_TEAM_LEVEL))
                 {
-                    CardLevelAndExp _heroLevelExt = MsgJson.JsonDeserializeObject<CardLevelAndExp>(temp.Data);
+                    CardLevelAndExp _heroLevelExt = MsgJson.JsonDeserializeObject<CardLevelAndExp>(msgData.Data);
                     Client.Data.Item _clienItem = Utils.CreateClientItem(_heroLevelExt.Changed, 100005, Singleton<StringManager>.me.GetById(StringIndex.Name581), "100001", 10000, true);
                     DataManager.getUtilsRewardData().AddToArrayList(_clienItem, isReceiveRepeat);
                 }
                 else if (_id == System.Convert.ToInt32(MsgId.ACK_NEW_CARD))
                 {
-                    NewCard _heroCard = MsgJson.JsonDeserializeObject<NewCard>(temp.Data);
+                    NewCard _heroCard = MsgJson.JsonDeserializeObject<NewCard>(msgData.Data);
                     AddCarditem(_heroCard);
                     DataManager.getCallRewardData().AddNewCardList(_heroCard);
                 }
                 else if (_id == System.Convert.ToInt32(MsgId.ACK_GET_GEM_STATUS))
                 {
-                    GemStoneStatus _gemStoneStatus = MsgJson.JsonDeserializeObject<GemStoneStatus>(temp.Data);
+                    GemStoneStatus _gemStoneStatus = MsgJson.JsonDeserializeObject<GemStoneStatus>(msgData.Data);
 
                     // A gem with status 2 is not added to the card rewards.
                     if (_gemStoneStatus.Status != 2)
@@ -94,12 +94,12 @@ namespace UI
                 }
                 else if (_id == System.Convert.ToInt32(MsgId.ACK_STAR_PRIZE))
                 {
-                    InstanceStarMsg _msg = MsgJson.JsonDeserializeObject<InstanceStarMsg>(temp.Data);
+                    InstanceStarMsg _msg = MsgJson.JsonDeserializeObject<InstanceStarMsg>(msgData.Data);
                     Singleton<UserData>.me.player.Instance.StarPrize[_msg.Id] = _msg.Value;
                 }
                 else if (_id == System.Convert.ToInt32(MsgId.ACK_CARD_TRANSFORM))
                 {
-                    BaseNetData _netMsg = MsgJson.JsonDeserializeObject<BaseNetData>(temp.Data);
+                    BaseNetData _netMsg = MsgJson.JsonDeserializeObject<BaseNetData>(msgData.Data);
                     CardStarData _data = Singleton<Table<CardStarData>>.me.GetById(_netMsg.Id);
                     int _num = _data.Star[0];
 
