@@ -105,7 +105,7 @@ namespace UI
         /// </summary>
         private void Init(GameObject go, int index, System.Object obj)
         {
-            UiLabourInsRankItem comp = go.GetComponent<UiLabourInsRankItem>() as UiLabourInsRankItem;
+            UiLabourInsRankItem comp = go.GetComponent<UiLabourInsRankItem>();
             comp.UpdateUi(DataMgr.DataManager.getLabourData().mDamageData[index], index + 1);
         }
         /// <summary>
