@@ -359,7 +359,7 @@ namespace UI
             mSceneCS.LoadModels(cards,_enemy);
         }
         /// <summary>
-        /// isClosePanel blocks the back button until the mask has faded out and DoSomething runs.
+        /// isClosePanel blocks the back button until the mask has faded out and OnMaskHidden runs.
         /// </summary>
         void PlayAnimation()
         {
@@ -375,10 +375,10 @@ namespace UI
         {
             DataMgr.DataManager.getQCTdata().stateIndex = 0;
             GameUIManager.me.SetUIPanelDepth(UIMask.GetInstance().gameObject);
-            UIMask.GetInstance().HideMask(0.5f, 0.5f, DoSomething);// 关闭
+            UIMask.GetInstance().HideMask(0.5f, 0.5f, OnMaskHidden);// 关闭
         }
 
-        void DoSomething()
+        void OnMaskHidden()
         {
             isClosePanel = true;
             mSceneCS.PlayDidAnimation();
