@@ -291,23 +291,23 @@ namespace UI
             mOptimizeScroll.SetData<List<ChannelInfo>>(ItemSetHero, serverdatas, mItem);
         }
 
-        void ItemSetHero(GameObject arg1, int arg2, object arg3)
+        void ItemSetHero(GameObject go, int index, object rowData)
         {
-            List<ChannelInfo> data = arg3 as List<ChannelInfo>;
+            List<ChannelInfo> data = rowData as List<ChannelInfo>;
 
             Debuger.Log("ItemSetHero:" + data.Count);
 
-            UILabel qulabel = PanelTools.FindChild<UILabel>(arg1, "Qu");
+            UILabel qulabel = PanelTools.FindChild<UILabel>(go, "Qu");
             qulabel.text = string.Format(StringManager.me.GetById(StringIndex.Name735), (data[0].ID) + "-" + (data[data.Count - 1].ID));
 
-            bool bselected = (LastLoginIndex == arg2) ? true : false;
-            ItemClickCls cls = new ItemClickCls(arg1, data, OnClickHandle, arg2);
-            GameObject mSelected = PanelTools.Find(arg1, "XuanZhong");
+            bool bselected = (LastLoginIndex == index) ? true : false;
+            ItemClickCls cls = new ItemClickCls(go, data, OnClickHandle, index);
+            GameObject mSelected = PanelTools.Find(go, "XuanZhong");
             mSelected.SetActive(bselected);
 
             if (bselected)
             {
-                OnClickHandle(serverdatas[LastLoginIndex], LastLoginIndex, arg1);
+                OnClickHandle(serverdatas[LastLoginIndex], LastLoginIndex, go);
             }
         }
 
@@ -322,12 +322,12 @@ namespace UI
             mSubOptimizeScroll.SetData(OnItemSetting, datas, mSubItem);
         }
 
-        void OnItemSetting(GameObject arg1, int arg2, object arg3)
+        void OnItemSetting(GameObject go, int index, object rowData)
         {
 
-            ChannelInfo data = arg3 as ChannelInfo;
+            ChannelInfo data = rowData as ChannelInfo;
 
-            UILabel qulabel = PanelTools.FindChild<UILabel>(arg1, "Qu");
+            UILabel qulabel = PanelTools.FindChild<UILabel>(go, "Qu");
 
             ChannelInfo maxdata = serverdatas[serverdatas.Count - 1][serverdatas[serverdatas.Count - 1].Count - 1];
             string strGan = string.Empty;
@@ -341,8 +341,8 @@ namespace UI
             }
             qulabel.text = string.Format(StringManager.me.GetById(StringIndex.Name735), data.ID) + data.Name+ strGan;
 
-            ItemSubClickCls<ChannelInfo> cls = new ItemSubClickCls<ChannelInfo>(arg1, data, OnSubClickHandle);
-            GameObject mSelected = PanelTools.Find(arg1, "XuanZhong");
+            ItemSubClickCls<ChannelInfo> cls = new ItemSubClickCls<ChannelInfo>(go, data, OnSubClickHandle);
+            GameObject mSelected = PanelTools.Find(go, "XuanZhong");
             mSelected.SetActive((data.ID == mChannelInfoData.ID) ? true : false);
         }
 

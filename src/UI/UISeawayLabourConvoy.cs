@@ -71,20 +71,20 @@ namespace UI
 			Game.Ins.SwitchPanel (SwitchPanelType.SwitchOnlyPanel, PanelID.GreatLuXian, null , true);	
 		}
 		
-		private void ItemSet(GameObject arg1, int arg2, System.Object arg3)
+		private void ItemSet(GameObject go, int index, System.Object rowData)
 		{
-			UISeawayLabourConvoyItem us = arg1.GetComponent<UISeawayLabourConvoyItem>();
+			UISeawayLabourConvoyItem us = go.GetComponent<UISeawayLabourConvoyItem>();
 			// With six entries or fewer, each row's background collider is turned off. Above six
 			// it is turned back on, which matters because rows are reused.
 			if (laitems.Count <= 6)
 			{
-				PanelTools.Find<BoxCollider>(arg1, "Bg/Spritebg").enabled = false;
+				PanelTools.Find<BoxCollider>(go, "Bg/Spritebg").enabled = false;
 			} 
 			else
 			{
-				PanelTools.Find<BoxCollider>(arg1, "Bg/Spritebg").enabled = true;
+				PanelTools.Find<BoxCollider>(go, "Bg/Spritebg").enabled = true;
 			}
-			us.InitShow(laitems[arg2]);
+			us.InitShow(laitems[index]);
 
 		}
 	}

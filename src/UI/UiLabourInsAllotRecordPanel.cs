@@ -86,12 +86,12 @@ public class UiLabourInsAllotRecordPanel : PanelBase
         }
     }
     /// <summary>
-    /// arg2 is the row index into logData.
+    /// index is the row index into logData.
     /// </summary>
-    void ItemSet(GameObject arg1, int arg2, object arg3)
+    void ItemSet(GameObject go, int index, object rowData)
     {
-        UiLabourInsAllotItem item = arg1.GetComponent<UiLabourInsAllotItem>();
-        item.UpdateUI(DataManager.getLabourData().logData[arg2]);
+        UiLabourInsAllotItem item = go.GetComponent<UiLabourInsAllotItem>();
+        item.UpdateUI(DataManager.getLabourData().logData[index]);
     }
 }
 }

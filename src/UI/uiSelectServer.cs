@@ -161,17 +161,17 @@ namespace UI
             mRecommendScrollview.transform.localPosition = new Vector3(10000, 0, 0);
             mLoginedOptimizeScroll.SetData<StateInfo>(ItemLoginedSetting, mMapChannelInfoState, mRecommendItem);
         }
-        private void ItemLoginedSetting(GameObject arg1, int arg2, object arg3)
+        private void ItemLoginedSetting(GameObject go, int index, object rowData)
         {
-            var data = arg3 as StateInfo;
+            var data = rowData as StateInfo;
             // Throws if m_msgChannelList has no entry for this ID, for example when a state entry
             // names a server that was filtered out.
-            PanelTools.FindChild<UILabel>(arg1, "Qu").text = string.Format(StringManager.me.GetById(StringIndex.Name735), data.ID) + "：" + m_msgChannelList[data.ID].Name;
-            PanelTools.FindChild<UILabel>(arg1, "Name").text = data.Nick;
-            PanelTools.FindChild<UILabel>(arg1, "LvText").text = "Lv:" + data.Level;
-            PanelTools.Find<UISprite>(arg1, "TouXiangXinXi/TouXiang").spriteName = Client.Data.UserData.me.GetHeadPort(data.HeadPort);
-            PanelTools.Find<UISprite>(arg1, "TouXiangXinXi/TouXiangKuang").spriteName = Client.Data.UserData.me.GetFrameHead(data.Frame);
-            new ItemSubClickCls<StateInfo>(arg1, data, OnLoginedClickHandle);
+            PanelTools.FindChild<UILabel>(go, "Qu").text = string.Format(StringManager.me.GetById(StringIndex.Name735), data.ID) + "：" + m_msgChannelList[data.ID].Name;
+            PanelTools.FindChild<UILabel>(go, "Name").text = data.Nick;
+            PanelTools.FindChild<UILabel>(go, "LvText").text = "Lv:" + data.Level;
+            PanelTools.Find<UISprite>(go, "TouXiangXinXi/TouXiang").spriteName = Client.Data.UserData.me.GetHeadPort(data.HeadPort);
+            PanelTools.Find<UISprite>(go, "TouXiangXinXi/TouXiangKuang").spriteName = Client.Data.UserData.me.GetFrameHead(data.Frame);
+            new ItemSubClickCls<StateInfo>(go, data, OnLoginedClickHandle);
         }
         private void OnLoginedClickHandle(StateInfo datas)
         {
@@ -451,18 +451,18 @@ namespace UI
           
             
         }
-        private void ItemSetHero(GameObject arg1, int arg2, object arg3)
+        private void ItemSetHero(GameObject go, int index, object rowData)
         {
-            var data = arg3 as List<ChannelInfo>;
+            var data = rowData as List<ChannelInfo>;
             Debuger.Log(data.Count);
-            PanelTools.FindChild<UILabel>(arg1, "Qu").text = string.Format(StringManager.me.GetById(StringIndex.Name735), data[0].ID + "-" + data[data.Count - 1].ID);
-            new ItemClickCls(arg1, data, OnClickHandle, arg2);
-            PanelTools.Find(arg1, "XuanZhong").SetActive(false);
+            PanelTools.FindChild<UILabel>(go, "Qu").text = string.Format(StringManager.me.GetById(StringIndex.Name735), data[0].ID + "-" + data[data.Count - 1].ID);
+            new ItemClickCls(go, data, OnClickHandle, index);
+            PanelTools.Find(go, "XuanZhong").SetActive(false);
             // Selecting the remembered page as its item is built fills the server list without a
             // click.
-            if(LastLoginIndex ==  arg2)
+            if(LastLoginIndex ==  index)
             {
-                OnClickHandle(serverdatas[LastLoginIndex], LastLoginIndex, arg1);
+                OnClickHandle(serverdatas[LastLoginIndex], LastLoginIndex, go);
             }
         }
 
@@ -485,15 +485,15 @@ namespace UI
             // Dragging is switched off because the view shows at most ten entries.
             mSubOptimizeScroll.getScrollView.enabled = false;
         }
-        private void OnItemSetting(GameObject arg1, int arg2, object arg3)
+        private void OnItemSetting(GameObject go, int index, object rowData)
         {
 
-            var data = arg3 as ChannelInfo;
-            PanelTools.FindChild<UILabel>(arg1, "Qu").text = string.Format(StringManager.me.GetById(StringIndex.Name735), data.ID) + "：" + data.Name;
-            new ItemSubClickCls<ChannelInfo>(arg1, data, OnSubClickHandle);
+            var data = rowData as ChannelInfo;
+            PanelTools.FindChild<UILabel>(go, "Qu").text = string.Format(StringManager.me.GetById(StringIndex.Name735), data.ID) + "：" + data.Name;
+            new ItemSubClickCls<ChannelInfo>(go, data, OnSubClickHandle);
             // Throws when mChannelInfoData is null, which happens only if no server was ever
             // chosen.
-            PanelTools.Find(arg1, "XuanZhong").SetActive(data.ID == mChannelInfoData.ID ? true:false) ;
+            PanelTools.Find(go, "XuanZhong").SetActive(data.ID == mChannelInfoData.ID ? true:false) ;
         }
 
         private void OnSubClickHandle(ChannelInfo datas)
