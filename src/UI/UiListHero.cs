@@ -201,12 +201,12 @@ namespace UI
 
 			// This is the y of the split line below the owned rows, with 120 units per row; 3 rows
 			// give 154 - 360 = -206. Zero owned heroes leave the line at 154.
-			int num1 = 154 - y * 120;
+			int splitLineY = 154 - y * 120;
 
-			m_splitLine.transform.localPosition = new Vector3(0, num1, 0);
+			m_splitLine.transform.localPosition = new Vector3(0, splitLineY, 0);
 			// The summon grid sits 80 units below the split line, so its top follows the owned
 			// list's height. With 3 rows it lands at y = -286.
-			m_grid1.transform.localPosition = new Vector3(-204, num1 - 20 - 60, 0);
+			m_grid1.transform.localPosition = new Vector3(-204, splitLineY - 20 - 60, 0);
 
 			for (int i = 0; i < Singleton<UiListHeroData>.me.m_HeroFraglist.Count; i++)
 			{
@@ -649,7 +649,7 @@ namespace UI
 		private void SetColorAndText(ref UILabel label, ref UILabel Sign,  int Quality)
 		{
 			Color color = new Color(1f, 1f, 1f);
-			int csize = 1;
+			int step = 1;
 			if (Quality == 1)
 			{
 				
@@ -659,46 +659,46 @@ namespace UI
 			{
 				
 				color = new Color(7f / 255, 216f / 255, 155f / 255);
-				csize = 2;
+				step = 2;
 			}
 			else if (Quality <= 6)
 			{
 				
 				color = new Color(1f / 255, 156f / 255, 1f);
-				csize = 4;
+				step = 4;
 			}
 			else if (Quality <= 10)
 			{
 				
 				color = new Color(228f / 255, 0f / 255, 1f);
-				csize = 7;
+				step = 7;
 			}
 			else if (Quality <= 14)
 			{
 				
 				color = new Color(1f, 166f / 255, 12f);
-				csize = 11;
+				step = 11;
 			}
 			else
 			{
-				csize = 11;
+				step = 11;
 			}
 
-		    int num1 = 0;
+		    int aboveStep = 0;
 			label.color = color;
-			label.text = GetQuaStr(Quality, csize,out num1);
-			Sign.text = num1 > 0 ? "+" : string.Empty;
+			label.text = GetQuaStr(Quality, step,out aboveStep);
+			Sign.text = aboveStep > 0 ? "+" : string.Empty;
 			Sign.color = color;
 		}
 
-		private string GetQuaStr(int Quality, int Color,out int num)
+		private string GetQuaStr(int Quality, int step,out int aboveStep)
 		{
-			// A quality at or below its step gives an empty string and a num of 0 or less.
-			num = Quality - Color;
+			// A quality at or below its step gives an empty string and an aboveStep of 0 or less.
+			aboveStep = Quality - step;
 			string rtnstr = string.Empty;
-			if (num > 0)
+			if (aboveStep > 0)
 			{
-				rtnstr = num.ToString();
+				rtnstr = aboveStep.ToString();
 			}
 			return rtnstr;
 		}
