@@ -53,7 +53,7 @@ namespace UI
 
         protected override void Initimp(List<GameObject> prefabs)
         {
-            PanelTools.Find<UILabel>(Root, "MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[117].mData.Desc;
+            PanelTools.Find<UILabel>(Root, "MiaoShu").text = DataMgr.DataManager.getNewActivityData().activityIds[(int)ActivityType.LoginVip].mData.Desc;
             m_clostBtn = PanelTools.Find(Root, "CloseButton");
             Debuger.Log(prefabs.Count + "~~~~" + prefabs[0]);
             rewardItem = prefabs[1];
