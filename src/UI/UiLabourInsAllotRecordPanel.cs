@@ -61,7 +61,7 @@ public class UiLabourInsAllotRecordPanel : PanelBase
     {
         for (int i = 0; i < data.Count; i++)
         {
-            if (data[i].MsgId == 186)
+            if (data[i].MsgId == (int)MsgId.ACK_LABOUR_INSTANCE_LOOTS_LOG)
             {
                 LabourInsLootsLogMsg msg = MsgJson.JsonDeserializeObject<LabourInsLootsLogMsg>(data[i].Data);
                 // Cleared first, so a repeated reply replaces the log instead of adding to it.
@@ -86,12 +86,12 @@ public class UiLabourInsAllotRecordPanel : PanelBase
         }
     }
     /// <summary>
-    /// arg2 is the row index into logData.
+    /// index is the row index into logData.
     /// </summary>
-    void ItemSet(GameObject arg1, int arg2, object arg3)
+    void ItemSet(GameObject go, int index, object rowData)
     {
-        UiLabourInsAllotItem item = arg1.GetComponent<UiLabourInsAllotItem>();
-        item.UpdateUI(DataManager.getLabourData().logData[arg2]);
+        UiLabourInsAllotItem item = go.GetComponent<UiLabourInsAllotItem>();
+        item.UpdateUI(DataManager.getLabourData().logData[index]);
     }
 }
 }

@@ -255,10 +255,10 @@ namespace UI
                     {
                         GameObject go = PanelTools.AddChild(rewardTimesGrid, legendBoxItem);
                         go.transform.localPosition = new Vector3(0, -j * cellheight);
-                        LegendBoxItem temp = go.GetComponent<LegendBoxItem>();
-                        temp.Id = taskArr[j].Id;
+                        LegendBoxItem boxItem = go.GetComponent<LegendBoxItem>();
+                        boxItem.Id = taskArr[j].Id;
                         ActivityData ad = DataManager.getAllActivityData().GetActivityTableData(id, taskArr[j].Id);
-                        temp.init(taskArr[j], ad);
+                        boxItem.init(taskArr[j], ad);
                         itemArr.Add(go);
                     }
                     break;
@@ -307,19 +307,19 @@ namespace UI
             {
                 GameObject go = PanelTools.AddChild(turnItemList, legendRewardsItem);
                 go.transform.localPosition = posArr[order[i]];
-                LegendRewardsItem temp = go.GetComponent<LegendRewardsItem>();
+                LegendRewardsItem rewardsItem = go.GetComponent<LegendRewardsItem>();
                 // Slots 1, 2, 7 and 8 pass true as the last init argument; all others pass false.
                 if (i == 1 || i == 2 || i == 7 || i == 8)
                 {
-                    temp.init(idarr[i], numArr[i], typeArr[i], true);
+                    rewardsItem.init(idarr[i], numArr[i], typeArr[i], true);
                 }
                 else
                 {
-                    temp.init(idarr[i], numArr[i], typeArr[i], false);
+                    rewardsItem.init(idarr[i], numArr[i], typeArr[i], false);
                 }
                 if (i == 0)
                 {
-                    temp.setUnusual();
+                    rewardsItem.setUnusual();
                 }
                 turnItemArr.Add(go);
             }
@@ -544,7 +544,7 @@ namespace UI
                 int msgId = listData[i].MsgId;
                 // Message 411 carries the token count, luck and draw count; summonNum's text is
                 // later parsed back to check whether a draw is affordable.
-                if (msgId == 411)
+                if (msgId == (int)MsgId.ACK_SUPERCAST_ITEMCOUNT)
                 {
                     SuperCastItemNum data = MsgJson.JsonDeserializeObject<SuperCastItemNum>(listData[i].Data);
                     summonNum.text = data.Count + string.Empty;
@@ -624,13 +624,13 @@ namespace UI
                 for (int i = 0; i < TurnRewardDatas.Count; i++)
                 {
                     int msgId = TurnRewardDatas[i].MsgId;
-                    if (msgId == 18)
+                    if (msgId == (int)MsgId.ACK_ITEM)
                     {
                         Net.Data.Item rewardItem = MsgJson.JsonDeserializeObject<Net.Data.Item>(TurnRewardDatas[i].Data);
 
                         Utils.AddToArrayList(new Client.Data.Item { ShowName = true,  count = rewardItem.Changed, item = Singleton<Table<ItemData>>.me.GetById(rewardItem.Id) }, DataManager.getMailData().mItemList);
                     }
-                    else if (msgId == 105)
+                    else if (msgId == (int)MsgId.ACK_CARD_TRANSFORM)
                     {
                         BaseNetData info = MsgJson.JsonDeserializeObject<BaseNetData>(TurnRewardDatas[i].Data);
                         for (int j = 0; j < DataManager.getMailData().mItemList.Count; j++)
@@ -647,13 +647,13 @@ namespace UI
                             }
                         }
                     }
-                    else if (msgId == 25)
+                    else if (msgId == (int)MsgId.ACK_NEW_CARD)
                     {
                         NewCard card = MsgJson.JsonDeserializeObject<NewCard>(TurnRewardDatas[i].Data);
                         DataManager.getCrusadeData().AddCarditem(card, true);
                         DataManager.getCallRewardData().mCardList.Add(card);
                     }
-                    else if (msgId == 7)
+                    else if (msgId == (int)MsgId.ACK_COIN)
                     {
                         BaseNetData coin = MsgJson.JsonDeserializeObject<BaseNetData>(TurnRewardDatas[i].Data);
                         Client.Data.Item coinItem = Utils.CreateClientItem(coin.Changed, 100002, Singleton<StringManager>.me.GetById(StringIndex.Name577), "JinBi01", 10000, true);
