@@ -150,7 +150,7 @@ namespace UI
 				shopItem2.numsLabel.gameObject.SetActive(false);
 				shopItem2.numsLabel.text = Mathf.Abs(nums).ToString();
 			}
-            shopItem2.suiPian.SetActive(itemData.ItemType == (int)ItemTypeEnum.ITEM_TYPE_CHIP ? true : false);
+            shopItem2.suiPian.SetActive(itemData.ItemType == (int)ENUM_ITEMTYPE.EquipPicec ? true : false);
 			
 			// Currency 3 uses the same icon as the arena point balance.
 			if(currency == 3)

@@ -97,7 +97,7 @@ namespace UI
             haveCount.text = Singleton<UIArenaShopBuyData>.me.haveCount;
             Kuang.spriteName = Singleton<UIArenaShopBuyData>.me.KuangQuality;
             Di.spriteName = Singleton<UIArenaShopBuyData>.me.DiQuality;
-            suiPian.SetActive(Singleton<UIArenaShopBuyData>.me.m_itemData.ItemType == (int)ItemTypeEnum.ITEM_TYPE_CHIP ? true : false);
+            suiPian.SetActive(Singleton<UIArenaShopBuyData>.me.m_itemData.ItemType == (int)ENUM_ITEMTYPE.EquipPicec ? true : false);
             if (Singleton<UIArenaShopBuyData>.me.nums > 1)
             {
                 ItemNum.gameObject.SetActive(true);

@@ -115,7 +115,7 @@ namespace UI
             ItemIcon.InitShow(dicData);
             // Item type 9 switches the panel to break-down mode: the price rows are hidden and the
             // confirm button sends "item/use" instead of "item/sell".
-            if (dicData.item.ItemType == (int)ItemTypeEnum.ITEM_TYPE_CHIP)
+            if (dicData.item.ItemType == (int)ENUM_ITEMTYPE.EquipPicec)
             {
                 wenzi.text = StringManager.me.GetById(StringIndex.Name673);
                 getMoney.SetActive(false);

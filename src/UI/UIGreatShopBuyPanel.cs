@@ -94,7 +94,7 @@ namespace UI
             this.Kuang.spriteName = Singleton<UiLabourShopBuyData>.me.KuangQuality;
             this.Di.spriteName = Singleton<UiLabourShopBuyData>.me.DiQuality;
             // Item type 9 shows the fragment overlay, the same rule the shop grid uses.
-            this.suiPian.SetActive((Singleton<UiLabourShopBuyData>.me.m_itemData.ItemType == (int)ItemTypeEnum.ITEM_TYPE_CHIP));
+            this.suiPian.SetActive((Singleton<UiLabourShopBuyData>.me.m_itemData.ItemType == (int)ENUM_ITEMTYPE.EquipPicec));
             // The count badge shows only for stacks above one.
             if (Singleton<UiLabourShopBuyData>.me.nums > 1)
             {

@@ -198,7 +198,7 @@ namespace UI
             }
             // Quality is 1-based here, so quality 1 maps to entry 0.
             component.Di.spriteName = GameData.m_BgQuality[itemData.Quality - 1];
-            component.suiPian.SetActive(itemData.ItemType == (int)ItemTypeEnum.ITEM_TYPE_CHIP);
+            component.suiPian.SetActive(itemData.ItemType == (int)ENUM_ITEMTYPE.EquipPicec);
             ParameterDef.SetItemAtlasAndIcon(component.ItemIcon, itemData.Icon, false);
             component.numsLabel.text = Mathf.Abs(nums).ToString();
             component.ValueLabel.text = moneys;

@@ -410,7 +410,7 @@ namespace UI
                     Di.spriteName = GameData.m_BgQuality[item.Quality - 1];
                     // Type 101 marks the item as equipment, which blanks the owned-count text
                     // below. onShow resets the flag on every show.
-                    if (item.ItemType == (int)ItemType.EQUIP)
+                    if (item.ItemType == (int)ENUM_ITEMTYPE.Equip)
                     {
                         DataManager.getGainData().isequip = true;
                     }

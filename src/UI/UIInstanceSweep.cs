@@ -127,7 +127,7 @@ namespace UI
                 if (GameData.Ins.mGetItemId != 0)
                 {
                     ItemData item = Table<ItemData>.me.GetById(GameData.Ins.mGetItemId);
-                    if (item.ItemType == (int)ItemType.EQUIP)
+                    if (item.ItemType == (int)ENUM_ITEMTYPE.Equip)
                     {
                         // Items of type 101 are counted under an id ten times the wanted item's
                         // id, so drops are matched against that scaled id instead of the raw one.

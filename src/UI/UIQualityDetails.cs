@@ -285,7 +285,7 @@ namespace UI{
                             gainPanel.m_GainTypeNum = 0;
                             gainPanel.m_GainHeroid = gotoItemId;
                             break;
-                        case (int)ItemType.EQUIP:
+                        case (int)ENUM_ITEMTYPE.Equip:
                             gainPanel.m_GainTypeNum = 1;
                             gainPanel.m_GainItemId = gotoItemId;
                             break;
@@ -331,7 +331,7 @@ namespace UI{
                     gainPanel.m_GainTypeNum = 0;
                     gainPanel.m_GainHeroid = gotoItemId;
                     break;
-                case (int)ItemType.EQUIP:
+                case (int)ENUM_ITEMTYPE.Equip:
                     gainPanel.m_GainTypeNum = 1;
                     gainPanel.m_GainItemId = gotoItemId;
                     break;

@@ -110,7 +110,7 @@ namespace UI
             }
             // Type 101 items are equipment: the view shows slot and attributes from the equipment
             // table by mId instead of the text description.
-            if (Singleton<UiShopBuyData>.me.m_itemData.ItemType == (int)ItemType.EQUIP)
+            if (Singleton<UiShopBuyData>.me.m_itemData.ItemType == (int)ENUM_ITEMTYPE.Equip)
             {
                 itemsDis.SetActive(false);
                 equipDis.SetActive(true);

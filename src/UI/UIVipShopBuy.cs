@@ -116,7 +116,7 @@ namespace UI
 
             // ItemType 101 is treated as equipment; its stats are looked up from the equipment
             // table by the same id.
-            if (Singleton<UIVipShopBuyData>.me.m_itemData.ItemType == (int)ItemType.EQUIP)
+            if (Singleton<UIVipShopBuyData>.me.m_itemData.ItemType == (int)ENUM_ITEMTYPE.Equip)
             {
                 equipDis.SetActive(true);
                 equipPos.gameObject.SetActive(true);

@@ -159,7 +159,7 @@ namespace UI
             item.numsLabel.text = Mathf.Abs(nums).ToString();
             
             item.nameLabel.text = itemData.Name;
-            item.suiPian.SetActive(itemData.ItemType == (int)ItemTypeEnum.ITEM_TYPE_CHIP ? true : false);
+            item.suiPian.SetActive(itemData.ItemType == (int)ENUM_ITEMTYPE.EquipPicec ? true : false);
 
             if (Mathf.Abs(nums) > 1)
             {

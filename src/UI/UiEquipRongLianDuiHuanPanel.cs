@@ -165,7 +165,7 @@ namespace UI
 			// (-101.4, -146.44).
 			gameObject.transform.localPosition = new Vector3(-286.4f + (float)(this.itemIndex % 4) * 185f, 73.56f - (float)(this.itemIndex / 4) * 220f, 0f);
 			ItemData itemData = Singleton<Table<ItemData>>.me.GetById(data.ItemId);
-			component.suiPian.SetActive(itemData.ItemType == (int)ItemTypeEnum.ITEM_TYPE_CHIP);
+			component.suiPian.SetActive(itemData.ItemType == (int)ENUM_ITEMTYPE.EquipPicec);
 			ParameterDef.SetItemAtlasAndIcon(component.ItemIcon, itemData.Icon, false);
 			// Quality is 1-based while the background table is 0-based.
 			component.Di.spriteName = GameData.m_BgQuality[itemData.Quality - 1];

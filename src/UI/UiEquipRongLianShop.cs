@@ -157,7 +157,7 @@ namespace UI
 			item.ValueLabel.text = moneys;
 			item.Di.spriteName		=	GameData.m_BgQuality[itemData.Quality -1];
 			// Item type 9 shows the fragment badge.
-			item.suiPian.SetActive( itemData.ItemType==(int)ItemTypeEnum.ITEM_TYPE_CHIP?true:false);
+			item.suiPian.SetActive( itemData.ItemType==(int)ENUM_ITEMTYPE.EquipPicec?true:false);
 			if(Mathf.Abs(nums)>1)
 			{
 				item.numsLabel.gameObject.SetActive(true);

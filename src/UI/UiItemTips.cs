@@ -98,7 +98,7 @@ namespace UI
                 Price.transform.parent.gameObject.SetActive(true);
                 // Type 101 items are equipment: no count row, and base stats are appended to the
                 // description.
-                if (_data.ItemType == (int)Client.Data.ItemType.EQUIP)
+                if (_data.ItemType == (int)ENUM_ITEMTYPE.Equip)
                 {
                     Amount.gameObject.SetActive(false);
                     EquipmentData equipData = Singleton<Table<EquipmentData>>.me.GetById(_data.Id);

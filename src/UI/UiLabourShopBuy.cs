@@ -106,7 +106,7 @@ namespace UI
             }
             // Item type 101 is looked up as equipment and gets its slot name and stat lines; other
             // items clear the stat text.
-            if (Singleton<UiLabourShopBuyData>.me.m_itemData.ItemType == (int)ItemType.EQUIP)
+            if (Singleton<UiLabourShopBuyData>.me.m_itemData.ItemType == (int)ENUM_ITEMTYPE.Equip)
             {
                 this.equipDis.SetActive(true);
                 this.equipPos.gameObject.SetActive(true);
