@@ -291,8 +291,11 @@ public class UIMlLoginMain : UI.PanelBase
 
     private void OnClickHandle(List<ChannelInfo> datas, int index, GameObject go)
     {
-        LastLoginIndex = index;
-        mOptimizeScroll.SetData(ItemSetHero, serverdatas, mItem);
+        if (LastLoginIndex != index)
+        {
+            LastLoginIndex = index;
+            mOptimizeScroll.SetData(ItemSetHero, serverdatas, mItem);
+        }
 
         mLoginedScrollview.transform.localPosition = new Vector3(10000f, 0f, 0f);
         mRecommendScrollview.transform.localPosition = new Vector3(131f, -43f, 0f);

@@ -248,8 +248,10 @@ public class UIThaiLoginMain : PanelBase
 	}
 	private void OnClickHandle(List<ChannelInfo> datas, int index, GameObject go)
 	{
-		this.LastLoginIndex = index;
-		this.mOptimizeScroll.SetData<List<ChannelInfo>>(ItemSetHero, this.serverdatas, this.mItem);
+		if (this.LastLoginIndex != index) {
+			this.LastLoginIndex = index;
+			this.mOptimizeScroll.SetData<List<ChannelInfo>>(ItemSetHero, this.serverdatas, this.mItem);
+		}
 		
 		this.mLoginedScrollview.transform.localPosition = new Vector3(10000, 0, 0);
 		this.mRecommendScrollview.transform.localPosition = new Vector3(131, -43, 0);

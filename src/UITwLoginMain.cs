@@ -297,8 +297,11 @@ public class UITwLoginMain : UI.PanelBase
 
     void OnClickHandle(List<ChannelInfo> datas, int index, GameObject go)
     {
-        LastLoginIndex = index;
-        mOptimizeScroll.SetData<List<ChannelInfo>>(ItemSetHero, serverdatas, mItem);
+        if (LastLoginIndex != index)
+        {
+            LastLoginIndex = index;
+            mOptimizeScroll.SetData<List<ChannelInfo>>(ItemSetHero, serverdatas, mItem);
+        }
         mLoginedScrollview.transform.localPosition = new Vector3(10000, 0, 0);
         mRecommendScrollview.transform.localPosition = new Vector3(131, -43, 0);
         mRecommendScrollview.GetComponent<UIPanel>().clipOffset = Vector2.zero;

@@ -90,6 +90,33 @@ namespace Tests
             Assert.Empty(wrong);
         }
 
+        /// <summary>
+        /// The Malaysian, Thai and Taiwan login screens' server list, opened by a tap on the server shown once the list
+        /// is in, shows the remembered page's servers: the page list is drawn once, not again from each of its rows.
+        /// </summary>
+        [Fact]
+        public void ALoginScreensServerListShowsTheServersOfItsPage()
+        {
+            Screens();
+            string url = GameData.m_HostServerURL, host = GameData.Ins.hostURL, ext = GameData.m_Ext, serverId = GameData.m_serverId, serverName = GameData.m_serverName;
+            string list = "{\"1\":{\"ID\":\"1\",\"Name\":\"one\",\"Address\":\"" + host + "\",\"State\":1,\"MinAPKVer\":1}}";
+            foreach (PanelID id in new[] { PanelID.MlLoginMain, PanelID.ThaiLoginMain, PanelID.TwLoginMain })
+            {
+                PanelBase panel = PanelManage.me.getPanelById(id);
+                Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, id, null, true);
+                panel.GetType().GetMethod("ServerListHandle", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(panel, new object[] { list });
+                UIEventListener.Get(PanelTools.Find(panel.Root, "XinXi/Sprite")).onClick(null);
+                Assert.Contains("one", PanelTools.Find<UILabel>(panel.Root, "List/SeverContentList/Grid/000/Qu").text);
+                panel.SetVisible(false);
+            }
+            PlayerPrefs.DeleteKey("prevLoginserverId");
+            GameData.m_HostServerURL = url;
+            GameData.Ins.hostURL = host;
+            GameData.m_Ext = ext;
+            GameData.m_serverId = serverId;
+            GameData.m_serverName = serverName;
+        }
+
         /// <summary>The logged-in player, as UserData.initialize keeps it from the login reply.</summary>
         internal static Net.Data.Player Login(int teamLevel, string json = "{}")
         {
