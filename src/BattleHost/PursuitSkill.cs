@@ -25,11 +25,10 @@ namespace BattleHost
         public override void fire(Role[] skillTargets = null, bool changeMp = true)
         {
             base.fire(skillTargets, changeMp);
-            if (buffId != 0)
+            if (buffId != 0 && processData.skillTargets != null)
             {
-                // Iterates the targets passed in, not the chosen ones, so a null argument with a
-                // nonzero buffId throws here.
-                foreach (Role role in skillTargets)
+                // The targets the fire used: those passed in, or those it chose when none were.
+                foreach (Role role in processData.skillTargets)
                 {
                     var data = Table.GetBuffData(buffId);
                     var buff = BuffFactory.New(data, this.role);

@@ -17,7 +17,7 @@ namespace BattleHost
 
         public SkillExpParserGroup expParserGroup;
 
-        SkillProcessData processData;
+        protected SkillProcessData processData;
 
         public Skill(BattleInterface.SkillData data, Role role, int index)
         {
