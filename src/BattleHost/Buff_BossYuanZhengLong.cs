@@ -66,12 +66,11 @@ namespace BattleHost
 					}
 					Singleton<Battle>.me.roles[i].data.Dtp = 0;
 				}
-				// The skill swap, Mp refill and queued skill-2 input run inside the loop, once per
-				// station.
-				InsteadBigSkill(4000);
-				suffer.ChangePropertity(RoleProperty.Mp, 100000, null);
-				Singleton<Battle>.me.EnqueueInputData(new ManualInputData(suffer.roleIndex, 2, true));
 			}
+			// The skill swap, Mp refill and queued skill-2 input run once, after the stations.
+			InsteadBigSkill(4000);
+			suffer.ChangePropertity(RoleProperty.Mp, 100000, null);
+			Singleton<Battle>.me.EnqueueInputData(new ManualInputData(suffer.roleIndex, 2, true));
 		}
 
 		private void ChangeToKuangBao()

@@ -60,7 +60,7 @@ namespace Tests
             };
         }
 
-        static IBattleHost NewHost()
+        static IBattleHost NewHost(System.Action<InitData> setup = null)
         {
             IBattleHost host = GetHost.Get();
             var init = new InitData
@@ -74,13 +74,14 @@ namespace Tests
                 GetOccData = id => null,
                 GetExpString = name => Script,
             };
+            setup?.Invoke(init);
             host.Init(init);
             return host;
         }
 
-        static List<OutBase> Run(Dictionary<int, RoleData> roles, ulong seed, out BattleResult result, BattleType type = BattleType.BattleType_Arena, List<int> rounds = null)
+        static List<OutBase> Run(Dictionary<int, RoleData> roles, ulong seed, out BattleResult result, BattleType type = BattleType.BattleType_Arena, List<int> rounds = null, System.Action<InitData> setup = null)
         {
-            IBattleHost host = NewHost();
+            IBattleHost host = NewHost(setup);
             var input = new InputData { battleType = type, isAutoBattle = true, roles = roles, seed = seed };
             Assert.True(host.StartBattle(input).canStart);
             var outs = new List<OutBase>();
@@ -165,6 +166,32 @@ namespace Tests
             int big = outs.FindIndex(o => o is OutFireSkill f && f.roleIndex == 9 && f.skillIndex == 2);
             Assert.True(big >= 0);
             Assert.Equal(1, rounds[big]);
+        }
+
+        [Fact]
+        public void YuanZhengLongSwapsItsBigSkillOnceAtRoundTwenty()
+        {
+            // The boss's passive carries the YuanZhengLong buff (199); its helper buffs 108 and 109
+            // are plain. At the 20th round start the boss takes Skill2 + 4000 as its big skill, once.
+            const int PassiveId = 3, BossBuffId = 500;
+            RoleData boss = Fighter(2001, 1, 1000000, 100);
+            boss.Skill2 = BigId;
+            boss.Skill3 = PassiveId;
+            var roles = new Dictionary<int, RoleData> { { 0, Fighter(1001, 1, 1000000, 200) }, { 9, boss } };
+            var outs = Run(roles, 7, out BattleResult result, setup: init =>
+            {
+                init.GetSkillData = id =>
+                {
+                    SkillData data = id == AttackId ? Attack() : id % 1000 == BigId ? Big() : null;
+                    if (data != null)
+                        data.Id = id;
+                    return data;
+                };
+                init.GetPassiveSkillData = id => id == PassiveId ? new SkillData { Id = PassiveId, BuffId = BossBuffId } : null;
+                init.GetBuffData = id => id == BossBuffId ? new BuffData { Id = id, Type = BuffStatusType.BossYuanZhengLong, Step = 1000 }
+                    : id == 108 || id == 109 ? new BuffData { Id = id, Step = 1000 } : null;
+            });
+            Assert.Single(outs.OfType<OutChangeSkill>(), c => c.roleIndex == 9 && c.skillIndex == 2 && c.skillData.Id == BigId + 4000);
         }
 
         static List<long> Damages(ulong seed)
