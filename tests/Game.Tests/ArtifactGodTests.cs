@@ -245,6 +245,27 @@ namespace Tests
             CardJobsTests.Run("click UiShenYuanLaoLong(Clone)/AnchorTopLeft/ButtonBack", "wait 3");
         }
 
+        /// <summary>Artifact growth master: the lowest level of the two artifacts worn, in tens; one at level 0 makes it 0.</summary>
+        [Fact]
+        public void ArtifactGrowthMasterTakesTheLowestLevel()
+        {
+            ScreensTests.Screens();
+            var artifacts = UserData.me.player.Bag.Artifact;
+            artifacts[990001] = new Net.Data.Artifect { Id = 990001, ArtifactId = 400101, Level = 0 };
+            artifacts[990002] = new Net.Data.Artifect { Id = 990002, ArtifactId = 400102, Level = 45 };
+            var card = new Card { card = new Net.Data.Card { Artifacts = new System.Collections.Generic.Dictionary<int, long> { [0] = 990001, [1] = 990002 } },
+                data = new CardTableData { Id = 990001 } };
+            try
+            {
+                Assert.Equal(0, DataMgr.DataManager.getArtifaceData().getMasterArtifactGrowLv(card));
+            }
+            finally
+            {
+                artifacts.Remove(990001);
+                artifacts.Remove(990002);
+            }
+        }
+
         /// <summary>The first hero's artifact slot (0 attack, 1 defence) holding the named artifact, put on from the slot's
         /// picker when it is empty; the artifact screen of the slot open.</summary>
         static Net.Data.Artifect Wear(int slot, string name)

@@ -165,7 +165,7 @@ namespace Client.Data
 		/// </summary>
 		public int getMasterArtifactGrowLv(Card _card)
 		{
-			int masterLv = 0;
+			int masterLv = -1;
 			// With fewer than two artifacts equipped the level is 0.
 			if (_card.card.Artifacts != null && _card.card.Artifacts.Count > 1)
 			{
@@ -175,9 +175,7 @@ namespace Client.Data
 					{
 						var item = enumerator.Current;
 						Net.Data.Artifect artifect = Singleton<UserData>.me.player.Bag.Artifact[item.Value];
-						// The check on masterLv == 0 treats 0 as "not yet set", so an artifact at level
-						// 0 does not hold the minimum at 0.
-						if (masterLv == 0 || masterLv > artifect.Level)
+						if (masterLv < 0 || masterLv > artifect.Level)
 						{
 							masterLv = artifect.Level;
 						}
