@@ -296,6 +296,24 @@ namespace Tests
             Run("click GemSuitPanel(Clone)/Bg");
         }
 
+        /// <summary>Gem sets: a gem of no set makes no set with another gem of no set on the hero.</summary>
+        [Fact]
+        public void AGemOfNoSetMakesNoSet()
+        {
+            ScreensTests.Screens();
+            var held = new GemStone { gemStone = new Net.Data.GemStone { Id = 990001, GemId = 99001 } };
+            GemStoneList.me.mBagGemStoneList.Add(held);
+            try
+            {
+                var card = new Card { card = new Net.Data.Card { Gem = new long[] { held.gemStone.Id } } };
+                Assert.False(DataMgr.DataManager.getGemData().IsCanSuit(card, 99002));
+            }
+            finally
+            {
+                GemStoneList.me.mBagGemStoneList.Remove(held);
+            }
+        }
+
         /// <summary>Skills: a skill's upgrade raises it a level; a second tap before the first is answered is ignored; a skill at its
         /// hero's level (the next hero's, level 1) is not raised.</summary>
         [Fact]

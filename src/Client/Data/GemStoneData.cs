@@ -977,7 +977,7 @@ namespace Client.Data
 			int suitId = 0;
 			int id = 0;
 			Dictionary<int,int> suitDic = GetGemSuitDic ();
-			// Gems outside any suit read as 0, so two unsuited gems also count as matching here.
+			// Gems outside any suit read as 0 and match no gem.
 			suitDic.TryGetValue (itemId, out suitId);
 			for (int i = 0; i < gems.Length; i++) {
 				if (gems [i] == null) {
@@ -985,7 +985,7 @@ namespace Client.Data
 				}
 				suitDic.TryGetValue (gems [i].gemStone.GemId, out id);
 
-				if (suitId == id) {
+				if (suitId != 0 && suitId == id) {
 					return true;
 				}
 			}
