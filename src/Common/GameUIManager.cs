@@ -12,14 +12,14 @@ namespace Common
 			int mDepth = 1;
 		
 			/// <summary>
-			/// Setting stores at slot Count and then advances Count. Getting reads the slot at the
-			/// current Count.
+			/// Setting stores at slot Count and then advances Count. Getting reads the last slot
+			/// stored, the one below Count.
 			/// </summary>
 			public UI.PanelID UIPools
 			{
 					get
 					{
-						return mUIPools[Count]; 
+						return mUIPools[Count - 1]; 
 					}
 				
 					set 
