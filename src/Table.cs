@@ -262,13 +262,12 @@ public class Table<T> : Singleton<Table<T>> where T : class, new()
                     BinaryFormatter bf = new BinaryFormatter();
                     Singleton<Table<T>>.me = bf.Deserialize(ms) as Table<T>;
                     ms.Close();
+                    Singleton<Table<T>>.me.InitIndex();
                 }
                 catch (Exception e)
                 {
                     UnityEngine.Debug.LogWarning("Ex:" + e);
                 }
-
-                Singleton<Table<T>>.me.InitIndex();
             }
 
             Interlocked.Decrement(ref GameData.Ins.numThreads);

@@ -80,6 +80,23 @@ namespace Tests
             Assert.Equal(0, TableManager.me.GetLoadTablesCount());
         }
 
+        /// <summary>A table's bytes that read as no table (an empty file) leave it unread and end their thread, so the load
+        /// still ends.</summary>
+        [Fact]
+        public void BytesThatReadAsNoTableEndTheirThread()
+        {
+            int threads = GameData.Ins.numThreads;
+            typeof(Table<UnreadRow>).GetMethod("ProcessTableDataFile", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(Singleton<Table<UnreadRow>>.me, new object[] { new byte[0] });
+            for (int wait = 0; wait < 400 && GameData.Ins.numThreads > threads; wait++) Thread.Sleep(5);
+            Assert.Equal(threads, GameData.Ins.numThreads);
+        }
+
+        public class UnreadRow
+        {
+            public int Id { get; set; }
+        }
+
         [Fact]
         public void ReadsACardItsSkillAndTheFirstInstanceById()
         {
