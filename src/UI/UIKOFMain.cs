@@ -228,12 +228,14 @@ namespace UI
                 KofRewardData kofdata = Singleton<Table<KofRewardData>>.me.GetById(1);
 
                 m_lKOFLevelLb.text = kofdata.GradeName;
+                m_lUpScore.text = (kofdata.PointTop + 1).ToString();
                 m_sKOFLevelSp.mainTexture = Resources.Load<Texture2D>("UiTexUseCode/Kof/" + kofdata.GradeIcon);
             }
             else
             {
                 KofRewardData kofdata = Singleton<Table<KofRewardData>>.me.GetById(DataMgr.DataManager.getKofData().GetKofData.Top.DPos);
                 m_lKOFLevelLb.text = kofdata.GradeName;
+                m_lUpScore.text = (kofdata.PointTop + 1).ToString();
                 m_sKOFLevelSp.mainTexture = Resources.Load<Texture2D>("UiTexUseCode/Kof/" + kofdata.GradeIcon);
             }
 

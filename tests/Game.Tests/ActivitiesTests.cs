@@ -237,14 +237,15 @@ namespace Tests
             Home();
         }
 
-        /// <summary>The three-round arena starts the player at the first grade of KofReward; its ranking lists the
-        /// accounts with their grades; its rewards are the grade's; its shop opens.</summary>
+        /// <summary>The three-round arena starts the player at the first grade of KofReward, the next grade's score (100)
+        /// shown; its ranking lists the accounts with their grades; its rewards are the grade's; its shop opens.</summary>
         [Fact]
         public void TheKofScreenShowsTheGradeRankingRewardsAndShop()
         {
             ScreensTests.Screens();
             Rivals("kof1");
             Hall(6);
+            Assert.Equal("100", Text(PanelID.KOFMainPanel, "JinJiJiFen/JiFen"));
             Run("click UiKOFMian(Clone)/PaiHangButton", "wait 1");
             Assert.Equal(Text(PanelID.KOFMainPanel, "DuanWei"), Text(PanelID.KOFRankPanel, "ScrollViewBody/ScrollView/Grid/000/DuanWei"));
             Run("click UiKOFRank(Clone)/AnchorTopLeft/ButtonBack", "click UiKOFMian(Clone)/JiangLiButton", "wait 1");
