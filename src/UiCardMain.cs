@@ -262,6 +262,7 @@ public class UiCardMain : UiCommon {
     public void OnButtonUpgradeUpClick(GameObject go)
     {
         // No repeat guard here, unlike the level button, so quick taps send several requests.
+        DataMgr.DataManager.getUiCardAdvancedData().setCopyCard();
         HttpMgr.me.SendMsg("card/upstep", UpqualityCallback, false, UrlParam.GenParams("id", Singleton<UiCardData>.me.card.card.Id));
     }
 

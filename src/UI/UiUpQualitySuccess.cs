@@ -116,9 +116,9 @@ namespace UI
         {
             base.onShow();
             Card pLast = null;
-            // Both columns read from the card advanced data. m_showCard must be set before the
-            // panel is shown.
-            pLast = DataMgr.DataManager.getUiCardAdvancedData().m_showCard;
+            // The before column reads the snapshot taken as the upgrade was sent, the after column
+            // the card as the reply left it.
+            pLast = DataMgr.DataManager.getUiCardAdvancedData().getCopyCard();
 
             pLastHp.text = pLast.data.FinalHp.ToString();
             pLastAtt.text = pLast.data.FinalAttack.ToString();
@@ -130,7 +130,7 @@ namespace UI
             lbattack.text = DataMgr.DataManager.getUiCardAdvancedData().fp.ToString();
 
             //////////////////下一级数据//////////
-            Card pNext = DataMgr.DataManager.getUiCardAdvancedData().m_showCard;
+            Card pNext = Singleton<CardList>.me.GetSingleCard(pLast.data.Id);
 
             pNextHp.text = pNext.data.FinalHp.ToString(); ;
             pNextAtt.text = pNext.data.FinalAttack.ToString(); ;

@@ -266,6 +266,7 @@ namespace Client.Data
         {
             // Sends the card id and m_curQualityStep; set m_curQualityStep to the intended step
             // before calling. The reply arrives in UpqualityCallback.
+            DataMgr.DataManager.getUiCardAdvancedData().setCopyCard();
             SingletonMonoBehaviourNoCreate<HttpMgr>.me.SendMsg("card/upstep", new MsgCallBackHandler(this.UpqualityCallback), false, new UrlParam[] { UrlParam.GenParams("id", Singleton<UiCardData>.me.card.card.Id), UrlParam.GenParams("step", this.m_curQualityStep) });
         }
 
