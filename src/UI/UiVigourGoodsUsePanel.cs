@@ -268,8 +268,14 @@ namespace UI
                     }
                 }
             }
-            // The mail list is cleared and then sorted, so the sort runs on an empty list.
+            // The mail list is rebuilt from the player's mails, whose read flags may have changed above.
             DataMgr.DataManager.getMailData().mMails.Clear();
+            foreach (var obj in Singleton<UserData>.me.player.Mail.Mails)
+            {
+                obj.Value.Id = obj.Key;
+                obj.Value.IsHaveAdd = DataMgr.DataManager.getMailData().GetAttachment(obj.Value);
+                DataMgr.DataManager.getMailData().mMails.Add(obj.Value);
+            }
             DataMgr.DataManager.getMailData().mMails.Sort(Utils.CompareByMails);
             var rm = PanelManage.me.GetPanel<UIEmail>(PanelID.EmailPanel);
             rm.ResetScrollViewPos();
