@@ -128,7 +128,10 @@ namespace UI
                 {
                   
                     m_items[i].GetComponent<UIFrameTeamItem>().ShowView(m_frameList[i]);
-                    desLable.text = m_items[i].GetComponent<UIFrameTeamItem>().SetString();
+                    if (i == m_frameList.Count - 1)
+                    {
+                        desLable.text = m_items[i].GetComponent<UIFrameTeamItem>().SetString();
+                    }
                 }
             }
         }
