@@ -71,8 +71,16 @@ namespace Tests
             Assert.Equal("", Player.Program.Find("UiTalent(Clone)/TuPo/Before/TalentName").GetComponent<UILabel>().text);
             // From the card screen up to the last quality CardQualityLevel holds (7), which opens the second passive; the next raise is refused, the growth tab opens.
             Start(Card, "wait 2", FirstHero, "wait 2");
-            for (int i = 0; i < 7 && UserData.me.player.Cards[id].Quality < 7; i++) Run("click UiCardMain/btnUpgradUp", "wait 2");
+            int power = 0;
+            for (int i = 0; i < 7 && UserData.me.player.Cards[id].Quality < 7; i++)
+            {
+                power = UserData.me.player.Cards[id].Fp;
+                Run("click UiCardMain/btnUpgradUp", "wait 2");
+            }
             Assert.Equal("Battle Fury", Player.Program.Find("UiUpQualitySuccess(Clone)/Skill/nameLabel").GetComponent<UILabel>().text);
+            // the power before the last raise beside the power after it
+            Assert.Equal(power + " " + UserData.me.player.Cards[id].Fp, Player.Program.Find("UiUpQualitySuccess(Clone)/attackLabel").GetComponent<UILabel>().text
+                + " " + Player.Program.Find("UiUpQualitySuccess(Clone)/attack2Label").GetComponent<UILabel>().text);
             Run("click UiCardMain/btnUpgradUp", "wait 1");
             Assert.Equal("The hero is at its highest quality.", Tip());
             Run("click UiCardTab/mBtnPrefab(Clone)#1", "wait 1");
@@ -239,7 +247,8 @@ namespace Tests
             Assert.Equal("Level:\u00a050/50", Player.Program.Find("UiEquipUpStar(Clone)/Strength/XinXi/ChuanDaiDengJi").GetComponent<UILabel>().text);
         }
 
-        /// <summary>Bag: a Greater Vigour Potion (6002, held from the start), used from its details on its use screen, gives its 60 vigour.</summary>
+        /// <summary>Bag: a Greater Vigour Potion (6002, held from the start), used from its details on its use screen, gives its 60 vigour;
+        /// the mails stay listed.</summary>
         [Fact]
         public void AVigourPotionUsedFromTheBagGivesItsVigour()
         {
@@ -251,6 +260,9 @@ namespace Tests
             Assert.Equal(1, UiBagData.me.GetDrugCountById(6002));
             // a point may come back meanwhile (one each 360 s below the bar's top)
             Assert.InRange(UserData.me.player.Vigour.Value, vigour + 60, vigour + 61);
+            // the mail list keeps the player's mails
+            Assert.NotEmpty(DataMgr.DataManager.getMailData().mMails);
+            Assert.Equal(UserData.me.player.Mail.Mails.Count, DataMgr.DataManager.getMailData().mMails.Count);
         }
 
         /// <summary>Gems: the second slot is locked below card level 34; the Ruby set in the first (its exchange lists the
@@ -453,6 +465,11 @@ namespace Tests
             // each frame's bonuses (TitleFrame), the held ones' total above
             Assert.Equal("Physical defence+60", Player.Program.Find("UiTeamFrameItem(Clone)#3/ShuXing/ShuXing2").GetComponent<UILabel>().text);
             Assert.Equal("Physical defence +30   Attack +50   HP +100", Player.Program.Find("UiTeamFrameMain(Clone)/ShuXing/GongJi").GetComponent<UILabel>().text);
+            // Bronze II's frame won meanwhile (as ACK_FRAME_NEW gives it): the list opened again adds its bonuses to the total
+            UserData.me.player.Achievements.Frames[2] = 0;
+            Run("click UiTeamFrameMain(Clone)/ButtonClose", "click UiTeamInfo(Clone)/TeamInfoButtons/Button3", "wait 2");
+            UserData.me.player.Achievements.Frames.Remove(2);
+            Assert.Equal("Physical defence +90   Attack +150   HP +100", Player.Program.Find("UiTeamFrameMain(Clone)/ShuXing/GongJi").GetComponent<UILabel>().text);
             Run("click UiTeamFrameMain(Clone)/ButtonClose", "click UiTeamInfo(Clone)/TeamInfoButtons/ButtonBack");
         }
 
