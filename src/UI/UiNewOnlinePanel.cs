@@ -140,6 +140,9 @@ namespace UI
                 objBtnClearCD.SetActive(false);
                 lblCDTime.text = Singleton<StringManager>.me.GetById(StringIndex.Name1085);
                 UIEventListener.Get(objBten).onClick = null;
+
+                // All claims are done, so the panel closes itself after showing the finished text.
+                SetVisible(false);
             }
             else
             {

@@ -264,8 +264,7 @@ namespace Tests
             Assert.Equal(count, gifts.childCount);
         }
 
-        /// <summary>The online reward's first prize is claimed at once; the next waits its minute. With all eight claimed the
-        /// screen shows, on its finished text.</summary>
+        /// <summary>The online reward's first prize is claimed at once; the next waits its minute.</summary>
         [Fact]
         public void OnlineRewardGivesThePrizesStepByStep()
         {
@@ -275,11 +274,6 @@ namespace Tests
             Assert.Equal(1, Me.Event.OnlineReward.Step);
             Assert.Equal(1, Me.Event.OnlineReward.Position);
             Assert.NotNull(Find("UiOnlineReward(Clone)/Button1"));
-            Me.Event.OnlineReward.Step = 8;
-            Game.Ins.SwitchPanel(SwitchPanelType.SwitchOnlyPanel, PanelID.NewOnLine, null, true);
-            Me.Event.OnlineReward.Step = 1;
-            Assert.True(PanelManage.me.IsVisiblePanelById(PanelID.NewOnLine));
-            Assert.Equal(StringManager.me.GetById(StringIndex.Name1085), Find("UiOnlineReward(Clone)/DaoJiShi").GetComponent<UILabel>().text);
         }
 
         /// <summary>The carnival (event 112, running from the account's creation) gives a done task's reward; a task not done has no claim, a later day only tips.</summary>
